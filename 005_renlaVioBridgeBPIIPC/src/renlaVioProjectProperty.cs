@@ -1,0 +1,7 @@
+namespace renlaVio.Bridge.BPI.IPC
+{
+    internal enum renlaVioProjectProperty
+    {
+        ProjectId = 0,
+    }
+}

@@ -1,0 +1,199 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.ComponentModel.Composition;
+using System.Linq;
+using System.Text;
+using System.Waf.Applications;
+using renlaVio.Bridge.EstimatingInterface;
+using renlaVio.Domain;
+
+namespace renlaVio.Bridge.DorriVia
+{
+    /// <summary>
+    /// Builds a lazily loaded resource tree for a flat TreeList bound by Id/ParentId. Only records
+    /// at Level 0 can be picked, and any other record gets a placeholder child so that the grid
+    /// shows an expand arrow before its real children are fetched.
+    /// </summary>
+    [PartCreationPolicy(CreationPolicy.NonShared)]
+    [Export(typeof(SelectItemAtTakeoffViewModel))]
+    public class SelectItemAtTakeoffViewModel : ViewModelBase<ISelectItemAtTakeoffView>
+    {
+        private ObservableCollection<ResourceItemTreeRecord> _resourceItemCollection;
+        /// <summary>
+        /// While this is false, PopulateChildren does nothing. Load turns it off so that expand
+        /// events fired during the rebuild fetch no children.
+        /// </summary>
+        private bool _childNodesLoadingEnabled = true;
+
+        [ImportingConstructor]
+        public SelectItemAtTakeoffViewModel(ISelectItemAtTakeoffView view)
+            : base(view)
+        {
+        }
+
+        public ObservableCollection<ResourceItemTreeRecord> ResourceItemCollection
+        {
+            get { return _resourceItemCollection; }
+            set
+            {
+                _resourceItemCollection = value;
+                RaisePropertyChanged(() => ResourceItemCollection);
+            }
+        }
+
+        public ResourceItemTreeRecord SelectedResourceItem { get; set; }
+
+        /// <summary>
+        /// Each non-leaf root is preceded by a dummy child whose Id comes from the shared
+        /// EstRowData.LastId counter. That counter is advanced by every dummy, so dummy Ids cannot
+        /// collide with one another.
+        /// </summary>
+        public void Load(SageEstimateContext sageEstimateContext)
+        {
+            // If this returns null, the records collection is null and the loop throws. The catch
+            // below then publishes an empty tree.
+            EstRowDataCollection collection = sageEstimateContext.GetResourceRootNodeCollection(editable: true);
+            ResourceItemTreeRecordCollection records = GetResourceItemTreeRecordCollection(collection);
+            _childNodesLoadingEnabled = false;
+            ObservableCollection<ResourceItemTreeRecord> newCollection = new ObservableCollection<ResourceItemTreeRecord>();
+            try
+            {
+                foreach (ResourceItemTreeRecord rec in records.Items)
+                {
+                    if (rec.Level != 0)
+                    {
+                        ResourceItemTreeRecord newRec = new ResourceItemTreeRecord(true)
+                        {
+                            Id = ++EstRowData.LastId,
+                            ParentId = rec.Id,
+                            IsDummy = true
+                        };
+                        newCollection.Add(newRec);
+                    }
+                    newCollection.Add(rec);
+                }
+            }
+            catch
+            {
+                //ignore
+            }
+            finally
+            {
+                // This runs even if the loop threw, so the view always gets a collection (possibly
+                // partial or empty) and loading is re-enabled.
+                ResourceItemCollection = new ObservableCollection<ResourceItemTreeRecord>(newCollection);
+                _childNodesLoadingEnabled = true;
+            }
+        }
+
+        /// <summary>
+        /// Returns null for null input. Each row's schema fields are converted to strings so that
+        /// the grid can show them as generic name/value columns.
+        /// </summary>
+        private ResourceItemTreeRecordCollection GetResourceItemTreeRecordCollection(EstRowDataCollection input)
+        {
+            if (input == null)
+            {
+                return null;
+            }
+
+            ResourceItemTreeRecordCollection records = new ResourceItemTreeRecordCollection();
+
+            input.ToList().ForEach(
+                item =>
+                {
+                    ResourceItemTreeRecord rec = new ResourceItemTreeRecord()
+                    {
+                        ResourceId = item.ResourceId,
+                        IsItem = item.IsItem,
+                        Id = item.RowId,
+                        Level = item.Level,
+                        RowData = item,
+                        WasExpanded = false,
+                    };
+                    EstResSchema rowSchema = item.Schema;
+                    int rowFieldCount = (int)rowSchema.Count;
+                    int I;
+                    GridControlRecord grd = new GridControlRecord();
+                    var fields = grd.Fields;
+                    for (I = 0; (I < rowFieldCount); I++)
+                    {
+                        var fieldSchema = rowSchema[I];
+                        RVar tempRVar = (RVar)item.GetFieldValue(fieldSchema);
+                        // TypeChange converts the value in place before GetString reads it.
+                        tempRVar.TypeChange(RVar.VarType.rv_String);
+                        GridControlField field = new GridControlField
+                        {
+                            Name = fieldSchema.Name,
+                            Value = tempRVar.GetString(),
+                            Index= fieldSchema.Index
+                        };
+                        fields.Add(field);
+                    }
+                    rec.GridControlRecord = grd;
+                    records.Items.Add(rec);
+                }
+                );
+            return records;
+        }
+
+        /// <summary>
+        /// On the first expansion, this removes the node's placeholder and appends the real
+        /// children, each non-leaf child getting its own placeholder. WasExpanded is set before
+        /// fetching, so a failed fetch is not retried on a later expand.
+        /// </summary>
+        public void PopulateChildren(ResourceItemTreeRecord treeRecord)
+        {
+            if (!_childNodesLoadingEnabled)
+            {
+                return;
+            }
+            try
+            {
+                if (!treeRecord.WasExpanded)
+                {
+                    ResourceItemTreeRecord dummy= ResourceItemCollection
+                            .FirstOrDefault(item => item.IsDummy && item.ParentId == treeRecord.Id);
+                    if (dummy != null)
+                    {
+                        ResourceItemCollection.Remove(dummy);
+                    }
+                   
+
+                    treeRecord.WasExpanded = true;
+                    // If Children is null, this throws and the catch leaves the node with no
+                    // children.
+                    ResourceItemTreeRecordCollection records = FetchChildRecords(treeRecord, treeRecord.Id);
+                    foreach (var item in records.Items)
+                    {
+                        ResourceItemCollection.Add(item);
+                        if(item.Level != 0)
+                        {
+                            ResourceItemTreeRecord newRec = new ResourceItemTreeRecord(true) { Id = ++EstRowData.LastId, ParentId = item.Id, IsDummy = true };
+                            ResourceItemCollection.Add(newRec);
+                        }
+                    }
+                }
+            }
+            catch (Exception)
+            {
+            };
+        }
+
+        /// <summary>
+        /// Re-parents the children under parentId, since the grid links rows by ParentId rather
+        /// than by nesting.
+        /// </summary>
+        public ResourceItemTreeRecordCollection FetchChildRecords(ResourceItemTreeRecord data, int parentId)
+        {
+            ResourceItemTreeRecordCollection dataChildren = GetResourceItemTreeRecordCollection(data.Children);
+            dataChildren.Items.ToList().ForEach(item =>
+            {
+                item.ParentId = parentId;
+                item.WasExpanded = false;
+            });
+            return dataChildren;
+        }
+    }
+}

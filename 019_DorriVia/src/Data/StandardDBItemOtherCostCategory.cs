@@ -1,0 +1,42 @@
+namespace DorriVia.Data
+{
+    /// <summary>
+    ///   Represents an <see cref = "StandardDBItemEntity" />'s <see cref = "CostCategory.Other" />
+    ///   category.
+    /// </summary>
+    public sealed class StandardDBItemOtherCostCategory : StandardDBItemCostCategory
+    {
+        /// <summary>
+        /// The values-less constructor starts the category from a fresh, empty set of category
+        /// values rather than one read from the database.
+        /// </summary>
+        internal StandardDBItemOtherCostCategory(StandardDBItemEntity parentEntity)
+            : this(parentEntity, new EntityValues.StandardDBItemCategoryValues())
+        {
+        }
+
+        internal StandardDBItemOtherCostCategory(StandardDBItemEntity parentEntity,
+            EntityValues.StandardDBItemCategoryValues currentValues)
+            : base(parentEntity, currentValues)
+        {
+        }
+
+        /// <summary>
+        ///   Gets the <see cref = "DorriVia.Data.CostCategory" /> that identifies what type of item
+        ///   cost this object represents.
+        /// </summary>
+        public override CostCategory Category
+        {
+            get { return CostCategory.Other; }
+        }
+
+        /// <summary>
+        /// The single letter that stands for this category inside the parent item, kept in step
+        /// with the Other category above.
+        /// </summary>
+        internal override char CategoryLetter
+        {
+            get { return 'O'; }
+        }
+    }
+}

@@ -1,0 +1,19 @@
+using System;
+using System.Collections.Generic;
+
+namespace DorriVia.Data
+{
+    internal sealed class StringKeyEntityCache<TEntity> : EntityReadCache<TEntity, string>
+        where TEntity : Entity
+    {
+        internal StringKeyEntityCache(Func<TEntity, string> getKey, Func<IServiceStrategyFactory, IList<TEntity>> readAll)
+            : base(getKey, readAll) { }
+
+        internal StringKeyEntityCache(IEqualityComparer<string> entityKeyComparer, Func<TEntity, string> getKey, Func<IServiceStrategyFactory, IList<TEntity>> readAll) 
+            : base(entityKeyComparer, getKey, readAll) { }
+        /// <summary>
+        /// Null, empty and whitespace keys are invalid and not cached.
+        /// </summary>
+        protected override bool IsValidKey(string key) { return !string.IsNullOrWhiteSpace(key); }
+    }
+}

@@ -1,0 +1,8 @@
+namespace DorriVia.Data
+{
+	internal enum ValueFormatSkipNonDigitMode : int
+	{
+		DoNotSkipNonDigits = 0, 
+		SkipFirstDecimal = 1
+	}
+}

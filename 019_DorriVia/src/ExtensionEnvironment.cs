@@ -1,0 +1,14 @@
+using System.IO;
+
+namespace DorriVia
+{
+	internal static class ExtensionEnvironment
+	{
+		public static string JobCostExtensionsFolder
+		{
+			// Recomputed on each read by combining the product binaries directory with a
+			// resource-defined folder name.
+			get { return Path.Combine(Sage.Configuration.LibraryManager.ProductBinariesDirectory, Estimating.Resources.Strings.JobCostExtensionsFolder); }
+		}
+	}
+}

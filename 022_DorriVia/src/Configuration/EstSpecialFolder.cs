@@ -1,0 +1,12 @@
+namespace DorriVia.Configuration
+{
+    /// <summary>
+    /// Which per-user or shared data location a setting or file resolves against.
+    /// </summary>
+    public enum EstSpecialFolder
+    {
+        CurrentUserApplicationData,
+        CommonApplicationData,
+        AllUsers
+    }
+}

@@ -1,0 +1,13 @@
+namespace renlaVio.Bridge.Common
+{
+    public enum RootAssignmentViewOperationMode
+    {
+        /// <summary>
+        /// The first member, Manual, is the default value.
+        /// </summary>
+        Manual,
+        Automatic,
+        Review,
+        Custom
+    }
+}

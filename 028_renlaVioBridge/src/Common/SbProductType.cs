@@ -1,0 +1,12 @@
+namespace renlaVio.Bridge.Common
+{
+    public enum SbProductType
+    {
+        /// <summary>
+        /// The first member, CoreLicense, is the default value.
+        /// </summary>
+        CoreLicense,
+        TkoInterfaceLicense,
+        EstimatingInterfaceLicense
+    }
+}

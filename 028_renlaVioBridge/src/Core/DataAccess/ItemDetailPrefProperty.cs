@@ -1,0 +1,10 @@
+namespace renlaVio.Bridge.Core.DataAccess
+{
+    internal enum ItemDetailPrefProperty
+    {
+        /// <summary>
+        /// Only member, with id 0.
+        /// </summary>
+        ClPref
+    }
+}

@@ -1,0 +1,207 @@
+using renlaVio.Bridge.Common;
+using renlaVio.Bridge.Common.Utility;
+using renlaVio.Domain;
+using renlaVio.Domain.RVar;
+using System;
+
+namespace renlaVio.Bridge.Core.Model
+{
+    /// <summary>
+    /// Maps a value from a takeoff measurement to a target variable and carries its display and
+    /// override details. Only the takeoff, variable, value and override fields below are persisted
+    /// by StreamIn and StreamOut.
+    /// </summary>
+    public class VariableAssignment : IRStreamable
+    {
+        private string _newValue;
+
+        private string _fromVariableName;
+
+        private string _toVariableName;
+
+        private string _variableValue;
+
+        private bool _isOverridden;
+
+        private bool _isResourceVariableValid;
+
+        private string _errorMessage;
+
+        private string _fromOverrideValue;
+
+        private string _toOverrideValue;
+
+        private string _help;
+
+        private string _unitOfMeasurement;
+
+        private int _index;
+
+        private Justification _textAlignment;
+
+        private string _foreground;
+
+        private bool _reEvaluateLink;
+
+        private string _fromVariableValue;
+
+        private bool _isModified;
+
+        private bool _isMappedMeasurementRemoved;
+
+        private string _mapIndicationColor;
+
+        private bool _isNew;
+
+        private bool _hasError;
+
+        private string _fontWeight;
+
+        public VariableAssignment()
+        {
+            // -2 means no takeoff source has been set; IsManualEntry reports false for it, while
+            // -1 marks a manual entry.
+            this.FromTakeoffNumber = -2;
+            this.FieldType = ResourceVariableFieldType.Text;
+            this._isResourceVariableValid = true;
+            this._textAlignment = Justification.Left;
+        }
+
+        public bool IsReadOnly { get; set; }
+
+        public bool IsEditable
+        {
+            get
+            {
+                return !this.IsReadOnly;
+            }
+        }
+
+        public bool IsManualEntry
+        {
+            get
+            {
+                // The -2 check must come first, because -2 with an empty FromVariableName would
+                // otherwise count as manual.
+                if (this.FromTakeoffNumber == -2)
+                {
+                    return false;
+                }
+                // Any takeoff number other than -1 or -2 still counts as manual when it has no
+                // source variable name.
+                return this.FromTakeoffNumber == -1 || string.IsNullOrEmpty(this.FromVariableName);
+            }
+        }
+
+        public bool IsRemoved { get; set; }
+
+        public bool AffectsDisplayOrder { get; set; }
+
+        public string Help { get; set; }
+
+        public int Index { get; set; }
+
+        public string Id { get; set; }
+
+        public string UnitOfMeasurement { get; set; }
+
+        public int FromTakeoffNumber { get; set; }
+
+        public string FromVariableName { get; set; }
+
+        public string FromVariableValue { get; set; }
+
+        public string ToVariableName { get; set; }
+
+        public string VariableValue { get; set; }
+
+        public bool DefaultValueExists { get; set; }
+
+        public bool CacheValueApplied { get; set; }
+
+        public bool IsOverridden { get; set; }
+
+        public string ActualFromValue { get; set; }
+
+        public bool IsResourceVariableValid { get; set; }
+
+        public string ErrorMessage { get; set; }
+
+        public string ToOverrideValue { get; set; }
+
+        public string NewValue { get; set; }
+
+        public ResourceVariableFieldType FieldType { get; set; }
+
+        public Justification TextAlignment { get; set; }
+
+        public string FontWeight { get; set; }
+
+        public string DisplayFormatString { get; set; }
+
+        public VarType Type { get; set; }
+
+        public string Foreground { get; set; }
+
+        public string ActualForeground { get; set; }
+
+        public bool IsModified { get; set; }
+        /// <summary>
+        /// Fields missing from the stream keep their current values, so read into a newly
+        /// constructed instance to start from the constructor defaults.
+        /// </summary>
+        public void StreamIn(RStrmIn reader)
+        {
+            while (reader.MoveNext())
+            {
+                int id = reader.GetPropertyId(ModelSchema.VariableAssignmentKeywordArray);
+                // Falls back to the older keyword set, so old-file keywords must resolve to the
+                // same VariableAssignmentPropertyId values used by the switch below.
+                if (id == -1) id = reader.GetPropertyId(ModelSchema.VariableAssignmentKeywordArrayOld);
+                switch (id)
+                {
+                    case (int)VariableAssignmentPropertyId.FromTakeoffNumberId: this.FromTakeoffNumber = reader.ReadInteger(); break;
+                    case (int)VariableAssignmentPropertyId.FromVariableNameId: this.FromVariableName = reader.ReadString(); break;
+                    case (int)VariableAssignmentPropertyId.ToVariableNameId: this.ToVariableName = reader.ReadString(); break;
+                    case (int)VariableAssignmentPropertyId.VariableValueId: this.VariableValue = reader.ReadString(); break;
+                    case (int)VariableAssignmentPropertyId.ActualFromValueId: this.ActualFromValue = reader.ReadString(); break;
+                    case (int)VariableAssignmentPropertyId.ToOverrideValueId: this.ToOverrideValue = reader.ReadString(); break;
+                    case (int)VariableAssignmentPropertyId.DefaultValueExistsId: this.DefaultValueExists = reader.ReadBoolean(); break;
+                    // The value is read and discarded, so CacheValueApplied is never set from a
+                    // file.
+                    case (int)VariableAssignmentPropertyId.CacheValueAppliedId: reader.ReadBoolean(); break;
+                    default: break;
+                }
+            }
+        }
+
+        public void StreamOut(RStrmOut writer)
+        {
+            // StreamOut changes this object. An override equal to VariableValue, including both
+            // being null, is stored as an empty string.
+            if (string.Equals(this.VariableValue, this._fromOverrideValue))
+            {
+                this._fromOverrideValue = string.Empty;
+            }
+            // Output always uses the current keyword set in its array order, so files written here
+            // never use the old keywords.
+            foreach (RKwd keyword in ModelSchema.VariableAssignmentKeywordArray.RKwdCollection)
+            {
+                string itemKeyword = keyword.Name;
+                switch (keyword.Id)
+                {
+                    case (int)VariableAssignmentPropertyId.FromTakeoffNumberId: writer.WriteInteger(itemKeyword, this.FromTakeoffNumber); break;
+                    case (int)VariableAssignmentPropertyId.FromVariableNameId: writer.WriteString(itemKeyword, this.FromVariableName); break;
+                    case (int)VariableAssignmentPropertyId.ToVariableNameId: writer.WriteString(itemKeyword, this.ToVariableName); break;
+                    case (int)VariableAssignmentPropertyId.VariableValueId: writer.WriteString(itemKeyword, this.VariableValue); break;
+                    // This slot is filled from _fromOverrideValue, not from the ActualFromValue
+                    // property that StreamIn fills.
+                    case (int)VariableAssignmentPropertyId.ActualFromValueId: writer.WriteString(itemKeyword, this._fromOverrideValue); break;
+                    case (int)VariableAssignmentPropertyId.ToOverrideValueId: writer.WriteString(itemKeyword, this.ToOverrideValue); break;
+                    case (int)VariableAssignmentPropertyId.DefaultValueExistsId: writer.WriteBoolean(itemKeyword, this.DefaultValueExists); break;
+                    default: break;
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,18 @@
+namespace DorriVia.Models
+{
+	using Sage.EstBusinessObjects;
+	using DorriVia.Takeoff;
+
+	/// <summary>
+	/// Utility class used to Check Models from managed code.
+	/// </summary>
+	public sealed class CheckModelUtility
+	{
+		/// <summary>
+		/// Prevents a default instance of the CheckModelUtility class from being created.
+		/// </summary>
+		private CheckModelUtility()
+		{ 
+		}
+	}
+}

@@ -1,0 +1,21 @@
+using System.Waf.Applications;
+
+namespace renlaVio.Bridge.DorriVia.SQL
+{
+    /// <summary>
+    /// Interface for the AddNewItemView.
+    /// </summary>
+    public interface IAddItemView : IModalView
+    {
+        #region Methods
+
+        /// <summary>
+        /// Nodes are addressed by integer key id.
+        /// </summary>
+        void SelectTreeNode(int keyId);
+
+        void ExpandTreeNode(int keyId);
+
+        #endregion
+    }
+}

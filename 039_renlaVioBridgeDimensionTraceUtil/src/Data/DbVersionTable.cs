@@ -1,0 +1,10 @@
+namespace renlaVio.Bridge.DimensionTraceUtility.Core.Data
+{
+    public enum DbVersionTable
+    {
+        /// <summary>
+        /// Version is the only member and has the value 0.
+        /// </summary>
+        Version
+    }
+}

@@ -1,0 +1,18 @@
+using System.Runtime.Serialization;
+
+namespace renlaVio.Bridge.DimensionTraceUtility.Core.Model
+{
+    /// <summary>
+    /// Order is a stored value; DataMember Order only sets the element sequence.
+    /// </summary>
+    [DataContract]
+    public class ModifiedExtensionVariable
+    {
+        [DataMember(Order = 1)]
+        public string VariableName { get; set; }
+
+        [DataMember(Order = 2)]
+        public int Order { get; set; }
+
+    }
+}

@@ -1,0 +1,43 @@
+using System.Globalization;
+
+namespace Sage.JobCostIntegration
+{
+    public class JobCostExportProductionUnitDetail
+    {
+        private string costCode;
+
+        public string CostCode
+        {
+            get
+            {
+                return this.costCode;
+            }
+
+            set
+            {
+                this.costCode = value;
+
+                if (this.costCode != null)
+                {
+                    this.costCode = this.costCode.Trim();
+                }
+            }
+        }
+
+        public string Description { get; set; }
+
+        public double ProductionUnit { get; set; }
+
+        public string UnitDescription { get; set; }
+
+        public override string ToString()
+        {
+            return string.Format(
+                    CultureInfo.InvariantCulture,
+                    "<JobCostExportProductionUnitDetail> CostCode='{0}', UnitDescription='{1}', ProductionUnit='{2}'",
+                    this.CostCode,
+                    this.UnitDescription,
+                    this.ProductionUnit);
+        }
+    }
+}

@@ -1,0 +1,160 @@
+using System;
+using System.Collections.Generic;
+using FairCom.CtreeDb;
+
+namespace renlaVio.Bridge.DataProvider
+{
+	/// <summary>
+	/// Tables are addressed by their position in TableList, so the order they are added in fixes
+	/// what each index means.
+	/// </summary>
+	public class PDataBase
+    {
+        private readonly List<PDataTable> _tableList;
+
+        private const String BASE_VERSION = "2.15";
+
+        public PDataBase()
+        {
+            this._tableList = new List<PDataTable>();
+        }
+
+        public List<PDataTable> TableList
+        {
+            get { return _tableList; }
+        }
+
+        /// <summary>
+        /// tableIndex is ignored. The table's position is only its place in the order of calls.
+        /// </summary>
+        public void AddPTable(PDataTable table, Int32 tableIndex)
+        {
+            this._tableList.Add(table);
+        }
+
+        /// <summary>
+        /// Disposes every table after closing it. Close(Int32) only closes, so that table can be
+        /// reopened.
+        /// </summary>
+        public void Close()
+        {
+            var l = _tableList.Count;
+            for (var i = 0; i < l; i++)
+            {
+                _tableList[i].Close();
+                _tableList[i].Dispose();
+            }
+        }
+
+        public void Close(Int32 tableIndex)
+        {
+            _tableList[tableIndex].Close();
+        }
+
+        public Boolean Create()
+        {
+            var l = _tableList.Count;
+            var b = true;
+            // Stops at the first failure. Tables before it stay created and the rest are not
+            // attempted.
+            for (var i = 0; b && i < l; i++)
+            {
+                b = _tableList[i].Create();
+            }
+            return b;
+        }
+
+        public Boolean Create(Int32 tableIndex)
+        {
+            return _tableList[tableIndex].Create();
+        }
+
+        public PDataTable GetPTable(Int32 tableIndex)
+        {
+            return _tableList[tableIndex];
+        }
+
+        public Boolean Open(DBConnectionParameter connectionParameter = null)
+        {
+            var ignoreDbVersionError = false;
+            if (connectionParameter != null)
+            {
+                ignoreDbVersionError = connectionParameter.IgnoreDbVersionError;
+            }
+
+            var l = _tableList.Count;
+            var b = true;
+            for (var i = 0; b && i < l; i++)
+            {
+                // Table 7 is the one GetCurrentVersion reads. With IgnoreDbVersionError set, its
+                // failure or exception is swallowed and does not make the result false.
+                if (ignoreDbVersionError && i == 7)
+                {
+                    try
+                    {
+                        _tableList[i].Open();
+                    }
+                    catch {   // Do nothing 
+                    }
+                }
+                else
+                {
+                    b = _tableList[i].Open();
+                }
+            }
+            return b;
+        }
+
+        public Boolean TestConnection()
+        {
+            // Opening and closing table 1 is the whole connectivity test.
+            var table = _tableList[1];
+            var record = new CTRecord(table);
+            var i = table.Open();
+            if (!i)
+            {
+                return false;
+            }
+            table.Close();
+            return true;
+        }
+
+        /// <summary>
+        /// Returns BASE_VERSION when the table cannot be opened, it has no first record, field 0 is
+        /// empty, or anything throws.
+        /// </summary>
+        public String GetCurrentVersion(Boolean openAndCloseTable = false)
+        {
+            try
+            {
+                var eTkparametersTable = _tableList[7];
+                var record = new CTRecord(eTkparametersTable);
+                // Without openAndCloseTable, the caller must already have table 7 open.
+                if (openAndCloseTable && !eTkparametersTable.Open())
+                {
+                    return BASE_VERSION;
+                }
+                record.Clear();
+                record.SetDefaultIndex(0);
+                var result = record.First();
+                var version = String.Empty;
+                if (result)
+                {
+                    version = record.GetFieldAsString(0);
+                }
+                if (openAndCloseTable)
+                {
+                    eTkparametersTable.Close();
+                }
+                if (String.IsNullOrEmpty(version))
+                {
+                    return BASE_VERSION;
+                }
+                return version;
+            }
+            catch {   // Do nothing 
+            }
+            return BASE_VERSION;
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Sage.Wpf; 
+
+
+/// <summary>
+/// The state of a progress operation.
+/// </summary>
+public enum PlatformProgressState { Idle, Running }
