@@ -8,7 +8,7 @@ namespace renlaVio.Domain
         /// Bit flags meant to be combined; New is added by every constructor except the copy
         /// constructor and by Init.
         /// </summary>
-        public enum Flag { None = 0, Critical = 0x0001, New = 0x0002, Duplicate = 0x0004, All = 0xffff };
+        public enum Flag { None = 0, Critical = 0x0001, New = 0x0002, Duplicate = 0x0004, Terminate = 0x0008, All = 0xffff };
 
         /// <summary>
         /// A default error has number 0 and no description or position.

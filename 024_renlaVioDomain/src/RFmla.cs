@@ -907,7 +907,7 @@ namespace renlaVio.Domain
                             if (nextTok.Type == RFmlaTok.TokType.Oper
                                 && ((RFmlaTokOper)nextTok).Operator == RFmlaTok.Oper.PrnEnd)
                             {
-                                if (((RFmlaTokFunc)rflaTok).ArgCntChk(0, ref msg) != RFmlaTokFunc.Check.OK)
+                                if (((RFmlaTokFunc)rflaTok).ArgCntChk(0, ref msg) != RFmla.Error.None)
                                 {
                                     valid = false;
                                 }
@@ -981,7 +981,7 @@ namespace renlaVio.Domain
                                         valid = false;
                                         msg = "Bracket mismatch";
                                     }
-                                    else if (rfmaSynChk.TokNoun.ArgCntChk(rfmaSynChk.ArgCnt + 1, ref msg) != RFmlaTokFunc.Check.OK)
+                                    else if (rfmaSynChk.TokNoun.ArgCntChk(rfmaSynChk.ArgCnt + 1, ref msg) != RFmla.Error.None)
                                     {
                                         valid = false;
                                     }
@@ -1019,7 +1019,7 @@ namespace renlaVio.Domain
                                     }
                                     else if (rfmaSynChk.Type == RFmlaSynChk.SCType.Func)
                                     {
-                                        if (rfmaSynChk.TokFunc.ArgCntChk(rfmaSynChk.ArgCnt + 1, ref msg) != RFmlaTokFunc.Check.OK)
+                                        if (rfmaSynChk.TokFunc.ArgCntChk(rfmaSynChk.ArgCnt + 1, ref msg) != RFmla.Error.None)
                                         {
                                             valid = false;
                                         }

@@ -165,8 +165,7 @@ namespace renlaVio.Domain {
             // The left side is converted before the right side is read, so both operands enter
             // Calculate as doubles.
             rvar.TypeChange(RVar.VarType.Double);  // Changes RVar in place
-            // Prior.None is passed as the priority for reading the right operand.
-            NounNextPr(fmla, ref next, rvr, Prior.None, RVar.VarType.Double);
+            NounNext(fmla, ref next, rvr, RVar.VarType.Double);
             rvar.SetDouble(Calculate(rvar.GetDouble(), rvr.GetDouble()));
         }
     }

@@ -387,7 +387,7 @@ namespace renlaVio.Domain
                                 // single-quoted string ends at the end of the line, there is no
                                 // quote to exclude.
                                 tokEnd = (chr == 0) ? (chrIdx - 1) : (chrIdx - 2);
-                                ttype = (Stat == Status.DblQt) ? RTxtTok.TokType.StrDbl : RTxtTok.TokType.StrSgl;
+                                ttype = (Stat == Status.DblQt) ? RTxtTok.TokType.DblQt : RTxtTok.TokType.SglQt;
                                 // A string that started on an earlier line is finished in the
                                 // continuation token and then copied into the list.
                                 if (Cont)
@@ -410,7 +410,7 @@ namespace renlaVio.Domain
                             // ends, or when the last character is a backslash.
                             if (chr == 0 || (chr == GetInteger('\\') && chrIdx == lineLen))
                             { // end of line with no closing quote?
-                                ttype = (Stat == Status.DblQt) ? RTxtTok.TokType.StrDbl : RTxtTok.TokType.StrSgl;
+                                ttype = (Stat == Status.DblQt) ? RTxtTok.TokType.DblQt : RTxtTok.TokType.SglQt;
                                 TxtTokCont.LoadStr(ttype, lflags, ref line, tokBgn, chrIdx - 1, Cont);
                                 if (chr == 0)
                                 { // just end of line?

@@ -1,0 +1,58 @@
+using renlaVio.Domain;
+using Xunit;
+
+namespace renlaVio.Domain.Tests
+{
+    public class FormulaTests
+    {
+        private static RFmlaFactoryRVar NewFactory() => new RFmlaFactoryRVar("$", "_");
+
+        private static RVar Eval(string text, RFmlaFactoryRVar factory = null)
+        {
+            var fmla = new RFmla(factory ?? NewFactory());
+            var err = new RError();
+            Assert.True(fmla.Parse(text, err), err.Description);
+            var result = new RVar();
+            fmla.Evaluate(result);
+            return result;
+        }
+
+        [Theory]
+        [InlineData("2*3+4", 10)]
+        [InlineData("10-2-3", 5)]
+        [InlineData("8/2/2", 2)]
+        [InlineData("2+3*4", 14)]
+        public void BinaryOperatorsKeepPrecedenceAndLeftAssociativity(string text, double expected)
+        {
+            Assert.Equal(expected, Eval(text).GetDouble());
+        }
+
+        [Fact]
+        public void ComparisonAndFunctionCallEvaluate()
+        {
+            Assert.True(Eval("2+2 = 4").GetBoolean());
+            Assert.Equal(3.0, Eval("Round(2.6, 0)").GetDouble());
+        }
+
+        [Fact]
+        public void NounsResolveThroughTheFactory()
+        {
+            var factory = NewFactory();
+            var width = new RVar();
+            width.SetDouble(4);
+            factory.NounAdd("Width", width);
+            Assert.Equal(12.0, Eval("Width*3", factory).GetDouble());
+        }
+
+        [Fact]
+        public void SyntaxErrorFailsTheParseAndLeavesNoTokens()
+        {
+            var fmla = new RFmla(NewFactory());
+            var err = new RError();
+            Assert.False(fmla.Parse("(2+3", err));
+            Assert.Equal(RError.Flag.Critical, err.Flags & RError.Flag.Critical);
+            Assert.False(string.IsNullOrEmpty(err.Description));
+            Assert.Null(fmla.TokGet(0));
+        }
+    }
+}

@@ -1,0 +1,31 @@
+using renlaVio.Domain;
+using Xunit;
+
+namespace renlaVio.Domain.Tests
+{
+    public class UnitAndVariantTests
+    {
+        [Fact]
+        public void UnitsConvertAndResolveByAbbreviationAndDimension()
+        {
+            Assert.Equal(12.0, RUom.FactorGet(RUom.MeasUnit.LnFt, RUom.MeasUnit.LnIn));
+            Assert.Equal(RUom.MeasUnit.SqMt, RUom.UomGet("AMt"));
+            Assert.Equal(RUom.MeasUnit.Error, RUom.UomGet("nope"));
+            Assert.Equal(RUom.MeasUnit.SqFt, RUom.UomGet(RUom.MeasUnit.LnFt, RUom.MeasDim.Area));
+        }
+
+        [Fact]
+        public void VariantConvertsTypesAndComparesAcrossThem()
+        {
+            var text = new RVar();
+            text.SetString("42.5");
+            Assert.True(text.TypeChange(RVar.VarType.Double));
+            Assert.Equal(42.5, text.GetDouble());
+
+            var number = new RVar();
+            number.SetDouble(40);
+            Assert.Equal(RVar.CmpResult.GT, text.Compare(number));
+            Assert.Equal(RVar.CmpResult.LT, number.Compare(text));
+        }
+    }
+}
