@@ -4,6 +4,7 @@ using Autodesk.Navisworks.Api;
 using renlaVio.CYTEREL.Addin.CommandHandling.Comands;
 using renlaVio.CYTEREL.Addin.IPC;
 using renlaVio.Shared.Utils;
+using Application = Autodesk.Navisworks.Api.Application;
 
 namespace renlaVio.CYTEREL.Addin.CommandHandling {
 

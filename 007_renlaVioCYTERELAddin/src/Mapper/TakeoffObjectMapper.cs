@@ -5,7 +5,6 @@ using System.Linq;
 using Autodesk.Navisworks.Api;
 using renlaVio.CYTEREL.Addin.Models;
 using renlaVio.CYTEREL.Addin.Utils;
-using renlaVio.CYTEREL.Components.Utils;
 using renlaVio.CYTEREL.Models;
 using renlaVio.Shared.Models;
 using renlaVio.Shared.Utils;
@@ -104,15 +103,15 @@ namespace renlaVio.CYTEREL.Addin.Mapper
 
 			switch (descriptionPortionType)
 			{
-				case (DescriptionPortionType.AssemblyType):
+				case (DescriptionPortionType.FirstTreeLevel):
 					result = m_Database.GetParentItemName(entityId);
 					break;
-				case (DescriptionPortionType.Custom):
+				case (DescriptionPortionType.CustomUserDescription):
 					result = m_Database.GetObject(entityId)
 										.CustomDescription;
 					break;
-				case (DescriptionPortionType.ObjectType):
-				// Unknown portion types fall back to the object name, as ObjectType does.
+				case (DescriptionPortionType.NativeObjectName):
+				// Unknown portion types fall back to the object name, as NativeObjectName does.
 				default:
 					result = m_Database.GetObject(entityId)
 										.GetVarStrRepresentation(AppConstants.ObjectVariableName);

@@ -9,7 +9,7 @@ namespace renlaVio.CYTEREL.Addin.Models
     public class DescriptionEntityView
     {
         /// <summary>
-        /// Preset portion layouts for each option. Both puts the parent group name before the
+        /// Preset portion layouts for each option. ParentGrouAndNativeName puts the parent group name before the
         /// native name.
         /// </summary>
         public static readonly Dictionary<DescriptionOption, IList<PortionEntityView>> SettedDescriptionOptions =
@@ -18,50 +18,50 @@ namespace renlaVio.CYTEREL.Addin.Models
                     <PortionEntityView>>
             {
                 {
-                    DescriptionOption.Element,
+                    DescriptionOption.NativeName,
                     new List<PortionEntityView>
                     {
                         new PortionEntityView
                         {
-                            PortionType = DescriptionPortionType.NativeName,
+                            PortionType = DescriptionPortionType.NativeObjectName,
                             Position = 0
                         }
                     }
                 },
                 {
-                    DescriptionOption.Group,
+                    DescriptionOption.ParentGrouName,
                     new List<PortionEntityView>
                     {
                         new PortionEntityView
                         {
-                            PortionType = DescriptionPortionType.ParentGroupName,
+                            PortionType = DescriptionPortionType.FirstTreeLevel,
                             Position = 0
                         }
                     }
                 },
                 {
-                    DescriptionOption.Both,
+                    DescriptionOption.ParentGrouAndNativeName,
                     new List<PortionEntityView>
                     {
                         new PortionEntityView
                         {
-                            PortionType = DescriptionPortionType.ParentGroupName,
+                            PortionType = DescriptionPortionType.FirstTreeLevel,
                             Position = 0
                         },
                         new PortionEntityView
                         {
-                            PortionType = DescriptionPortionType.NativeName,
+                            PortionType = DescriptionPortionType.NativeObjectName,
                             Position = 1
                         }
                     }
                 },
                 {
-                    DescriptionOption.Custom,
+                    DescriptionOption.CustomDescription,
                     new List<PortionEntityView>
                     {
                         new PortionEntityView
                         {
-                            PortionType = DescriptionPortionType.CustomName,
+                            PortionType = DescriptionPortionType.CustomUserDescription,
                             Position = 0
                         }
                     }

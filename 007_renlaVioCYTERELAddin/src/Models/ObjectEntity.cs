@@ -3,6 +3,7 @@ using System.Linq;
 using Autodesk.Navisworks.Api;
 using Autodesk.Navisworks.Api.Takeoff;
 using renlaVio.CYTEREL.Addin.Database;
+using renlaVio.CYTEREL.Addin.Models.Entities;
 using renlaVio.Shared.Utils;
 
 namespace renlaVio.CYTEREL.Addin.Models
@@ -32,7 +33,7 @@ namespace renlaVio.CYTEREL.Addin.Models
         /// </summary>
         public string DescriptionCode => IsDescriptionCodeSet
                                              ? DescriptionObject.DescriptionCode
-                                             : FormatStrUtility.PortionTypeToString(DescriptionPortionType.NativeName);
+                                             : FormatStrUtility.PortionTypeToString(DescriptionPortionType.NativeObjectName);
 
         /// <summary>
         /// Returns an empty string when the variable is absent or has no active value. Names are

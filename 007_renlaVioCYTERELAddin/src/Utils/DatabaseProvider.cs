@@ -273,11 +273,11 @@ namespace renlaVio.CYTEREL.Addin.Utils {
         }
 
         /// <summary>
-        /// A new state is marked as estimated unless the caller says otherwise; the save call is
+        /// A new state is marked as assigned unless the caller says otherwise; the save call is
         /// also used for updates.
         /// </summary>
-        public void SaveNewObjectStateEntity(Guid guid, bool isEstimated = true) {
-            var transfer = new ObjectStateEntity(guid, isEstimated);
+        public void SaveNewObjectStateEntity(Guid guid, bool isAssigned = true) {
+            var transfer = new ObjectStateEntity(guid, isAssigned);
             m_ObjectStateContext.SaveUpdateEntity(transfer);
         }
 

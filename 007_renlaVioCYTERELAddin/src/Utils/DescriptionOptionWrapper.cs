@@ -51,9 +51,9 @@ namespace renlaVio.CYTEREL.Addin.Utils {
             switch (enumItem) {
                 case DescriptionOption.NativeName:
                     return Resources.OptionNativeName;
-                case DescriptionOption.ParentGroupName:
+                case DescriptionOption.ParentGrouName:
                     return Resources.OptionParentGrouName;
-                case DescriptionOption.BundleAndNativeName:
+                case DescriptionOption.ParentGrouAndNativeName:
                     return Resources.OptionParentGrouAndNativeName;
                 case DescriptionOption.CustomDescription:
                     return Resources.OptionCustomDescription;

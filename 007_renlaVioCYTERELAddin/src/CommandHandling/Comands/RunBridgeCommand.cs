@@ -1,5 +1,4 @@
 using renlaVio.CYTEREL.Addin.IPC;
-using renlaVio.CYTEREL.Addin.Models.Constants;
 using renlaVio.CYTEREL.Addin.Utils;
 using System.Windows.Forms;
 using Application = Autodesk.Navisworks.Api.Application;

@@ -1,4 +1,3 @@
-using renlaVio.CYTEREL.Addin.Models.Constants;
 using renlaVio.CYTEREL.Addin.Utils;
 
 namespace renlaVio.CYTEREL.Addin.CommandHandling.Comands

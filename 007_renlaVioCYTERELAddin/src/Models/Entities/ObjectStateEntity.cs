@@ -4,11 +4,10 @@ namespace renlaVio.CYTEREL.Addin.Models.Entities
 {
     public class ObjectStateEntity
     {
-        public ObjectStateEntity(Guid guid, bool isEstimated)
+        public ObjectStateEntity(Guid modelItemId, bool isAssigned)
         {
-            ModelItemId = guid;
-            // The isEstimated argument is stored as IsAssigned.
-            IsAssigned = isEstimated;
+            ModelItemId = modelItemId;
+            IsAssigned = isAssigned;
         }
 
         public Guid ModelItemId { get; private set; }

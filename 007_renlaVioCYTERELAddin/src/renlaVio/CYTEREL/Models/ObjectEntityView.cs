@@ -53,7 +53,7 @@ namespace renlaVio.CYTEREL.Models
         public string CustomDescriptionValue {
             get {
                 if (this.descriptionView == null) return null;
-                DescriptionPortionType customType = DescriptionPortionType.Custom;
+                DescriptionPortionType customType = DescriptionPortionType.CustomUserDescription;
                 var stuff = this.descriptionView.DescriptionPortions
                     .FirstOrDefault(x => x.PortionType == customType);
                 if (stuff == null) return null;
@@ -73,9 +73,9 @@ namespace renlaVio.CYTEREL.Models
                 // the source list, so every object built with the same list sees it.
                 if (!this.descriptionViewSource.Select(x => x.Description).Contains(value))
                 {
-                    var code = DescriptionEntityView.CreateDescriptionCode(DescriptionOption.Custom);
+                    var code = DescriptionEntityView.CreateDescriptionCode(DescriptionOption.CustomDescription);
                     var customDescription = 
-                        this.descriptionViewSource.Single(x => x.DescriptionCode == code).DescriptionPortions.Single(x => x.PortionType == DescriptionPortionType.Custom);
+                        this.descriptionViewSource.Single(x => x.DescriptionCode == code).DescriptionPortions.Single(x => x.PortionType == DescriptionPortionType.CustomUserDescription);
                     customDescription.Value = value;
                 }
                 // A custom text is found here only if the custom entry's Description reflects the
