@@ -125,6 +125,26 @@ namespace System.Waf.Presentation
             }
         }
 
+        /// <summary>
+        /// The colour of the main message, which heads the box when a hint is shown. It overrides
+        /// the blue that a hint sets.
+        /// </summary>
+        internal Brush HeaderTitleForeground
+        {
+            get { return TextBlock_Message.Foreground; }
+            set { TextBlock_Message.Foreground = value; }
+        }
+
+        /// <summary>
+        /// Shows a caller-built (formatted) TextBlock in place of the plain message line.
+        /// </summary>
+        internal void DisplayTextBlock(TextBlock textBlock)
+        {
+            var panel = (Panel)TextBlock_Message.Parent;
+            panel.Children.Insert(panel.Children.IndexOf(TextBlock_Message), textBlock);
+            TextBlock_Message.Visibility = Visibility.Collapsed;
+        }
+
         internal string OkButtonText
         {
             get { return Label_Ok.Content.ToString(); }

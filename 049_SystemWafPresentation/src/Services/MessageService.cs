@@ -1,6 +1,7 @@
 using System.ComponentModel.Composition;
 using System.Waf.Applications.Services;
 using System.Windows;
+using System.Windows.Media;
 
 namespace System.Waf.Presentation.Services
 {
@@ -76,7 +77,7 @@ namespace System.Waf.Presentation.Services
             _description = description;
         }
 
-        public void ShowError(object owner, string message, string caption = "Error", bool displayDoNotShowMessageOption = false)
+        public bool ShowError(object owner, string message, string caption = "Error", bool displayDoNotShowMessageOption = false, MessageBoxImage messageBoxImage = MessageBoxImage.Error, MessageBoxButton messageBoxButton = MessageBoxButton.OK)
         {
             // Each call overwrites this with the parameter, so the constructor default of true
             // holds only until the first message.
@@ -84,7 +85,7 @@ namespace System.Waf.Presentation.Services
                 
             Window parent = owner as Window;
 
-            var window = new CustomMessageBoxWindow(message, caption, MessageBoxButton.OK, MessageBoxImage.Hand);
+            var window = new CustomMessageBoxWindow(message, caption, messageBoxButton, messageBoxImage);
             window.DisplayDoNotShowMessageOption = displayDoNotShowMessageOption;
             window.DisplayApplyToAllMessageOption = DisplayApplyToAllMessageOption;
             // This must follow the assignment above, because that setter replaces the checkbox
@@ -107,15 +108,16 @@ namespace System.Waf.Presentation.Services
             // Both flags receive the same checkbox state, whichever option was displayed. Cancel,
             // or closing from the title bar, yields false.
             IsApplyToAllSelected = IsDoNotShowMessageOptionSelected = window.IsOptionSelected;
+            return (window.Result == MessageBoxResult.OK) || (window.Result == MessageBoxResult.Yes);
         }
 
-        public void ShowInformation(object owner, string message, string caption = "Info", bool displayDoNotShowMessageOption = false)
+        public bool ShowInformation(object owner, string message, string caption = "Info", bool displayDoNotShowMessageOption = false, MessageBoxButton messageBoxButton = MessageBoxButton.OK)
         {
             DisplayDoNotShowMessageOption = displayDoNotShowMessageOption;
                 
             Window parent = owner as Window;
 
-            var window = new CustomMessageBoxWindow(message, caption, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+            var window = new CustomMessageBoxWindow(message, caption, messageBoxButton, MessageBoxImage.Asterisk);
             window.DisplayDoNotShowMessageOption = displayDoNotShowMessageOption;
             window.DisplayApplyToAllMessageOption = DisplayApplyToAllMessageOption;
             if (window.DisplayApplyToAllMessageOption) window.ApplyToAllMessageOptionContent = _description;
@@ -134,6 +136,7 @@ namespace System.Waf.Presentation.Services
 
             this.DisplayApplyToAllMessageOption = false;
             IsApplyToAllSelected = IsDoNotShowMessageOptionSelected = window.IsOptionSelected;
+            return (window.Result == MessageBoxResult.OK) || (window.Result == MessageBoxResult.Yes);
         }
 
         public bool? ShowQuestion(object owner, string message, string caption, MessageBoxImage messageBoxImage = MessageBoxImage.Question, bool displayDoNotShowMessageOption = false, MessageBoxButton messageBoxButton = MessageBoxButton.YesNoCancel)
@@ -196,6 +199,32 @@ namespace System.Waf.Presentation.Services
 
             // OK and Yes count as confirmation. No, Cancel and closing from the title bar return
             // false.
+            return (window.Result == MessageBoxResult.OK) || (window.Result == MessageBoxResult.Yes);
+        }
+
+        /// <summary>
+        /// ShowWarning with the message drawn in red (RGB 192, 0, 0).
+        /// </summary>
+        public bool ShowCriticalWarning(object owner, string message, string caption = "Warning", bool displayDoNotShowMessageOption = false, string hint = "", MessageBoxButton messageBoxButton = MessageBoxButton.OK, bool setDefaultButton = false, bool topMost = true)
+        {
+            DisplayDoNotShowMessageOption = displayDoNotShowMessageOption;
+            Window parent = owner as Window;
+            var window = new CustomMessageBoxWindow(message, caption, messageBoxButton, MessageBoxImage.Exclamation, setDefaultButton);
+            window.DisplayDoNotShowMessageOption = displayDoNotShowMessageOption;
+            window.DisplayApplyToAllMessageOption = DisplayApplyToAllMessageOption;
+            if (window.DisplayApplyToAllMessageOption) window.ApplyToAllMessageOptionContent = _description;
+            window.Hint = hint;
+            window.HeaderTitleForeground = new SolidColorBrush(Color.FromRgb(192, 0, 0));
+            if (parent != null && parent.IsVisible)
+            {
+                window.Owner = parent;
+            }
+
+            window.Topmost = topMost;
+            window.ShowDialog();
+
+            this.DisplayApplyToAllMessageOption = false;
+            IsApplyToAllSelected = IsDoNotShowMessageOptionSelected = window.IsOptionSelected;
             return (window.Result == MessageBoxResult.OK) || (window.Result == MessageBoxResult.Yes);
         }
 
