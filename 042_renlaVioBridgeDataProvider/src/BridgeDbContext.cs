@@ -19,6 +19,10 @@ namespace renlaVio.Bridge.DataProvider
             { "4.21", "raldaVo.421Data.ctr" }
         };
 
+        // Table numbers, in the order Build adds the tables. Internal, so that classes deriving from
+        // this one in other assemblies still see System.Guid and the renlaVio.Bridge namespace.
+        internal const int BridgeIDSingleton = 0, Guid = 1, Bridge = 2, BridgeAssignment = 3, BridgePreference = 4, AssignmentHistory = 5, AssignmentHistoryCatalog = 6, VersionTable = 7;
+
         private readonly CTSession _session;
         private readonly PDataBase _dataBase;
         private readonly PConnection _connection;
@@ -248,7 +252,7 @@ namespace renlaVio.Bridge.DataProvider
             }
         }
 
-        public CTRecord CreateRecord(int tableNumber, int indexNumber)
+        public CTRecord CreateRecord(int tableNumber, int indexNumber = PTableBase.FirstIndexNumber)
         {
             var xr = new CTRecord(_dataBase.GetPTable(tableNumber));
             xr.Clear();

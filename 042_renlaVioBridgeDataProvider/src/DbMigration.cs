@@ -28,8 +28,8 @@ namespace renlaVio.Bridge.DataProvider
             }
 
             string previousDatabasePath = string.Empty;
-            // Register order is taken as upgrade order. Each existing file becomes the source for
-            // the next registered file that is missing. A missing file that comes before any
+            // Register order is taken as upgrade order. Each existing or newly built file becomes
+            // the source for the next registered file that is missing. A missing file that comes before any
             // existing file is skipped, since there is nothing to build it from.
             foreach (var item in BridgeDbContext.DbRegister)
             {
@@ -54,7 +54,7 @@ namespace renlaVio.Bridge.DataProvider
                         {
                             MigrateDatabase(previousDatabasePath, currentDatabaseFileName, item.Key, reportProgress);
                         }
-                        
+                        previousDatabasePath = currentDatabaseFileName;
                     }
                 }
             }

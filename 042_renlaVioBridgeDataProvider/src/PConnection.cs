@@ -32,7 +32,7 @@ namespace renlaVio.Bridge.DataProvider
         /// <summary>
         /// Local mode: ServerUsed is false and every Server* property stays null.
         /// </summary>
-        public PConnection(String clientDataFolder, String[] arrFilenames)
+        public PConnection(String clientDataFolder, params String[] arrFilenames)
         {
             _serverUsed = false;
             _clientDataFolder = clientDataFolder;

@@ -30,7 +30,7 @@ namespace renlaVio.Bridge.DataProvider
         /// </summary>
         /// <param name="table">The table.</param>
         /// <param name="indexNumber">The index number.</param>
-        public PDataIterator(PDataTable table, int indexNumber)
+        public PDataIterator(PDataTable table, int indexNumber = PTableBase.FirstIndexNumber)
         {
             // The key fields come from the index definition, so the iterator can only filter on
             // fields that index covers.

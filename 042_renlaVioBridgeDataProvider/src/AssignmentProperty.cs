@@ -1,6 +1,6 @@
-namespace renlaVio.Bridge.Core.DataAccess
+namespace renlaVio.Bridge.DataProvider
 {
-    internal enum AssignmentProperty
+    public enum AssignmentProperty
     {
         /// <summary>
         /// Implicit ids from 0; inserting or reordering members shifts every later id.

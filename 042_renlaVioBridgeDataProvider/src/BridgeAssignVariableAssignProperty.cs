@@ -1,6 +1,6 @@
-namespace renlaVio.Bridge.Core.DataAccess
+namespace renlaVio.Bridge.DataProvider
 {
-    internal enum BridgeAssignVariableAssignProperty
+    public enum BridgeAssignVariableAssignProperty
     {
         /// <summary>
         /// Implicit ids from 0; member order fixes each id.
