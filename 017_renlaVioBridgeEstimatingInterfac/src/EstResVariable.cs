@@ -128,7 +128,7 @@ namespace renlaVio.Bridge.EstimatingInterface
         {
             errMsg = null;
             //RuleForZero
-            if (Type == RVar.VarType.Char)
+            if (Type == RVar.VarType.Bool)
             {
                 //qty = 0 or 1 makes sense, other cannot happen
                 if (qty != 0 && qty != 1)

@@ -241,7 +241,7 @@ namespace renlaVio.Bridge.EstimatingInterface
                     //Add the new variable
                     variableCollection.Add(variable.Name);
                     //Write it to return value
-                    bool isCheckBox = variable.Type == RVar.VarType.Boolean;
+                    bool isCheckBox = variable.Type == RVar.VarType.Bool;
                     writer.ObjectBegin(isCheckBox ? "Chk" : "Num");
                     writer.WriteString("Desc", variableDescription);
                     writer.WriteString("Name", variable.Name);
@@ -329,7 +329,7 @@ namespace renlaVio.Bridge.EstimatingInterface
                     //Add the new variable
                     variableCollection.Add(variable.Name);
                     //Write it to return value
-                    bool isCheckBox = variable.Type == RVar.VarType.Boolean;
+                    bool isCheckBox = variable.Type == RVar.VarType.Bool;
                     writer.ObjectBegin(isCheckBox ? "Chk" : "Num");
                     writer.WriteString("Desc", variableDescription);
                     writer.WriteString("Name", variable.Name);

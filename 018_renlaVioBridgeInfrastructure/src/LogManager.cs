@@ -1,5 +1,5 @@
 using renlaVio.Bridge.Infrastructure.Logging;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace renlaVio.Bridge.Infrastructure
 {

@@ -14,7 +14,9 @@ namespace renlaVio.Bridge.Common
         None = 0,
         Item = 2,
         Assembly = 4,
-        RaldaVoAssembly = 8
+        RaldaVoAssembly = 8,
+        Labor = 16,
+        All = Item | Assembly | RaldaVoAssembly | Labor
     }
 
     /// <summary>
@@ -63,7 +65,9 @@ namespace renlaVio.Bridge.Common
         Manual = 2,
         OnetimeAssignment = 4,
         SemiAutomatic = 8,
-        FullyAutomatic = 16
+        FullyAutomatic = 16,
+        Both = SemiAutomatic | FullyAutomatic,
+        All = Manual | OnetimeAssignment | SemiAutomatic | FullyAutomatic
     }
 
     public enum ItemDetailLineType
@@ -161,6 +165,7 @@ namespace renlaVio.Bridge.Common
     {
         ResourceFirst = 0,
         TakeoffObjectFirst = 1,
+        ItemAsomblyLocation = 2,
     }
 
     public enum ResourcrenlaVioDisplayHierarchyConfig : int

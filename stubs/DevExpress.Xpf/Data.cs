@@ -1,0 +1,81 @@
+// Stand-in for DevExpress v14.1 shared libraries: DevExpress.Data, .Data.Filtering, .Utils, .XtraPrinting, .Xpf.Data and DevExpress.Mvvm(.UI.Interactivity), as the Bridge's WPF parts use them.
+using System.Collections.ObjectModel;
+using System.Windows;
+using System.Windows.Input;
+using System.Windows.Markup;
+
+namespace DevExpress.Utils
+{
+    public enum DefaultBoolean { True, False, Default }
+}
+
+namespace DevExpress.Data
+{
+    public enum ColumnSortOrder { None, Ascending, Descending }
+    public enum UnboundColumnType { Bound, Integer, Decimal, DateTime, String, Boolean, Object }
+}
+
+namespace DevExpress.Mvvm.UI.Interactivity
+{
+    public abstract class Behavior : Freezable
+    {
+        protected override Freezable CreateInstanceCore() => (Freezable)System.Activator.CreateInstance(GetType());
+    }
+
+    public abstract class Behavior<T> : Behavior where T : DependencyObject
+    {
+        public T AssociatedObject { get; private set; }
+        public void Attach(T associatedObject) { AssociatedObject = associatedObject; OnAttached(); }
+        public void Detach() { OnDetaching(); AssociatedObject = null; }
+        protected virtual void OnAttached() { }
+        protected virtual void OnDetaching() { }
+    }
+
+    public class BehaviorCollection : FreezableCollection<Behavior> { }
+
+    public static class Interaction
+    {
+        public static readonly DependencyProperty BehaviorsProperty =
+            DependencyProperty.RegisterAttached("BehaviorsInternal", typeof(BehaviorCollection), typeof(Interaction), new PropertyMetadata(null));
+
+        public static BehaviorCollection GetBehaviors(DependencyObject d)
+        {
+            var behaviors = (BehaviorCollection)d.GetValue(BehaviorsProperty);
+            if (behaviors == null) d.SetValue(BehaviorsProperty, behaviors = new BehaviorCollection());
+            return behaviors;
+        }
+    }
+}
+
+namespace DevExpress.Mvvm.UI
+{
+    public class EventToCommand : Interactivity.Behavior
+    {
+        public static readonly DependencyProperty CommandProperty =
+            DependencyProperty.Register("Command", typeof(ICommand), typeof(EventToCommand), new PropertyMetadata(null));
+        public ICommand Command { get => (ICommand)GetValue(CommandProperty); set => SetValue(CommandProperty, value); }
+        public string EventName { get; set; }
+    }
+}
+
+namespace DevExpress.XtraGrid
+{
+    public enum ColumnSortMode { Default, Value, DisplayText, Custom }
+}
+
+namespace DevExpress.Mvvm.Native
+{
+    public static class MayBe
+    {
+        public static TResult With<TInput, TResult>(this TInput o, System.Func<TInput, TResult> evaluator) where TInput : class where TResult : class
+            => o == null ? null : evaluator(o);
+    }
+}
+
+namespace DevExpress.Data
+{
+    public static class CurrencyDataController
+    {
+        public static bool DisableThreadingProblemsDetection { get; set; }
+    }
+}
