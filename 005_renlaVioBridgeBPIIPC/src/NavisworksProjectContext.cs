@@ -133,8 +133,8 @@ namespace renlaVio.Bridge.BPI.IPC
                     if (ReciverWindow.IsSenderExist())
                     {
                         OpenWindow();
-                        reciverWindow.SetSerialData(TakeoffMethod.GetOpenedFiles);
-                        reciverWindow.SendMessage(TakeoffMethod.GetOpenedFiles);
+                        reciverWindow.SetSerialData(TakeoffMethod.GetAllProjects);
+                        reciverWindow.SendMessage(TakeoffMethod.GetAllProjects);
                         takeoffProjectCollection = reciverWindow.GetSerialData<List<string>>()
                                                                     .Select(csvString => new TakeoffProject
                                                                     {
@@ -215,7 +215,7 @@ namespace renlaVio.Bridge.BPI.IPC
                     OpenWindow();
                     QueryInfo queryInfo = new QueryInfo(projectId, id);
                     reciverWindow.SetSerialData(queryInfo);
-                    reciverWindow.SendMessage(TakeoffMethod.GetSelectedObject);
+                    reciverWindow.SendMessage(TakeoffMethod.GetTakeoffObject);
                     TakeoffObjectItem takeoffObject = reciverWindow.GetSerialData<TakeoffObjectItem>();
                     takeoff = ParseNWItemToETkoItem(takeoffObject);
                 }

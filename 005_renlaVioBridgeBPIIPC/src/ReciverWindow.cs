@@ -94,7 +94,7 @@ namespace renlaVio.Bridge.BPI.IPC
             }
             try
             {
-                byte[] myStr = outputSerialObject.ObjectToByteArray();
+                byte[] myStr = SerializeHelper.ObjectToByteArray(outputSerialObject);
                 structSize = Marshal.SizeOf(myStr.First()) * myStr.Length;
                 ptrStruct = Marshal.AllocHGlobal(structSize);
                 Marshal.Copy(myStr, 0, ptrStruct, structSize);

@@ -17,7 +17,7 @@ using renlaVio.Bridge.Infrastructure.Settings;
 using renlaVio.Bridge.TakeoffInterface;
 using System.IO.Compression;
 using ETkoInfc;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Microsoft.Win32;
 
 [ExportTakeoffEngine("renlaVio", "renlaVio Dimension")]
