@@ -6,6 +6,7 @@ using System.IO;
 using System.Windows.Forms;
 
 using Sage.Properties;
+using Sage.Platform.EventLogging;
 
 namespace Sage
 {

@@ -4,6 +4,7 @@ namespace Sage.Configuration
 
     using System;
     using System.Threading;
+    using Sage.Platform.EventLogging;
 
     #endregion
 

@@ -7,6 +7,7 @@ namespace Sage.Configuration
     using System.IO;
     using IO;
     using Preferences;
+    using DorriVia.Configuration;
 
     #endregion
 

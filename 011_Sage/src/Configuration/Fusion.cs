@@ -101,7 +101,7 @@ namespace Sage.Configuration
 			var asmName = new StringBuilder(capacity);
 
 			// Get the display name - this is the full assembly name
-			var hr = fusionAsmName.GetDisplayName(asmName, ref capacity, SafeNativeMethods.AssemblyNameDisplayFlags.ALL);
+			var hr = fusionAsmName.GetDisplayName(asmName, ref capacity, (int)SafeNativeMethods.AssemblyNameDisplayFlags.ALL);
 
 			if (hr < 0)
 			{

@@ -5,8 +5,6 @@ using System.IO;
 using System.Reflection;
 using System.Xml;
 using System.Xml.Serialization;
-using Sage.IO.Utility;
-using Sage.Utility;
 using Sage.Platform.EventLogging;
 using System.Collections.Specialized;
 

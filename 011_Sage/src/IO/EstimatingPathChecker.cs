@@ -7,6 +7,9 @@ namespace Sage.IO
   using Sage.Messaging;
   using Sage.UserInteraction.InteropServices;
   using Sage.UserInteraction.TaskDialog;
+  using DorriVia.Configuration;
+  using DorriVia.IO;
+  using Sage.Platform.EventLogging;
 
   /// <summary>
   /// Static Utility class to allow checking of paths and error handling.

@@ -5,6 +5,7 @@ namespace Sage.IO
   using System.Text;
   using System.Windows.Forms;
   using Sage.UserInteraction.InteropServices;
+  using DorriVia.IO;
 
   /// <summary>
   /// More detailed information about the file path you need to check.

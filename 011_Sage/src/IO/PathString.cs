@@ -805,7 +805,7 @@ namespace Sage.IO
 
       // Must check for and account for \\server or https:\\
       // Since for a network share if VolumeSeparatorChar as ( : ) is returned it is not valid since the directory separator char is not included in the name
-      if ((slashPosition != -1) && (1 != slashPosition) && (path[slashPosition] == System.IO.Path.VolumeSeparatorChar))
+      if ((slashPosition != -1) && (1 != slashPosition) && (path[slashPosition] == System.IO.Path.VolumeSeparatorChar) && (path[slashPosition] != System.IO.Path.DirectorySeparatorChar))
       {
         // We have a volume char and not a path char
         return -1;

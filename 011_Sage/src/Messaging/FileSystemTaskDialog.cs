@@ -7,6 +7,7 @@ using Sage.UserInteraction.TaskDialog;
 using Sage.WinForms;
 using Sage.Configuration;  
 using System.IO;
+using DorriVia.IO;
 
 namespace Sage.Messaging
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using Sage.UserInteraction.TaskDialog;
+using DorriVia.Messaging;
 
 namespace Sage.Messaging {
 

@@ -3,6 +3,7 @@ using System.Text;
 using Sage.Diagnostics;
 using Sage.UserInteraction.InteropServices;
 using Sage.UserInteraction.TaskDialog;
+using DorriVia.Diagnostics;
 
 namespace Sage.Messaging
 {

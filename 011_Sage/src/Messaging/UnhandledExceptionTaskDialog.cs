@@ -2,6 +2,8 @@ using System;
 using Sage.Diagnostics;
 using Sage.UserInteraction.TaskDialog;
 using Sage.WebHelp;
+using DorriVia.Diagnostics;
+using DorriVia.Messaging.Exception;
 
 namespace Sage.Messaging
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using Sage.Configuration;
+using DorriVia.Configuration;
 
 namespace Sage.Preferences
 {

@@ -5,6 +5,10 @@ using System.Drawing;
 using System.Globalization;
 using System.Text.RegularExpressions;
 using Sage.Configuration;
+using DorriVia.Configuration;
+using DorriVia.Diagnostics;
+using DorriVia.Preferences;
+using Sage.Platform.EventLogging;
 
 namespace Sage.Preferences
 {

@@ -4,6 +4,8 @@ using System.IO;
 using System.Xml;
 using System.Xml.Schema;
 using Sage.Configuration;
+using DorriVia.Configuration;
+using Sage.Platform.EventLogging;
 
 namespace Sage.Preferences
 {
@@ -176,7 +178,7 @@ namespace Sage.Preferences
 		{
 			// Looks up a resource string whose key is the enum name. An enum value with no
 			// matching resource gives null.
-			return Estimating.Strings.ResourceManager.GetString(keyValue.ToString());
+			return DorriVia.Strings.ResourceManager.GetString(keyValue.ToString());
 		}
 
         /// <summary>

@@ -6,6 +6,7 @@ using System.Drawing;
 using System.Xml.Serialization;
 using Microsoft.Win32;
 using Sage.Configuration;
+using DorriVia.Configuration;
 
 #endregion
 

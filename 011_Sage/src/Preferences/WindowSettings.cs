@@ -2,6 +2,7 @@ using System.ComponentModel;
 using System.Globalization;
 using System.Windows.Forms;
 using System.Text.RegularExpressions;
+using DorriVia.Preferences;
 
 namespace Sage.Preferences
 {

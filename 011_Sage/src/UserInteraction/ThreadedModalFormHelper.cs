@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.Threading;
 using System.Windows.Forms;
+using Sage.Platform.EventLogging;
 
 namespace Sage.UserInteraction
 {

@@ -7,6 +7,7 @@ using System.Xml.Serialization;
 using Sage.Configuration;
 using DorriVia;
 using DorriVia.WebHelp;
+using Strings = DorriVia.Strings;
 
 namespace Sage.WebHelp
 {

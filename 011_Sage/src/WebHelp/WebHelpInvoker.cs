@@ -8,6 +8,8 @@ namespace Sage.WebHelp
 
   using Microsoft.Win32;
   using Sage.Messaging;
+  using DorriVia.Diagnostics;
+  using Sage.Platform.EventLogging;
 
   public static class WebHelpInvoker
   {

@@ -8,6 +8,7 @@ using System.Text;
 using Sage.Configuration;
 using Sage.IO;
 using Sage.Messaging;
+using DorriVia.IO;
 
 namespace Sage.WinForms
 {

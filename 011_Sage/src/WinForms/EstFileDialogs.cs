@@ -5,6 +5,7 @@ using Sage.Configuration;
 using DorriVia;
 using Sage.IO;
 using Sage.WebHelp;
+using Strings = DorriVia.Strings;
 
 namespace Sage.WinForms
 {
@@ -157,7 +158,7 @@ namespace Sage.WinForms
 				// before replacing a file.
 				dlg.SetOptions(OpenFileNameOptions.OverwritePrompt | OpenFileNameOptions.HideReadOnly | OpenFileNameOptions.PathMustExist);
 				dlg.SetParent(parent);
-				dlg.SetFilter(showAllFormats ? DefaultFileFilters.AllImage : DefaultFileFilters.Image);
+				dlg.SetFilter(showAllFormats ? DefaultFileFilters.AllImages : DefaultFileFilters.Bmp);
 				dlg.Title = Strings.SelectImageDlgTitle;
 
 				string defaultFolder = EstConfiguration.ExportsFolder;

@@ -195,12 +195,12 @@ namespace Sage.WinForms
 
                 // Check to make sure the paths are valid.
                 var options = Sage.IO.PathCheckOptions.Empty;
-                options.SetFlagValue(Sage.IO.PathCheckFlags.PathIsADirectory, true);
-                options.SetFlagValue(Sage.IO.PathCheckFlags.Notify, true);
+                options.SetFlagValue(DorriVia.IO.PathCheckFlags.PathIsADirectory, true);
+                options.SetFlagValue(DorriVia.IO.PathCheckFlags.Notify, true);
                 // TryAgain is set on the way in; the checker can clear it to signal that the user
                 // declined to choose again.
-                options.SetFlagValue(Sage.IO.PathCheckFlags.TryAgain, true);
-                options.SetFlagValue(Sage.IO.PathCheckFlags.BrowseFolderDialog, true);
+                options.SetFlagValue(DorriVia.IO.PathCheckFlags.TryAgain, true);
+                options.SetFlagValue(DorriVia.IO.PathCheckFlags.BrowseFolderDialog, true);
                 options.ParentWindow = parentWindow;
 
                 // The options are rebuilt on each pass because the checker can change the flags it
@@ -210,7 +210,7 @@ namespace Sage.WinForms
                     break;
                 }
 
-                if(!options.GetFlagValue(Sage.IO.PathCheckFlags.TryAgain))
+                if(!options.GetFlagValue(DorriVia.IO.PathCheckFlags.TryAgain))
                 {
                     // Abort tells a declined retry apart from a plain cancel, though Show returns
                     // false for both.
@@ -413,7 +413,7 @@ namespace Sage.WinForms
             // An empty initial folder falls back to the all-users folder.
             if(string.IsNullOrEmpty(InitialDirectory))
             {
-                InitialDirectory = Sage.Configuration.EstConfiguration.GetFolderPath(Sage.Configuration.EstSpecialFolder.AllUsers);
+                InitialDirectory = Sage.Configuration.EstConfiguration.GetFolderPath(DorriVia.Configuration.EstSpecialFolder.AllUsers);
             }
 
             // This check has no Notify flag, so an unusable initial folder is replaced without
@@ -422,14 +422,14 @@ namespace Sage.WinForms
             {
                 // Make sure the paths are valid.
                 var options = Sage.IO.PathCheckOptions.Empty;
-                options.SetFlagValue(Sage.IO.PathCheckFlags.PathIsADirectory, true);
+                options.SetFlagValue(DorriVia.IO.PathCheckFlags.PathIsADirectory, true);
                 options.ParentWindow = parentWindow;
 
                 // The fallback folder is not checked again; it is used even if it fails as well.
                 if(!Sage.IO.EstimatingPathChecker.CheckFolder(InitialDirectory, options))
                 {
                     // Reset the path to a valid value.
-                    InitialDirectory = Sage.Configuration.EstConfiguration.GetFolderPath(Sage.Configuration.EstSpecialFolder.AllUsers);
+                    InitialDirectory = Sage.Configuration.EstConfiguration.GetFolderPath(DorriVia.Configuration.EstSpecialFolder.AllUsers);
                 }
             }
         }

@@ -7,6 +7,7 @@ using Sage.Configuration;
 using Sage.IO;
 using Sage.UserInteraction.InteropServices;
 using Sage.UserInteraction.Shell;
+using DorriVia.IO;
 
 namespace Sage.WinForms
 {

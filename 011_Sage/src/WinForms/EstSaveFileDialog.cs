@@ -6,6 +6,7 @@ using Sage.IO;
 using Sage.Messaging;
 using Sage.UserInteraction.InteropServices;
 using Sage.UserInteraction.Shell;
+using DorriVia.IO;
 
 namespace Sage.WinForms
 {

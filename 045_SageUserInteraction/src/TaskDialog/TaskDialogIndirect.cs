@@ -276,7 +276,7 @@ namespace Sage.UserInteraction.TaskDialog
             // Vista or later with OperatingSystem mode the native dialog is shown. The version
             // check comes first, so OperatingSystem mode still falls back to the emulated dialog
             // on older systems rather than failing.
-            var forceEmulation = !WindowsVersionHelper.IsWindowsVistaOrGreater() || emulationMode == TaskDialogEmulationMode.Emulation;
+            var forceEmulation = !WindowsVersionHelper.IsWindowsVistaOrGreater() || emulationMode == TaskDialogEmulationMode.Emulate;
             return forceEmulation ? launcher.ShowEmulatedTaskDlg() : launcher.ShowNativeTaskDlg();                
         }
 

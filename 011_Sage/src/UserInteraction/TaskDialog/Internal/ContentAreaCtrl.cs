@@ -193,7 +193,7 @@ namespace Sage.UserInteraction.TaskDialog.Internal
 
             // The details take up vertical space only when Visible. Otherwise they are hidden and
             // the sections below move up.
-            if (TaskDialogSetup.DetailsHandler.CurrentExpandedInfoState == ExpandedInfoState.Visible)
+            if (TaskDialogSetup.DetailsHandler.CurrentExpandedInfoState == ExpandedInfoState.Showing)
             {
                 expandedInfoLabel.Location = pLoc;
                 pLoc.Offset(0, expandedInfoLabel.Height + VerticalStandardSpace);
@@ -418,7 +418,7 @@ namespace Sage.UserInteraction.TaskDialog.Internal
 
         private void TaskDialogDetailsFormHandler_ShowHideCompleted(Object sender, ShowHideEventArgs e)
         {
-            if (e.CurrentState == ExpandedInfoState.Visible)
+            if (e.CurrentState == ExpandedInfoState.Showing)
             {
                 expandedInfoLabel?.StartFade(FadeOption.FadeIn);
             }

@@ -112,8 +112,7 @@ namespace Sage.UserInteraction.TaskDialog.Internal
 
         private void AdjustMainFormHeight(int offset)
         {
-            // CurrentExpandedInfoState prior to the change is opposite of what one would expect.
-            if (CurrentExpandedInfoState == ExpandedInfoState.Hiding)
+            if (CurrentExpandedInfoState == ExpandedInfoState.Showing)
                 mainForm.Height += offset;
             else
                 mainForm.Height -= offset;

@@ -19,7 +19,7 @@ namespace Sage.UserInteraction.TaskDialog.Internal
         
         private BaseLabelProvider labelProvider;
 
-        private string text;
+        private string text = string.Empty;
 
         private IContainer components;
 

@@ -7,6 +7,7 @@ namespace Sage.UserInteraction.TaskDialog.Internal
     using System.Text;
     using Sage.Diagnostics;
     using Sage.PInvoke;
+    using Sage.Platform.EventLogging;
 
     /// <summary>
     /// Shows a task dialog through the system TaskDialogIndirect call, or through the WinTaskDialog
@@ -14,7 +15,7 @@ namespace Sage.UserInteraction.TaskDialog.Internal
     /// used: setup is null when the launcher was built from a config, and every show method tests
     /// that.
     /// </summary>
-    internal class TaskDialogLauncher
+    internal partial class TaskDialogLauncher
     {
         /// <summary>
         /// Static, so once one launcher finds the entry point missing, every later launcher in the

@@ -1,0 +1,141 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using DorriVia.IO;
+using Sage.IO;
+using Sage.Messaging;
+using Sage.UserInteraction.Progress;
+using Sage.UserInteraction.TaskDialog;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Sage.Tests
+{
+    /// <summary>
+    /// The emulated task dialogs and the progress dialog, shown under Xvfb and answered by a click.
+    /// </summary>
+    public class DialogTests
+    {
+        [Fact]
+        public void TaskDialogIndirect_ShowsEmulatedDialog_AndReturnsTheClickedButton()
+        {
+            AnswerWith("No");
+            TaskDialogResult result = TaskDialogIndirect.Show("Save the estimate?", "Estimating", TaskDialogCommonButtons.Yes | TaskDialogCommonButtons.No);
+            Assert.Equal(TaskDialogResult.IDNO, result);
+        }
+
+        [Fact]
+        public void TaskDialog_WithDetails_AppendsHintsAndReturnsCustomButtonId()
+        {
+            var setup = new TaskDialogSetup { MainInstructionText = "Import failed.", ContentText = "The file is locked.  ", ExpandedInformationText = "IOException" };
+            setup.Buttons.Add(new TaskDialogButton(100, "Retry later"));
+            AnswerWith("Retry later");
+            Assert.Equal(100, (int)TaskDialogIndirect.Show(setup));
+            Assert.Equal("The file is locked." + Environment.NewLine + Environment.NewLine + "Show detailed information", setup.ContentText);
+            Assert.Equal(TaskDialogSetup.ShowDetailsText, setup.CollapsedControlText);
+        }
+
+        [Fact]
+        public void TaskDialog_ShowDetails_GrowsTheDialogByTheDetailsText()
+        {
+            var setup = new TaskDialogSetup { MainInstructionText = "Import failed.", ExpandedInformationText = "line 1\nline 2\nline 3" };
+            int collapsed = 0, expanded = 0;
+            WhileShown(
+                form =>
+                {
+                    collapsed = form.Height;
+                    Control details = FindControl(form, TaskDialogSetup.ShowDetailsText).Parent.Controls[1];
+                    typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(details, new object[] { EventArgs.Empty });
+                },
+                form => expanded = form.Height,
+                form => FindButton(form, "Close").PerformClick());
+            Assert.Equal(TaskDialogResult.IDCLOSE, TaskDialogIndirect.Show(setup));
+            Assert.True(expanded > collapsed, $"{expanded} > {collapsed}");
+        }
+
+        [Fact]
+        public void FileSystemTaskDialog_DirectoryNotFound_AnsweredYes_CreatesDirectory()
+        {
+            string directory = Path.Combine(Path.GetTempPath(), "SageTests", Guid.NewGuid().ToString("N"));
+            var options = new PathCheckOptions();
+            options.SetFlagValue(PathCheckFlags.CanCreateDirectory, true);
+            AnswerWith("Yes");
+            Assert.Equal(TaskDialogResult.IDOK, FileSystemTaskDialog.ShowDirectoryNotFound(directory, options));
+            Assert.True(Directory.Exists(directory));
+        }
+
+        [Fact]
+        public void ThreadedProgressHelper_ShowsMarqueeDialog_UpdatesTextAndCloses()
+        {
+            var helper = new ThreadedProgressHelper();
+            helper.Show(new SageMarqueeProgressDlg(helper) { ProgressTitle = "Recalculating" });
+            Assert.True(WaitFor(() => helper.MainForm != null && helper.MainForm.Visible));
+            helper.SetProgressText("Item 3 of 10");
+            Assert.True(WaitFor(() => helper.MainForm?.ProgressText == "Item 3 of 10"));
+            helper.Close();
+            Assert.True(WaitFor(() => !helper.IsThreadRunning));
+        }
+
+        /// <summary>
+        /// Clicks the visible button with this text once the dialog shown next is up.
+        /// </summary>
+        private static void AnswerWith(string buttonText)
+        {
+            WhileShown(form => FindButton(form, buttonText).PerformClick());
+        }
+
+        /// <summary>
+        /// Runs the steps, half a second apart, on the dialog shown next.
+        /// </summary>
+        private static void WhileShown(params Action<Form>[] steps)
+        {
+            int step = 0;
+            var timer = new System.Windows.Forms.Timer { Interval = 500 };
+            timer.Tick += (sender, e) =>
+            {
+                if (Application.OpenForms.Count > 0)
+                {
+                    if (step == steps.Length - 1)
+                    {
+                        timer.Dispose();
+                    }
+
+                    steps[step++](Application.OpenForms[Application.OpenForms.Count - 1]);
+                }
+            };
+            timer.Start();
+        }
+
+        private static Button FindButton(Control parent, string text)
+        {
+            return FindControl(parent, text) as Button;
+        }
+
+        private static Control FindControl(Control parent, string text)
+        {
+            foreach (Control control in parent.Controls)
+            {
+                Control found = control.Visible && control.Text == text ? control : FindControl(control, text);
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+
+            return null;
+        }
+
+        private static bool WaitFor(Func<bool> condition)
+        {
+            for (int i = 0; i < 100 && !condition(); i++)
+            {
+                Thread.Sleep(100);
+            }
+
+            return condition();
+        }
+    }
+}
