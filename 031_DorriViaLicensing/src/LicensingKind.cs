@@ -1,4 +1,3 @@
-using Sage.CRE.Licensing;
 using DorriVia.Licensing.Internal;
 using System.ComponentModel;
 namespace DorriVia.Licensing

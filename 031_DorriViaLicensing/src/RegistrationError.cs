@@ -1,5 +1,3 @@
-using Sage.CRE.Licensing;
-
 namespace DorriVia.Licensing {
   /// <summary>Specifies the type of error that occurred when attempting to activate or deactivate the product.</summary>
   public enum RegistrationError {
@@ -35,6 +33,12 @@ namespace DorriVia.Licensing {
     /// <summary>The licensing file format does not support the specified registration option.</summary>
     FeatureNotSupported,
     /// <summary>The expiration date could not be read from the license or is not within proper range.</summary>
-    ExpirationFailed
+    ExpirationFailed,
+    /// <summary>The registration name is not valid.</summary>
+    RegistrationNameIsInvalid,
+    /// <summary>Running as the licensing user failed.</summary>
+    ImpersonationFailed,
+    /// <summary>The domain or user name is not valid.</summary>
+    DomainOrUserNameIsInvalid
   }
 }

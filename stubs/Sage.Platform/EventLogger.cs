@@ -55,6 +55,11 @@ namespace Sage.Platform.EventLogging
             WriteException(exception);
         }
 
+        public static void LogException(string source, Exception exception)
+        {
+            WriteMessage(source, exception.ToString(), EventLogMessageType.Error);
+        }
+
         public static void LogException(string source, Exception exception, string message)
         {
             WriteMessage(source, message + Environment.NewLine + exception, EventLogMessageType.Error);

@@ -7,6 +7,7 @@ using System.Xml.Serialization;
 using Sage.Configuration;
 using Sage.Database.Resources;
 using Sage.Diagnostics;
+using Sage.Platform.EventLogging;
 
 namespace Sage.Database.SqlClient
 {
