@@ -26,16 +26,12 @@ namespace DevExpress.Xpf.Bars
 
     public class ItemClickEventArgs : RoutedEventArgs
     {
-        public ItemClickEventArgs(BarItem item, BarItemLink link) { Item = item; Link = link; }
-        public BarItem Item { get; }
-        public BarItemLink Link { get; }
+        public BarItem Item { get; set; }
     }
 
     public delegate void ItemClickEventHandler(object sender, ItemClickEventArgs e);
 
     public class BarItemLinkCollection : ObservableCollection<object> { }
-
-    public class BarItemCollection : ObservableCollection<BarItem> { }
 
     [ContentProperty("Content")]
     public class BarItem : FrameworkContentElement, IControllerAction
@@ -47,9 +43,7 @@ namespace DevExpress.Xpf.Bars
         public object Content { get => GetValue(ContentProperty); set => SetValue(ContentProperty, value); }
         public bool IsVisible { get => (bool)GetValue(IsVisibleProperty); set => SetValue(IsVisibleProperty, value); }
         public ICommand Command { get => (ICommand)GetValue(CommandProperty); set => SetValue(CommandProperty, value); }
-        public object CommandParameter { get; set; }
         public object Hint { get; set; }
-        public System.Windows.Media.ImageSource Glyph { get; set; }
         public object ToolTip { get; set; }
 
         public event ItemClickEventHandler ItemClick;
@@ -61,10 +55,7 @@ namespace DevExpress.Xpf.Bars
         public void ExecuteActionOnLinkControls(Action<BarItemLinkControlBase> action) { }
     }
 
-    public class BarButtonItem : BarItem
-    {
-        protected override Type GetLinkType() => typeof(BarButtonItemLink);
-    }
+    public class BarButtonItem : BarItem { }
 
     public class BarCheckItem : BarButtonItem
     {
@@ -72,7 +63,6 @@ namespace DevExpress.Xpf.Bars
         public static readonly DependencyProperty IsCheckedProperty = DependencyProperty.Register("IsChecked", typeof(bool?), typeof(BarCheckItem), new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
         public bool? IsChecked { get => (bool?)GetValue(IsCheckedProperty); set => SetValue(IsCheckedProperty, value); }
         public int GroupIndex { get; set; } = -1;
-        protected override Type GetLinkType() => typeof(BarCheckItemLink);
     }
 
     public class BarStaticItem : BarItem { }
@@ -97,10 +87,8 @@ namespace DevExpress.Xpf.Bars
         public object PopupControl { get; set; }
     }
 
-    [ContentProperty("ItemLinks")]
     public class BarLinkContainerItem : BarItem
     {
-        public BarItemLinkCollection ItemLinks { get; } = new BarItemLinkCollection();
         public IEnumerable ItemLinksSource { get; set; }
         public DataTemplate ItemTemplate { get; set; }
     }
@@ -140,7 +128,7 @@ namespace DevExpress.Xpf.Bars
     public class BarSplitCheckItemLink : BarCheckItemLink { }
     public class BarSubItemLink : BarItemLink { }
 
-    public enum BorderState { Normal, Hover, Pressed, Checked, Customization, Disabled }
+    public enum BorderState { Normal, Hover, Pressed, Customization, Disabled }
 
     public class BarItemLayoutPanel : Panel
     {
@@ -178,7 +166,7 @@ namespace DevExpress.Xpf.Bars
         public BarSubItemLinkControl(BarSubItemLink link) : base(link) { }
     }
 
-    public enum BarContainerType { None, Top, Left, Right, Bottom, Floating, StatusBar }
+    public enum BarContainerType { None, Top }
 
     public class BarDockInfo : DependencyObject
     {
@@ -196,7 +184,6 @@ namespace DevExpress.Xpf.Bars
         public BarItemLinkCollection ItemLinks { get; } = new BarItemLinkCollection();
     }
 
-    [ContentProperty("Child")]
     public class BarManager : ContentControl
     {
         public static readonly DependencyProperty DXContextMenuProperty =
@@ -206,8 +193,7 @@ namespace DevExpress.Xpf.Bars
 
         public static bool CheckBarItemNames { get; set; } = true;
 
-        public object Child { get => Content; set => Content = value; }
-        public BarItemCollection Items { get; } = new BarItemCollection();
+        public ObservableCollection<BarItem> Items { get; } = new ObservableCollection<BarItem>();
         public ObservableCollection<Bar> Bars { get; } = new ObservableCollection<Bar>();
     }
 
@@ -224,9 +210,6 @@ namespace DevExpress.Xpf.Bars
         public BarItemLinkCollection Items { get; } = new BarItemLinkCollection();
         public BarItemLinkCollection ItemLinks => Items;
         public IEnumerable ItemLinksSource { get; set; }
-        public bool IsOpen { get; set; }
         public event CancelEventHandler Opening;
-        public void ShowPopup(UIElement control) => IsOpen = true;
-        public void ClosePopup() => IsOpen = false;
     }
 }

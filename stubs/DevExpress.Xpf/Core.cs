@@ -13,7 +13,7 @@ namespace DevExpress.Xpf.Core
 
     public class DXWindow : Window
     {
-        public enum ButtonParts { PART_Minimize, PART_Restore, PART_Maximize, PART_CloseButton }
+        public enum ButtonParts { PART_Minimize, PART_Maximize }
     }
 
     public interface ISplashScreen
@@ -58,39 +58,25 @@ namespace DevExpress.Xpf.Core
 
     public class TabControlSelectionChangedEventArgs : EventArgs
     {
-        public int NewSelectedIndex { get; set; }
-        public int OldSelectedIndex { get; set; }
         public object NewSelectedItem { get; set; }
-        public object OldSelectedItem { get; set; }
     }
 
     public delegate void TabControlSelectionChangedEventHandler(object sender, TabControlSelectionChangedEventArgs e);
 
     public class DXTabControl : ItemsControl
     {
-        public new event TabControlSelectionChangedEventHandler SelectionChanged;
-        public int SelectedIndex { get; set; }
-        public object SelectedItem { get; set; }
+        public event TabControlSelectionChangedEventHandler SelectionChanged;
     }
 
-    public class WaitIndicator : ContentControl
-    {
-        public bool DeferedVisibility { get; set; }
-    }
+    public class WaitIndicator : ContentControl { }
 
-    public class IndependentMouseEventArgs : EventArgs
-    {
-        public MouseEventArgs MouseEventArgs { get; set; }
-        public object OriginalSource { get; set; }
-        public Point GetPosition(IInputElement relativeTo) => MouseEventArgs?.GetPosition(relativeTo) ?? default(Point);
-    }
+    public class IndependentMouseEventArgs : EventArgs { }
 
     public static class DragManager
     {
         public static readonly DependencyProperty DropTargetFactoryProperty =
             DependencyProperty.RegisterAttached("DropTargetFactory", typeof(object), typeof(DragManager), new PropertyMetadata(null));
         public static void SetDropTargetFactory(DependencyObject element, object value) => element.SetValue(DropTargetFactoryProperty, value);
-        public static object GetDropTargetFactory(DependencyObject element) => element.GetValue(DropTargetFactoryProperty);
     }
 }
 

@@ -1,4 +1,4 @@
-// Stand-in for DevExpress v14.1 shared libraries: DevExpress.Data, .Data.Filtering, .Utils, .XtraPrinting, .Xpf.Data and DevExpress.Mvvm(.UI.Interactivity), as the Bridge's WPF parts use them.
+// Stand-in for DevExpress v14.1 shared libraries: DevExpress.Data, .Utils, .XtraGrid, DevExpress.Mvvm.Native (With) and DevExpress.Mvvm(.UI, .UI.Interactivity: behaviours, EventToCommand), as the Bridge's WPF parts use them.
 using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Input;
@@ -6,13 +6,13 @@ using System.Windows.Markup;
 
 namespace DevExpress.Utils
 {
-    public enum DefaultBoolean { True, False, Default }
+    public enum DefaultBoolean { True, False }
 }
 
 namespace DevExpress.Data
 {
     public enum ColumnSortOrder { None, Ascending, Descending }
-    public enum UnboundColumnType { Bound, Integer, Decimal, DateTime, String, Boolean, Object }
+    public enum UnboundColumnType { Bound, Boolean }
 }
 
 namespace DevExpress.Mvvm.UI.Interactivity
@@ -26,7 +26,6 @@ namespace DevExpress.Mvvm.UI.Interactivity
     {
         public T AssociatedObject { get; private set; }
         public void Attach(T associatedObject) { AssociatedObject = associatedObject; OnAttached(); }
-        public void Detach() { OnDetaching(); AssociatedObject = null; }
         protected virtual void OnAttached() { }
         protected virtual void OnDetaching() { }
     }
@@ -60,7 +59,7 @@ namespace DevExpress.Mvvm.UI
 
 namespace DevExpress.XtraGrid
 {
-    public enum ColumnSortMode { Default, Value, DisplayText, Custom }
+    public enum ColumnSortMode { Default, DisplayText }
 }
 
 namespace DevExpress.Mvvm.Native

@@ -39,18 +39,11 @@ namespace DevExpress.Xpf.Editors
 
     public delegate void OpenPopupEventHandler(object sender, OpenPopupEventArgs e);
 
-    public enum PopupCloseMode { Normal, Cancel }
-
-    public class ClosePopupEventArgs : RoutedEventArgs
-    {
-        public ClosePopupEventArgs(PopupCloseMode closeMode, object editValue) { CloseMode = closeMode; EditValue = editValue; }
-        public PopupCloseMode CloseMode { get; }
-        public object EditValue { get; set; }
-    }
+    public class ClosePopupEventArgs : RoutedEventArgs { }
 
     public delegate void ClosePopupEventHandler(object sender, ClosePopupEventArgs e);
 
-    public enum PopupFooterButtons { None, OkCancel, Close }
+    public enum PopupFooterButtons { None, OkCancel }
 
     public class BaseEdit : Control
     {
@@ -132,7 +125,6 @@ namespace DevExpress.Xpf.Editors
 
         public object ItemsSource { get => GetValue(ItemsSourceProperty); set => SetValue(ItemsSourceProperty, value); }
         public object SelectedItem { get => GetValue(SelectedItemProperty); set => SetValue(SelectedItemProperty, value); }
-        public int SelectedIndex { get; set; } = -1;
         public string DisplayMember { get; set; }
         public string ValueMember { get; set; }
         public System.Collections.ObjectModel.ObservableCollection<object> Items { get; } = new System.Collections.ObjectModel.ObservableCollection<object>();
@@ -148,10 +140,7 @@ namespace DevExpress.Xpf.Editors
 
     public class ComboBoxEdit : LookUpEditBase { }
 
-    public class DateEdit : PopupBaseEdit
-    {
-        public DateTime DateTime { get; set; }
-    }
+    public class DateEdit : PopupBaseEdit { }
 
     public class CheckEdit : BaseEdit
     {
@@ -164,7 +153,6 @@ namespace DevExpress.Xpf.Editors
 
     public class RangeBaseEdit : BaseEdit
     {
-        public double Minimum { get; set; }
         public double Maximum { get; set; } = 100;
         public double Value { get; set; }
     }
@@ -191,9 +179,10 @@ namespace DevExpress.Xpf.Editors.Settings
 
     public class LookUpEditSettingsBase : ButtonEditSettings
     {
-        public object ItemsSource { get; set; }
+        public static readonly DependencyProperty ItemsSourceProperty =
+            DependencyProperty.Register("ItemsSource", typeof(object), typeof(LookUpEditSettingsBase), new PropertyMetadata(null));
+        public object ItemsSource { get => GetValue(ItemsSourceProperty); set => SetValue(ItemsSourceProperty, value); }
         public string DisplayMember { get; set; }
-        public string ValueMember { get; set; }
     }
 
     public class ComboBoxEditSettings : LookUpEditSettingsBase { }

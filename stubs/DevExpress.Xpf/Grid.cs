@@ -18,25 +18,20 @@ using DevExpress.Xpf.Editors.Settings;
 
 namespace DevExpress.Xpf.Grid
 {
-    public enum MultiSelectMode { None, Row, MultipleRow, Cell }
-    public enum AutoGenerateColumnsMode { None, AddNew, KeepOld, RemoveOld }
-    public enum GridViewNavigationStyle { None, Row, Cell }
-    public enum ShowFilterPanelMode { Default, ShowAlways, Never }
-    public enum NewItemRowPosition { None, Top, Bottom }
-    public enum FixedStyle { None, Left, Right }
-    public enum GridMenuType { Column, GroupPanel, TotalSummary, RowCell, GroupSummary, FixedTotalSummary, Row }
-    public enum TableViewSelectMode { None, Row, Cell }
+    public enum MultiSelectMode { None, Row }
+    public enum AutoGenerateColumnsMode { None, AddNew }
+    public enum GridViewNavigationStyle { None, Row }
+    public enum ShowFilterPanelMode { Default, Never }
+    public enum NewItemRowPosition { None, Bottom }
+    public enum FixedStyle { None, Right }
+    public enum GridMenuType { Column, RowCell, Row }
+    public enum TableViewSelectMode { None, Row }
 
     public class ColumnBase : DXFrameworkContentElement
     {
-        public static readonly DependencyProperty HeaderProperty = DependencyProperty.Register("Header", typeof(object), typeof(ColumnBase), new PropertyMetadata(null));
-        public static readonly DependencyProperty WidthProperty = DependencyProperty.Register("Width", typeof(double), typeof(ColumnBase), new PropertyMetadata(double.NaN));
-        public static readonly DependencyProperty VisibleProperty = DependencyProperty.Register("Visible", typeof(bool), typeof(ColumnBase), new PropertyMetadata(true));
-
         public string FieldName { get; set; }
-        public object Header { get => GetValue(HeaderProperty); set => SetValue(HeaderProperty, value); }
-        public double Width { get => (double)GetValue(WidthProperty); set => SetValue(WidthProperty, value); }
-        public bool Visible { get => (bool)GetValue(VisibleProperty); set => SetValue(VisibleProperty, value); }
+        public object Header { get; set; }
+        public double Width { get; set; } = double.NaN;
         public int VisibleIndex { get; set; }
         public double ActualWidth { get; set; }
         public BindingBase Binding { get; set; }
@@ -51,7 +46,6 @@ namespace DevExpress.Xpf.Grid
         public bool ReadOnly { get; set; }
         public UnboundColumnType UnboundType { get; set; }
         public ColumnSortOrder SortOrder { get; set; }
-        public int SortIndex { get; set; } = -1;
         public DefaultBoolean AllowSorting { get; set; }
         public DefaultBoolean AllowResizing { get; set; }
         public DefaultBoolean AllowMoving { get; set; }
@@ -64,22 +58,13 @@ namespace DevExpress.Xpf.Grid
         public DataViewBase View { get; internal set; }
     }
 
-    public class GridColumn : ColumnBase
-    {
-        public int GroupIndex { get; set; } = -1;
-    }
+    public class GridColumn : ColumnBase { }
 
     public class TreeListColumn : ColumnBase { }
 
     public class GridColumnCollection : ObservableCollection<GridColumn>
     {
-        public GridColumn this[string fieldName] => GetColumnByFieldName(fieldName);
         public GridColumn GetColumnByFieldName(string fieldName) => this.FirstOrDefault(c => c.FieldName == fieldName);
-    }
-
-    public class TreeListColumnCollection : ObservableCollection<TreeListColumn>
-    {
-        public TreeListColumn this[string fieldName] => this.FirstOrDefault(c => c.FieldName == fieldName);
     }
 
     public class RowDataBase : DependencyObject
@@ -90,11 +75,8 @@ namespace DevExpress.Xpf.Grid
     public class RowData : RowDataBase
     {
         public object Row { get; set; }
-        public int RowHandleValue { get; set; }
         public RowHandle RowHandle { get; set; }
         public int Level { get; set; }
-        public bool IsSelected { get; set; }
-        public bool IsFocused { get; set; }
     }
 
     public class RowHandle
@@ -107,9 +89,6 @@ namespace DevExpress.Xpf.Grid
     {
         public object Data { get; set; }
         public RowData RowData { get; set; }
-        public ColumnBase Column { get; set; }
-        public object Value { get; set; }
-        public object Row => RowData?.Row;
     }
 
     public class GridColumnData : DependencyObject
@@ -117,16 +96,11 @@ namespace DevExpress.Xpf.Grid
         public ColumnBase Column { get; set; }
     }
 
-    public class GridSortInfo
-    {
-        public string FieldName { get; set; }
-        public System.ComponentModel.ListSortDirection SortOrder { get; set; }
-    }
+    public class GridSortInfo { }
 
     public class CustomColumnDisplayTextEventArgs : EventArgs
     {
         public ColumnBase Column { get; set; }
-        public int RowHandle { get; set; }
         public object Value { get; set; }
         public string DisplayText { get; set; }
     }
@@ -140,7 +114,6 @@ namespace DevExpress.Xpf.Grid
 
     public class SelectedItemChangedEventArgs : RoutedEventArgs
     {
-        public object OldItem { get; set; }
         public object NewItem { get; set; }
     }
 
@@ -224,7 +197,6 @@ namespace DevExpress.Xpf.Grid
         public static readonly DependencyProperty RowHandleProperty =
             DependencyProperty.RegisterAttached("RowHandle", typeof(RowHandle), typeof(DataViewBase), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.Inherits));
         public static RowHandle GetRowHandle(DependencyObject element) => (RowHandle)element.GetValue(RowHandleProperty);
-        public static void SetRowHandle(DependencyObject element, RowHandle value) => element.SetValue(RowHandleProperty, value);
         public void ScrollIntoView(int rowHandle) { }
         public Style RowStyle { get; set; }
         public bool ShowColumnHeaders { get; set; } = true;
@@ -271,8 +243,6 @@ namespace DevExpress.Xpf.Grid
         public TableViewHitInfo CalcHitInfo(DependencyObject d) => new TableViewHitInfo();
         public IList<GridCell> GetSelectedCells() => new List<GridCell>();
         public void SelectCell(int rowHandle, GridColumn column) { }
-
-        public void BestFitColumns() { }
     }
 
     public class DataControlBase : Control
@@ -282,14 +252,10 @@ namespace DevExpress.Xpf.Grid
 
         public static readonly DependencyProperty ItemsSourceProperty =
             DependencyProperty.Register("ItemsSource", typeof(object), typeof(DataControlBase), new PropertyMetadata(null));
-        public static readonly DependencyProperty SelectedItemProperty =
-            DependencyProperty.Register("SelectedItem", typeof(object), typeof(DataControlBase), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
-        public static readonly DependencyProperty CurrentItemProperty =
-            DependencyProperty.Register("CurrentItem", typeof(object), typeof(DataControlBase), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
 
         public object ItemsSource { get => GetValue(ItemsSourceProperty); set => SetValue(ItemsSourceProperty, value); }
-        public object SelectedItem { get => GetValue(SelectedItemProperty); set => SetValue(SelectedItemProperty, value); }
-        public object CurrentItem { get => GetValue(CurrentItemProperty); set => SetValue(CurrentItemProperty, value); }
+        public object SelectedItem { get; set; }
+        public object CurrentItem { get; set; }
         public IList SelectedItems { get; set; } = new ObservableCollection<object>();
         public ColumnBase CurrentColumn { get; set; }
         public MultiSelectMode SelectionMode { get; set; }
@@ -299,36 +265,36 @@ namespace DevExpress.Xpf.Grid
         public event ItemsSourceChangedEventHandler ItemsSourceChanged;
         public event CurrentItemChangedEventHandler CurrentItemChanged;
 
-        public void BeginSelection() { }
-        public void EndSelection() { }
-        public void SelectAll() { }
         public void UnselectAll() => SelectedItems.Clear();
         public void SelectItem(int rowHandle) { }
-        public void UnselectItem(int rowHandle) { }
         public int[] GetSelectedRowHandles() => new int[0];
         public void RefreshData() { }
-        public object GetRow(int rowHandle) => null;
-        public object GetCellValue(int rowHandle, string fieldName) => null;
-        public object GetCellValue(int rowHandle, ColumnBase column) => GetCellValue(rowHandle, column?.FieldName);
-        public void SetCellValue(int rowHandle, string fieldName, object value) { }
-        public void SetCellValue(int rowHandle, ColumnBase column, object value) => SetCellValue(rowHandle, column?.FieldName, value);
-        public object GetFocusedRow() => null;
-        public object GetFocusedRowCellValue(string fieldName) => null;
-        public object GetFocusedRowCellValue(ColumnBase column) => GetFocusedRowCellValue(column?.FieldName);
-        public int GetRowHandleByVisibleIndex(int visibleIndex) => visibleIndex;
-        public bool IsValidRowHandle(int rowHandle) => rowHandle != InvalidRowHandle;
         public void RefreshRow(int rowHandle) { }
+
+        // Row handles are the rows' indexes in ItemsSource (no grouping or sorting here).
+        public object GetRow(int rowHandle) => IsValidRowHandle(rowHandle) ? ((IList)ItemsSource)[rowHandle] : null;
+        public bool IsValidRowHandle(int rowHandle) => ItemsSource is IList list && rowHandle >= 0 && rowHandle < list.Count;
         public bool IsGroupRowHandle(int rowHandle) => rowHandle < 0 && rowHandle != InvalidRowHandle;
-        public int GetRowHandleByListIndex(int listIndex) => listIndex;
-        public int GetListIndexByRowHandle(int rowHandle) => rowHandle;
+        public int GetRowHandleByVisibleIndex(int visibleIndex) => visibleIndex;
+        public object GetCellValue(int rowHandle, string fieldName) => Field(GetRow(rowHandle), fieldName)?.GetValue(GetRow(rowHandle));
+        public object GetCellValue(int rowHandle, ColumnBase column) => GetCellValue(rowHandle, column?.FieldName);
+        public void SetCellValue(int rowHandle, string fieldName, object value) => Field(GetRow(rowHandle), fieldName)?.SetValue(GetRow(rowHandle), value);
+        public void SetCellValue(int rowHandle, ColumnBase column, object value) => SetCellValue(rowHandle, column?.FieldName, value);
+        public object GetFocusedRow() => GetRow(FocusedRowHandle);
+        public object GetFocusedRowCellValue(ColumnBase column) => GetCellValue(FocusedRowHandle, column);
+
+        private int FocusedRowHandle => (this as GridControl)?.View?.FocusedRowHandle ?? (this as TreeListControl)?.View?.FocusedRowHandle ?? InvalidRowHandle;
+        private static System.ComponentModel.PropertyDescriptor Field(object row, string fieldName) =>
+            row == null || fieldName == null ? null : System.ComponentModel.TypeDescriptor.GetProperties(row)[fieldName];
     }
 
     [ContentProperty("Columns")]
     public class GridControl : DataControlBase
     {
         public const int NewItemRowHandle = -2147483646;
+        private DataViewBase view;
         public GridColumnCollection Columns { get; } = new GridColumnCollection();
-        public DataViewBase View { get; set; }
+        public DataViewBase View { get => view; set { view = value; if (value != null) value.DataControl = this; } }
         public event GridSelectionChangedEventHandler SelectionChanged;
         public event RoutedEventHandler EndSorting;
         public ObservableCollection<GridSortInfo> SortInfo { get; } = new ObservableCollection<GridSortInfo>();
@@ -337,8 +303,9 @@ namespace DevExpress.Xpf.Grid
     [ContentProperty("Columns")]
     public class TreeListControl : DataControlBase
     {
-        public TreeListColumnCollection Columns { get; } = new TreeListColumnCollection();
-        public TreeListView View { get; set; }
+        private TreeListView view;
+        public ObservableCollection<TreeListColumn> Columns { get; } = new ObservableCollection<TreeListColumn>();
+        public TreeListView View { get => view; set { view = value; if (value != null) value.DataControl = this; } }
         public event TreeListSelectionChangedEventHandler SelectionChanged;
         public TreeListNode[] GetSelectedNodes() => new TreeListNode[0];
     }
@@ -346,7 +313,6 @@ namespace DevExpress.Xpf.Grid
     public class TreeListNode
     {
         public TreeListNode() { Nodes = new TreeListNodeCollection(this); }
-        public TreeListNode(object content) : this() { Content = content; }
         public object Content { get; set; }
         public bool IsExpanded { get; set; }
         public bool? IsChecked { get; set; }
@@ -381,7 +347,6 @@ namespace DevExpress.Xpf.Grid
         public event TreeListNodeEventHandler NodeCheckStateChanged;
         public event TreeList.TreeListNodeFilterEventHandler CustomNodeFilter;
         public event RowDoubleClickEventHandler RowDoubleClick;
-        public event CellValueChangedEventHandler CellValueChanged;
 
         public TreeListNode GetNodeByRowHandle(int rowHandle) => null;
         public TreeListNode GetNodeByKeyValue(object keyValue) => null;
@@ -412,7 +377,7 @@ namespace DevExpress.Xpf.Grid
         public bool InRowCell { get; set; }
     }
 
-    public enum TableViewHitTest { None, Row, RowCell, ColumnHeader, ColumnHeaderFilterButton, TopHeaders, ScrollBar }
+    public enum TableViewHitTest { None, ColumnHeader, ColumnHeaderFilterButton, TopHeaders, ScrollBar }
 
     public class TableViewHitInfo : GridViewHitInfoBase
     {
@@ -424,16 +389,11 @@ namespace DevExpress.Xpf.Grid
     // Event arguments and handlers.
     public class ItemsSourceChangedEventArgs : RoutedEventArgs
     {
-        public object OldItemsSource { get; set; }
         public object NewItemsSource { get; set; }
     }
     public delegate void ItemsSourceChangedEventHandler(object sender, ItemsSourceChangedEventArgs e);
 
-    public class CurrentItemChangedEventArgs : RoutedEventArgs
-    {
-        public object OldItem { get; set; }
-        public object NewItem { get; set; }
-    }
+    public class CurrentItemChangedEventArgs : RoutedEventArgs { }
     public delegate void CurrentItemChangedEventHandler(object sender, CurrentItemChangedEventArgs e);
 
     public class GridSelectionChangedEventArgs : RoutedEventArgs { }
@@ -459,7 +419,6 @@ namespace DevExpress.Xpf.Grid
     public class ColumnHeaderClickEventArgs : RoutedEventArgs
     {
         public ColumnBase Column { get; set; }
-        public bool AllowSorting { get; set; }
     }
     public delegate void ColumnHeaderClickEventHandler(object sender, ColumnHeaderClickEventArgs e);
 
@@ -474,7 +433,6 @@ namespace DevExpress.Xpf.Grid
     public class ShowingEditorEventArgs : RowEventArgs
     {
         public ColumnBase Column { get; set; }
-        public object Value { get; set; }
         public bool Cancel { get; set; }
     }
     public delegate void ShowingEditorEventHandler(object sender, ShowingEditorEventArgs e);
@@ -483,24 +441,20 @@ namespace DevExpress.Xpf.Grid
     {
         public object Value { get; set; }
         public ColumnBase Column { get; set; }
-        public BaseEdit Editor { get; set; }
     }
     public delegate void EditorEventHandler(object sender, EditorEventArgs e);
 
-    public enum ExceptionMode { DisplayError, ThrowException, NoAction, Ignore }
+    public enum ExceptionMode { DisplayError, NoAction }
 
     public class InvalidRowExceptionEventArgs : RowEventArgs
     {
-        public Exception Exception { get; set; }
         public ExceptionMode ExceptionMode { get; set; }
-        public string ErrorText { get; set; }
     }
     public delegate void InvalidRowExceptionEventHandler(object sender, InvalidRowExceptionEventArgs e);
 
     public class FocusedRowChangedEventArgs : RoutedEventArgs
     {
         public object NewRow { get; set; }
-        public object OldRow { get; set; }
     }
     public delegate void FocusedRowChangedEventHandler(object sender, FocusedRowChangedEventArgs e);
 
@@ -531,7 +485,6 @@ namespace DevExpress.Xpf.Grid
     public class TreeListNodeEventArgs : RoutedEventArgs
     {
         public TreeListNode Node { get; set; }
-        public object Row => Node?.Content;
     }
     public delegate void TreeListNodeEventHandler(object sender, TreeListNodeEventArgs e);
 
@@ -543,7 +496,6 @@ namespace DevExpress.Xpf.Grid
         public static readonly DependencyProperty DragDropManagerProperty =
             DependencyProperty.RegisterAttached("DragDropManager", typeof(DragDropManagerBase), typeof(DragDropManagerBase), new PropertyMetadata(null));
         public static void SetDragDropManager(DependencyObject element, DragDropManagerBase value) => element.SetValue(DragDropManagerProperty, value);
-        public static DragDropManagerBase GetDragDropManager(DependencyObject element) => (DragDropManagerBase)element.GetValue(DragDropManagerProperty);
 
         public bool AllowDrop { get; set; }
         public bool AllowDrag { get; set; }
@@ -568,15 +520,12 @@ namespace DevExpress.Xpf.Grid
 
     public class TreeListDragDropManager : DragDropManagerBase { }
 
-    public enum DropTargetType { None, DataArea, InsertRowsBefore, InsertRowsAfter, InsertRowsIntoNode, InsertRowsIntoGroup }
+    public enum DropTargetType { None, DataArea, InsertRowsBefore, InsertRowsAfter, InsertRowsIntoGroup }
 }
 
 namespace DevExpress.Xpf.Grid.TreeList
 {
-    public class TreeListNodeAllowEventArgs : TreeListNodeEventArgs
-    {
-        public bool Allow { get; set; } = true;
-    }
+    public class TreeListNodeAllowEventArgs : TreeListNodeEventArgs { }
     public delegate void TreeListNodeAllowEventHandler(object sender, TreeListNodeAllowEventArgs e);
 
     public class TreeListNodeFilterEventArgs : TreeListNodeEventArgs
@@ -585,11 +534,13 @@ namespace DevExpress.Xpf.Grid.TreeList
     }
     public delegate void TreeListNodeFilterEventHandler(object sender, TreeListNodeFilterEventArgs e);
 
-    public enum TreeListViewHitTest { None, Row, RowCell, NodeImage, ExpandButton }
+    public class TreeListSelectionStrategyRow : Native.SelectionStrategyBase
+    {
+        public TreeListSelectionStrategyRow(TreeListView view) : base(view) { }
+    }
 
     public class TreeListViewHitInfo : GridViewHitInfoBase
     {
-        public TreeListViewHitTest HitTest { get; set; }
         public bool InNodeImage { get; set; }
         public bool InNodeExpandButton { get; set; }
     }
@@ -622,21 +573,18 @@ namespace DevExpress.Xpf.Grid.DragDrop
 
     public class GridStartDragEventArgs : StartDragEventArgs
     {
-        public IList DraggedRows { get; set; }
         public DragDropManagerBase Manager { get; set; }
         public TableViewHitInfo HitInfo { get; set; }
     }
 
     public class TreeListStartDragEventArgs : StartDragEventArgs
     {
-        public IList DraggedRows { get; set; }
         public DragDropManagerBase Manager { get; set; }
         public TreeList.TreeListViewHitInfo HitInfo { get; set; }
     }
 
     public class TreeListDragOverEventArgs : RoutedEventArgs
     {
-        public DragDropManagerBase SourceManager { get; set; }
         public bool AllowDrop { get; set; }
     }
 }
@@ -647,13 +595,5 @@ namespace DevExpress.Xpf.Grid.LookUp
     {
         public bool AutoPopulateColumns { get; set; } = true;
         public ControlTemplate PopupContentTemplate { get; set; }
-    }
-}
-
-namespace DevExpress.Xpf.Grid.TreeList
-{
-    public class TreeListSelectionStrategyRow : Native.SelectionStrategyBase
-    {
-        public TreeListSelectionStrategyRow(TreeListView view) : base(view) { }
     }
 }

@@ -7,7 +7,7 @@ using System.Windows.Markup;
 
 namespace DevExpress.Xpf.LayoutControl
 {
-    public enum LayoutGroupView { Group, GroupBox, Tabs }
+    public enum LayoutGroupView { Group, GroupBox }
 
     public class LayoutGroup : StackPanel
     {
@@ -17,7 +17,6 @@ namespace DevExpress.Xpf.LayoutControl
         public bool IsCollapsible { get; set; }
         public bool IsCollapsed { get; set; }
         public event EventHandler Expanded;
-        public event EventHandler Collapsed;
     }
 
     public class LayoutControl : LayoutGroup
@@ -117,7 +116,7 @@ namespace DevExpress.Xpf.Docking
 
 namespace DevExpress.Xpf.Docking.Base
 {
-    public enum DockOperation { Dock, Float, AutoHide, Close, Restore, Move }
+    public enum DockOperation { Dock, Float, AutoHide }
 
     public class DockOperationCompletedEventArgs : RoutedEventArgs
     {

@@ -37,18 +37,16 @@ namespace DevExpress.Xpf.Ribbon
     public class RibbonPopupMenuShowingEventArgs : RoutedEventArgs
     {
         public PopupMenu Menu { get; set; }
-        public bool Cancel { get; set; }
     }
     public delegate void RibbonPopupMenuShowingEventHandler(object sender, RibbonPopupMenuShowingEventArgs e);
 
     public class ToolbarCustomizationMenuShowingEventArgs : RoutedEventArgs
     {
         public PopupMenu Menu { get; set; }
-        public bool Cancel { get; set; }
     }
     public delegate void ToolbarCustomizationMenuShowingEventHandler(object sender, ToolbarCustomizationMenuShowingEventArgs e);
 
-    public enum RibbonQuickAccessToolbarShowMode { Default, AboveRibbon, BelowRibbon, Hide }
+    public enum RibbonQuickAccessToolbarShowMode { AboveRibbon, BelowRibbon }
 
     [ContentProperty("Categories")]
     public class RibbonControl : Control
