@@ -7,13 +7,13 @@ namespace Sage.Wpf
 {
     /// <summary>
     /// Window that knows how to configure it's size, position and current state
-    /// via <see cref="ConfigurableWindowSettings"/>.
+    /// via <see cref="IConfigurableWindowSettings"/>.
     /// </summary>
     public abstract class ConfigurableRibbonWindow : RibbonWindow
     {
-        readonly ConfigurableWindowSettings settings;
+        readonly IConfigurableWindowSettings settings;
 
-        protected ConfigurableRibbonWindow(ConfigurableWindowSettings settings)
+        protected ConfigurableRibbonWindow(IConfigurableWindowSettings settings)
         {
             this.settings = settings ?? throw new ArgumentNullException("settings");
             this.settings.SetClosingDelegate(this);

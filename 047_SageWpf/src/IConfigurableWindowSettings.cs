@@ -31,4 +31,9 @@ public interface IConfigurableWindowSettings {
     /// Gets or sets the state in which the window appears.
     /// </summary>
     WindowState WindowState { get; set; }
+
+    /// <summary>
+    /// Has the settings saved when the given window closes.
+    /// </summary>
+    void SetClosingDelegate(Window window);
 }

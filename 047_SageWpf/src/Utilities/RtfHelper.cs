@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Forms;
-using Sage.Utility;
+using Sage;
 
 namespace Sage.Wpf.Utilities
 {

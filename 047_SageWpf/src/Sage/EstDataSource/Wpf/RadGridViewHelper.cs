@@ -11,10 +11,12 @@ using System.Windows.Input;
 using System.Windows.Media;
 using Sage.Linq;
 using Sage.Wpf;
+using Sage.Platform.EventLogging;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 using Telerik.Windows.Controls.GridView.SearchPanel;
 using Telerik.Windows.Data;
+using GridViewColumn = Telerik.Windows.Controls.GridViewColumn;
 
 namespace Sage.EstDataSource.Wpf
 {

@@ -8,14 +8,13 @@ using System.Windows;
 using System.Xml;
 using System.Xml.Serialization;
 using Sage.Configuration;
-using Sage.Data.TransactionLogging;
 using Sage.Linq;
-using Sage.Linq.MetaData;
 using Sage.Wpf.Utilities;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 using Telerik.Windows.Controls.GridView.SearchPanel;
 using Telerik.Windows.Data;
+using Sage.Platform.EventLogging;
 using SortingState = Telerik.Windows.Controls.SortingState;
 
 namespace Sage.EstDataSource.Wpf {
