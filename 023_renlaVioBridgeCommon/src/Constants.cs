@@ -74,6 +74,13 @@ namespace renlaVio.Bridge.Common
         public static string TkoDescriptionVariableName = "#Description#";
         public static string EmptyMappingColor = "#BEBEBE";
         public static string SageSQLEstimateSystemId = "SAGESQL";
+        /// <summary>
+        /// Item variables that follow the description or the quantity column when those are the
+        /// estimate's default columns.
+        /// </summary>
+        public static string SheetVariableName = "Sheet";
+        public static string TakeoffNameVariableName = "TakeoffName";
+        public static string QuantityUadjVariableName = "QuantityUadj";
 
         /// <summary>
         /// Seconds here, milliseconds in the next value: 2 s against 5000 ms.

@@ -15,7 +15,7 @@ namespace renlaVio.Bridge.Core
         /// <summary>
         /// Fills estimate item variables in up to five passes: values typed by hand or cached for
         /// reuse, the current column links, item table column links, matching assignment history,
-        /// and finally history drop information when the resource type is Division.
+        /// and finally history drop information when the resource type is Assembly.
         /// errorMessageCollection is always assigned, even on early return, and gathers one "Name -
         /// message" entry per value the estimate refused, plus Messages.W077 where a later pass
         /// truncated a value.
@@ -55,7 +55,7 @@ namespace renlaVio.Bridge.Core
                             // assumes every ToVariableName of a new variable has a matching column
                             // in Columns.
                             if (variableAssignment.IsNew == true &&
-                                Columns.FirstOrDefault(item => item.FieldName == variableAssignment.ToVariableName).KnownFieldType != ItemVariableKnownFieldType.AssignedResource)
+                                Columns.FirstOrDefault(item => item.FieldName == variableAssignment.ToVariableName).KnownFieldType != ItemVariableKnownFieldType.Item)
                             {
                                 string fillColumnValue = string.Empty;
                                 bool variableExists = false;
@@ -253,7 +253,7 @@ namespace renlaVio.Bridge.Core
                                     if (column != null)
                                     {
                                         var columnInfo = Columns.FirstOrDefault(item => item.FieldName == column.FieldName);
-                                        if (columnInfo != null && columnInfo.KnownFieldType == ItemVariableKnownFieldType.SubdivisionId)
+                                        if (columnInfo != null && columnInfo.KnownFieldType == ItemVariableKnownFieldType.Description)
                                         {
                                             if (variableAssignmentDropInfo.AppendVariableValue)
                                             {
@@ -319,7 +319,7 @@ namespace renlaVio.Bridge.Core
                                             // columnInfo is dereferenced without a null check.
                                             // This relies on the earlier FieldName lookup having
                                             // found the column.
-                                            if (columnInfo.KnownFieldType == ItemVariableKnownFieldType.SubdivisionId)
+                                            if (columnInfo.KnownFieldType == ItemVariableKnownFieldType.Description)
                                             {
                                                 if (variableAssignmentDropInfo.AppendVariableValue)
                                                 {
@@ -381,7 +381,7 @@ namespace renlaVio.Bridge.Core
                                     if (column != null)
                                     {
                                         var columnInfo = Columns.FirstOrDefault(item => item.FieldName == column.FieldName);
-                                        if (columnInfo != null && columnInfo.KnownFieldType == ItemVariableKnownFieldType.SubdivisionId)
+                                        if (columnInfo != null && columnInfo.KnownFieldType == ItemVariableKnownFieldType.Description)
                                         {
                                             if (variableAssignmentDropInfo.AppendVariableValue)
                                             {
@@ -427,7 +427,7 @@ namespace renlaVio.Bridge.Core
                                             variableAssignment.TakeoffObjectType = primaryTakeoffObject.TkoTypeId;
                                             variableAssignment.MappedToPrimaryMeasurement = true;
                                             variableAssignment.MappedToSecondaryMeasurement = false;
-                                            if (columnInfo.KnownFieldType == ItemVariableKnownFieldType.SubdivisionId)
+                                            if (columnInfo.KnownFieldType == ItemVariableKnownFieldType.Description)
                                             {
                                                 if (variableAssignmentDropInfo.AppendVariableValue)
                                                 {
@@ -455,7 +455,7 @@ namespace renlaVio.Bridge.Core
                 }
                 #endregion
                 #region Assignment History Mappings.
-                // Callers can skip the history pass. The Division passes below still run.
+                // Callers can skip the history pass. The Assembly passes below still run.
                 if (ignoreAssignmentHistoryMapping == false)
                 {
                     //redo all tko resolution for pasted items.
@@ -468,7 +468,7 @@ namespace renlaVio.Bridge.Core
                                                     .SelectMany(assignment => assignment.EstItemList,
                                                                 (assignment, estimatingItem) => new { assignment, estimatingItem })
                                                     .Where(a => a.estimatingItem.EstItemId == assignmentEstItem.EstItemId &&
-                                                                a.estimatingItem.TwinId == assignmentEstItem.TwinEstItemId &&
+                                                                a.estimatingItem.TwinEstItemId == assignmentEstItem.TwinEstItemId &&
                                                                 a.estimatingItem.DivisionId == assignmentEstItem.DivisionId &&
                                                                 a.estimatingItem.EstUnitId == assignmentEstItem.EstUnitId)
                                                     .Select(a => a.assignment)
@@ -627,7 +627,7 @@ namespace renlaVio.Bridge.Core
                                 if (matchVariableAssignment == null == false && _fillColumnTkoDropCache.Exists(matchVariableAssignment.ToVariableName) == false)
                                 {
                                     //ignore this value column if header item is using the tko value
-                                    if (!(_currentResourceType == ResourceType.Division && assignment.ItemHeaderDropInfo.Any(h => h.ToVariableName == variableAssignment.ToVariableName && h.MappedToPrimaryMeasurement)))
+                                    if (!(_currentResourceType == ResourceType.Assembly && assignment.ItemHeaderDropInfo.Any(h => h.ToVariableName == variableAssignment.ToVariableName && h.MappedToPrimaryMeasurement)))
                                     {
                                         // Columns the user cleared stay cleared, and for item
                                         // table lines so do cleared "<table>-<column>" keys.
@@ -746,7 +746,7 @@ namespace renlaVio.Bridge.Core
                                                     bool valueSet = false;
                                                     if (column != null)
                                                     {
-                                                        if (columnInfo != null && columnInfo.KnownFieldType == ItemVariableKnownFieldType.SubdivisionId)
+                                                        if (columnInfo != null && columnInfo.KnownFieldType == ItemVariableKnownFieldType.Description)
                                                         {
                                                             if (matchVariableAssignment.AppendVariableValue)
                                                             {
@@ -788,7 +788,7 @@ namespace renlaVio.Bridge.Core
                                                             variableAssignment.ErrorMessage = errorMessage;
                                                         }
                                                         variableAssignment.VariableValue = oldValue != null ? oldValue : string.Empty;
-                                                        // HasError excludes this variable from both Division
+                                                        // HasError excludes this variable from both Assembly
                                                         // passes below. ReEvaluateLink is set so a later
                                                         // call can try again.
                                                         variableAssignment.HasError = true;
@@ -816,7 +816,7 @@ namespace renlaVio.Bridge.Core
                                                         variableAssignment.TakeoffObjectType = matchVariableAssignment.TakeoffObjectType;
                                                         variableAssignment.MappedToPrimaryMeasurement = matchVariableAssignment.MappedToPrimaryMeasurement;
                                                         variableAssignment.MappedToSecondaryMeasurement = matchVariableAssignment.MappedToSecondaryMeasurement;
-                                                        if (columnInfo.KnownFieldType == ItemVariableKnownFieldType.SubdivisionId)
+                                                        if (columnInfo.KnownFieldType == ItemVariableKnownFieldType.Description)
                                                         {
                                                             if (matchVariableAssignment.AppendVariableValue)
                                                             {
@@ -845,10 +845,10 @@ namespace renlaVio.Bridge.Core
                 }
                 #endregion
 
-                // Division resources also take values from item table header drop information in
+                // Assembly resources also take values from item table header drop information in
                 // history. This is the first history entry matching the primary object's type and
                 // system.
-                if (_currentResourceType == ResourceType.Division)
+                if (_currentResourceType == ResourceType.Assembly)
                 {
                     var assignmentVariablesToMapFromAssignmentHistory = assignmentEstItem.VariableAssignmentList.Where(variableAssignment => variableAssignment.MapIndicationColor == null).ToList();
                     if (assignmentEstItem.IsItemTableLineItem && string.IsNullOrEmpty(assignmentEstItem.ItemTableName) == false)
@@ -868,7 +868,7 @@ namespace renlaVio.Bridge.Core
                                 {
                                     // The last drop entry for a header name wins when history
                                     // holds several.
-                                    var matchVariableAssignment = assignment.ItemTableHeaderDropInfo.LastOrDefault(a => a.ItemTableHeaderName == variableAssignment.ToVariableName);
+                                    var matchVariableAssignment = assignment.ItemTableHeaderDropInfo.LastOrDefault(a => a.ToVariableName == variableAssignment.ToVariableName);
                                     if (matchVariableAssignment != null)
                                     {
                                         primaryTakeoffObject = primaryTakeoffObjectList.Where(takeoffObject => takeoffObject?.GetVariable(matchVariableAssignment.FromVariableName) != null).FirstOrDefault();
@@ -884,10 +884,10 @@ namespace renlaVio.Bridge.Core
                                             var column = Columns.FirstOrDefault(item => item.Title == variableAssignment.ToVariableName);
                                             // Assigned resource columns are never filled from
                                             // takeoff values.
-                                            if (column != null && column.KnownFieldType != ItemVariableKnownFieldType.AssignedResource)
+                                            if (column != null && column.KnownFieldType != ItemVariableKnownFieldType.Item)
                                             {
                                                 var columnInfo = Columns.FirstOrDefault(item => item.FieldName == column.FieldName);
-                                                if (columnInfo != null && columnInfo.KnownFieldType == ItemVariableKnownFieldType.SubdivisionId)
+                                                if (columnInfo != null && columnInfo.KnownFieldType == ItemVariableKnownFieldType.Description)
                                                 {
                                                     if (matchVariableAssignment.AppendVariableValue)
                                                     {
@@ -930,7 +930,7 @@ namespace renlaVio.Bridge.Core
                                                     variableAssignment.TakeoffObjectType = primaryTakeoffObject.TkoTypeId;
                                                     variableAssignment.MappedToPrimaryMeasurement = true;
                                                     variableAssignment.MappedToSecondaryMeasurement = false;
-                                                    if (columnInfo.KnownFieldType == ItemVariableKnownFieldType.SubdivisionId)
+                                                    if (columnInfo.KnownFieldType == ItemVariableKnownFieldType.Description)
                                                     {
                                                         if (matchVariableAssignment.AppendVariableValue)
                                                         {
@@ -960,9 +960,9 @@ namespace renlaVio.Bridge.Core
                     }
                 }
 
-                // This final Division pass uses the first history entry that has any header or
+                // This final Assembly pass uses the first history entry that has any header or
                 // item table header drop info, without matching takeoff type or system.
-                if (_currentResourceType == ResourceType.Division )
+                if (_currentResourceType == ResourceType.Assembly )
                 {
                     var assignmentVariablesToMapFromAssignmentHistory =
                      assignmentEstItem.VariableAssignmentList
@@ -988,7 +988,7 @@ namespace renlaVio.Bridge.Core
                                 var columnInfo = Columns.FirstOrDefault(item => item.Title == variableAssignment.ToVariableName);
                                 // column is dereferenced directly, so every editable variable name
                                 // must match a column FieldName.
-                                if (column.KnownFieldType != ItemVariableKnownFieldType.AssignedResource)
+                                if (column.KnownFieldType != ItemVariableKnownFieldType.Item)
                                 {
                                     var matchVariableAssignment =
                                         itemTableHeader.ItemHeaderDropInfo.LastOrDefault(
@@ -1086,7 +1086,7 @@ namespace renlaVio.Bridge.Core
 
                                             if (column != null)
                                             {
-                                                if (column.KnownFieldType == ItemVariableKnownFieldType.SubdivisionId)
+                                                if (column.KnownFieldType == ItemVariableKnownFieldType.Description)
                                                 {
                                                     if (matchVariableAssignment.AppendVariableValue)
                                                     {
@@ -1138,7 +1138,7 @@ namespace renlaVio.Bridge.Core
                                                 variableAssignment.MappedToPrimaryMeasurement = matchVariableAssignment.MappedToPrimaryMeasurement;
                                                 variableAssignment.MappedToSecondaryMeasurement = matchVariableAssignment.MappedToSecondaryMeasurement;
 
-                                                if (column.KnownFieldType == ItemVariableKnownFieldType.SubdivisionId)
+                                                if (column.KnownFieldType == ItemVariableKnownFieldType.Description)
                                                 {
                                                     if (matchVariableAssignment.AppendVariableValue)
                                                     {

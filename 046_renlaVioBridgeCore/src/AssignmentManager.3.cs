@@ -14,7 +14,7 @@ namespace renlaVio.Bridge.Core
     {
         private void AddNewEstVariables(BridgeAssignmentPass pass, int passIndex)
         {
-            var estVariables = Estimate.GetResourceVariableCollectionEx(CurrentResourceType == ResourceType.Items, passIndex);
+            var estVariables = Estimate.GetResourceVariableCollectionEx(CurrentResourceType == ResourceType.Item, passIndex);
             pass.VariableAssignmentList.Merge(estVariables.GetVariablesEx());
 
             if (pass.VariableAssignmentList.Any(item => item.IsNew))
@@ -33,7 +33,7 @@ namespace renlaVio.Bridge.Core
             var passIndex = 0;
             foreach (var pass in _bridgeAssignment.AssignmentPassCollection)
             {
-                var estVariables = Estimate.GetResourceVariableCollectionEx(CurrentResourceType == ResourceType.Items, passIndex);
+                var estVariables = Estimate.GetResourceVariableCollectionEx(CurrentResourceType == ResourceType.Item, passIndex);
                 pass.VariableAssignmentList.Merge(estVariables.GetVariablesEx());
 
                 if (pass.VariableAssignmentList.Any(item => item.IsNew))
@@ -86,7 +86,7 @@ namespace renlaVio.Bridge.Core
             // Only task item lines count here. Read-only variables and manually entered variables
             // are never touched by this refresh.
             var taskItemVariables =
-            BridgeAssignment.ItemDetailCollection.Where(item => item.LineType == LineType.TaskItemLine)
+            BridgeAssignment.ItemDetailCollection.Where(item => item.LineType == LineType.Item)
                 .SelectMany(item => item.VariableAssignmentList)
                 .Where(variable => !variable.IsReadOnly && !variable.IsManualEntry)
                 .ToList();

@@ -39,21 +39,21 @@ namespace renlaVio.Bridge.Core
         {
             var estimate = BridgeContext.Instance.Bridge.Estimate;
 
-            var isSheetLib = resourceType == ed.ResourceType.SheetLibrary;
+            var isSheetLib = resourceType == ed.ResourceType.Item;
             var itemResource = estimate.EstimateContext.AddOneTimeItem(rowData, isSheetLib, phase, description, unit, quantity, CurrentPassIndex, supressUI, out error);
 
             // The resource type is switched to sheet library even when adding the item fails.
             if (isSheetLib)
             {
                 //Assign Sheet Library to this assignment, if successful
-                _currentResourceType = ed.ResourceType.SheetLibrary;
+                _currentResourceType = ed.ResourceType.Item;
             }
             if (itemResource != null)
             {
                 // Only sheet-library items are tracked in the resource list of the assignment.
-                if (_currentResourceType == ed.ResourceType.SheetLibrary)
+                if (_currentResourceType == ed.ResourceType.Item)
                 {
-                    _bridgeAssignment.ResourceCollection.Add(new emd.BridgeAssignmentResource { ResourceId = itemResource.ResourceId, Description = itemResource.Description, ResourceType = ed.ResourceType.SheetLibrary });
+                    _bridgeAssignment.ResourceCollection.Add(new emd.BridgeAssignmentResource { ResourceId = itemResource.ResourceId, Description = itemResource.Description, ResourceType = ed.ResourceType.Item });
                 }
 
                 AddNewEstVariables();
@@ -79,7 +79,7 @@ namespace renlaVio.Bridge.Core
             // are updated directly.
             if (!itemDetail.IsItemTableLineItem || string.IsNullOrEmpty(itemDetail.ItemTableName))
             {
-                if (itemDetail.LineType == ei.LineType.Total)
+                if (itemDetail.LineType == ei.LineType.ItemTable)
                 {
                     if (!isDroppedOnHeader)
                     {
@@ -151,7 +151,7 @@ namespace renlaVio.Bridge.Core
             var qtyFromTko = takeoffVariable.Quantity?.Trim();
             var displayText = qtyFromTko;
             var itemDescription = string.Empty;
-            if (column != null && column.KnownFieldType == ed.ItemVariableKnownFieldType.List)
+            if (column != null && column.KnownFieldType == ed.ItemVariableKnownFieldType.Description)
             {
                 if (appendVariableValue)
                 {
@@ -192,7 +192,7 @@ namespace renlaVio.Bridge.Core
                 variableAssignment.FromVariableValue = string.Empty;
                 // column is dereferenced here without a null check, so a successful set assumes
                 // the column exists.
-                if (column.KnownFieldType == ed.ItemVariableKnownFieldType.List)
+                if (column.KnownFieldType == ed.ItemVariableKnownFieldType.Description)
                 {
                     if (appendVariableValue)
                     {
@@ -256,7 +256,7 @@ namespace renlaVio.Bridge.Core
             var displayValue = newValue;
             var column = Columns.FirstOrDefault(item => item.FieldName == columnName);
             var isValid = false;
-            if (column != null && column.KnownFieldType == ed.ItemVariableKnownFieldType.List)
+            if (column != null && column.KnownFieldType == ed.ItemVariableKnownFieldType.Description)
             {
                 if (variableAssignment.AppendVariableValue && !string.IsNullOrEmpty(variableAssignment.AppendVariableValueFormat))
                 {
@@ -292,7 +292,7 @@ namespace renlaVio.Bridge.Core
                 variableAssignment.IsModified = false;
                 variableAssignment.ErrorMessage = string.Empty;
                 variableAssignment.HasError = false;
-                if (column.KnownFieldType == ed.ItemVariableKnownFieldType.List)
+                if (column.KnownFieldType == ed.ItemVariableKnownFieldType.Description)
                 {
                     variableAssignment.VariableDisplayValue = displayValue;
                 }
@@ -509,9 +509,9 @@ namespace renlaVio.Bridge.Core
                 {
                     var item = _bridgeAssignment.ItemDetailCollection.FirstOrDefault(a => a.Index == itemIndex);
                     // The new resource is added before the replaced one is removed from the list.
-                    if (_currentResourceType == ed.ResourceType.SheetLibrary)
+                    if (_currentResourceType == ed.ResourceType.Item)
                     {
-                        _bridgeAssignment.ResourceCollection.Add(new emd.BridgeAssignmentResource { ResourceId = resource.ResourceId, Description = resource.Description, ResourceType = ed.ResourceType.SheetLibrary });
+                        _bridgeAssignment.ResourceCollection.Add(new emd.BridgeAssignmentResource { ResourceId = resource.ResourceId, Description = resource.Description, ResourceType = ed.ResourceType.Item });
                         //Delete Resource
                         var resourceEntry = _bridgeAssignment.ResourceCollection.FirstOrDefault(a => a.ResourceId == resource.OldResourceId);
                         if (resourceEntry != null)

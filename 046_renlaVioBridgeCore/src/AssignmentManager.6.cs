@@ -56,7 +56,7 @@ namespace renlaVio.Bridge.Core
                 // One-time items never produce a history record.
                 if (!resource.IsOneTimeItem)
                 {
-                    var resourceVariableCollection = Estimate.GetResourceVariableCollectionEx(resource.ResourceType == ResourceType.Detail, resource.ResourceId);
+                    var resourceVariableCollection = Estimate.GetResourceVariableCollectionEx(resource.ResourceType == ResourceType.Item, resource.ResourceId);
                     // Assemblies always qualify. Other resources qualify only when the estimate
                     // reports at least one resource variable, so a detail without variables is
                     // skipped entirely.
@@ -139,8 +139,8 @@ namespace renlaVio.Bridge.Core
                         foreach (var colInfo in itemFieldSchemaCollection)
                         {
                             // Only writable columns that accept drops are recorded, and the
-                            // ExtBase known field is always excluded.
-                            if (!colInfo.IsReadOnly && colInfo.IsDropAllowed && colInfo.KnownFieldType != ItemVariableKnownFieldType.ExtBase)
+                            // Item known field is always excluded.
+                            if (!colInfo.IsReadOnly && colInfo.IsDropAllowed && colInfo.KnownFieldType != ItemVariableKnownFieldType.Item)
                             {
                                 assignmentHistory.ItemVariableCollection.Add(new HistoryVariable { VariableName = colInfo.FieldName, Order = colInfo.Index });
                             }
@@ -176,7 +176,7 @@ namespace renlaVio.Bridge.Core
                             // For a detail, the target must be one of its resource variables,
                             // compared case-sensitively. For any other type the filter passes and
                             // only the history's variable list below limits it.
-                            if (resource.ResourceType != ResourceType.Detail || resourceVariableCollection.Any(item =>
+                            if (resource.ResourceType != ResourceType.Item || resourceVariableCollection.Any(item =>
                                     item.Name.Equals(variable.ToVariableName, StringComparison.Ordinal)))
 
                             {
@@ -202,7 +202,7 @@ namespace renlaVio.Bridge.Core
                         foreach (var variable in resourceVariableMapping)
                         {
                             // Imp Note: Associating resourceVariableCollection with resource type Detail not assembly.
-                            if (resource.ResourceType != ResourceType.Detail || resourceVariableCollection.Any(item => item.Name.Equals(variable.ToVariableName, StringComparison.Ordinal)))
+                            if (resource.ResourceType != ResourceType.Item || resourceVariableCollection.Any(item => item.Name.Equals(variable.ToVariableName, StringComparison.Ordinal)))
                             {
                                 // Unmapped assignments are normalised to takeoff number -1 and an
                                 // empty name. This changes the shared VariableAssignment objects
@@ -237,7 +237,7 @@ namespace renlaVio.Bridge.Core
 
                         var estItemsCollection = new Collection<AssignmentEstItem>();
 
-                        if (resource.ResourceType == ResourceType.Detail)
+                        if (resource.ResourceType == ResourceType.Item)
                         {
                             // Pairs the detail resource with the item detail at the same index. If
                             // there are fewer item details than resources, the record gets no
@@ -290,7 +290,7 @@ namespace renlaVio.Bridge.Core
                             foreach (var estItem in BridgeAssignment.ItemDetailCollection.Where(a => !a.IsOneTimeItem))
                             {
                                 //only save item detail variable assignment if this is a materials(line) type
-                                if (estItem.LineType == LineType.Material)
+                                if (estItem.LineType == LineType.Item)
                                 {
                                     var assignmentEstItem = new AssignmentEstItem
                                     {
@@ -450,7 +450,7 @@ namespace renlaVio.Bridge.Core
             if (assignmentHistoryList.Any())
             {
                 //save histories to assignment history schema, so the assignment can be fetched back from it, if catalogue is updated from server.
-                _bridgeDataService.SaveAssignmentHistory(BridgeContext.Instance.Bridge.AssignmentHistoryCatalogId, assignmentHistoryList, isNewAssignment);
+                _bridgeDataService.SaveAssignmentHistory(BridgeContext.Instance.Bridge.AssignmentHistoryCatalogId, assignmentHistoryList, isNewAssignment, true);
 
                 //save histories to cache, so this assignment can be referenced back from cache to cache snapshot assignment.
                 foreach (var assignmentHistory in assignmentHistoryList)

@@ -131,7 +131,7 @@ namespace renlaVio.Bridge.Core
                 CurrentResourceType = BridgeAssignment.ResourceType;
 
                 var currentAssignmentSystem = BridgeContext.Instance.Bridge.Estimate.EstSystemId;
-                if (string.Equals(currentAssignmentSystem, EstimatingSystemType.DSS.ToString(), StringComparison.OrdinalIgnoreCase))
+                if (string.Equals(currentAssignmentSystem, EstimatingSystemType.SageSQL.ToString(), StringComparison.OrdinalIgnoreCase))
                 {
                     // Set the bridg context info the SMBDD in order to inform DSS of the 
                     // bridge details if user wants to drill down the take off
@@ -261,7 +261,7 @@ namespace renlaVio.Bridge.Core
 
                                     temp.Help = variable.Help;
                                     temp.FieldType = variable.FieldType;
-                                    if (variable.FieldType == ResourceVariableFieldType.Combobox)
+                                    if (variable.FieldType == ResourceVariableFieldType.DropDownList)
                                     {
                                         temp.ComboboxItemCollection = variable.ComboboxItemCollection;
                                     }
@@ -414,7 +414,7 @@ namespace renlaVio.Bridge.Core
 
                             variable.Help = temp.Help;
                             variable.FieldType = temp.FieldType;
-                            if (temp.FieldType == ResourceVariableFieldType.Combobox)
+                            if (temp.FieldType == ResourceVariableFieldType.DropDownList)
                             {
                                 variable.ComboboxItemCollection = temp.ComboboxItemCollection;
                             }

@@ -8,7 +8,6 @@ using renlaVio.Bridge.Core.Model;
 using renlaVio.Bridge.Core.Services;
 using renlaVio.Bridge.EstimatingInterface;
 using renlaVio.Bridge.Infrastructure.Logging;
-using renlaVio.Bridge.DataProvider.Impl;
 
 namespace renlaVio.Bridge.Core
 {

@@ -503,7 +503,7 @@ namespace renlaVio.Bridge.Core
                                 if (string.Equals(dbVariableValue, sageVariableValue, StringComparison.OrdinalIgnoreCase))
                                     return true;
 
-                                if (sageItem.Type == renlaVio.Domain.RVar.VarType.Numeric)
+                                if (sageItem.Type == renlaVio.Domain.RVar.VarType.Double)
                                 {
                                     if (double.TryParse(dbItem.VariableValue, out double dbItemNumericValue) &&
                                         double.TryParse(sageItem.VariableValue, out double sageItemNumericValue))

@@ -7,7 +7,7 @@ using renlaVio.Bridge.Infrastructure;
 using renlaVio.Bridge.Infrastructure.Settings;
 using renlaVio.Bridge.TakeoffInterface;
 using renlaVio.Bridge.Common;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using ColumnInfo = renlaVio.Bridge.Core.Model.ColumnInfo;
 
 namespace renlaVio.Bridge.Core

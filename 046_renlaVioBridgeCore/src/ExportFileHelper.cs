@@ -163,10 +163,10 @@ namespace renlaVio.Bridge.Core
 
                 file.Close();
                 // Entries and catalog read before the check stay in the out values even when the
-                // AssignmentExport keyword is missing and FileProperyNotMatch is returned.
+                // AssignmentExport keyword is missing and InvalidFile is returned.
                 if (!isKeyWordFound)
                 {
-                    return AssignmentHistoryExportFileReadResult.FileProperyNotMatch;
+                    return AssignmentHistoryExportFileReadResult.InvalidFile;
                 }
                 else
                 {
@@ -175,18 +175,18 @@ namespace renlaVio.Bridge.Core
             }
             catch (Exception exception)
             {
-                // Any failure, including a missing file, is logged and reported as Error; the out
+                // Any failure, including a missing file, is logged and reported as Fail; the out
                 // collection may then hold a partial list and catalog may be null.
                 ServiceLocatorHelper.Instance.Logger.LogError(exception);
-                return AssignmentHistoryExportFileReadResult.Error;
+                return AssignmentHistoryExportFileReadResult.Fail;
             }
         }
 
 
         /// <summary>
         /// Reads the link header, catalog and export preference from a bridge export file and
-        /// classifies it for import. The result code is Success, BridgeExist, BridgeIdEmpty or
-        /// tkoSystemUnRegistered, or else FileProperyNotMatch or an error code.
+        /// classifies it for import. The result code is Success, DuplicateExists, InvalidFile or
+        /// TakeoffInterfaceNotRegistered, or else InvalidFile or an error code.
         /// </summary>
         public static BridgeExportFileReadResult ReadBridge(
             string fileName,
@@ -228,19 +228,19 @@ namespace renlaVio.Bridge.Core
                             // existence check below uses.
                             bridge.BridgeId = string.Empty;
                             // An Id that does not parse as a Guid, including an empty or missing
-                            // one, yields BridgeIdEmpty. A parsed Id that already exists in the
-                            // data service yields BridgeExist, which is still treated as
+                            // one, yields InvalidFile. A parsed Id that already exists in the
+                            // data service yields DuplicateExists, which is still treated as
                             // importable below.
                             if (Guid.TryParse(bridge.Id, out var bridgeId))
                             {
                                 if (bridgeDataService.IsBridgeExisting(bridgeId))
                                 {
-                                    importFileType = BridgeExportFileReadResult.BridgeExist;
+                                    importFileType = BridgeExportFileReadResult.DuplicateExists;
                                 }
                             }
                             else
                             {
-                                importFileType = BridgeExportFileReadResult.BridgeIdEmpty;
+                                importFileType = BridgeExportFileReadResult.InvalidFile;
                             }
 
                             break;
@@ -290,11 +290,11 @@ namespace renlaVio.Bridge.Core
                 }
 
                 file.Close();
-                // A file without the top-level BridgeExport keyword returns FileProperyNotMatch
+                // A file without the top-level BridgeExport keyword returns InvalidFile
                 // and leaves the out value null, even if Bridge records were read.
                 if (!isKeyWordFound)
                 {
-                    return BridgeExportFileReadResult.FileProperyNotMatch;
+                    return BridgeExportFileReadResult.InvalidFile;
                 }
                 else
                 {
@@ -309,10 +309,10 @@ namespace renlaVio.Bridge.Core
                     // leaves BridgeFilePath as read from the file or at its default.
                     bridgeExportFileContent.BridgeExportPreference.BridgeFilePath = fileName;
 
-                    // The license check runs only for Success or BridgeExist, so BridgeIdEmpty is
+                    // The license check runs only for Success or DuplicateExists, so InvalidFile is
                     // returned unchanged even when the takeoff system is unlicensed. Only the
                     // first takeoff project's system id is checked.
-                    if (importFileType == BridgeExportFileReadResult.Success || importFileType == BridgeExportFileReadResult.BridgeExist)
+                    if (importFileType == BridgeExportFileReadResult.Success || importFileType == BridgeExportFileReadResult.DuplicateExists)
                     {
                         if (bridge != null && bridge.TakeoffProjectCollection != null && bridge.TakeoffProjectCollection.Any())
                         {
@@ -321,7 +321,7 @@ namespace renlaVio.Bridge.Core
 
                             if (!(estLicense.IsTakeoffInterfaceRegistered(tkoSystemId)))
                             {
-                                importFileType = BridgeExportFileReadResult.tkoSystemUnRegistered;
+                                importFileType = BridgeExportFileReadResult.TakeoffInterfaceNotRegistered;
                             }
                         }
                     }
@@ -332,17 +332,17 @@ namespace renlaVio.Bridge.Core
             catch (EstimateEngineNotRegisteredException exception)
             {
                 ServiceLocatorHelper.Instance.Logger.LogError(exception);
-                return BridgeExportFileReadResult.EstimateInterfaceNotRegisterd;
+                return BridgeExportFileReadResult.EstimateInterfaceNotRegistered;
             }
             catch (TkoSystemUnRegisteredException exception)
             {
                 ServiceLocatorHelper.Instance.Logger.LogError(exception);
-                return BridgeExportFileReadResult.tkoSystemUnRegistered;
+                return BridgeExportFileReadResult.TakeoffInterfaceNotRegistered;
             }
             catch (Exception exception)
             {
                 ServiceLocatorHelper.Instance.Logger.LogError(exception);
-                return BridgeExportFileReadResult.Error;
+                return BridgeExportFileReadResult.Fail;
             }
         }
 
@@ -385,12 +385,12 @@ namespace renlaVio.Bridge.Core
                             {
                                 if (bridgeDataService.IsBridgeExisting(bridgeId))
                                 {
-                                    importFileType = BridgeExportFileReadResult.BridgeExist;
+                                    importFileType = BridgeExportFileReadResult.DuplicateExists;
                                 }
                             }
                             else
                             {
-                                importFileType = BridgeExportFileReadResult.BridgeIdEmpty;
+                                importFileType = BridgeExportFileReadResult.InvalidFile;
                             }
 
                             break;
@@ -434,7 +434,7 @@ namespace renlaVio.Bridge.Core
                 file.Close();
                 if (!isKeyWordFound)
                 {
-                    return BridgeExportFileReadResult.FileProperyNotMatch;
+                    return BridgeExportFileReadResult.InvalidFile;
                 }
                 else
                 {
@@ -446,7 +446,7 @@ namespace renlaVio.Bridge.Core
                     bridgeExportFileContent = new BridgeExportDto { Bridge = bridge };
                     bridgeExportFileContent.BridgeExportPreference = bridgeExportPreference;
 
-                    if (importFileType == BridgeExportFileReadResult.Success || importFileType == BridgeExportFileReadResult.BridgeExist)
+                    if (importFileType == BridgeExportFileReadResult.Success || importFileType == BridgeExportFileReadResult.DuplicateExists)
                     {
                         if (bridge != null && bridge.TakeoffProjectCollection != null && bridge.TakeoffProjectCollection.Any())
                         {
@@ -455,7 +455,7 @@ namespace renlaVio.Bridge.Core
 
                             if (!(estLicense.IsTakeoffInterfaceRegistered(tkoSystemId)))
                             {
-                                importFileType = BridgeExportFileReadResult.tkoSystemUnRegistered;
+                                importFileType = BridgeExportFileReadResult.TakeoffInterfaceNotRegistered;
                             }
                         }
                     }
@@ -466,17 +466,17 @@ namespace renlaVio.Bridge.Core
             catch (EstimateEngineNotRegisteredException exception)
             {
                 ServiceLocatorHelper.Instance.Logger.LogError(exception);
-                return BridgeExportFileReadResult.EstimateInterfaceNotRegisterd;
+                return BridgeExportFileReadResult.EstimateInterfaceNotRegistered;
             }
             catch (TkoSystemUnRegisteredException exception)
             {
                 ServiceLocatorHelper.Instance.Logger.LogError(exception);
-                return BridgeExportFileReadResult.tkoSystemUnRegistered;
+                return BridgeExportFileReadResult.TakeoffInterfaceNotRegistered;
             }
             catch (Exception exception)
             {
                 ServiceLocatorHelper.Instance.Logger.LogError(exception);
-                return BridgeExportFileReadResult.Error;
+                return BridgeExportFileReadResult.Fail;
             }
         }
 

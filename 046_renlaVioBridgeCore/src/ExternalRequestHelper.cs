@@ -18,7 +18,7 @@ namespace renlaVio.Bridge.Core
         /// </summary>
         /// <param name="fileName">Name of the file.</param>
         /// <param name="data"></param>
-        /// <returns>EstimateSystemRequestResult: Failure when the file cannot be read or a required key is missing</returns>
+        /// <returns>EstimateSystemRequestResult: Fail when the file cannot be read or a required key is missing</returns>
         public static EstimateSystemRequestResult LoadEstimateSystemRequest(string fileName, out SmbDrillDownFileData data)
         {
             data = new SmbDrillDownFileData();
@@ -60,7 +60,7 @@ namespace renlaVio.Bridge.Core
                     }
                 }
                 // BuildingElementName is optional; the two ids are required, and a missing one is
-                // reported as Failure via the catch below.
+                // reported as Fail via the catch below.
                 if (string.IsNullOrEmpty(data.BuildingElementId))
                 {
                     throw new ArgumentNullException("BuildingElementId");                    
@@ -75,7 +75,7 @@ namespace renlaVio.Bridge.Core
             catch (Exception ex)
             {
                 ServiceLocatorHelper.Instance.Logger.LogError(ex);
-                return EstimateSystemRequestResult.Failure;
+                return EstimateSystemRequestResult.Fail;
             }
         }
 
@@ -84,7 +84,7 @@ namespace renlaVio.Bridge.Core
         /// </summary>
         /// <param name="fileName">Name of the file.</param>
         /// <param name="data"></param>
-        /// <returns>TakeoffSystemRequestResult: Failure when the file cannot be read or a required value is missing</returns>
+        /// <returns>TakeoffSystemRequestResult: Fail when the file cannot be read or a required value is missing</returns>
         public static TakeoffSystemRequestResult LoadTakeoffSystemRequest(string fileName, out SmbXmlFileData data)
         {
             // data stays null if the file cannot be opened or parsed; callers must check the
@@ -131,7 +131,7 @@ namespace renlaVio.Bridge.Core
             catch (Exception ex)
             {
                 ServiceLocatorHelper.Instance.Logger.LogError(ex);
-                return TakeoffSystemRequestResult.Failure;
+                return TakeoffSystemRequestResult.Fail;
             }
         }
 

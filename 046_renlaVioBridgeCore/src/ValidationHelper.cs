@@ -3,7 +3,7 @@ using FluentValidation.Results;
 using System;
 using System.Text;
 
-namespace renlaVio.Bridge.DorriVia.SQL
+namespace renlaVio.Bridge.Core
 {
     public class ValidationHelper
     {

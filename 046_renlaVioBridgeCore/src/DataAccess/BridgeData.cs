@@ -2047,10 +2047,10 @@ namespace renlaVio.Bridge.Core.DataAccess
                         // the cursor on the next row, which the using block then discards.
                         found = itr.Next(false);
 
-                        // Returns the first record whose type flags all lie within FullAuto, in
+                        // Returns the first record whose type flags all lie within FullyAutomatic, in
                         // index order. A type of zero also passes, because HasFlag(0) is always
                         // true.
-                        if (Common.AssignmentHistoryType.FullAuto
+                        if (Common.AssignmentHistoryType.FullyAutomatic
                             .HasFlag(Common.EnumHelper.GetAssignmentHistoryTypeFromDbChar(assignmentHistory.AssignmentHistoryTypeDbChar)))
                         {
                             return assignmentHistory;

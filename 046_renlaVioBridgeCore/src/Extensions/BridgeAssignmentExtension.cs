@@ -363,7 +363,7 @@ namespace renlaVio.Bridge.Core.Extensions
                 copyVariable.TextAlignment = resourceVar.TextAlignment;
                 copyVariable.Type = resourceVar.Type;
                 copyVariable.FieldType = resourceVar.FieldType;
-                if (resourceVar.FieldType == ResourceVariableFieldType.Dropdown && resourceVar.ComboboxItemCollection != null)
+                if (resourceVar.FieldType == ResourceVariableFieldType.DropDownList && resourceVar.ComboboxItemCollection != null)
                 {
                     // A new collection is built so adding choices to the new pass does not change
                     // the source pass. The items themselves are shared, not copied.
@@ -729,13 +729,13 @@ namespace renlaVio.Bridge.Core.Extensions
         /// <returns>
         /// True if the assignment can be saved, false otherwise
         /// </returns>
-        public static bool ValidateAssignmentHistoryType(this BridgeAssignment assignment, IBridgeSettings bridgeSettings, AssignmentHistoryType assignmentHistoryType, out string error, out string errorCode)
+        public static bool ValidateAssignmentHistoryType(this BridgeAssignment assignment, IBridgeSettings bridgeSettings, Common.AssignmentHistoryType assignmentHistoryType, out string error, out string errorCode)
         {
             error = string.Empty;
             errorCode = string.Empty;
             // The checks apply only to full-auto saves. Every other save type passes straight
             // through.
-            if (assignmentHistoryType != AssignmentHistoryType.SaveFullAuto)
+            if (assignmentHistoryType != Common.AssignmentHistoryType.FullyAutomatic)
             {
                 return true;
             }
@@ -747,7 +747,7 @@ namespace renlaVio.Bridge.Core.Extensions
                 return true;
             }
 
-            if (assignmentHistoryType == AssignmentHistoryType.SaveFullAuto && assignment.ResourceType == ResourceType.Blueprint)
+            if (assignmentHistoryType == Common.AssignmentHistoryType.FullyAutomatic && assignment.ResourceType == ResourceType.Assembly)
             {
                 var resourceId = assignment.ResourceCollection.First().ResourceId;
                 var isValid = true;
@@ -789,7 +789,7 @@ namespace renlaVio.Bridge.Core.Extensions
         /// <returns>True if the assignment description from takeoff has only one mapping</returns>
         public static bool IsAssemblyDescriptionMappingValidInAllPasses(this BridgeAssignment bridgeAssignment, bool assignmentInReviewMode)
         {
-            if (bridgeAssignment.ResourceType != ResourceType.Blueprint)
+            if (bridgeAssignment.ResourceType != ResourceType.Assembly)
             {
                 return true;
             }

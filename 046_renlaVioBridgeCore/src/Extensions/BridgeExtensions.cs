@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using EstimateDataProvider = renlaVio.Bridge.DataProvider.EstimateDataProvider;
 using renlaVio.Bridge.Infrastructure.Settings;
 using System;
 using renlaVio.Bridge.Infrastructure;

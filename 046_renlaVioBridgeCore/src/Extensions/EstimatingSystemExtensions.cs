@@ -42,29 +42,29 @@ namespace renlaVio.Bridge.Core.Extensions
                         AllowTruncate = item.AllowTruncate,
                     };
 
-                    if (item.KnownFieldType == EstimatingInterface.KnownFieldType.Cost)
+                    if (item.KnownFieldType == EstimatingInterface.KnownFieldType.Description)
                     {
-                        newItem.KnownFieldType = Common.ItemVariableKnownFieldType.Cost;
+                        newItem.KnownFieldType = Common.ItemVariableKnownFieldType.Description;
                     }
-                    else if (item.KnownFieldType == EstimatingInterface.KnownFieldType.Currency)
+                    else if (item.KnownFieldType == EstimatingInterface.KnownFieldType.Phase)
                     {
-                        newItem.KnownFieldType = Common.ItemVariableKnownFieldType.Currency;
+                        newItem.KnownFieldType = Common.ItemVariableKnownFieldType.Phase;
                     }
-                    else if (item.KnownFieldType == EstimatingInterface.KnownFieldType.Labor)
+                    else if (item.KnownFieldType == EstimatingInterface.KnownFieldType.Unit)
                     {
-                        newItem.KnownFieldType = Common.ItemVariableKnownFieldType.Labor;
+                        newItem.KnownFieldType = Common.ItemVariableKnownFieldType.Unit;
                     }
-                    else if (item.KnownFieldType == EstimatingInterface.KnownFieldType.CurrencyCurrency)
+                    else if (item.KnownFieldType == EstimatingInterface.KnownFieldType.Location)
                     {
-                        newItem.KnownFieldType = Common.ItemVariableKnownFieldType.CurrencyCurrency;
+                        newItem.KnownFieldType = Common.ItemVariableKnownFieldType.Location;
                     }
-                    else if (item.KnownFieldType == EstimatingInterface.KnownFieldType.Markup)
+                    else if (item.KnownFieldType == EstimatingInterface.KnownFieldType.Wbs)
                     {
-                        newItem.KnownFieldType = Common.ItemVariableKnownFieldType.Markup;
+                        newItem.KnownFieldType = Common.ItemVariableKnownFieldType.Wbs;
                     }
-                    else if (item.KnownFieldType == EstimatingInterface.KnownFieldType.MarkupMarkup)
+                    else if (item.KnownFieldType == EstimatingInterface.KnownFieldType.Item)
                     {
-                        newItem.KnownFieldType = Common.ItemVariableKnownFieldType.MarkupMarkup;
+                        newItem.KnownFieldType = Common.ItemVariableKnownFieldType.Item;
                     }
                     else if (item.KnownFieldType == EstimatingInterface.KnownFieldType.Quantity)
                     {
@@ -72,16 +72,16 @@ namespace renlaVio.Bridge.Core.Extensions
                     }
                     else
                     {
-                        newItem.KnownFieldType = Common.ItemVariableKnownFieldType.Other;
+                        newItem.KnownFieldType = Common.ItemVariableKnownFieldType.None;
                     }
 
                     if (item.EditControl == EstimatingInterface.FieldType.Text)
                     {
                         newItem.EditControl = Common.ItemVariableFieldType.Text;
                     }
-                    else if (item.EditControl == EstimatingInterface.FieldType.DropDown)
+                    else if (item.EditControl == EstimatingInterface.FieldType.DropDownList)
                     {
-                        newItem.EditControl = Common.ItemVariableFieldType.DropDown;
+                        newItem.EditControl = Common.ItemVariableFieldType.DropDownList;
 
                         if (item.EstDropDownItemCollection != null)
                         {
@@ -99,9 +99,9 @@ namespace renlaVio.Bridge.Core.Extensions
                             }
                         }
                     }
-                    else if (item.EditControl == EstimatingInterface.FieldType.CheckBox)
+                    else if (item.EditControl == EstimatingInterface.FieldType.Checkbox)
                     {
-                        newItem.EditControl = Common.ItemVariableFieldType.CheckBox;
+                        newItem.EditControl = Common.ItemVariableFieldType.Checkbox;
                     }
 
                     // Justifications other than Left, Right and Center leave the text alignment at
@@ -304,7 +304,7 @@ namespace renlaVio.Bridge.Core.Extensions
                     {
                         bridgeAssignmentVariable.VariableValue = variable.DfltVar.GetString();
                     }
-                    else if (variable.DfltVar.Type == RVar.VarType.Numeric)
+                    else if (variable.DfltVar.Type == RVar.VarType.Double)
                     {
                         //if the format is not null. It will use the specified format...otherwise defaults to general format.
                         if (string.IsNullOrEmpty(variable.Format))
@@ -362,7 +362,7 @@ namespace renlaVio.Bridge.Core.Extensions
                     {
                         rowItem = variable.DfltVar.GetString();
                     }
-                    else if (variable.DfltVar.Type == RVar.VarType.Numeric)
+                    else if (variable.DfltVar.Type == RVar.VarType.Double)
                     {
                         rowItem = variable.DfltVar.GetDouble().ToString(CultureInfo.InvariantCulture);
                     }
@@ -415,9 +415,9 @@ namespace renlaVio.Bridge.Core.Extensions
                 {
                     Index = variable.ItemIdx
                 };
-                if (variable.VariableFieldType == FieldType.DropDown)
+                if (variable.VariableFieldType == FieldType.DropDownList)
                 {
-                    newItem.FieldType = ResourceVariableFieldType.DropDown;
+                    newItem.FieldType = ResourceVariableFieldType.DropDownList;
                     foreach (var item in variable.EstDropDownItemCollection)
                     {
                         newItem.ComboboxItemCollection.Add(new ComboboxItem
@@ -447,7 +447,7 @@ namespace renlaVio.Bridge.Core.Extensions
                 }
 
                 // Numbers use the invariant culture, so "1.5" is written the same on every locale.
-                if (variable.Value.Type == RVar.VarType.Numeric)
+                if (variable.Value.Type == RVar.VarType.Double)
                 {
                     newItem.VariableValue = variable.Value.GetDouble().ToString(CultureInfo.InvariantCulture);
                 }
@@ -494,8 +494,8 @@ namespace renlaVio.Bridge.Core.Extensions
                     continue;
                 }
                 var sourceItem = source[oldIndex];
-                // newItem.LineType != LineType.WellHeader this check is here because a well header is altered by both takeoff and the estimate so we should assume it is the same
-                if (newItem.LineType != LineType.WellHeader && !string.Equals(newItem.EstItemId, sourceItem.EstItemId, StringComparison.Ordinal))
+                // newItem.LineType != LineType.SelectAtTakeoff this check is here because a well header is altered by both takeoff and the estimate so we should assume it is the same
+                if (newItem.LineType != LineType.SelectAtTakeoff && !string.Equals(newItem.EstItemId, sourceItem.EstItemId, StringComparison.Ordinal))
                 {
                     var existingItem = source.FirstOrDefault(
                        item => string.Equals(item.EstItemId, newItem.EstItemId, StringComparison.CurrentCultureIgnoreCase) &&
@@ -528,7 +528,7 @@ namespace renlaVio.Bridge.Core.Extensions
                         counter2++;
                         item.IsNew = true;
                         //Ideally not showing the new line or line header is better.
-                        if (item != null && item.LineType == LineType.Line)
+                        if (item != null && item.LineType == LineType.Item)
                         {
                             //if the quantity is 0 and we have not checked for certain variables because they could be just changed and still yield a 0 value
                             //this will allow us to show that the quantity is 0.
@@ -552,7 +552,7 @@ namespace renlaVio.Bridge.Core.Extensions
                     newItem.ScannedForManualCacheEntry = sourceItem.ScannedForManualCacheEntry;
                     // An old plain line at the same index that has become a line header takes the
                     // header type.
-                    if ((sourceItem.LineType == LineType.Line) && (newItem.LineType == LineType.LineHeader) && sourceItem.Index == newItem.Index)
+                    if ((sourceItem.LineType == LineType.Item) && (newItem.LineType == LineType.SelectAtTakeoff) && sourceItem.Index == newItem.Index)
                     {
                         sourceItem.LineType = newItem.LineType;
                     }
@@ -586,7 +586,7 @@ namespace renlaVio.Bridge.Core.Extensions
 
                         var newVariable = newItem.VariableAssignmentList.FirstOrDefault(variable =>
                             string.Equals(variable.ToVariableName, sourceVariable.ToVariableName, StringComparison.Ordinal));
-                        if (newVariable != null && (newVariable.LineType == LineType.Line))
+                        if (newVariable != null && (newVariable.LineType == LineType.Item))
                         {
                             // The variable at position 2 takes a new value only when the quantity
                             // is not 0 and the value is unchanged. Every other position always

@@ -105,14 +105,14 @@ namespace renlaVio.Bridge.Core.License
         private SBLicenseStatus GetStatus()
         {
             if (Expired)
-                return SBLicenseStatus.expired;
+                return SBLicenseStatus.Expired;
             if (IsUnistalled)
-                return SBLicenseStatus.uninstalled;
+                return SBLicenseStatus.Uninstalled;
             // Concurrent Check 
             if (IsConcurrent && !IsLicenseCheckedOut)
-                return SBLicenseStatus.noconcurrency;
+                return SBLicenseStatus.NotCheckedOut;
 
-            return SBLicenseStatus.ok;
+            return SBLicenseStatus.Active;
         }
 
         public void Clear()

@@ -10,7 +10,7 @@ namespace renlaVio.Bridge.Core.License
 	using renlaVio.Bridge.Infrastructure;
 	using renlaVio.Bridge.Infrastructure.Logging;
 
-	using Microsoft.Practices.ServiceLocation;
+	using CommonServiceLocator;
 
 	/// <summary>
 	/// The renlaVio bridge license manager.
@@ -246,7 +246,7 @@ namespace renlaVio.Bridge.Core.License
 				return false;
 			}
 
-			var takeoffLicenseItem = InstalledLicenseCollection.FirstOrDefault(item => item.IsConcurrent && item.Product.ProductType == SbProductType.Takeoff);
+			var takeoffLicenseItem = InstalledLicenseCollection.FirstOrDefault(item => item.IsConcurrent && item.Product.ProductType == SbProductType.CoreLicense);
 			if (takeoffLicenseItem != null && !this._defaultOfflineCheckOutProducts.Contains(takeoffLicenseItem.Product.Abbreviation))
 			{
 				return false;
@@ -757,7 +757,7 @@ namespace renlaVio.Bridge.Core.License
 		public bool HasInstalledLicenses()
 		{
 			List<string> licenseNames = _registryHelper.GetValueNames();
-			List<string> coreProducts = SbProductManager.Products.Where(item => item.ProductType == SbProductType.Takeoff).Select(item => item.Abbreviation).ToList();
+			List<string> coreProducts = SbProductManager.Products.Where(item => item.ProductType == SbProductType.CoreLicense).Select(item => item.Abbreviation).ToList();
 			foreach (var name in licenseNames)
 			{
 				foreach (var coreProduct in coreProducts)
@@ -953,7 +953,7 @@ namespace renlaVio.Bridge.Core.License
 		/// </summary>
 		public void LoadProducts()
 		{
-			var activatedProducts = this.InstalledLicenseCollection.Where(lic => lic.Status == SBLicenseStatus.Activated).ToList();
+			var activatedProducts = this.InstalledLicenseCollection.Where(lic => lic.Status == SBLicenseStatus.Active).ToList();
 			_enableProductCollection.Clear();
 			if (activatedProducts.Any())
 			{
@@ -1252,7 +1252,7 @@ namespace renlaVio.Bridge.Core.License
 		/// <returns></returns>
 		public SbLicense GetInstalledCoreLicense()
 		{
-			return InstalledLicenseCollection?.FirstOrDefault(item => item.Product.ProductType == SbProductType.Takeoff);
+			return InstalledLicenseCollection?.FirstOrDefault(item => item.Product.ProductType == SbProductType.CoreLicense);
 		}
 
         /// <summary>
@@ -1261,7 +1261,7 @@ namespace renlaVio.Bridge.Core.License
         /// <returns></returns>
         public List<SbLicense> GetTakeoffInterfaceLicense()
         {
-            return InstalledLicenseCollection?.Where(item => item.Product.ProductType == SbProductType.TakeoffInterface).ToList();
+            return InstalledLicenseCollection?.Where(item => item.Product.ProductType == SbProductType.TkoInterfaceLicense).ToList();
         }
 
 		#endregion

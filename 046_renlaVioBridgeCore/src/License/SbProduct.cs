@@ -2,7 +2,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using renlaVio.Bridge.Core.Integration;
 using renlaVio.Bridge.Common;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace renlaVio.Bridge.Core.License
 {
@@ -60,7 +60,7 @@ namespace renlaVio.Bridge.Core.License
                     Description = "Bridge for Sage",
                     FullDescription = fullDescription,
                     EncodeKey = "<SAGE_PRODUCT_ENCODE_KEY>",
-                    ProductType = SbProductType.External
+                    ProductType = SbProductType.CoreLicense
                 },
                 new SbProduct
                 {
@@ -68,7 +68,7 @@ namespace renlaVio.Bridge.Core.License
                     Abbreviation = BridgeNW,
                     Description = "Bridge Navisworks Addon",
                     EncodeKey = "<NAVISWORKS_PRODUCT_ENCODE_KEY>",
-                    ProductType = SbProductType.Interface
+                    ProductType = SbProductType.TkoInterfaceLicense
                 }
             };
         }

@@ -1,8 +1,10 @@
+using System;
 using System.Collections.ObjectModel;
+using System.Linq;
 using renlaVio.Bridge.Core.Model;
 using renlaVio.Domain;
 
-namespace renlaVio.Bridge.DimensionTraceUtility.Core.Model
+namespace renlaVio.Bridge.Core.Model
 {
     /// <summary>
     /// Estimate item together with its variable assignments, read from and written to a keyword
@@ -38,6 +40,17 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Model
 
         public string Description { get; set; }
 
+        public string TwinEstItemId { get; set; }
+
+        public string DivisionId { get; set; }
+
+        public string EstUnitId { get; set; }
+
+        /// <summary>
+        /// History items stored for an item table carry the table name.
+        /// </summary>
+        public bool IsItemTableHeader => !string.IsNullOrEmpty(ItemTableName);
+
         /// <summary>
         /// Created on first read, so it is never null after a get.
         /// </summary>
@@ -56,6 +69,47 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Model
             {
                 _variableAssignmentList = value;
                 OnPropertyChanged(nameof(VariableAssignmentList));
+            }
+        }
+
+        /// <summary>
+        /// One mapping per target variable, compared ignoring case; a remapped variable replaces
+        /// the old entry, as in AssignmentHistory.
+        /// </summary>
+        public void AddPrimaryTkoVariableMapping(VariableAssignment variableAssignment, string tkoTypeId)
+        {
+            RemoveMapping(variableAssignment.ToVariableName);
+            variableAssignment.MappedToPrimaryMeasurement = true;
+            variableAssignment.MappedToSecondaryMeasurement = false;
+            variableAssignment.TakeoffObjectType = tkoTypeId;
+            VariableAssignmentList.Add(variableAssignment);
+        }
+
+        public void AddSecondaryTkoVariableMapping(VariableAssignment variableAssignment, string tkoTypeId)
+        {
+            RemoveMapping(variableAssignment.ToVariableName);
+            variableAssignment.MappedToPrimaryMeasurement = false;
+            variableAssignment.MappedToSecondaryMeasurement = true;
+            variableAssignment.TakeoffObjectType = tkoTypeId;
+            VariableAssignmentList.Add(variableAssignment);
+        }
+
+        public void AddManualEntry(VariableAssignment variableAssignment)
+        {
+            variableAssignment.FromVariableName = string.Empty;
+            variableAssignment.FromTakeoffNumber = -1;
+            variableAssignment.MappedToPrimaryMeasurement = false;
+            variableAssignment.MappedToSecondaryMeasurement = false;
+            RemoveMapping(variableAssignment.ToVariableName);
+            VariableAssignmentList.Add(variableAssignment);
+        }
+
+        private void RemoveMapping(string toVariableName)
+        {
+            var existingItem = VariableAssignmentList.FirstOrDefault(a => string.Equals(a.ToVariableName, toVariableName, StringComparison.OrdinalIgnoreCase));
+            if (existingItem != null)
+            {
+                VariableAssignmentList.Remove(existingItem);
             }
         }
 

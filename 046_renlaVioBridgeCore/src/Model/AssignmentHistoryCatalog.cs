@@ -162,7 +162,7 @@ namespace renlaVio.Bridge.Core.Model
             // Notes is unrestricted.
             RuleFor(catalog => catalog.Name)
                 .NotEmpty()
-                .WithMessage(Bridge.Common.Properties.Messages.W003);
+                .WithMessage(Common.Properties.Messages.W003);
         }
     }
 }

@@ -23,7 +23,7 @@ namespace renlaVio.Bridge.Core.Model
         public string EstResourceId { get; set; }
         public ResourceType EstResourceType { get; set; }
         public string EstResourceDesc { get; set; }
-        public AssignmentHistoryType AssignmentHistoryType { get; set; }
+        public Common.AssignmentHistoryType AssignmentHistoryType { get; set; }
 
         public System.Collections.Generic.ICollection<string> SecondaryTakeoffObjectTypeCollection { get; set; }
 

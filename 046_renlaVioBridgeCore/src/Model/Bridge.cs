@@ -5,7 +5,7 @@ using renlaVio.Bridge.Core.Extensions;
 using renlaVio.Bridge.Core.Validation;
 using renlaVio.Bridge.EstimatingInterface;
 using renlaVio.Domain;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using FluentValidation.Results;
 using renlaVio.Bridge.Core.Integration;
 
@@ -13,14 +13,14 @@ namespace renlaVio.Bridge.Core.Model
 {
     /// <summary>
     /// Editable link between one estimate and its takeoff projects; most state lives in a
-    /// BridgeData struct so an edit can be rolled back by copying it.
+    /// BridgeState struct so an edit can be rolled back by copying it.
     /// </summary>
     public class Bridge : ModelBase, IDataErrorInfo, IEditableObject, IRStreamable , IIdentifierRStreamable
     {
-        BridgeData _bridgeData;
+        BridgeState _bridgeData;
         private bool _isValidationEnabled;
         private string _bridgeId;
-        private BridgeData _backupData;
+        private BridgeState _backupData;
         private string _assignmentHistoryCatalogId;
         private AssignmentHistoryCatalog _assignmentHistoryCatalog;
         
@@ -30,7 +30,7 @@ namespace renlaVio.Bridge.Core.Model
         public Bridge()
         {
             DisableExternalInterfaceLoad = false;
-            _bridgeData = new BridgeData();
+            _bridgeData = new BridgeState();
             TakeoffProjectCollection = new Collection<BridgrenlaVioProject>();
         }
         public BridgeEstimate Estimate
@@ -178,7 +178,7 @@ namespace renlaVio.Bridge.Core.Model
         }
         
         /// <summary>
-        /// BridgeData is a struct, so this assignment copies its fields; the Estimate and
+        /// BridgeState is a struct, so this assignment copies its fields; the Estimate and
         /// collection references inside it are shared, so their own changes are not undone by
         /// CancelEdit.
         /// </summary>
@@ -196,7 +196,7 @@ namespace renlaVio.Bridge.Core.Model
         public void EndEdit()
         {
             // Clears the snapshot; a CancelEdit after EndEdit would reset every field to defaults.
-            _backupData = new BridgeData();
+            _backupData = new BridgeState();
         }
         
         /// <summary>
@@ -397,7 +397,7 @@ namespace renlaVio.Bridge.Core.Model
     /// <summary>
     /// Struct so that assigning it in BeginEdit and CancelEdit takes a field-by-field snapshot.
     /// </summary>
-    internal struct BridgeData
+    internal struct BridgeState
     {
         public BridgeEstimate Estimate { get; set; }
 

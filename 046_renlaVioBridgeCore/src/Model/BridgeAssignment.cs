@@ -27,7 +27,7 @@ namespace renlaVio.Bridge.Core.Model
         public BridgeAssignment()
         {
             CanDelete = true;
-            AssignmentHistoryType = AssignmentHistoryType.CurrentAssignment;
+            AssignmentHistoryType = Common.AssignmentHistoryType.Manual;
             WarningForItemDetailTruncationInManualModeCompleted = false;
             CreatedByCollection = new List<string>();
         }
@@ -44,7 +44,7 @@ namespace renlaVio.Bridge.Core.Model
         public string BridgeId { get; set; }
         public string Id { get; set; }
         public bool CanDelete { get; set; }
-        public AssignmentHistoryType AssignmentHistoryType { get; set; }
+        public Common.AssignmentHistoryType AssignmentHistoryType { get; set; }
         public List<string> CreatedByCollection { get; set; }
         public string CreatedOn { get; set; }
         public string LastUpdatedBy { get; set; }
@@ -59,7 +59,7 @@ namespace renlaVio.Bridge.Core.Model
         /// </summary>
         public ResourceType ResourceType => ResourceCollection != null && ResourceCollection.Any()
                     ? ResourceCollection.First().ResourceType
-                    : ResourceType.NotYetAssigned;
+                    : ResourceType.None;
 
         #endregion
         /// <summary>
@@ -274,7 +274,7 @@ namespace renlaVio.Bridge.Core.Model
         public bool HasItemTable()
         {
             // Requires both an item-table resource type and at least one line of type ItemTable.
-            if(ResourceType != ResourceType.ItemTable)
+            if(ResourceType != ResourceType.Assembly)
                 return false;
             if (ItemDetailCollection != null)
                 return ItemDetailCollection.Any(a => a.LineType == LineType.ItemTable);
@@ -584,6 +584,10 @@ namespace renlaVio.Bridge.Core.Model
         public string ItemTableName { get; set; }
         public bool IsItemTableLineItem { get; set; }
         public bool IsAddAndSubstituteItem { get; set; }
+        public string TwinEstItemId { get; set; }
+        public string DivisionId { get; set; }
+        public string EstUnitId { get; set; }
+        public bool IsItemTableHeader => LineType == LineType.ItemTable;
 
         public bool IsNew
         {

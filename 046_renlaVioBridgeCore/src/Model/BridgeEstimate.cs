@@ -2,7 +2,7 @@ using System.ComponentModel;
 using renlaVio.Bridge.DataProvider;
 using renlaVio.Bridge.Core.Extensions;
 using renlaVio.Bridge.EstimatingInterface;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using renlaVio.Bridge.Core.Integration;
 using renlaVio.Domain;
 

@@ -224,7 +224,7 @@ namespace renlaVio.Bridge.Core.Model
         public void RegisterNewColumnDropDownItemCollectionValue(string id, string name)
         {
             // Calls for any other edit control are ignored without error.
-            if (EditControl == ItemVariableFieldType.ComboBox)
+            if (EditControl == ItemVariableFieldType.DropDownList)
             {
                 if (ColumnDropDownItemCollection == null)
                 {

@@ -14,7 +14,7 @@ namespace renlaVio.Bridge.Core.Model
         public GridControlField()
         {
             // Fields start untyped until a caller sets a known field type.
-            KnownFieldType = KnownFieldType.NONE;
+            KnownFieldType = KnownFieldType.None;
         }
 
         public KnownFieldType KnownFieldType { get; set; }

@@ -1,6 +1,6 @@
 using System.Runtime.Serialization;
 
-namespace renlaVio.Bridge.DimensionTraceUtility.Core.Model
+namespace renlaVio.Bridge.Core.Model
 {
     /// <summary>
     /// Order is a stored value; DataMember Order only sets the element sequence.

@@ -62,14 +62,14 @@ namespace renlaVio.Bridge.Core.Model
         {
             get
             {
-                if (ReviewItemType == ReviewItemType.HistoryResource || ReviewItemType == ReviewItemType.HistoryTakeoffObject)
+                if (ReviewItemType == ReviewItemType.FullAutomaticAssignment || ReviewItemType == ReviewItemType.SemiAutomaticAssignment)
                 {
-                    return string.Format("{0}{1}{2}{3}{4}{5}{6}", AssignmentHistoryType == AssignmentHistoryType.FullAssignment ? "FA" : "SA", TakeoffSystemId.Trim(), TakeoffObject.TkoProjectId.Trim(), TakeoffObject.TkoId.Trim(), EstSystemId.Trim(), EstResourceType, EstResourceId.Trim());
+                    return string.Format("{0}{1}{2}{3}{4}{5}{6}", AssignmentHistoryType == Common.AssignmentHistoryType.FullyAutomatic ? "FA" : "SA", TakeoffSystemId.Trim(), TakeoffObject.TkoProjectId.Trim(), TakeoffObject.TkoId.Trim(), EstSystemId.Trim(), EstResourceType, EstResourceId.Trim());
                 }
 
                 // The pass number is PassIndex + 1, so index 0 writes "1". When PassIndex is null,
                 // the sum is null and formats as an empty string.
-                return string.Format("{0}{1}{2}{3}{4}{5}{6}{7}{8}", (ReviewItemType == ReviewItemType.Historical) ? "CH" : "UC", AssignmentId, (PassIndex + 1), TakeoffObject.TkoSystemId, TakeoffObject.TkoProjectId.Trim(), TakeoffObject.TkoId.Trim(), EstSystemId.Trim(), EstResourceId.Trim(), EstResourceType);
+                return string.Format("{0}{1}{2}{3}{4}{5}{6}{7}{8}", (ReviewItemType == ReviewItemType.ModifiedAssignment) ? "CH" : "UC", AssignmentId, (PassIndex + 1), TakeoffObject.TkoSystemId, TakeoffObject.TkoProjectId.Trim(), TakeoffObject.TkoId.Trim(), EstSystemId.Trim(), EstResourceId.Trim(), EstResourceType);
             }
         }
 
@@ -81,12 +81,12 @@ namespace renlaVio.Bridge.Core.Model
         {
             get
             {
-                if (ReviewItemType == ReviewItemType.HistoryResource || ReviewItemType == ReviewItemType.HistoryTakeoffObject)
+                if (ReviewItemType == ReviewItemType.FullAutomaticAssignment || ReviewItemType == ReviewItemType.SemiAutomaticAssignment)
                 {
-                    return string.Format("{0}{1}{2}{3}", AssignmentHistoryType == AssignmentHistoryType.FullAssignment ? "FA" : "SA", TakeoffSystemId.Trim(), TakeoffObject.TkoProjectId.Trim(), TakeoffObject.TkoId.Trim());
+                    return string.Format("{0}{1}{2}{3}", AssignmentHistoryType == Common.AssignmentHistoryType.FullyAutomatic ? "FA" : "SA", TakeoffSystemId.Trim(), TakeoffObject.TkoProjectId.Trim(), TakeoffObject.TkoId.Trim());
                 }
 
-                return string.Format("{0}{1}{2}{3}{4}{5}", (ReviewItemType == ReviewItemType.Historical) ? "CH" : "UC", AssignmentId, (PassIndex + 1), TakeoffObject.TkoSystemId, TakeoffObject.TkoProjectId.Trim(), TakeoffObject.TkoId.Trim());
+                return string.Format("{0}{1}{2}{3}{4}{5}", (ReviewItemType == ReviewItemType.ModifiedAssignment) ? "CH" : "UC", AssignmentId, (PassIndex + 1), TakeoffObject.TkoSystemId, TakeoffObject.TkoProjectId.Trim(), TakeoffObject.TkoId.Trim());
             }
         }
 
@@ -98,12 +98,12 @@ namespace renlaVio.Bridge.Core.Model
         {
             get
             {
-                if (ReviewItemType == ReviewItemType.HistoryResource || ReviewItemType == ReviewItemType.HistoryTakeoffObject)
+                if (ReviewItemType == ReviewItemType.FullAutomaticAssignment || ReviewItemType == ReviewItemType.SemiAutomaticAssignment)
                 {
-                    return string.Format("{0}{1}{2}{3}", AssignmentHistoryType == AssignmentHistoryType.FullAssignment ? "FA" : "SA", EstSystemId.Trim(), EstResourceType, EstResourceId.Trim());
+                    return string.Format("{0}{1}{2}{3}", AssignmentHistoryType == Common.AssignmentHistoryType.FullyAutomatic ? "FA" : "SA", EstSystemId.Trim(), EstResourceType, EstResourceId.Trim());
                 }
 
-                return string.Format("{0}{1}{2}{3}{4}{5}", (ReviewItemType == ReviewItemType.Historical) ? "CH" : "UC", AssignmentId, (PassIndex + 1), TakeoffObject.TkoSystemId, TakeoffObject.TkoProjectId.Trim(), TakeoffObject.TkoId.Trim());
+                return string.Format("{0}{1}{2}{3}{4}{5}", (ReviewItemType == ReviewItemType.ModifiedAssignment) ? "CH" : "UC", AssignmentId, (PassIndex + 1), TakeoffObject.TkoSystemId, TakeoffObject.TkoProjectId.Trim(), TakeoffObject.TkoId.Trim());
             }
         }
 
@@ -115,12 +115,12 @@ namespace renlaVio.Bridge.Core.Model
         {
             get
             {
-                if (ReviewItemType == ReviewItemType.HistoryResource || ReviewItemType == ReviewItemType.HistoryTakeoffObject)
+                if (ReviewItemType == ReviewItemType.FullAutomaticAssignment || ReviewItemType == ReviewItemType.SemiAutomaticAssignment)
                 {
                     return string.Empty;
                 }
 
-                return string.Format("{0}{1}{2}{3}{4}{5}{6}{7}", (ReviewItemType == ReviewItemType.Historical) ? "CH" : "UC", AssignmentId, TakeoffObject.TkoSystemId, TakeoffObject.TkoProjectId.Trim(), TakeoffObject.TkoId.Trim(), EstSystemId.Trim(), EstResourceId.Trim(), EstResourceType);
+                return string.Format("{0}{1}{2}{3}{4}{5}{6}{7}", (ReviewItemType == ReviewItemType.ModifiedAssignment) ? "CH" : "UC", AssignmentId, TakeoffObject.TkoSystemId, TakeoffObject.TkoProjectId.Trim(), TakeoffObject.TkoId.Trim(), EstSystemId.Trim(), EstResourceId.Trim(), EstResourceType);
             }
         }
 
@@ -194,7 +194,7 @@ namespace renlaVio.Bridge.Core.Model
         
         public AssignmentHistorySummary AssignmentHistorySummary { get; set; }
 
-        public AssignmentHistoryType AssignmentHistoryType { get; set; }
+        public Common.AssignmentHistoryType AssignmentHistoryType { get; set; }
 
         public string DisplayString
         {

@@ -37,12 +37,12 @@ namespace renlaVio.Bridge.Core.Model
 
         /// <summary>
         /// Requires TakeoffSystemId, TakeoffObject and its project and object ids to be non-null,
-        /// because Trim throws on null. Example: FinalAssignment with " S1 ", "P2" and "T3" gives
+        /// because Trim throws on null. Example: FullyAutomatic with " S1 ", "P2" and "T3" gives
         /// "FAS1P2T3"; any other history type gives the prefix "SA".
         /// </summary>
         public string TkoKey => string.Concat(new object[]
         {
-            AssignmentHistoryType == AssignmentHistoryType.FinalAssignment ? "FA" : "SA",
+            AssignmentHistoryType == Common.AssignmentHistoryType.FullyAutomatic ? "FA" : "SA",
             TakeoffSystemId.Trim(),
             TakeoffObject.TkoProjectId.Trim(),
             TakeoffObject.TkoId.Trim()
@@ -90,7 +90,7 @@ namespace renlaVio.Bridge.Core.Model
 
         public bool IsExpanded { get; set; }
 
-        public AssignmentHistoryType AssignmentHistoryType { get; set; }
+        public Common.AssignmentHistoryType AssignmentHistoryType { get; set; }
 
         public string DisplayString
         {

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 
-namespace renlaVio.Bridge.DimensionTraceUtility.Core.Model
+namespace renlaVio.Bridge.Core.Model
 {
     [DataContract]
     public class TraceModifiedInfo

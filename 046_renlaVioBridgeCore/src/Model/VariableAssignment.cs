@@ -1,7 +1,8 @@
 using renlaVio.Bridge.Common;
-using renlaVio.Bridge.Common.Utility;
+using renlaVio.Bridge.DataProvider;
+using renlaVio.Bridge.EstimatingInterface;
 using renlaVio.Domain;
-using renlaVio.Domain.RVar;
+using static renlaVio.Domain.RVar;
 using System;
 
 namespace renlaVio.Bridge.Core.Model
@@ -11,7 +12,7 @@ namespace renlaVio.Bridge.Core.Model
     /// override details. Only the takeoff, variable, value and override fields below are persisted
     /// by StreamIn and StreamOut.
     /// </summary>
-    public class VariableAssignment : IRStreamable
+    public class VariableAssignment : ModelBase, IRStreamable
     {
         private string _newValue;
 
@@ -65,6 +66,13 @@ namespace renlaVio.Bridge.Core.Model
             this.FieldType = ResourceVariableFieldType.Text;
             this._isResourceVariableValid = true;
             this._textAlignment = Justification.Left;
+        }
+
+        public VariableAssignment(string toVariableName, string variableValue)
+            : this()
+        {
+            this.ToVariableName = toVariableName;
+            this.VariableValue = variableValue;
         }
 
         public bool IsReadOnly { get; set; }
@@ -146,6 +154,141 @@ namespace renlaVio.Bridge.Core.Model
         public string ActualForeground { get; set; }
 
         public bool IsModified { get; set; }
+
+        public bool ReEvaluateLink
+        {
+            get { return this._reEvaluateLink; }
+            set
+            {
+                this._reEvaluateLink = value;
+                OnPropertyChanged("ReEvaluateLink");
+            }
+        }
+
+        public bool IsNew
+        {
+            get { return this._isNew; }
+            set
+            {
+                this._isNew = value;
+                OnPropertyChanged("IsNew");
+            }
+        }
+
+        public bool HasError
+        {
+            get { return this._hasError; }
+            set
+            {
+                this._hasError = value;
+                OnPropertyChanged("HasError");
+            }
+        }
+
+        public string MapIndicationColor
+        {
+            get { return this._mapIndicationColor; }
+            set
+            {
+                this._mapIndicationColor = value;
+                OnPropertyChanged("MapIndicationColor");
+            }
+        }
+
+        public bool IsMappedMeasurementRemoved
+        {
+            get { return this._isMappedMeasurementRemoved; }
+            set
+            {
+                this._isMappedMeasurementRemoved = value;
+                OnPropertyChanged("IsMappedMeasurementRemoved");
+            }
+        }
+
+        /// <summary>
+        /// A takeoff source is set (not -2) and the value is not a manual entry.
+        /// </summary>
+        public bool IsMappedToTakeoffVariable
+        {
+            get { return this.FromTakeoffNumber != -2 && !this.IsManualEntry; }
+        }
+
+        public bool HasErrorInMappedValue
+        {
+            get { return this.HasError && this.IsMappedToTakeoffVariable; }
+        }
+
+        public bool MappedToPrimaryMeasurement { get; set; }
+
+        public bool MappedToSecondaryMeasurement { get; set; }
+
+        public bool DisplaySecondaryMeasurementMappingIndicator { get; set; }
+
+        public string MappedToTakeoffVariableText { get; set; }
+
+        public bool MissingTkoVariable { get; set; }
+
+        public string TakeoffObjectType { get; set; }
+
+        public bool IsDroppedInCurrentAssignment { get; set; }
+
+        public bool IsQuantityZero { get; set; }
+
+        public bool Hidden { get; set; }
+
+        public string ToVariableDisplayName { get; set; }
+
+        public string VariableDisplayValue { get; set; }
+
+        public bool AppendVariableValue { get; set; }
+
+        public string AppendVariableValueFormat { get; set; }
+
+        public string AppendedVariableValue { get; set; }
+
+        public bool ModifiedInEstimate { get; set; }
+
+        public string CurrentVariableValueInBridgeDatabase { get; set; }
+
+        public bool ItemSubstituted { get; set; }
+
+        public bool IsTruncateRuleOverriden { get; set; }
+
+        public bool RestrictCaching { get; set; }
+
+        public bool DisableMapping { get; set; }
+
+        public string ErrorCode { get; set; }
+
+        public LineType LineType { get; set; }
+
+        public DateTime MappingUpdatedTimeStamp { get; set; }
+
+        private SortedObservableCollection<ComboboxItem> _comboboxItemCollection;
+
+        public SortedObservableCollection<ComboboxItem> ComboboxItemCollection
+        {
+            get { return this._comboboxItemCollection ?? (this._comboboxItemCollection = new SortedObservableCollection<ComboboxItem>()); }
+            set { this._comboboxItemCollection = value; }
+        }
+
+        public void SetMappingUpdatedTimestamp()
+        {
+            this.MappingUpdatedTimeStamp = DateTime.Now;
+        }
+
+        /// <summary>
+        /// The shown value: the display value when one is set, else the value put through the
+        /// append format, else the value itself.
+        /// </summary>
+        public string GetVariableDisplayValue()
+        {
+            if (this.VariableDisplayValue != null)
+            {
+                return this.VariableDisplayValue;
+            }
+            return string.IsNullOrEmpty(this.AppendVariableValueFormat) ? this.VariableValue : string.Format(this.AppendVariableValueFormat, this.VariableValue);
+        }
         /// <summary>
         /// Fields missing from the stream keep their current values, so read into a newly
         /// constructed instance to start from the constructor defaults.
@@ -170,7 +313,7 @@ namespace renlaVio.Bridge.Core.Model
                     // The value is read and discarded, so CacheValueApplied is never set from a
                     // file.
                     case (int)VariableAssignmentPropertyId.CacheValueAppliedId: reader.ReadBoolean(); break;
-                    default: break;
+                    default: DefaultStreamIn(id, reader); break;
                 }
             }
         }
@@ -199,9 +342,20 @@ namespace renlaVio.Bridge.Core.Model
                     case (int)VariableAssignmentPropertyId.ActualFromValueId: writer.WriteString(itemKeyword, this._fromOverrideValue); break;
                     case (int)VariableAssignmentPropertyId.ToOverrideValueId: writer.WriteString(itemKeyword, this.ToOverrideValue); break;
                     case (int)VariableAssignmentPropertyId.DefaultValueExistsId: writer.WriteBoolean(itemKeyword, this.DefaultValueExists); break;
-                    default: break;
+                    default: DefaultStreamOut(keyword, writer); break;
                 }
             }
+        }
+
+        /// <summary>
+        /// Keywords this class does not store itself; derived assignments read their own here.
+        /// </summary>
+        public virtual void DefaultStreamIn(int propertyId, RStrmIn reader)
+        {
+        }
+
+        public virtual void DefaultStreamOut(RKwd property, RStrmOut writer)
+        {
         }
     }
 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel.Composition;
 using System.Linq;
-using renlaVio.Bridge.Core.Resources;
 using renlaVio.Bridge.Infrastructure;
 
 namespace renlaVio.Bridge.Core.Services

@@ -3,7 +3,7 @@ using renlaVio.Bridge.Core.License;
 using renlaVio.Bridge.Core.Model;
 using renlaVio.Bridge.EstimatingInterface;
 using renlaVio.Bridge.TakeoffInterface;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;

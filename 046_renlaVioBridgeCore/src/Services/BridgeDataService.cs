@@ -439,7 +439,7 @@ namespace renlaVio.Bridge.Core.Services
                 new Model.AssignmentHistoryType { Id = EnumHelper.ToDbChar(AssignmentHistoryType.SemiAutomatic), Name = Resources.SemiAutomaticLabel },
                 new Model.AssignmentHistoryType { Id = EnumHelper.ToDbChar(AssignmentHistoryType.FullyAutomatic), Name = Resources.FullyAutomaticLabel },
                 new Model.AssignmentHistoryType { Id = EnumHelper.ToDbChar(AssignmentHistoryType.Manual), Name = Resources.ManualLabel },                
-                new Model.AssignmentHistoryType { Id = EnumHelper.ToDbChar(AssignmentHistoryType.OneTimeAssignment), Name = Resources.OnetimeAssignmentLabel },                                
+                new Model.AssignmentHistoryType { Id = EnumHelper.ToDbChar(AssignmentHistoryType.OnetimeAssignment), Name = Resources.OnetimeAssignmentLabel },                                
             };
 
             return assignmentHistoryTypes;
@@ -561,7 +561,7 @@ namespace renlaVio.Bridge.Core.Services
             // becomes one file name for the connection.
             string[] fileNames = _bridgeSettings.ArrFilenames.Split(new[] {';'});
 
-            BridgeDatabaseConnectionSettings dbConfigSettings = _bridgeSettings.GetDbConnectionInfo(isBridgeContext: true);
+            BridgeDatabaseConnectionSettings dbConfigSettings = _bridgeSettings.GetDbConnectionInfo(userLevel: true);
             // Server mode connects with the configured server name, user, password and data
             // folder. Local mode uses only the client data folder and fails if that folder is
             // empty.
@@ -577,7 +577,7 @@ namespace renlaVio.Bridge.Core.Services
             else
             {
                 connection = new PConnection(
-                               _bridgeSettings.GetClientDataFolder(isBridgeContext: true),
+                               _bridgeSettings.GetClientDataFolder(userLevel: true),
                                fileNames);
                 // An empty client folder means the local configuration cannot be used, so this
                 // throws before any open is tried.
@@ -601,7 +601,7 @@ namespace renlaVio.Bridge.Core.Services
 
             string[] fileNames = _bridgeSettings.ArrFilenames.Split(new[] { ';' });
 
-            BridgeDatabaseConnectionSettings dbConfigSettings = _bridgeSettings.GetDbConnectionInfo(isBridgeContext: true);
+            BridgeDatabaseConnectionSettings dbConfigSettings = _bridgeSettings.GetDbConnectionInfo(userLevel: true);
             if (dbConfigSettings.ServerUsed)
             {
                 connection = new PConnection(
@@ -614,7 +614,7 @@ namespace renlaVio.Bridge.Core.Services
             else
             {
                 connection = new PConnection(
-                               _bridgeSettings.GetClientDataFolder(isBridgeContext: true),
+                               _bridgeSettings.GetClientDataFolder(userLevel: true),
                                fileNames);
                 if (string.IsNullOrEmpty(connection.ClientDataFolder))
                 {
@@ -963,7 +963,7 @@ namespace renlaVio.Bridge.Core.Services
             DatabaseStatus databaseStatus = _bridgeDataHandler.Open(true);
             // Both a fresh and an existing database count as success. Any other status is handed
             // back unchanged and leaves the service uninitialized, with no cache service created.
-            if (databaseStatus == DatabaseStatus.Created || databaseStatus == DatabaseStatus.Exists)
+            if (databaseStatus == DatabaseStatus.NewDbCreated || databaseStatus == DatabaseStatus.OK)
             {
                 // When the schema was altered during open, the handler is closed and reopened on
                 // the same connection so the following work runs against the altered schema. The
@@ -981,7 +981,7 @@ namespace renlaVio.Bridge.Core.Services
 
                 // Seeding runs only on a freshly created database, never on an existing one, so
                 // the default catalog is written once.
-                if (databaseStatus == DatabaseStatus.Created)
+                if (databaseStatus == DatabaseStatus.NewDbCreated)
                 {
                     ApplySeedScripts();
                 }
@@ -993,7 +993,7 @@ namespace renlaVio.Bridge.Core.Services
                 _bridgeAssignmentCacheService = new BridgeAssignmentCacheService(_bridgeDataHandler);
                 // Callers see Exists for a newly created database too; Created is reported only
                 // through the seeding step above.
-                return DatabaseStatus.Exists;
+                return DatabaseStatus.OK;
             }
 
             return databaseStatus;

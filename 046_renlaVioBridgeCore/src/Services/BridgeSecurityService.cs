@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel.Composition;
 using Microsoft.Win32;
-using renlaVio.Bridge.Core.Resources;
 using renlaVio.Bridge.Core.License;
 using renlaVio.Bridge.Core.Model;
 using renlaVio.Bridge.Infrastructure;

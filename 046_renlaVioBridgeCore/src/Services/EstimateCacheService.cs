@@ -201,7 +201,7 @@ namespace renlaVio.Bridge.Core.Services
         {
             if (_assignmentHistoryCollection == null)
             {
-                _assignmentHistoryCollection = _bridgeDataService.GetAssignmentHistorySummaryCollection(catalogId, estSystemId, tkoSystemId, ResourceType.All, AssignmentHistoryType.All).ToList();
+                _assignmentHistoryCollection = _bridgeDataService.GetAssignmentHistorySummaryCollection(catalogId, estSystemId, tkoSystemId, ResourceType.All, Common.AssignmentHistoryType.All).ToList();
                 // When assembly takeoff is not supported, only Assembly-type records are kept.
                 if (!BridgeContext.Instance.Bridge.Estimate.EstimateContext.IsAssemblyTakeoffSupported())
                 {

@@ -12,7 +12,7 @@ using renlaVio.Bridge.Infrastructure;
 using renlaVio.Bridge.Infrastructure.Logging;
 using renlaVio.Bridge.Infrastructure.Settings;
 using Microsoft.Office.Interop.Outlook;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace renlaVio.Bridge.Core.Services
 {

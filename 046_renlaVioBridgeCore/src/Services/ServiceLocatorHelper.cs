@@ -3,7 +3,7 @@ using renlaVio.Bridge.Core.Integration;
 using renlaVio.Bridge.Core.License;
 using renlaVio.Bridge.Infrastructure.Logging;
 using renlaVio.Bridge.Infrastructure.Settings;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace renlaVio.Bridge.Core.Services
 {

@@ -32,9 +32,9 @@ namespace renlaVio.Bridge.Core.Validation
             }
 
             // Checks if the nodes are checked or unchecked.
-            if (!data.All(item => item.ReviewItemType == ReviewItemType.UnCheckedItem || item.ReviewItemType == ReviewItemType.UnCheckedAssembly))
+            if (!data.All(item => item.ReviewItemType == ReviewItemType.FullAutomaticAssignment || item.ReviewItemType == ReviewItemType.SemiAutomaticAssignment))
             {
-                if (!data.All(item => item.ReviewItemType == ReviewItemType.CheckedItem || item.ReviewItemType == ReviewItemType.CheckedAssembly))
+                if (!data.All(item => item.ReviewItemType == ReviewItemType.UnModifiedAssignment || item.ReviewItemType == ReviewItemType.ModifiedAssignment))
                 {
                     error = "The selection includes both automatic and review nodes. Please try again by selecting any one of the types.";
                     return false;
@@ -42,7 +42,7 @@ namespace renlaVio.Bridge.Core.Validation
             }
 
             // Check if there are more then 1 takeoff object type.
-            if (data.All(item => item.ReviewItemType == ReviewItemType.UnCheckedItem || item.ReviewItemType == ReviewItemType.UnCheckedAssembly))
+            if (data.All(item => item.ReviewItemType == ReviewItemType.FullAutomaticAssignment || item.ReviewItemType == ReviewItemType.SemiAutomaticAssignment))
             {
                 if (data.Select(item => item.TakeoffObjectType).Distinct().Count() > 1)
                 {

@@ -1,0 +1,7 @@
+namespace renlaVio.Bridge.Core.Model
+{
+    public interface ICloneable<out T>
+    {
+        T Clone();
+    }
+}

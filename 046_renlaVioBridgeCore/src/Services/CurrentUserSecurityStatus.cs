@@ -1,0 +1,9 @@
+namespace renlaVio.Bridge.Core.Services
+{
+    public enum CurrentUserSecurityStatus
+    {
+        Unauthenticated,
+        TempUser,
+        Admin
+    }
+}
