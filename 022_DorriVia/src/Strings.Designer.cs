@@ -629,5 +629,49 @@ namespace DorriVia
         return ResourceManager.GetString("SSV_ExpandedInformation", resourceCulture);
       }
     }
+
+    /// <summary>
+    ///   Looks up a localized string similar to DorriVia data folder.
+    /// </summary>
+    internal static string EstimatingDataFavoritesDescription
+    {
+      get
+      {
+        return ResourceManager.GetString("EstimatingDataFavoritesDescription", resourceCulture);
+      }
+    }
+
+    /// <summary>
+    ///   Looks up a localized string similar to DorriVia.
+    /// </summary>
+    internal static string EstimatingLinksFolderName
+    {
+      get
+      {
+        return ResourceManager.GetString("EstimatingLinksFolderName", resourceCulture);
+      }
+    }
+
+    /// <summary>
+    ///   Looks up a localized string similar to DorriVia imports and exports folder.
+    /// </summary>
+    internal static string ExportsFavoritesDescription
+    {
+      get
+      {
+        return ResourceManager.GetString("ExportsFavoritesDescription", resourceCulture);
+      }
+    }
+
+    /// <summary>
+    ///   Looks up a localized string similar to DorriVia log files folder.
+    /// </summary>
+    internal static string LogsFavoritesDescription
+    {
+      get
+      {
+        return ResourceManager.GetString("LogsFavoritesDescription", resourceCulture);
+      }
+    }
   }
 }

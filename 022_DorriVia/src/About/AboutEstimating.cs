@@ -1,4 +1,4 @@
-using DorriVia.AboutBox;
+using Sage.Wpf;
 
 namespace DorriVia.About
 {

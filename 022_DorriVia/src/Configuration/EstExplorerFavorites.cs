@@ -2,7 +2,6 @@ using System.IO;
 using Microsoft.Win32;
 using Sage.Configuration;
 using DorriVia.Common;
-using DorriVia.Registry;
 using Sage.UserInteraction.Shell;
 
 namespace DorriVia.Configuration

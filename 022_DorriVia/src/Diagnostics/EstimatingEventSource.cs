@@ -24,6 +24,10 @@ namespace DorriVia.Diagnostics
         ReportManager = 18,
         Launcher = 19,
         EstimatingDatabaseEditor = 20,
-        EstimatingExternalReportDB = 21
+        EstimatingExternalReportDB = 21,
+        Client = 22,
+        Configuration = 23,
+        DataManagement = 24,
+        GeneralEvents = 25
     }
 }

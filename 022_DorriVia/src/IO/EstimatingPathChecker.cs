@@ -3,11 +3,13 @@ using System.Diagnostics.CodeAnalysis;
 using System.IO;
 using System.Windows.Forms;
 using DorriVia.Configuration;
+using Sage.Configuration;
 using DorriVia.Diagnostics;
 using DorriVia.Messaging;
 using Sage.IO;
 using Sage.UserInteraction;
-using Sage.Utility;
+using TaskDialog = Sage.UserInteraction.TaskDialog;
+using Sage;
 
 namespace DorriVia.IO
 {
@@ -414,9 +416,9 @@ namespace DorriVia.IO
 
       TaskDialog.TaskDialogResult result = FileSystemTaskDialog.ShowDirectoryNotFound(fullPath, options);
       options.SetFlagValue(PathCheckFlags.TryAgain, false);
-      // True only when the user answered Yes; CheckPath then carries on as though the directory
+      // True only when the user answered Yes and the folder was made; CheckPath then carries on as though the directory
       // exists.
-      return result == TaskDialog.TaskDialogResult.Yes;
+      return result == TaskDialog.TaskDialogResult.IDOK;
     }
 
     /// <summary>
@@ -452,17 +454,17 @@ namespace DorriVia.IO
       if (options.GetFlagValue(PathCheckFlags.BrowseFolderDialog) || options.GetFlagValue(PathCheckFlags.PathIsADirectory) || PathString.IsDirectory(fullPath, false))
       {
         result = FileSystemTaskDialog.ShowBrowseNoncompliantFile(fullPath, options);
-        options.SetFlagValue(PathCheckFlags.TryAgain, result == TaskDialog.TaskDialogResult.TryAgain);
+        options.SetFlagValue(PathCheckFlags.TryAgain, result == TaskDialog.TaskDialogResult.IDRETRY);
       }
       else if (options.GetFlagValue(PathCheckFlags.SaveFileDialog))
       {
         result = FileSystemTaskDialog.ShowSaveNoncompliantFile(fullPath, options);
-        options.SetFlagValue(PathCheckFlags.TryAgain, result == TaskDialog.TaskDialogResult.TryAgain);
+        options.SetFlagValue(PathCheckFlags.TryAgain, result == TaskDialog.TaskDialogResult.IDRETRY);
       }
       else
       {
         result = FileSystemTaskDialog.ShowOpenNoncompliantFile(fullPath, options);
-        options.SetFlagValue(PathCheckFlags.TryAgain, result == TaskDialog.TaskDialogResult.TryAgain);
+        options.SetFlagValue(PathCheckFlags.TryAgain, result == TaskDialog.TaskDialogResult.IDRETRY);
       }
     }
 

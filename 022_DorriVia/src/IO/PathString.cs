@@ -458,7 +458,7 @@ namespace DorriVia.IO
 				// catchable exception becomes false.
 				return System.IO.Path.HasExtension(path);
 			}
-			catch (System.Exception ex) when (Utility.ExceptionHelper.IsCatchableExceptionType(ex))
+			catch (System.Exception ex) when (Sage.ExceptionHelper.IsCatchableExceptionType(ex))
 			{
 				return false;
 			}
@@ -474,7 +474,7 @@ namespace DorriVia.IO
 				// Returns null for a null path, and empty only when an exception is caught.
 				return System.IO.Path.GetExtension(path);
 			}
-			catch (System.Exception ex) when (Utility.ExceptionHelper.IsCatchableExceptionType(ex))
+			catch (System.Exception ex) when (Sage.ExceptionHelper.IsCatchableExceptionType(ex))
 			{
 				return string.Empty;
 			}
@@ -545,7 +545,7 @@ namespace DorriVia.IO
 
 				return true;
 			}
-			catch (System.Exception ex) when (Utility.ExceptionHelper.IsCatchableExceptionType(ex))
+			catch (System.Exception ex) when (Sage.ExceptionHelper.IsCatchableExceptionType(ex))
 			{
 				return false;
 			}
@@ -794,7 +794,7 @@ namespace DorriVia.IO
 			int index = ReverseFind(path, toFind);
 
 			// Check to see if the separator found is a volume separator that does not start the path or is not a drive letter.
-			if (index != -1 && index != 1 && path[index] == System.IO.Path.VolumeSeparatorChar)
+			if (index != -1 && index != 1 && path[index] == System.IO.Path.VolumeSeparatorChar && path[index] != System.IO.Path.DirectorySeparatorChar)
 			{
 				// A ':' that is not at index 1 cannot be a drive separator, so the path is treated
 				// as having no separator.

@@ -107,7 +107,7 @@ namespace DorriVia.Messaging
 			// Only a Close button is offered and the result is ignored, so the caller gets no
 			// choice back.
 			setup.CommonButtons = TaskDialogCommonButtons.Close;
-			setup.MainIcon = TaskDialogIcon.Error;
+			setup.MainIcon = TaskDialogIcon.Stop;
 			setup.WindowTitleText = FileSystem.FileSystemStrings.InvalidFilenameTaskDlg;
 
 			TaskDialogIndirect.Show(setup);
@@ -133,7 +133,7 @@ namespace DorriVia.Messaging
 
 			TaskDialogSetup setup = BuildTaskDialogSetup(options);
 
-			setup.MainIcon = TaskDialogIcon.Error;
+			setup.MainIcon = TaskDialogIcon.Stop;
 			setup.MainInstructionText = string.Format(
 				CultureInfo.InvariantCulture,
 				FileSystem
@@ -192,23 +192,23 @@ namespace DorriVia.Messaging
 
 				// This is not supposed to be localized.
 				expandedInfo.Append(
-					Estimating.WinForms.EstFileDialogHelper.CreateValidExtensionString(
+					DorriVia.WinForms.EstFileDialogHelper.CreateValidExtensionString(
 						extensionList));
 			}
 
 			setup.CollapsedControlText = TaskDialogSetup.ShowDetailsText;
 			setup.ExpandedControlText = TaskDialogSetup.HideDetailsText;
 			setup.ExpandedInformationText = expandedInfo.ToString();
-			setup.CommonButtons = TaskDialogCommonButtons.RetryCancel;
+			setup.CommonButtons = TaskDialogCommonButtons.Retry | TaskDialogCommonButtons.Cancel;
 			setup.WindowTitleText = FileSystem.FileSystemStrings.InvalidFileExtensionTaskDlg;
 
-			TaskDialogCommonButtons result = TaskDialogIndirect.Show(setup);
+			TaskDialogResult result = TaskDialogIndirect.Show(setup);
 
 			// The result is reported back through the TryAgain flag rather than a return value.
 			// Any answer other than Retry, including closing the window, clears the flag.
 			options.SetFlagValue(
 				PathCheckFlags.TryAgain,
-				result == TaskDialogCommonButtons.Retry);
+				result == TaskDialogResult.IDRETRY);
 		}
 
 		/// <summary>
@@ -274,7 +274,7 @@ namespace DorriVia.Messaging
 						.DirectoryNotFoundTaskDlg_MainInstruction,
 					directory);
 
-				setup.CommonButtons = TaskDialogCommonButtons.YesNo;
+				setup.CommonButtons = TaskDialogCommonButtons.Yes | TaskDialogCommonButtons.No;
 				setup.MainIcon = TaskDialogIcon.Question;
 			}
 			else
@@ -292,22 +292,22 @@ namespace DorriVia.Messaging
 
 			TaskDialogResult result = TaskDialogIndirect.Show(setup);
 			// Close, No and dismissing the window all end up here as Cancel.
-			if (result != TaskDialogResult.Yes)
-				return TaskDialogResult.Cancel;
+			if (result != TaskDialogResult.IDYES)
+				return TaskDialogResult.IDCANCEL;
 
 			try
 			{
 				Directory.CreateDirectory(directory);
 			}
-			catch (Exception exc)
-			when (Utility.ExceptionHelper.IsCatchableExceptionType(exc))
+			catch (System.Exception exc)
+			when (Sage.ExceptionHelper.IsCatchableExceptionType(exc))
 			{
 				// The failure dialog is shown with the same options, so it has the same parent.
 				ShowCreateDirectoryFailed(directory, options);
 				// Return Cancel if we couldn't create the directory.
-				return TaskDialogResult.Cancel;
+				return TaskDialogResult.IDCANCEL;
 			}
-			return TaskDialogResult.OK;
+			return TaskDialogResult.IDOK;
 		}
 
 		public static void ShowFileNotFound(string fullPathToFile, PathCheckOptions options)
@@ -406,7 +406,7 @@ namespace DorriVia.Messaging
 			setup.ContentText = FileSystem.FileSystemStrings.PathTooLongTaskDlg_Content;
 
 			setup.CommonButtons = TaskDialogCommonButtons.Close;
-			setup.MainIcon = TaskDialogIcon.Error;
+			setup.MainIcon = TaskDialogIcon.Stop;
 			setup.WindowTitleText = FileSystem.FileSystemStrings.PathTooLongTaskDlg;
 
 			HyperlinkBuilders.BuildFileAccessHyperlink(
@@ -496,7 +496,7 @@ namespace DorriVia.Messaging
 
 			// When the system is not reported as Vista, a shared resource base and help topic
 			// replace those given by the caller.
-			if (!Configuration.WindowsVersionHelper.IsWindowsVista())
+			if (!Sage.Configuration.WindowsVersionHelper.IsWindowsVista())
 			{
 				resourceBase = "OpenSaveBrowseNonVistaTaskDlg";
 				topic = "Estimating_UAC_Messages/Reserved_File_Access_Error.htm";
@@ -578,7 +578,7 @@ namespace DorriVia.Messaging
 					" {0}",
 					FileSystem.FileSystemStrings.TryAgain);
 
-				setup.CommonButtons = TaskDialogCommonButtons.RetryCancel;
+				setup.CommonButtons = TaskDialogCommonButtons.Retry | TaskDialogCommonButtons.Cancel;
 			}
 			else
 				setup.CommonButtons = TaskDialogCommonButtons.Close;

@@ -37,7 +37,7 @@ namespace DorriVia.Messaging
                                             ContentText =
                                             	GeneralStrings.
                                             	BadExeReinstallTaskDlg_Content,
-                                            MainIcon = TaskDialogIcon.Error,
+                                            MainIcon = TaskDialogIcon.Stop,
                                             CommonButtons = TaskDialogCommonButtons.Close
                                         };
             // Without a topic argument the default help link is used; the permission dialogs below
@@ -64,7 +64,7 @@ namespace DorriVia.Messaging
                                             ContentText =
                                             	GeneralStrings.
                                             	TypeLibRegistrationFailedTaskDlg_Content,
-                                            MainIcon = TaskDialogIcon.Error
+                                            MainIcon = TaskDialogIcon.Stop
                                         };
             HyperlinkBuilders.BuildForMoreInfoUserAccountControlHyperlink(setup);
             TaskDialogIndirect.Show(setup);
@@ -89,7 +89,7 @@ namespace DorriVia.Messaging
                                             				GeneralStrings.
                                             					CreateComponentFailedTaskDlg_Content,
                                             				componentName),
-                                            MainIcon = TaskDialogIcon.Error
+                                            MainIcon = TaskDialogIcon.Stop
                                         };
             HyperlinkBuilders.BuildForMoreInfoUserAccountControlHyperlink(setup);
             TaskDialogIndirect.Show(setup);
@@ -107,7 +107,7 @@ namespace DorriVia.Messaging
             setup.WindowTitleText = GeneralStrings.RegionalSettingsTaskDlg_WindowTitle;
             setup.MainInstructionText = string.Format(CultureInfo.InvariantCulture, GeneralStrings.RegionalSettingsTaskDlg_MainInstruction, name);
             setup.ContentText = string.Format(CultureInfo.InvariantCulture, GeneralStrings.RegionalSettingsTaskDlg_Content, name, errorMessage);
-            setup.MainIcon = TaskDialogIcon.Error;
+            setup.MainIcon = TaskDialogIcon.Stop;
             HyperlinkBuilders.BuildForMoreInfoUserAccountControlHyperlink(setup);
             TaskDialogIndirect.Show(setup);
         }
@@ -234,13 +234,13 @@ namespace DorriVia.Messaging
         /// </summary>
         public static void ShowLaunchApplicationFailed(string applicationName, string path, string message, int parent)
         {
-            TaskDialogSetup setup = TaskDialogHelper.BuildSetup(parent);
+            TaskDialogSetup setup = TaskDialogHelper.BuildSetup((System.IntPtr)parent);
 
             setup.WindowTitleText = GeneralStrings.LaunchApplicationFailedTaskDialog;
             setup.MainInstructionText = GeneralStrings.LaunchApplicationFailedTaskDialog_MainInstruction;
             setup.ContentText = string.Format(CultureInfo.InvariantCulture, GeneralStrings.LaunchApplicationFailedTaskDialog_Content, applicationName, path);
             setup.CommonButtons = TaskDialogCommonButtons.Close;
-            setup.MainIcon = TaskDialogIcon.Error;
+            setup.MainIcon = TaskDialogIcon.Stop;
             // Fixed width keeps the long path in the content readable.
             setup.Width = 300;
             // The details area is added only when there is a message, so an empty or null message
@@ -279,7 +279,7 @@ namespace DorriVia.Messaging
                                             	Strings.SSV_ExpandedInformation,
                                             CollapsedControlText = TaskDialogSetup.ShowDetailsText,
                                             ExpandedControlText = TaskDialogSetup.HideDetailsText,
-                                            MainIcon = TaskDialogIcon.Error
+                                            MainIcon = TaskDialogIcon.Stop
                                         };
             HyperlinkBuilders.BuildForMoreInfoUserAccountControlHyperlink(setup, @"Estimating_UAC_Messages/Registry.htm");
             TaskDialogIndirect.Show(setup);

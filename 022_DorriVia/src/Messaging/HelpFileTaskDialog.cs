@@ -208,7 +208,7 @@ namespace DorriVia.Messaging
 			setup.CommonButtons = TaskDialogCommonButtons.Yes | TaskDialogCommonButtons.Cancel;
 			setup.MainIcon = TaskDialogIcon.Question;
 
-			return TaskDialogIndirect.Show(setup) == TaskDialogResult.Yes;
+			return TaskDialogIndirect.Show(setup) == TaskDialogResult.IDYES;
 		}
 	}
 }

@@ -3,6 +3,7 @@ namespace DorriVia.Messaging
     using System;
     using System.Globalization;
     using DorriVia.WebHelp;
+    using Sage.WebHelp;
     using Sage.UserInteraction.TaskDialog;
 
     /// <summary>
@@ -57,7 +58,7 @@ namespace DorriVia.Messaging
             if (null != setup)
             {
                 // Set the task dialog to allow hyperlinks.
-                setup.Flags |= TaskDialogFlags.ControlAcceptsLinks;
+                setup.Flags |= TaskDialogFlags.EnableHyperlinks;
 
                 // Set the footer to the web help:The hyperlink.
                 setup.FooterText = string.Format(CultureInfo.InvariantCulture, Strings.ForMoreInfoFooterLink, topicUrl);
@@ -85,7 +86,7 @@ namespace DorriVia.Messaging
             if (null != setup)
             {
                 // Set the task dialog to allow hyperlinks.
-                setup.Flags |= TaskDialogFlags.ControlAcceptsLinks;
+                setup.Flags |= TaskDialogFlags.EnableHyperlinks;
 
                 // Set the footer to the web help:The hyperlink.
                 setup.FooterText = string.Format(CultureInfo.InvariantCulture, Strings.ForMoreInfoFooterLink, topicUrl);
@@ -113,7 +114,7 @@ namespace DorriVia.Messaging
             if (null != setup)
             {
                 // Set the task dialog to allow hyperlinks.
-                setup.Flags |= TaskDialogFlags.ControlAcceptsLinks;
+                setup.Flags |= TaskDialogFlags.EnableHyperlinks;
 
                 // Set the footer to the web help:The hyperlink.
                 setup.FooterText = string.Format(CultureInfo.InvariantCulture, Strings.ForMoreInfoFooterLink, topicUrl);
@@ -134,7 +135,7 @@ namespace DorriVia.Messaging
             if (setup != null)
             {
                 // Set the task dialog to allow hyperlinks.
-                setup.Flags |= TaskDialogFlags.ControlAcceptsLinks;
+                setup.Flags |= TaskDialogFlags.EnableHyperlinks;
 
                 // Add the callback.
                 setup.CallbackEvent += EstimateEditForMoreHelpHyperLink_CallbackEvent;
@@ -158,7 +159,7 @@ namespace DorriVia.Messaging
         /// </summary>
         private static bool EstimateEditForMoreHelpHyperLink_CallbackEvent(object sender, TaskDialogEventArgs e)
         {
-            if ((sender is TaskDialogSetup) && (e.Action == CallbackAction.HyperlinkClicked))
+            if ((sender is TaskDialogSetup) && (e.Action == CallbackAction.HyperLinkClicked))
             {
                 string topicUrl = string.Empty;
                 // The link target arrives as the callback data; when it is null or not a string

@@ -63,7 +63,7 @@ namespace DorriVia.Messaging
                 return ActivationDialogOption.Demo;
             }
 
-            if (result == TaskDialogResult.Retry)
+            if (result == TaskDialogResult.IDRETRY)
             {
                 return ActivationDialogOption.Retry;
             }
@@ -83,7 +83,7 @@ namespace DorriVia.Messaging
                 ExpandedControlText = TaskDialogSetup.HideDetailsText,
                 CommonButtons = TaskDialogCommonButtons.OK,
                 WindowTitleText = LicenseManagerStrings.ComputerNameChangedTaskDlg,
-                MainIcon = TaskDialogIcon.Error
+                MainIcon = TaskDialogIcon.Stop
             };
 
             TaskDialogIndirect.Show(setup);
@@ -106,7 +106,7 @@ namespace DorriVia.Messaging
 
         public static void ShowLicenseMgrErrorMsg(string errorMsg)
         {
-            ShowLicenseMgrErrorMsg(errorMsg, TaskDialogIcon.Error);
+            ShowLicenseMgrErrorMsg(errorMsg, TaskDialogIcon.Stop);
         }
 
         public static void ShowLicenseMgrErrorMsg(string errorMsg, TaskDialogIcon icon)
@@ -156,7 +156,7 @@ namespace DorriVia.Messaging
                 ExpandedInformationText = LicenseManagerStrings.LicenseManagerGenericTaskDlg_ExpandedInformation,
                 CollapsedControlText = TaskDialogSetup.ShowDetailsText,
                 ExpandedControlText = TaskDialogSetup.HideDetailsText,
-                MainIcon = TaskDialogIcon.Error,
+                MainIcon = TaskDialogIcon.Stop,
                 Flags = TaskDialogFlags.UseCommandLinks
             };
             // Runs before the command links are added; the flags are OR'd onto UseCommandLinks so
@@ -225,7 +225,7 @@ namespace DorriVia.Messaging
 
         private static void ShowGenericLicenseMgr(string resourceBase, string topicUrl)
         {
-            ShowTaskDialogByResource(resourceBase, topicUrl, TaskDialogIcon.Error);
+            ShowTaskDialogByResource(resourceBase, topicUrl, TaskDialogIcon.Stop);
         }
 
         /// <summary>

@@ -191,7 +191,7 @@ namespace DorriVia.Messaging
                 // Common buttons are removed so the only possible answers are the two command
                 // links, which ConvertShutdownResult relies on.
                 setup.CommonButtons = TaskDialogCommonButtons.None;
-                setup.Flags |= TaskDialogFlags.ControlAcceptsLinks;
+                setup.Flags |= TaskDialogFlags.EnableHyperlinks;
                 setup.Flags |= TaskDialogFlags.UseCommandLinks;
 
                 // The first link must use ShutdownApplicationButtonId, since ConvertShutdownResult

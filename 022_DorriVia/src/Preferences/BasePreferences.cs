@@ -5,9 +5,10 @@ using System.Drawing;
 using System.Globalization;
 
 using Sage.Configuration;
+using Sage.Preferences;
 using DorriVia.Configuration;
 using DorriVia.Diagnostics;
-using Sage.Utility;
+using Sage;
 
 namespace DorriVia.Preferences
 {
@@ -824,17 +825,17 @@ namespace DorriVia.Preferences
 			bool saveSuccess = true;
 
 			// Each part is written when Ignore is None or when that part's flag is set in Ignore.
-			if (value.Ignore == TextIgnoreOptions.None || (value.Ignore & TextIgnoreOptions.Back) == TextIgnoreOptions.Back)
+			if (value.Ignore == Sage.Preferences.TextIgnoreOptions.None || (value.Ignore & Sage.Preferences.TextIgnoreOptions.Back) == Sage.Preferences.TextIgnoreOptions.Back)
 			{
 				saveSuccess = SetStringSetting(dataPath, backColorKeyName, value.BackgroundColorName);
 			}
 
-			if (value.Ignore == TextIgnoreOptions.None || (value.Ignore & TextIgnoreOptions.Fore) == TextIgnoreOptions.Fore)
+			if (value.Ignore == Sage.Preferences.TextIgnoreOptions.None || (value.Ignore & Sage.Preferences.TextIgnoreOptions.Fore) == Sage.Preferences.TextIgnoreOptions.Fore)
 			{
 				saveSuccess = SetStringSetting(dataPath, foreColorKeyName, value.ForegroundColorName);
 			}
 
-			if (value.Ignore == TextIgnoreOptions.None || (value.Ignore & TextIgnoreOptions.Font) == TextIgnoreOptions.Font)
+			if (value.Ignore == Sage.Preferences.TextIgnoreOptions.None || (value.Ignore & Sage.Preferences.TextIgnoreOptions.Font) == Sage.Preferences.TextIgnoreOptions.Font)
 			{
 				saveSuccess = SetStringSetting(dataPath, fontKeyName, value.FontName);
 			}

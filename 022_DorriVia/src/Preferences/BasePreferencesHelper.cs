@@ -8,8 +8,7 @@ namespace DorriVia.Preferences
     using System.Xml;
     using System.Xml.Schema;
     using Sage.Configuration;
-    using Sage.Utility;
-    using Sage.Utility.Extensions;
+    using Sage.Platform.EventLogging;
 
     #region BasePreferencesHelper
 
@@ -73,7 +72,7 @@ namespace DorriVia.Preferences
         {
             // Resource key is the enum member name exactly as written; a missing resource gives
             // null rather than an exception.
-            return Strings.ResourceManager.GetString(keyValue.ToString());
+            return DorriVia.Strings.ResourceManager.GetString(keyValue.ToString());
         }
 
         /// <summary>
@@ -142,7 +141,7 @@ namespace DorriVia.Preferences
                     return Path.Combine(location, keyValue.ToString().ToLowerInvariant() + ".xds");
                 }
             }
-            catch (Exception e) when (e.IsCatchableExceptionType())
+            catch (Exception e) when (Sage.ExceptionHelper.IsCatchableExceptionType(e))
             {
             }
 
@@ -182,7 +181,7 @@ namespace DorriVia.Preferences
                     keyedValues = DataRegistry.OpenKeyedValueSet(dataScope, location, keyValueSetName);
                 }
             }
-            catch (Exception e) when (e.IsCatchableExceptionType())
+            catch (Exception e) when (Sage.ExceptionHelper.IsCatchableExceptionType(e))
             {
             }
             finally
@@ -230,7 +229,7 @@ namespace DorriVia.Preferences
             // An unresolvable path is logged and counted as passing so startup is not blocked.
             if (string.IsNullOrEmpty(fileName))
             {
-                EventLogger.WriteMessage("Sage", Strings.EmptyGetSettingsFullPathMsg, MessageType.Information);
+                EventLogger.WriteMessage("Sage", DorriVia.Strings.EmptyGetSettingsFullPathMsg, EventLogMessageType.Info);
                 return true;
             }
             else if (File.Exists(fileName))
@@ -254,7 +253,7 @@ namespace DorriVia.Preferences
                 {
                     validationErrors++;
                 }
-                catch (Exception e) when (e.IsCatchableExceptionType())
+                catch (Exception e) when (Sage.ExceptionHelper.IsCatchableExceptionType(e))
                 {
                     validationErrors++;
                 }

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Globalization;
 using System.Text.RegularExpressions;
+using Sage.Preferences;
 
 namespace DorriVia.Preferences
 {

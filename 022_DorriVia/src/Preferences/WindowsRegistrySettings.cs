@@ -27,7 +27,7 @@ namespace DorriVia.Preferences
 		{
 			var baseKeyString = string.Format(CultureInfo.InvariantCulture, AppSoundEventRegKey, appName);
 			
-			using (var registryBaseKey = new Configuration.RegistryHelper(Microsoft.Win32.RegistryHive.CurrentUser, baseKeyString))
+			using (var registryBaseKey = new Sage.Configuration.RegistryHelper(Microsoft.Win32.RegistryHive.CurrentUser, baseKeyString))
 			{
 				if (!registryBaseKey.Exists(baseKeyString))
 				{
@@ -64,7 +64,7 @@ namespace DorriVia.Preferences
 			var baseKeyString = string.Format(CultureInfo.InvariantCulture, AppSoundEventRegKey, appName);
 			var keyName = string.Format(CultureInfo.InvariantCulture, @"{0}\{1}\.current", baseKeyString, soundEvent);
 
-			using (var registryBaseKey = new Configuration.RegistryHelper(Microsoft.Win32.RegistryHive.CurrentUser, keyName))
+			using (var registryBaseKey = new Sage.Configuration.RegistryHelper(Microsoft.Win32.RegistryHive.CurrentUser, keyName))
 			{
 				// Writes the default value unconditionally, replacing any sound the user picked.
 				// Passing an empty string silences the event.
@@ -83,7 +83,7 @@ namespace DorriVia.Preferences
 			var baseKeyString = string.Format(CultureInfo.InvariantCulture, AppSoundEventRegKey, appName);
 			var keyName = string.Format(CultureInfo.InvariantCulture, @"{0}\{1}\.current", baseKeyString, soundEvent);
 
-			using (var registryBaseKey = new Configuration.RegistryHelper(Microsoft.Win32.RegistryHive.CurrentUser, keyName))
+			using (var registryBaseKey = new Sage.Configuration.RegistryHelper(Microsoft.Win32.RegistryHive.CurrentUser, keyName))
 			{
 				return registryBaseKey.GetKeyValue(string.Empty);
 			}
@@ -98,7 +98,7 @@ namespace DorriVia.Preferences
 		{
 			var keyString = string.Format(CultureInfo.InvariantCulture, AppEventLabelsRegKey, labelName);
 			
-			using (var registryBaseKey = new Configuration.RegistryHelper(Microsoft.Win32.RegistryHive.CurrentUser, keyString))
+			using (var registryBaseKey = new Sage.Configuration.RegistryHelper(Microsoft.Win32.RegistryHive.CurrentUser, keyString))
 			{
 				if (!registryBaseKey.Exists(keyString))
 				{
@@ -118,7 +118,7 @@ namespace DorriVia.Preferences
 		{
 			var keyString = string.Format(CultureInfo.InvariantCulture, AppEventLabelsRegKey, labelName);
 
-			using (var registryBaseKey = new Configuration.RegistryHelper(Microsoft.Win32.RegistryHive.CurrentUser, keyString))
+			using (var registryBaseKey = new Sage.Configuration.RegistryHelper(Microsoft.Win32.RegistryHive.CurrentUser, keyString))
 			{
 				registryBaseKey.SetKeyValue(string.Empty, value);
 			}
@@ -133,7 +133,7 @@ namespace DorriVia.Preferences
 		{
 			var keyString = string.Format(CultureInfo.InvariantCulture, AppEventLabelsRegKey, labelName);
 
-			using (var registryBaseKey = new Configuration.RegistryHelper(Microsoft.Win32.RegistryHive.CurrentUser, keyString))
+			using (var registryBaseKey = new Sage.Configuration.RegistryHelper(Microsoft.Win32.RegistryHive.CurrentUser, keyString))
 			{
 				return registryBaseKey.GetKeyValue(string.Empty);
 			}

@@ -7,7 +7,8 @@ using Sage.Configuration;
 using DorriVia.Messaging;
 using DorriVia.Messaging.Help;
 using Sage.IO;
-using Sage.Utility;
+using Sage.WebHelp;
+using Sage;
 using Sage.UserInteraction.Progress.ComCallableWrappers;
 
 namespace DorriVia.WebHelp

@@ -12,7 +12,8 @@ using Sage.Configuration;
 using DorriVia.Messaging;
 using DorriVia.Messaging.Help;
 using Sage.IO;
-using Sage.Utility;
+using Sage.WebHelp;
+using Sage;
 
 namespace DorriVia.WebHelp
 {
@@ -117,7 +118,7 @@ namespace DorriVia.WebHelp
             {
                 lock (SyncRoot)
                 {
-                    string webPagesFileName = LibraryManager.LibraryAppDataFolderItem(LibraryName.Estimating, "EstimatingWebpages.xml");
+                    string webPagesFileName = LibraryManager.LibraryAppDataFolderItem(LibraryName.Core, "EstimatingWebpages.xml");
                     if (File.Exists(webPagesFileName))
                     {
                         using (XmlReader xr = XmlReader.Create(webPagesFileName))

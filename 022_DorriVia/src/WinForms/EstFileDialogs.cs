@@ -2,8 +2,10 @@ using System;
 using System.IO;
 using System.Windows.Forms;
 using DorriVia.Configuration;
+using Sage.Configuration;
 using DorriVia.IO;
 using DorriVia.WebHelp;
+using WebHelpInvoker = Sage.WebHelp.WebHelpInvoker;
 
 namespace DorriVia.WinForms
 {

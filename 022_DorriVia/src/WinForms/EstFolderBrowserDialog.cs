@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using global::DorriVia.Configuration;
+using Sage.Configuration;
 using global::DorriVia.IO;
 using Sage.UserInteraction.InteropServices;
 

@@ -1,8 +1,9 @@
 using System;
 using System.Windows.Forms;
 using DorriVia.Configuration;
+using Sage.Configuration;
 using DorriVia.IO;
-using Sage.IO;
+using PathUtils = Sage.IO.PathUtils;
 using Sage.UserInteraction.InteropServices;
 using Sage.UserInteraction.Shell;
 

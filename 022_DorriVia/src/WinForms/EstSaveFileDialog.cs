@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Windows.Forms;
 using DorriVia.Configuration;
+using Sage.Configuration;
 using DorriVia.IO;
 using DorriVia.Messaging;
 using Sage.UserInteraction.InteropServices;
