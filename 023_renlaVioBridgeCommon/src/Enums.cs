@@ -16,9 +16,6 @@ namespace renlaVio.Bridge.Common
         Assembly = 4,
         RaldaVoAssembly = 8,
         Labor = 16,
-        // System and AssemblyHeaderDrop are the trace utility's (039) kinds of assignment history.
-        System = 32,
-        AssemblyHeaderDrop = 64,
         All = Item | Assembly | RaldaVoAssembly | Labor
     }
 

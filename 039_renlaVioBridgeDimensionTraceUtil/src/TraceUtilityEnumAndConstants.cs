@@ -114,6 +114,15 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core
         ExtensionVariable
     }
 
+    /// <summary>
+    /// Trace status ids the export tests by name. A trace with status 2 is left out of the
+    /// assignment history export.
+    /// </summary>
+    public enum StatusId
+    {
+        Unique = 2
+    }
+
     public enum ThreeStates
     {
         /// <summary>

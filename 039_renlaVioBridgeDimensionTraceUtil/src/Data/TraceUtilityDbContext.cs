@@ -1,6 +1,8 @@
 using renlaVio.Bridge.DimensionTraceUtility.Core.Model;
 using renlaVio.Bridge.DimensionTraceUtility.Core.Services;
 using FairCom.CtreeDb;
+using renlaVio.Bridge.DataProvider;
+using renlaVio.Bridge.Core.DataAccess;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -14,7 +16,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Data
     /// <summary>
     /// Opens the embedded trace database and supplies the fixed option lists the editor binds to.
     /// All four tables share one data file, and table numbers 0 to 3 in Build must match the
-    /// DatabaseTableNumbers values used everywhere else.
+    /// Tables values used everywhere else.
     /// </summary>
     public class TraceUtilityDbContext : ITraceUtilityDbContext
     {
@@ -350,8 +352,8 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Data
                         result = _dataBase.Create();
 
                         string strVersion = GetRequiredDbVersion();
-                        var dbRecord = CreateRecord((int)DatabaseTableNumbers.DatabaseVersion, 0);
-                        var index = GetCtIndex((int)DatabaseTableNumbers.DatabaseVersion, 0);
+                        var dbRecord = CreateRecord((int)Tables.DbVersion, 0);
+                        var index = GetCtIndex((int)Tables.DbVersion, 0);
                         dbRecord.SetFieldAsString(index, strVersion);
                         dbRecord.Write();
 
@@ -500,10 +502,10 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Data
         public string AddDatabase(string dbName)
         {
             string Id = System.Guid.NewGuid().ToString();
-            CTRecord dbRecord = CreateRecord((int)DatabaseTableNumbers.Database, 0);
-            Int32 index = GetCtIndex((int)DatabaseTableNumbers.Database, 1);
+            CTRecord dbRecord = CreateRecord((int)Tables.SageDatabase, 0);
+            Int32 index = GetCtIndex((int)Tables.SageDatabase, 1);
             dbRecord.SetFieldAsString(index, Id);
-            index = GetCtIndex((int)DatabaseTableNumbers.Database, 0);
+            index = GetCtIndex((int)Tables.SageDatabase, 0);
             dbRecord.SetFieldAsString(index, dbName);
             dbRecord.Write();
             dbRecord.Dispose();
@@ -516,13 +518,13 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Data
         /// </summary>
         public string GetDatabase(string dbName)
         {
-            using (PDataIterator iterator = new PDataIterator(_dataBase.GetPTable((int)DatabaseTableNumbers.Database), 0))
+            using (PDataIterator iterator = new PDataIterator(_dataBase.GetPTable((int)Tables.SageDatabase), 0))
             {
                 iterator.SetFieldValue(0, dbName);
                 if (iterator.First(false))
                 {
                     var dbRecord = iterator.Record;
-                    var index = GetCtIndex((int)DatabaseTableNumbers.Database, 1);
+                    var index = GetCtIndex((int)Tables.SageDatabase, 1);
                     return dbRecord.GetFieldAsString(index);
                 }
             }
@@ -536,32 +538,32 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Data
         /// </summary>
         public void AddTraceItem(DimensionTraceInfo data)
         {
-            var record = CreateRecord((int)DatabaseTableNumbers.TraceItem, 0);
-            var index = GetCtIndex((int)DatabaseTableNumbers.TraceItem, 0);
+            var record = CreateRecord((int)Tables.DimensionTraceItem, 0);
+            var index = GetCtIndex((int)Tables.DimensionTraceItem, 0);
             record.SetFieldAsString(index, data.DatabaseId);
 
-            index = GetCtIndex((int)DatabaseTableNumbers.TraceItem, 1);
+            index = GetCtIndex((int)Tables.DimensionTraceItem, 1);
             record.SetFieldAsString(index, (data.Level == 0 ? 0 : 1).ToString());
 
-            index = GetCtIndex((int)DatabaseTableNumbers.TraceItem, 3);
+            index = GetCtIndex((int)Tables.DimensionTraceItem, 3);
             record.SetFieldAsString(index, data.Level.ToString());
 
-            index = GetCtIndex((int)DatabaseTableNumbers.TraceItem, 2);
+            index = GetCtIndex((int)Tables.DimensionTraceItem, 2);
             record.SetFieldAsString(index, (data.IsItem ? 1 : 0).ToString());
 
-            index = GetCtIndex((int)DatabaseTableNumbers.TraceItem, 4);
+            index = GetCtIndex((int)Tables.DimensionTraceItem, 4);
             record.SetFieldAsString(index, data.ParentId ?? "ParentId");
 
-            index = GetCtIndex((int)DatabaseTableNumbers.TraceItem, 5);
+            index = GetCtIndex((int)Tables.DimensionTraceItem, 5);
             record.SetFieldAsString(index, data.Id);
 
-            index = GetCtIndex((int)DatabaseTableNumbers.TraceItem, 6);
+            index = GetCtIndex((int)Tables.DimensionTraceItem, 6);
             record.SetFieldAsString(index, data.ResourceId ?? "ResourceId");
 
-            index = GetCtIndex((int)DatabaseTableNumbers.TraceItem, 7);
+            index = GetCtIndex((int)Tables.DimensionTraceItem, 7);
             record.SetFieldAsString(index, data.SageId ?? "SageId");
 
-            index = GetCtIndex((int)DatabaseTableNumbers.TraceItem, 8);
+            index = GetCtIndex((int)Tables.DimensionTraceItem, 8);
             // The whole object is serialized into the blob, so the blob carries all item data
             // beyond the key columns.
             var blobData = new CTBlobEx(data);
@@ -577,52 +579,129 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Data
             AddAssignmentHistory(data);
         }
 
+        /// <summary>
+        /// Reads every trace item of one database from its Data blob and keeps the list, so
+        /// GetTraceItem and Clear work on what was read last. Style objects are resolved for level
+        /// 0 items only.
+        /// </summary>
+        public IEnumerable<DimensionTraceInfo> GetAllTraceItems(string databaseId)
+        {
+            var items = new List<DimensionTraceInfo>();
+            using (var iterator = new PDataIterator(_dataBase.GetPTable((int)Tables.DimensionTraceItem), 0))
+            {
+                iterator.SetFieldValue(0, databaseId);
+                var success = iterator.First(false);
+                while (success)
+                {
+                    var blob = new CTBlob();
+                    iterator.Record.GetFieldValue(GetCtIndex((int)Tables.DimensionTraceItem, 8), blob);
+                    var item = new DimensionTraceInfo(databaseId);
+                    LoadFromBlob(item, blob);
+
+                    if (item.Level == 0)
+                    {
+                        int value;
+                        if (int.TryParse(item.DefaultPointStyleId, out value))
+                            item.DefaultPointStyle = _pointStyleItemCollection.FirstOrDefault(a => a.Id == value);
+                        if (int.TryParse(item.DefaultLineStyleId, out value))
+                            item.DefaultLineStyle = _lineStyleItemCollection.FirstOrDefault(a => a.Id == value);
+                        if (int.TryParse(item.DefaultFillStyleId, out value))
+                            item.DefaultFillStyle = _fillStyleItemCollection.FirstOrDefault(a => a.Id == value);
+                        if (int.TryParse(item.PointStyleId, out value))
+                            item.PointStyle = _pointStyleItemCollection.FirstOrDefault(a => a.Id == value);
+                        if (int.TryParse(item.LineStyleId, out value))
+                            item.LineStyle = _lineStyleItemCollection.FirstOrDefault(a => a.Id == value);
+                        if (int.TryParse(item.FillStyleId, out value))
+                            item.FillStyle = _fillStyleItemCollection.FirstOrDefault(a => a.Id == value);
+                    }
+
+                    blob.Clear();
+                    items.Add(item);
+                    success = iterator.Next(false);
+                }
+            }
+
+            _dimensionTraceCollection = items;
+            return items;
+        }
+
+        /// <summary>
+        /// Looks the id up among the items GetAllTraceItems read last; null when it is not there.
+        /// </summary>
+        public DimensionTraceInfo GetTraceItem(string traceItemId)
+        {
+            return _dimensionTraceCollection.FirstOrDefault(a => a.Id == traceItemId);
+        }
+
+        /// <summary>
+        /// Removes the item's row, found by the same four key fields as UpdateTraceItem, and its
+        /// assignment history, then drops it from the list read last.
+        /// </summary>
+        public void DeleteTraceItem(DimensionTraceInfo data)
+        {
+            var record = CreateRecord((int)Tables.DimensionTraceItem, 0);
+            record.SetFieldAsString(GetCtIndex((int)Tables.DimensionTraceItem, 0), data.DatabaseId);
+            record.SetFieldAsString(GetCtIndex((int)Tables.DimensionTraceItem, 1), (data.Level == 0 ? 0 : 1).ToString());
+            record.SetFieldAsString(GetCtIndex((int)Tables.DimensionTraceItem, 2), (data.IsItem ? 1 : 0).ToString());
+            record.SetFieldAsString(GetCtIndex((int)Tables.DimensionTraceItem, 5), data.Id);
+
+            if (record.Find(FIND_MODE.Eq))
+            {
+                record.Lock(LOCK_MODE.Update);
+                record.Delete();
+            }
+            record.Dispose();
+
+            DeleteAssignmentHistory(data);
+            _dimensionTraceCollection.Remove(data);
+        }
+
         public void UpdateTraceItem(DimensionTraceInfo data)
         {
             // Only the four index fields are set before Find, because Find Eq matches on those
             // alone. Because IsGroup is part of the key, moving an item between level 0 and
             // another level changes its key, and the old row will not be found.
-            var record = CreateRecord((int)DatabaseTableNumbers.TraceItem, 0);
-            var index = GetCtIndex((int)DatabaseTableNumbers.TraceItem, 0);
+            var record = CreateRecord((int)Tables.DimensionTraceItem, 0);
+            var index = GetCtIndex((int)Tables.DimensionTraceItem, 0);
             record.SetFieldAsString(index, data.DatabaseId);
 
-            index = GetCtIndex((int)DatabaseTableNumbers.TraceItem, 1);
+            index = GetCtIndex((int)Tables.DimensionTraceItem, 1);
             record.SetFieldAsString(index, (data.Level == 0 ? 0 : 1).ToString());
 
-            index = GetCtIndex((int)DatabaseTableNumbers.TraceItem, 2);
+            index = GetCtIndex((int)Tables.DimensionTraceItem, 2);
             record.SetFieldAsString(index, (data.IsItem ? 1 : 0).ToString());
 
-            index = GetCtIndex((int)DatabaseTableNumbers.TraceItem, 5);
+            index = GetCtIndex((int)Tables.DimensionTraceItem, 5);
             record.SetFieldAsString(index, data.Id);
 
             // When no row matches, nothing is written; the call does not fall back to an insert.
             if (record.Find(FIND_MODE.Eq))
             {
-                index = GetCtIndex((int)DatabaseTableNumbers.TraceItem, 0);
+                index = GetCtIndex((int)Tables.DimensionTraceItem, 0);
                 record.SetFieldAsString(index, data.DatabaseId);
 
-                index = GetCtIndex((int)DatabaseTableNumbers.TraceItem, 1);
+                index = GetCtIndex((int)Tables.DimensionTraceItem, 1);
                 record.SetFieldAsString(index, (data.Level == 0 ? 0 : 1).ToString());
 
-                index = GetCtIndex((int)DatabaseTableNumbers.TraceItem, 3);
+                index = GetCtIndex((int)Tables.DimensionTraceItem, 3);
                 record.SetFieldAsString(index, data.Level.ToString());
 
-                index = GetCtIndex((int)DatabaseTableNumbers.TraceItem, 2);
+                index = GetCtIndex((int)Tables.DimensionTraceItem, 2);
                 record.SetFieldAsString(index, (data.IsItem ? 1 : 0).ToString());
 
-                index = GetCtIndex((int)DatabaseTableNumbers.TraceItem, 4);
+                index = GetCtIndex((int)Tables.DimensionTraceItem, 4);
                 record.SetFieldAsString(index, data.ParentId ?? "ParentId");
 
-                index = GetCtIndex((int)DatabaseTableNumbers.TraceItem, 5);
+                index = GetCtIndex((int)Tables.DimensionTraceItem, 5);
                 record.SetFieldAsString(index, data.Id);
 
-                index = GetCtIndex((int)DatabaseTableNumbers.TraceItem, 6);
+                index = GetCtIndex((int)Tables.DimensionTraceItem, 6);
                 record.SetFieldAsString(index, data.ResourceId ?? "ResourceId");
 
-                index = GetCtIndex((int)DatabaseTableNumbers.TraceItem, 7);
+                index = GetCtIndex((int)Tables.DimensionTraceItem, 7);
                 record.SetFieldAsString(index, data.SageId ?? "SageId");
 
-                index = GetCtIndex((int)DatabaseTableNumbers.TraceItem, 8);
+                index = GetCtIndex((int)Tables.DimensionTraceItem, 8);
                 var blobData = new CTBlobEx(data);
                 record.SetFieldValue(index, blobData.Blob);
 
@@ -641,18 +720,18 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Data
         {
             AssignmentHistory history = null;
 
-            var record = CreateRecord((int)DatabaseTableNumbers.AssignmentHistory, 0);
-            var index = GetCtIndex((int)DatabaseTableNumbers.AssignmentHistory, 0);
+            var record = CreateRecord((int)Tables.AssignmentHistory, 0);
+            var index = GetCtIndex((int)Tables.AssignmentHistory, 0);
             record.SetFieldAsString(index, data.DatabaseId);
 
-            index = GetCtIndex((int)DatabaseTableNumbers.AssignmentHistory, 1);
+            index = GetCtIndex((int)Tables.AssignmentHistory, 1);
             record.SetFieldAsString(index, data.Id);
 
             if (record.Find(FIND_MODE.Eq))
             {
                 CTBlob blobData = new CTBlob();
 
-                index = GetCtIndex((int)DatabaseTableNumbers.AssignmentHistory, 7);
+                index = GetCtIndex((int)Tables.AssignmentHistory, 7);
                 record.GetFieldValue(index, blobData);
 
                 history = new AssignmentHistory();
@@ -671,26 +750,26 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Data
                 return;
             }
             AssignmentHistory history = data.AssignmentHistory;
-            var record = CreateRecord((int)DatabaseTableNumbers.AssignmentHistory, 0);
-            var index = GetCtIndex((int)DatabaseTableNumbers.AssignmentHistory, 0);
+            var record = CreateRecord((int)Tables.AssignmentHistory, 0);
+            var index = GetCtIndex((int)Tables.AssignmentHistory, 0);
             record.SetFieldAsString(index, data.DatabaseId);
 
-            index = GetCtIndex((int)DatabaseTableNumbers.AssignmentHistory, 1);
+            index = GetCtIndex((int)Tables.AssignmentHistory, 1);
             record.SetFieldAsString(index, data.Id);
 
-            index = GetCtIndex((int)DatabaseTableNumbers.AssignmentHistory, 2);
+            index = GetCtIndex((int)Tables.AssignmentHistory, 2);
             record.SetFieldAsString(index, history.EstSystemId);
 
-            index = GetCtIndex((int)DatabaseTableNumbers.AssignmentHistory, 3);
-            // The stored code is a single character: Interior gives 'I', Exterior gives 'A', and
+            index = GetCtIndex((int)Tables.AssignmentHistory, 3);
+            // The stored code is a single character: Item gives 'I', Assembly gives 'A', and
             // every other resource type gives 'S'. The invariant culture keeps the character fixed
             // across locales.
             char resourceType;
-            if (history.EstResourceType == Common.ResourceType.Interior)
+            if (history.EstResourceType == Common.ResourceType.Item)
             {
                 resourceType = 'I';
             }
-            else if (history.EstResourceType == Common.ResourceType.Exterior)
+            else if (history.EstResourceType == Common.ResourceType.Assembly)
             {
                 resourceType = 'A';
             }
@@ -700,16 +779,16 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Data
             }
             record.SetFieldAsString(index, resourceType.ToString(CultureInfo.InvariantCulture));
 
-            index = GetCtIndex((int)DatabaseTableNumbers.AssignmentHistory, 4);
+            index = GetCtIndex((int)Tables.AssignmentHistory, 4);
             record.SetFieldAsString(index, history.EstResourceId);
 
-            index = GetCtIndex((int)DatabaseTableNumbers.AssignmentHistory, 5);
+            index = GetCtIndex((int)Tables.AssignmentHistory, 5);
             record.SetFieldAsString(index, history.TakeoffSystemId);
 
-            index = GetCtIndex((int)DatabaseTableNumbers.AssignmentHistory, 6);
+            index = GetCtIndex((int)Tables.AssignmentHistory, 6);
             record.SetFieldAsString(index, history.TakeoffObjectType);
 
-            index = GetCtIndex((int)DatabaseTableNumbers.AssignmentHistory, 7);
+            index = GetCtIndex((int)Tables.AssignmentHistory, 7);
             var blobData = new CTBlobEx(data.AssignmentHistory);
             record.SetFieldValue(index, blobData.Blob);
 
@@ -729,25 +808,25 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Data
                 return;
             }
             AssignmentHistory history = data.AssignmentHistory;
-            var record = CreateRecord((int)DatabaseTableNumbers.AssignmentHistory, 0);
-            var index = GetCtIndex((int)DatabaseTableNumbers.AssignmentHistory, 0);
+            var record = CreateRecord((int)Tables.AssignmentHistory, 0);
+            var index = GetCtIndex((int)Tables.AssignmentHistory, 0);
             record.SetFieldAsString(index, data.DatabaseId);
 
-            index = GetCtIndex((int)DatabaseTableNumbers.AssignmentHistory, 1);
+            index = GetCtIndex((int)Tables.AssignmentHistory, 1);
             record.SetFieldAsString(index, data.Id);
 
             if (record.Find(FIND_MODE.Eq))
             {
-                index = GetCtIndex((int)DatabaseTableNumbers.AssignmentHistory, 2);
+                index = GetCtIndex((int)Tables.AssignmentHistory, 2);
                 record.SetFieldAsString(index, history.EstSystemId);
 
-                index = GetCtIndex((int)DatabaseTableNumbers.AssignmentHistory, 3);
+                index = GetCtIndex((int)Tables.AssignmentHistory, 3);
                 char resourceType;
-                if (history.EstResourceType == Common.ResourceType.Interior)
+                if (history.EstResourceType == Common.ResourceType.Item)
                 {
                     resourceType = 'I';
                 }
-                else if (history.EstResourceType == Common.ResourceType.Exterior)
+                else if (history.EstResourceType == Common.ResourceType.Assembly)
                 {
                     resourceType = 'A';
                 }
@@ -757,16 +836,16 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Data
                 }
                 record.SetFieldAsString(index, resourceType.ToString(CultureInfo.InvariantCulture));
 
-                index = GetCtIndex((int)DatabaseTableNumbers.AssignmentHistory, 4);
+                index = GetCtIndex((int)Tables.AssignmentHistory, 4);
                 record.SetFieldAsString(index, history.EstResourceId);
 
-                index = GetCtIndex((int)DatabaseTableNumbers.AssignmentHistory, 5);
+                index = GetCtIndex((int)Tables.AssignmentHistory, 5);
                 record.SetFieldAsString(index, history.TakeoffSystemId);
 
-                index = GetCtIndex((int)DatabaseTableNumbers.AssignmentHistory, 6);
+                index = GetCtIndex((int)Tables.AssignmentHistory, 6);
                 record.SetFieldAsString(index, history.TakeoffObjectType);
 
-                index = GetCtIndex((int)DatabaseTableNumbers.AssignmentHistory, 7);
+                index = GetCtIndex((int)Tables.AssignmentHistory, 7);
                 var blobData = new CTBlobEx(data.AssignmentHistory);
                 record.SetFieldValue(index, blobData.Blob);
 
@@ -807,11 +886,11 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Data
                 return;
             }
             AssignmentHistory history = data.AssignmentHistory;
-            var record = CreateRecord((int)DatabaseTableNumbers.AssignmentHistory, 0);
-            var index = GetCtIndex((int)DatabaseTableNumbers.AssignmentHistory, 0);
+            var record = CreateRecord((int)Tables.AssignmentHistory, 0);
+            var index = GetCtIndex((int)Tables.AssignmentHistory, 0);
             record.SetFieldAsString(index, data.DatabaseId);
 
-            index = GetCtIndex((int)DatabaseTableNumbers.AssignmentHistory, 1);
+            index = GetCtIndex((int)Tables.AssignmentHistory, 1);
             record.SetFieldAsString(index, data.Id);
 
             if (record.Find(FIND_MODE.Eq))

@@ -191,7 +191,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.EstimatingInterface
             // yields is returned.
             RVar rvTemp = new RVar();
             rvTemp.SetTo(input);
-            rvTemp.TypeChange(RVar.VarType.STRING);
+            rvTemp.TypeChange(RVar.VarType.String);
 
             return rvTemp.GetString();
         }

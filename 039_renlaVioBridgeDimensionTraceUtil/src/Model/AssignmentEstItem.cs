@@ -3,7 +3,7 @@ using renlaVio.Domain;
 using System.Collections.ObjectModel;
 using static renlaVio.Domain.RKwd;
 
-namespace renlaVio.Bridge.DimensionTraceUtility.Model
+namespace renlaVio.Bridge.DimensionTraceUtility.Core.Model
 {
     /// <summary>
     /// An estimate item and its variable assignments, streamed through the keyword map below.

@@ -395,7 +395,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Model
                         break;
                     case (int)AssignmentProperty.RTyp:
                         // Any resource type other than Item or Assembly is written as 'S' and
-                        // reads back as System.
+                        // reads back as RaldaVoAssembly.
                         writer.WriteString(keyWord, ToDbChar(EstResourceType).ToString(CultureInfo.InvariantCulture));
                         break;
                     case (int)AssignmentProperty.Asgn:
@@ -526,7 +526,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Model
             }
             else if (input == 'S')
             {
-                return ResourceType.System;
+                return ResourceType.RaldaVoAssembly;
             }
             else
             {

@@ -6,15 +6,17 @@ using System.Linq;
 
 using renlaVio.Bridge.Common;
 using renlaVio.Bridge.Core.Model;
-using renlaVio.Bridge.DimensionTraceUtility.Data;
+using renlaVio.Bridge.DimensionTraceUtility.Core.Data;
 using renlaVio.Domain;
 
 using FluentValidation.Results;
 
 using Color = System.Windows.Media.Color;
 using ColorConverter = System.Windows.Media.ColorConverter;
+using DimensionMapStatus = renlaVio.Bridge.DimensionTraceUtility.Core.Status;
+using TakeoffQuantityType = renlaVio.Bridge.DimensionTraceUtility.Core.DimensionQuantityType;
 
-namespace renlaVio.Bridge.DimensionTraceUtility.Model
+namespace renlaVio.Bridge.DimensionTraceUtility.Core.Model
 {
     /// <summary>
     /// Takeoff settings for one dimension trace item. It is streamed to and from the store by
@@ -458,11 +460,21 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Model
         {
             _unknownStatusShown = false;
             DatabaseId = databaseId;
+            WbsDefaultCollection = new List<WbsDefault>();
             ShowQuantityOptions = new ObservableCollection<object>();
             ShowQuantityOptions.CollectionChanged += (s, e) =>
             {
                 OnPropertyChanged("ShowQuantityOptions");
             };
+        }
+
+        /// <summary>
+        /// A new trace for a resource row, named by its full description and linked extension.
+        /// </summary>
+        public DimensionTraceInfo(string databaseId, string fullDescription, string extensionName) : this(databaseId)
+        {
+            FullDescription = fullDescription;
+            ExtensionName = extensionName;
         }
 
         #region Primaryproperties
@@ -538,13 +550,13 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Model
         {
             get
             {
-                if (StatusId == (int)DimensionMapStatus.Complete)
+                if (StatusId == (int)DimensionMapStatus.Valid)
                     return MAPPING_COMPLETE_MESSAGE;
-                else if (StatusId == (int)DimensionMapStatus.RequiresMapping)
+                else if (StatusId == (int)DimensionMapStatus.IncompleteMapping)
                     return INCOMPLETE_MAPPING_MESSAGE;
-                else if (StatusId == (int)DimensionMapStatus.AutoApproved)
+                else if (StatusId == (int)DimensionMapStatus.AutoMapped)
                     return MAPPING_AUTOAPPROVED_MESSAGE;
-                else if (StatusId == (int)DimensionMapStatus.NotApprovedYet)
+                else if (StatusId == (int)DimensionMapStatus.UnApprovedMapping)
                     return MAPPING_NOT_APPROVED_MESSAGE;
                 else
                     return TRACE_ERROR_MESSAGE;
@@ -655,6 +667,77 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Model
         #endregion
         public AssignmentHistory AssignmentHistory { get; set; }
 
+        #region Quantity, extension and secondary trace properties
+        /// <summary>
+        /// TsxTraceInfo sets Pass or Fail as its StatusId; they share the values of Status.Valid
+        /// and Status.Error.
+        /// </summary>
+        public enum Status
+        {
+            Pass,
+            Fail
+        }
+
+        private int? _dimensionQuantityRefId;
+        public string ExtensionName { get; set; }
+        public bool LinkedToStandardTraceExtension { get; set; }
+        public bool CreateExtensionCurrentValue { get; set; }
+        public string DimensionQuantity { get; set; }
+        public string DimensionQuantity2 { get; set; }
+        public string DimensionQuantity3 { get; set; }
+        public string DimensionQuantity4 { get; set; }
+        public int? DimensionQuantityRefId { get { return _dimensionQuantityRefId; } set { _dimensionQuantityRefId = value; OnPropertyChanged("DimensionQuantityRefId"); } }
+        public int? DimensionQuantityRefId2 { get; set; }
+        public int? DimensionQuantityRefId3 { get; set; }
+        public int? DimensionQuantityRefId4 { get; set; }
+        public int? DataType2 { get; set; }
+        public int? DataType3 { get; set; }
+        public int? DataType4 { get; set; }
+        /// <summary>
+        /// Ids 1 to 4 are Area, Count, Length and Perimeter; any higher id is a quantity defined by
+        /// a standard trace or an extension.
+        /// </summary>
+        public bool UsesCustomDimensionQuantity => DimensionQuantityRefId.HasValue && DimensionQuantityRefId.Value > (int)TakeoffQuantityType.Perimeter;
+        public ObservableCollection<DimensionQuantity> DataTypeCollection { get; set; }
+        public string DimensionTakeoffUnit { get; set; }
+        public List<WbsDefault> WbsDefaultCollection { get; set; }
+        public BidCode BidCode { get; set; }
+        public ImageItem DescQuantity { get; set; }
+        public string PointText { get; set; }
+        public int? PointTextSize { get; set; }
+        public Color? PointTextColor { get; set; }
+        public int? LeaderSize { get; set; }
+        public bool CurvedLine { get; set; }
+        public bool ShowSegmentLengths { get; set; }
+        /// <summary>
+        /// A secondary trace (sub-measurement) names its primary trace here.
+        /// </summary>
+        public string ParentTraceId { get; set; }
+        public bool IsSecondaryTraceItem => !string.IsNullOrEmpty(ParentTraceId);
+        /// <summary>
+        /// Next suffix index for this primary trace's sub-measurements.
+        /// </summary>
+        public int CurrentSecondaryTracePrefixIndex { get; set; }
+        #endregion
+
+        #region Required attributes
+        // Set by the trace attribute defaults for the attributes its quantity type draws.
+        private bool _pointStyleRequired, _pointColorRequired, _pointSizeRequired, _pointTransparencyRequired;
+        private bool _lineStyleRequired, _lineColorRequired, _lineWidthRequired, _lineTransparencyRequired;
+        private bool _fillStyleRequired, _fillColorRequired, _fillTransparencyRequired;
+        public bool PointStyleRequired { get { return _pointStyleRequired; } set { _pointStyleRequired = value; OnPropertyChanged("PointStyleRequired"); } }
+        public bool PointColorRequired { get { return _pointColorRequired; } set { _pointColorRequired = value; OnPropertyChanged("PointColorRequired"); } }
+        public bool PointSizeRequired { get { return _pointSizeRequired; } set { _pointSizeRequired = value; OnPropertyChanged("PointSizeRequired"); } }
+        public bool PointTransparencyRequired { get { return _pointTransparencyRequired; } set { _pointTransparencyRequired = value; OnPropertyChanged("PointTransparencyRequired"); } }
+        public bool LineStyleRequired { get { return _lineStyleRequired; } set { _lineStyleRequired = value; OnPropertyChanged("LineStyleRequired"); } }
+        public bool LineColorRequired { get { return _lineColorRequired; } set { _lineColorRequired = value; OnPropertyChanged("LineColorRequired"); } }
+        public bool LineWidthRequired { get { return _lineWidthRequired; } set { _lineWidthRequired = value; OnPropertyChanged("LineWidthRequired"); } }
+        public bool LineTransparencyRequired { get { return _lineTransparencyRequired; } set { _lineTransparencyRequired = value; OnPropertyChanged("LineTransparencyRequired"); } }
+        public bool FillStyleRequired { get { return _fillStyleRequired; } set { _fillStyleRequired = value; OnPropertyChanged("FillStyleRequired"); } }
+        public bool FillColorRequired { get { return _fillColorRequired; } set { _fillColorRequired = value; OnPropertyChanged("FillColorRequired"); } }
+        public bool FillTransparencyRequired { get { return _fillTransparencyRequired; } set { _fillTransparencyRequired = value; OnPropertyChanged("FillTransparencyRequired"); } }
+        #endregion
+
         #region Methods
 
         /// <summary>
@@ -691,35 +774,36 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Model
         }
 
         /// <summary>
+        /// Keeps the completed flag and recomputes the status from the current mappings.
+        /// </summary>
+        internal void UpdateAssignmentHistoryCompletedStatus()
+        {
+            UpdateAssignmentHistoryCompletedStatus(IsAssignmentHistoryCompleted);
+        }
+
+        /// <summary>
         /// Recomputes StatusId from validity and mapping state. An invalid record is always
         /// IncompleteTrace, and a valid one with completed assignment history is always Complete.
         /// Otherwise, a mapping from any primary dimension variable gives AutoApproved or
         /// NotApprovedYet, and no such mapping gives RequiresMapping or, once, MappingUnknown.
         /// </summary>
-        internal void UpdateStatus()
+        public virtual void UpdateStatus()
         {
             if (IsValid)
             {
                 if (!_isAssignmentHistoryCompleted)
                 {
                     if (AssignmentHistory != null &&
-                        AssignmentHistory.AssignList.Any(a => DimensionTraceHelper.PrimaryDimensionVariableCollection.Contains(a.FromVariableName)))
+                        AssignmentHistory.AssignList.Any(a => Services.AppDataService.PrimaryDimensionVariableCollection.Contains(a.FromVariableName)))
                     {
-                        // AutoApproved is sticky here. Returning early keeps the status and leaves
-                        // the history type untouched, even if IsAutoMapped has since become false.
-                        if (StatusId == (int)DimensionMapStatus.AutoApproved)
+                        // AutoApproved is sticky here. Returning early keeps the status, even if
+                        // IsAutoMapped has since become false.
+                        if (StatusId == (int)DimensionMapStatus.AutoMapped)
                             return;
                         if (IsAutoMapped)
-                        {
-                            StatusId = (int)DimensionMapStatus.AutoApproved;
-                            // Auto-approval also replaces the history type with automatic mapping
-                            // committed to Bridge. Both flags are set together, overwriting
-                            // whatever type the history had.
-                            AssignmentHistory.AssignmentHistoryType = (AssignmentHistoryType.AutomaticMapping |
-                                                                   AssignmentHistoryType.CommittedtoBridge);
-                        }
+                            StatusId = (int)DimensionMapStatus.AutoMapped;
                         else
-                            StatusId = (int)DimensionMapStatus.NotApprovedYet;
+                            StatusId = (int)DimensionMapStatus.UnApprovedMapping;
                     }
                     else
                     {
@@ -728,24 +812,24 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Model
                         // RequiresMapping, because the flag is reset only by the constructor.
                         if (AssignmentHistory == null && !_unknownStatusShown)
                         {
-                            StatusId = (int)DimensionMapStatus.MappingUnknown;
+                            StatusId = (int)DimensionMapStatus.Unknown;
                             _unknownStatusShown = true;
                         }
 
                         else
-                            StatusId = (int)DimensionMapStatus.RequiresMapping;
+                            StatusId = (int)DimensionMapStatus.IncompleteMapping;
                     }
                 }
                 else
                 {
                     if (_isAssignmentHistoryCompleted)
-                        StatusId = (int)DimensionMapStatus.Complete;
+                        StatusId = (int)DimensionMapStatus.Valid;
                     else
-                        StatusId = (int)DimensionMapStatus.Complete;
+                        StatusId = (int)DimensionMapStatus.Valid;
                 }
             }
             else
-                StatusId = (int)DimensionMapStatus.IncompleteTrace;
+                StatusId = (int)DimensionMapStatus.Error;
         }
 
         /// <summary>
@@ -754,6 +838,14 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Model
         public bool ExtensionVariableUsedInMapping()
         {
             return AssignmentHistory == null ? false : AssignmentHistory.ExtensionVariableUsedInMapping();
+        }
+
+        /// <summary>
+        /// True when a primary trace's history maps variables to its sub-measurements.
+        /// </summary>
+        public bool SecondaryMeasurementUsedInMapping()
+        {
+            return AssignmentHistory != null && AssignmentHistory.SecondaryTkoVariableMapping != null && AssignmentHistory.SecondaryTkoVariableMapping.Any();
         }
 
         #endregion
@@ -781,65 +873,65 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Model
                     return false;
                 if (DataType.HasValue)
                 {
-                    if (DataType.Value == ((int)TakeoffQuantityType._count) && PointColor == null)
+                    if (DataType.Value == ((int)TakeoffQuantityType.Count) && PointColor == null)
                         return false;
                 }
                 if (DataType.HasValue)
                 {
-                    if (DataType.Value == ((int)TakeoffQuantityType._count) && PointStyle == null)
+                    if (DataType.Value == ((int)TakeoffQuantityType.Count) && PointStyle == null)
                         return false;
                 }
                 if (DataType.HasValue)
                 {
-                    if (DataType.Value == ((int)TakeoffQuantityType._count) && PointSize == null)
+                    if (DataType.Value == ((int)TakeoffQuantityType.Count) && PointSize == null)
                         return false;
                 }
                 if (DataType.HasValue)
                 {
-                    if (DataType.Value == ((int)TakeoffQuantityType._count) && PointTransparency == null)
+                    if (DataType.Value == ((int)TakeoffQuantityType.Count) && PointTransparency == null)
                         return false;
                 }
                 if (DataType.HasValue)
                 {
-                    if ((DataType.Value == ((int)TakeoffQuantityType._perimeter) ||
-                        DataType.Value == ((int)TakeoffQuantityType._length) ||
-                        DataType.Value == ((int)TakeoffQuantityType._area)) && LineColor == null)
+                    if ((DataType.Value == ((int)TakeoffQuantityType.Perimeter) ||
+                        DataType.Value == ((int)TakeoffQuantityType.Length) ||
+                        DataType.Value == ((int)TakeoffQuantityType.Area)) && LineColor == null)
                         return false;
                 }
                 if (DataType.HasValue)
                 {
-                    if ((DataType.Value == ((int)TakeoffQuantityType._perimeter) ||
-                        DataType.Value == ((int)TakeoffQuantityType._length) ||
-                        DataType.Value == ((int)TakeoffQuantityType._area)) && LineStyle == null)
+                    if ((DataType.Value == ((int)TakeoffQuantityType.Perimeter) ||
+                        DataType.Value == ((int)TakeoffQuantityType.Length) ||
+                        DataType.Value == ((int)TakeoffQuantityType.Area)) && LineStyle == null)
                         return false;
                 }
                 if (DataType.HasValue)
                 {
-                    if ((DataType.Value == ((int)TakeoffQuantityType._perimeter) ||
-                        DataType.Value == ((int)TakeoffQuantityType._length) ||
-                        DataType.Value == ((int)TakeoffQuantityType._area)) && LineWidth == null)
+                    if ((DataType.Value == ((int)TakeoffQuantityType.Perimeter) ||
+                        DataType.Value == ((int)TakeoffQuantityType.Length) ||
+                        DataType.Value == ((int)TakeoffQuantityType.Area)) && LineWidth == null)
                         return false;
                 }
                 if (DataType.HasValue)
                 {
-                    if ((DataType.Value == ((int)TakeoffQuantityType._perimeter) ||
-                        DataType.Value == ((int)TakeoffQuantityType._length) ||
-                        DataType.Value == ((int)TakeoffQuantityType._area)) && LineTransparency == null)
+                    if ((DataType.Value == ((int)TakeoffQuantityType.Perimeter) ||
+                        DataType.Value == ((int)TakeoffQuantityType.Length) ||
+                        DataType.Value == ((int)TakeoffQuantityType.Area)) && LineTransparency == null)
                         return false;
                 }
                 if (DataType.HasValue)
                 {
-                    if (DataType.Value == ((int)TakeoffQuantityType._area) && FillColor == null)
+                    if (DataType.Value == ((int)TakeoffQuantityType.Area) && FillColor == null)
                         return false;
                 }
                 if (DataType.HasValue)
                 {
-                    if (DataType.Value == ((int)TakeoffQuantityType._area) && FillStyle == null)
+                    if (DataType.Value == ((int)TakeoffQuantityType.Area) && FillStyle == null)
                         return false;
                 }
                 if (DataType.HasValue)
                 {
-                    if (DataType.Value == ((int)TakeoffQuantityType._area) && FillTransparency == null)
+                    if (DataType.Value == ((int)TakeoffQuantityType.Area) && FillTransparency == null)
                         return false;
                 }
                 if (DataType.HasValue)
@@ -878,65 +970,65 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Model
             }
             if (DataType.HasValue)
             {
-                if (DataType.Value == ((int)TakeoffQuantityType._count) && PointColor == null)
+                if (DataType.Value == ((int)TakeoffQuantityType.Count) && PointColor == null)
                      results.Add(new ValidationFailure("PointColor", "Please enter a value"));
             }
             if (DataType.HasValue)
             {
-                if (DataType.Value == ((int)TakeoffQuantityType._count) && PointStyle == null)
+                if (DataType.Value == ((int)TakeoffQuantityType.Count) && PointStyle == null)
                     results.Add(new ValidationFailure("PointStyle", "Please enter a value"));
             }
             if (DataType.HasValue)
             {
-                if (DataType.Value == ((int)TakeoffQuantityType._count) && PointSize == null)
+                if (DataType.Value == ((int)TakeoffQuantityType.Count) && PointSize == null)
                     results.Add(new ValidationFailure("PointSize", "Please enter a value"));
             }
             if (DataType.HasValue)
             {
-                if (DataType.Value == ((int)TakeoffQuantityType._count) && PointTransparency == null)
+                if (DataType.Value == ((int)TakeoffQuantityType.Count) && PointTransparency == null)
                     results.Add(new ValidationFailure("PointTransparency", "Please enter a value"));
             }
             if (DataType.HasValue)
             {
-                if ((DataType.Value == ((int)TakeoffQuantityType._perimeter) ||
-                    DataType.Value == ((int)TakeoffQuantityType._length) ||
-                    DataType.Value == ((int)TakeoffQuantityType._area)) && LineColor == null)
+                if ((DataType.Value == ((int)TakeoffQuantityType.Perimeter) ||
+                    DataType.Value == ((int)TakeoffQuantityType.Length) ||
+                    DataType.Value == ((int)TakeoffQuantityType.Area)) && LineColor == null)
                     results.Add(new ValidationFailure("LineColor", "Please enter a value"));
             }
             if (DataType.HasValue)
             {
-                if ((DataType.Value == ((int)TakeoffQuantityType._perimeter) ||
-                    DataType.Value == ((int)TakeoffQuantityType._length) ||
-                    DataType.Value == ((int)TakeoffQuantityType._area)) && LineStyle == null)
+                if ((DataType.Value == ((int)TakeoffQuantityType.Perimeter) ||
+                    DataType.Value == ((int)TakeoffQuantityType.Length) ||
+                    DataType.Value == ((int)TakeoffQuantityType.Area)) && LineStyle == null)
                     results.Add(new ValidationFailure("LineStyle", "Please enter a value"));
             }
             if (DataType.HasValue)
             {
-                if ((DataType.Value == ((int)TakeoffQuantityType._perimeter) ||
-                    DataType.Value == ((int)TakeoffQuantityType._length) ||
-                    DataType.Value == ((int)TakeoffQuantityType._area)) && LineWidth == null)
+                if ((DataType.Value == ((int)TakeoffQuantityType.Perimeter) ||
+                    DataType.Value == ((int)TakeoffQuantityType.Length) ||
+                    DataType.Value == ((int)TakeoffQuantityType.Area)) && LineWidth == null)
                     results.Add(new ValidationFailure("LineWidth", "Please enter a value"));
             }
             if (DataType.HasValue)
             {
-                if ((DataType.Value == ((int)TakeoffQuantityType._perimeter) ||
-                    DataType.Value == ((int)TakeoffQuantityType._length) ||
-                    DataType.Value == ((int)TakeoffQuantityType._area)) && LineTransparency == null)
+                if ((DataType.Value == ((int)TakeoffQuantityType.Perimeter) ||
+                    DataType.Value == ((int)TakeoffQuantityType.Length) ||
+                    DataType.Value == ((int)TakeoffQuantityType.Area)) && LineTransparency == null)
                     results.Add(new ValidationFailure("LineTransparency", "Please enter a value"));
             }
             if (DataType.HasValue)
             {
-                if (DataType.Value == ((int)TakeoffQuantityType._area) && FillColor == null)
+                if (DataType.Value == ((int)TakeoffQuantityType.Area) && FillColor == null)
                     results.Add(new ValidationFailure("FillColor", "Please enter a value"));
             }
             if (DataType.HasValue)
             {
-                if (DataType.Value == ((int)TakeoffQuantityType._area) && FillStyle == null)
+                if (DataType.Value == ((int)TakeoffQuantityType.Area) && FillStyle == null)
                     results.Add(new ValidationFailure("FillStyle", "Please enter a value"));
             }
             if (DataType.HasValue)
             {
-                if (DataType.Value == ((int)TakeoffQuantityType._area) && FillTransparency == null)
+                if (DataType.Value == ((int)TakeoffQuantityType.Area) && FillTransparency == null)
                     results.Add(new ValidationFailure("FillTransparency", "Please enter a value"));
             }
             if (DataType.HasValue)

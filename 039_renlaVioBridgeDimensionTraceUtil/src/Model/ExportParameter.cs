@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using renlaVio.Bridge.Core.BridgeService.Objects;
 using renlaVio.Bridge.Core.Model;
 
 namespace renlaVio.Bridge.DimensionTraceUtility.Core.Model

@@ -4,7 +4,7 @@ using System.Windows;
 using renlaVio.Domain;
 using System.Windows.Media;
 using renlaVio.Bridge.Core;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using FluentValidation;
 using FluentValidation.Results;
 using renlaVio.Bridge.Core.Model;

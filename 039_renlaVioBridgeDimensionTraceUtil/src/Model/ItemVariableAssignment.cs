@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using renlaVio.Bridge.Core.Model;
 using FluentValidation.Results;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace renlaVio.Bridge.DimensionTraceUtility.Core.Model
 {

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using renlaVio.Bridge.Core.Model;
 
 namespace renlaVio.Bridge.DimensionTraceUtility.Core.Model
 {

@@ -18,6 +18,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Model
         public Int32 CalcByGrp { get; set; }
         public string Guid { get; set; }
         public Int32 HelpExt { get; set; }
+        public string HelpLink { get; set; }
         public List<StdExtVariableRecord> StdExtVariableRecordCollection { get; set; }
 
         /// <summary>
@@ -43,6 +44,9 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Model
                         break;
                     case (int)StdExtVariableProperty.HelpExt:
                         HelpExt = reader.ReadInteger();
+                        break;
+                    case (int)StdExtVariableProperty.HelpLink:
+                        HelpLink = reader.ReadString();
                         break;
                     case (int)StdExtVariableProperty.Num:
                         var numRecord = new StdExtVariableRecord();
@@ -96,7 +100,8 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Model
                                                         new RKwd( (int) StdExtVariableProperty.Num, StdExtVariableProperty.Num.ToString()),
                                                         new RKwd( (int) StdExtVariableProperty.Fmla, StdExtVariableProperty.Fmla.ToString()),
                                                         new RKwd( (int) StdExtVariableProperty.Chk, StdExtVariableProperty.Chk.ToString()),
-                                                        new RKwd( (int) StdExtVariableProperty.Cmb, StdExtVariableProperty.Cmb.ToString())
+                                                        new RKwd( (int) StdExtVariableProperty.Cmb, StdExtVariableProperty.Cmb.ToString()),
+                                                        new RKwd( (int) StdExtVariableProperty.HelpLink, StdExtVariableProperty.HelpLink.ToString())
                                                     });
 
         private enum StdExtVariableProperty
@@ -108,7 +113,8 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Model
             Num,
             Fmla,
             Chk,
-            Cmb
+            Cmb,
+            HelpLink
         }
 
     }
@@ -152,6 +158,9 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Model
 
         public string Dflt { get; set; }
         public Int32? Dec { get; set; }
+        public string Min { get; set; }
+        public string Max { get; set; }
+        public Int32? Incr { get; set; }
 
         public string Fmla { get; set; }
 
@@ -220,6 +229,15 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Model
                     case (int)StdExtVariableRecordProperty.Dflt:
                         Dflt = reader.ReadString();
                         break;
+                    case (int)StdExtVariableRecordProperty.Min:
+                        Min = reader.ReadString();
+                        break;
+                    case (int)StdExtVariableRecordProperty.Max:
+                        Max = reader.ReadString();
+                        break;
+                    case (int)StdExtVariableRecordProperty.Incr:
+                        Incr = reader.ReadInteger();
+                        break;
                     case (int)StdExtVariableRecordProperty.Row:
                         // Each row reads its own nested keywords, then control returns here for
                         // the next sibling keyword.
@@ -257,7 +275,10 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Model
                                                         new RKwd( (int) StdExtVariableRecordProperty.Dec, StdExtVariableRecordProperty.Dec.ToString()),
                                                         new RKwd( (int) StdExtVariableRecordProperty.Fmla, StdExtVariableRecordProperty.Fmla.ToString()),
                                                         new RKwd( (int) StdExtVariableRecordProperty.Row, StdExtVariableRecordProperty.Row.ToString()),
-                                                        new RKwd( (int) StdExtVariableRecordProperty.Dflt, StdExtVariableRecordProperty.Dflt.ToString())
+                                                        new RKwd( (int) StdExtVariableRecordProperty.Dflt, StdExtVariableRecordProperty.Dflt.ToString()),
+                                                        new RKwd( (int) StdExtVariableRecordProperty.Min, StdExtVariableRecordProperty.Min.ToString()),
+                                                        new RKwd( (int) StdExtVariableRecordProperty.Max, StdExtVariableRecordProperty.Max.ToString()),
+                                                        new RKwd( (int) StdExtVariableRecordProperty.Incr, StdExtVariableRecordProperty.Incr.ToString())
                                                     });
 
         private enum StdExtVariableRecordProperty
@@ -279,7 +300,10 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Model
             Dec,
             Fmla,
             Row,
-            Dflt
+            Dflt,
+            Min,
+            Max,
+            Incr
         }
         #endregion  StdExtVariableRecord
     }

@@ -384,7 +384,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.SageInterface
             // maintain integration for estimating producs to tsx database.
             var field = new EstResFieldSchema(
                 "Phase",
-                RVar.VarType.Str,
+                RVar.VarType.String,
                 20,
                 Justify.Left)
             {
@@ -395,7 +395,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.SageInterface
             list.Add(field);
             field = new EstResFieldSchema(
                 "Item",
-                RVar.VarType.Str,
+                RVar.VarType.String,
                 15,
                 Justify.Left)
             {
@@ -407,7 +407,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.SageInterface
             list.Add(field);
             field = new EstResFieldSchema(
                 "Description",
-                RVar.VarType.Str,
+                RVar.VarType.String,
                 150,
                 Justify.Left)
             {
@@ -421,7 +421,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.SageInterface
             list.Add(field);
             field = new EstResFieldSchema(
                 "Quantity",
-                RVar.VarType.Int,
+                RVar.VarType.Double,
                 12,
                 Justify.Right)
             {
@@ -438,7 +438,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.SageInterface
             list.Add(field);
             field = new EstResFieldSchema(
                 "Unit",
-                RVar.VarType.Str,
+                RVar.VarType.String,
                 100,
                 Justify.Left)
             {
@@ -449,7 +449,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.SageInterface
             list.Add(field);
             field = new EstResFieldSchema(
                 "Location",
-                RVar.VarType.Str,
+                RVar.VarType.String,
                 100,
                 Justify.Left)
             {

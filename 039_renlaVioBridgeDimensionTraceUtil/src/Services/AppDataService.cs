@@ -8,10 +8,11 @@ using System.Text.RegularExpressions;
 using renlaVio.Bridge.DimensionTraceUtility.Core.EstimatingInterface;
 using renlaVio.Bridge.DimensionTraceUtility.Core.Model;
 using renlaVio.Domain;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using renlaVio.Bridge.DimensionTraceUtility.Core.SageInterface;
 using renlaVio.Bridge.DimensionTraceUtility.Core.Data;
 using System.ComponentModel.Composition;
+using ResourceType = renlaVio.Bridge.Common.ResourceType;
 
 namespace renlaVio.Bridge.DimensionTraceUtility.Core.Services
 {
@@ -1928,7 +1929,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Services
                         Notes = variable.Help,
                         Order = variable.ItemIdx + order,
                         Uom = variable.Uom,
-                        IsYesNoType = variable.Type == (RVar.VarType.VT_BOOLEAN),
+                        IsYesNoType = variable.Type == (RVar.VarType.Bool),
                     };
 
                     if (extensionVariable.IsYesNoType)
@@ -1936,7 +1937,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Services
                         extensionVariable.DefaultValue = variable.Value.GetBoolean().ToString();
                     }
 
-                    if (variable.Value.Type == RVar.VarType.VT_DOUBLE)
+                    if (variable.Value.Type == RVar.VarType.Double)
                     {
                         // "#.###" keeps up to three decimals and prints zero as an empty string,
                         // for example 2.5 gives "2.5". A variable whose default ends up blank is
@@ -1950,12 +1951,12 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Services
                         extensionVariable.IsRequired = true;
                     }
 
-                    if (variable.MaxValue.Type == RVar.VarType.VT_DOUBLE)
+                    if (variable.MaxValue.Type == RVar.VarType.Double)
                     {
                         extensionVariable.MaxValue = variable.MaxValue.GetDouble().ToString("#.###");
                     }
 
-                    if (variable.MinValue.Type == RVar.VarType.VT_DOUBLE)
+                    if (variable.MinValue.Type == RVar.VarType.Double)
                     {
                         extensionVariable.MinValue = variable.MinValue.GetDouble().ToString("#.###");
                     }

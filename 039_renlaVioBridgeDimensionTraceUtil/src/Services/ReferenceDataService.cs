@@ -1,7 +1,7 @@
 using renlaVio.Bridge.DimensionTraceUtility.Core.Data;
 using renlaVio.Bridge.DimensionTraceUtility.Core.Model;
 using renlaVio.Domain;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -721,7 +721,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Services
         {
             // "*" quantities are always included regardless of extension name. The result is a
             // new, name-sorted collection on each call.
-            IEnumerable<DimensionQuantity> dq = this._dataTypeCollection.Where(a=>a.Unit=="*" || a.ExtensionName == extensionName);
+            IEnumerable<DimensionQuantity> dq = _dataTypeCollection.Where(a=>a.Unit=="*" || a.ExtensionName == extensionName);
 
             if (!includeStandardTrace)
             {

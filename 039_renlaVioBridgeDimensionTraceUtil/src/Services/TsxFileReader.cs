@@ -9,7 +9,8 @@ using System.Xml.Serialization;
 using Newtonsoft.Json;
 using System.IO;
 using renlaVio.Bridge.DimensionTraceUtility.Core.Model.Tsx;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
+using renlaVio.Domain;
 
 namespace renlaVio.Bridge.DimensionTraceUtility.Core.Services
 {

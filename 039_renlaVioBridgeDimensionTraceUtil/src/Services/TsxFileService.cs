@@ -2,7 +2,7 @@ using renlaVio.Bridge.DimensionTraceUtility.Core.Model;
 using renlaVio.Bridge.DimensionTraceUtility.Core.SageInterface;
 using renlaVio.Bridge.Infrastructure.Logging;
 using renlaVio.Domain;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
@@ -1853,7 +1853,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Services
             // Assembly header drops copy their header-drop assignments. Every other resource type
             // copies only the first estimating item, with its id and description taken from the
             // history's resource.
-            if (assignmentHistory.EstResourceType == Bridge.Common.ResourceType.AssemblyHeaderDrop)
+            if (assignmentHistory.EstResourceType == Bridge.Common.ResourceType.Assembly)
             {
                 ah.ItemHeaderDropInfo = new System.Collections.ObjectModel.Collection<VariableAssignment>();
                 foreach (var assignment in assignmentHistory.ItemHeaderDropInfo)

@@ -103,6 +103,14 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Model.Tsx
                 }
         }
 
+        /// <summary>
+        /// Only reading is supported; any attempt to write this definition throws.
+        /// </summary>
+        public void StreamOut(RStrmOut writer)
+        {
+            throw new System.NotSupportedException();
+        }
+
         #endregion
     }
 
@@ -176,6 +184,14 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Model.Tsx
 
                         break;
                 }
+        }
+
+        /// <summary>
+        /// Only reading is supported; any attempt to write this definition throws.
+        /// </summary>
+        public void StreamOut(RStrmOut writer)
+        {
+            throw new System.NotSupportedException();
         }
 
         #endregion
@@ -287,6 +303,14 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Model.Tsx
                         ProjUsed = reader.ReadInteger();
                         break;
                 }
+        }
+
+        /// <summary>
+        /// Only reading is supported; any attempt to write this definition throws.
+        /// </summary>
+        public void StreamOut(RStrmOut writer)
+        {
+            throw new System.NotSupportedException();
         }
 
         #endregion
