@@ -2,7 +2,7 @@ using renlaVio.Bridge.Core;
 using renlaVio.Bridge.Core.License;
 using renlaVio.Bridge.Infrastructure;
 using renlaVio.Bridge.Infrastructure.Logging;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
@@ -98,7 +98,7 @@ namespace renlaVio.Bridge.InterfaceHelper
                             currentProduct = SbProductManager.GetProduct(key);
                             // Only the first Core product found is used; the break stops the loop,
                             // so an "other" value listed after it is never read.
-                            if (currentProduct != null && currentProduct.ProductType == Common.SbProductType.Core) //exclude Estimators
+                            if (currentProduct != null && currentProduct.ProductType == Common.SbProductType.CoreLicense) //exclude Estimators
                             {
                                 result.Product = currentProduct.Abbreviation;
                                 licenseInfo = new SbLicense(id);
