@@ -12,6 +12,7 @@ namespace renlaVio.Bridge.UILib
     public partial class BusyIndicator : Window, ISplashScreen
     {
         private bool _canCancel;
+        private System.Windows.Media.Animation.Storyboard board => (System.Windows.Media.Animation.Storyboard)Resources["board"];
         private string _cancelText;
         public event EventHandler OnCancelRequested;
 

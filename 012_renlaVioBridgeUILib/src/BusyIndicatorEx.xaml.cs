@@ -14,6 +14,7 @@ namespace renlaVio.Bridge.UILib
     public partial class BusyIndicatorEx : Window, ISplashScreen
     {
         private bool _canCancel;
+        private System.Windows.Media.Animation.Storyboard board => (System.Windows.Media.Animation.Storyboard)Resources["board"];
         private string _cancelText;
         private BusyIndicatorExDataContext _dataContext;
         public event EventHandler OnCancelRequested;

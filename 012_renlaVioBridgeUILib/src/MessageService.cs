@@ -3,6 +3,7 @@ using System;
 using System.ComponentModel.Composition;
 using System.Timers;
 using System.Waf.Applications.Services;
+using System.Waf.Presentation;
 using System.Waf.Presentation.Services;
 using System.Windows;
 using System.Windows.Controls;

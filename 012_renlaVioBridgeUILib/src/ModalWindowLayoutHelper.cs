@@ -1,6 +1,6 @@
 using DevExpress.Xpf.Core;
 using renlaVio.Bridge.Infrastructure.Settings;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace renlaVio.Bridge.UILib
 {

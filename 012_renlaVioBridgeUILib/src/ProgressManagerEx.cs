@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Linq;
 using System.Timers;
+using System.Waf.Presentation;
 using System.Waf.Presentation.Services;
 using System.Windows;
 

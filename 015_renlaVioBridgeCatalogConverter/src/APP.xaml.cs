@@ -9,7 +9,7 @@ using DevExpress.Xpf.Core;
 using renlaVio.Bridge.Core.Services;
 using renlaVio.Bridge.Infrastructure.Logging;
 using renlaVio.Bridge.Infrastructure.Settings;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace renlaVio.Bridge.CatalogConverter
 {

@@ -4,6 +4,7 @@ using System.Globalization;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using renlaVio.Bridge.Common;
+using renlaVio.Bridge.Core.DataAccess;
 using renlaVio.Bridge.Core.Model;
 using renlaVio.Bridge.DataProvider;
 using FairCom.CtreeDb;
@@ -33,11 +34,11 @@ namespace renlaVio.Bridge.CatalogConverter
 
             // Read sequentially
             var blobCollection = new List<CTBlob>();
-            var record = CreateRecord(TBL.TBL_ASSIGNMENT_HISTORY_CATALOG);
+            var record = CreateRecord(BridgeDbContext.AssignmentHistoryCatalog);
             var isOk = record.First();
             while (isOk)
             {
-                var blobFieldIndex = GetCtIndex(TBL.TBL_ASSIGNMENT_HISTORY_CATALOG, Order.TBL_ASSIGNMENT_HISTORY_CATALOG.BLOB);
+                var blobFieldIndex = GetCtIndex(BridgeDbContext.AssignmentHistoryCatalog, (int)AssignmentHistoryCatalogTable.DataField);
                 var bridgeCtBlob = new CTBlob();
                 record.GetFieldValue(blobFieldIndex, bridgeCtBlob);
                 blobCollection.Add(bridgeCtBlob);
@@ -73,16 +74,16 @@ namespace renlaVio.Bridge.CatalogConverter
             var assignmentHistories = new Collection<AssignmentHistory>();
             // The iterator is keyed on the catalog id field, so only records for that catalog are
             // visited.
-            using (var record = new PDataIterator(DataBase.GetPTable(TBL.TBL_ASSIGNMENT_HISTORY), Order.TBL_ASSIGNMENT_HISTORY.ASSIGNMENT_HISTORY_CATALOG_ID))
+            using (var record = new PDataIterator(DataBase.GetPTable(BridgeDbContext.AssignmentHistory), (int)AssignmentHistoryTable.AssignmentHistoryCatalogIdField))
             {
-                record.SetFieldValue(Order.TBL_ASSIGNMENT_HISTORY.ASSIGNMENT_HISTORY_CATALOG_ID, assignmentHistoryCatalogId);
+                record.SetFieldValue((int)AssignmentHistoryTable.AssignmentHistoryCatalogIdField, assignmentHistoryCatalogId);
                 // An id with no matching records returns an empty collection and no progress is
                 // reported.
                 var isOk = record.First(false);
                 while (isOk)
                 {
                     var ctRecord = record.Record;
-                    var blobFieldIndex = GetCtIndex(TBL.TBL_ASSIGNMENT_HISTORY, Order.TBL_ASSIGNMENT_HISTORY.BLOB);
+                    var blobFieldIndex = GetCtIndex(BridgeDbContext.AssignmentHistory, (int)AssignmentHistoryTable.DataField);
                     var blobWrapper = new CTBlob();
 
                     ctRecord.GetFieldValue(blobFieldIndex, blobWrapper);
@@ -121,11 +122,11 @@ namespace renlaVio.Bridge.CatalogConverter
         /// </summary>
         private bool FindAssignmentHistoryCatalog(CTRecord record, string catalogId)
         {
-            var fieldIndex = GetCtIndex(TBL.TBL_ASSIGNMENT_HISTORY_CATALOG, Order.TBL_ASSIGNMENT_HISTORY_CATALOG.ID);
+            var fieldIndex = GetCtIndex(BridgeDbContext.AssignmentHistoryCatalog, (int)AssignmentHistoryCatalogTable.AssignmentHistoryCatalogIdField);
 
             record.Clear();
 
-            record.SetDefaultIndex(Order.TBL_ASSIGNMENT_HISTORY_CATALOG.ID);
+            record.SetDefaultIndex((int)AssignmentHistoryCatalogTable.AssignmentHistoryCatalogIdField);
             record.SetFieldAsString(fieldIndex, catalogId);
 
             return record.Find(FIND_MODE.FIND_EQ);
@@ -138,14 +139,14 @@ namespace renlaVio.Bridge.CatalogConverter
             if (string.IsNullOrEmpty(catalog.Id))
                 catalog.Id = System.Guid.NewGuid().ToString();
 
-            var record = CreateRecord(TBL.TBL_ASSIGNMENT_HISTORY_CATALOG);
+            var record = CreateRecord(BridgeDbContext.AssignmentHistoryCatalog);
             var fieldIndex = 0;
 
             // An existing catalog keeps its row and only its blob is replaced; otherwise a new row
             // is written with id and blob.
             if (FindAssignmentHistoryCatalog(record, catalog.Id))
             {
-                fieldIndex = GetCtIndex(TBL.TBL_ASSIGNMENT_HISTORY_CATALOG, Order.TBL_ASSIGNMENT_HISTORY_CATALOG.BLOB);
+                fieldIndex = GetCtIndex(BridgeDbContext.AssignmentHistoryCatalog, (int)AssignmentHistoryCatalogTable.DataField);
                 var updateBlob = catalog.GenerateBlob();
                 record.SetFieldValue(fieldIndex, updateBlob.Blob);
                 record.Write();
@@ -154,9 +155,9 @@ namespace renlaVio.Bridge.CatalogConverter
                 return catalog;
             }
 
-            fieldIndex = GetCtIndex(TBL.TBL_ASSIGNMENT_HISTORY_CATALOG, Order.TBL_ASSIGNMENT_HISTORY_CATALOG.ID);
+            fieldIndex = GetCtIndex(BridgeDbContext.AssignmentHistoryCatalog, (int)AssignmentHistoryCatalogTable.AssignmentHistoryCatalogIdField);
             record.SetFieldAsString(fieldIndex, catalog.Id);
-            fieldIndex = GetCtIndex(TBL.TBL_ASSIGNMENT_HISTORY_CATALOG, Order.TBL_ASSIGNMENT_HISTORY_CATALOG.BLOB);
+            fieldIndex = GetCtIndex(BridgeDbContext.AssignmentHistoryCatalog, (int)AssignmentHistoryCatalogTable.DataField);
             var blob = catalog.GenerateBlob();
             record.SetFieldValue(fieldIndex, blob.Blob);
             record.Write();
@@ -174,20 +175,20 @@ namespace renlaVio.Bridge.CatalogConverter
             assignmentHistory.EstResourceTypeDbChar = assignmentHistory.EstResourceType.ToDbChar();
             assignmentHistory.AssignmentHistoryTypeDbChar = assignmentHistory.AssignmentHistoryType.ToDbChar();
 
-            var record = CreateRecord(TBL.TBL_ASSIGNMENT_HISTORY);
-            var fieldIndex = GetCtIndex(TBL.TBL_ASSIGNMENT_HISTORY, Order.TBL_ASSIGNMENT_HISTORY.ASSIGNMENT_HISTORY_CATALOG_ID);
+            var record = CreateRecord(BridgeDbContext.AssignmentHistory);
+            var fieldIndex = GetCtIndex(BridgeDbContext.AssignmentHistory, (int)AssignmentHistoryTable.AssignmentHistoryCatalogIdField);
             record.SetFieldAsString(fieldIndex, assignmentHistory.AssignmentHistoryCatalogId);
-            fieldIndex = GetCtIndex(TBL.TBL_ASSIGNMENT_HISTORY, Order.TBL_ASSIGNMENT_HISTORY.EST_SYSTEM_ID);
+            fieldIndex = GetCtIndex(BridgeDbContext.AssignmentHistory, (int)AssignmentHistoryTable.EstSystemIdField);
             record.SetFieldAsString(fieldIndex, assignmentHistory.EstSystemId);
-            fieldIndex = GetCtIndex(TBL.TBL_ASSIGNMENT_HISTORY, Order.TBL_ASSIGNMENT_HISTORY.EST_RESOURCE_TYPE);
+            fieldIndex = GetCtIndex(BridgeDbContext.AssignmentHistory, (int)AssignmentHistoryTable.EstResourceTypeField);
             record.SetFieldAsString(fieldIndex, assignmentHistory.EstResourceType.ToDbChar().ToString(CultureInfo.InvariantCulture));
-            fieldIndex = GetCtIndex(TBL.TBL_ASSIGNMENT_HISTORY, Order.TBL_ASSIGNMENT_HISTORY.EST_RESOURCE_ID);
+            fieldIndex = GetCtIndex(BridgeDbContext.AssignmentHistory, (int)AssignmentHistoryTable.EstResourceIdField);
             record.SetFieldAsString(fieldIndex, assignmentHistory.EstResourceId);
-            fieldIndex = GetCtIndex(TBL.TBL_ASSIGNMENT_HISTORY, Order.TBL_ASSIGNMENT_HISTORY.TAKEOFF_SYSTEM_ID);
+            fieldIndex = GetCtIndex(BridgeDbContext.AssignmentHistory, (int)AssignmentHistoryTable.TkoSystemIdField);
             record.SetFieldAsString(fieldIndex, assignmentHistory.TakeoffSystemId);
-            fieldIndex = GetCtIndex(TBL.TBL_ASSIGNMENT_HISTORY, Order.TBL_ASSIGNMENT_HISTORY.TAKEOFF_OBJECT_TYPE);
+            fieldIndex = GetCtIndex(BridgeDbContext.AssignmentHistory, (int)AssignmentHistoryTable.TkoObjectTypeField);
             record.SetFieldAsString(fieldIndex, assignmentHistory.TakeoffObjectType);
-            fieldIndex = GetCtIndex(TBL.TBL_ASSIGNMENT_HISTORY, Order.TBL_ASSIGNMENT_HISTORY.BLOB);
+            fieldIndex = GetCtIndex(BridgeDbContext.AssignmentHistory, (int)AssignmentHistoryTable.DataField);
             var blob = assignmentHistory.GenerateBlob();
             record.SetFieldValue(fieldIndex, blob.Blob);
             record.Write();
@@ -200,23 +201,23 @@ namespace renlaVio.Bridge.CatalogConverter
         {
             // The six key fields are set in the same order as FindAssignmentHistory; all must
             // match for FIND_EQ to succeed.
-            var record = CreateRecord(TBL.TBL_ASSIGNMENT_HISTORY);
-            var fieldIndex = GetCtIndex(TBL.TBL_ASSIGNMENT_HISTORY, Order.TBL_ASSIGNMENT_HISTORY.ASSIGNMENT_HISTORY_CATALOG_ID);
+            var record = CreateRecord(BridgeDbContext.AssignmentHistory);
+            var fieldIndex = GetCtIndex(BridgeDbContext.AssignmentHistory, (int)AssignmentHistoryTable.AssignmentHistoryCatalogIdField);
             record.SetFieldAsString(fieldIndex, assignmentHistory.AssignmentHistoryCatalogId);
-            fieldIndex = GetCtIndex(TBL.TBL_ASSIGNMENT_HISTORY, Order.TBL_ASSIGNMENT_HISTORY.EST_SYSTEM_ID);
+            fieldIndex = GetCtIndex(BridgeDbContext.AssignmentHistory, (int)AssignmentHistoryTable.EstSystemIdField);
             record.SetFieldAsString(fieldIndex, assignmentHistory.EstSystemId);
-            fieldIndex = GetCtIndex(TBL.TBL_ASSIGNMENT_HISTORY, Order.TBL_ASSIGNMENT_HISTORY.EST_RESOURCE_TYPE);
+            fieldIndex = GetCtIndex(BridgeDbContext.AssignmentHistory, (int)AssignmentHistoryTable.EstResourceTypeField);
             record.SetFieldAsString(fieldIndex, assignmentHistory.EstResourceType.ToDbChar().ToString(CultureInfo.InvariantCulture));
-            fieldIndex = GetCtIndex(TBL.TBL_ASSIGNMENT_HISTORY, Order.TBL_ASSIGNMENT_HISTORY.EST_RESOURCE_ID);
+            fieldIndex = GetCtIndex(BridgeDbContext.AssignmentHistory, (int)AssignmentHistoryTable.EstResourceIdField);
             record.SetFieldAsString(fieldIndex, assignmentHistory.EstResourceId);
-            fieldIndex = GetCtIndex(TBL.TBL_ASSIGNMENT_HISTORY, Order.TBL_ASSIGNMENT_HISTORY.TAKEOFF_SYSTEM_ID);
+            fieldIndex = GetCtIndex(BridgeDbContext.AssignmentHistory, (int)AssignmentHistoryTable.TkoSystemIdField);
             record.SetFieldAsString(fieldIndex, assignmentHistory.TakeoffSystemId);
-            fieldIndex = GetCtIndex(TBL.TBL_ASSIGNMENT_HISTORY, Order.TBL_ASSIGNMENT_HISTORY.TAKEOFF_OBJECT_TYPE);
+            fieldIndex = GetCtIndex(BridgeDbContext.AssignmentHistory, (int)AssignmentHistoryTable.TkoObjectTypeField);
             record.SetFieldAsString(fieldIndex, assignmentHistory.TakeoffObjectType);
 
             if (record.Find(FIND_MODE.FIND_EQ))
             {
-                fieldIndex = GetCtIndex(TBL.TBL_ASSIGNMENT_HISTORY, Order.TBL_ASSIGNMENT_HISTORY.BLOB);
+                fieldIndex = GetCtIndex(BridgeDbContext.AssignmentHistory, (int)AssignmentHistoryTable.DataField);
                 var foundAssignmentHistory = new AssignmentHistory(assignmentHistory.AssignmentHistoryCatalogId);
                 var wrapper = new CTBlob();
                 record.GetFieldValue(fieldIndex, wrapper);
@@ -234,11 +235,11 @@ namespace renlaVio.Bridge.CatalogConverter
             assignmentHistory.EstResourceTypeDbChar = assignmentHistory.EstResourceType.ToDbChar();
             assignmentHistory.AssignmentHistoryTypeDbChar = assignmentHistory.AssignmentHistoryType.ToDbChar();
 
-            var record = CreateRecord(TBL.TBL_ASSIGNMENT_HISTORY);
+            var record = CreateRecord(BridgeDbContext.AssignmentHistory);
             // No record is written when the key does not match an existing row.
             if (FindAssignmentHistory(record, assignmentHistory))
             {
-                var fieldIndex = GetCtIndex(TBL.TBL_ASSIGNMENT_HISTORY, Order.TBL_ASSIGNMENT_HISTORY.BLOB);
+                var fieldIndex = GetCtIndex(BridgeDbContext.AssignmentHistory, (int)AssignmentHistoryTable.DataField);
                 // The record is held under an exclusive lock only for the blob write.
                 record.Lock(LOCK_MODE.LOCK_EXCL);
                 var updateBlob = assignmentHistory.GenerateBlob();
@@ -256,22 +257,22 @@ namespace renlaVio.Bridge.CatalogConverter
         /// </summary>
         private bool FindAssignmentHistory(CTRecord record, AssignmentHistory assignmentHistory)
         {
-            var fieldIndex = GetCtIndex(TBL.TBL_ASSIGNMENT_HISTORY, Order.TBL_ASSIGNMENT_HISTORY.ASSIGNMENT_HISTORY_CATALOG_ID);
+            var fieldIndex = GetCtIndex(BridgeDbContext.AssignmentHistory, (int)AssignmentHistoryTable.AssignmentHistoryCatalogIdField);
             record.SetFieldAsString(fieldIndex,
                 assignmentHistory.AssignmentHistoryCatalogId);
-            fieldIndex = GetCtIndex(TBL.TBL_ASSIGNMENT_HISTORY, Order.TBL_ASSIGNMENT_HISTORY.EST_SYSTEM_ID);
+            fieldIndex = GetCtIndex(BridgeDbContext.AssignmentHistory, (int)AssignmentHistoryTable.EstSystemIdField);
             record.SetFieldAsString(fieldIndex,
                 assignmentHistory.EstSystemId);
-            fieldIndex = GetCtIndex(TBL.TBL_ASSIGNMENT_HISTORY, Order.TBL_ASSIGNMENT_HISTORY.EST_RESOURCE_TYPE);
+            fieldIndex = GetCtIndex(BridgeDbContext.AssignmentHistory, (int)AssignmentHistoryTable.EstResourceTypeField);
             record.SetFieldAsString(fieldIndex,
                 assignmentHistory.EstResourceType.ToDbChar().ToString(CultureInfo.InvariantCulture));
-            fieldIndex = GetCtIndex(TBL.TBL_ASSIGNMENT_HISTORY, Order.TBL_ASSIGNMENT_HISTORY.EST_RESOURCE_ID);
+            fieldIndex = GetCtIndex(BridgeDbContext.AssignmentHistory, (int)AssignmentHistoryTable.EstResourceIdField);
             record.SetFieldAsString(fieldIndex,
                 assignmentHistory.EstResourceId);
-            fieldIndex = GetCtIndex(TBL.TBL_ASSIGNMENT_HISTORY, Order.TBL_ASSIGNMENT_HISTORY.TAKEOFF_SYSTEM_ID);
+            fieldIndex = GetCtIndex(BridgeDbContext.AssignmentHistory, (int)AssignmentHistoryTable.TkoSystemIdField);
             record.SetFieldAsString(fieldIndex,
                 assignmentHistory.TakeoffSystemId);
-            fieldIndex = GetCtIndex(TBL.TBL_ASSIGNMENT_HISTORY, Order.TBL_ASSIGNMENT_HISTORY.TAKEOFF_OBJECT_TYPE);
+            fieldIndex = GetCtIndex(BridgeDbContext.AssignmentHistory, (int)AssignmentHistoryTable.TkoObjectTypeField);
             record.SetFieldAsString(fieldIndex,
                 assignmentHistory.TakeoffObjectType);
 

@@ -7,9 +7,9 @@ namespace renlaVio.Bridge.CatalogConverter
     using System.Windows;
     using System.Windows.Controls;
     using System.Xml;
-    using Microsoft.Practices.ServiceLocation;
+    using CommonServiceLocator;
     using System.IO;
-    using Model;
+    using Core.Model;
     using Infrastructure.Settings;
     using DataProvider;
     /// <summary>
@@ -277,7 +277,7 @@ namespace renlaVio.Bridge.CatalogConverter
             DatabaseStatus status = this._bridgeDataHandler.Open(true);
 
             // A failed open only shows a message, and the catalog query below still runs.
-            if (status != DatabaseStatus.Ok)
+            if (status != DatabaseStatus.OK)
             {
                 MessageBox.Show(this, @"Error occurred when connnecting to the database");
             }

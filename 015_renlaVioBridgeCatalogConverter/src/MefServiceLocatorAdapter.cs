@@ -5,7 +5,7 @@ namespace renlaVio.Bridge.CatalogConverter
     using System.ComponentModel.Composition;
     using System.ComponentModel.Composition.Hosting;
     using System.Linq;
-    using Microsoft.Practices.ServiceLocation;
+    using CommonServiceLocator;
 
     /// <summary>
     /// Class MefServiceLocatorAdapter.
