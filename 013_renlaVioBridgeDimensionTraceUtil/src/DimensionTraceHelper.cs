@@ -1,5 +1,5 @@
-using renlaVio.Bridge.DimensionTraceUtility.EstimatingInterface;
-using renlaVio.Bridge.DimensionTraceUtility.Model;
+using renlaVio.Bridge.DimensionTraceUtility.Core.EstimatingInterface;
+using renlaVio.Bridge.DimensionTraceUtility.Core.Model;
 
 using System;
 using System.Collections.Generic;

@@ -12,24 +12,14 @@ using System.Windows;
 using System.ComponentModel.Composition;
 using System.Waf.Applications;
 using System.Linq;
-using renlaVio.Bridge.Common.BaseClass;
 using renlaVio.Bridge.DimensionTraceUtility.Properties;
 using System.Windows.Shell;
 using System.Windows.Controls;
 
 namespace renlaVio.Bridge.DimensionTraceUtility
 {
-    [Export(typeof(IShellView))]
-    [PartCreationPolicy(CreationPolicy.NonShared)]
     public partial class ShellView : DXRibbonWindow,IShellView
     {
-        bool _controlLoaded = false;
-        private ShellViewModel _viewModel;
-
-        public ShellView()
-        {
-            InitializeComponent();
-        }
 
         protected override void OnInitialized(EventArgs e)
         {
@@ -41,7 +31,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
             base.OnInitialized(e);
         }
 
-        private async void ControlLoaded(object sender, RoutedEventArgs e)
+        private async System.Threading.Tasks.Task ShellView_LoadedTask()
         {
             // The column is hidden again on load, so it stays hidden whatever ran between
             // initialization and load.
@@ -67,7 +57,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
 
         private void GridFilter_Changed(object sender, GridFilterChangedEventArgs e)
         {
-            // Assumes ControlLoaded has already set the view model; a filter change before load
+            // Assumes ShellView_LoadedTask has already set the view model; a filter change before load
             // would hit a null reference.
             _viewModel.OnGridFilterChanged(e);
         }

@@ -2,24 +2,13 @@ using System.ComponentModel.Composition;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Windows;
-using renlaVio.Bridge.Common.Messages.Layout;
 using renlaVio.Bridge.DimensionTraceUtility.Core.Services;
-using renlaVio.Bridge.DimensionTraceUtility.Extensions;
-using renlaVio.Bridge.DimensionTraceUtility.Helpers;
-using renlaVio.Bridge.DimensionTraceUtility.Infrastructure;
-using renlaVio.Bridge.DimensionTraceUtility.Messages.ShellView;
-using renlaVio.Bridge.DimensionTraceUtility.ModelData;
-using renlaVio.Bridge.DimensionTraceUtility.Messages.Notification;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 using DevExpress.Mvvm.POCO;
 using DevExpress.Xpf.Grid;
 using System.Windows.Forms;
 using DevExpress.Xpf.Data;
-using renlaVio.Bridge.Common.Constants;
-using renlaVio.Bridge.Common.Extensions;
-using renlaVio.Bridge.Common.Messages.GroupPanel;
-using renlaVio.Bridge.DimensionTraceUtility.Messages.AssemblyView;
 using FolderBrowserDialog = System.Windows.Forms.FolderBrowserDialog;
 
 namespace renlaVio.Bridge.DimensionTraceUtility

@@ -14,13 +14,8 @@ using System.Windows.Markup;
 using renlaVio.Bridge.DimensionTraceUtility.Core;
 using renlaVio.Bridge.DimensionTraceUtility.Core.Model;
 using System.Linq;
-using renlaVio.Bridge.DimensionTraceUtility.Core.Interfaces;
 using DevExpress.Xpf.Bars;
-using renlaVio.Bridge.Core.Exceptions;
-using renlaVio.Bridge.UILib.Controls;
-using renlaVio.Bridge.Infrastructure.Models;
 using System.Windows.Threading;
-using renlaVio.Bridge.Core.Common;
 
 namespace renlaVio.Bridge.DimensionTraceUtility
 {

@@ -583,7 +583,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
         {
             if (this._viewModel.CurrentResourceType == ResourceType.Item)
             {
-                if (this._viewModel.DatabaseSource == DatabaseSource.SageEssential)
+                if (this._viewModel.DatabaseSource == DatabaseSource.Tsx)
                 {
                     this.chkTraces.IsChecked = true;
                     this.chkItems.IsChecked = false;

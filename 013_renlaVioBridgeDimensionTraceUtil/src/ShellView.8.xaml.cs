@@ -4,14 +4,11 @@ using System.Waf.Applications;
 using System.Windows;
 using DevExpress.Xpf.Ribbon;
 using renlaVio.Bridge.DimensionTraceUtility.Core;
-using renlaVio.Bridge.DimensionTraceUtility.Core.Messages;
 using renlaVio.Bridge.DimensionTraceUtility.Core.Services;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace renlaVio.Bridge.DimensionTraceUtility
 {
-    [Export(typeof(IShellView))]
-    [PartCreationPolicy(CreationPolicy.NonShared)]
     public partial class ShellView : DXRibbonWindow, IShellView
     {
         /// <summary>
@@ -45,12 +42,12 @@ namespace renlaVio.Bridge.DimensionTraceUtility
             this.gvSelectedItemDetails.Columns.First(a => a.Name == "colLeaderSize").Visible = leaderSize;
             this.gvSelectedItemDetails.Columns.First(a => a.Name == "colDisplayNegativeAreaWarning").Visible = NegativeAreaWarning;
             this.gvSelectedItemDetails.Columns.First(a => a.Name == "colDescQuantity").Visible = descQty;
-            // DataType2-4 also need a view model whose source is DatabaseSource.TDB. If _viewModel
+            // DataType2-4 also need a view model whose source is DatabaseSource.Tsx. If _viewModel
             // is still null, or the source is anything else, these columns stay hidden whatever
             // the user saved.
-            this.gvSelectedItemDetails.Columns.First(a => a.Name == "colDataType2").Visible = (this._viewModel != null && this._viewModel.DatabaseSource == DatabaseSource.TDB) && datatype2;
-            this.gvSelectedItemDetails.Columns.First(a => a.Name == "colDataType3").Visible = (this._viewModel != null && this._viewModel.DatabaseSource == DatabaseSource.TDB) && datatype3;
-            this.gvSelectedItemDetails.Columns.First(a => a.Name == "colDataType4").Visible = (this._viewModel != null && this._viewModel.DatabaseSource == DatabaseSource.TDB) && datatype4;
+            this.gvSelectedItemDetails.Columns.First(a => a.Name == "colDataType2").Visible = (this._viewModel != null && this._viewModel.DatabaseSource == DatabaseSource.Tsx) && datatype2;
+            this.gvSelectedItemDetails.Columns.First(a => a.Name == "colDataType3").Visible = (this._viewModel != null && this._viewModel.DatabaseSource == DatabaseSource.Tsx) && datatype3;
+            this.gvSelectedItemDetails.Columns.First(a => a.Name == "colDataType4").Visible = (this._viewModel != null && this._viewModel.DatabaseSource == DatabaseSource.Tsx) && datatype4;
         }
 
         /// <summary>

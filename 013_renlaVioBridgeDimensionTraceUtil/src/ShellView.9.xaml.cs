@@ -11,7 +11,7 @@ using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid;
 using renlaVio.Bridge.DimensionTraceUtility.Core;
 using renlaVio.Bridge.DimensionTraceUtility.Core.Model;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Newtonsoft.Json;
 using System.Waf.Applications.Services;
 
@@ -67,7 +67,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                     // Once the user ticks the do-not-show option, the field stays true and this
                     // warning is not shown again while the view lives. The warning only appears
                     // for the Dimension_SQL_Single source.
-                    if (_doNotShowLayerModifiedWarningMessage == false && _viewModel.DatabaseSource == DatabaseSource.Dimension_SQL_Single)
+                    if (_doNotShowLayerModifiedWarningMessage == false && _viewModel.DatabaseSource == DatabaseSource.Tsx)
                     {
                         msg.ShowWarning(null,
                             "Changing the Layer description will create a new Layer in Dimension. " + Environment.NewLine +
@@ -115,7 +115,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                         return;
                     }
 
-                    if (_doNotShowBidcodeModifiedWarningMessage == false && _viewModel.DatabaseSource == DatabaseSource.Dimension_SQL_Single)
+                    if (_doNotShowBidcodeModifiedWarningMessage == false && _viewModel.DatabaseSource == DatabaseSource.Tsx)
                     {
                         // For bid codes, only the column shown first raises the rename warning. No
                         // view-model update follows a bid code change.
@@ -188,7 +188,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                     // Other columns are validated and then kept without further action.
                     if (e.Column.FieldName == "Description")
                     {
-                        if (_doNotShowWbsCodeModifiedWarningMessage == false && _viewModel.DatabaseSource == DatabaseSource.Dimension_SQL_Single)
+                        if (_doNotShowWbsCodeModifiedWarningMessage == false && _viewModel.DatabaseSource == DatabaseSource.Tsx)
                         {
                             msg.ShowWarning(null,
                                 "Changing the WBS description will create a new WBS Code in Dimension. " + Environment.NewLine +
@@ -240,7 +240,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                     if (e.Column.FieldName == "Description")
                     {
                         if (_doNotShowExtensionNameModifiedWarningMessage == false &&
-                            _viewModel.DatabaseSource == DatabaseSource.Dimension_SQL_Single)
+                            _viewModel.DatabaseSource == DatabaseSource.Tsx)
                         {
                             msg.ShowWarning(null,
                                 "Changing the Extension description will create a new Extension in Dimension. " + Environment.NewLine +
@@ -299,12 +299,12 @@ namespace renlaVio.Bridge.DimensionTraceUtility
         /// </summary>
         private void gvExtensions_ItemsSourceChanged(object sender, ItemsSourceChangedEventArgs e)
         {
-            if (e.NewItemsSource == null || e.NewItemsSource.Count == 0)
+            if (e.NewItemsSource == null || ((System.Collections.IList)e.NewItemsSource).Count == 0)
             {
                 return;
             }
 
-            (sender as GridControl).SelectedItem = e.NewItemsSource[0];
+            (sender as GridControl).SelectedItem = ((System.Collections.IList)e.NewItemsSource)[0];
         }
 
         /// <summary>

@@ -9,6 +9,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
 using System.Waf.Applications;
+using renlaVio.Bridge.Presentation.Views;
 
 namespace renlaVio.Bridge.DimensionTraceUtility
 {

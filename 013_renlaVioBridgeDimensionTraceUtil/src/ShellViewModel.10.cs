@@ -6,8 +6,7 @@ using renlaVio.Bridge.DimensionTraceUtility.ViewModels;
 using renlaVio.Bridge.DimensionTraceUtility.Core.Services;
 using renlaVio.Bridge.DimensionTraceUtility.Views;
 using renlaVio.Bridge.Infrastructure.Logging;
-using renlaVio.Bridge.UILib.ViewModel;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -21,6 +20,7 @@ using System.Waf.Applications;
 using System.Waf.Applications.Services;
 using System.Windows;
 using System.Windows.Forms;
+using AssignmentHistoryType = renlaVio.Bridge.DimensionTraceUtility.Core.Model.AssignmentHistoryType;
 
 namespace renlaVio.Bridge.DimensionTraceUtility
 {
@@ -58,19 +58,19 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                 // through to Distance.
                 if (fromVariableName == "Count")
                 {
-                    secondaryTraceItem.DataType = (int)DimensionQuantityRefEnum.Count;
+                    secondaryTraceItem.DataType = (int)DimensionQuantityType.Count;
                 }
                 else if (fromVariableName == "Area")
                 {
-                    secondaryTraceItem.DataType = (int)DimensionQuantityRefEnum.Area;
+                    secondaryTraceItem.DataType = (int)DimensionQuantityType.Area;
                 }
                 else if (fromVariableName == "Perimeter")
                 {
-                    secondaryTraceItem.DataType = (int)DimensionQuantityRefEnum.Perimeter; 
+                    secondaryTraceItem.DataType = (int)DimensionQuantityType.Perimeter; 
                 }
                 else
                 {
-                    secondaryTraceItem.DataType = (int)DimensionQuantityRefEnum.Distance;
+                    secondaryTraceItem.DataType = (int)DimensionQuantityType.Length;
                 }
                 
                 // The data type is stored before the assignment history is built or replaced.
@@ -82,7 +82,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                     {
                         TakeoffSystemId = "renlaVio",
                         EstSystemId = "SAGESQL",
-                        AssignmentHistoryType = AssignmentHistoryType.e_HistoryExtensionMapToSecondaryMeasurement,
+                        AssignmentHistoryType = AssignmentHistoryType.SecondaryTrace,
                         TakeoffObjectType = secondaryTraceItem.FullDescription,
                         EstResourceType = assignmentHistory.EstResourceType,
                         EstResourceId = assignmentHistory.EstResourceId,
@@ -217,19 +217,19 @@ namespace renlaVio.Bridge.DimensionTraceUtility
 
                 if (fromVariableName == "Count")
                 {
-                    secondaryTraceItem.DataType = (int)DimensionQuantityRefEnum.Count;
+                    secondaryTraceItem.DataType = (int)DimensionQuantityType.Count;
                 }
                 else if (fromVariableName == "Area")
                 {
-                    secondaryTraceItem.DataType = (int)DimensionQuantityRefEnum.Area;
+                    secondaryTraceItem.DataType = (int)DimensionQuantityType.Area;
                 }
                 else if (fromVariableName == "Perimeter")
                 {
-                    secondaryTraceItem.DataType = (int)DimensionQuantityRefEnum.Perimeter;
+                    secondaryTraceItem.DataType = (int)DimensionQuantityType.Perimeter;
                 }
                 else
                 {
-                    secondaryTraceItem.DataType = (int)DimensionQuantityRefEnum.Distance;
+                    secondaryTraceItem.DataType = (int)DimensionQuantityType.Length;
                 }
 
                 var assignmentHistory1 = new AssignmentHistory
@@ -240,7 +240,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                     EstResourceType = assignmentHistory.EstResourceType,
                     EstResourceId = assignmentHistory.EstResourceId,
                     EstResourceDesc = assignmentHistory.EstResourceDesc,
-                    AssignmentHistoryType = AssignmentHistoryType.e_HistoryExtensionMapToSecondaryMeasurement,
+                    AssignmentHistoryType = AssignmentHistoryType.SecondaryTrace,
                     AppendAssemblyDescription = false,
                     ResourceVariableCollection = assignmentHistory.ResourceVariableCollection,
                     ItemVariableCollection = assignmentHistory.ItemVariableCollection,
@@ -293,10 +293,10 @@ namespace renlaVio.Bridge.DimensionTraceUtility
             // From here on, both branches are handled the same way. The history type is forced to
             // the secondary-measurement type even when an existing history held another one, and
             // the completed status is reset to false.
-            secondaryTraceItem.StatusId = (int)TraceItemStatusTypeEnum.ReadyForGrouping;
-            secondaryTraceItem.AssignmentHistory.AssignmentHistoryType = AssignmentHistoryType.e_HistoryExtensionMapToSecondaryMeasurement;
+            secondaryTraceItem.StatusId = (int)Status.UnApprovedMapping;
+            secondaryTraceItem.AssignmentHistory.AssignmentHistoryType = AssignmentHistoryType.SecondaryTrace;
             secondaryTraceItem.IsAutoMapped = false;
-            secondaryTraceItem.IsSecondaryTraceItem = true;
+            secondaryTraceItem.ParentTraceId = traceItem.Id;
             secondaryTraceItem.IsSelected = traceItem.IsSelected;
 
             secondaryTraceItem.UpdateAssignmentHistoryCompletedStatus(false);
@@ -449,7 +449,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
         {
             ViewCore.ActivateSageDbImportView(); 
             // The same order applies here: the view first, then the source.
-            DatabaseSource = DatabaseSource.SageDb;
+            DatabaseSource = DatabaseSource.Sage;
         }
     }
 }

@@ -51,7 +51,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                 // DataTypeCollection having been set, either above or earlier on traceItem.
                 if (dbTsxItem.DataType == 5 && !string.IsNullOrEmpty(dbTsxItem.DataType1))
                 {
-                    var dimQuantityItem = traceItem.DataTypeCollection.FirstOrDefault(dq => dq.Description == dbTsxItem.DataType1);
+                    var dimQuantityItem = traceItem.DataTypeCollection.FirstOrDefault(dq => dq.Name == dbTsxItem.DataType1);
                     if (dimQuantityItem != null)
                     {
                         traceItem.DimensionQuantityRefId = dimQuantityItem.DimensionQuantityRefId;
@@ -63,7 +63,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                 // Same resolution as the first data type, but here ExtensionName is not copied.
                 if (dbTsxItem.DataType2Id == 5 && !string.IsNullOrEmpty(dbTsxItem.DataType2))
                 {
-                    var dimQuantityItem = traceItem.DataTypeCollection.FirstOrDefault(dq => dq.Description == dbTsxItem.DataType2);
+                    var dimQuantityItem = traceItem.DataTypeCollection.FirstOrDefault(dq => dq.Name == dbTsxItem.DataType2);
                     if (dimQuantityItem != null)
                     {
                         traceItem.DimensionQuantityRefId2 = dimQuantityItem.DimensionQuantityRefId;
@@ -72,7 +72,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                 }
                 if (dbTsxItem.DataType3Id == 5 && !string.IsNullOrEmpty(dbTsxItem.DataType3))
                 {
-                    var dimQuantityItem = traceItem.DataTypeCollection.FirstOrDefault(dq => dq.Description == dbTsxItem.DataType3);
+                    var dimQuantityItem = traceItem.DataTypeCollection.FirstOrDefault(dq => dq.Name == dbTsxItem.DataType3);
                     if (dimQuantityItem != null)
                     {
                         traceItem.DimensionQuantityRefId3 = dimQuantityItem.DimensionQuantityRefId;
@@ -81,7 +81,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                 }
                 if (dbTsxItem.DataType4Id == 5 && !string.IsNullOrEmpty(dbTsxItem.DataType4))
                 {
-                    var dimQuantityItem = traceItem.DataTypeCollection.FirstOrDefault(dq => dq.Description == dbTsxItem.DataType4);
+                    var dimQuantityItem = traceItem.DataTypeCollection.FirstOrDefault(dq => dq.Name == dbTsxItem.DataType4);
                     if (dimQuantityItem != null)
                     {
                         traceItem.DimensionQuantityRefId4 = dimQuantityItem.DimensionQuantityRefId;
@@ -92,7 +92,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                 {
                     // An id with no matching entry sets PointStyle to null, which replaces any
                     // existing style.
-                    var imageItem = ReferenceDataService.PointStyleItemCollection.FirstOrDefault(img => img.ImgId == numValue);
+                    var imageItem = ReferenceDataService.PointStyleItemCollection.FirstOrDefault(img => img.Id == numValue);
                     traceItem.PointStyle = imageItem;
                 }
                 if (!string.IsNullOrEmpty(dbTsxItem.PointColor))
@@ -153,7 +153,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                     }
                     else
                     {
-                        var imageItem = ReferenceDataService.LineStyleItemCollection.FirstOrDefault(img => img.ImgId == numValue);
+                        var imageItem = ReferenceDataService.LineStyleItemCollection.FirstOrDefault(img => img.Id == numValue);
                         traceItem.LineStyle = imageItem;
                     }
 
@@ -191,7 +191,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                 }
                 if (!string.IsNullOrEmpty(dbTsxItem.FillStyleId) && int.TryParse(dbTsxItem.FillStyleId, out numValue))
                 {
-                    var imageItem = ReferenceDataService.FillStyleItemCollection.FirstOrDefault(img => img.ImgId == numValue);
+                    var imageItem = ReferenceDataService.FillStyleItemCollection.FirstOrDefault(img => img.Id == numValue);
                     traceItem.FillStyle = imageItem;
                 }
                 if (!string.IsNullOrEmpty(dbTsxItem.FillColor))
@@ -267,7 +267,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                 }
                 if (!string.IsNullOrEmpty(dbTsxItem.DescQty) && int.TryParse(dbTsxItem.DescQty, out numValue))
                 {
-                    var imageItem = ReferenceDataService.DescQuantityItemCollection.FirstOrDefault(img => img.ImgId == numValue);
+                    var imageItem = ReferenceDataService.DescQuantityItemCollection.FirstOrDefault(img => img.Id == numValue);
                     traceItem.DescQuantity = imageItem;
                 }
                 if (!string.IsNullOrEmpty(dbTsxItem.BidCode))
@@ -281,7 +281,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                     // New WbsDefault objects are built from the description and value, so later
                     // edits on the trace do not touch the database row's entries. A null source
                     // collection leaves the trace's current collection as it is.
-                    traceItem.WbsDefaultCollection = new System.Collections.ObjectModel.ObservableCollection<Core.Model.WbsDefault>();
+                    traceItem.WbsDefaultCollection = new System.Collections.Generic.List<Core.Model.WbsDefault>();
                     foreach (var wbs in dbTsxItem.WbsDefaultCollection)
                     {
                         traceItem.WbsDefaultCollection.Add(new Core.Model.WbsDefault()
@@ -304,7 +304,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
         private void DisplayWbsCodes()
         {
             HideLeftNavigationBar = true;
-            ResourceDisplayMode = ResourceDisplayMode.WbsOnly;
+            ResourceDisplayMode = ResourceDisplayMode.WbsCodes;
             ResourceHeader = "WBS Codes";
             if (ShowTraceExtensionVariables)
             {
@@ -315,7 +315,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
         private void DisplayBidCodes()
         {
             HideLeftNavigationBar = true;
-            ResourceDisplayMode = ResourceDisplayMode.BidCodeOnly;
+            ResourceDisplayMode = ResourceDisplayMode.BidCodes;
             ResourceHeader = "Bidcodes";
             if (ShowTraceExtensionVariables)
             {
@@ -326,7 +326,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
         private void DisplayLayers()
         {
             HideLeftNavigationBar = true;
-            ResourceDisplayMode = ResourceDisplayMode.LayerOnly;
+            ResourceDisplayMode = ResourceDisplayMode.Layers;
             ResourceHeader = "Layers";
             if (ShowTraceExtensionVariables)
             {
@@ -337,7 +337,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
         private void DisplayExtensions()
         {
             HideLeftNavigationBar = true;
-            ResourceDisplayMode = ResourceDisplayMode.ExtensionOnly;
+            ResourceDisplayMode = ResourceDisplayMode.Extensions;
             ResourceHeader = "Extensions";
             if (ShowTraceExtensionVariables)
             {
@@ -432,7 +432,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                 // trace is selected.
                 if (itemCollection != null && itemCollection.Count() > 1)
                 {
-                    var wbsDefaultModel = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<ViewModels.TraceWbsDefaultViewModel>();
+                    var wbsDefaultModel = CommonServiceLocator.ServiceLocator.Current.GetInstance<ViewModels.TraceWbsDefaultViewModel>();
                     var wbsDefaultView = wbsDefaultModel.View as ITraceWbsDefaultView;
                     _dialogService.Show(wbsDefaultView, wbsDefaultModel, (data) =>
                     {
@@ -441,7 +441,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                 }
                 else
                 {
-                    var wbsDefaultModel = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<ViewModels.TraceWbsDefaultViewModel>();
+                    var wbsDefaultModel = CommonServiceLocator.ServiceLocator.Current.GetInstance<ViewModels.TraceWbsDefaultViewModel>();
                     var wbsDefaultView = wbsDefaultModel.View as ITraceWbsDefaultView;
                     _dialogService.Show(wbsDefaultView, wbsDefaultModel, (data) =>
                     {
@@ -491,7 +491,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                 _displayWbsDefaultsWindow = true;
                 if (SelectedWBSItem != null)
                 {
-                    var wbsDefaultModel = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<ViewModels.WbsDefaultViewModel>();
+                    var wbsDefaultModel = CommonServiceLocator.ServiceLocator.Current.GetInstance<ViewModels.WbsDefaultViewModel>();
                     var wbsDefaultView = wbsDefaultModel.View as IWbsDefaultView;
                     _dialogService.Show(wbsDefaultView, wbsDefaultModel, (data) =>
                     {
@@ -500,7 +500,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                 }
                 else
                 {
-                    var wbsDefaultModel = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<ViewModels.WbsDefaultViewModel>();
+                    var wbsDefaultModel = CommonServiceLocator.ServiceLocator.Current.GetInstance<ViewModels.WbsDefaultViewModel>();
                     var wbsDefaultView = wbsDefaultModel.View as IWbsDefaultView;
                     _dialogService.Show(wbsDefaultView, wbsDefaultModel, (data) =>
                     {
@@ -600,7 +600,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                 var itemCollection = ViewCore.GetSelectedItems();
                 if (itemCollection != null && itemCollection.Count() > 1)
                 {
-                    var extensionVariableModel = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<ViewModels.TraceExtensionVariableViewModel>();
+                    var extensionVariableModel = CommonServiceLocator.ServiceLocator.Current.GetInstance<ViewModels.TraceExtensionVariableViewModel>();
                     var extensionVariableView = extensionVariableModel.View as ITraceExtensionVariableView;
                     _dialogService.Show(extensionVariableView, extensionVariableModel, (data) =>
                     {
@@ -609,7 +609,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                 }
                 else
                 {
-                    var extensionVariableModel = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<ViewModels.TraceExtensionVariableViewModel>();
+                    var extensionVariableModel = CommonServiceLocator.ServiceLocator.Current.GetInstance<ViewModels.TraceExtensionVariableViewModel>();
                     var extensionVariableView = extensionVariableModel.View as ITraceExtensionVariableView;
                     _dialogService.Show(extensionVariableView, extensionVariableModel, (data) =>
                     {

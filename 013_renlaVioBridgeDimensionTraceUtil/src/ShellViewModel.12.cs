@@ -5,16 +5,14 @@ namespace renlaVio.Bridge.DimensionTraceUtility
     using Core.SageInterface;
     using renlaVio.Bridge.Core;
     using renlaVio.Bridge.DimensionTraceUtility.Core;
-    using renlaVio.Bridge.DimensionTraceUtility.Core.Interface;
     using renlaVio.Bridge.DimensionTraceUtility.Core.Model;
+    using renlaVio.Bridge.Core.Model;
     using renlaVio.Bridge.DimensionTraceUtility.Core.Services;
     using renlaVio.Bridge.DimensionTraceUtility.Properties;
     using renlaVio.Bridge.DimensionTraceUtility.ViewModels;
     using renlaVio.Bridge.DimensionTraceUtility.Views;
     using renlaVio.Bridge.UILib;
-    using renlaVio.Bridge.UILib.Views;
-    using Events;
-    using Microsoft.Practices.ServiceLocation;
+    using CommonServiceLocator;
     using Newtonsoft.Json;
     using System;
     using System.Collections.Generic;
@@ -262,9 +260,9 @@ namespace renlaVio.Bridge.DimensionTraceUtility
         /// </summary>
         internal void OnExtensionVariableNameUpdated(ExtensionVariableModifiedInfo data)
         {
-            DimensionExtension extension = ExtensionCollection.FirstOrDefault(a => string.Equals(a.Description, data.ExtensionName));
+            DimensionExtension extension = ExtensionCollection.FirstOrDefault(a => string.Equals(a.Description, data.Description));
 
-            var item = _resourceCollectionCache.Where(a => string.Equals(a.ExtensionName, data.ExtensionName));
+            var item = _resourceCollectionCache.Where(a => string.Equals(a.ExtensionName, data.Description));
             foreach (var trace in item)
             {
                 if (extension != null)

@@ -8,10 +8,8 @@ using renlaVio.Bridge.DimensionTraceUtility.Core.Model;
 using renlaVio.Bridge.DimensionTraceUtility.Properties;
 using renlaVio.Bridge.DimensionTraceUtility.ViewModels;
 using renlaVio.Bridge.DimensionTraceUtility.Views;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using renlaVio.Bridge.Infrastructure;
-using renlaVio.Bridge.UILib.Controls;
-using renlaVio.Bridge.UILib.Helpers;
 using Microsoft.Win32;
 using System.Runtime.InteropServices;
 

@@ -16,10 +16,8 @@ namespace renlaVio.Bridge.DimensionTraceUtility {
     using renlaVio.Bridge.DimensionTraceUtility.Core.Model;
     using renlaVio.Bridge.Infrastructure.Settings;
 
-    using Microsoft.Practices.ServiceLocation;
+    using CommonServiceLocator;
 
-    [Export(typeof(ShellViewModel))]
-    [PartCreationPolicy(CreationPolicy.Shared)]
     public partial class ShellViewModel : ViewModelBase<IShellView> {
         #region Methods
 
@@ -28,8 +26,8 @@ namespace renlaVio.Bridge.DimensionTraceUtility {
         /// closing it without a result does nothing. As an async void handler, exceptions escaping
         /// the await are caught below so they are logged and shown rather than lost.
         /// </summary>
-        private async void ExportDimensionTrace() {
-            IModalView modalView = (IModalView)this.view;
+        private async void ExportDimensionTrace(IModalView view, ViewModels.ExportParametersViewModel viewModel, IEnumerable<DimensionTraceInfo> selectedItems, List<WbsCode> wbsCodeCollection, List<DimensionExtension> extensions, List<StdExt> genericExtensions) {
+            IModalView modalView = (IModalView)view;
             if (modalView.DialogResult.HasValue && modalView.DialogResult.Value) {
                 try {
                     this.IsBusy = true;
@@ -38,24 +36,24 @@ namespace renlaVio.Bridge.DimensionTraceUtility {
                     // on this thread.
                     System.Windows.Forms.Application.DoEvents();
 
-                    var exportParameter = this.viewModel.ExportParameter;
+                    var exportParameter = viewModel.ExportParameter;
 
                     // Filters the shared selection in place, so a later export in the same session
                     // starts from the narrowed set. With both flags off, nothing remains.
                     if (!exportParameter.ExportAssemblies) {
-                        this.selectedItems = this.selectedItems.Where(a => a.IsItem);
+                        selectedItems = selectedItems.Where(a => a.IsItem);
                     }
 
                     if (!exportParameter.ExportItems) {
-                        this.selectedItems = this.selectedItems.Where(a => !a.IsItem);
+                        selectedItems = selectedItems.Where(a => !a.IsItem);
                     }
 
                     var exportResult
                         = await this._tsxFileService.ExportTsxFile(
-                              this.selectedItems,
-                              this.wbsCodeCollection,
-                              this.extensions,
-                              this.genericExtensions,
+                              selectedItems,
+                              wbsCodeCollection,
+                              extensions,
+                              genericExtensions,
                               exportParameter);
                     // Busy state is cleared before any message box so the UI is usable while
                     // dialogs are shown; finally clears it again on every path.
@@ -63,10 +61,10 @@ namespace renlaVio.Bridge.DimensionTraceUtility {
                     Mouse.OverrideCursor = null;
                     if (exportResult != null && exportResult.IsSuccess) {
                         string message = string.Empty;
-                        // SQL Server exports report layer, bid code and extension counts. Other
+                        // .tsx sources report layer, bid code and extension counts. Other
                         // sources report item and assembly traces separately, plus mapping history
                         // when a BPX file was written.
-                        if (this.DatabaseSource == DatabaseSource.SqlServer) {
+                        if (this.DatabaseSource == DatabaseSource.Tsx) {
                             // The <b> tags and \n are markup for the message service's formatted
                             // display, not literal text.
                             message = string.Format("The file '{0}' saved successfully.", exportResult.TsxFileName)
@@ -181,9 +179,9 @@ namespace renlaVio.Bridge.DimensionTraceUtility {
                             }
                         }
 
-                        // Change tracking for mappings applies only to SQL Server sources and only
+                        // Change tracking for mappings applies only to .tsx sources and only
                         // when modification info was collected.
-                        if (this.DatabaseSource == DatabaseSource.SqlServer
+                        if (this.DatabaseSource == DatabaseSource.Tsx
                             && this._traceModifiedInfoCollection != null) {
                             // Only entries with at least one kind of change are relevant to
                             // assignment mappings.
@@ -197,12 +195,12 @@ namespace renlaVio.Bridge.DimensionTraceUtility {
                             // ExportItems off, the list stays empty and no trace-based change can
                             // pass the filter below.
                             if (exportParameter.ExportItems) {
-                                selectedTsxFileItemCollection = this.selectedItems.ToList();
+                                selectedTsxFileItemCollection = selectedItems.ToList();
                             }
 
                             var selectedExtensionCollection = new List<DimensionExtension>();
                             if (exportParameter.ExportExtensions) {
-                                selectedExtensionCollection = this.extensions;
+                                selectedExtensionCollection = extensions;
                                 // Narrows extensions to those referenced by an exported trace,
                                 // matching trace ExtensionName against extension Description. If
                                 // items are not exported, the trace list is empty and no extension

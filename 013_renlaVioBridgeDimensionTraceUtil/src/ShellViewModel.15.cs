@@ -5,7 +5,6 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Waf.Applications;
 using System.Waf.Applications.Services;
-using System.Waf.Foundation;
 using System.Waf.Presentation.Services;
 using System.Windows;
 using DevExpress.Data;
@@ -14,25 +13,19 @@ using DevExpress.Xpf.Grid;
 using renlaVio.Bridge.DimensionTraceUtility.Core;
 using renlaVio.Bridge.DimensionTraceUtility.Core.EstimatingInterface;
 using renlaVio.Bridge.DimensionTraceUtility.Core.Model;
-using renlaVio.Bridge.DimensionTraceUtility.Core.Service;
 using renlaVio.Bridge.DimensionTraceUtility.Core.Services;
 using renlaVio.Bridge.DimensionTraceUtility.ViewModels;
 using renlaVio.Bridge.DimensionTraceUtility.Views;
 using renlaVio.Bridge.Infrastructure;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using renlaVio.Bridge.DimensionTraceUtility.Properties;
 using DevExpress.Xpf.Core.ConditionalFormatting;
 using System.Data;
-using renlaVio.Bridge.Core.Dimension;
-using renlaVio.Bridge.UILib.Misc;
-using renlaVio.Bridge.UILib.MVVM;
 
 namespace renlaVio.Bridge.DimensionTraceUtility
 {
-    [Export(typeof(ShellViewModel))]
-    [PartCreationPolicy(CreationPolicy.Shared)]
     public partial class ShellViewModel : ViewModelBase<IShellView>
     {
         #region event handlers

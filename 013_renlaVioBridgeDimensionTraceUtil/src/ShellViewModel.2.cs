@@ -1,9 +1,6 @@
 using renlaVio.Bridge.Common;
 using renlaVio.Bridge.DimensionTraceUtility.Core;
 using renlaVio.Bridge.DimensionTraceUtility.Core.Model;
-using renlaVio.Bridge.Infrastructure.Services;
-using renlaVio.Bridge.UILib.WAF.InteractionRequestObjects;
-using renlaVio.Bridge.DimensionTraceUtility.Core.Events;
 using System;
 using System.Linq;
 using System.Waf.Applications;
@@ -12,7 +9,6 @@ using System.Windows;
 using renlaVio.Bridge.DimensionTraceUtility.Core.Services;
 using Microsoft.Win32;
 using System.Collections.ObjectModel;
-using renlaVio.Bridge.DimensionTraceUtility.Core.Extensions;
 using System.Windows.Interop;
 using System.Windows.Threading;
 
@@ -23,7 +19,6 @@ namespace renlaVio.Bridge.DimensionTraceUtility
     {       
         #region Commands
         
-        DelegateCommand _displayAssembliesCommand;
         public DelegateCommand DisplayAssembliesCommand
         {
             get
@@ -40,7 +35,6 @@ namespace renlaVio.Bridge.DimensionTraceUtility
             }
         }
 
-        DelegateCommand _clearFiltersCommand;
         public DelegateCommand ClearFiltersCommand
         {
             get
@@ -55,7 +49,6 @@ namespace renlaVio.Bridge.DimensionTraceUtility
             }
         }
 
-         bool _showTraceExtensionVariables;
          public bool ShowTraceExtensionVariables
          {
              get
@@ -69,7 +62,6 @@ namespace renlaVio.Bridge.DimensionTraceUtility
              }
          }
 
-         bool _showExtensionVariables;
          public bool ShowExtensionVariables
          {
              get
@@ -83,7 +75,6 @@ namespace renlaVio.Bridge.DimensionTraceUtility
              }
          }
 
-         bool _showDefaultWbsCode;
          public bool ShowDefaultWbsCode
          {
              get
@@ -97,7 +88,6 @@ namespace renlaVio.Bridge.DimensionTraceUtility
              }
          }
 
-         bool _showTraceDefaultWbsValues;
          public bool ShowTraceDefaultWbsValues
          {
              get
@@ -111,7 +101,6 @@ namespace renlaVio.Bridge.DimensionTraceUtility
              }
          }
 
-         DelegateCommand _expandAllCommand;
          public DelegateCommand ExpandAllCommand
          {
              get
@@ -126,7 +115,6 @@ namespace renlaVio.Bridge.DimensionTraceUtility
              }
          }
 
-         DelegateCommand _collapseAllCommand;
          public DelegateCommand CollapseAllCommand
          {
              get
@@ -141,7 +129,6 @@ namespace renlaVio.Bridge.DimensionTraceUtility
              }
          }
 
-         DelegateCommand _showTraceExtensionVariablesCommand;
          public DelegateCommand ShowTraceExtensionVariablesCommand
          {
              get
@@ -156,7 +143,6 @@ namespace renlaVio.Bridge.DimensionTraceUtility
              }
          }
 
-         DelegateCommand _showExtensionVariablesCommand;
          public DelegateCommand ShowExtensionVariablesCommand
          {
              get
@@ -171,7 +157,6 @@ namespace renlaVio.Bridge.DimensionTraceUtility
              }
          }
 
-         DelegateCommand _showDefaultWbsCodesCommand;
          public DelegateCommand ShowDefaultWbsCodesCommand
          {
              get
@@ -186,7 +171,6 @@ namespace renlaVio.Bridge.DimensionTraceUtility
              }
          }
 
-         DelegateCommand _showTraceDefaultWbsValuesCommand;
          public DelegateCommand ShowTraceDefaultWbsValuesCommand
          {
              get
@@ -201,7 +185,6 @@ namespace renlaVio.Bridge.DimensionTraceUtility
              }
          }
 
-        bool _hideLeftNavigationBar;
          public bool HideLeftNavigationBar
         {
             get
@@ -215,7 +198,6 @@ namespace renlaVio.Bridge.DimensionTraceUtility
             }
         }
 
-         bool _isResourceDisplayModeForTSXFile;
          public bool IsResourceDisplayModeForTSXFile
          {
              get
@@ -229,7 +211,6 @@ namespace renlaVio.Bridge.DimensionTraceUtility
              }
          }
 
-         bool _isExtensionsDisplayModeForTSXFile;
          /// <summary>
          /// This is true for any mode other than Resources, and only on a file import. It is kept
          /// in step with IsResourceDisplayModeForTSXFile by the DatabaseSource and
@@ -248,7 +229,6 @@ namespace renlaVio.Bridge.DimensionTraceUtility
              }
          }
 
-         bool _isTsxFileImport;
          public bool IsTsxFileImport
          {
              get
@@ -263,7 +243,6 @@ namespace renlaVio.Bridge.DimensionTraceUtility
          }
         #endregion
 
-         DatabaseSource _databaseSource;
         public DatabaseSource DatabaseSource
         {
             get
@@ -285,7 +264,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                 DisplayBidCodesCommand.RaiseCanExecuteChanged();
                 DisplayLayersCommand.RaiseCanExecuteChanged();
                 // The display mode flags below read IsTsxFileImport, so it must be assigned first.
-                IsTsxFileImport = _databaseSource == Core.DatabaseSource.TsxFile;
+                IsTsxFileImport = _databaseSource == Core.DatabaseSource.Tsx;
                 IsResourceDisplayModeForTSXFile = ResourceDisplayMode == Core.ResourceDisplayMode.Resources && IsTsxFileImport;
                 IsNotResourceDisplayModeForTSXFile = ResourceDisplayMode != Core.ResourceDisplayMode.Resources && IsTsxFileImport;
             }
@@ -297,7 +276,6 @@ namespace renlaVio.Bridge.DimensionTraceUtility
         /// </summary>
         public static bool ExtensionDeletedWarningMessageDisplayed {get;set;}
 
-        ObservableCollection<Layer> _layerCollection;
         public ObservableCollection<Layer> LayerCollection
         {
             get
@@ -311,7 +289,6 @@ namespace renlaVio.Bridge.DimensionTraceUtility
             }
         }
 
-        ObservableCollection<BidCode> _bidCodeCollection;
         public ObservableCollection<BidCode> BidCodeCollection
         {
             get
@@ -325,7 +302,6 @@ namespace renlaVio.Bridge.DimensionTraceUtility
             }
         }
 
-        DimensionExtension _selectedExtension;
         public DimensionExtension SelectedExtension
         {
             get
@@ -339,7 +315,6 @@ namespace renlaVio.Bridge.DimensionTraceUtility
             }
         }
 
-        bool _extensionExist;
         public bool ExtensionExist
         {
             get
@@ -353,7 +328,6 @@ namespace renlaVio.Bridge.DimensionTraceUtility
             }
         }
 
-        ObservableCollection<DimensionExtension> _extensionCollection;
         public ObservableCollection<DimensionExtension> ExtensionCollection
         {
             get
@@ -367,7 +341,6 @@ namespace renlaVio.Bridge.DimensionTraceUtility
             }
         }
 
-        ObservableCollection<DimensionExtension> _extensionDropdownCollection;
         public ObservableCollection<DimensionExtension> ExtensionDropdownCollection
         {
             get
@@ -381,7 +354,6 @@ namespace renlaVio.Bridge.DimensionTraceUtility
             }
         }
 
-        ObservableCollection<ExtensionVariable> _currentExtensionVariableCollection;
         public ObservableCollection<ExtensionVariable> CurrentExtensionVariableCollection
         {
             get
@@ -395,7 +367,6 @@ namespace renlaVio.Bridge.DimensionTraceUtility
             }
         }
 
-        ResourceSearchViewModel _searchViewModel;
         public ResourceSearchViewModel SearchViewModel
         {
             // Created lazily on first read. Raising no change notification here is fine, because
@@ -415,7 +386,6 @@ namespace renlaVio.Bridge.DimensionTraceUtility
             }
         }
 
-        bool _showColumnsFilters;
         public bool ShowColumnFilters
         {
             get
@@ -487,7 +457,6 @@ namespace renlaVio.Bridge.DimensionTraceUtility
             }
         }
 
-        bool _isBusy;
         public bool IsBusy
         {
             get
@@ -524,7 +493,6 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                 ShowDefaultWbsCodesCommand.RaiseCanExecuteChanged();
             }
         }
-        DimensionTraceInfo _selectedTreeResourceItem;
         public DimensionTraceInfo SelectedTreeResourceItem
         {
             get
@@ -538,7 +506,6 @@ namespace renlaVio.Bridge.DimensionTraceUtility
             }
         }
 
-        ObservableCollection<DimensionTraceInfo> _resourceTreeItemCollection;
         public ObservableCollection<DimensionTraceInfo> ResourceTreeItemCollection
         {
             get
@@ -552,7 +519,6 @@ namespace renlaVio.Bridge.DimensionTraceUtility
             }
         }
 
-        ObservableCollection<DimensionTraceInfo> _currentResourceItemCollectionView;
         public ObservableCollection<DimensionTraceInfo> CurrentResourceItemCollectionView
         {
             get
@@ -566,7 +532,6 @@ namespace renlaVio.Bridge.DimensionTraceUtility
             }
         }
 
-        DimensionTraceInfo _currentResourceItem;
         public DimensionTraceInfo CurrentResourceItem
         {
             get
@@ -580,7 +545,6 @@ namespace renlaVio.Bridge.DimensionTraceUtility
             }
         }
 
-        ResourceType _currentResourceType;
         public ResourceType CurrentResourceType
         {
             get
@@ -599,7 +563,6 @@ namespace renlaVio.Bridge.DimensionTraceUtility
 
         public IReferenceDataService ReferenceDataService { get; set; }
 
-        bool _isProjectLoaded;
         public bool IsProjectLoaded
         {
             get
@@ -630,7 +593,6 @@ namespace renlaVio.Bridge.DimensionTraceUtility
             }
         }
 
-        bool _displayOnlySelectedItems;
         public bool DisplayOnlySelectedItems
         {
             get
@@ -654,7 +616,6 @@ namespace renlaVio.Bridge.DimensionTraceUtility
             }
         }
 
-        bool _showHidden;
         public bool ShowHidden
         {
             get
@@ -673,7 +634,6 @@ namespace renlaVio.Bridge.DimensionTraceUtility
             }
         }
 
-        bool _showMapping;
         public bool ShowMapping
         {
             get
@@ -687,7 +647,6 @@ namespace renlaVio.Bridge.DimensionTraceUtility
             }
         }
 
-        bool _displayOnlyIncompleteItems;
         public bool DisplayOnlyIncompleteItems
         {
             get
@@ -709,7 +668,6 @@ namespace renlaVio.Bridge.DimensionTraceUtility
         /// <summary>
         /// This has no setter here, so the backing field must be assigned within the class.
         /// </summary>
-        IAppConfigService _applicationConfigService;
         public IAppConfigService ApplicationConfigService
         {
             get
@@ -723,7 +681,6 @@ namespace renlaVio.Bridge.DimensionTraceUtility
         /// </summary>
         public bool DisableLoadingHistoryMappingDetails {get;set;}
 
-        string _statusbarLeftText;
         public string StatusbarLeftText
         {
             get
@@ -742,7 +699,6 @@ namespace renlaVio.Bridge.DimensionTraceUtility
             }
         }
 
-        string _resourceHeader;
         public string ResourceHeader
         {
             get
@@ -756,7 +712,6 @@ namespace renlaVio.Bridge.DimensionTraceUtility
             }
         }
 
-        ResourceDisplayMode _resourceDisplayMode;
         public ResourceDisplayMode ResourceDisplayMode
         {
             get
@@ -829,7 +784,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
 
                 // Side panels apply only to a file import. Any other source forces all four panel
                 // flags off, whatever the mode.
-                if (_databaseSource != Core.DatabaseSource.TsxFile)
+                if (_databaseSource != Core.DatabaseSource.Tsx)
                 {
                     ShowTraceDefaultWbsValues = false;
                     ShowExtensionVariables = false;
@@ -890,12 +845,11 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                 // These two flags follow from the new mode and the source, so they are recomputed
                 // here and in the DatabaseSource setter. Both are false when the source is not a
                 // file import.
-                IsResourceDisplayModeForTSXFile = value == Core.ResourceDisplayMode.Resources && _databaseSource == Core.DatabaseSource.TsxFile;
-                IsNotResourceDisplayModeForTSXFile = value != Core.ResourceDisplayMode.Resources && _databaseSource == Core.DatabaseSource.TsxFile;
+                IsResourceDisplayModeForTSXFile = value == Core.ResourceDisplayMode.Resources && _databaseSource == Core.DatabaseSource.Tsx;
+                IsNotResourceDisplayModeForTSXFile = value != Core.ResourceDisplayMode.Resources && _databaseSource == Core.DatabaseSource.Tsx;
             }
         }
 
-        bool _showColumnFiltersEnabled;
         public bool ShowColumnFiltersEnabled
         {
             get
@@ -909,7 +863,6 @@ namespace renlaVio.Bridge.DimensionTraceUtility
             }
         }
 
-        WbsCode _selectedWBSItem;
         public WbsCode SelectedWBSItem
         {
             get
@@ -923,7 +876,6 @@ namespace renlaVio.Bridge.DimensionTraceUtility
             }
         }        
 
-        ObservableCollection<WbsCode> _wbsCollection;
         public ObservableCollection<WbsCode> WBSCollection
         {
             get
@@ -937,7 +889,6 @@ namespace renlaVio.Bridge.DimensionTraceUtility
             }
         }
 
-        bool _wbsCodeExist;
         public bool WbsCodeExist
         {
             get

@@ -5,12 +5,13 @@ namespace renlaVio.Bridge.DimensionTraceUtility
 	using renlaVio.Bridge.Common;
 	using renlaVio.Bridge.DimensionTraceUtility.Core;
 	using renlaVio.Bridge.DimensionTraceUtility.Core.Model;
+	using renlaVio.Bridge.Core.Model;
 	using renlaVio.Bridge.DimensionTraceUtility.Core.SageInterface;
 	using renlaVio.Bridge.DimensionTraceUtility.Core.Services;
 	using renlaVio.Bridge.DimensionTraceUtility.ViewModels;
 	using renlaVio.Bridge.DimensionTraceUtility.Views;
 	using renlaVio.Bridge.Infrastructure.Logging;
-	using Microsoft.Practices.ServiceLocation;
+	using CommonServiceLocator;
 	using Microsoft.Win32;
 	using Newtonsoft.Json;
 	using System;
@@ -38,23 +39,23 @@ namespace renlaVio.Bridge.DimensionTraceUtility
 			try
 			{
 				this._standardDbContext.Init();
-				if (this._applicationConfigService.Settings.LastUsedDatabaseSource == DatabaseSource.DoubleInfinity)
+				if (this._applicationConfigService.Settings.LastUsedDatabaseSource == DatabaseSource.Sage)
 				{
 					string standardDbName = this._applicationConfigService.Settings.LastSelectedDbName;
 					// The conditions short-circuit, so default mapping runs only when a saved name
 					// exists, the database is still present and the load returned true.
 					// LoadDatabase returns false after it has already shown its own error.
-					if (!string.IsNullOrEmpty(standardDbName) && this._standardDbContext.DbExists(standardDbName) && await this.LoadDatabase(standardDbName, DatabaseSource.DoubleInfinity) && this.CanApplyDefaultMapping())
+					if (!string.IsNullOrEmpty(standardDbName) && this._standardDbContext.DbExists(standardDbName) && await this.LoadDatabase(standardDbName, DatabaseSource.Sage) && this.CanApplyDefaultMapping())
 					{
 						this.ApplyDefaultMapping();
 					}
 				}
-				else if (this._applicationConfigService.Settings.LastUsedDatabaseSource == DatabaseSource.TakeoffStandaloneDb)
+				else if (this._applicationConfigService.Settings.LastUsedDatabaseSource == DatabaseSource.Tsx)
 				{
 					string fileName = this._applicationConfigService.Settings.LastUsedImportFilePath;
 					if (!string.IsNullOrEmpty(fileName) && File.Exists(fileName))
 					{
-						await this.LoadDatabase(fileName, DatabaseSource.TakeoffStandaloneDb);
+						await this.LoadDatabase(fileName, DatabaseSource.Tsx);
 					}
 				}
 			}
@@ -90,7 +91,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
 					string dbName = vm.SelectedMasterDatabase.Replace("*", string.Empty);
 					// Started on a pool thread and not awaited, so the dialog callback returns at
 					// once. Errors are reported inside LoadDatabase.
-					Task.Run(async () => await this.LoadDatabase(dbName, DatabaseSource.DoubleInfinity));
+					Task.Run(async () => await this.LoadDatabase(dbName, DatabaseSource.Sage));
 				}
 			});
 		}
@@ -140,7 +141,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
 				this.CloseAllPopupWindows();
 				this.ShowHiddenItemsCommand.RaiseCanExecuteChanged();
 				this.CurrentResourceType = ResourceType.Item;
-				this.ResourceDisplayMode = ResourceDisplayMode.AssemblyTreeListView;
+				this.ResourceDisplayMode = ResourceDisplayMode.Resources;
 				this.HideLeftNavigationBar = false;
 				this.DatabaseSource = databaseSource;
 				this._appDataService.Init(databaseSource);
@@ -148,7 +149,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
 				this._traceModifiedInfoCollection = new List<TraceModifiedInfo>();
 				// The branches differ in who records the last used source. Only the file branch
 				// saves it here.
-				if (databaseSource == DatabaseSource.DoubleInfinity)
+				if (databaseSource == DatabaseSource.Sage)
 				{
 					await this.LoadDatabaseFromSage(dbName);
 				}
@@ -157,7 +158,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
 					await this.LoadDatabaseFromTsxFile(dbName);
 					// Remembered only after the file read finished without throwing, so a failed
 					// file is not reopened on the next start.
-					this.ApplicationConfigService.Settings.LastUsedDatabaseSource = DatabaseSource.TakeoffStandaloneDb;
+					this.ApplicationConfigService.Settings.LastUsedDatabaseSource = DatabaseSource.Tsx;
 					this.ApplicationConfigService.Settings.LastUsedImportFilePath = dbName;
 					this.ApplicationConfigService.Save();
 				}

@@ -13,6 +13,7 @@ using renlaVio.Bridge.DimensionTraceUtility.Views;
 using renlaVio.Bridge.Infrastructure.Logging;
 using System.Collections.ObjectModel;
 using System.Windows.Input;
+using AssignmentHistoryType = renlaVio.Bridge.DimensionTraceUtility.Core.Model.AssignmentHistoryType;
 
 
 namespace renlaVio.Bridge.DimensionTraceUtility
@@ -137,8 +138,8 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                 traceItem.DefaultLineStyle = lineStyle;
             if (traceItem.DefaultFillStyle == null)
                 traceItem.DefaultFillStyle = fillStyle;
-            if (traceItem.DefaultDescQuantityStyle == null)
-                traceItem.DefaultDescQuantityStyle = descQuantityStyle;
+            if (traceItem.DescQuantity == null)
+                traceItem.DescQuantity = descQuantityStyle;
             // A color with all four channels at zero is treated as "no color set". So a fully
             // transparent black is replaced by a random color as well.
             if (traceItem.DefaultPointColor.A == 0 && traceItem.DefaultPointColor.R == 0 &&
@@ -167,7 +168,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
         private void UpdateStatus(DimensionTraceInfo traceItem)
         {
             
-            if (DatabaseSource == DatabaseSource.CurrentDatabase)
+            if (DatabaseSource == DatabaseSource.Tsx)
             {
                 if (traceItem.IsValid)
                 {
@@ -188,7 +189,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                     {
                         _appDataService.LoadAssignmentHistory(traceItem);
                         traceItem.StatusId = 4;
-                        traceItem.AssignmentHistory.AssignmentHistoryType = AssignmentHistoryType.MappingMethodPrevSettings;
+                        traceItem.AssignmentHistory.AssignmentHistoryType = AssignmentHistoryType.Modified;
                         traceItem.IsAutoMapped = true;
                         // StatusId was just set to 4, so only IsValid decides the selection here.
                         if (traceItem.IsValid && traceItem.StatusId == 4)

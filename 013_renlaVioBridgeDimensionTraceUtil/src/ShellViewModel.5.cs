@@ -5,10 +5,8 @@ using renlaVio.Bridge.DimensionTraceUtility.Core.EstimatingInterface;
 using renlaVio.Bridge.DimensionTraceUtility.Core.Model;
 using renlaVio.Bridge.DimensionTraceUtility.Core.SageInterface;
 using renlaVio.Bridge.DimensionTraceUtility.Core.Services;
-using renlaVio.Bridge.DimensionTraceUtility.Data;
-using renlaVio.Bridge.DimensionTraceUtility.UI;
+using renlaVio.Bridge.DimensionTraceUtility.Core.Data;
 using renlaVio.Bridge.Infrastructure.Logging;
-using renlaVio.Bridge.UILib.Infrastructure;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -136,10 +134,10 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                         EstRowDataItem item = c as EstRowDataItem;
                         // The data type and quantity reference are copied before the extension
                         // reference is updated, because that update reads them from the trace.
-                        if (item != null && item.UsesCustomDimensionQuantity)
+                        if (item != null && item.DataType > (int)DimensionQuantityType.Perimeter)
                         {
                             trace_info.DataType = item.DataType;
-                            trace_info.DimensionQuantityRefId = item.DimensionQuantityRefId;
+                            trace_info.DimensionQuantityRefId = item.DataType;
                             _appDataService.UpdateExtensionReference(trace_info);
                         }
                         trace_info.IsItem = true;
@@ -205,7 +203,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
         internal void OnSelectAllSelections(List<DimensionTraceInfo> collection)
         {
             IEnumerable<DimensionTraceInfo> collectionView = null;
-            if(CurrentResourceType == ResourceType.TsxItem)
+            if(CurrentResourceType == ResourceType.Item)
             {
                 // Only rows whose hidden state matches ShowHidden are counted as visible, so
                 // hidden and shown traces are never changed together.
@@ -236,7 +234,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
         internal void OnClearAllSelections(List<DimensionTraceInfo> collection)
         {
             IEnumerable<DimensionTraceInfo> collectionView = null;
-            if (CurrentResourceType == ResourceType.TsxItem)
+            if (CurrentResourceType == ResourceType.Item)
             {
                 collectionView = CurrentResourceItemCollectionView.Where(a => a.Level == 0 && a.IsSelected && a.IsItem && a.IsHidden == ShowHidden);
             }

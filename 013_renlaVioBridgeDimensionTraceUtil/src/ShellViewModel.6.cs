@@ -9,7 +9,6 @@ using System.Windows;
 using System.Windows.Threading;
 using DevExpress.Xpf.Grid;
 using renlaVio.Bridge.Common;
-using renlaVio.Bridge.Core.BLL;
 using renlaVio.Bridge.DimensionTraceUtility;
 using renlaVio.Bridge.DimensionTraceUtility.Core;
 using renlaVio.Bridge.DimensionTraceUtility.Core.Model;
@@ -25,7 +24,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
 		/// </summary>
 		public void DisplayItems(string sortOrder = "")
 		{
-			CurrentResourceType = ResourceType.MD;
+			CurrentResourceType = ResourceType.Item;
 			ViewCore.UpdateCurrentResourceType();
 			if (ViewCore.MainWindowLoaded)
 			{
@@ -86,7 +85,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
 					}
 
 					// Only a file source is sorted by Id; any other source keeps cache order.
-					if (DatabaseSource == DatabaseSource.File)
+					if (DatabaseSource == DatabaseSource.Tsx)
 					{
 						ResourceTreeItemCollection = new ObservableCollection<DimensionTraceInfo>(items.OrderBy(a => a.Id));
 					}

@@ -11,8 +11,6 @@ using DevExpress.Mvvm;
 
 using renlaVio.Bridge.Common;
 using renlaVio.Bridge.Core;
-using renlaVio.Bridge.Core.Utility;
-using renlaVio.Bridge.Core.Export;
 using renlaVio.Bridge.UILib;
 using renlaVio.Bridge.DimensionTraceUtility.Core.Services;
 using renlaVio.Bridge.DimensionTraceUtility.Core;
@@ -26,7 +24,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
 
         public void DisplayAssemblies(String sortOrder = "")
         {
-            CurrentResourceType = ResourceType.AssemblyResource;
+            CurrentResourceType = ResourceType.Assembly;
             base.ViewCore.UpdateCurrentResourceType();
 
             if (base.ViewCore.MainWindowLoaded)
@@ -84,7 +82,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                     }
 
                     // Only Excel sources are reordered by Id; other sources keep the cache order.
-                    if (DatabaseSource == DatabaseSource.ExcelResource)
+                    if (DatabaseSource == DatabaseSource.Excel)
                     {
                         ResourceTreeItemCollection = new ObservableCollection<DimensionTraceInfo>(treeCollection.OrderBy(a => a.Id));
                     }
@@ -211,7 +209,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
             try
             {
                 this.HideLeftNavigationBar = false;
-                this.ResourceDisplayMode = ResourceDisplayMode.ProductResource;
+                this.ResourceDisplayMode = ResourceDisplayMode.Resources;
                 this.ResourceHeader = "Resources";
 
                 base.ViewCore.DisableLoadingSelectedResourceItems = true;
@@ -219,13 +217,13 @@ namespace renlaVio.Bridge.DimensionTraceUtility
 
                 // The expand and selection state of the tree being left is saved before the tree
                 // is rebuilt, then restored for the new type below.
-                if (CurrentResourceType == ResourceType.AssemblyResource)
+                if (CurrentResourceType == ResourceType.Assembly)
                 {
-                    base.ViewCore.SaveTreeState(ResourceType.AssemblyResource);
+                    base.ViewCore.SaveTreeState(ResourceType.Assembly);
                 }
-                else if (CurrentResourceType == ResourceType.ProductResource)
+                else if (CurrentResourceType == ResourceType.Item)
                 {
-                    base.ViewCore.SaveTreeState(ResourceType.ProductResource);
+                    base.ViewCore.SaveTreeState(ResourceType.Item);
                 }
 
                 SelectedTreeResourceItem = null;
@@ -237,11 +235,11 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                     newType = resourceType.Value;
                 }
 
-                if (newType == ResourceType.ProductResource)
+                if (newType == ResourceType.Item)
                 {
                     DisplayItems("");
 
-                    base.ViewCore.LoadState(ResourceType.ProductResource);
+                    base.ViewCore.LoadState(ResourceType.Item);
 
                     // If the restored state selected nothing, the first level-2 node is selected
                     // in product view, or the first level-1 node in assembly view.
@@ -254,7 +252,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                 {
                     DisplayAssemblies("");
 
-                    base.ViewCore.LoadState(ResourceType.AssemblyResource);
+                    base.ViewCore.LoadState(ResourceType.Assembly);
 
                     if (SelectedTreeResourceItem == null)
                     {
@@ -276,7 +274,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
             var firstItem = ResourceTreeItemCollection.FirstOrDefault(a => a.Level == 0);
             if (firstItem != null)
             {
-                if (_currentResourceType == ResourceType.ProductResource)
+                if (_currentResourceType == ResourceType.Item)
                 {
                     // Product trees select the group of the first level-0 row, and other trees
                     // select its parent. If there is no level-0 row, the selection is left

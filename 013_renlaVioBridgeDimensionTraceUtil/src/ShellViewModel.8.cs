@@ -1,23 +1,15 @@
 using DevExpress.Data.Filtering;
 using DevExpress.Xpf.Grid;
-using Dialogs;
 using renlaVio.Bridge.Common;
-using renlaVio.Bridge.Common.Models;
-using renlaVio.Bridge.Core.Enums;
-using renlaVio.Bridge.Core.Helpers;
-using renlaVio.Bridge.Core.Interfaces;
 using renlaVio.Bridge.Core.Model;
 using renlaVio.Bridge.DimensionTraceUtility.Core;
 using renlaVio.Bridge.DimensionTraceUtility.Core.Model;
 using renlaVio.Bridge.DimensionTraceUtility.Core.Services;
-using renlaVio.Bridge.DimensionTraceUtility.Core.Validators;
 using renlaVio.Bridge.DimensionTraceUtility.ViewModels;
 using renlaVio.Bridge.DimensionTraceUtility.Views;
-using renlaVio.Bridge.DimensionTraceUtility.Views.Views;
 using renlaVio.Bridge.Infrastructure;
-using renlaVio.Bridge.Interfaces;
 using renlaVio.Bridge.UILib;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using System;
@@ -32,7 +24,6 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Waf.Applications;
 using System.Waf.Applications.Services;
-using System.Waf.Applications.Services.Dto;
 using System.Waf.Presentation.Services;
 using System.Windows;
 using System.Windows.Controls;
@@ -66,7 +57,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                 int resourceLevel = SelectedTreeResourceItem.Level;
 
                 IEnumerable<DimensionTraceInfo> resourceCollection;
-                if (_currentResourceType == ResourceType.Trace)
+                if (_currentResourceType == ResourceType.Item)
                 {
                     #region Trace
                     resourceCollection = _resourceCollectionCache.Where(a => a.IsItem && a.Level == 0);
@@ -83,7 +74,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
 
                     // In a Dimensions4 database, level 1 nodes match on parent id and level 2
                     // nodes match on group id. Other levels leave the tree filter off.
-                    if (DatabaseSource == DatabaseSource.Dimensions4Db)
+                    if (DatabaseSource == DatabaseSource.Sage)
                     {
                         if (resourceLevel == 1)
                         {
@@ -295,7 +286,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
             var genericExtensions = new List<StdExt>();
             // Bid codes, layers and extensions are read only for a Dimensions3 database. Other
             // sources pass empty lists.
-            if (DatabaseSource == DatabaseSource.Dimensions3Db)
+            if (DatabaseSource == DatabaseSource.Tsx)
             {
                 bidCodeCollection = BidCodeCollection.ToList();
                 layerCollection = LayerCollection.ToList();
@@ -307,7 +298,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
             var view = exportViewModel.View as IExportParametersView;
 
             _dialogService.ShowDialog(view,
-                exportViewModel, ExportTsxFileExportCallback);
+                exportViewModel, vm => ExportDimensionTrace(view, vm, selectedItems, wbsCodeCollection, extensions, genericExtensions));
         }
 
         private static void OpenBridgeApplication(string catalogFileName)
@@ -453,7 +444,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                 }
                 else if (fieldName == "ExtensionName")
                 {
-                    if (DatabaseSource == DatabaseSource.Dimensions3Db)
+                    if (DatabaseSource == DatabaseSource.Tsx)
                     {
                         UpdateAssignmentHistoryOnExtensionChanged(record);
                     }
@@ -481,7 +472,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                         return;
                     }
 
-                    if (DatabaseSource == DatabaseSource.Dimensions3Db)
+                    if (DatabaseSource == DatabaseSource.Tsx)
                     {
                         // Modifications are keyed by the initial trace name, so renaming the same
                         // trace twice updates one entry and does not add a second.
@@ -520,7 +511,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                     }
                 }
 
-                if (rowHandle != -1 && DatabaseSource == DatabaseSource.Dimensions3Db)
+                if (rowHandle != -1 && DatabaseSource == DatabaseSource.Tsx)
                 {
                     if (record.FillStyle == null && record.LineStyle == null && record.PointStyle == null)
                     {
@@ -531,7 +522,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                 // The warning is shown at most once while the flag stays set. The bulk update
                 // clears the flag before and after its loop, so a batch gives one warning. The
                 // wait cursor is cleared first so it does not stay over the message box.
-                if (!ExtensionDeletedWarningMessageDisplayed && DatabaseSource != DatabaseSource.Dimensions3Db
+                if (!ExtensionDeletedWarningMessageDisplayed && DatabaseSource != DatabaseSource.Tsx
                                                               && (isDimensionQuantityAssigned && hadValidDimensionValues 
                                                                   || unassignDimensionQuantity))
                 {

@@ -7,19 +7,14 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
 using renlaVio.Bridge.Common;
-using renlaVio.Bridge.Core.Entity;
-using renlaVio.Bridge.DimensionTraceUtility.Bridge;
 using renlaVio.Bridge.DimensionTraceUtility.Core;
-using renlaVio.Bridge.DimensionTraceUtility.Core.Constants;
 using renlaVio.Bridge.DimensionTraceUtility.Core.Model;
 using renlaVio.Bridge.DimensionTraceUtility.Core.SageInterface;
 using renlaVio.Bridge.DimensionTraceUtility.Core.Services;
-using renlaVio.Bridge.DimensionTraceUtility.Extensions;
-using renlaVio.Bridge.DimensionTraceUtility.ViewModels.Events;
 using renlaVio.Bridge.DimensionTraceUtility.Views;
+using renlaVio.Bridge.DimensionTraceUtility.ViewModels;
 using renlaVio.Bridge.Infrastructure.Logging;
-using renlaVio.Bridge.UILib.ViewModel;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System.Waf.Applications;
 using System.Waf.Applications.Services;
 
@@ -268,7 +263,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                     {
                         try
                         {
-                            if (record.StatusId == (int)BridgeStatus.Unmapped)
+                            if (record.StatusId == (int)Status.IncompleteMapping)
                             {
                                 _appDataService.LoadAssignmentHistory(record);
                             }
@@ -278,7 +273,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                             _logger.LogError(ex);
                             // A record whose history fails to load is marked ResourceNotFound, so
                             // later passes no longer treat it as unmapped.
-                            record.StatusId = (int)BridgeStatus.ResourceNotFound;
+                            record.StatusId = (int)Status.Error;
                         }
                     }
                 }
@@ -296,7 +291,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
             else
                 if (!_applicationConfigService.GetAutoItemVariableMappingCollection().Any() && !_applicationConfigService.GetAutoResourceVariableMappingCollection().Any())
                 return false;
-            if (DatabaseSource != DatabaseSource.DatabaseTables)
+            if (DatabaseSource != DatabaseSource.Sage)
                 return false;
             return true;
         }
@@ -322,7 +317,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
             try
             {
 
-                if (selectedItems.Any(a => a.StatusId == (int)BridgeStatus.Unmapped))
+                if (selectedItems.Any(a => a.StatusId == (int)Status.IncompleteMapping))
                 {
                     IsBusy = true;
                     var progressManager = ServiceLocator.Current.GetInstance<System.Waf.Presentation.Services.IProgressManager>();
@@ -339,7 +334,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                     string message = "The Sage Database is still loading in the background. " + Environment.NewLine + "The Export will automatically begin when loading has completed.";
                     // The progress maximum counts only unmapped records. For example, 4 unmapped
                     // records out of 20 give a maximum of 4.
-                    var count = selectedItems.Count(a => a.StatusId == (int)BridgeStatus.Unmapped);
+                    var count = selectedItems.Count(a => a.StatusId == (int)Status.IncompleteMapping);
                     progressManager.SetMaximumProgress(count);
                     // The waiting dialog, with its cancel button, is shown only for more than 10
                     // unmapped records. Smaller batches run with just the wait cursor.
@@ -350,7 +345,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                         int progress = 0;
                         // The Where clause is re-evaluated while the loop runs, and a failed
                         // record becomes ResourceNotFound.
-                        foreach (var record in selectedItems.Where(a => a.StatusId == (int)BridgeStatus.Unmapped))
+                        foreach (var record in selectedItems.Where(a => a.StatusId == (int)Status.IncompleteMapping))
                         {
                             if (isCancelRequested)
                             {
@@ -361,7 +356,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                             {
                                 try
                                 {
-                                    if (record.StatusId == (int)BridgeStatus.Unmapped)
+                                    if (record.StatusId == (int)Status.IncompleteMapping)
                                     {
                                         LoadAssignmentHistory(record);
                                     }
@@ -372,7 +367,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                                     // work that follows.
                                     record.IsSelected = false;
                                     _logger.LogError(ex);
-                                    record.StatusId = (int)BridgeStatus.ResourceNotFound;
+                                    record.StatusId = (int)Status.Error;
                                 }
 
                                 // Progress moves only for records that had no history yet. Records

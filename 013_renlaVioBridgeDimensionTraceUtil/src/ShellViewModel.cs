@@ -15,10 +15,8 @@ using renlaVio.Bridge.Infrastructure.Logging;
 using renlaVio.Bridge.DimensionTraceUtility.Core.Services;
 using System.Waf.Applications.Services;
 using renlaVio.Bridge.Common;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Newtonsoft.Json;
-using renlaVio.Bridge.DimensionTraceUtility.Core.Helper;
-using renlaVio.Bridge.Core.Helpers;
 using DevExpress.Xpf.Core;
 using System.Threading;
 using renlaVio.Bridge.Core.Model;
@@ -164,17 +162,17 @@ namespace renlaVio.Bridge.DimensionTraceUtility
             _searchViewModel = new ResourceSearchViewModel();
             // The shell starts in the Main display mode. Most of the mode-gated commands below are
             // enabled only in Main.
-            ResourceDisplayMode = ResourceDisplayMode.Main;
+            ResourceDisplayMode = ResourceDisplayMode.Resources;
 
             // Expand and collapse act only on the main tree listing. They stay disabled in the WBS
             // code and extension views.
             _expandAllCommand = new DelegateCommand(() => ExpandAllResources(),
-                () => !IsBusy && IsProjectLoaded  && ResourceDisplayMode != ResourceDisplayMode.WbsCode && this.ResourceDisplayMode == ResourceDisplayMode.Main
+                () => !IsBusy && IsProjectLoaded  && ResourceDisplayMode != ResourceDisplayMode.WbsCodes && this.ResourceDisplayMode == ResourceDisplayMode.Resources
                 );
 
 
             _collapseAllCommand = new DelegateCommand(() => CollapseAllResources(),
-                () => !IsBusy && IsProjectLoaded && ResourceDisplayMode != ResourceDisplayMode.WbsCode && this.ResourceDisplayMode == ResourceDisplayMode.Main
+                () => !IsBusy && IsProjectLoaded && ResourceDisplayMode != ResourceDisplayMode.WbsCodes && this.ResourceDisplayMode == ResourceDisplayMode.Resources
                 );
             
             // Trace-level default WBS values are tied to the main listing. The general default WBS
@@ -184,8 +182,8 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                 () => 
                 !IsBusy && 
                 IsProjectLoaded &&
-                DatabaseSource == DimensionTraceUtility.Core.DatabaseSource.CalculationBuilderTSx &&
-                this.ResourceDisplayMode == ResourceDisplayMode.Main
+                DatabaseSource == DimensionTraceUtility.Core.DatabaseSource.Tsx &&
+                this.ResourceDisplayMode == ResourceDisplayMode.Resources
                 );
 
              // Enabled only when a CalculationBuilderTSx source is loaded and the WBS code view is
@@ -194,8 +192,8 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                 () =>
                 !IsBusy && 
                 IsProjectLoaded &&
-                DatabaseSource == DimensionTraceUtility.Core.DatabaseSource.CalculationBuilderTSx && 
-                ResourceDisplayMode == ResourceDisplayMode.WbsCode
+                DatabaseSource == DimensionTraceUtility.Core.DatabaseSource.Tsx && 
+                ResourceDisplayMode == ResourceDisplayMode.WbsCodes
                 );
 
             _displayItemsCommand = new DelegateCommand(() => RefreshTreelisting(ResourceType.Item),
@@ -211,19 +209,19 @@ namespace renlaVio.Bridge.DimensionTraceUtility
             // WBS codes, bid codes, layers and extensions exist only for the CalculationBuilderTSx
             // source. These four views stay disabled for a SageEstimate database.
             _displayWBSCodesCommand = new DelegateCommand(() => DisplayWbsCodes(),
-                () => !IsBusy && IsProjectLoaded && DatabaseSource == DimensionTraceUtility.Core.DatabaseSource.CalculationBuilderTSx
+                () => !IsBusy && IsProjectLoaded && DatabaseSource == DimensionTraceUtility.Core.DatabaseSource.Tsx
                 );
 
             _displayBidCodesCommand = new DelegateCommand(() => DisplayBidCodes(),
-                () => !IsBusy && IsProjectLoaded && DatabaseSource == DimensionTraceUtility.Core.DatabaseSource.CalculationBuilderTSx
+                () => !IsBusy && IsProjectLoaded && DatabaseSource == DimensionTraceUtility.Core.DatabaseSource.Tsx
                 );
 
             _displayLayersCommand = new DelegateCommand(() => DisplayLayers(),
-                () => !IsBusy && IsProjectLoaded && DatabaseSource == DimensionTraceUtility.Core.DatabaseSource.CalculationBuilderTSx
+                () => !IsBusy && IsProjectLoaded && DatabaseSource == DimensionTraceUtility.Core.DatabaseSource.Tsx
                 );
 
             _displayExtensionsCommand = new DelegateCommand(() => DisplayExtensions(),
-                    () => !IsBusy && IsProjectLoaded && DatabaseSource == DimensionTraceUtility.Core.DatabaseSource.CalculationBuilderTSx
+                    () => !IsBusy && IsProjectLoaded && DatabaseSource == DimensionTraceUtility.Core.DatabaseSource.Tsx
                     );
 
             // Choosing a database, choosing an exchange file and importing need no loaded project.
@@ -258,28 +256,28 @@ namespace renlaVio.Bridge.DimensionTraceUtility
             _showTraceExtensionVariablesCommand = new DelegateCommand(() => ToggleTraceExtensionVariablesViewWindow(),
                 () => IsProjectLoaded && 
                       !IsBusy && 
-                      DatabaseSource == DimensionTraceUtility.Core.DatabaseSource.CalculationBuilderTSx && 
-                      ResourceDisplayMode == ResourceDisplayMode.Main                      
+                      DatabaseSource == DimensionTraceUtility.Core.DatabaseSource.Tsx && 
+                      ResourceDisplayMode == ResourceDisplayMode.Resources                      
                 );
 
              _showExtensionVariablesCommand = new DelegateCommand(() => ToggleExtensionVariablesViewWindow(),
                 () => !IsBusy &&
                       IsProjectLoaded &&
-                      DatabaseSource == DimensionTraceUtility.Core.DatabaseSource.CalculationBuilderTSx &&
+                      DatabaseSource == DimensionTraceUtility.Core.DatabaseSource.Tsx &&
                       ResourceDisplayMode == ResourceDisplayMode.Extensions
                 );
 
             // Both this command and the hidden-items command call RefreshTreelisting with null
             // instead of a resource type. The display commands above pass an explicit type.
             _toggleTreelistingCommand = new DelegateCommand(() => RefreshTreelisting(null),
-                () => !IsBusy && IsProjectLoaded && ResourceDisplayMode == ResourceDisplayMode.Main
+                () => !IsBusy && IsProjectLoaded && ResourceDisplayMode == ResourceDisplayMode.Resources
                 );
 
             // Only top-level rows count here (Level 0). A hidden child under a visible parent does
             // not enable the command. This check reads _resourceCollectionCache, which the
             // constructor does not fill, so it must be set before this command's state is queried.
             _showHiddenItemsCommand = new DelegateCommand(() => RefreshTreelisting(null),
-                () => !IsBusy && IsProjectLoaded && ResourceDisplayMode == ResourceDisplayMode.Main 
+                () => !IsBusy && IsProjectLoaded && ResourceDisplayMode == ResourceDisplayMode.Resources 
                 && _resourceCollectionCache.Any(a => (a.Level == 0 && a.IsHidden))
                 );
 
@@ -289,7 +287,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
             _showMappingCommand = new DelegateCommand(() => ShowHistoryMappingWindow(),
                 () =>
                 !IsBusy &&
-                DatabaseSource == DimensionTraceUtility.Core.DatabaseSource.SageEstimate &&
+                DatabaseSource == DimensionTraceUtility.Core.DatabaseSource.Sage &&
                 IsProjectLoaded
                 );
 
@@ -298,7 +296,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
             _showUserPreferenceCommand = new DelegateCommand(() => ShowUserPreferenceWindow(),
                 () =>
                 !IsBusy &&
-                DatabaseSource == DimensionTraceUtility.Core.DatabaseSource.SageEstimate
+                DatabaseSource == DimensionTraceUtility.Core.DatabaseSource.Sage
                 );
 
             // Column selection applies to the main grid, so it is disabled in the WBS code and
@@ -307,7 +305,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                 () =>
                 !IsBusy &&
                 IsProjectLoaded &&
-                ResourceDisplayMode == ResourceDisplayMode.Main
+                ResourceDisplayMode == ResourceDisplayMode.Resources
                 );
 
             // About is always available, including while busy.

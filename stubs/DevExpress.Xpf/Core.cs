@@ -120,6 +120,13 @@ namespace DevExpress.Xpf.Core.Native
         public static FrameworkElement FindElementByType(FrameworkElement treeRoot, Type type)
             => FindElement(treeRoot, e => type.IsInstanceOfType(e));
 
+        /// <summary>The visual descendants of root, depth first; root itself only when includeStartNode.</summary>
+        public static IEnumerable<DependencyObject> VisualChildren(this DependencyObject root, bool includeStartNode)
+        {
+            foreach (var d in Descendants(root))
+                if (includeStartNode || d != root) yield return d;
+        }
+
         private static IEnumerable<DependencyObject> Descendants(DependencyObject root)
         {
             if (root == null) yield break;

@@ -7,6 +7,13 @@ using System.Windows.Markup;
 namespace DevExpress.Utils
 {
     public enum DefaultBoolean { True, False }
+
+    public static class AssemblyHelper
+    {
+        /// <summary>Pack URI of a resource compiled into the given assembly, e.g. component/Images/x.png.</summary>
+        public static System.Uri GetResourceUri(System.Reflection.Assembly assembly, string path)
+            => new System.Uri("pack://application:,,,/" + assembly.GetName().Name + ";component/" + path.TrimStart('/'), System.UriKind.Absolute);
+    }
 }
 
 namespace DevExpress.Data
@@ -26,6 +33,7 @@ namespace DevExpress.Mvvm.UI.Interactivity
     {
         public T AssociatedObject { get; private set; }
         public void Attach(T associatedObject) { AssociatedObject = associatedObject; OnAttached(); }
+        public void Attach(DependencyObject associatedObject) => Attach((T)associatedObject);
         protected virtual void OnAttached() { }
         protected virtual void OnDetaching() { }
     }

@@ -55,6 +55,7 @@ namespace DevExpress.Xpf.Grid
         public object AutoFilterValue { get; set; }
         public FixedStyle Fixed { get; set; }
         public bool FixedWidth { get; set; }
+        public bool Visible { get; set; } = true;
         public DataViewBase View { get; internal set; }
     }
 
@@ -65,6 +66,7 @@ namespace DevExpress.Xpf.Grid
     public class GridColumnCollection : ObservableCollection<GridColumn>
     {
         public GridColumn GetColumnByFieldName(string fieldName) => this.FirstOrDefault(c => c.FieldName == fieldName);
+        public GridColumn this[string fieldName] => GetColumnByFieldName(fieldName);
     }
 
     public class RowDataBase : DependencyObject
@@ -116,6 +118,8 @@ namespace DevExpress.Xpf.Grid
     {
         public object NewItem { get; set; }
     }
+    public delegate void SelectedItemChangedEventHandler(object sender, SelectedItemChangedEventArgs e);
+    public delegate void CustomColumnDisplayTextEventHandler(object sender, CustomColumnDisplayTextEventArgs e);
 
     public static class DXGridDataController
     {
@@ -190,6 +194,7 @@ namespace DevExpress.Xpf.Grid
         public event ColumnHeaderClickEventHandler ColumnHeaderClick;
         public event ShowingEditorEventHandler ShowingEditor;
         public event EditorEventHandler HiddenEditor;
+        public event EditorEventHandler ShownEditor;
         public event FocusedRowChangedEventHandler FocusedRowChanged;
 
         public GridPopupMenu GridMenu { get; } = new GridPopupMenu();
@@ -264,6 +269,7 @@ namespace DevExpress.Xpf.Grid
 
         public event ItemsSourceChangedEventHandler ItemsSourceChanged;
         public event CurrentItemChangedEventHandler CurrentItemChanged;
+        public event SelectedItemChangedEventHandler SelectedItemChanged;
 
         public void UnselectAll() => SelectedItems.Clear();
         public void SelectItem(int rowHandle) { }
@@ -297,7 +303,9 @@ namespace DevExpress.Xpf.Grid
         public DataViewBase View { get => view; set { view = value; if (value != null) value.DataControl = this; } }
         public event GridSelectionChangedEventHandler SelectionChanged;
         public event RoutedEventHandler EndSorting;
+        public event CustomColumnDisplayTextEventHandler CustomColumnDisplayText;
         public ObservableCollection<GridSortInfo> SortInfo { get; } = new ObservableCollection<GridSortInfo>();
+        public object FilterCriteria { get; set; }
     }
 
     [ContentProperty("Columns")]
@@ -516,6 +524,7 @@ namespace DevExpress.Xpf.Grid
     public class GridDragDropManager : DragDropManagerBase
     {
         protected object MouseDownHitInfo { get; set; }
+        public GridViewBase View => (AssociatedObject as GridControl)?.View as GridViewBase;
     }
 
     public class TreeListDragDropManager : DragDropManagerBase { }

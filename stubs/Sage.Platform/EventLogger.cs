@@ -9,7 +9,8 @@ namespace Sage.Platform.EventLogging
     {
         Error,
         Warning,
-        Info
+        Info,
+        ErrorInfo
     }
 
     /// <summary>
@@ -23,7 +24,7 @@ namespace Sage.Platform.EventLogging
 
         public static void WriteMessage(string source, string message, EventLogMessageType type)
         {
-            EventLogEntryType entryType = type == EventLogMessageType.Error ? EventLogEntryType.Error
+            EventLogEntryType entryType = type == EventLogMessageType.Error || type == EventLogMessageType.ErrorInfo ? EventLogEntryType.Error
                 : type == EventLogMessageType.Warning ? EventLogEntryType.Warning : EventLogEntryType.Information;
             try
             {
@@ -38,6 +39,21 @@ namespace Sage.Platform.EventLogging
         public static void WriteErrorMessage(Enum eventSource, string message)
         {
             WriteMessage(eventSource.ToString(), message, EventLogMessageType.Error);
+        }
+
+        public static void WriteErrorMessage(string message)
+        {
+            WriteMessage(DefaultSource, message, EventLogMessageType.Error);
+        }
+
+        public static void WriteInfoMessage(Enum eventSource, string message)
+        {
+            WriteMessage(eventSource.ToString(), message, EventLogMessageType.Info);
+        }
+
+        public static void WriteException(Enum eventSource, Exception exception, string message)
+        {
+            WriteMessage(eventSource.ToString(), message + Environment.NewLine + exception, EventLogMessageType.Error);
         }
 
         public static void WriteException(Enum eventSource, Exception exception)

@@ -5,7 +5,7 @@ using renlaVio.Bridge.DimensionTraceUtility.Model;
 using renlaVio.Bridge.DimensionTraceUtility.Sage;
 using renlaVio.Domain.Assembly;
 using renlaVio.Domain.Item;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

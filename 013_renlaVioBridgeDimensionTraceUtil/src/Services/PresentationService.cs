@@ -1,4 +1,4 @@
-using renlaVio.Bridge.Infrastructure.Interfaces.Services;
+using renlaVio.Bridge.DimensionTraceUtility.Core.Services;
 using System.ComponentModel.Composition;
 using System.Windows;
 using System.Windows.Markup;

@@ -1,6 +1,6 @@
 using renlaVio.Bridge.DimensionTraceUtility.Data;
 using renlaVio.Bridge.DimensionTraceUtility.Model;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

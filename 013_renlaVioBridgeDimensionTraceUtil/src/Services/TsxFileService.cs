@@ -14,7 +14,7 @@ using renlaVio.Bridge.DimensionTraceUtility.Sage;
 using renlaVio.Bridge.Infrastructure.Logging;
 using Color = System.Windows.Media.Color;
 using renlaVio.Bridge.Core.Services;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using renlaVio.Domain;
 
 namespace renlaVio.Bridge.DimensionTraceUtility.Services

@@ -119,7 +119,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.ViewModels
                 var outlookAppType = Marshal.GetTypeFromCLSID(new Guid("0006F03A-0000-0000-C000-000000000046"));
                 var outlookApp = (Microsoft.Office.Interop.Outlook.Application)Activator.CreateInstance(outlookAppType);
 
-                var oMsg = (Microsoft.Office.Interop.Outlook._MailItem)(dynamic)outlookApp.CreateItem(OlItemType.olMailItem);
+                var oMsg = (Microsoft.Office.Interop.Outlook._MailItem)((dynamic)outlookApp).CreateItem(OlItemType.olMailItem);
                 oMsg.BodyFormat = OlBodyFormat.olFormatPlain;
                 oMsg.Subject = "Dimension Trace Utility Log Files";
                 oMsg.Attachments.Add(zipPath, OlAttachmentType.olByValue);

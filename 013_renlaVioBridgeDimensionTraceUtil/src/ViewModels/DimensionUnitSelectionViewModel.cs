@@ -3,15 +3,13 @@ using System.Waf.Applications;
 using renlaVio.Bridge.DimensionTraceUtility.Views;
 using renlaVio.Bridge.Core;
 using renlaVio.Bridge.DimensionTraceUtility.Core.Model;
-using renlaVio.Bridge.DimensionTraceUtility.Core.Contracts;
 using renlaVio.Bridge.DimensionTraceUtility.Core.Services;
 using renlaVio.Bridge.Core.Services;
 using renlaVio.Bridge.Infrastructure.Logging;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using renlaVio.Bridge.Common;
 using System.Windows;
 using renlaVio.Bridge.UILib;
-using renlaVio.Bridge.DimensionTraceUtility.Core.Model.DimensionDbEntities;
 using System.Runtime.CompilerServices;
 
 namespace renlaVio.Bridge.DimensionTraceUtility.ViewModels

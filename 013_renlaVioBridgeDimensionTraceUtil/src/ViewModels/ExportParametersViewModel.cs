@@ -10,7 +10,7 @@ using renlaVio.Bridge.DimensionTraceUtility.Core.Services;
 using renlaVio.Bridge.DimensionTraceUtility.Core.SageInterface;
 using renlaVio.Bridge.DimensionTraceUtility.Views;
 using renlaVio.Bridge.Infrastructure.Settings;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System.Waf.Applications.Services;
 
 namespace renlaVio.Bridge.DimensionTraceUtility.ViewModels
@@ -64,7 +64,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.ViewModels
 
         internal void OnLoaded()
         {
-            if (_referenceDataService.DatabaseSource == DatabaseSource.TsxFile)
+            if (_referenceDataService.DatabaseSource == DatabaseSource.Tsx)
                 ViewCore.ActivateTsxView();
             else
             {
@@ -414,8 +414,8 @@ namespace renlaVio.Bridge.DimensionTraceUtility.ViewModels
             ExportParameter.DatabaseSource = databaseSource;
             // With a TSX source, dependency flags come straight from record fields; otherwise they
             // are worked out from assignment history.
-            ImportTsxFile = databaseSource == DatabaseSource.TsxFile;
-            if (databaseSource == DatabaseSource.TsxFile)
+            ImportTsxFile = databaseSource == DatabaseSource.Tsx;
+            if (databaseSource == DatabaseSource.Tsx)
             {
                 // Stores the caller's lists, not the copies made above.
                 ExportParameter.TsxFileLayerCollection = layerCollection;

@@ -5,17 +5,16 @@ using System.Linq;
 using System.Waf.Applications;
 using renlaVio.Bridge.Core.Services;
 using System.Security.Cryptography;
-using renlaVio.Bridge.Core.Model.Settings;
 using renlaVio.Bridge.Core.Model;
 using renlaVio.Bridge.DimensionTraceUtility.Core.Model;
 using renlaVio.Bridge.DimensionTraceUtility.Services;
 using renlaVio.Bridge.DimensionTraceUtility.Views;
 using renlaVio.Bridge.Infrastructure;
-using renlaVio.Bridge.Infrastructure.Helpers;
-using renlaVio.Bridge.UILib.UserAuthorization;
-using renlaVio.Bridge.UILib.ViewModels;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using renlaVio.Bridge.Common;
+using ItemVariableAssignment = renlaVio.Bridge.DimensionTraceUtility.Core.Model.ItemVariableAssignment;
+using ResourceVariableAssignment = renlaVio.Bridge.DimensionTraceUtility.Core.Model.ResourceVariableAssignment;
+using VariableAssignment = renlaVio.Bridge.DimensionTraceUtility.Core.Model.VariableAssignment;
 
 namespace renlaVio.Bridge.DimensionTraceUtility.ViewModels
 {
@@ -53,7 +52,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.ViewModels
                 viewModel.DefaultOptionUpdatedAsAppend = GroupAssignmentHistory.AppendAssemblyDescription;
                 viewModel.CanCancel = false;
                 var view = viewModel.View as ISelectVariableMappingTypeView;
-                view.SetResourceType(ResourceType.HistoryGroup);
+                view.SetResourceType(ResourceType.Assembly);
                 ServiceLocatorHelper.Instance.ModalDialogService.ShowDialog(view,viewModel, r => { });
                 
             }
@@ -163,7 +162,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.ViewModels
             bool appendVariableValue = false;
             // Matching on Order keeps two fields with the same name but different positions as
             // separate mappings.
-            var sourceMapping = GroupAssignmentHistory.ItemHeaderDropInfo.FirstOrDefault(i => i.Order == variableAssignment.Order);
+            var sourceMapping = GroupAssignmentHistory.ItemHeaderDropInfo.FirstOrDefault(i => i.Index == variableAssignment.Order);
             if (sourceMapping != null)
             {
                 if (string.IsNullOrEmpty(tkoVariable))
@@ -181,20 +180,16 @@ namespace renlaVio.Bridge.DimensionTraceUtility.ViewModels
                         viewModel.DefaultOptionUpdatedAsAppend = variableAssignment.AppendVariableValue;
                         viewModel.CanCancel = false;
                         var view = viewModel.View as ISelectVariableMappingTypeView;
-                        view.SetResourceType(ResourceType.HistoryItem);
+                        view.SetResourceType(ResourceType.Item);
                         ServiceLocatorHelper.Instance.ModalDialogService.ShowDialog(view, viewModel, r =>
                                                                                                      {
                                                                                                          appendVariableValue =
-                                                                                                             viewModel.
-                                                                                                                 View.
-                                                                                                                 AppendVariableValue;
+                                                                                                             viewModel.AppendOptionSelected;
                                                                                                          variableAssignment
                                                                                                              .
                                                                                                              AppendVariableValue
                                                                                                              =
-                                                                                                             viewModel.
-                                                                                                                 View.
-                                                                                                                 AppendVariableValue;
+                                                                                                             viewModel.AppendOptionSelected;
                                                                                                      });
                     }
                     // For any other field appendVariableValue stays false, so repointing a mapping
@@ -211,29 +206,22 @@ namespace renlaVio.Bridge.DimensionTraceUtility.ViewModels
                     var viewModel = ServiceLocator.Current.GetInstance<SelectVariableMappingTypeViewModel>();
                     viewModel.CanCancel = false;
                     var view = viewModel.View as ISelectVariableMappingTypeView;
-                    view.SetResourceType(ResourceType.HistoryItem);
+                    view.SetResourceType(ResourceType.Item);
                     ServiceLocatorHelper.Instance.ModalDialogService.ShowDialog(view, viewModel, r =>
                                                                                                  {
                                                                                                      // For a new mapping, append holds only if the dialog
                                                                                                      // was executed and append was chosen. Otherwise the
                                                                                                      // value is replaced.
                                                                                                      appendVariableValue =
-                                                                                                         viewModel.View
-                                                                                                                .
-                                                                                                                 AppendVariableValue
+                                                                                                         viewModel.AppendOptionSelected
                                                                                                          &&
-                                                                                                         viewModel.View
-                                                                                                                .
-                                                                                                                 ViewExecuted;
+                                                                                                         ((IModalView)viewModel.View).DialogResult == true;
                                                                                                      variableAssignment.
                                                                                                          AppendVariableValue
                                                                                                          =
-                                                                                                         viewModel.View.
-                                                                                                             AppendVariableValue
+                                                                                                         viewModel.AppendOptionSelected
                                                                                                          &&
-                                                                                                         viewModel.View
-                                                                                                                .
-                                                                                                                 ViewExecuted;
+                                                                                                         ((IModalView)viewModel.View).DialogResult == true;
                                                                                                  });
                 }
                 // Index takes the field's Order, so this mapping is found again by the Order

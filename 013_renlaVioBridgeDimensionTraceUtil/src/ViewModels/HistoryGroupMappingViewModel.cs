@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using System.Windows.Media;
 using System.Waf.Applications;
 using System.Waf.Applications.Services;
-using System.Waf.Foundation;
 using System.Collections.ObjectModel;
 using renlaVio.Bridge.Core.Services;
 using renlaVio.Bridge.DimensionTraceUtility.Core.Model;
@@ -17,8 +16,9 @@ using renlaVio.Bridge.DimensionTraceUtility.Views;
 using renlaVio.Bridge.Infrastructure.Logging;
 using renlaVio.Bridge.DimensionTraceUtility.Core.SageInterface;
 using renlaVio.Bridge.DimensionTraceUtility.Properties;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
+using AssignmentHistoryType = renlaVio.Bridge.Common.AssignmentHistoryType;
 namespace renlaVio.Bridge.DimensionTraceUtility.ViewModels
 {
     [Export]
@@ -538,7 +538,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.ViewModels
             }
 
             // Only assigned item variables take part. Unassigned rows keep the null set above.
-            List<ItemVariableAssignment> assignments = this.ItemVariableAssignmentCollection.Where(a => a.IsAssigned).ToList();
+            List<ItemVariableAssignment> assignments = this.ItemVariableAssignmentCollection.Where(a => a.FromVariableName != "<various>").ToList();
             if (assignments != null && assignments.Count > 0)
             {
                 string colorCode;
@@ -576,7 +576,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.ViewModels
                             }
                             // Takeoff variables are matched on ItemVariableName here, not on
                             // VariableName as in the resource colouring.
-                            foreach (HistoryTkoVariable variableToChange in this.TkoVariableCollection.Where(a => a.ItemVariableName == variableName))
+                            foreach (HistoryTkoVariable variableToChange in this.TkoVariableCollection.Where(a => a.VariableName == variableName))
                             {
                                 variableToChange.ItemVariableMappingColor = colorCode;
                             }

@@ -9,7 +9,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.ViewModels
     using renlaVio.Bridge.DimensionTraceUtility.Views;
     using renlaVio.Bridge.Infrastructure;
     using renlaVio.Bridge.Infrastructure.Logging;
-    using Microsoft.Practices.ServiceLocation;
+    using CommonServiceLocator;
     using System;
     using System.Collections.Generic;
     using System.Collections.ObjectModel;
@@ -19,6 +19,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.ViewModels
     using System.Waf.Applications.Services;
     using System.Windows;
     using System.Windows.Media;
+    using AssignmentHistoryType = renlaVio.Bridge.Common.AssignmentHistoryType;
 
     [Export(typeof(HistoryMappingViewModel))]
     [PartCreationPolicy(CreationPolicy.NonShared)]
@@ -283,7 +284,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.ViewModels
 
                 if (this.SelectedAssignmentHistory != null)
                 {
-                    this.SelectedAssignmentHistory.AssignmentHistoryType = value.Id;
+                    this.SelectedAssignmentHistory.AssignmentHistoryType = value.Id.ToTraceHistoryType();
                 }
 
                 RaisePropertyChanged(() => SelectedAssignmentHistoryType);
@@ -495,7 +496,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.ViewModels
 
                 // FirstOrDefault gives null when the history type is not one of the two listed in
                 // AssignmentHistoryTypeCollection.
-                this.SelectedAssignmentHistoryType = this.AssignmentHistoryTypeCollection.FirstOrDefault(a => a.Id == this.SelectedAssignmentHistory.AssignmentHistoryType);
+                this.SelectedAssignmentHistoryType = this.AssignmentHistoryTypeCollection.FirstOrDefault(a => a.Id == this.SelectedAssignmentHistory.AssignmentHistoryType.ToBridgeHistoryType());
                 this.CanChangeAssignmentHistoryType = !this.CurrentResourceItem.IsSecondaryTraceItem;
                 this.ResourceVariableAssignmentCollection = new ObservableCollection<ResourceVariableAssignment>();
                 foreach (HistoryVariable resourceVariable in this.SelectedAssignmentHistory.ResourceVariableCollection.OrderBy(a => a.Order))
@@ -593,7 +594,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.ViewModels
                 this.ItemVariableAssignmentCollection = new ObservableCollection<ItemVariableAssignment>();
                 // EstItem histories read their item mappings from the first EstItem. Every other
                 // type reads them from the header drop list.
-                if (this.SelectedAssignmentHistory.EstResourceType == ResourceType.EstItem)
+                if (this.SelectedAssignmentHistory.EstResourceType == ResourceType.Item)
                 {
                     if (this.SelectedAssignmentHistory.EstItemList != null)
                     {
@@ -812,7 +813,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.ViewModels
                 }
             }
 
-            this.SelectedAssignmentHistory.AssignmentHistoryType = assignmentHistoryType;
+            this.SelectedAssignmentHistory.AssignmentHistoryType = assignmentHistoryType.ToTraceHistoryType();
             this.ViewCore.LoadAssignmentHistory();
             this.CancelCommand.RaiseCanExecuteChanged();
             this.CanCancel = this.HasChanges();
@@ -1026,7 +1027,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.ViewModels
                                     viewModel.DefaultOptionUpdatedAsAppend = this.SelectedAssignmentHistory.AppendAssemblyDescription;
                                     viewModel.CanCancel = false;
                                     var view = viewModel.View as ISelectVariableMappingTypeView;
-                                    view.SetResourceType(ResourceType.EstItem);
+                                    view.SetResourceType(ResourceType.Item);
                                     ServiceLocatorHelper.Instance.ModalDialogService.ShowDialog(view, viewModel, data =>
                                     {
                                         if (view.DialogResult.HasValue && view.DialogResult.Value)
@@ -1052,7 +1053,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.ViewModels
                                 viewModel.DefaultOptionUpdatedAsAppend = variableAssignment.AppendVariableValue;
                                 viewModel.CanCancel = false;
                                 var view = viewModel.View as ISelectVariableMappingTypeView;
-                                view.SetResourceType(ResourceType.EstItem);
+                                view.SetResourceType(ResourceType.Item);
                                 ServiceLocatorHelper.Instance.ModalDialogService.ShowDialog(view, viewModel, data =>
                                 {
                                     if (view.DialogResult.HasValue && view.DialogResult.Value)
@@ -1100,7 +1101,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.ViewModels
                             viewModel.DefaultOptionUpdatedAsAppend = variableAssignment.AppendVariableValue;
                             viewModel.CanCancel = false;
                             var view = viewModel.View as ISelectVariableMappingTypeView;
-                            view.SetResourceType(ResourceType.EstItem);
+                            view.SetResourceType(ResourceType.Item);
                             ServiceLocatorHelper.Instance.ModalDialogService.ShowDialog(view, viewModel, data =>
                             {
                                 if (view.DialogResult.HasValue && view.DialogResult.Value)

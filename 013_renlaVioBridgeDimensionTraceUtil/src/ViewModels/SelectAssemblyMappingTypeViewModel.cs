@@ -3,7 +3,6 @@ using renlaVio.Bridge.Core.Services;
 using renlaVio.Bridge.DimensionTraceUtility.Views;
 using System.ComponentModel.Composition;
 using System.Waf.Applications;
-using System.Waf.Applications.Composition;
 using System.Waf.Applications.Services;
 using System.Windows;
 

@@ -58,7 +58,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.ViewModels
             _appConfigService = appConfigService;
             SaveCommand = new DelegateCommand(() => Save(), CanSave);
 
-            _messageBusService = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<IMessageBusService>();
+            _messageBusService = CommonServiceLocator.ServiceLocator.Current.GetInstance<IMessageBusService>();
         }
         #endregion
 

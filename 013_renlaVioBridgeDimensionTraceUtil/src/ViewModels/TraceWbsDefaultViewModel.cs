@@ -10,7 +10,7 @@ using renlaVio.Bridge.DimensionTraceUtility.Core.Model;
 using renlaVio.Bridge.DimensionTraceUtility.Core.Services;
 using renlaVio.Bridge.Infrastructure.Logging;
 
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace renlaVio.Bridge.DimensionTraceUtility.ViewModels
 {

@@ -7,7 +7,7 @@ using renlaVio.Bridge.UILib;
 using System.ComponentModel.Composition;
 using System.Windows;
 using System.Windows.Controls;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System.Linq;
 using DevExpress.Xpf.Grid;
 using System.Collections.Specialized;
@@ -19,6 +19,7 @@ using System.Windows.Input;
 using DevExpress.Xpf.Editors;
 using System.Windows.Media;
 using DevExpress.Xpf.Core.Native;
+using AssignmentHistoryType = renlaVio.Bridge.Common.AssignmentHistoryType;
 
 namespace renlaVio.Bridge.DimensionTraceUtility.Views
 {

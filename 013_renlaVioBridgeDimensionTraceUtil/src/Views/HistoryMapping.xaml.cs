@@ -11,7 +11,7 @@ using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Core.Native;
 using DevExpress.Xpf.Bars;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using renlaVio.Bridge.UILib;
 using System.Windows.Threading;
 using renlaVio.Bridge.DimensionTraceUtility.Core.Services;
@@ -20,6 +20,7 @@ using renlaVio.Bridge.DimensionTraceUtility.Controls;
 using System.Collections;
 using renlaVio.Bridge.DimensionTraceUtility.ViewModels;
 using renlaVio.Bridge.Common;
+using AssignmentHistoryType = renlaVio.Bridge.Common.AssignmentHistoryType;
 
 namespace renlaVio.Bridge.DimensionTraceUtility.Views
 {
@@ -526,14 +527,14 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Views
         {
             // Any mode other than SemiAuto switches to SemiAuto, so the button flips between the
             // two modes.
-            if(_viewModel.SelectedAssignmentHistory.AssignmentHistoryType == 
-                AssignmentHistoryType.SemiAuto)
+            if(_viewModel.SelectedAssignmentHistory.AssignmentHistoryType.ToBridgeHistoryType() == 
+                AssignmentHistoryType.SemiAutomatic)
             {
-                _viewModel.UpdateAssignmentHistoryType(AssignmentHistoryType.FullAuto);
+                _viewModel.UpdateAssignmentHistoryType(AssignmentHistoryType.FullyAutomatic);
             }
             else
             {
-                _viewModel.UpdateAssignmentHistoryType(AssignmentHistoryType.SemiAuto);
+                _viewModel.UpdateAssignmentHistoryType(AssignmentHistoryType.SemiAutomatic);
             }
         }
 
@@ -546,7 +547,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Views
             // selected history, the label is left as it was.
             if(_viewModel.SelectedAssignmentHistory != null)
             {
-                if(_viewModel.SelectedAssignmentHistory.AssignmentHistoryType == AssignmentHistoryType.FullAuto)
+                if(_viewModel.SelectedAssignmentHistory.AssignmentHistoryType.ToBridgeHistoryType() == AssignmentHistoryType.FullyAutomatic)
                 {
                     btnAssignmentHistory.Content = "Fully Automatic";
                 }

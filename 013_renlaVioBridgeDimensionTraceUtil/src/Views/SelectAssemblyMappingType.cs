@@ -1,15 +1,14 @@
 using DevExpress.Xpf.Core;
 using renlaVio.Bridge.Core;
-using renlaVio.Bridge.DimensionTraceUtility.Services;
+using renlaVio.Bridge.DimensionTraceUtility.Core.Services;
 using renlaVio.Bridge.DimensionTraceUtility.ViewModels;
 using renlaVio.Bridge.UILib;
 
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 using System;
 using System.ComponentModel.Composition;
 using System.Waf.Applications;
-using System.Waf.Applications.Composition;
 using System.Windows;
 using System.Windows.Controls;
 

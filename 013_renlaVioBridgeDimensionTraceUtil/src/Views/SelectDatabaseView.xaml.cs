@@ -39,7 +39,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Views
             
             if (viewModel != null && viewModel.SelectedDbNameItem != null)
             {
-                viewModel.ApplicationConfigService.Settings.LastUsedDatabaseSource = Core.DatabaseSource.Bridge;
+                viewModel.ApplicationConfigService.Settings.LastUsedDatabaseSource = Core.DatabaseSource.Sage;
                 viewModel.ApplicationConfigService.Settings.LastSelectedDbName = viewModel.SelectedDbNameItem;
                 viewModel.ApplicationConfigService.Save();
                 DialogResult = true;

@@ -6,7 +6,7 @@ using System.Windows;
 using System.ComponentModel;
 using renlaVio.Bridge.DimensionTraceUtility.ViewModels;
 using renlaVio.Bridge.DimensionTraceUtility.Core.Services;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using renlaVio.Bridge.Common;
 using renlaVio.Bridge.UILib;
 
@@ -162,7 +162,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Views
         /// </summary>
         public void SetResourceType(ResourceType resourceType)
         {
-            if (resourceType == ResourceType.ItemDescription)
+            if (resourceType == ResourceType.Item)
             {
                 txtMessage.Text = "You can replace or append the Item description:";
                 this.Title = "Item Description Mapping";

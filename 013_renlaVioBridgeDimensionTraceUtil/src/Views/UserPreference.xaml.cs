@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Windows;
 using System.Waf.Applications;
 using System.ComponentModel.Composition;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System.Windows.Controls;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid;
@@ -29,7 +29,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Views
 {
     [PartCreationPolicy(CreationPolicy.NonShared)]
     [Export(typeof(IUserPreferenceView))]
-    public partial class UserPreference : DXWindow, IUserPreferenceView
+    public partial class UserPreference : DXWindow, IUserPreferenceView, IDragDropView
     {
         HistoryTkoVariable _sourceCellValue;
         private readonly IAppConfigService _appConfigService;

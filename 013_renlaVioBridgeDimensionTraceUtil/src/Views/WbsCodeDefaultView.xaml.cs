@@ -10,7 +10,7 @@ using DevExpress.Xpf.Grid;
 using System.Windows.Media;
 using renlaVio.Bridge.DimensionTraceUtility.ViewModels;
 using renlaVio.Bridge.DimensionTraceUtility.Core.Model;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using renlaVio.Bridge.DimensionTraceUtility.Core.Services;
 using renlaVio.Bridge.UILib;
 using System.Waf.Applications.Services;
@@ -176,18 +176,18 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Views
                     {
                         // Warns only for the Dimension source and only for edits in the first
                         // visible column, until the user asks not to be shown it again.
-                        if (!_doNotShowWbsValueModifiedWarningMessage && _viewModel.DatabaseSource == Bridge.DimensionTraceUtility.Core.DatabaseSource.Dimension 
+                        if (!_doNotShowWbsValueModifiedWarningMessage && _viewModel.DatabaseSource == Bridge.DimensionTraceUtility.Core.DatabaseSource.Tsx 
                             && e.Column.VisibleIndex == 0)
                         {
                             messageService.ShowWarning(
-                                        borderBrush: null,
+                                        owner: null,
                                         message: "Changing the WBS value will create a new WBS value in Dimension. " + Environment.NewLine + 
                                                  "You should delete the old WBS value in Dimension Settings if it is no longer needed.",
-                                        title: "Warning", isShowDoNotShowThisMessageOptionEnabled: true,
-                                        doNotShowThisMessageOptionContent: string.Empty,
-                                        defaultButton: MessageBoxButton.OK,
-                                        isDefaultButtonSelectedOnEnterKey: false,
-                                        focusDefaultButtonOwner: true
+                                        caption: "Warning", displayDoNotShowMessageOption: true,
+                                        hint: string.Empty,
+                                        messageBoxButton: MessageBoxButton.OK,
+                                        setDefaultButton: false,
+                                        topMost: true
                                         );
                             _doNotShowWbsValueModifiedWarningMessage = messageService.IsDoNotShowMessageOptionSelected;
                         }

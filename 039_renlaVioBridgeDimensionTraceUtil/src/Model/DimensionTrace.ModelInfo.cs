@@ -475,7 +475,16 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Model
         {
             FullDescription = fullDescription;
             ExtensionName = extensionName;
+            InitialTraceName = fullDescription;
+            InitialExtensionName = extensionName;
         }
+
+        /// <summary>
+        /// The name and extension the trace was created with; the trace utility keys its rename
+        /// records (TraceModifiedInfo) by them.
+        /// </summary>
+        public string InitialTraceName { get; }
+        public string InitialExtensionName { get; }
 
         #region Primaryproperties
 

@@ -26,5 +26,8 @@ namespace System.Waf.Applications.Services
         public static bool ShowError(this IMessageService service, string message, string caption) => service.ShowError(null, message, caption);
 
         public static bool ShowWarning(this IMessageService service, string message) => service.ShowWarning(null, message);
+
+        /// <summary>Shows the error, then hands the result to the callback (App's fatal errors end the process there).</summary>
+        public static void ShowError(this IMessageService service, string message, Action<bool> callback, string caption) => callback(service.ShowError(null, message, caption));
     }
 }
