@@ -1,6 +1,5 @@
 using System.ComponentModel;
 
-using Sage.Platform.Data;
 
 namespace DorriVia
 {

@@ -1,7 +1,6 @@
 using System.ComponentModel;
 
 using DorriVia.Data;
-using Sage.Platform.Data;
 
 namespace DorriVia
 {

@@ -22,7 +22,9 @@ namespace DorriVia
     SkipRecalculation                       = 0x0040,
     SkipSetLastUsedOnClose                  = 0x0080,
     SkipSaveTotalsOnClose                   = 0x0100,
-    SkipWriteStandardDBLink                 = 0x0200
+    SkipWriteStandardDBLink                 = 0x0200,
+    OpenReadOnly                            = 0x0400,     // opened to read (job cost export)
+    OpenForView                             = 0x0800      // opened to view only
   }
   #endregion // OpenDBOptions enumeration
 }

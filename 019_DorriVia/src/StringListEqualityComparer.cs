@@ -1,3 +1,4 @@
+using Sage;
 using System;
 using System.Collections.Generic;
 using System.Linq;

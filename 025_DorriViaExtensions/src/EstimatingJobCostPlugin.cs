@@ -15,6 +15,9 @@ namespace DorriVia.Extensions
   using DorriVia.Extensions.Windows;
   using Sage.Extensions;
   using Sage.JobCostIntegration;
+  using JobCostInfo = DorriVia.JobCost.JobCostInfo;
+  using LogOnInfo = DorriVia.JobCost.LogOnInfo;
+  using QueryToCreateNewJob = DorriVia.JobCost.Views.QueryToCreateNewJob;
 
   /// <summary>
   /// Represents a DorriVia interface to the job cost systems.
@@ -378,7 +381,7 @@ namespace DorriVia.Extensions
     /// <returns>The default category if one exists or string.Empty .</returns>
     public string GetDefaultCategoryValue(JobCostCategory category)
     {
-      return m_jcInfo.GetDefaultCategoryValue(category);
+      return m_jcInfo.GetDefaultCategoryValue((DorriVia.JobCost.JobCostCategory)category);
     }
 
     /// <summary>
@@ -548,12 +551,12 @@ namespace DorriVia.Extensions
         }
         catch (JobCostInterfaceException e)
         {
-          EstimatingEventLogger.WriteException(EstimatingEventSource.JobCostIntegration, e);
+          EstimatingEventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, e);
           throw;
         }
         catch (Exception e)
         {
-          EstimatingEventLogger.WriteException(EstimatingEventSource.JobCostIntegration, e);
+          EstimatingEventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, e);
           throw new JobCostInterfaceException(string.Format(CultureInfo.CurrentCulture, Strings.JCInterfaceCommitFailedMsg, e.Message), e);
         }
       }
@@ -678,27 +681,27 @@ namespace DorriVia.Extensions
         }
         catch (System.ComponentModel.Composition.CompositionException e)
         {
-          EstimatingEventLogger.WriteException(EstimatingEventSource.JobCostIntegration, e, Strings.JCInterfaceGetExtensionsFailedEventLogMsg);
+          EstimatingEventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, e, Strings.JCInterfaceGetExtensionsFailedEventLogMsg);
           throw new JobCostInterfaceException(string.Format(CultureInfo.CurrentCulture, Strings.JCInterfaceGetExtensionsFailedMsg, e.Message), e);
         }
         catch (MissingMemberException e)
         {
-          EstimatingEventLogger.WriteException(EstimatingEventSource.JobCostIntegration, e, Strings.JCInterfaceGetExtensionsFailedEventLogMsg);
+          EstimatingEventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, e, Strings.JCInterfaceGetExtensionsFailedEventLogMsg);
           throw new JobCostInterfaceException(string.Format(CultureInfo.CurrentCulture, Strings.JCInterfaceGetExtensionsContractFailedMsg, e.Message), e);
         }
         catch (MemberAccessException e)
         {
-          EstimatingEventLogger.WriteException(EstimatingEventSource.JobCostIntegration, e, Strings.JCInterfaceGetExtensionsFailedEventLogMsg);
+          EstimatingEventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, e, Strings.JCInterfaceGetExtensionsFailedEventLogMsg);
           throw new JobCostInterfaceException(string.Format(CultureInfo.CurrentCulture, Strings.JCInterfaceGetExtensionsContractFailedMsg, e.Message), e);
         }
         catch (InvalidOperationException e)
         {
-          EstimatingEventLogger.WriteException(EstimatingEventSource.JobCostIntegration, e, Strings.JCInterfaceGetExtensionsFailedEventLogMsg);
+          EstimatingEventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, e, Strings.JCInterfaceGetExtensionsFailedEventLogMsg);
           throw new JobCostInterfaceException(string.Format(CultureInfo.CurrentCulture, Strings.JCInterfaceGetExtensionsFailedMsg, e.Message), e);
         }
         catch (Sage.Extensions.ExtensionCheckException e)
         {
-          EstimatingEventLogger.WriteException(EstimatingEventSource.JobCostIntegration, e, Strings.JCInterfaceGetExtensionsFailedEventLogMsg);
+          EstimatingEventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, e, Strings.JCInterfaceGetExtensionsFailedEventLogMsg);
           // Some extension checks fail with no message, so a generic text is used to keep the
           // user-facing exception from being blank.
           string exceptionMessage = e.Message;
@@ -877,12 +880,12 @@ namespace DorriVia.Extensions
       }
       catch (JobCostInterfaceException e)
       {
-        EstimatingEventLogger.WriteException(EstimatingEventSource.JobCostIntegration, e);
+        EstimatingEventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, e);
         throw;
       }
       catch (Exception e)
       {
-        EstimatingEventLogger.WriteException(EstimatingEventSource.JobCostIntegration, e);
+        EstimatingEventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, e);
         throw new JobCostInterfaceException(string.Format(CultureInfo.CurrentCulture, Strings.JCExternalError, e.Message), e);
       }
 
@@ -940,12 +943,12 @@ namespace DorriVia.Extensions
         }
         catch (JobCostInterfaceException e)
         {
-          EstimatingEventLogger.WriteException(EstimatingEventSource.JobCostIntegration, e);
+          EstimatingEventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, e);
           throw;
         }
         catch (Exception e)
         {
-          EstimatingEventLogger.WriteException(EstimatingEventSource.JobCostIntegration, e);
+          EstimatingEventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, e);
           throw new JobCostInterfaceException(string.Format(CultureInfo.CurrentCulture, Strings.JCExternalError, e.Message), e);
         }
       }
@@ -1000,12 +1003,12 @@ namespace DorriVia.Extensions
         }
         catch (JobCostInterfaceException e)
         {
-          EstimatingEventLogger.WriteException(EstimatingEventSource.JobCostIntegration, e);
+          EstimatingEventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, e);
           throw;
         }
         catch (Exception e)
         {
-          EstimatingEventLogger.WriteException(EstimatingEventSource.JobCostIntegration, e);
+          EstimatingEventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, e);
           throw new JobCostInterfaceException(string.Format(CultureInfo.CurrentCulture, Strings.JCExternalError, e.Message), e);
         }
       }
@@ -1046,12 +1049,12 @@ namespace DorriVia.Extensions
         }
         catch (JobCostInterfaceException e)
         {
-          EstimatingEventLogger.WriteException(EstimatingEventSource.JobCostIntegration, e);
+          EstimatingEventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, e);
           throw;
         }
         catch (Exception e)
         {
-          EstimatingEventLogger.WriteException(EstimatingEventSource.JobCostIntegration, e);
+          EstimatingEventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, e);
           throw new JobCostInterfaceException(string.Format(CultureInfo.CurrentCulture, Strings.JCExternalError, e.Message), e);
         }
       }
@@ -1081,7 +1084,7 @@ namespace DorriVia.Extensions
       }
       catch (JobCostInterfaceException e)
       {
-        EstimatingEventLogger.WriteException(EstimatingEventSource.JobCostIntegration, e);
+        EstimatingEventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, e);
         System.Windows.MessageBox.Show(Strings.JobCostInterfaceError, Strings.JobCostInterfaceErrorCaption, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
       }
 
@@ -1106,7 +1109,7 @@ namespace DorriVia.Extensions
       }
       catch (JobCostInterfaceException e)
       {
-        EstimatingEventLogger.WriteException(EstimatingEventSource.JobCostIntegration, e);
+        EstimatingEventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, e);
         System.Windows.MessageBox.Show(Strings.JobCostInterfaceError, Strings.JobCostInterfaceErrorCaption, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
       }
 
@@ -1129,7 +1132,7 @@ namespace DorriVia.Extensions
       }
       catch (JobCostInterfaceException e)
       {
-        EstimatingEventLogger.WriteException(EstimatingEventSource.JobCostIntegration, e);
+        EstimatingEventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, e);
         System.Windows.MessageBox.Show(Strings.JobCostInterfaceError, Strings.JobCostInterfaceErrorCaption, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
       }
 
@@ -1286,7 +1289,7 @@ namespace DorriVia.Extensions
               // Format checks come first; only a well-formed code is looked up in the category
               // list.
               validationInfo = formatter.FormatCode(code, JobCostFormatFieldType.Category);
-              if (validationInfo.State == ValidationState.Okay)
+              if (validationInfo.State == ValidationState.ValidCode)
               {
                 // CategoryList returns null when log-on fails; the log-on succeeded just above, so
                 // a list is expected here.
@@ -1304,7 +1307,7 @@ namespace DorriVia.Extensions
                 CategoryListData category = new CategoryListData(formattedCodeOfValidationResult, string.Empty);
                 if (!cats.Contains(category))
                 {
-                  validationInfo.State = ValidationState.Error;
+                  validationInfo.State = ValidationState.NotFound;
                   validationInfo.Message = Strings.CategoryNotFound;
                 }
                 else
@@ -1336,26 +1339,26 @@ namespace DorriVia.Extensions
           }
           else
           {
-            // NotConfigured tells the caller the code was not checked, which differs from an Error
+            // LogOnCanceled tells the caller the code was not checked, which differs from a NotFound
             // result.
-            validationInfo.State = ValidationState.NotConfigured;
+            validationInfo.State = ValidationState.LogOnCanceled;
           }
         }
         catch (JobCostInterfaceException e)
         {
-          EstimatingEventLogger.WriteException(EstimatingEventSource.JobCostIntegration, e);
+          EstimatingEventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, e);
           throw;
         }
         catch (Exception e)
         {
-          EstimatingEventLogger.WriteException(EstimatingEventSource.JobCostIntegration, e);
+          EstimatingEventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, e);
           throw new JobCostInterfaceException(string.Format(CultureInfo.CurrentCulture, Strings.JCExternalError, e.Message), e);
         }
       }
       else
       {
         // Encourage validation as okay
-        validationInfo.State = ValidationState.Okay;
+        validationInfo.State = ValidationState.ValidCode;
       }
 
       stopwatch.Stop();
@@ -1389,7 +1392,7 @@ namespace DorriVia.Extensions
             {
               JobCostFormatter formatter = new JobCostFormatter(definitions);
               validationInfo = formatter.FormatCode(code, JobCostFormatFieldType.CostCode);
-              if (validationInfo.State == ValidationState.Okay)
+              if (validationInfo.State == ValidationState.ValidCode)
               {
                 var cats = this.CostCodeList();
 
@@ -1405,7 +1408,7 @@ namespace DorriVia.Extensions
                 CostCodeListData category = new CostCodeListData(formattedCodeOfValidationResult, string.Empty, string.Empty);
                 if (!cats.Contains(category))
                 {
-                  validationInfo.State = ValidationState.Error;
+                  validationInfo.State = ValidationState.NotFound;
                   validationInfo.Message = Strings.CostCodeNotFound;
                 }
                 else
@@ -1434,24 +1437,24 @@ namespace DorriVia.Extensions
           }
           else
           {
-            validationInfo.State = ValidationState.NotConfigured;
+            validationInfo.State = ValidationState.LogOnCanceled;
           }
         }
         catch (JobCostInterfaceException e)
         {
-          EstimatingEventLogger.WriteException(EstimatingEventSource.JobCostIntegration, e);
+          EstimatingEventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, e);
           throw;
         }
         catch (Exception e)
         {
-          EstimatingEventLogger.WriteException(EstimatingEventSource.JobCostIntegration, e);
+          EstimatingEventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, e);
           throw new JobCostInterfaceException(string.Format(CultureInfo.CurrentCulture, Strings.JCExternalError, e.Message), e);
         }
       }
       else
       {
         // Encourage validation as okay
-        validationInfo.State = ValidationState.Okay;
+        validationInfo.State = ValidationState.ValidCode;
       }
 
       stopwatch.Stop();
@@ -1485,7 +1488,7 @@ namespace DorriVia.Extensions
             {
               JobCostFormatter formatter = new JobCostFormatter(definitions);
               validationInfo = formatter.FormatCode(code, JobCostFormatFieldType.Job);
-              if (validationInfo.State == ValidationState.Okay)
+              if (validationInfo.State == ValidationState.ValidCode)
               {
                 var cats = this.JobList();
 
@@ -1501,7 +1504,7 @@ namespace DorriVia.Extensions
                 JobListData category = new JobListData(formattedCodeOfValidationResult, string.Empty);
                 if (!cats.Contains(category))
                 {
-                  validationInfo.State = ValidationState.Error;
+                  validationInfo.State = ValidationState.NotFound;
                   validationInfo.Message = Strings.JobNotFound;
                 }
                 else
@@ -1530,24 +1533,24 @@ namespace DorriVia.Extensions
           }
           else
           {
-            validationInfo.State = ValidationState.NotConfigured;
+            validationInfo.State = ValidationState.LogOnCanceled;
           }
         }
         catch (JobCostInterfaceException e)
         {
-          EstimatingEventLogger.WriteException(EstimatingEventSource.JobCostIntegration, e);
+          EstimatingEventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, e);
           throw;
         }
         catch (Exception e)
         {
-          EstimatingEventLogger.WriteException(EstimatingEventSource.JobCostIntegration, e);
+          EstimatingEventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, e);
           throw new JobCostInterfaceException(string.Format(CultureInfo.CurrentCulture, Strings.JCExternalError, e.Message), e);
         }
       }
       else
       {
         // Encourage validation as okay
-        validationInfo.State = ValidationState.Okay;
+        validationInfo.State = ValidationState.ValidCode;
       }
 
       stopwatch.Stop();
@@ -1641,7 +1644,7 @@ namespace DorriVia.Extensions
             exportOptions.SetDefaultCategoryValue(JobCostCategory.Equipment, m_systemExchangeData.DefaultEquipmentCategory);
             exportOptions.SetDefaultCategoryValue(JobCostCategory.Material, m_systemExchangeData.DefaultMaterialCategory);
             exportOptions.SetDefaultCategoryValue(JobCostCategory.Other, m_systemExchangeData.DefaultOtherCategory);
-            exportOptions.SetDefaultCategoryValue(JobCostCategory.Subcontractor, m_systemExchangeData.DefaultSubcontractorCategory);
+            exportOptions.SetDefaultCategoryValue(JobCostCategory.Subcontract, m_systemExchangeData.DefaultSubcontractorCategory);
 
             // Set this explicitly as it is not technically an "export option" so its value will not be imported from the job cost plugin
             exportOptions.ConvertCrewUnits = m_jcInfo.ConvertCrewUnits;
@@ -1701,18 +1704,18 @@ namespace DorriVia.Extensions
               }
               catch (JobCostInterfaceException e)
               {
-                EstimatingEventLogger.WriteException(EstimatingEventSource.JobCostIntegration, e);
+                EstimatingEventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, e);
                 throw;
               }
               catch (Exception e)
               {
-                EstimatingEventLogger.WriteException(EstimatingEventSource.JobCostIntegration, e);
+                EstimatingEventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, e);
                 throw new JobCostInterfaceException(string.Format(CultureInfo.CurrentCulture, Strings.JCExternalError, e.Message), e);
               }
             }
             catch (NativeEstimatingEngineException e)
             {
-              EstimatingEventLogger.WriteException(EstimatingEventSource.JobCostIntegration, e);
+              EstimatingEventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, e);
               string connectionDisplayString = ConnectionInfoRenderer.BuildDisplayString(this.ConnectionInfo);
 
               throw new JobCostInterfaceException(string.Format(CultureInfo.CurrentCulture, Strings.JCExportExceptionMsg, connectionDisplayString, e.Message), e);
@@ -2047,18 +2050,18 @@ namespace DorriVia.Extensions
             }
             catch (JobCostInterfaceException e)
             {
-              EstimatingEventLogger.WriteException(EstimatingEventSource.JobCostIntegration, e);
+              EstimatingEventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, e);
               throw;
             }
             catch (Exception e)
             {
-              EstimatingEventLogger.WriteException(EstimatingEventSource.JobCostIntegration, e);
+              EstimatingEventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, e);
               throw new JobCostInterfaceException(string.Format(CultureInfo.CurrentCulture, Strings.JCExternalError, e.Message), e);
             }
           }
           catch (NativeEstimatingEngineException e)
           {
-            EstimatingEventLogger.WriteException(EstimatingEventSource.JobCostIntegration, e);
+            EstimatingEventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, e);
             string connectionDisplayString = ConnectionInfoRenderer.BuildDisplayString(this.ConnectionInfo);
 
             throw new JobCostInterfaceException(string.Format(CultureInfo.CurrentCulture, Strings.JCExportExceptionMsg, connectionDisplayString, e.Message), e);
@@ -2108,7 +2111,7 @@ namespace DorriVia.Extensions
           options.SetDefaultCategoryValue(JobCostCategory.Equipment, m_systemExchangeData.DefaultEquipmentCategory);
           options.SetDefaultCategoryValue(JobCostCategory.Material, m_systemExchangeData.DefaultMaterialCategory);
           options.SetDefaultCategoryValue(JobCostCategory.Other, m_systemExchangeData.DefaultOtherCategory);
-          options.SetDefaultCategoryValue(JobCostCategory.Subcontractor, m_systemExchangeData.DefaultSubcontractorCategory);
+          options.SetDefaultCategoryValue(JobCostCategory.Subcontract, m_systemExchangeData.DefaultSubcontractorCategory);
 
           options.ConvertCrewUnits = m_jcInfo.ConvertCrewUnits;
 
@@ -2191,18 +2194,18 @@ namespace DorriVia.Extensions
             }
             catch (JobCostInterfaceException e)
             {
-              EstimatingEventLogger.WriteException(EstimatingEventSource.JobCostIntegration, e);
+              EstimatingEventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, e);
               throw;
             }
             catch (Exception e)
             {
-              EstimatingEventLogger.WriteException(EstimatingEventSource.JobCostIntegration, e);
+              EstimatingEventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, e);
               throw new JobCostInterfaceException(string.Format(CultureInfo.CurrentCulture, Strings.JCExternalError, e.Message), e);
             }
           }
           catch (NativeEstimatingEngineException e)
           {
-            EstimatingEventLogger.WriteException(EstimatingEventSource.JobCostIntegration, e);
+            EstimatingEventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, e);
             string connectionDisplayString = ConnectionInfoRenderer.BuildDisplayString(this.ConnectionInfo);
 
             throw new JobCostInterfaceException(string.Format(CultureInfo.CurrentCulture, Strings.JCExportExceptionMsg, connectionDisplayString, e.Message), e);
@@ -2314,18 +2317,18 @@ namespace DorriVia.Extensions
             }
             catch (JobCostInterfaceException e)
             {
-              EstimatingEventLogger.WriteException(EstimatingEventSource.JobCostIntegration, e);
+              EstimatingEventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, e);
               throw;
             }
             catch (Exception e)
             {
-              EstimatingEventLogger.WriteException(EstimatingEventSource.JobCostIntegration, e);
+              EstimatingEventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, e);
               throw new JobCostInterfaceException(string.Format(CultureInfo.CurrentCulture, Strings.JCExternalError, e.Message), e);
             }
           }
           catch (NativeEstimatingEngineException e)
           {
-            EstimatingEventLogger.WriteException(EstimatingEventSource.JobCostIntegration, e);
+            EstimatingEventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, e);
             string connectionDisplayString = ConnectionInfoRenderer.BuildDisplayString(this.ConnectionInfo);
 
             throw new JobCostInterfaceException(string.Format(CultureInfo.CurrentCulture, Strings.JCExportExceptionMsg, connectionDisplayString, e.Message), e);
@@ -2408,12 +2411,12 @@ namespace DorriVia.Extensions
       }
       catch (JobCostInterfaceException e)
       {
-        EstimatingEventLogger.WriteException(EstimatingEventSource.JobCostIntegration, e);
+        EstimatingEventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, e);
         throw;
       }
       catch (Exception e)
       {
-        EstimatingEventLogger.WriteException(EstimatingEventSource.JobCostIntegration, e);
+        EstimatingEventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, e);
         throw new JobCostInterfaceException("Unable to log on to Job Cost System", e);
       }
 
@@ -2507,12 +2510,12 @@ namespace DorriVia.Extensions
       }
       catch (JobCostInterfaceException e)
       {
-        EstimatingEventLogger.WriteException(EstimatingEventSource.JobCostIntegration, e);
+        EstimatingEventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, e);
         throw;
       }
       catch (Exception e)
       {
-        EstimatingEventLogger.WriteException(EstimatingEventSource.JobCostIntegration, e);
+        EstimatingEventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, e);
         throw new JobCostInterfaceException(string.Format(CultureInfo.CurrentCulture, Strings.LoadXmlExceptionMsg, e.Message), e);
       }
     }
@@ -2544,7 +2547,7 @@ namespace DorriVia.Extensions
         }
         catch (Exception e)
         {
-          EstimatingEventLogger.WriteException(EstimatingEventSource.JobCostIntegration, e);
+          EstimatingEventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, e);
           throw new JobCostInterfaceException(string.Format(CultureInfo.CurrentCulture, Strings.LoadXmlExceptionMsg, e.Message), e);
         }
       }
@@ -2602,12 +2605,12 @@ namespace DorriVia.Extensions
         }
         catch (JobCostInterfaceException e)
         {
-          EstimatingEventLogger.WriteException(EstimatingEventSource.JobCostIntegration, e);
+          EstimatingEventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, e);
           throw;
         }
         catch (Exception e)
         {
-          EstimatingEventLogger.WriteException(EstimatingEventSource.JobCostIntegration, e);
+          EstimatingEventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, e);
           throw new JobCostInterfaceException(string.Format(CultureInfo.CurrentCulture, Strings.JCSavingXMLError, e.Message), e);
         }
       }

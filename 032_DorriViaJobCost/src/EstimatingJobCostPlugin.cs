@@ -10,12 +10,14 @@ namespace DorriVia.JobCost
     using Sage.Configuration;
     using DorriVia.Catalog;
     using DorriVia.Data;
+    using DorriVia.Diagnostics;
     using DorriVia.JobCost.Resources;
     using DorriVia.JobCost.ViewModels;
     using DorriVia.JobCost.Views;
     using System.Diagnostics;
     using System.Threading.Tasks;
     using System.Windows.Forms;
+    using Sage.Platform.EventLogging;
 
     /// <summary>
     /// The main plug-in class for the Job Cost system.
@@ -453,12 +455,12 @@ namespace DorriVia.JobCost
                 }
                 catch (JobCostIntegrationException jcEx)
                 {
-                    EventLogger.WriteException(EstimatingEventSource.JobCost, jcEx);
+                    EventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, jcEx);
                     throw;
                 }
                 catch (Exception ex)
                 {
-                    EventLogger.WriteException(EstimatingEventSource.JobCost, ex);
+                    EventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, ex);
 
                     throw new JobCostIntegrationException(
                         string.Format(CultureInfo.CurrentCulture, Strings.JCInterfaceCommitFailedMsg, ex.Message), ex);
@@ -598,12 +600,12 @@ namespace DorriVia.JobCost
             }
             catch (JobCostIntegrationException jcEx)
             {
-                EventLogger.WriteException(EstimatingEventSource.JobCost, jcEx);
+                EventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, jcEx);
                 throw;
             }
             catch (Exception ex)
             {
-                EventLogger.WriteException(EstimatingEventSource.JobCost, ex);
+                EventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, ex);
 
                 throw new JobCostIntegrationException(string.Format(CultureInfo.CurrentCulture, Strings.JCExternalError, ex.Message), ex);
             }
@@ -669,12 +671,12 @@ namespace DorriVia.JobCost
                 }
                 catch (JobCostIntegrationException jcEx)
                 {
-                    EventLogger.WriteException(EstimatingEventSource.JobCost, jcEx);
+                    EventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, jcEx);
                     throw;
                 }
                 catch (Exception ex)
                 {
-                    EventLogger.WriteException(EstimatingEventSource.JobCost, ex);
+                    EventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, ex);
 
                     throw new JobCostIntegrationException(
                         string.Format(CultureInfo.CurrentCulture, Strings.JCExternalError, ex.Message), ex);
@@ -743,12 +745,12 @@ namespace DorriVia.JobCost
                 }
                 catch (JobCostIntegrationException jcEx)
                 {
-                    EventLogger.WriteException(EstimatingEventSource.JobCost, jcEx);
+                    EventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, jcEx);
                     throw;
                 }
                 catch (Exception ex)
                 {
-                    EventLogger.WriteException(EstimatingEventSource.JobCost, ex);
+                    EventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, ex);
 
                     throw new JobCostIntegrationException(
                         string.Format(CultureInfo.CurrentCulture, Strings.JCExternalError, ex.Message), ex);
@@ -791,12 +793,12 @@ namespace DorriVia.JobCost
                 }
                 catch (JobCostIntegrationException jcEx)
                 {
-                    EventLogger.WriteException(EstimatingEventSource.JobCost, jcEx);
+                    EventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, jcEx);
                     throw;
                 }
                 catch (Exception ex)
                 {
-                    EventLogger.WriteException(EstimatingEventSource.JobCost, ex);
+                    EventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, ex);
 
                     throw new JobCostIntegrationException(
                         string.Format(CultureInfo.CurrentCulture, Strings.JCExternalError, ex.Message), ex);
@@ -825,7 +827,7 @@ namespace DorriVia.JobCost
             }
             catch (JobCostIntegrationException jcEx)
             {
-                EventLogger.WriteException(EstimatingEventSource.JobCost, jcEx);
+                EventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, jcEx);
                 // Integration errors are shown to the user and logged rather than thrown. The
                 // caller then receives an empty string.
                 System.Windows.MessageBox.Show(Strings.JobCostInterfaceError, Strings.JobCostInterfaceErrorCaption, MessageBoxButton.OK, MessageBoxImage.Error);
@@ -849,7 +851,7 @@ namespace DorriVia.JobCost
             }
             catch (JobCostIntegrationException jcEx)
             {
-                EventLogger.WriteException(EstimatingEventSource.JobCost, jcEx);
+                EventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, jcEx);
                 System.Windows.MessageBox.Show(Strings.JobCostInterfaceError, Strings.JobCostInterfaceErrorCaption, MessageBoxButton.OK, MessageBoxImage.Error);
             }
 
@@ -876,7 +878,7 @@ namespace DorriVia.JobCost
             }
             catch (JobCostIntegrationException jcEx)
             {
-                EventLogger.WriteException(EstimatingEventSource.JobCost, jcEx);
+                EventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, jcEx);
                 System.Windows.MessageBox.Show(Strings.JobCostInterfaceError, Strings.JobCostInterfaceErrorCaption, MessageBoxButton.OK, MessageBoxImage.Error);
             }
 
@@ -908,7 +910,7 @@ namespace DorriVia.JobCost
                             var jobCostFormatter = new JobCostFormatter(definitions);
                             info = jobCostFormatter.FormatCode(code, JobCostFormatFieldType.Category);
 
-                            if (info.State == ValidationState.Success)
+                            if (info.State == ValidationState.ValidCode)
                             {
                                 // The list is looked up with a formatted code padded the same way
                                 // the cached list was, so that Contains can match. This relies on
@@ -922,11 +924,11 @@ namespace DorriVia.JobCost
                                 }
 
                                 var categoryListData = new CategoryListData(formattedCode, string.Empty);
-                                // A code that is well formed but unknown is only a Warning. The
+                                // A code that is well formed but unknown is only NotFound. The
                                 // caller may still accept it.
                                 if (!list.Contains(categoryListData))
                                 {
-                                    info.State = ValidationState.Warning;
+                                    info.State = ValidationState.NotFound;
                                     info.Message = Strings.CategoryNotFound;
                                 }
                                 else
@@ -960,18 +962,18 @@ namespace DorriVia.JobCost
                     }
                     else
                     {
-                        // A failed or canceled logon turns any non-empty code into an Error.
-                        info.State = ValidationState.Error;
+                        // A failed or canceled logon turns any non-empty code into LogOnCanceled.
+                        info.State = ValidationState.LogOnCanceled;
                     }
                 }
                 catch (JobCostIntegrationException jcEx)
                 {
-                    EventLogger.WriteException(EstimatingEventSource.JobCost, jcEx);
+                    EventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, jcEx);
                     throw;
                 }
                 catch (Exception ex)
                 {
-                    EventLogger.WriteException(EstimatingEventSource.JobCost, ex);
+                    EventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, ex);
 
                     throw new JobCostIntegrationException(
                         string.Format(CultureInfo.CurrentCulture, Strings.JCExternalError, ex.Message), ex);
@@ -979,7 +981,7 @@ namespace DorriVia.JobCost
             }
             else
             {
-                info.State = ValidationState.Success;
+                info.State = ValidationState.ValidCode;
             }
 
             stopwatch.Stop();
@@ -1012,7 +1014,7 @@ namespace DorriVia.JobCost
                             var jobCostFormatter = new JobCostFormatter(definitions);
                             info = jobCostFormatter.FormatCode(code, JobCostFormatFieldType.CostCode);
 
-                            if (info.State == ValidationState.Success)
+                            if (info.State == ValidationState.ValidCode)
                             {
                                 // CostCodeList() calls the overload without forced padding, so the
                                 // lookup code is padded by the same ShouldPad rule as the list.
@@ -1028,7 +1030,7 @@ namespace DorriVia.JobCost
 
                                 if (!list.Contains(costCodeListData))
                                 {
-                                    info.State = ValidationState.Warning;
+                                    info.State = ValidationState.NotFound;
                                     info.Message = Strings.CostCodeNotFound;
                                 }
                                 else
@@ -1056,17 +1058,17 @@ namespace DorriVia.JobCost
                     }
                     else
                     {
-                        info.State = ValidationState.Error;
+                        info.State = ValidationState.LogOnCanceled;
                     }
                 }
                 catch (JobCostIntegrationException jcEx)
                 {
-                    EventLogger.WriteException(EstimatingEventSource.JobCost, jcEx);
+                    EventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, jcEx);
                     throw;
                 }
                 catch (Exception ex)
                 {
-                    EventLogger.WriteException(EstimatingEventSource.JobCost, ex);
+                    EventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, ex);
 
                     throw new JobCostIntegrationException(
                         string.Format(CultureInfo.CurrentCulture, Strings.JCExternalError, ex.Message), ex);
@@ -1074,7 +1076,7 @@ namespace DorriVia.JobCost
             }
             else
             {
-                info.State = ValidationState.Success;
+                info.State = ValidationState.ValidCode;
             }
 
             stopwatch.Stop();
@@ -1107,7 +1109,7 @@ namespace DorriVia.JobCost
                             var jobCostFormatter = new JobCostFormatter(definitions);
                             info = jobCostFormatter.FormatCode(code, JobCostFormatFieldType.Job);
 
-                            if (info.State == ValidationState.Success)
+                            if (info.State == ValidationState.ValidCode)
                             {
                                 // JobList may return null when logon fails. This call follows a
                                 // successful LogOn, so a null list can only come from the
@@ -1121,11 +1123,11 @@ namespace DorriVia.JobCost
                                 }
 
                                 var jobListData = new JobListData(formattedCode, string.Empty);
-                                // An unknown job is a Warning, not an Error, so the caller can
+                                // An unknown job is NotFound, not InvalidFormat, so the caller can
                                 // offer to create it.
                                 if (!list.Contains(jobListData))
                                 {
-                                    info.State = ValidationState.Warning;
+                                    info.State = ValidationState.NotFound;
                                     info.Message = Strings.JobNotFound;
                                 }
                                 else
@@ -1153,17 +1155,17 @@ namespace DorriVia.JobCost
                     }
                     else
                     {
-                        info.State = ValidationState.Error;
+                        info.State = ValidationState.LogOnCanceled;
                     }
                 }
                 catch (JobCostIntegrationException jcEx)
                 {
-                    EventLogger.WriteException(EstimatingEventSource.JobCost, jcEx);
+                    EventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, jcEx);
                     throw;
                 }
                 catch (Exception ex)
                 {
-                    EventLogger.WriteException(EstimatingEventSource.JobCost, ex);
+                    EventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, ex);
 
                     throw new JobCostIntegrationException(
                         string.Format(CultureInfo.CurrentCulture, Strings.JCExternalError, ex.Message), ex);
@@ -1171,7 +1173,7 @@ namespace DorriVia.JobCost
             }
             else
             {
-                info.State = ValidationState.Success;
+                info.State = ValidationState.ValidCode;
             }
 
             stopwatch.Stop();
@@ -1457,13 +1459,13 @@ namespace DorriVia.JobCost
                         }
                         catch (JobCostIntegrationException jcEx)
                         {
-                            EventLogger.WriteException(EstimatingEventSource.JobCost, jcEx);
+                            EventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, jcEx);
 
                             throw;
                         }
                         catch (Exception ex)
                         {
-                            EventLogger.WriteException(EstimatingEventSource.JobCost, ex);
+                            EventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, ex);
 
                             throw new JobCostIntegrationException(
                                 string.Format(CultureInfo.CurrentCulture, Strings.JCExternalError, ex.Message), ex);
@@ -1471,7 +1473,7 @@ namespace DorriVia.JobCost
                     }
                     catch (NativeEstimatingEngineException exNative)
                     {
-                        EventLogger.WriteException(EstimatingEventSource.JobCost, exNative);
+                        EventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, exNative);
 
                         var display = ConnectionInfoRenderer.BuildDisplayString(this.ConnectionInfo);
 
@@ -1518,11 +1520,11 @@ namespace DorriVia.JobCost
                 if (options.StartExport)
                 {
                     // Need to update with the default categories values fo the defaults show, if any.
-                    options.SetDefaultCategoryValue(JobCostCategory.LaborCategory, this.systemExchangeData.DefaultLaborCategory);
-                    options.SetDefaultCategoryValue(JobCostCategory.EquipmentCategory, this.systemExchangeData.DefaultEquipmentCategory);
-                    options.SetDefaultCategoryValue(JobCostCategory.MaterialCategory, this.systemExchangeData.DefaultMaterialCategory);
-                    options.SetDefaultCategoryValue(JobCostCategory.OtherCategory, this.systemExchangeData.DefaultOtherCategory);
-                    options.SetDefaultCategoryValue(JobCostCategory.SubcontractorsCategory, this.systemExchangeData.DefaultSubcontractorCategory);
+                    options.SetDefaultCategoryValue(JobCostCategory.Labor, this.systemExchangeData.DefaultLaborCategory);
+                    options.SetDefaultCategoryValue(JobCostCategory.Equipment, this.systemExchangeData.DefaultEquipmentCategory);
+                    options.SetDefaultCategoryValue(JobCostCategory.Material, this.systemExchangeData.DefaultMaterialCategory);
+                    options.SetDefaultCategoryValue(JobCostCategory.Other, this.systemExchangeData.DefaultOtherCategory);
+                    options.SetDefaultCategoryValue(JobCostCategory.Subcontract, this.systemExchangeData.DefaultSubcontractorCategory);
 
                     // need to update the options with the current convert crew units flag after the dialog is displayed.
                     options.ConvertCrewUnits = this.jcInfo.ConvertCrewUnits;
@@ -1610,13 +1612,13 @@ namespace DorriVia.JobCost
                         }
                         catch (JobCostIntegrationException jcEx)
                         {
-                            EventLogger.WriteException(EstimatingEventSource.JobCost, jcEx);
+                            EventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, jcEx);
 
                             throw;
                         }
                         catch (Exception ex)
                         {
-                            EventLogger.WriteException(EstimatingEventSource.JobCost, ex);
+                            EventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, ex);
 
                             throw new JobCostIntegrationException(
                                 string.Format(CultureInfo.CurrentCulture, Strings.JCExternalError, ex.Message), ex);
@@ -1624,7 +1626,7 @@ namespace DorriVia.JobCost
                     }
                     catch (NativeEstimatingEngineException exNative)
                     {
-                        EventLogger.WriteException(EstimatingEventSource.JobCost, exNative);
+                        EventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, exNative);
 
                         var display = ConnectionInfoRenderer.BuildDisplayString(this.ConnectionInfo);
 
@@ -1741,13 +1743,13 @@ namespace DorriVia.JobCost
                         }
                         catch (JobCostIntegrationException jcEx)
                         {
-                            EventLogger.WriteException(EstimatingEventSource.JobCost, jcEx);
+                            EventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, jcEx);
 
                             throw;
                         }
                         catch (Exception ex)
                         {
-                            EventLogger.WriteException(EstimatingEventSource.JobCost, ex);
+                            EventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, ex);
 
                             throw new JobCostIntegrationException(
                                 string.Format(CultureInfo.CurrentCulture, Strings.JCExternalError, ex.Message), ex);
@@ -1755,7 +1757,7 @@ namespace DorriVia.JobCost
                     }
                     catch (NativeEstimatingEngineException exNative)
                     {
-                        EventLogger.WriteException(EstimatingEventSource.JobCost, exNative);
+                        EventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, exNative);
 
                         var display = ConnectionInfoRenderer.BuildDisplayString(this.ConnectionInfo);
 
@@ -1848,12 +1850,12 @@ namespace DorriVia.JobCost
             }
             catch (JobCostIntegrationException jcEx)
             {
-                EventLogger.WriteException(EstimatingEventSource.JobCost, jcEx);
+                EventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, jcEx);
                 throw;
             }
             catch (Exception ex)
             {
-                EventLogger.WriteException(EstimatingEventSource.JobCost, ex);
+                EventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, ex);
 
                 throw new JobCostIntegrationException("Unable to log on to Job Cost System", ex);
             }
@@ -2071,17 +2073,17 @@ namespace DorriVia.JobCost
                 }
                 catch (MissingMemberException missingEx)
                 {
-                    EventLogger.WriteException(EstimatingEventSource.JobCost, missingEx, Strings.JCInterfaceGetExtensionsFailedEventLogMsg);
+                    EventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, missingEx, Strings.JCInterfaceGetExtensionsFailedEventLogMsg);
                     throw new JobCostIntegrationException(string.Format(CultureInfo.CurrentCulture, Strings.JCInterfaceGetExtensionsContractFailedMsg, missingEx.Message), missingEx);
                 }
                 catch (MemberAccessException accessEx)
                 {
-                    EventLogger.WriteException(EstimatingEventSource.JobCost, accessEx, Strings.JCInterfaceGetExtensionsFailedEventLogMsg);
+                    EventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, accessEx, Strings.JCInterfaceGetExtensionsFailedEventLogMsg);
                     throw new JobCostIntegrationException(string.Format(CultureInfo.CurrentCulture, Strings.JCInterfaceGetExtensionsContractFailedMsg, accessEx.Message), accessEx);
                 }
                 catch (InvalidOperationException invalidOpEx)
                 {
-                    EventLogger.WriteException(EstimatingEventSource.JobCost, invalidOpEx, Strings.JCInterfaceGetExtensionsFailedEventLogMsg);
+                    EventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, invalidOpEx, Strings.JCInterfaceGetExtensionsFailedEventLogMsg);
                     throw new JobCostIntegrationException(string.Format(CultureInfo.CurrentCulture, Strings.JCInterfaceGetExtensionsFailedMsg, invalidOpEx.Message), invalidOpEx);
                 }
             }
@@ -2217,11 +2219,11 @@ namespace DorriVia.JobCost
                     if (options.StartExport)
                     {
                         // Need to update with the default categories values fo the defaults show, if any.
-                        options.SetDefaultCategoryValue(JobCostCategory.LaborCategory, this.systemExchangeData.DefaultLaborCategory);
-                        options.SetDefaultCategoryValue(JobCostCategory.EquipmentCategory, this.systemExchangeData.DefaultEquipmentCategory);
-                        options.SetDefaultCategoryValue(JobCostCategory.MaterialCategory, this.systemExchangeData.DefaultMaterialCategory);
-                        options.SetDefaultCategoryValue(JobCostCategory.OtherCategory, this.systemExchangeData.DefaultOtherCategory);
-                        options.SetDefaultCategoryValue(JobCostCategory.SubcontractorsCategory, this.systemExchangeData.DefaultSubcontractorCategory);
+                        options.SetDefaultCategoryValue(JobCostCategory.Labor, this.systemExchangeData.DefaultLaborCategory);
+                        options.SetDefaultCategoryValue(JobCostCategory.Equipment, this.systemExchangeData.DefaultEquipmentCategory);
+                        options.SetDefaultCategoryValue(JobCostCategory.Material, this.systemExchangeData.DefaultMaterialCategory);
+                        options.SetDefaultCategoryValue(JobCostCategory.Other, this.systemExchangeData.DefaultOtherCategory);
+                        options.SetDefaultCategoryValue(JobCostCategory.Subcontract, this.systemExchangeData.DefaultSubcontractorCategory);
 
                         // need to update the options with the current convert crew units flag after the dialog is displayed.
                         options.ConvertCrewUnits = this.jcInfo.ConvertCrewUnits;
@@ -2281,13 +2283,13 @@ namespace DorriVia.JobCost
                             }
                             catch (JobCostIntegrationException jcEx)
                             {
-                                EventLogger.WriteException(EstimatingEventSource.JobCost, jcEx);
+                                EventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, jcEx);
 
                                 throw;
                             }
                             catch (Exception ex)
                             {
-                                EventLogger.WriteException(EstimatingEventSource.JobCost, ex);
+                                EventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, ex);
 
                                 throw new JobCostIntegrationException(
                                     string.Format(CultureInfo.CurrentCulture, Strings.JCExternalError, ex.Message), ex);
@@ -2295,7 +2297,7 @@ namespace DorriVia.JobCost
                         }
                         catch (NativeEstimatingEngineException exNative)
                         {
-                            EventLogger.WriteException(EstimatingEventSource.JobCost, exNative);
+                            EventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, exNative);
 
                             var display = ConnectionInfoRenderer.BuildDisplayString(this.ConnectionInfo);
 
@@ -2432,12 +2434,12 @@ namespace DorriVia.JobCost
             }
             catch (JobCostIntegrationException jcEx)
             {
-                EventLogger.WriteException(EstimatingEventSource.JobCost, jcEx);
+                EventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, jcEx);
                 throw;
             }
             catch (Exception ex)
             {
-                EventLogger.WriteException(EstimatingEventSource.JobCost, ex);
+                EventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, ex);
 
                 throw new JobCostIntegrationException(
                     string.Format(CultureInfo.CurrentCulture, Strings.LoadXmlExceptionMsg, ex.Message), ex);
@@ -2472,7 +2474,7 @@ namespace DorriVia.JobCost
                 }
                 catch (Exception ex)
                 {
-                    EventLogger.WriteException(EstimatingEventSource.JobCost, ex);
+                    EventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, ex);
 
                     throw new JobCostIntegrationException(
                         string.Format(CultureInfo.CurrentCulture, Strings.LoadXmlExceptionMsg, ex.Message), ex);
@@ -2526,12 +2528,12 @@ namespace DorriVia.JobCost
                 }
                 catch (JobCostIntegrationException jcEx)
                 {
-                    EventLogger.WriteException(EstimatingEventSource.JobCost, jcEx);
+                    EventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, jcEx);
                     throw;
                 }
                 catch (Exception ex)
                 {
-                    EventLogger.WriteException(EstimatingEventSource.JobCost, ex);
+                    EventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, ex);
 
                     throw new JobCostIntegrationException(
                         string.Format(CultureInfo.CurrentCulture, Strings.JCSavingXMLError, ex.Message), ex);

@@ -20,7 +20,7 @@ namespace DorriVia.JobCost
         }
 
         /// <summary>
-        /// Returns a ValidationInfo with State Error and the original code whenever a check fails.
+        /// Returns a ValidationInfo with State InvalidFormat and the original code whenever a check fails.
         /// On success it returns the code with separators in the layout's positions, and in upper
         /// case when capitals are required for a code that is not all digits. A null or empty code
         /// throws instead.
@@ -35,7 +35,7 @@ namespace DorriVia.JobCost
             ValidationInfo info = new ValidationInfo
             {
                 FormattedCode = code,
-                State = ValidationState.Error,
+                State = ValidationState.InvalidFormat,
                 Message = Resources.Strings.ErrorInvalidSection,
             };
 
@@ -211,7 +211,7 @@ namespace DorriVia.JobCost
             }
 
             info.FormattedCode = result;
-            info.State = ValidationState.IsValid;
+            info.State = ValidationState.ValidCode;
             info.Message = string.Empty;
             return info;
         }

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Globalization;
+using DorriVia.Diagnostics;
+using Sage.Platform.EventLogging;
 
 namespace DorriVia.JobCost
 {
@@ -193,7 +195,7 @@ namespace DorriVia.JobCost
             catch (Exception ex) when (Sage.ExceptionHelper.IsCatchableExceptionType(ex))
             {
                 var errorMsg = String.Format(CultureInfo.CurrentCulture, Resources.Strings.JCInterfaceGetExtensionsFailedMsg, ex.Message);
-                EventLogger.WriteException(DorriViaEventSource.JobCost, ex, errorMsg);
+                EventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, ex, errorMsg);
             }
 
             return null;

@@ -1,3 +1,5 @@
+using Sage;
+
 namespace DorriVia.JobCost
 {
     using System;

@@ -1,4 +1,5 @@
 using System.Globalization;
+using Sage;
 
 namespace DorriVia.JobCost
 {

@@ -4,6 +4,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using DorriVia.JobCost.Resources;
+using Sage;
 
 namespace DorriVia.JobCost
 {

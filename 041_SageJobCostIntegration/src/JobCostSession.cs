@@ -4,6 +4,7 @@ using System.Data.SqlClient;
 using System.IO;
 using System.Security.Cryptography;
 using System.Text;
+using DorriVia.JobCost;
 
 namespace Sage.JobCostIntegration
 {

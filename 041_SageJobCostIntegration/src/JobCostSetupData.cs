@@ -1,4 +1,5 @@
 using System;
+using DorriVia.JobCost;
 
 namespace Sage.JobCostIntegration
 {

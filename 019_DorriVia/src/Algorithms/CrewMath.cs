@@ -8,7 +8,7 @@ namespace DorriVia.Algorithms
     /// </summary>
     internal static class CrewMath
     {
-        internal static double ConvertToAverageCrewPrice(double price,
+        internal static double ConvertToAverageCrewPrice(this double price,
                                                          UnitEntity fromUnit,
                                                          double resourceCount,
                                                          CrewPricingMethod crewPricingMethod)
@@ -28,7 +28,7 @@ namespace DorriVia.Algorithms
         /// Multiplies by the resource count only for crew units, e.g. 8 crew hours with 3 people
         /// gives 24 man-hours; counts of 0 or 1 leave it unchanged.
         /// </summary>
-        internal static double ConvertToManHours(double hours,
+        internal static double ConvertToManHours(this double hours,
                                                  UnitEntity fromUnit,
                                                  double resourceCount,
                                                  CrewPricingMethod crewPricingMethod)
@@ -50,7 +50,7 @@ namespace DorriVia.Algorithms
         /// Divides only for time units that are not crew units, e.g. 24 man-hours with 3 people
         /// gives 8 crew hours.
         /// </summary>
-        internal static double ConvertToCrewHours(double hours,
+        internal static double ConvertToCrewHours(this double hours,
                                                   UnitEntity fromUnit,
                                                   double resourceCount,
                                                   CrewPricingMethod crewPricingMethod)
@@ -77,7 +77,7 @@ namespace DorriVia.Algorithms
         {
             if (unit != null)
             {
-                if (unit.IsCrewTimeType || (unit.IsCommonTimeType && crewPricingMethod == CrewPricingMethod.UseEstimateRatesOnly))
+                if (unit.IsCrewTimeType || (unit.IsCommonTimeType && crewPricingMethod == CrewPricingMethod.Total))
                 {
                     return true;
                 }
@@ -98,7 +98,7 @@ namespace DorriVia.Algorithms
             return ConvertFromHours(pricePerUnit, unit, hoursPerDay, hoursPerWeek, hoursPerMonth);
         }
 
-        internal static double ConvertToPricePerUnit(double pricePerHour,
+        internal static double ConvertToPricePerUnit(this double pricePerHour,
                                                      UnitEntity unit,
                                                      double hoursPerDay,
                                                      double hoursPerWeek,
@@ -147,7 +147,7 @@ namespace DorriVia.Algorithms
         /// Inverse of ConvertFromHours with the same zero fallbacks, e.g. 2 weeks at 40 per week
         /// gives 80 hours.
         /// </summary>
-        internal static double ConvertToHours(double fromValue,
+        internal static double ConvertToHours(this double fromValue,
                                               UnitEntity fromUnit,
                                               double hoursPerDay,
                                               double hoursPerWeek,

@@ -19,7 +19,7 @@ namespace DorriVia.Algorithms
       return Math.Round(value, digits, MidpointRounding.AwayFromZero);
     }
 
-    public static bool IsZero(double value)
+    public static bool IsZero(this double value)
     {
       return (CompareDoubles(value, 0) == 0);
     }
@@ -29,12 +29,12 @@ namespace DorriVia.Algorithms
       return (CompareDoubles(value, 0) != 0);
     }
 
-    public static bool IsEqual(double firstValue, double secondValue)
+    public static bool IsEqual(this double firstValue, double secondValue)
     {
       return (CompareDoubles(firstValue, secondValue) == 0);
     }
 
-    public static bool IsNotEqual(double firstValue, double secondValue)
+    public static bool IsNotEqual(this double firstValue, double secondValue)
     {
       return (CompareDoubles(firstValue, secondValue) != 0);
     }

@@ -1,3 +1,5 @@
+using Sage;
+using Sage.Platform.EventLogging;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

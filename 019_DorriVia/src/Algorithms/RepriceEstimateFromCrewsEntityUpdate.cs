@@ -1,6 +1,5 @@
 using DorriVia.Data;
 using DorriVia.Linq;
-using DorriVia.Sdk.Algorithms.Cost;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -96,19 +96,19 @@ namespace DorriVia.Catalog
             // unchanged.
             switch (entity.EntityState)
             {
-                case Estimating.Data.EntityState.AddPending:
+                case DorriVia.Data.EntityState.AddPending:
                     Repository.Insert( entity );
                     break;
 
-                case Estimating.Data.EntityState.Modified:
+                case DorriVia.Data.EntityState.Modified:
                     Repository.Update( entity );
                     break;
 
-                case Estimating.Data.EntityState.DeletePending:
+                case DorriVia.Data.EntityState.DeletePending:
                     Repository.Delete( entity );
                     break;
 
-                case Estimating.Data.EntityState.Unchanged:
+                case DorriVia.Data.EntityState.Unchanged:
                     Repository.Refresh( entity );
                     break;
             }

@@ -431,9 +431,9 @@ namespace DorriVia.Data
         {
             base.OnBeforeInsertOrUpdate(context);
 
-            // When the no-update state is Meaningless, a bonds collection is created before the
+            // When the no-update state is AddPending, a bonds collection is created before the
             // write so one is present.
-            if (EntityStateNoUpdate == EntityState.Meaningless)
+            if (EntityStateNoUpdate == EntityState.AddPending)
             {
                 EnsureBondsExist();
             }

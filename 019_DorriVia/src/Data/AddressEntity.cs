@@ -333,9 +333,9 @@ namespace DorriVia.Data
             // save caused by another write does not restamp them.
             if (!SkipSetAudit)
             {
-                // The audit stamp is applied only when EntityStateNoUpdate is Any or Modified.
+                // The audit stamp is applied only when EntityStateNoUpdate is AddPending or Modified.
                 // Under any other state the name and date stay as they were.
-                if (EntityStateNoUpdate == EntityState.Any || EntityStateNoUpdate == EntityState.Modified)
+                if (EntityStateNoUpdate == EntityState.AddPending || EntityStateNoUpdate == EntityState.Modified)
                 {
                     CurrentValues.AuditName = context.GetLoginName();
                     CurrentValues.AuditDate = context.WriteDateTime;

@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using Sage.Platform.Data;
 
 namespace DorriVia.Data
 {

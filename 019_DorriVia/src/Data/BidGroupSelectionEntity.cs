@@ -145,11 +145,11 @@ namespace DorriVia.Data
                 // original key is read through a lambda so OriginalValues is only created if the
                 // helper needs it.
                 this.SetPropertyValue("SubcontractorBid", 
-                    entityRef: ref subcontractorBid, 
-                    newValue: value, 
-                    valueRef: ref CurrentValues.SelectedSubcontractorBidId, 
-                    originalValueAccessor: () => OriginalValues.SelectedSubcontractorBidId, 
-                    newValueKey: SubcontractorBidEntity.GetKey(value));
+                    ref subcontractorBid, 
+                    value, 
+                    ref CurrentValues.SelectedSubcontractorBidId, 
+                    () => OriginalValues.SelectedSubcontractorBidId, 
+                    SubcontractorBidEntity.GetKey(value));
             }
         }
 
@@ -184,11 +184,11 @@ namespace DorriVia.Data
                 // The key comes from ItemEntity.GetKey, which is a different type from the
                 // EstimateItemEntity held in the field.
                 this.SetPropertyValue("ItemEntity", 
-                    entityRef: ref itemEntity, 
-                    newValue: value, 
-                    valueRef: ref CurrentValues.SelectedItemId, 
-                    originalValueAccessor: () => OriginalValues.SelectedItemId, 
-                    newValueKey: DorriVia.Data.ItemEntity.GetKey(value));
+                    ref itemEntity, 
+                    value, 
+                    ref CurrentValues.SelectedItemId, 
+                    () => OriginalValues.SelectedItemId, 
+                    DorriVia.Data.ItemEntity.GetKey(value));
             }
         }
 

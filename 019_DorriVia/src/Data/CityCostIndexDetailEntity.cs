@@ -524,7 +524,7 @@ namespace DorriVia.Data
 
         internal override Entity DeepCopy(IDictionary<Type, IDictionary<Entity, Entity>> map)
         {
-            CityCostIndexDetailEntity detailEntity = CreateDeepCopy(map);
+            CityCostIndexDetailEntity detailEntity = CreateDeepCopy<CityCostIndexDetailEntity>(map);
             // The copy gets its own value objects. Its originals equal the source's current values
             // but with Id 0, and it then receives a fresh pseudo identity instead of the source's
             // Id.

@@ -351,7 +351,7 @@ namespace DorriVia.Data
 
         internal override Entity DeepCopy(IDictionary<Type, IDictionary<Entity, Entity>> map)
         {
-            CityCostIndexEntity costIndexEntity = CreateDeepCopy(map);
+            CityCostIndexEntity costIndexEntity = CreateDeepCopy<CityCostIndexEntity>(map);
             costIndexEntity.CurrentValues = CurrentValues.ShallowCopy();
             costIndexEntity.OriginalValues = CurrentValues.ShallowCopy();
             costIndexEntity.OriginalValues.Id = 0;

@@ -1022,18 +1022,18 @@ namespace DorriVia.Data
       base.OnBeforeInsertOrUpdate(context);
 
       // SkipSetAudit keeps the stored audit name and date. Otherwise they are stamped only for the
-      // None and Modified states.
+      // AddPending and Modified states.
       if (SkipSetAudit == false)
       {
-        if (EntityStateNoUpdate == EntityState.None || EntityStateNoUpdate == EntityState.Modified)
+        if (EntityStateNoUpdate == EntityState.AddPending || EntityStateNoUpdate == EntityState.Modified)
         {
           CurrentValues.AuditName = context.GetLoginName();
           CurrentValues.AuditDate = context.WriteDateTime;
         }
       }
 
-      // Only in the None state is an empty persons collection created before writing.
-      if (EntityStateNoUpdate == EntityState.None)
+      // Only in the AddPending state is an empty persons collection created before writing.
+      if (EntityStateNoUpdate == EntityState.AddPending)
       {
         EnsurePersonsExist();
       }

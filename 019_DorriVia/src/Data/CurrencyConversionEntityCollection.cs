@@ -2,7 +2,6 @@ using System.Runtime.CompilerServices;
 using DorriVia.Data;
 using DorriVia.Data.EntityValues;
 using DorriVia.Data.Validation;
-using DorriVia.Data.Filtering.Logic;
 using CurrencyConversionEntity = DorriVia.Data.CurrencyConversionEntity;
 
 namespace DorriVia.Data

@@ -1,3 +1,4 @@
+using DorriVia.Database;
 using System;
 using System.Globalization;
 using DorriVia.Resources;
@@ -87,7 +88,7 @@ namespace DorriVia.Data
         {
             get
             {
-                return EstimatingEnvironment.IsSqlServerCollationSupported(this.CollationName);
+                return SqlDBEstimatingEnvironment.IsSqlServerCollationSupported(this.CollationName);
             }
         }
 
@@ -141,7 +142,7 @@ namespace DorriVia.Data
                 // Only an exact match with the current schema version counts. Older and newer
                 // versions are both rejected, and the current version is looked up again on every
                 // read.
-                DBVersion currentSchemaVersion = EstimatingEnvironment.GetCurrentDBSchemaVersion(this.ConnectionInfo);
+                DBVersion currentSchemaVersion = SqlDBEstimatingEnvironment.GetCurrentDBSchemaVersion(ConnectionInfoNavigator.GetDatabaseType(this.ConnectionInfo));
 
                 return this.EstimatingVersion == currentSchemaVersion;
             }
@@ -166,7 +167,7 @@ namespace DorriVia.Data
         {
             get
             {
-                return EstimatingEnvironment.IsSqlServerCompatibilityLevelSupported(this.CompatibilityLevel);
+                return SqlDBEstimatingEnvironment.IsSqlServerCompatibilityLevelSupported(this.CompatibilityLevel);
             }
         }
 
@@ -310,7 +311,7 @@ namespace DorriVia.Data
             {
                 // The current version is fetched again here so it can fill the third placeholder
                 // of the message.
-                DBVersion currentSchemaVersion = EstimatingEnvironment.GetCurrentDBSchemaVersion(this.ConnectionInfo);
+                DBVersion currentSchemaVersion = SqlDBEstimatingEnvironment.GetCurrentDBSchemaVersion(ConnectionInfoNavigator.GetDatabaseType(this.ConnectionInfo));
 
                 string messageFormat = this.EstimatingVersion > currentSchemaVersion ? Strings.DBVersionNotSupportedTooOldExceptionMsg : Strings.DBVersionNotSupportedTooNewExceptionMsg;
 

@@ -1,4 +1,5 @@
-using DorriVia.SqlClient;
+using Sage.Database.SqlClient;
+using DorriVia.Database.SqlClient;
 using DorriVia.TypedDataSets;
 using System;
 using System.Collections.Generic;

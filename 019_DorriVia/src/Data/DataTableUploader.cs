@@ -7,7 +7,7 @@ using System.Linq;
 using System.Threading;
 using DorriVia.Algorithms;
 using DorriVia.Database;
-using DorriVia.SqlClient;
+using Sage.Database.SqlClient;
 using DorriVia.TypedDataSets;
 using Sage.Linq;
 using EstimateDB = DorriVia.TypedDataSets.EstimateDB;

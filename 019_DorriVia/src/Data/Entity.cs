@@ -1,3 +1,4 @@
+using Sage;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -638,6 +639,15 @@ namespace DorriVia.Data
             }
 
             return (TEntity)entity.DeepCopy(map);
+        }
+
+        /// <summary>
+        /// Makes a deep copy of this entity, registering it in <paramref name="map"/>; the entity
+        /// kinds that can be copied override this.
+        /// </summary>
+        internal virtual Entity DeepCopy(IDictionary<Type, IDictionary<Entity, Entity>> map)
+        {
+            throw new NotSupportedException(GetType().Name);
         }
 
         internal static T CheckEntityDeleted<T>(T entity) where T : Entity

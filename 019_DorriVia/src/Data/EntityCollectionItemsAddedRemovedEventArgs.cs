@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
-using Sage.Platform.Diagnostics;
-using Sage.Platform.Extensions;
 
 namespace DorriVia.Data
 {

@@ -1,5 +1,4 @@
 using System;
-using Sage.Platform.Diagnostics;
 
 namespace DorriVia.Data
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Sage.Platform.Security;
 
 namespace DorriVia.Data
 {
@@ -530,7 +529,7 @@ namespace DorriVia.Data
                     // Only definitions whose state is still the default are reset; a definition
                     // already given a state keeps it.
                     if (wbsDefinition != null
-                        && default(CommonEntityState) == wbsDefinition.EntityStateNoUpdate)
+                        && default(EntityState) == wbsDefinition.EntityStateNoUpdate)
                     {
                         wbsDefinition.EntityState = EntityState.Unchanged;
                     }

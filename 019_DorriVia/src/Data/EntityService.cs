@@ -51,10 +51,10 @@ namespace DorriVia.Data
                 // A new instance is built on every read, so a caller that changes the returned
                 // object cannot alter the default for later reads.
                 return new RetryInfo(
-                    maxRetries: 10,
-                    initialRetryDelay: TimeSpan.FromSeconds(1),
-                    maxRetryDelayCap: TimeSpan.FromSeconds(3),
-                    retryDelayMultiplier: 1.0);
+                    10,
+                    TimeSpan.FromSeconds(1),
+                    TimeSpan.FromSeconds(3),
+                    1.0);
             }
         }
 

@@ -109,8 +109,8 @@ namespace DorriVia.Data
       {
       base.OnBeforeInsertOrUpdate(context);
 
-      // An unchanged detail still gets an empty collection, so the write never sees null items.
-      if (this.EntityStateNoUpdate == EntityState.None)
+      // A new detail gets an empty collection, so the write never sees null items.
+      if (this.EntityStateNoUpdate == EntityState.AddPending)
         this.EnsureItemsExist();
       }
 

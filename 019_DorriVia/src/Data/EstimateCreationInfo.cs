@@ -1,5 +1,6 @@
 namespace DorriVia.Data
 {
+	using Sage;
 	using System;
 	using System.Collections.Generic;
 	using System.ComponentModel;

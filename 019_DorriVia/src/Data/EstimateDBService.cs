@@ -772,7 +772,7 @@ namespace DorriVia.Data
             // New estimates with Visibility.Public are added to external reports configurations with the AutoAddNewEstimates flag.
             // This will not be done if the CreateEstimate is called by the SDK and SkipAutoAddToExternalReportConfigurations is true.
             if (!creationInfo.SkipAutoAddToExternalReportConfigurations &&
-                creationInfo.Visibility == EstimateVisibility.Public)
+                creationInfo.Visibility == EstimateVisibility.Visible)
             {
                 // Every configuration read here is written back, including ones that did not
                 // auto-add the estimate. An empty collection leaves nothing to add.

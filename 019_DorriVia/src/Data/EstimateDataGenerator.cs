@@ -1,6 +1,8 @@
 namespace DorriVia.Data
 {
+    using Sage;
     using System;
+    using DorriVia.Report.Diagnostics;
     using System.Collections.Generic;
     using System.Linq;
     using DorriVia.Resources;
@@ -143,7 +145,7 @@ namespace DorriVia.Data
             var generatedEstimates = new Dictionary<Guid, IList<StagedEstimateReportInfo>>(stagedEstimates.Count);
             foreach (StagedEstimateReportInfo stagedEstimate in stagedEstimates)
             {
-                if (stagedEstimate.StagedEstimateReportState == StagedEstimateReportState.Generated)
+                if (stagedEstimate.StagedEstimateReportState == StagedEstimateReportState.Valid)
                 {
                     if (generatedEstimates.TryGetValue(stagedEstimate.GlobalDataSourceId, out IList<StagedEstimateReportInfo> estimateGenerations) == false)
                     {
@@ -248,7 +250,7 @@ namespace DorriVia.Data
 
                 // The session lock id is set before this copy so the copy carries it; the timeout
                 // is removed only on the copy.
-                EstimateDBConnectionInfo estimateConnectionInfo = estimateInfo.ConnectionInfo.DeepCopy();
+                EstimateConnectionInfo estimateConnectionInfo = estimateInfo.ConnectionInfo.DeepCopy();
                 estimateConnectionInfo.DBConnectionInfo.InstanceConnectionInfo.CommandTimeoutSeconds = 0;
                 // Options are read using the original connection info, not the copy without a
                 // timeout.

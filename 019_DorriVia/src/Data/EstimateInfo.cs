@@ -298,7 +298,7 @@ namespace DorriVia.Data
             // Cheap checks come first. Every one must pass: a locked estimate, an equal
             // connection, the same lock session, and a login and machine matching the last lock.
             if (!connectionInfo.IsValid) return false;
-            if (this.LockState == EstimateLockState.NotLocked) return false;
+            if (this.LockState == EstimateLockState.Unlocked) return false;
             if (!connectionInfo.Equals(this.ConnectionInfo)) return false;
             if (connectionInfo.SessionLockId != this.SessionLockId) return false;
             // Both name comparisons ignore case.
@@ -314,7 +314,7 @@ namespace DorriVia.Data
 
         internal String GetLockByMessage(EstimateConnectionInfo connectionInfo)
         {
-            if (this.LockState == EstimateLockState.NotLocked) return Strings.EstimateNotLockedMsg;
+            if (this.LockState == EstimateLockState.Unlocked) return Strings.EstimateNotLockedMsg;
 
             String who = (!String.IsNullOrEmpty(this.LastLockedBy)
                 ? this.LastLockedBy
@@ -361,7 +361,7 @@ namespace DorriVia.Data
                         estimateName, this.LoginName);
 
             // Or give standard message box
-            if (this.LockState != EstimateLockState.NotLocked)
+            if (this.LockState != EstimateLockState.Unlocked)
                 return this.GetLockByMessage(connectionInfo) + 
                         Environment.NewLine + Environment.NewLine + 
                         Strings.EstimateLockedStateMsg;

@@ -164,7 +164,7 @@ namespace DorriVia.Data
             // lock information is always up to date.
             if (Id <= 0)
             {
-                CurrentValues.LockState = (byte) EstimateLockState.Normal;
+                CurrentValues.LockState = (byte) EstimateLockState.Unlocked;
                 CurrentValues.LastLockedBy = context.GetLoginName();
 
                 // Falls back to a localized placeholder so LastLockedBy is never empty. The

@@ -237,7 +237,7 @@ namespace DorriVia.Data
         {
             get
             {
-                currencyConversion = CheckEntityDeleted(currencyConversion);
+                currencyConversion = Entity.CheckEntityDeleted(currencyConversion);
                 if (IsCurrencyConversionReadPending)
                 {
                     EstimateItemService estimateItemService = new EstimateItemService(ParentEntity.ConnectionInfo);
@@ -396,7 +396,7 @@ namespace DorriVia.Data
             base.SerializeToCurrentValues();
 
             // Persist the currency conversion fetched during UI workflow.
-            ExecuteIfNotNull(this.currencyConversion, () => { this.CurrencyConversion = this.currencyConversion; });
+            Entity.ExecuteIfNotNull(this.currencyConversion, () => { this.CurrencyConversion = this.currencyConversion; });
         }
 
         internal override void ReadRelatedEntities(IServiceStrategyFactory serviceStrategyFactory, ISet<Entity> visitedEntities, EntityReadOptions readOptions, EntityReadCacheSet readCache, IDictionary<ConnectionInfo, EntityReadCacheSet> readCaches)
@@ -518,7 +518,7 @@ namespace DorriVia.Data
         {
             // The conversion-factor validator runs first with persisting rules, then the base
             // rules.
-            CategoryConversionFactorValidator.TryValidateProperty(propertyName, nameof(OriginalConversionFactor), isPersisting: true, OriginalConversionFactor, results);
+            CategoryConversionFactorValidator.TryValidateProperty(propertyName, nameof(OriginalConversionFactor), true, OriginalConversionFactor, results);
             base.TryValidateProperty(propertyName, results);
         }
 

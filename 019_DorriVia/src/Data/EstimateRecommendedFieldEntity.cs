@@ -174,7 +174,7 @@ namespace DorriVia.Data
 
             EstimateRecommendedFieldId id = entity.Id;
             // Quick short circuit to avoid loading the recommended fields and checking addressbook integration in the typical case where address fields aren't recommended right now anyway
-            if ((id >= EstimateRecommendedFieldId.MainAddress1 && id <= EstimateRecommendedFieldId.MainEmail) ||
+            if ((id >= EstimateRecommendedFieldId.Street && id <= EstimateRecommendedFieldId.Country) ||
                 (id == EstimateRecommendedFieldId.Company))
             {
                 return addressBookIntegrated;

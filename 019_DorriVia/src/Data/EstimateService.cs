@@ -1,3 +1,5 @@
+using DorriVia.Report;
+using Sage.Platform.EventLogging;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -5,13 +7,12 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using DorriVia.Algorithms;
 using DorriVia.Licensing;
+using DorriVia.Report.Diagnostics;
 using DorriVia.Resources;
 namespace DorriVia.Data
 {
   using System.Globalization;
 
-  using DorriVia.Licensing.Shared.Generated;
-  using DorriVia.ReportData;
 
   /// <summary>
   ///   Service interface for Estimate.  Provides access to the Estimate engine.  This allows reading

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
-using DorriVia.Data.Diagnostics;
 using DorriVia.Data.Validation;
 
 namespace DorriVia.Data

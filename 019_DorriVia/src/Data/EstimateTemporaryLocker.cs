@@ -88,7 +88,7 @@ namespace DorriVia.Data {
                 }
                 // All requested entries are removed, including those that were never locked, which
                 // does no harm.
-                this.lockedEstimates.RemoveRange(estimatesCollection);
+                this.lockedEstimates.ExceptWith(estimatesCollection);
             }
         }
 
@@ -182,7 +182,7 @@ namespace DorriVia.Data {
         private void ExecuteLockStoredProcedure(bool lockToPreventModificationsOnly, DataTable table, IDictionary<int, Tuple<EstimateTemporaryLocker.EstimateLockStatus, Guid>> result) {
             var crudHelper = new SqlCrudHelper(this.estimateDBConnectionInfo);
             var parameters = new DbParameter[] {
-                                                crudHelper.CreateParameter("LockState", (int)(lockToPreventModificationsOnly ? EntityLockState.LockedToPreventModificationsOnly : EntityLockState.Locked)),
+                                                crudHelper.CreateParameter("LockState", (int)(lockToPreventModificationsOnly ? EstimateLockState.LockedToPreventModification : EstimateLockState.Locked)),
                                                 crudHelper.CreateParameter("LastLockedMachineName", Environment.MachineName, 255),
                                                 crudHelper.CreateStructuredParameter("InputTable", table)
                                                };

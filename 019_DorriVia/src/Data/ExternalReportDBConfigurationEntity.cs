@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;
 using DorriVia.Data.EntityValues;
-using DorriVia.Data.Extensions;
 using DorriVia.Data.Validation;
 
 namespace DorriVia.Data

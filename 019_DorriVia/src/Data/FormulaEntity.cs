@@ -1,4 +1,5 @@
 namespace DorriVia.Data {
+    using Sage;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;

@@ -6,7 +6,7 @@ using Microsoft.Win32;
 using DorriVia.Data.SqlClient;
 using DorriVia.Licensing;
 using DorriVia.Resources;
-using DorriVia.SqlClient;
+using Sage.Database.SqlClient;
 
 namespace DorriVia.Data
 {
@@ -241,12 +241,12 @@ namespace DorriVia.Data
 
         static InstanceConnectionInfoCollection ToConnectionInfoCollection(IEnumerable<string> instanceNames)
         {
-            // Names are normalized with a protocol before duplicates are removed
+            // Names are normalized before duplicates are removed
             // case-insensitively. An instance found in both registry views, or spelled in
             // different casing, therefore yields one entry.
             var normalizedInstanceNames = instanceNames.Select(n => {
                 var instanceInfo = new SqlServerInstanceInfo(n);
-                return instanceInfo.Normalize(addProtocol: true);
+                return instanceInfo.Normalize();
             }).ToHashSet(StringComparer.OrdinalIgnoreCase).ToList();
             // The default string comparer makes this sort culture-sensitive.
             normalizedInstanceNames.Sort();

@@ -1,3 +1,4 @@
+using Sage;
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Dynamic;
@@ -14,9 +15,9 @@ namespace DorriVia.Data
         private const string SharedPrefix = "SsSharedLayout_";
         
         internal static string FileExtension { get { return ".xds"; } }
-        internal static string LayoutNameAttributeName { get { return nameof(SpreadsheetLayoutEntity.LayoutName); } }
+        internal static string LayoutNameAttributeName { get { return "LayoutName"; } }
         internal static string CommentAttributeName { get { return nameof(SpreadsheetLayoutEntity.Comment); } }
-        internal static string FixedKeysAttributeName { get { return nameof(SpreadsheetLayoutEntity.FixedKeys); } }
+        internal static string FixedKeysAttributeName { get { return "FixedKeys"; } }
 
         internal static string GetSpreadsheetLayoutFilePrefix(bool shared)
         {

@@ -678,13 +678,13 @@ namespace DorriVia.Data
         internal override void OnBeforeInsertOrUpdate(EntityWriteContext context)
         {
             base.OnBeforeInsertOrUpdate(context);
-            if (EntityStateNoUpdate == EntityState.Added || EntityStateNoUpdate == EntityState.Modified)
+            if (EntityStateNoUpdate == EntityState.AddPending || EntityStateNoUpdate == EntityState.Modified)
             {
                 // Both inserts and updates take the audit stamp from the shared write context.
                 // Every entity in one write therefore gets the same time.
                 CurrentValues.AuditDate = context.WriteDateTime;
             }
-            if (EntityStateNoUpdate == EntityState.Added)
+            if (EntityStateNoUpdate == EntityState.AddPending)
             {
                 // A new model is given non-null child collections, so later access after the
                 // insert finds empty collections instead of null ones.

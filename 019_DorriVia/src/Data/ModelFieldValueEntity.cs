@@ -5,7 +5,6 @@ namespace DorriVia.Data
    using System.ComponentModel;
    using System.ComponentModel.DataAnnotations;
    using DorriVia.Data.EntityValues;
-   using DorriVia.Data.Schema;
    using DorriVia.Data.Validation;
    using DorriVia.Resources;
 

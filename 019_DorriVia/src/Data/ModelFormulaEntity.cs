@@ -343,7 +343,7 @@ namespace DorriVia.Data
             StringValidator.TryValidatePropertyLength(propertyName, nameof(Formula), MaximumFormulaLength, Formula, results);
             //Min Value of 1 because zero is for unset values on SQL
             ValueValidator.TryValidatePropertyMustBeTrue(propertyName, nameof(ReturnType),
-                CurrentValues.ReturnType >= (int)ModelVariableKind.Decimal &&
+                CurrentValues.ReturnType >= (int)ModelVariableKind.Boolean &&
                 CurrentValues.ReturnType <= (int)ModelVariableKind.String,
                 () => ValidationStrings.ModelVariableTypeOutOfRangeMsg,
                 results

@@ -176,7 +176,7 @@ namespace DorriVia.Data {
         }
 
         internal override Entity DeepCopy(IDictionary<Type, IDictionary<Entity, Entity>> map) {
-            ModelImageEntity result = this.CreateDeepCopy(map);
+            ModelImageEntity result = this.CreateDeepCopy<ModelImageEntity>(map);
             // The copy is detached from the source's connection and given a fresh pseudo identity
             // below, so it is never equal to the source.
             result.ConnectionInfo = null;

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
-using DorriVia.Data.AdoDotNet;
 using DorriVia.Data.EntityValues;
 using DorriVia.Data.Validation;
 using DorriVia.Windows.Media;

@@ -294,7 +294,7 @@ namespace DorriVia.Data
         {
             // The copy gets its own values object, no connection and a fresh identity. Writing it
             // adds a new record, and edits to it never reach the source's values.
-            ModelListItemEntity copyOfThis = this.CreateDeepCopy(map);
+            ModelListItemEntity copyOfThis = this.CreateDeepCopy<ModelListItemEntity>(map);
 
             // No connection info.
             copyOfThis.ConnectionInfo = null;

@@ -339,7 +339,7 @@ namespace DorriVia.Data
         {
             // The copy gets its own values object, no connection and a fresh identity. Edits to it
             // never reach the source's values.
-            ModelVariableEntity copyOfThis = this.CreateDeepCopy(map);
+            ModelVariableEntity copyOfThis = this.CreateDeepCopy<ModelVariableEntity>(map);
 
             // No connection info.
             copyOfThis.ConnectionInfo = null;

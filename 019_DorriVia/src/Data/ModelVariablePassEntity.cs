@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
-using DorriVia.Data.Diagnostics;
 using DorriVia.Data.Validation;
 using DorriVia.Resources;
 
@@ -325,7 +324,7 @@ namespace DorriVia.Data
 		{
 			// The copy is cut loose from the connection and gets a fresh snapshot and a pseudo
 			// identity, so writing it inserts a new row rather than updating this one.
-			var copy = this.CreateDeepCopy(map);
+			var copy = this.CreateDeepCopy<ModelVariablePassEntity>(map);
 			copy.ConnectionInfo = null;
 			copy.CurrentValues = CurrentValues.ShallowCopy();
 			copy.OriginalValues = null;
@@ -374,7 +373,7 @@ namespace DorriVia.Data
 		{
 			base.OnBeforeInsertOrUpdate(context);
 
-			if (EntityStateNoUpdate == EntityState.Added)
+			if (EntityStateNoUpdate == EntityState.AddPending)
 			{
 				// An added pass always writes with a collection present, even when none was
 				// assigned.

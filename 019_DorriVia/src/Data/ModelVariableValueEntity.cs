@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
-using DorriVia.Data.Diagnostics;
 using DorriVia.Data.Validation;
 using DorriVia.Resources;
 using StringComparison = System.StringComparison;
@@ -346,7 +345,7 @@ namespace DorriVia.Data
 
 		internal override Entity DeepCopy(IDictionary<Type, IDictionary<Entity, Entity>> map)
 		{
-			var copy = this.CreateDeepCopy(map);
+			var copy = this.CreateDeepCopy<ModelVariableValueEntity>(map);
 			copy.ConnectionInfo = null;
 			copy.CurrentValues = CurrentValues.ShallowCopy();
 			copy.OriginalValues = null;

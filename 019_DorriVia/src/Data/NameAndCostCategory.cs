@@ -1,5 +1,5 @@
+using Sage;
 using System;
-using Estimating.Common;
 
 namespace DorriVia.Data
 {
@@ -195,7 +195,7 @@ namespace DorriVia.Data
         {
             // The name hash is scaled by 397 before mixing in the category so swapped parts rarely
             // collide.
-            return Name.GetOrdinalHashCode() * 397 ^ CostCategory.GetHashCode();
+            return StringHelper.GetOrdinalHashCode(Name) * 397 ^ CostCategory.GetHashCode();
         }
         /// <summary>
         /// Gets the string representation of this instance

@@ -1,3 +1,4 @@
+using Sage;
 using System;
 
 namespace DorriVia.Data

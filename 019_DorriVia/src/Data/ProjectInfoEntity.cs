@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using System.Collections.Generic;
-using Sage.Platform.Data;
 
 namespace DorriVia.Data
 {

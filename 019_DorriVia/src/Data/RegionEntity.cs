@@ -310,7 +310,7 @@ namespace DorriVia.Data
             // Only added or modified entities are stamped, and any other state keeps its audit
             // values. The stamp goes straight into CurrentValues, bypassing the SetPropertyValue
             // path that Name uses.
-            if ((EntityStateNoUpdate == EntityState.Added) || (EntityStateNoUpdate == EntityState.Modified))
+            if ((EntityStateNoUpdate == EntityState.AddPending) || (EntityStateNoUpdate == EntityState.Modified))
             {
                 CurrentValues.AuditName = context.GetLoginName();
                 CurrentValues.AuditDate = context.WriteDateTime;

@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using System.Text;
-using DorriVia.Data.Entities;
 using DorriVia.Data.EntityValues;
-using DorriVia.Data.PredicateModel;
 using DorriVia.Data.Validation;
 
 namespace DorriVia.Data

@@ -1,9 +1,11 @@
+using Sage;
 using DorriVia.Data.EntityValues;
 using Sage.Linq;
 using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
+using System.Data.SqlClient;
 using System.Diagnostics.CodeAnalysis;
 using System.Globalization;
 using System.Linq;

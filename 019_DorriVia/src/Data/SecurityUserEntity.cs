@@ -212,8 +212,8 @@ namespace DorriVia.Data
         [EditorBrowsable(EditorBrowsableState.Never)]
         protected override bool HasBeenWritten
         {
-            // An entity counts as written once it leaves the Unknown state.
-            get { return this.EntityState != EntityState.Unknown; }
+            // An entity counts as written once it leaves the AddPending state.
+            get { return this.EntityState != EntityState.AddPending; }
         }
         public override void Delete()
         {
@@ -312,9 +312,9 @@ namespace DorriVia.Data
         {
             // Base preparation runs before the stamp is applied.
             base.OnBeforeInsertOrUpdate(context);
-            // Creator and creation time are stamped only while the entity is still Unknown, on its
+            // Creator and creation time are stamped only while the entity is still AddPending, on its
             // first write. Later updates keep the first creator and time.
-            if (EntityStateNoUpdate == EntityState.Unknown)
+            if (EntityStateNoUpdate == EntityState.AddPending)
             {
                 this.CurrentValues.CreatedBy = context.GetLoginName();
                 this.CurrentValues.UtcCreatedOn = context.WriteDateTime.ToUniversalTime();

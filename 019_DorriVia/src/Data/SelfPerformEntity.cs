@@ -149,12 +149,12 @@ namespace DorriVia.Data
                 // computed now from the new value.
                 this.SetPropertyValue
                 (
-                    propertyName: "Item",
-                    currentRelatedEntity: ref this.item,
-                    newRelatedEntity: value,
-                    currentValue: ref this.CurrentValues.ItemId,
-                    getOriginalValue: () => this.OriginalValues.ItemId,
-                    relatedEntityKeyAccessor: ItemEntity.GetKey(value)
+                    "Item",
+                    ref this.item,
+                    value,
+                    ref this.CurrentValues.ItemId,
+                    () => this.OriginalValues.ItemId,
+                    ItemEntity.GetKey(value)
                 );
             }
         }

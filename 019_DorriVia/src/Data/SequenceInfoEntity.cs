@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using System.Globalization;
 using DorriVia.Data.EntityValues;
-using DorriVia.Data.Extensions;
 using DorriVia.Data.Validation;
 using DorriVia.Resources;
 

@@ -160,13 +160,13 @@ namespace DorriVia.Data
                 // CurrentValues.
                 this.SetPropertyValue
                 (
-                    propertyName: "User",
-                    currentRelatedEntity: ref this.user,
-                    newRelatedEntity: value,
-                    currentValue: ref this.CurrentValues.UserName,
-                    getOriginalValue: () => this.OriginalValues.UserName,
-                    relatedEntityKeyAccessor: SecurityUserEntity.GetNameKey(value),
-                    identityPropertyComparer: System.StringComparer.OrdinalIgnoreCase
+                    "User",
+                    ref this.user,
+                    value,
+                    ref this.CurrentValues.UserName,
+                    () => this.OriginalValues.UserName,
+                    SecurityUserEntity.GetNameKey(value),
+                    System.StringComparer.OrdinalIgnoreCase
                 );
             }
         }

@@ -418,7 +418,7 @@ namespace DorriVia.Data
 
 		internal override Entity DeepCopy(IDictionary<Type, IDictionary<Entity, Entity>> map)
 		{
-			var sequence = CreateDeepCopy(map);
+			var sequence = CreateDeepCopy<SpreadsheetSequenceEntity>(map);
 			sequence.CurrentValues = CurrentValues.ShallowCopy();
 			var groupingHierarchyCopy = SpreadsheetSequenceGroupingElement.GetElements(sequence.CurrentValues.GroupingHierarchy);
 			// The handler is detached while the copy's elements are rebuilt. Clear and AddRange

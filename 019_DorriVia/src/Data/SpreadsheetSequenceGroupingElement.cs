@@ -1,10 +1,10 @@
 #region Imports
 
+using Sage;
 using DorriVia.Resources;
 using Sage.Linq;
 using System;
 using System.Collections.Generic;
-using DorriVia.Extensions;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Globalization;

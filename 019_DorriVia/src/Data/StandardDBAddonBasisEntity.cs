@@ -70,7 +70,7 @@ namespace DorriVia.Data
 			}
 			// Keeps the addon reference and its number key in CurrentValues in step, and compares
 			// the key against the original number.
-			set { SetPropertyValue("ParentAddon", ref parentAddon, value, ref CurrentValues.ParentAddonNumber, () => OriginalValues.ParentAddonNumber, GetNumberKey(value)); }
+			set { SetPropertyValue("ParentAddon", ref parentAddon, value, ref CurrentValues.ParentAddonNumber, () => OriginalValues.ParentAddonNumber, AddonEntity.GetNumberKey(value)); }
 		}
 
 		/// <summary>
@@ -94,7 +94,7 @@ namespace DorriVia.Data
 				}
 				return childAddon;
 			}
-			set { SetPropertyValue("ChildAddon", ref childAddon, value, ref CurrentValues.ChildAddonNumber, () => OriginalValues.ChildAddonNumber, GetNumberKey(value)); }
+			set { SetPropertyValue("ChildAddon", ref childAddon, value, ref CurrentValues.ChildAddonNumber, () => OriginalValues.ChildAddonNumber, AddonEntity.GetNumberKey(value)); }
 		}
 
 		/// <summary>
@@ -121,7 +121,7 @@ namespace DorriVia.Data
 				// then follows the referenced addon, not the value captured when it was assigned.
 				if(parentAddon != null)
 				{
-					CurrentValues.ParentAddonNumber = GetNumberKey(parentAddon);
+					CurrentValues.ParentAddonNumber = AddonEntity.GetNumberKey(parentAddon);
 				}
 				return CurrentValues.ParentAddonNumber;
 			}
@@ -134,7 +134,7 @@ namespace DorriVia.Data
 			{
 				if(childAddon != null)
 				{
-					CurrentValues.ChildAddonNumber = GetNumberKey(childAddon);
+					CurrentValues.ChildAddonNumber = AddonEntity.GetNumberKey(childAddon);
 				}
 				return CurrentValues.ChildAddonNumber;
 			}

@@ -1,4 +1,3 @@
-using DorriVia.Data.Resources;
 
 namespace DorriVia.Data
 {

@@ -1,4 +1,3 @@
-using DorriVia.Data.Utilities;
 
 namespace DorriVia.Data
 {

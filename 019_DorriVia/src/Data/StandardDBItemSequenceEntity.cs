@@ -394,7 +394,7 @@ namespace DorriVia.Data
 
 		internal override Entity DeepCopy(IDictionary<Type, IDictionary<Entity, Entity>> map)
 		{
-			StandardDBItemSequenceEntity entity = CreateDeepCopy(map);
+			StandardDBItemSequenceEntity entity = CreateDeepCopy<StandardDBItemSequenceEntity>(map);
 
 			// The GroupingHierarchy collection must be updated manually because it is NOT completely managed by the current values object.
 			StandardDBItemSequenceGroupingElementCollection elements = StandardDBItemSequenceGroupingElement.GetElements(entity.CurrentValues.GroupingHierarchy);

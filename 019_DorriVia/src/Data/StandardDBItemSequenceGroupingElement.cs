@@ -1,9 +1,9 @@
+using Sage;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Linq;
-using DorriVia.Utils;
 using Sage.Linq;
 
 namespace DorriVia.Data

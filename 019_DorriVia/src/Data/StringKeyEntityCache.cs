@@ -6,11 +6,11 @@ namespace DorriVia.Data
     internal sealed class StringKeyEntityCache<TEntity> : EntityReadCache<TEntity, string>
         where TEntity : Entity
     {
-        internal StringKeyEntityCache(Func<TEntity, string> getKey, Func<IServiceStrategyFactory, IList<TEntity>> readAll)
-            : base(getKey, readAll) { }
+        internal StringKeyEntityCache(Func<TEntity, string> getKey, Func<IServiceStrategyFactory, IList<TEntity>> loadFunction)
+            : base(getKey, loadFunction) { }
 
-        internal StringKeyEntityCache(IEqualityComparer<string> entityKeyComparer, Func<TEntity, string> getKey, Func<IServiceStrategyFactory, IList<TEntity>> readAll) 
-            : base(entityKeyComparer, getKey, readAll) { }
+        internal StringKeyEntityCache(IEqualityComparer<string> entityKeyComparer, Func<TEntity, string> getKey, Func<IServiceStrategyFactory, IList<TEntity>> loadFunction) 
+            : base(entityKeyComparer, getKey, loadFunction) { }
         /// <summary>
         /// Null, empty and whitespace keys are invalid and not cached.
         /// </summary>

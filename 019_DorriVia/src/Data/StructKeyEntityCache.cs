@@ -7,8 +7,8 @@ namespace DorriVia.Data
         where TEntity : Entity
         where TKey : struct
     {
-        internal StructKeyEntityCache(Func<TEntity, TKey> getKey, Func<IServiceStrategyFactory, IList<TEntity>> readAll)
-            : base(getKey, readAll) { }
+        internal StructKeyEntityCache(Func<TEntity, TKey> getKey, Func<IServiceStrategyFactory, IList<TEntity>> loadFunction)
+            : base(getKey, loadFunction) { }
 
         /// <summary>
         /// The default value, such as 0 or an all-default struct, is treated as no key.

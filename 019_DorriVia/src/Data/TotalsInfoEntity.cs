@@ -5,7 +5,6 @@ namespace DorriVia.Data
     using System.ComponentModel;
     using System.Diagnostics.CodeAnalysis;
     using DorriVia.Data.EntityValues;
-    using DorriVia.Data.Query;
     using DorriVia.Data.Validation;
 
     /// <content>

@@ -283,7 +283,7 @@ namespace DorriVia.Data
 			this.SetDeletedAndClearIfNeeded(details);
 
 			// An Added template always gets a Details collection, even if it was never accessed.
-			if (EntityStateNoUpdate == EntityState.Added)
+			if (EntityStateNoUpdate == EntityState.AddPending)
 			{
 				EnsureDetailsExist();
 			}

@@ -286,7 +286,7 @@ namespace DorriVia.Data
 
 			// An Added system gets a conversions collection just before it is written, even if
 			// never accessed.
-			if (EntityStateNoUpdate == EntityState.Added)
+			if (EntityStateNoUpdate == EntityState.AddPending)
 			{
 				EnsureConversionsExist();
 			}

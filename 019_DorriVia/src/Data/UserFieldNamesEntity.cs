@@ -3,7 +3,6 @@ using DorriVia.Data.Validation;
 using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using System.Collections.Generic;
-using Sage.Platform.Data;
 using System.Collections.ObjectModel;
 
 namespace DorriVia.Data

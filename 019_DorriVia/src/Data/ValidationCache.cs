@@ -3,7 +3,7 @@ using System.Collections.Concurrent;
 using System.Globalization;
 using System.Linq;
 using System.Text;
-using DorriVia.SqlClient;
+using Sage.Database.SqlClient;
 using ResStrings = DorriVia.Resources.Strings;
 
 namespace DorriVia.Data

@@ -155,6 +155,13 @@ namespace DorriVia.Data
         #region Application-visible fields
 
         /// <summary>
+        /// True once the definition has been written; its WBS index is then its key and fixed.
+        /// </summary>
+        private bool IsValidPropertyState => HasBeenWritten;
+
+        private static bool IsValidWbsType(WbsType wbsType) => Enum.IsDefined(typeof(WbsType), wbsType);
+
+        /// <summary>
         /// Gets the 0-based sequence index of this WBS definition in the database.
         /// </summary>
         /// <remarks>

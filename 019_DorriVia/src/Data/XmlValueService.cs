@@ -1,5 +1,4 @@
 using System;
-using DorriVia.Data.Services;
 
 namespace DorriVia.Data
 {

@@ -5,9 +5,8 @@ using System.Data.Common;
 using DorriVia.Data;
 using DorriVia.Data.SqlClient;
 using DorriVia.Database;
-using DorriVia.ImportExport;
 using DorriVia.Licensing.Internal;
-using DorriVia.SqlClient;
+using Sage.Database.SqlClient;
 using Sage.Platform;
 
 namespace DorriVia.DataAccess

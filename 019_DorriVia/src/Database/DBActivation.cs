@@ -1,3 +1,5 @@
+using Sage;
+using Sage.Platform.EventLogging;
 using System;
 using System.ComponentModel;
 using System.Data;
@@ -9,7 +11,6 @@ using System.Runtime.InteropServices;
 using System.Security.Principal;
 using System.Threading;
 using DorriVia.Data;
-using DorriVia.Internal;
 using DorriVia.Licensing;
 using DorriVia.Licensing.Internal;
 using DorriVia.Resources;

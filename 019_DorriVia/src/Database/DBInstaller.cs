@@ -13,7 +13,7 @@ using DorriVia.Data;
 using DorriVia.ImportExport;
 using DorriVia.Licensing.Internal;
 using DorriVia.Resources;
-using DorriVia.SqlClient;
+using Sage.Database.SqlClient;
 
 namespace DorriVia.Database
 {

@@ -1,3 +1,4 @@
+using Sage;
 using System;
 using System.Data;
 using System.Data.SqlClient;
@@ -6,7 +7,7 @@ using System.Linq;
 using System.Collections.Generic;
 using System.IO;
 using DorriVia.Resources;
-using DorriVia.SqlClient;
+using Sage.Database.SqlClient;
 
 namespace DorriVia.Database
 {

@@ -1,7 +1,7 @@
 using System.Data.SqlClient;
 using System.Globalization;
 using DorriVia.Data;
-using DorriVia.SqlClient;
+using Sage.Database.SqlClient;
 using DorriVia.Resources;
 
 namespace DorriVia.Database

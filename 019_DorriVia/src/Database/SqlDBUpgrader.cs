@@ -1,5 +1,8 @@
+using DorriVia.Diagnostics;
+using Sage;
+using Sage.Platform.EventLogging;
 using DorriVia.Resources;
-using DorriVia.SqlClient;
+using Sage.Database.SqlClient;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -110,11 +113,11 @@ namespace DorriVia.Database
                             // versions that sort last and first.
                             if(fileNameWithoutExtension == "Final")
                             {
-                                version = new DBVersion(int.MaxValue, int.MaxValue, int.MaxValue);
+                                version = new DBVersion(int.MaxValue, int.MaxValue, int.MaxValue, 0);
                             }
                             else if(fileNameWithoutExtension == "Initial")
                             {
-                                version = new DBVersion(0, 0, 0);
+                                version = new DBVersion(0, 0, 0, 0);
                             }
                             else
                             {
@@ -404,7 +407,7 @@ namespace DorriVia.Database
             foreach(KeyValuePair<DBVersion, List<string>> values in SqlDBUpgrader.GetSqlScript(type))
             {
                 DBVersion version = values.Key;
-                if(version == new DBVersion(0, 0, 0) ||
+                if(version == new DBVersion(0, 0, 0, 0) ||
                     (start == null || version > start) && (end == null || version <= end))
                 {
                     List<string> statemets = values.Value;

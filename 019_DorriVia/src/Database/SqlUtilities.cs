@@ -1,3 +1,6 @@
+using DorriVia.Diagnostics;
+using Sage;
+using Sage.Platform.EventLogging;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -7,7 +10,7 @@ using System.Diagnostics;
 using DorriVia.Data;
 using DorriVia.Data.EntityValues;
 using DorriVia.Data.SqlClient;
-using DorriVia.SqlClient;
+using Sage.Database.SqlClient;
 
 namespace DorriVia.Database
 {
@@ -497,6 +500,27 @@ WHERE
         }
 
         /// <summary>
+        /// Whether the current user may use the database (HAS_DBACCESS).
+        /// </summary>
+        private static bool HasDBAccess(SqlConnection connection, string database)
+        {
+            using (SqlCommand command = connection.CreateCommand())
+            {
+                command.CommandText = "SELECT HAS_DBACCESS(@databaseName)";
+                command.Parameters.AddWithValue("@databaseName", database);
+                return command.ExecuteScalar() is int hasAccess && hasAccess == 1;
+            }
+        }
+
+        /// <summary>
+        /// The [state] values of sys.databases that are looked at.
+        /// </summary>
+        private static class DatabaseState
+        {
+            internal const int Ok = 0;
+        }
+
+        /// <summary>
         /// Gets information about the specified database that is on the specified connection.
         /// </summary>
         /// <param name="connection">The connection in context.</param>
@@ -524,7 +548,7 @@ WHERE
             // Details are read only for a database that is online and accessible. Otherwise the
             // result keeps type Undefined, a null version, Invalid set to true and no connection
             // string.
-            if (dbInfo.State == DatabaseState.Ok && dbInfo.UserHasAccess)
+            if (dbInfo.State == DatabaseState.Ok && HasDBAccess(connection, database))
             {
                 // The connection is not switched back, so callers find it on this database after
                 // the call returns.
@@ -1100,7 +1124,7 @@ END
                     }
                 }
             }
-            else if (databaseVersion < new DBVersion(18, 11, 0)) // 2018.11 version.
+            else if (databaseVersion < new DBVersion(18, 11, 0, 0)) // 2018.11 version.
             {
                 if (HasStoredProcedure(connection, "Security", "PromoteAllUsersToAutoEnrollers"))
                 {

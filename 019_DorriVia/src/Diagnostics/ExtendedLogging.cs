@@ -10,6 +10,7 @@ namespace DorriVia.Diagnostics
   #region Imports
 
   using System;
+  using Sage.Platform.EventLogging;
   using System.Globalization;
   using System.Text;
   using System.Data.SqlClient;

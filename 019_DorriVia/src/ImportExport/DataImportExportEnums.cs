@@ -1,4 +1,3 @@
-using DorriVia.DataImportExport;
 
 namespace DorriVia.ImportExport;
 

@@ -5,12 +5,8 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Threading;
-using DorriVia.ApplicationExtensions.Common.ObjectGraph;
 using DorriVia.Data;
-using DorriVia.Data.DataContracts;
-using DorriVia.Data.Helpers;
 using DorriVia.Data.SqlClient;
-using DorriVia.SupportTools.ImportExport;
 using DorriVia.TypedDataSets;
 
 namespace DorriVia.ImportExport

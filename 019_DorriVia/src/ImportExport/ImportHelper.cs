@@ -10,8 +10,8 @@ using DorriVia.Data.SqlClient;
 using DorriVia.JobCost;
 using DorriVia.Resources;
 using DorriVia.TypedDataSets;
-using SqlDataTypeHelper = DorriVia.SqlClient.SqlDataTypeHelper;
-using SqlCommandHandler = DorriVia.SqlClient.SqlCommandHandler;
+using SqlDataTypeHelper = Sage.Database.SqlClient.SqlDataTypeHelper;
+using SqlCommandHandler = Sage.Database.SqlClient.SqlCommandHandler;
 
 namespace DorriVia.ImportExport
 {

@@ -319,25 +319,23 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to {0}; {1}; {2}; {3}.
+        ///   Looks up a localized string similar to {0}; {1}.
         /// </summary>
         internal static string ConnectionDisplayFull {
             get {
-                // Exactly four arguments are needed, and the output places them in the order
-                // given, separated by "; ". For example, A, B, C and D give "A; B; C; D". Passing
-                // fewer than four throws FormatException, and any extra arguments are ignored.
+                // Two arguments, database then server, as ConnectionInfoRenderer passes them,
+                // separated by "; ".
                 return ResourceManager.GetString("ConnectionDisplayFull", resourceCulture);
             }
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to {0}; {1}; {2}; {3}; Estimate Name={4}.
+        ///   Looks up a localized string similar to {1}; {2}; Estimate Name={0}.
         /// </summary>
         internal static string ConnectionDisplayFullAndEstimateName {
             get {
-                // This text has five placeholders. The first four are laid out the same way as in
-                // ConnectionDisplayFull, and {4} is the estimate name. For example, A, B, C, D and
-                // E give "A; B; C; D; Estimate Name=E".
+                // Three arguments as ConnectionInfoRenderer passes them: the estimate name, then
+                // database and server laid out as in ConnectionDisplayFull.
                 return ResourceManager.GetString("ConnectionDisplayFullAndEstimateName", resourceCulture);
             }
         }

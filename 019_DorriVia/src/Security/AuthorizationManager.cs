@@ -17,7 +17,7 @@ namespace DorriVia.Security
 
   using Data;
   using Database;
-  using Estimating.Data.SqlClient;
+  using DorriVia.Data.SqlClient;
 
   #endregion
 

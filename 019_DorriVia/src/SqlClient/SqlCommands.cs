@@ -2,7 +2,6 @@ using Sage.Database.SqlClient;
 using DorriVia.Data.EntityValues;
 using DorriVia.Database;
 using DorriVia.Resources;
-using DorriVia.Services;
 using Sage.Security.ACL;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using Sage.Data.Core;
 
 namespace DorriVia.SqlClient
 {

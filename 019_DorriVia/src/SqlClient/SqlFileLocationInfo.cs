@@ -1,4 +1,3 @@
-using Sage.Data.Core;
 using DorriVia.SqlClient;
 using System;
 using System.Data.SqlClient;

@@ -293,7 +293,7 @@ namespace DorriVia.Takeoff
 
             // An assembly with no connection, a non-positive id or a New state has not been saved
             // to a StandardDB, so it has no database to open.
-            if (assembly.ConnectionInfo == null || assembly.Id <= 0 || assembly.EntityStateNoUpdate == EntityState.New)
+            if (assembly.ConnectionInfo == null || assembly.Id <= 0 || assembly.EntityStateNoUpdate == EntityState.AddPending)
             {
                 throw new ArgumentException(Strings.AssemblyNotAssociatedWithStandardDBMsg, nameof(assembly));
             }

@@ -4,7 +4,6 @@ namespace DorriVia.Takeoff
     using System.Collections.Generic;
     using DorriVia.Algorithms;
     using DorriVia.Data;
-    using DorriVia.Takeoff.Data;
 
     /// <summary>
     /// Represents a take off session used for performing an item take off.

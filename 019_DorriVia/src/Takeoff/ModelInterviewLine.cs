@@ -1,6 +1,5 @@
 using System;
 using DorriVia.Data;
-using DorriVia.Formulas;
 
 namespace DorriVia.Takeoff
 {

@@ -1,5 +1,6 @@
 namespace DorriVia.Windows
 {
+    using Sage;
     using System;
     using System.Windows.Forms;
 

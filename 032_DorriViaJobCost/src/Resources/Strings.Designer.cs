@@ -473,5 +473,41 @@ namespace DorriVia.JobCost.Resources {
                 return ResourceManager.GetString("VendorColumnName", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Some higher level sort levels after the selected Bid Item or Phase Sort levels may not be included according to the Job Cost extension&apos;s capabilities..
+        /// </summary>
+        internal static string ExportInvalidWbsIndexMsg {
+            get {
+                return ResourceManager.GetString("ExportInvalidWbsIndexMsg", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to None.
+        /// </summary>
+        internal static string JobCostIntegrationNoneName {
+            get {
+                return ResourceManager.GetString("JobCostIntegrationNoneName", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The chosen Bid Item or Phase sort levels may have all or part of their text overwritten if the sort levels below it contain text values longer than the job cost system allows..
+        /// </summary>
+        internal static string SortItemsNotCompatibleMsg {
+            get {
+                return ResourceManager.GetString("SortItemsNotCompatibleMsg", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The name of the file to produce cannot be empty..
+        /// </summary>
+        internal static string TextExport_CreateExportFile_TextFileEmptyError {
+            get {
+                return ResourceManager.GetString("TextExport_CreateExportFile_TextFileEmptyError", resourceCulture);
+            }
+        }
     }
 }

@@ -9,7 +9,7 @@ namespace DorriVia.Catalog.EntityValues
   using System.Linq;
   using DorriVia.Data;
   using DorriVia.Data.EntityValues;
-  using DorriVia.SqlClient;
+  using Sage.Database.SqlClient;
 
   /// <summary>
   ///   Reads and writes a <see cref="CatalogBranchEntity" />.

@@ -5,7 +5,7 @@ using System.Data.Common;
 using System.Data.SqlClient;
 using System.Data.SqlTypes;
 using DorriVia.Data.EntityValues;
-using DorriVia.SqlClient;
+using Sage.Database.SqlClient;
 using DBConnectionInfo = DorriVia.DBConnectionInfo;
 using EstimateDBConnectionInfo = DorriVia.EstimateDBConnectionInfo;
 using InstanceConnectionInfo = DorriVia.InstanceConnectionInfo;

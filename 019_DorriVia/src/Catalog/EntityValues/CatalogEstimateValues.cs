@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlTypes;
 using DorriVia.Data.EntityValues;
-using DorriVia.SqlClient;
+using Sage.Database.SqlClient;
 using Dbc = System.Data.Common;
 
 namespace DorriVia.Catalog.EntityValues

@@ -5,7 +5,7 @@ namespace DorriVia.Catalog.EntityValues
   using System.Data.Common;
   using System.Data.SqlTypes;
   using DorriVia.Data.EntityValues;
-  using DorriVia.SqlClient;
+  using Sage.Database.SqlClient;
 
   /// <summary>
   ///   Reads and writes a <see cref="CatalogExternalReportDBEntity" />.

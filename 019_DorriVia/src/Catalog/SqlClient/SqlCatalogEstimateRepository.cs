@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using DorriVia.Catalog.EntityValues;
 using DorriVia.Data;
-using DorriVia.Data.Entity;
 using DorriVia.Data.SqlClient;
 
 namespace DorriVia.Catalog.SqlClient

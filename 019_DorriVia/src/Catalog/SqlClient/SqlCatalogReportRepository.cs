@@ -9,7 +9,7 @@ namespace DorriVia.Catalog.SqlClient
   using DorriVia.Data;
   using DorriVia.Data.SqlClient;
   using DorriVia.Resources;
-  using DorriVia.SqlClient;
+  using Sage.Database.SqlClient;
 
   /// <summary>
   /// Implements the SQL Server methods of <see cref="CatalogReportRepository"/>.

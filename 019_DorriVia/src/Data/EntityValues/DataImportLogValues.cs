@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Data.Common;
 
-using EstSql = Interop.DorriVia.Sql;
 #endregion
 
 namespace DorriVia.Data.EntityValues

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
-using DorriVia.Data.StandardDB.EntityValues;
 
 namespace DorriVia.Data.EntityValues
 {

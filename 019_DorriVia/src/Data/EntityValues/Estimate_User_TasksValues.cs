@@ -6,7 +6,6 @@ using System.Data;
 
 using BitFieldType = System.Int64;
 
-using EstSql = Interop.DorriVia.Sql;
 #endregion
 
 namespace DorriVia.Data.EntityValues

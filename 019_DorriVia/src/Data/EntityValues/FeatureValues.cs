@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Data.Common;
 
-using StrU = Sage.Platform.Data.MetaData.StringUtilities;
-using EstSql = Interop.DorriVia.Sql;
 #endregion
 
 namespace DorriVia.Data.EntityValues

@@ -13,7 +13,6 @@ using System.CodeDom.Compiler;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
-using DorriVia.Communication;
 
 namespace DorriVia.Data.EntityValues
 {

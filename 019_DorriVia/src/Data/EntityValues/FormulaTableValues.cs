@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.Diagnostics.CodeAnalysis;
 using System.Text;
-using Sage.Platform.Data;
 using System.Data.Common;
 using System.Data;
 using System.CodeDom.Compiler;

@@ -5,7 +5,6 @@ using System.Data.Common;
 using System.Data;
 
 using EntityType = System.Int64;
-using EstSql = Interop.DorriVia.Sql;
 #endregion
 
 namespace DorriVia.Data.EntityValues

@@ -1,4 +1,3 @@
-using DorriVia.Data.EntityLinks;
 using System;
 using System.CodeDom.Compiler;
 using System.Data;

@@ -3,7 +3,7 @@ using System.CodeDom.Compiler;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
-using DorriVia.SqlClient;
+using Sage.Database.SqlClient;
 
 namespace DorriVia.Data.EntityValues
 {

@@ -100,6 +100,15 @@ namespace DorriVia.Data.EntityValues
     /// this solution currently makes no provisions for adding custom columns to rows of data.
     /// </para>
     /// </remarks>
+    /// <summary>The ordinals of the columns the layout reads select.</summary>
+    private enum Fields
+    {
+      Id,
+      Name,
+      Comment,
+      UserName
+    }
+
 #pragma warning disable CA1502 // May be too complex for generated code (but it's okay)
     internal static SpreadsheetLayoutValues EstimateDBRead(IDataRecord reader)
     {

@@ -16,7 +16,6 @@ namespace DorriVia.Data.EntityValues
 {
     #region Namespace Imports
     
-    using DorriVia.Data.DataHelpers;
     using System.Data;
     using System.Data.Common;
     using System.Collections.Generic;

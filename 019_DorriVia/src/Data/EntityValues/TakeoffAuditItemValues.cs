@@ -3,7 +3,6 @@ using System;
 using System.Data;
 using System.Data.Common;
 using System.Collections.Generic;
-using DorriVia.Data.Contracts.Settings;
 
 namespace DorriVia.Data.EntityValues
 {

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
 using System.Diagnostics.CodeAnalysis;
-using DorriVia.Data.TableValuedParameters;
-using DorriVia.Data.DaoSupport;
 
 namespace DorriVia.Data.EntityValues
 {

@@ -4,7 +4,6 @@ using System.Data;
 using System.Data.Common;
 using System.Data.SqlClient;
 using DorriVia.Data.EntityValues;
-using DorriVia.ServiceContract;
 
 namespace DorriVia.Data.SqlClient
 {

@@ -1,7 +1,7 @@
 using Sage.Diagnostics;
 using DorriVia.Database;
 using DorriVia.Resources;
-using DorriVia.SqlClient;
+using Sage.Database.SqlClient;
 using System;
 using System.ComponentModel;
 using System.Data;

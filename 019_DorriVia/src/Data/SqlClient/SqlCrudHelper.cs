@@ -4,7 +4,7 @@ using System.Data;
 using System.Data.Common;
 using System.Data.SqlClient;
 using System.Linq;
-using DorriVia.SqlClient;
+using Sage.Database.SqlClient;
 
 namespace DorriVia.Data.SqlClient;
 
@@ -470,6 +470,11 @@ internal sealed class SqlCrudHelper
 	internal object ReadScalarFromStoredProcedure(string storedProcedureName, IEnumerable<DbParameter> parameters)
 	{
 		return ExecuteStoredProcedureCommand(storedProcedureName, parameters, (DbCommand command) => command.ExecuteScalar());
+	}
+
+	internal object ReadScalarFromCommandText(string commandText)
+	{
+		return ReadScalarFromCommandText(commandText, null);
 	}
 
 	internal object ReadScalarFromCommandText(string commandText, IEnumerable<DbParameter> parameters)

@@ -12,7 +12,7 @@ using System.Threading;
 using DorriVia.Database;
 using DorriVia.DataAccess;
 using DorriVia.Resources;
-using DorriVia.SqlClient;
+using Sage.Database.SqlClient;
 
 namespace DorriVia.Data.SqlClient
 {
@@ -447,7 +447,7 @@ SELECT 0";
             connection.ChangeDatabase(restoreDBName);
             // Changing the owner and setting TRUSTWORTHY need sysadmin rights, so non-admins skip
             // both.
-            if (SqlUtilities.IsUserSqlAdmin(connection))
+            if (SqlUtilities.IsUserSqlAdmin(connection, null))
             {
                 SetOwnerSa(connection, commandTimeout);
                 SqlUtilities.SetCurrentDBTrustworthy(connection);

@@ -1,14 +1,12 @@
 namespace DorriVia.Data.SqlClient
 {
+  using Sage;
   using System;
   using System.Collections.Generic;
   using System.Collections.ObjectModel;
   using System.Globalization;
   using System.Linq;
   using System.Reflection;
-  using Entities;
-  using Sage.Data.Entities;
-  using Sage.Data.SqlClient;
 
   /// <summary>
   /// SQL entity writer class.
@@ -603,7 +601,7 @@ namespace DorriVia.Data.SqlClient
 
           // Only these three states change; ignored entities and any other state are left as they
           // are.
-          if (entity.EntityStateNoUpdate == EntityState.Added ||
+          if (entity.EntityStateNoUpdate == EntityState.AddPending ||
             entity.EntityStateNoUpdate == EntityState.Modified)
           {
             SetConnectionInfoAfterWrite(entity, connectionInfo);
@@ -719,7 +717,7 @@ namespace DorriVia.Data.SqlClient
       };
       if (entities.Add(entityWriteInfo))
       {
-        if (entity.EntityStateNoUpdate == EntityState.Added ||
+        if (entity.EntityStateNoUpdate == EntityState.AddPending ||
           entity.EntityStateNoUpdate == EntityState.Modified)
         {
           entity.Validate();

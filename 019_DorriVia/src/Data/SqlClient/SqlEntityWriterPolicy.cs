@@ -199,7 +199,7 @@ namespace DorriVia.Data.SqlClient
             TEntity entity,
             string tableName,
             Func<bool, List<DbParameter>> getEstimateParametersFunc,
-            Func<bool, List<DbParameter>> getNonEstimateParametersFunc)
+            Func<bool, List<DbParameter>> getNonEstimateParametersFunc = null)
         {
             // Adapts an int id setter to the long-based core overload.
             this.InsertOrUpdate(
@@ -235,7 +235,7 @@ namespace DorriVia.Data.SqlClient
             TEntity entity,
             string tableName,
             Func<bool, List<DbParameter>> getEstimateParametersFunc,
-            Func<bool, List<DbParameter>> getNonEstimateParametersFunc)
+            Func<bool, List<DbParameter>> getNonEstimateParametersFunc = null)
         {
             if (context == null)
             {

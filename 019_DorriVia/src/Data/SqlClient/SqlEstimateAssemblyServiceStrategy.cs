@@ -506,11 +506,11 @@ WHERE
             // Detail types other than the three known ones produce null.
             switch (entityValues.DetailType)
             {
-                case AssemblyDetailEntity.ItemDetailType:
+                case AssemblyItemDetailEntity.DetailKind:
                     return new EstimateAssemblyItemDetailEntity(entityValues, EntityState.Unchanged) { ConnectionInfo = ConnectionInfo, ReadOptions = ReadOptions };
-                case AssemblyDetailEntity.ItemTableDetailType:
+                case AssemblyItemTableDetailEntity.DetailKind:
                     return new EstimateAssemblyItemTableDetailEntity(entityValues, EntityState.Unchanged) { ConnectionInfo = ConnectionInfo, ReadOptions = ReadOptions };
-                case AssemblyDetailEntity.SelectAtTakeoffDetailType:
+                case AssemblySelectAtTakeoffDetailEntity.DetailKind:
                     return new EstimateAssemblySelectAtTakeoffDetailEntity(entityValues, EntityState.Unchanged) { ConnectionInfo = ConnectionInfo, ReadOptions = ReadOptions };
                 default:
                     return null;

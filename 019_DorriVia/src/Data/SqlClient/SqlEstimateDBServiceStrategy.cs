@@ -1,3 +1,4 @@
+using Sage;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -1700,14 +1701,14 @@ namespace DorriVia.Data.SqlClient
                 DBConnectionInfo dbConnectionInfo =
                     ConnectionInfoNavigator.GetDBConnectionInfo(Helper.ConnectionInfo);
 
-                DorriVia.SqlClient.SqlDBRecoveryModel dbRecoveryModel =
-                    DorriVia.SqlClient.SqlCommands.ReadRecoveryModel(connection, dbConnectionInfo.Name);
+                Sage.Database.SqlClient.SqlDBRecoveryModel dbRecoveryModel =
+                    Sage.Database.SqlClient.SqlCommands.ReadRecoveryModel(connection, dbConnectionInfo.Name);
 
                 // Log files are truncated only under the simple recovery model. Databases in other
                 // models are left alone.
-                if (dbRecoveryModel == DorriVia.SqlClient.SqlDBRecoveryModel.Simple)
+                if (dbRecoveryModel == Sage.Database.SqlClient.SqlDBRecoveryModel.Simple)
                 {
-                    DorriVia.SqlClient.SqlCommands.TruncateLogFiles(connection, dbConnectionInfo.Name);
+                    Sage.Database.SqlClient.SqlCommands.TruncateLogFiles(connection, dbConnectionInfo.Name);
                 }
             }
         }
@@ -2145,7 +2146,7 @@ SELECT
 
                     // Only the first row that is an address book, has a non-null owner and is
                     // marked default is used. Any later default rows are ignored.
-                    if (reader.GetInt32(ordinalMap["Type"]) != (int) DBType.AddressBook)
+                    if (reader.GetInt32(ordinalMap["Type"]) != (int) EstimatingDBKind.AddressBook)
                     {
                         continue;
                     }
@@ -3096,7 +3097,7 @@ SELECT
                     EstimateSettingsGroupOrderValues.EstimateDBCreateTableValuedParameterColumns,
                     null,
                     (entity, rowId, rows) => entity.CurrentValues.EstimateDBAddTableValuedParameterRow(rowId, rows),
-                    (entity, id) => entity.Id = (EstimateSettingsGroupId) id, 0, int.MaxValue);
+                    (EstimateSettingsGroupOrderEntity entity, int id) => entity.Id = (EstimateSettingsGroupId) id, 0, int.MaxValue);
             }
 
             /// <summary>
@@ -3109,7 +3110,7 @@ SELECT
                    SqlTransaction transaction,
                    EstimateSettingsGroupOrderEntity entity)
             {
-                InsertOrUpdate(context, helper, transaction, id => entity.Id = (EstimateSettingsGroupId) id, entity,
+                InsertOrUpdate(context, helper, transaction, (int id) => entity.Id = (EstimateSettingsGroupId) id, entity,
                                "EstimateSettingsGroupOrder",
                                null, entity.CurrentValues.EstimateDBCreateInsertUpdateParameters);
             }
@@ -3145,7 +3146,7 @@ SELECT
                     null,
                     (entity, rowId, rows)
                         => entity.CurrentValues.EstimateDBAddTableValuedParameterRow(rowId, rows),
-                    (entity, id) =>
+                    (StandardDBSettingsGroupOrderEntity entity, int id) =>
                     entity.Id = (StandardDBSettingsGroupId) id, 0, int.MaxValue);
             }
 
@@ -3155,7 +3156,7 @@ SELECT
                    SqlTransaction transaction,
                    StandardDBSettingsGroupOrderEntity entity)
             {
-                InsertOrUpdate(context, helper, transaction, id => entity.Id = (StandardDBSettingsGroupId) id, entity,
+                InsertOrUpdate(context, helper, transaction, (int id) => entity.Id = (StandardDBSettingsGroupId) id, entity,
                                "StandardDBSettingsGroupOrder",
                                null, entity.CurrentValues.EstimateDBCreateInsertUpdateParameters);
             }
@@ -3191,7 +3192,7 @@ SELECT
                     EstimateRecommendedFieldValues.EstimateDBCreateTableValuedParameterColumns,
                     null,
                     (entity, rowId, rows) => entity.CurrentValues.EstimateDBAddTableValuedParameterRow(rowId, rows),
-                    (entity, id) => entity.Id = (EstimateRecommendedFieldId)id,
+                    (EstimateRecommendedFieldEntity entity, int id) => entity.Id = (EstimateRecommendedFieldId)id,
                     20, DefaultMaximumInsertOrUpdateBatchSize);
             }
 
@@ -3201,7 +3202,7 @@ SELECT
                    SqlTransaction transaction,
                    EstimateRecommendedFieldEntity entity)
             {
-                InsertOrUpdate(context, helper, transaction, id => entity.Id = (EstimateRecommendedFieldId)id, entity,
+                InsertOrUpdate(context, helper, transaction, (int id) => entity.Id = (EstimateRecommendedFieldId)id, entity,
                                "EstimateRecommendedField",
                                null, entity.CurrentValues.EstimateDBCreateInsertUpdateParameters);
             }

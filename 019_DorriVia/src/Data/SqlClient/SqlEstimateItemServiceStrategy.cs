@@ -5,7 +5,6 @@ using System.Data.Common;
 using System.Data.SqlClient;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
-using DorriVia.Data.BusinessRules;
 using DorriVia.Data.EntityValues;
 using Sage.Linq;
 
@@ -2065,7 +2064,7 @@ WHERE
 			if (rateTableIds.Count == 0)
 				return;
 
-			IEstimateCrewServiceStrategy estimateCrewService = ServiceStrategyFactory.CreateCrewServiceStrategy(ConnectionInfo, ReadOptions, ReadCache);
+			ICrewServiceStrategy estimateCrewService = ServiceStrategyFactory.CreateCrewServiceStrategy(ConnectionInfo, ReadOptions, ReadCache);
 			IDictionary<Int32, RateTableEntity> rateTables = estimateCrewService.ReadRateTables(rateTableIds);
 			if ((readEquipmentRateTables) && (equipmentRateTableId > 0))
 			{
@@ -2684,12 +2683,12 @@ WHERE
 					"[dbo].[est_TakeoffAuditDimension_BulkInsert]",
 					TakeoffAuditDimensionValues.EstimateDBCreateTableValuedParameterColumns, null,
 					(entity, rowId, rows) => entity.CurrentValues.EstimateDBAddTableValuedParameterRow(rowId, rows), null,
-					(entity, id) => entity.Id = id, 20, DefaultMaximumInsertOrUpdateBatchSize);
+					(TakeoffAuditDimensionEntity entity, long id) => entity.Id = id, 20, DefaultMaximumInsertOrUpdateBatchSize);
 			}
 
 			internal override void InsertOrUpdate(EntityWriteContext context, SqlCrudHelper helper, SqlTransaction transaction, TakeoffAuditDimensionEntity entity)
 			{
-				InsertOrUpdate(context, helper, transaction, id => entity.Id = id, entity, "TakeoffAuditDimension", entity.CurrentValues.EstimateDBCreateInsertUpdateParameters);
+				InsertOrUpdate(context, helper, transaction, (long id) => entity.Id = id, entity, "TakeoffAuditDimension", entity.CurrentValues.EstimateDBCreateInsertUpdateParameters);
 			}
 
 			/// <summary>
@@ -2719,12 +2718,12 @@ WHERE
 					"[dbo].[est_TakeoffAuditItem_BulkInsert]",
 					TakeoffAuditItemValues.EstimateDBCreateTableValuedParameterColumns, null,
 					(entity, rowId, rows) => entity.CurrentValues.EstimateDBAddTableValuedParameterRow(rowId, rows), null,
-					(entity, id) => entity.Id = id, 20, DefaultMaximumInsertOrUpdateBatchSize);
+					(TakeoffAuditItemEntity entity, long id) => entity.Id = id, 20, DefaultMaximumInsertOrUpdateBatchSize);
 			}
 
 			internal override void InsertOrUpdate(EntityWriteContext context, SqlCrudHelper helper, SqlTransaction transaction, TakeoffAuditItemEntity entity)
 			{
-				InsertOrUpdate(context, helper, transaction, id => entity.Id = id, entity, "TakeoffAuditItem", entity.CurrentValues.EstimateDBCreateInsertUpdateParameters);
+				InsertOrUpdate(context, helper, transaction, (long id) => entity.Id = id, entity, "TakeoffAuditItem", entity.CurrentValues.EstimateDBCreateInsertUpdateParameters);
 			}
 
 			/// <summary>

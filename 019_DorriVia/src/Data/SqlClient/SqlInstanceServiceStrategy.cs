@@ -242,7 +242,7 @@ EXECUTE sp_executesql
 
         private ServiceController CreateLocalServiceController()
         {
-            var connectionStringBuilder = new DorriVia.SqlClient.SqlServerInstanceInfo(this.ConnectionInfo.Name);
+            var connectionStringBuilder = new Sage.Database.SqlClient.SqlServerInstanceInfo(this.ConnectionInfo.Name);
             // An empty instance name means the default instance, MSSQLSERVER, which gives the
             // display name "SQL Server (MSSQLSERVER)". ServiceController accepts a display name as
             // well as a service name.

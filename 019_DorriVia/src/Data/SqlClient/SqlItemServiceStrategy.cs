@@ -1,5 +1,6 @@
 namespace DorriVia.Data.SqlClient
 {
+   using Sage;
    using System;
    using System.Collections.Generic;
    using System.Data;

@@ -4,7 +4,6 @@ using System.Data;
 using System.Linq;
 using System.Data.SqlClient;
 using System.Data.Common;
-using DorriVia.Core;
 using DorriVia.Data.EntityValues;
 using Sage.Linq;
 

@@ -18,6 +18,8 @@ namespace DorriVia.Data.SqlClient {
 		internal SqlLocationServiceStrategy(SqlServiceStrategyFactory serviceStrategyFactory, EstimateConnectionInfo connectionInfo, EntityReadOptions readOptions, EntityReadCacheSet readCache) :
 			base(serviceStrategyFactory, connectionInfo, readOptions, readCache) {
 		}
+
+		internal new EstimateConnectionInfo ConnectionInfo => (EstimateConnectionInfo)base.ConnectionInfo;
 		#endregion Constructor
 
 		#region Public Methods

@@ -573,19 +573,19 @@ FROM
             AssemblyDetailValues values = EntityValues.AssemblyDetailValues.StandardDBRead(reader);
             switch (values.DetailType)
             {
-                case (short)AssemblyDetailType.Item:
+                case AssemblyItemDetailEntity.DetailKind:
                     return new StandardDBAssemblyItemDetailEntity(values, EntityState.Unchanged)
                     {
                         ConnectionInfo = ConnectionInfo,
                         ReadOptions = ReadOptions
                     };
-                case (short)AssemblyDetailType.ItemTable:
+                case AssemblyItemTableDetailEntity.DetailKind:
                     return new StandardDBAssemblyItemTableDetailEntity(values, EntityState.Unchanged)
                     {
                         ConnectionInfo = ConnectionInfo,
                         ReadOptions = ReadOptions
                     };
-                case (short)AssemblyDetailType.SelectAtTakeoff:
+                case AssemblySelectAtTakeoffDetailEntity.DetailKind:
                     return new StandardDBAssemblySelectAtTakeoffDetailEntity(values, EntityState.Unchanged)
                     {
                         ConnectionInfo = ConnectionInfo,

@@ -8,7 +8,6 @@ using System.Data.SqlClient;
 using System.Globalization;
 using System.Linq;
 using DorriVia.Data.EntityValues;
-using static DorriVia.Data.SqlClient.Helper;
 
 namespace DorriVia.Data.SqlClient
 {
@@ -34,7 +33,7 @@ namespace DorriVia.Data.SqlClient
         public override IList<ItemEntity> ReadItems(string storedProcedureName, IEnumerable<DbParameter> parameters)
         {
             var entities = new List<StandardDBItemEntity>();
-            ReadMultipleFromStoredProcedure(storedProcedureName, parameters, entities, ReadItemEntity);
+            Helper.ReadMultipleFromStoredProcedure(storedProcedureName, parameters, entities, ReadItemEntity);
             ReadRelatedEntities(entities);
 
             return entities.Cast<ItemEntity>().ToList();
@@ -216,10 +215,10 @@ FROM
                     rows.Add(rowValues);
                 }
 
-                var result = ExecuteCommand(
+                var result = Helper.ExecuteCommand(
                     "[dbo].[est_Item_SelectByPhaseCodeItemCodeTable]",
                     CommandType.StoredProcedure,
-                    new[] { CreateStructuredParameter("InputTable", table) },
+                    new[] { Helper.CreateStructuredParameter("InputTable", table) },
                     (command) =>
                     {
                         var list = new StandardDBItemEntityCollection();
@@ -251,11 +250,11 @@ FROM
 
             var parameters = new[]
             {
-                CreateParameter("PhaseCode", phaseCode, 20),
-                CreateParameter("ItemCode", itemCode, 15)
+                Helper.CreateParameter("PhaseCode", phaseCode, 20),
+                Helper.CreateParameter("ItemCode", itemCode, 15)
             };
 
-            var entity = ReadSingleFromCommandText(
+            var entity = Helper.ReadSingleFromCommandText(
                 @"
 SELECT
     [ItemId],
@@ -400,11 +399,11 @@ WHERE
         {
             var parameters = new[]
             {
-                    CreateParameter("PhaseCode", phaseCode, 20)
+                    Helper.CreateParameter("PhaseCode", phaseCode, 20)
                 };
 
             var entities = new StandardDBItemEntityCollection();
-            ReadMultipleFromStoredProcedure(
+            Helper.ReadMultipleFromStoredProcedure(
                 "[dbo].[est_Item_SelectByPhaseCode]",
                 parameters,
                 entities,
@@ -420,11 +419,11 @@ WHERE
         {
             var parameters = new[]
             {
-                    CreateParameter("GroupPhaseCode", groupPhaseCode, 20)
+                    Helper.CreateParameter("GroupPhaseCode", groupPhaseCode, 20)
                 };
 
             var entities = new StandardDBItemEntityCollection();
-            ReadMultipleFromStoredProcedure(
+            Helper.ReadMultipleFromStoredProcedure(
                 "[dbo].[est_Item_SelectByGroupPhaseCode]",
                 parameters,
                 entities,
@@ -443,8 +442,8 @@ WHERE
                 return null;
             }
 
-            var parameters = new[] { CreateParameter("ItemId", itemId) };
-            var entity = ReadSingleFromCommandText(
+            var parameters = new[] { Helper.CreateParameter("ItemId", itemId) };
+            var entity = Helper.ReadSingleFromCommandText(
                             @"
 SELECT
     [ItemId],
@@ -587,7 +586,7 @@ FROM
         public StandardDBItemEntityCollection ReadNonAssemblyItems()
         {
             var entities = new StandardDBItemEntityCollection();
-            ReadMultipleFromStoredProcedure(
+            Helper.ReadMultipleFromStoredProcedure(
                 "[dbo].[est_Item_SelectNonAssemblyItems]",
                 null,
                 entities,
@@ -599,7 +598,7 @@ FROM
         public StandardDBItemEntityCollection ReadItemsForAssemblies()
         {
             var entities = new StandardDBItemEntityCollection();
-            ReadMultipleFromStoredProcedure(
+            Helper.ReadMultipleFromStoredProcedure(
                 "[dbo].[est_Item_SelectAssemblyItems]",
                 null,
                 entities,
@@ -618,8 +617,8 @@ FROM
                 return entities;
             }
 
-            var parameters = new[] { CreateParameter("AssemblyId", assemblyId) };
-            ReadMultipleFromStoredProcedure(
+            var parameters = new[] { Helper.CreateParameter("AssemblyId", assemblyId) };
+            Helper.ReadMultipleFromStoredProcedure(
                 "[dbo].[est_Item_SelectByAssemblyId]",
                 parameters,
                 entities,
@@ -630,10 +629,10 @@ FROM
 
         public StandardDBItemEntityCollection ReadItemsByPriceLink(CostCategory costCategory, int priceLink)
         {
-            var parameters = new[] { CreateParameter("Category", costCategory), CreateParameter("PriceLink", priceLink) };
+            var parameters = new[] { Helper.CreateParameter("Category", costCategory), Helper.CreateParameter("PriceLink", priceLink) };
 
             var entities = new StandardDBItemEntityCollection();
-            ReadMultipleFromStoredProcedure(
+            Helper.ReadMultipleFromStoredProcedure(
                 "[dbo].[est_Item_SelectByPriceLink]",
                 parameters,
                 entities,
@@ -647,7 +646,7 @@ FROM
         {
             // When the procedure returns no row, a default MaximumPriceLinks is returned instead
             // of null.
-            return ReadSingleFromStoredProcedure("[dbo].[est_Item_SelectMaximumPriceLinks]", null, ReadMaximumPriceLinksValues) ?? new MaximumPriceLinks();
+            return Helper.ReadSingleFromStoredProcedure("[dbo].[est_Item_SelectMaximumPriceLinks]", null, ReadMaximumPriceLinksValues) ?? new MaximumPriceLinks();
         }
 
         /// <summary>
@@ -657,7 +656,7 @@ FROM
         public ISet<int> ReadReferencedItems()
         {
             var itemIds = new List<int>();
-            ReadMultipleFromStoredProcedure(
+            Helper.ReadMultipleFromStoredProcedure(
                 "[dbo].[est_Item_SelectReferencedBy]",
                 null,
                 itemIds,
@@ -669,7 +668,7 @@ FROM
         protected override IDictionary<int, ItemEntity> ReadItems(ICollection<int> identities)
         {
             var entities = new StandardDBItemEntityCollection();
-            ReadMultipleFromStoredProcedureByIdentities(
+            Helper.ReadMultipleFromStoredProcedureByIdentities(
                 "[dbo].[est_Item_SelectByIdentitiesTable]",
                 identities,
                 entities,
@@ -745,7 +744,7 @@ FROM
         /// </summary>
         private void ReadItems(ICollection<StandardDBItemEntity> entities, Action<int> setCapacityAction, string commandText)
         {
-            ReadMultipleFromCommandTextWithCount(
+            Helper.ReadMultipleFromCommandTextWithCount(
                 commandText,
                 null,
                 entities,

@@ -123,7 +123,7 @@ WHERE
         {
             // A null entity is sent as an empty GUID and an empty name instead of failing, so the
             // stored procedure still runs for the estimate.
-            var standardDbId = GetDatabaseId(entity?.StandardDBId ?? Guid.Empty);
+            var standardDbId = entity?.StandardDBId ?? Guid.Empty;
             var dbName = entity?.DBName ?? string.Empty;
             var dataSourceIdParameter = Helper.CreateIntOutParameter("DataSourceId");
             DbParameter[] parameters =

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
 using System.Data.SqlClient;
-using DorriVia.EntityKeys;
 using Sage.Platform;
 
 

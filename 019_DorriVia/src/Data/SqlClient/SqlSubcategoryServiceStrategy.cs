@@ -5,8 +5,6 @@ using System.Data.Common;
 using System.Data.SqlClient;
 using System.Linq;
 using DorriVia.Data.EntityValues;
-using DorriVia.JobCost.Model;
-using DorriVia.JobCost.Service;
 using Sage.Linq;
 
 
@@ -273,7 +271,7 @@ WHERE
 
     private IEnumerable<Entity> ReadAddonEntitiesReferencingSubcategorySimple(ISet<int> identities, EntityReadOptions readOptions)
     {
-      return UseIdentityTableParameter(identities, idsParameter =>
+      return UseIdentityTableParameter<IEnumerable<Entity>>(identities, idsParameter =>
       {
         DbParameter[] parameters =
         {
@@ -283,7 +281,7 @@ WHERE
         var estimateConnectionInfo = ConnectionInfo as EstimateConnectionInfo;
         return estimateConnectionInfo != null
           ? ((SqlEstimateServiceStrategy)ServiceStrategyFactory.CreateEstimateServiceStrategy(estimateConnectionInfo, readOptions, ReadCache))
-            .ReadAddonEntities("[dbo].[est_Subcategory_SelectAddonsReferencedByIdentitiesTable]", parameters)
+            .ReadAddonEntities("[dbo].[est_Subcategory_SelectAddonsReferencedByIdentitiesTable]", parameters) as IEnumerable<Entity>
           : ((SqlStandardDBServiceStrategy)ServiceStrategyFactory.CreateStandardDBServiceStrategy((StandardDBConnectionInfo)ConnectionInfo, readOptions, ReadCache))
             .ReadAddonEntities("[dbo].[est_Subcategory_SelectAddonsReferencedByIdentitiesTable]", parameters);
       });

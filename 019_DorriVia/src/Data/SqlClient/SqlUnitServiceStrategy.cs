@@ -4,7 +4,6 @@ using System.Data;
 using System.Data.Common;
 using System.Data.SqlClient;
 using System.Linq;
-using DorriVia.Data.Common;
 using DorriVia.Data.EntityValues;
 
 namespace DorriVia.Data.SqlClient

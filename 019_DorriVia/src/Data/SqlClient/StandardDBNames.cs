@@ -1,6 +1,4 @@
 using DorriVia.Data;
-using DorriVia.Data.Domain;
-using DorriVia.Data.StorageModel;
 using DorriVia.Data.SqlClient;
 namespace DorriVia.Data.SqlClient;
 

@@ -3,7 +3,7 @@ namespace DorriVia.Data.Validation
   using System.Collections.Generic;
   using System.ComponentModel;
   using System.ComponentModel.DataAnnotations;
-  using DorriVia.SqlClient;
+  using Sage.Database.SqlClient;
 
   /// <summary>Provides methods for validating values that represent a database name on SQL server.</summary>
   /// <remarks>Validates naming rules derived from numerous documents on the Microsoft SQL Server site.</remarks>

@@ -48,6 +48,18 @@ namespace DorriVia.Data.Validation
         PropertyValidator.AddError(GetExceededMaximumLegnthErrorMessage(maximumLength), candidatePropertyName, results);
     }
 
+    /// <summary>
+    /// The value must have exactly the given length; null is reported like a wrong length.
+    /// </summary>
+    internal static void TryValidatePropertyFixedLength(string propertyNameToValidate, string candidatePropertyName, int length, string value, ICollection<ValidationResult> results)
+    {
+      if (!PropertyValidator.ShouldValidate(propertyNameToValidate, candidatePropertyName))
+        return;
+      if (value != null && value.Length == length)
+        return;
+      PropertyValidator.AddError(string.Format(CultureInfo.CurrentCulture, ValidationStrings.FixedLengthRequiredMsg, length), candidatePropertyName, results);
+    }
+
     private static string GetExceededMaximumLegnthErrorMessage(int maximumLength)
     {
       return string.Format(CultureInfo.CurrentCulture, ValidationStrings.MaxLengthExceededMsg, maximumLength);

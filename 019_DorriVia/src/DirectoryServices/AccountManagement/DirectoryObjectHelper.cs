@@ -1,3 +1,4 @@
+using Sage;
 using DorriVia.Resources;
 using DorriVia.Windows.Forms.ActiveDirectoryObjectPicker;
 using System;

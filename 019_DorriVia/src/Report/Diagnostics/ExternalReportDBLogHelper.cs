@@ -1,5 +1,4 @@
-using Sage.AE.Formulas;
-
+using Sage.Platform.EventLogging;
 namespace DorriVia.Report.Diagnostics {
     /// <summary>
     /// Provides an abstract class for the Report Manager's log helper for the <see cref="ExternalReportDBObject"/>.

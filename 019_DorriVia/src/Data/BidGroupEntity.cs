@@ -1,0 +1,141 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.ComponentModel.DataAnnotations;
+using DorriVia.Data.EntityValues;
+using DorriVia.Data.Validation;
+
+namespace DorriVia.Data
+{
+    /// <summary>
+    /// A bid group of an estimate.
+    /// </summary>
+    [EntityCollectionType(typeof(BidGroupEntityCollection))]
+    internal sealed class BidGroupEntity : Entity, IEquatable<BidGroupEntity>
+    {
+        private BidGroupValues originalValues;
+
+        public BidGroupEntity() : this(new BidGroupValues(), EntityState.AddPending)
+        {
+            Id = NextPseudoInt32Id;
+        }
+
+        internal BidGroupEntity(BidGroupValues values, EntityState entityState) : base(entityState)
+        {
+            CurrentValues = values;
+        }
+
+        public new EstimateConnectionInfo ConnectionInfo
+        {
+            get { return (EstimateConnectionInfo)base.ConnectionInfo; }
+            internal set { base.ConnectionInfo = value; }
+        }
+
+        [Key]
+        public string Name
+        {
+            get { return CurrentValues.Name; }
+            set { SetPropertyValue(nameof(Name), ref CurrentValues.Name, value, OriginalValues.Name); }
+        }
+
+        internal BidGroupValues CurrentValues { get; private set; }
+
+        internal BidGroupValues OriginalValues
+        {
+            get
+            {
+                if (originalValues == null)
+                    OriginalValues = CurrentValues.ShallowCopy();
+                return originalValues;
+            }
+            private set { originalValues = value; }
+        }
+
+        internal override bool AreCurrentValuesEqualToOriginalValues
+        {
+            get
+            {
+                if (originalValues == null)
+                    return true;
+                SerializeToCurrentValues();
+                return CurrentValues.ValuesEqual(OriginalValues);
+            }
+        }
+
+        internal int Id
+        {
+            get { return CurrentValues.Id; }
+            set { CurrentValues.Id = value; }
+        }
+
+        internal override EntityDBTypes EntityDBTypes
+        {
+            get { return EntityDBTypes.Estimate; }
+        }
+
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        protected override bool HasBeenWritten
+        {
+            get { return Id > 0; }
+        }
+
+        internal static int GetKey(BidGroupEntity entity)
+        {
+            return entity != null && !entity.IsEntityStateDeletedOrDeletePending ? entity.Id : 0;
+        }
+
+        public override void Delete()
+        {
+            SetDeletePending();
+        }
+
+        public bool Equals(BidGroupEntity other)
+        {
+            if (other == null)
+                return false;
+            if (ReferenceEquals(this, other))
+                return true;
+            return IsCompatibleConnectionInfo(other.ConnectionInfo) && Id == other.Id && Id > 0;
+        }
+
+        public override bool Equals(object obj)
+        {
+            return Equals(obj as BidGroupEntity);
+        }
+
+        public override int GetHashCode()
+        {
+            return ComputeHashCode(Id);
+        }
+
+        internal override void VisitRelatedEntities(EntityVisitor visitor) { }
+
+        internal override object GetDataForRollback()
+        {
+            return Id;
+        }
+
+        internal override void Rollback(object rollbackData)
+        {
+            Id = (int)rollbackData;
+        }
+
+        internal override void SetInvalidIdentity()
+        {
+            Id = NextPseudoInt32Id;
+        }
+
+        internal override void SerializeToCurrentValues() { }
+
+        internal override void SetOriginalValuesToNull()
+        {
+            OriginalValues = null;
+        }
+
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        protected override void TryValidateProperty(string propertyName, ICollection<ValidationResult> results)
+        {
+        }
+
+    }
+}

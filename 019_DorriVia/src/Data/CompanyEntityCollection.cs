@@ -1,0 +1,10 @@
+namespace DorriVia.Data
+{
+    /// <summary>
+    /// A collection of <see cref="CompanyEntity"/> objects.
+    /// </summary>
+    [EntityCollectionType(typeof(CompanyEntity))]
+    public sealed class CompanyEntityCollection : EntityCollection<CompanyEntity>
+    {
+    }
+}
