@@ -16,7 +16,8 @@ namespace renlaVio.Bridge.Common
         Assembly = 4,
         RaldaVoAssembly = 8,
         Labor = 16,
-        All = Item | Assembly | RaldaVoAssembly | Labor
+        All = Item | Assembly | RaldaVoAssembly | Labor,
+        EP = 32
     }
 
     /// <summary>
@@ -30,7 +31,13 @@ namespace renlaVio.Bridge.Common
         SemiAutomaticAssignment = 4,
         FullAutomaticAssignment = 8,
         UnModifiedAssignment = 16,
-        ModifiedAssignment = 32
+        ModifiedAssignment = 32,
+        InitializingAutomatic = 64,
+        KeepReviewPanelAfterAssignment = 128,
+        Split = 256,
+        Selection = 512,
+        MaintainAssignments = 1024,
+        ReApplyPlanAssignment = 2048
     }
 
     //NOTE: DONOT CHANGE THE ORDER OF ENUM ITEMS BELOW , AS INDEX IS USED IN DB
@@ -39,7 +46,10 @@ namespace renlaVio.Bridge.Common
         Manual,
         Automatic,
         Review,
-        Custom
+        Custom,
+        None,
+        Audit,
+        DrillDown
     }
 
     /// <summary>
@@ -54,6 +64,11 @@ namespace renlaVio.Bridge.Common
         SemiAutomaticAssignment = 4,
         UnModifiedAssignment = 8,
         ModifiedAssignment = 16,
+        TakeoffItem = 32,
+        ChildOfTakeoffItem = 64,
+        UserId = 128,
+        Concrete = 256,
+        StandaloneVariable = 512
     }
 
     /// <summary>
@@ -158,7 +173,8 @@ namespace renlaVio.Bridge.Common
 
     public enum ResourceVariableKnownFieldType
     {
-       Quantity
+       Quantity,
+       Unknown
     }
 
     public enum ResourcrenlaVioDisplayHierarchy : int
@@ -256,6 +272,7 @@ namespace renlaVio.Bridge.Common
         Unit,
         Location,
         Wbs,
-        Item
+        Item,
+        Manual
     }
 }

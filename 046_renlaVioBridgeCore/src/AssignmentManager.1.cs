@@ -503,6 +503,11 @@ namespace renlaVio.Bridge.Core
             return _bridgeDataService.GetAssignmentHistoryRecords(BridgeContext.Instance.Bridge.AssignmentHistoryCatalogId, estSystemId, tkoSystemId, tkoTypeId);
         }
 
+        public IEnumerable<AssignmentHistory> GetAssignmentHistoryRecords(string estSystemId, string tkoSystemId, string tkoTypeId, ResourceType resourceType, string resourceId)
+        {
+            return _bridgeDataService.GetAssignmentHistoryRecords(BridgeContext.Instance.Bridge.AssignmentHistoryCatalogId, estSystemId, tkoSystemId, tkoTypeId, resourceType, resourceId);
+        }
+
         /// <summary>
         /// True when another assignment of the bridge already used the takeoff object with this
         /// resource, as primary, or also as secondary when asked.

@@ -1,5 +1,4 @@
 using renlaVio.Bridge.Application.Commands;
-using renlaVio.Bridge.Application.DragDrop;
 using renlaVio.Bridge.Application.Services;
 using renlaVio.Bridge.Application.ViewModels;
 using renlaVio.Bridge.Application.Views;
@@ -11,13 +10,12 @@ using renlaVio.Bridge.Core.Integration;
 using renlaVio.Bridge.Core.License;
 using renlaVio.Bridge.Core.Model;
 using renlaVio.Bridge.Core.Services;
-using renlaVio.Bridge.Core.Utilities;
 using renlaVio.Bridge.DataProvider;
 using renlaVio.Bridge.EstimatingInterface;
 using renlaVio.Bridge.Infrastructure.Logging;
 using renlaVio.Bridge.Infrastructure.Settings;
 using renlaVio.Bridge.TakeoffInterface;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -683,10 +681,10 @@ namespace renlaVio.Bridge.Application.Controllers
                         BridgeContext.Instance.AssignmentViewSetting.ResourceTypeInMixedMode = _shellService.ResourceTypeInCustomMode;
                         // Mode is saved as Manual with the assignment root view, so the next load
                         // does not start in review mode.
-                        BridgeContext.Instance.AssignmentViewSetting.AssignmentViewOperationMode = AssignmentViewOperationMode.Manual;
+                        BridgeContext.Instance.AssignmentViewSetting.AssignmentViewOperationMode = AssignmentViewOperationMode.ManualAssignment;
                         BridgeContext.Instance.AssignmentViewSetting.ReviewItemDisplayHierarchy = _shellService.ReviewItemDisplayHierarchy;
                         BridgeContext.Instance.AssignmentViewSetting.SelectedAssignmentListingViewOption = _shellService.SelectedAssignmentListingViewOption;
-                        BridgeContext.Instance.AssignmentViewSetting.RootAssignmentViewOperationMode = RootAssignmentViewOperationMode.AssignmentView;
+                        BridgeContext.Instance.AssignmentViewSetting.RootAssignmentViewOperationMode = RootAssignmentViewOperationMode.Manual;
                         _estimateCacheService.ClearResourceCollectionCache();
                         _estimateCacheService.ClearAssignmentHistoryCache();
                         _estimateCacheService.ClearTkoCollectionCache();
@@ -899,7 +897,7 @@ namespace renlaVio.Bridge.Application.Controllers
         /// first, and a refused close aborts the load. All takeoff and estimating engines must be
         /// active.
         /// </summary>
-        public void LoadBridge(Bridge.Core.Model.Bridge bridge, bool loadInReviewMode = false, ResourceType resourceTypeInCustomMode = ResourceType.LaborEquipment)
+        public void LoadBridge(Bridge.Core.Model.Bridge bridge, bool loadInReviewMode = false, ResourceType resourceTypeInCustomMode = ResourceType.None)
         {
             if (BridgeContext.Instance.Bridge != null)
             {
@@ -912,7 +910,7 @@ namespace renlaVio.Bridge.Application.Controllers
                         if (loadInReviewMode)
                         {
                             _shellService.AssignmentViewOperationMode = AssignmentViewOperationMode.InitializingAutomatic;
-                            _shellService.SetRootAssignmentViewOperationMode(RootAssignmentViewOperationMode.ReviewView, true);                                                        
+                            _shellService.SetRootAssignmentViewOperationMode(RootAssignmentViewOperationMode.Review, true);                                                        
                         }
 
                         return;
@@ -1015,7 +1013,7 @@ namespace renlaVio.Bridge.Application.Controllers
                 // views never see a half-loaded bridge.
                 BridgeContext.Instance.Bridge = bridge;
                 BridgeContext.Instance.Load();                                
-                _recentBridgeHistoryController.AddBridge(bridge.BridgeId, bridge.Name, bridge.Notes, prioritizePosition:false);
+                _recentBridgeHistoryController.AddBridge(bridge.BridgeId, bridge.Name, bridge.Notes, isPinned:false);
                 _shellService.IsProjectLoaded = true;
                 var assignmentViewSetting = BridgeContext.Instance.AssignmentViewSetting;
                 // The user id is hidden in the review hierarchy only when no takeoff project can
@@ -1040,7 +1038,7 @@ namespace renlaVio.Bridge.Application.Controllers
                 if (loadInReviewMode)
                 {
                     _shellService.AssignmentViewOperationMode = AssignmentViewOperationMode.InitializingAutomatic;
-                    _shellService.SetRootAssignmentViewOperationMode(RootAssignmentViewOperationMode.ReviewView, true);
+                    _shellService.SetRootAssignmentViewOperationMode(RootAssignmentViewOperationMode.Review, true);
                 }
                 else
                 {
@@ -1101,7 +1099,7 @@ namespace renlaVio.Bridge.Application.Controllers
             
             SmbDrillDownFileData drillDownFileData;
             var result = ExternalRequestHelper.LoadEstimateSystemRequest(fileName, out drillDownFileData);            
-            if (result == EstimateSystemRequestResult.InvalidFileLink)
+            if (result == EstimateSystemRequestResult.Fail)
             {
                 // ReSharper disable once LocalizableElement
                 _messageService.ShowError(Messages.E097, Messages.C015);
@@ -1192,7 +1190,7 @@ namespace renlaVio.Bridge.Application.Controllers
             {
                 SmbXmlFileData drillDownRequest;
                 var result = ExternalRequestHelper.LoadTakeoffSystemRequest(fileName, out drillDownRequest);
-                if (result == TakeoffSystemRequestResult.InvalidFileLink)
+                if (result == TakeoffSystemRequestResult.Fail)
                 {
                     // ReSharper disable once LocalizableElement
                     _messageService.ShowError(Messages.E031, Messages.C015);
@@ -1537,17 +1535,17 @@ namespace renlaVio.Bridge.Application.Controllers
             try
             {
                 result = await Task.Run(() => ExportFileHelper.ReadBridge(fileName, out bridgeExportFileContent));
-                if (result == BridgeExportFileReadResult.EstimateDataInvalidOrCorrupted || result == BridgeExportFileReadResult.BridgeSettingsInvalidOrCorrupted)
+                if (result == BridgeExportFileReadResult.InvalidFile || result == BridgeExportFileReadResult.Fail)
                 {
                     progressManager.EndWaiting();
                     _messageService.ShowError(Messages.E032, Messages.C004);
                 }
-                if (result == BridgeExportFileReadResult.EstimateNotRegistered)
+                if (result == BridgeExportFileReadResult.EstimateInterfaceNotRegistered)
                 {
                     progressManager.EndWaiting();
                     _messageService.ShowError(Messages.E060, Messages.C004);
                 }
-                if (result == BridgeExportFileReadResult.TkoNotRegistered)
+                if (result == BridgeExportFileReadResult.TakeoffInterfaceNotRegistered)
                 {
                     progressManager.EndWaiting();
                     _messageService.ShowError(Messages.E082, Messages.C004);
@@ -1555,7 +1553,7 @@ namespace renlaVio.Bridge.Application.Controllers
                 // The chain breaks here: results other than TkoPluginUnRegistered, including the
                 // error cases above, fall into the else branch. There only BridgeAlreadyExists and
                 // Success are acted on.
-                if (result == BridgeExportFileReadResult.TkoPluginUnRegistered)
+                if (result == BridgeExportFileReadResult.TakeoffInterfaceNotLicensed)
                 {
                     progressManager.EndWaiting();
                     if (bridgeExportFileContent.Bridge.TakeoffProjectCollection != null && bridgeExportFileContent.Bridge.TakeoffProjectCollection.Any())
@@ -1583,7 +1581,7 @@ namespace renlaVio.Bridge.Application.Controllers
                         });
                     }
                                             
-                    if (result == BridgeExportFileReadResult.BridgeAlreadyExists)
+                    if (result == BridgeExportFileReadResult.DuplicateExists)
                     {
                         progressManager.EndWaiting();
                         _messageService.ShowWarning(System.Windows.Application.Current.MainWindow, "The bridge you’re restoring already exists. Duplicate Bridges are not allowed. Please delete the existing bridge - back up if necessary - then perform the Restore again.",
@@ -2020,22 +2018,22 @@ namespace renlaVio.Bridge.Application.Controllers
                 foreach (var bridgeExportFileFullPath in bridgeExportFileCollection)
                 {
                     var readResult = await Task.Run(() => ExportFileHelper.ReadProject(bridgeExportFileFullPath, out bridgeExportFileContent));
-                    if (readResult == BridgeExportFileReadResult.EstimateDataInvalidOrCorrupted || readResult == BridgeExportFileReadResult.BridgeSettingsInvalidOrCorrupted)
+                    if (readResult == BridgeExportFileReadResult.InvalidFile || readResult == BridgeExportFileReadResult.Fail)
                     {
                         progressManager.EndWaiting();
                         _messageService.ShowError(Messages.E032, Messages.C004);
                     }
-                    if (readResult == BridgeExportFileReadResult.EstimateNotRegistered)
+                    if (readResult == BridgeExportFileReadResult.EstimateInterfaceNotRegistered)
                     {
                         progressManager.EndWaiting();
                         _messageService.ShowError(Messages.E060, Messages.C004);
                     }
-                    if (readResult == BridgeExportFileReadResult.TkoNotRegistered)
+                    if (readResult == BridgeExportFileReadResult.TakeoffInterfaceNotRegistered)
                     {
                         progressManager.EndWaiting();
                         _messageService.ShowError(Messages.E082, Messages.C004);
                     }
-                    if (readResult == BridgeExportFileReadResult.TkoPluginUnRegistered)
+                    if (readResult == BridgeExportFileReadResult.TakeoffInterfaceNotLicensed)
                     {
                         progressManager.EndWaiting();
                         if (bridgeExportFileContent.Bridge.TakeoffProjectCollection != null && bridgeExportFileContent.Bridge.TakeoffProjectCollection.Any())
@@ -2092,7 +2090,7 @@ namespace renlaVio.Bridge.Application.Controllers
                     bridgeExportFileContent.BridgeExportPreference.EstimateFilePath = estimateFileName;
                     bridgeExportFileContent.BridgeExportPreference.AssignmentHistoryCatalogFilePath = catalogFileName;
                     bridgeExportFileContent.OldBridgeName = bridgeExportFileContent.Bridge.Name;
-                    if (readResult == BridgeExportFileReadResult.BridgeAlreadyExists ||
+                    if (readResult == BridgeExportFileReadResult.DuplicateExists ||
                         readResult == BridgeExportFileReadResult.Success)
                     {
                         result.Add(bridgeExportFileContent);

@@ -1,6 +1,5 @@
 using System.ComponentModel.Composition;
 using renlaVio.Bridge.Common;
-using renlaVio.Bridge.Core.BridgeService;
 using renlaVio.Bridge.Core.Model;
 using renlaVio.Bridge.Core.Services;
 using renlaVio.Bridge.Application.Services;
@@ -9,7 +8,7 @@ using renlaVio.Bridge.Infrastructure.Logging;
 using renlaVio.Bridge.Infrastructure;
 using System.Waf.Applications;
 using System.Waf.Applications.Services;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using renlaVio.Bridge.Core;
 using renlaVio.Bridge.Infrastructure.Settings;
 
@@ -104,7 +103,7 @@ namespace renlaVio.Bridge.Application.Controllers
         {
             if (_shellService.IsAssignmentInProgress)
             {
-                return _shellService.IsProjectLoaded && !_shellService.IsBusy && _shellService.ResourceTypeInManualMode == Common.ResourceType.SingleItem;
+                return _shellService.IsProjectLoaded && !_shellService.IsBusy && _shellService.ResourceTypeInManualMode == Common.ResourceType.Item;
             }
             return _shellService.IsProjectLoaded && !_shellService.IsBusy;
         }
@@ -139,13 +138,13 @@ namespace renlaVio.Bridge.Application.Controllers
         /// </summary>
         private void DisplayItems()
         {
-            _bridgeSettings.User.AssignmentPreference.ResourceTypeInManualMode = Common.ResourceType.SingleItem;
+            _bridgeSettings.User.AssignmentPreference.ResourceTypeInManualMode = Common.ResourceType.Item;
 
-            if (_shellService.ResourceTypeInManualMode == Common.ResourceType.SingleItem) return;
+            if (_shellService.ResourceTypeInManualMode == Common.ResourceType.Item) return;
 
             if (_shellService.IsProjectLoaded)
             {
-                _shellService.ResourceTypeInManualMode = Common.ResourceType.SingleItem;
+                _shellService.ResourceTypeInManualMode = Common.ResourceType.Item;
 
                 _resourceListingViewModel.DisplayResources("");
 

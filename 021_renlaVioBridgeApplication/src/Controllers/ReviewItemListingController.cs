@@ -1,6 +1,6 @@
 using System.ComponentModel.Composition;
 using System.Waf.Applications;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using renlaVio.Bridge.Application.Services;
 using renlaVio.Bridge.Application.ViewModels;
 

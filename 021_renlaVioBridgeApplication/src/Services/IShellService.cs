@@ -341,7 +341,7 @@ namespace renlaVio.Bridge.Application.Services
         /// <summary>
         /// Kind of assignment history currently selected.
         /// </summary>
-        AssignmentHistoryType SelectedAssignmentHistoryType { get; set; }
+        Common.AssignmentHistoryType SelectedAssignmentHistoryType { get; set; }
         /// <summary>
         /// Resets the shell state after a bridge project is closed.
         /// </summary>

@@ -3,7 +3,7 @@ using renlaVio.Bridge.Application.Views;
 using renlaVio.Bridge.Core.Integration;
 using renlaVio.Bridge.Common;
 using renlaVio.Bridge.Infrastructure.Settings;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Linq;
@@ -183,7 +183,7 @@ namespace renlaVio.Bridge.Application.Services
         /// <summary>
         /// Held only on this service. The shell view model never sees this value.
         /// </summary>
-        public AssignmentHistoryType SelectedAssignmentHistoryType { get; set; }
+        public Common.AssignmentHistoryType SelectedAssignmentHistoryType { get; set; }
 
         public ICommand LoadManualAssignmentLayoutCommand
         {

@@ -4,7 +4,7 @@ namespace renlaVio.Bridge.Application.ViewModels
     using System.ComponentModel.Composition;
     using System.Waf.Applications;
     using renlaVio.Bridge.Application.Views;
-    using Microsoft.Practices.ServiceLocation;
+    using CommonServiceLocator;
 
     [Export(typeof(AddWbsCodeModel))]
     [PartCreationPolicy(CreationPolicy.NonShared)]

@@ -1,35 +1,24 @@
-using renlaVio.Bridge.Application.Events;
 using renlaVio.Bridge.Application.Services;
 using renlaVio.Bridge.Application.Views;
-using renlaVio.Bridge.Common.Enums;
 using renlaVio.Bridge.Core;
 using renlaVio.Bridge.Core.Model;
 using renlaVio.Bridge.Core.Services;
-using renlaVio.Bridge.Infrastructure.Events;
-using renlaVio.Bridge.Infrastructure.Extensions;
+using static renlaVio.Bridge.Infrastructure.Extensions;
 using renlaVio.Bridge.Infrastructure.Settings;
-using renlaVio.Bridge.TakeoffInterface.Interface;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.ComponentModel;
 using System.Waf.Applications.Services;
-using System.Waf.ViewModels;
 using System.Waf.Applications;
 using System.Windows;
 using System.Windows.Forms;
-using renlaVio.Bridge.Common.Extensions;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using SortDescription = System.ComponentModel.SortDescription;
 using renlaVio.Bridge.EstimatingInterface;
-using renlaVio.Bridge.DataProvider.Provider.SqlServiceProvider;
-using renlaVio.Bridge.DataProvider.Interface;
-using renlaVio.Bridge.DataProvider.Provider;
-using ApplicationLogContext = renlaVio.Bridge.DataProvider.Provider.SqlServiceProvider.ApplicationLogContext;
 using static System.Windows.Forms.DataFormats;
 using static renlaVio.Bridge.Core.BridgeContext;
-using renlaVio.Bridge.Common.Helpers;
 using mBox = System.Windows.MessageBox;
 
 namespace renlaVio.Bridge.Application.ViewModels

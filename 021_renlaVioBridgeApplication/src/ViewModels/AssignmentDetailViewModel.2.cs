@@ -9,11 +9,12 @@ using renlaVio.Bridge.Common;
 using renlaVio.Bridge.Common.Properties;
 using renlaVio.Bridge.Core;
 using renlaVio.Bridge.Core.Model;
+using AssignmentHistoryType = renlaVio.Bridge.Common.AssignmentHistoryType;
 using renlaVio.Bridge.Core.Services;
 using renlaVio.Bridge.EstimatingInterface;
 using renlaVio.Bridge.Infrastructure.Logging;
 using renlaVio.Bridge.Infrastructure.Settings;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System.Waf.Applications;
 using System.Waf.Applications.Services;
 
@@ -30,7 +31,7 @@ namespace renlaVio.Bridge.Application.ViewModels
             // predefined list.
             if (ItemDetailsViewModel.ItemFieldSchemaCollection != null && ItemDetailsViewModel.ItemFieldSchemaCollection.Any())
             {
-                foreach (ColumnInfo dropDownColumn in ItemDetailsViewModel.ItemFieldSchemaCollection.Where(column => column.EditControl == ItemVariableFieldType.DropDown).ToList())
+                foreach (ColumnInfo dropDownColumn in ItemDetailsViewModel.ItemFieldSchemaCollection.Where(column => column.EditControl == ItemVariableFieldType.DropDownList).ToList())
                 {
                     foreach (BridgeAssignmentEstItem itemDetail in BridgeAssignment.ItemDetailCollection)
                     {
@@ -93,7 +94,7 @@ namespace renlaVio.Bridge.Application.ViewModels
             List<string> errorMessageCollection;
             AssignmentManager.InitializeItemVariableFromHistory(UpdateColumnDropDownItemCollection, useItemTableMappingOnly, out errorMessageCollection);
             // Color codes are only recomputed when at least one item is an assigned line.
-            if (BridgeAssignment.ItemDetailCollection.Any(itemDetail => itemDetail.LineType == LineType.Assigned))
+            if (BridgeAssignment.ItemDetailCollection.Any(itemDetail => itemDetail.LineType == LineType.Item))
             {
                 AssignmentManager.UpdateEstItemColorCodes(BridgeAssignment, AssignmentManager.GetItemTableColumnTkoDropCache(), AssignmentManager.GetFillColumnTkoDropCache());
             }
@@ -308,13 +309,13 @@ namespace renlaVio.Bridge.Application.ViewModels
                     // error.
                     historyValidationResult = this.ValidateSelectedAssignmentHistoryType(this.SelectedAssignmentHistoryType);
 
-                    if (historyValidationResult == HistoryValidationResult.ErrorButAssignHistoryFoundForDifferentItem)
+                    if (historyValidationResult == HistoryValidationResult.ResetToSemiHistoryType)
                     {
-                        this.SelectedAssignmentHistoryType = AssignmentHistoryType.TakeoffData;
+                        this.SelectedAssignmentHistoryType = AssignmentHistoryType.SemiAutomatic;
                     }
-                    else if (historyValidationResult == HistoryValidationResult.Error)
+                    else if (historyValidationResult == HistoryValidationResult.CancelAssignment)
                     {
-                        this.CancelAssignment(confirmCancellation: true);
+                        this.CancelAssignment(force: true);
                     }
                 }
             }

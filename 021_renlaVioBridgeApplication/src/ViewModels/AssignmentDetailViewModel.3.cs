@@ -1,21 +1,10 @@
 using renlaVio.Bridge.Application.Views;
 using renlaVio.Bridge.Common;
-using renlaVio.Bridge.Common.Extensions;
 using renlaVio.Bridge.Common.Properties;
 using renlaVio.Bridge.Core;
-using renlaVio.Bridge.Core.Configuration;
-using renlaVio.Bridge.Core.DataProvider;
-using renlaVio.Bridge.Core.EventHandlers;
-using renlaVio.Bridge.Core.EventStateUpdater;
 using renlaVio.Bridge.Core.Extensions;
 using renlaVio.Bridge.Core.Model;
-using renlaVio.Bridge.Core.Module;
 using renlaVio.Bridge.Core.Services;
-using renlaVio.Bridge.Infrastructure.Events;
-using renlaVio.Bridge.Infrastructure.Events.Base;
-using renlaVio.Bridge.Infrastructure.Events.EventArgs;
-using renlaVio.Bridge.Infrastructure.Models;
-using renlaVio.Bridge.Infrastructure.Results;
 using renlaVio.Bridge.Infrastructure.Settings;
 using System;
 using System.Linq;
@@ -24,28 +13,14 @@ using System.Waf.Applications.Services;
 using System.Windows;
 using System.Windows.Input;
 using ETP = renlaVio.Bridge.Core;
-using PDS = renlaVio.Bridge.Core.PDS;
-using ETPEC = renlaVio.Bridge.Estimate.Common;
-using renlaVio.Bridge.Application.Events;
 using COMMON = renlaVio.Bridge.Common;
 using CORE = renlaVio.Bridge.Core;
 using EST = renlaVio.Bridge.EstimatingInterface;
 using System.Collections.ObjectModel;
-using renlaVio.Bridge.Core.Notifications;
-using renlaVio.Bridge.Core.Operations;
-using renlaVio.Bridge.Core.Operations.FormatAssemblyVariables;
-using renlaVio.Bridge.Core.Operations.FormatAssemblyVariables.Factory;
-using renlaVio.Bridge.Model;
-using renlaVio.Bridge.Utility.Interface;
-using renlaVio.Bridge.Infrastructure.Commands;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System.Runtime.CompilerServices;
 using System.Windows.Controls;
 using renlaVio.Bridge.Infrastructure;
-using renlaVio.Bridge.Infrastructure.Constants;
-using renlaVio.Bridge.Infrastructure.Utilities;
-using renlaVio.Bridge.Module.DocSetSummary.Events;
-using renlaVio.Bridge.Module.DocSetSummary.View;
 using System.Windows.Documents;
 using System.Diagnostics.Eventing.Reader;
 using Cursor = System.Windows.Forms.Cursor;
@@ -80,11 +55,11 @@ namespace renlaVio.Bridge.Application.ViewModels
             // Can be null when the row has no variable for this column. The second condition below
             // reads IsMappedToTakeoffVariable on it for item table line items, so those rows must
             // carry a variable for the edited column.
-            VariableAssignment variableAssignment = assignmentItem.VariableAssignmentList.FirstOrDefault(i => i.KnownFieldType == columnName);
+            VariableAssignment variableAssignment = assignmentItem.VariableAssignmentList.FirstOrDefault(i => i.ToVariableName == columnName);
             // Direct path: a resource not inside an item table, or an item table row whose
             // variable is unmapped or receives a non-empty value. Everything else, mapped table
             // variables cleared to empty, goes to the table-wide handling below.
-            if ((assignmentItem.LineType == EST.LineType.Resource && !assignmentItem.IsItemTableLineItem) ||
+            if ((assignmentItem.LineType == EST.LineType.Item && !assignmentItem.IsItemTableLineItem) ||
                 (assignmentItem.IsItemTableLineItem && (!variableAssignment.IsMappedToTakeoffVariable || !string.IsNullOrEmpty(newValue))))
             {
                 //Item without table or resource under table line item : manual edit should work and drop info should be getting cleared
@@ -92,7 +67,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                 {
                     string warningMessage;
                     //In case of fill column operation , newValue is empty for item so fetch newName from item.
-                    if (Equals(columnName, EST.KnownFieldType.Name) && string.IsNullOrEmpty(newValue))
+                    if (Equals(columnName, EST.KnownFieldType.Item) && string.IsNullOrEmpty(newValue))
                     {
                         // estimateContext comes from a null-conditional chain and is dereferenced
                         // here without a check, so this path assumes an estimate is loaded.
@@ -140,14 +115,14 @@ namespace renlaVio.Bridge.Application.ViewModels
                 // Unused on the line item path. Each branch below returns its own result.
                 bool isPerformed = true;
                 //Item is Line item in item table, manual edit is not allowed if there are other column entries mapped to the same list variable
-                if (assignmentItem.LineType == EST.LineType.LineItem)
+                if (assignmentItem.LineType == EST.LineType.ItemTable)
                 {
                     if (assignmentItem.IsItemTableLineItem)
                     {
                         tableName = assignmentItem.ItemTableName;
                     }
                     bool column = true;
-                    variableAssignment = assignmentItem.VariableAssignmentList.FirstOrDefault(i => i.KnownFieldType == columnName);
+                    variableAssignment = assignmentItem.VariableAssignmentList.FirstOrDefault(i => i.ToVariableName == columnName);
                     if (variableAssignment != null)
                     {
                         // The placeholder empty-mapping colour is reset to null so the cell stops
@@ -167,7 +142,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                         //Item Table
                         if (item.IsItemTableLineItem && item.ItemTableName == tableName)
                         {
-                            variableAssignment = item.VariableAssignmentList.FirstOrDefault(i => i.KnownFieldType == columnName);
+                            variableAssignment = item.VariableAssignmentList.FirstOrDefault(i => i.ToVariableName == columnName);
                             if (CanPerformManualEntryForEstItemVariable(variableAssignment, oldValue))
                             {
                                 // Each row is compared against its own current value, so rows in
@@ -176,7 +151,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                                 oldValue = variableAssignment.VariableValue;
                                 //In case of fill column operation , newValue is empty for item so fetch newName from item.
                                 string warningMessage;
-                                if (Equals(columnName, EST.KnownFieldType.Name) && string.IsNullOrEmpty(newValue))
+                                if (Equals(columnName, EST.KnownFieldType.Item) && string.IsNullOrEmpty(newValue))
                                 {
 
                                     // Reads the display name of the edited row's item, not the
@@ -258,7 +233,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                         {
                             string warningMessage;
                             //In case of fill column operation , newValue is empty for item so fetch newName from item.
-                            if (Equals(columnName, EST.KnownFieldType.Name))
+                            if (Equals(columnName, EST.KnownFieldType.Item))
                             {
                                 var item = estimateContext.GetResourceItem(assignmentItem.EstItemId);
                                 if (item != null)
@@ -288,7 +263,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                                 // change took effect, so the link is flagged for re-evaluation and
                                 // the item grid is rebuilt. Otherwise the item still refers to its
                                 // old resource and nothing is refreshed.
-                                if (Equals(columnName, EST.KnownFieldType.Name))
+                                if (Equals(columnName, EST.KnownFieldType.Item))
                                 {
                                     var itemName = string.Empty;
                                     //if update from manual edit fails, item will still be of old resource id due to which name value will be old and not equal to one in variable , hence we are refreshing item 
@@ -318,7 +293,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                             //Item Table
                             if (item.IsItemTableLineItem && item.ItemTableName == tableName)
                             {
-                                variableAssignment = item.VariableAssignmentList.FirstOrDefault(i => i.KnownFieldType == columnName);
+                                variableAssignment = item.VariableAssignmentList.FirstOrDefault(i => i.ToVariableName == columnName);
                                 // Dereferenced without a null check, so every row of the table
                                 // must have a variable for this column.
                                 if (variableAssignment.FromVariableName == toVarName)
@@ -328,7 +303,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                                         oldValue = variableAssignment.VariableValue;
                                         string warningMessage;
                                         //In case of fill column operation , newValue is empty for item so fetch newName from item.
-                                        if (Equals(columnName, EST.KnownFieldType.Name))
+                                        if (Equals(columnName, EST.KnownFieldType.Item))
                                         {
                                             // Here the name comes from each looped row's own item,
                                             // unlike the line item path, which uses the edited

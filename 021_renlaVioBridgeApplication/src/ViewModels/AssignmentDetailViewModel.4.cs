@@ -2,12 +2,11 @@ using renlaVio.Bridge.Common;
 using renlaVio.Bridge.Common.Properties;
 using renlaVio.Bridge.Core;
 using renlaVio.Bridge.Core.Model;
-using renlaVio.Bridge.Core.ModelFactories;
+using AssignmentHistoryType = renlaVio.Bridge.Common.AssignmentHistoryType;
 using renlaVio.Bridge.Core.Services;
 using renlaVio.Bridge.Core.Validation;
-using renlaVio.Bridge.DataProvider.ClientServices;
 using renlaVio.Bridge.EstimatingInterface;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Microsoft.Win32;
 using System;
 using System.Collections.ObjectModel;
@@ -21,10 +20,6 @@ using ListBox = System.Windows.Controls.ListBox;
 using renlaVio.Bridge.Application.Views;
 using System.Waf.Applications;
 using System.Waf.Applications.Services;
-using System.Waf.Foundation;
-using renlaVio.Bridge.Infrastructure.Resources;
-using renlaVio.Bridge.Infrastructure.ModelExtensions;
-using renlaVio.Bridge.TakeoffInterface.Events;
 
 namespace renlaVio.Bridge.Application.ViewModels
 {
@@ -47,7 +42,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                     if (this._currentAssemblyResourceTreeId != 0)
                     {
                         error = renlaVio.Bridge.Common.Properties.Messages.E043;
-                        return AddResourceResult.FailedWithOtherReason;
+                        return AddResourceResult.Fail;
                     }
 
                     this.IsAssemblyTakeoffInProgress = true;
@@ -69,17 +64,17 @@ namespace renlaVio.Bridge.Application.ViewModels
                 // downgrades the type to NoHistory, and an error cancels the whole assignment.
                 var validationResult = ValidateSelectedAssignmentHistoryType(SelectedAssignmentHistoryType);
 
-                if (validationResult == HistoryValidationResult.Warning)
+                if (validationResult == HistoryValidationResult.ResetToSemiHistoryType)
                 {
-                    SelectedAssignmentHistoryType = AssignmentHistoryType.NoHistory;
+                    SelectedAssignmentHistoryType = AssignmentHistoryType.SemiAutomatic;
                 }
-                else if (validationResult == HistoryValidationResult.Error)
+                else if (validationResult == HistoryValidationResult.CancelAssignment)
                 {
                     this.CancelAssignment(true);
-                    return AddResourceResult.FailedWithHistoryValidationFailure;
+                    return AddResourceResult.CancelAssignment;
                 }
 
-                return AddResourceResult.Successful;
+                return AddResourceResult.Success;
             }
             else
             {
@@ -94,7 +89,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                 }
 
                 this.CancelAssignment(true);
-                return AddResourceResult.FailedWithOtherReason;
+                return AddResourceResult.Fail;
             }
         }
 
@@ -112,7 +107,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                     if (this._currentAssemblyResourceTreeId != 0)
                     {
                         error = renlaVio.Bridge.Common.Properties.Messages.E043;
-                        return AddResourceResult.FailedWithOtherReason;
+                        return AddResourceResult.Fail;
                     }
 
                     this.IsAssemblyTakeoffInProgress = true;
@@ -131,17 +126,17 @@ namespace renlaVio.Bridge.Application.ViewModels
 
                 var validationResult = ValidateSelectedAssignmentHistoryType(SelectedAssignmentHistoryType);
 
-                if (validationResult == HistoryValidationResult.Warning)
+                if (validationResult == HistoryValidationResult.ResetToSemiHistoryType)
                 {
-                    SelectedAssignmentHistoryType = AssignmentHistoryType.NoHistory;
+                    SelectedAssignmentHistoryType = AssignmentHistoryType.SemiAutomatic;
                 }
-                else if (validationResult == HistoryValidationResult.Error)
+                else if (validationResult == HistoryValidationResult.CancelAssignment)
                 {
                     this.CancelAssignment(true);
-                    return AddResourceResult.FailedWithHistoryValidationFailure;
+                    return AddResourceResult.CancelAssignment;
                 }
 
-                return AddResourceResult.Successful;
+                return AddResourceResult.Success;
             }
             else
             {
@@ -156,7 +151,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                 }
 
                 this.CancelAssignment(true);
-                return AddResourceResult.FailedWithOtherReason;
+                return AddResourceResult.Fail;
             }
         }
 
@@ -203,7 +198,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                     // In review mode, a takeoff-mapped variable can be typed over only under a
                     // one-time assignment. Otherwise the edit is refused with E066.
                     if (variable.IsMappedToTakeoffVariable &&
-                        SelectedAssignmentHistoryType != AssignmentHistoryType.OneTimeAssignment)
+                        SelectedAssignmentHistoryType != AssignmentHistoryType.OnetimeAssignment)
                     {
                         MessageService.ShowError(Messages.E066, "Error");
                         canEdit = false;
@@ -219,7 +214,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                     canEdit = false;
                 }
             }
-            else if (variable.IsMappedToTakeoffVariable && SelectedAssignmentHistoryType != AssignmentHistoryType.OneTimeAssignment)
+            else if (variable.IsMappedToTakeoffVariable && SelectedAssignmentHistoryType != AssignmentHistoryType.OnetimeAssignment)
             {
                 // Outside review mode, overriding a takeoff mapping under a kept history needs the
                 // user to answer Yes to W056.
@@ -258,7 +253,7 @@ namespace renlaVio.Bridge.Application.ViewModels
             if (IsAssignmentInReviewMode)
             {
                 if (variable.IsMappedToTakeoffVariable &&
-                    SelectedAssignmentHistoryType != AssignmentHistoryType.OneTimeAssignment)
+                    SelectedAssignmentHistoryType != AssignmentHistoryType.OnetimeAssignment)
                 {
                     canEdit = false;
 
@@ -299,7 +294,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                 }
             }
             else if (variable.IsMappedToTakeoffVariable && !ApplicationContext.DeleteItemVariableMappingInProgress &&
-                     SelectedAssignmentHistoryType != AssignmentHistoryType.OneTimeAssignment)
+                     SelectedAssignmentHistoryType != AssignmentHistoryType.OnetimeAssignment)
             {
                 // W056 is asked once for each fill column. Later cells reuse that answer, and a No
                 // cancels the rest of the fill.
@@ -706,10 +701,10 @@ namespace renlaVio.Bridge.Application.ViewModels
                 {
                     var history = assignmentHistories.First();
                     string error = string.Empty;
-                    if (history.EstResourceType == ResourceType.ItemOrUnit)
+                    if (history.EstResourceType == ResourceType.Item)
                     {
                         var estResource = BridgeContext.Instance.Bridge.Estimate.EstimateContext.GetResourceItem(history.EstResourceId);
-                        if (estResource != null && this.AddResource(history.EstResourceId, history.EstResourceType, out error) == AddResourceResult.Successful)
+                        if (estResource != null && this.AddResource(history.EstResourceId, history.EstResourceType, out error) == AddResourceResult.Success)
                         {
                             this.MessageBusService.SendMessage("DisplayItemResources",
                                 new NotificationEventArgs());
@@ -721,7 +716,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                     else
                     {
                         var estResource = BridgeContext.Instance.Bridge.Estimate.EstimateContext.GetResourceAssembly(history.EstResourceId);
-                        if (estResource != null && this.AddResource(history.EstResourceId, history.EstResourceType, out error) == AddResourceResult.Successful)
+                        if (estResource != null && this.AddResource(history.EstResourceId, history.EstResourceType, out error) == AddResourceResult.Success)
                         {
                             this.MessageBusService.SendMessage("DisplayAssemblyResources",
                                 new NotificationEventArgs());
@@ -745,7 +740,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                 return true;
             }
 
-            if (this.SelectedAssignmentHistoryType == AssignmentHistoryType.OneTimeAssignment)
+            if (this.SelectedAssignmentHistoryType == AssignmentHistoryType.OnetimeAssignment)
             {
                 return true;
             }

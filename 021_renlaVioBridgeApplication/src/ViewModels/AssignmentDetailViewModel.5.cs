@@ -1,16 +1,16 @@
 #region Using Directives
 
-using renlaVio.Bridge.Application.ApplicationService;
 using renlaVio.Bridge.Application.Views;
 using renlaVio.Bridge.Common;
 using renlaVio.Bridge.Common.Properties;
 using renlaVio.Bridge.Core;
 using renlaVio.Bridge.Core.Extensions;
 using renlaVio.Bridge.Core.Model;
+using AssignmentHistoryType = renlaVio.Bridge.Common.AssignmentHistoryType;
 using renlaVio.Bridge.Core.Services;
 using renlaVio.Bridge.EstimatingInterface;
 using renlaVio.Bridge.TakeoffInterface;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Microsoft.Win32;
 using Environment = System.Environment;
 using renlaVio.Bridge.Core.License;
@@ -371,9 +371,9 @@ namespace renlaVio.Bridge.Application.ViewModels
             var validationResult = ValidateSelectedAssignmentHistoryType(SelectedAssignmentHistoryType);
 
             // Unlikely, just handle other option
-            if (validationResult == HistoryValidationResult.ValidationFallback)
+            if (validationResult == HistoryValidationResult.ResetToSemiHistoryType)
             {
-                SelectedAssignmentHistoryType = AssignmentHistoryType.None;
+                SelectedAssignmentHistoryType = AssignmentHistoryType.SemiAutomatic;
             }
 
             // we need this. Why?
@@ -384,7 +384,7 @@ namespace renlaVio.Bridge.Application.ViewModels
             // Note that as soon as we cancel this assignment here without updating the SelectedAssignmentHistoryType, the changes
             // to SelectedAssignmentHistoryType becomes ineffective and the prevoius state (before we changed the combobox selection)
             // is back. Including visibility of related combobox and labels.
-            else if (validationResult == HistoryValidationResult.ValidationCancel)
+            else if (validationResult == HistoryValidationResult.CancelAssignment)
             {
                 CancelAssignment(true);
             }
@@ -413,9 +413,9 @@ namespace renlaVio.Bridge.Application.ViewModels
             var validationResult = ValidateSelectedAssignmentHistoryType(SelectedAssignmentHistoryType);
 
             // Unlikely, just handle other option
-            if (validationResult == HistoryValidationResult.ValidationFallback)
+            if (validationResult == HistoryValidationResult.ResetToSemiHistoryType)
             {
-                SelectedAssignmentHistoryType = AssignmentHistoryType.None;
+                SelectedAssignmentHistoryType = AssignmentHistoryType.SemiAutomatic;
             }
 
             // we need this. Why?
@@ -426,7 +426,7 @@ namespace renlaVio.Bridge.Application.ViewModels
             // Note that as soon as we cancel this assignment here without updating the SelectedAssignmentHistoryType, the changes
             // to SelectedAssignmentHistoryType becomes ineffective and the prevoius state (before we changed the combobox selection)
             // is back. Including visibility of related combobox and labels.
-            else if (validationResult == HistoryValidationResult.ValidationCancel)
+            else if (validationResult == HistoryValidationResult.CancelAssignment)
             {
                 CancelAssignment(true);
             }
@@ -517,7 +517,7 @@ namespace renlaVio.Bridge.Application.ViewModels
 
                 string error2 = null;
 
-                ResourceType resourceType = ResourceType.Unknown;
+                ResourceType resourceType = ResourceType.None;
 
                 // The type of the first pass's primary measurement, if there is one, is passed on
                 // so new measurements can be checked against it.

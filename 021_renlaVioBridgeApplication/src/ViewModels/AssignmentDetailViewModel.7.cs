@@ -2,33 +2,18 @@ using System.Waf.Applications;
 using System.Waf.Applications.Services;
 using System.Windows;
 
-using renlaVio.Bridge.Application.Common;
-using renlaVio.Bridge.Application.Common.Extensions;
-using renlaVio.Bridge.Application.RumPlayer.Common;
-using renlaVio.Bridge.Application.RumPlayer.Converters;
-using renlaVio.Bridge.Application.RumPlayer.ViewModels;
 using renlaVio.Bridge.Application.Services;
 using renlaVio.Bridge.Application.Views;
 using renlaVio.Bridge.Common;
-using renlaVio.Bridge.Common.Extensions;
-using renlaVio.Bridge.Common.Helper;
-using renlaVio.Bridge.Common.Interface;
-using renlaVio.Bridge.Common.Interface.DataAccess;
-using renlaVio.Bridge.Common.Interface.Model.DrillDown;
 using renlaVio.Bridge.Common.Properties;
 using renlaVio.Bridge.Core;
 using renlaVio.Bridge.Core.License;
 using renlaVio.Bridge.Core.Model;
-using renlaVio.Bridge.Infrastructure.Events;
 using renlaVio.Bridge.Infrastructure.Settings;
-using renlaVio.Bridge.Infrastructure.Task;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using renlaVio.Bridge.Common.Interface.Model;
 using renlaVio.Bridge.Infrastructure.Logging;
-using renlaVio.Bridge.Common.Model.EventModel;
-using renlaVio.Bridge.Common.Interface.Model.Edge;
 using renlaVio.Bridge.Core.Extensions;
 
 namespace renlaVio.Bridge.Application.ViewModels
@@ -370,12 +355,12 @@ namespace renlaVio.Bridge.Application.ViewModels
                
                 // A match needs the same object, project and system ids. Primary is searched
                 // before secondary. Both collections are dereferenced here without a null check.
-                BridgeAssignmentTakeoffObject SelectTko = CurrentPass.PrimaryTakeoffObjectCollection.FirstOrDefault(b => string.Equals(b.TkoObjectId, takeoffObjectDto.TkoObjectId, StringComparison.InvariantCultureIgnoreCase)
+                BridgeAssignmentTakeoffObject SelectTko = CurrentPass.PrimaryTakeoffObjectCollection.FirstOrDefault(b => string.Equals(b.TkoId, takeoffObjectDto.TkoId, StringComparison.InvariantCultureIgnoreCase)
                                 && string.Equals(b.TkoProjectId, takeoffObjectDto.TkoProjectId, StringComparison.InvariantCultureIgnoreCase) && string.Equals(b.TkoSystemId, takeoffObjectDto.TkoSystemId, StringComparison.InvariantCultureIgnoreCase));
 
                 if (SelectTko == null)
                 {
-                    SelectTko = CurrentPass.SecondaryTakeoffObjectCollection.FirstOrDefault(b => string.Equals(b.TkoObjectId, takeoffObjectDto.TkoObjectId, StringComparison.InvariantCultureIgnoreCase)
+                    SelectTko = CurrentPass.SecondaryTakeoffObjectCollection.FirstOrDefault(b => string.Equals(b.TkoId, takeoffObjectDto.TkoId, StringComparison.InvariantCultureIgnoreCase)
                     && string.Equals(b.TkoProjectId, takeoffObjectDto.TkoProjectId, StringComparison.InvariantCultureIgnoreCase) && string.Equals(b.TkoSystemId, takeoffObjectDto.TkoSystemId, StringComparison.InvariantCultureIgnoreCase));
                 }
 
@@ -393,7 +378,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                         {
                             // Adding is treated as failed only on FailOnMandatory; other history
                             // results still count as added.
-                            if (CanAddPrimaryTko(takeoffObjectDto) && AddPrimaryAndSecondaryTko(takeoffObjectDto,null) != HistoryValidationResult.FailOnMandatory)
+                            if (CanAddPrimaryTko(takeoffObjectDto) && AddPrimaryAndSecondaryTko(takeoffObjectDto,null) != HistoryValidationResult.CancelAssignment)
                             {
                                 isPrimaryTkoAdded = true;
                             }

@@ -1,26 +1,14 @@
-using renlaVio.Bridge.Application.Extensions;
-using renlaVio.Bridge.Application.Helpers;
 using renlaVio.Bridge.Application.Services;
-using renlaVio.Bridge.Application.Utilities;
 using renlaVio.Bridge.Application.Views;
 using renlaVio.Bridge.Common;
-using renlaVio.Bridge.Common.Extensions;
 using renlaVio.Bridge.Core;
 using renlaVio.Bridge.Core.Extensions;
 using renlaVio.Bridge.Core.Model;
 using renlaVio.Bridge.Core.Services;
-using renlaVio.Bridge.DataProvider.API;
 using renlaVio.Bridge.Infrastructure;
-using renlaVio.Bridge.Infrastructure.Constants;
-using renlaVio.Bridge.Infrastructure.Extensions;
-using renlaVio.Bridge.Infrastructure.Helpers;
-using renlaVio.Bridge.Infrastructure.OpenProject;
-using renlaVio.Bridge.Infrastructure.Resources;
+using static renlaVio.Bridge.Infrastructure.Extensions;
 using renlaVio.Bridge.Infrastructure.Settings;
-using renlaVio.Bridge.TakeoffInterface.Enums;
-using renlaVio.Bridge.TakeoffInterface.Extensions;
-using renlaVio.Bridge.TakeoffInterface.Model;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
@@ -226,7 +214,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                         // indicator. Otherwise they are requested over the message bus, and the
                         // callback fills the list. If nothing answers, the list stays empty and no
                         // secondaries are found.
-                        if (ShellService.RootAssignmentViewOperationMode == RootAssignmentViewOperationMode.Regular)
+                        if (ShellService.RootAssignmentViewOperationMode == RootAssignmentViewOperationMode.Manual)
                         {
                             progressManager = ServiceLocator.Current.GetInstance<IProgressManager>();
                             // The waiting indicator is started here, and the finally block always

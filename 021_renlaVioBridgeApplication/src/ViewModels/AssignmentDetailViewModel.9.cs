@@ -9,18 +9,15 @@ using System.Waf.Applications;
 using System.Waf.Applications.Services;
 using System.Windows;
 using renlaVio.Bridge.Application.Services;
-using renlaVio.Bridge.Application.Utilities;
 using renlaVio.Bridge.Application.Views;
 using renlaVio.Bridge.Common;
 using renlaVio.Bridge.Core;
 using renlaVio.Bridge.Core.License;
 using renlaVio.Bridge.Core.Model;
 using renlaVio.Bridge.Core.Services;
-using renlaVio.Bridge.Core.TakeoffLocking;
 using renlaVio.Bridge.Infrastructure.Logging;
 using renlaVio.Bridge.Infrastructure.Settings;
-using renlaVio.DFActionManager;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System.Windows.Controls;
 using renlaVio.Bridge.Common.Properties;
 using renlaVio.Bridge.Core.Extensions;
@@ -197,7 +194,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                 // notification is raised.
                 var validationResult = ValidateSelectedAssignmentHistoryType(value);
 
-                if (HistoryValidationResult.Ok == validationResult)
+                if (HistoryValidationResult.Success == validationResult)
                 {
                     // The manager and the shell service must both be updated, because other
                     // screens read the selection from the shell service.
@@ -227,7 +224,7 @@ namespace renlaVio.Bridge.Application.ViewModels
             var modalDialogService = ServiceLocatorHelper.Instance.ModalDialogService;
             var viewModel = ServiceLocator.Current.GetInstance<SelectVariableMappingTypeViewModel>();
             var view = viewModel.View as ISelectVariableMappingTypeView;
-            view.SetResourceType(ResourceType.AssemblyName);
+            view.SetResourceType(ResourceType.Assembly);
             // The result stays true when the dialog returns something other than an
             // ExistingVariableOrCreateNew in the first slot. It becomes false only when an
             // existing variable is chosen.
@@ -465,23 +462,23 @@ namespace renlaVio.Bridge.Application.ViewModels
                 if (errorCode == "E068" || errorCode == "E051" || errorCode == "E088" || errorCode == "E089")
                     MessageService.ShowError(error, "Error");
                
-                return HistoryValidationResult.Failed;
+                return HistoryValidationResult.ResetToSemiHistoryType;
             }
             else
             {
                 // This reads the current selection, not the value being validated. One-time-item
                 // assignments skip the history and multiple-mapping check entirely.
-                if (SelectedAssignmentHistoryType == Common.AssignmentHistoryType.OneTimeItemAssignment)
-                    return HistoryValidationResult.Ok;
+                if (SelectedAssignmentHistoryType == Common.AssignmentHistoryType.OnetimeAssignment)
+                    return HistoryValidationResult.Success;
 
                 if (BridgeAssignment == null || BridgeAssignment.ResourceCollection == null || !BridgeAssignment.ResourceCollection.Any()) 
-                    return HistoryValidationResult.Ok;
+                    return HistoryValidationResult.Success;
 
                 // Only the first pass with a primary takeoff object is checked, and only its first
                 // takeoff object. Assignments with no takeoff objects yet pass without a check.
                 var firstPass = BridgeAssignment.AssignmentPassCollection.FirstOrDefault(pass => pass.PrimaryTakeoffObjectCollection != null && pass.PrimaryTakeoffObjectCollection.Any());
                 if (firstPass == null) 
-                    return HistoryValidationResult.Ok;
+                    return HistoryValidationResult.Success;
 
 
                 var showMessageFlag = false;
@@ -523,14 +520,14 @@ namespace renlaVio.Bridge.Application.ViewModels
                                 // Declining returns Cancelled, so the property setter leaves the
                                 // history type unchanged.
                                 if (!MessageService.ShowWarning(this, error, "Warning", false, string.Empty, MessageBoxButton.YesNo, true, true))
-                                    return HistoryValidationResult.Cancelled;
+                                    return HistoryValidationResult.CancelAssignment;
                             }
                         }
                     }
                 }
             }
 
-            return HistoryValidationResult.Ok;
+            return HistoryValidationResult.Success;
         }
         #endregion
     }

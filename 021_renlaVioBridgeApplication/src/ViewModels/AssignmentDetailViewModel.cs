@@ -13,16 +13,13 @@ namespace renlaVio.Bridge.Application.ViewModels
     using System.Windows.Threading;
     using renlaVio.Bridge.Common.Properties;
     using renlaVio.Bridge.Application.Services;
-    using renlaVio.Bridge.Application.Utilities;
     using renlaVio.Bridge.Application.Views;
     using renlaVio.Bridge.Common;
-    using renlaVio.Bridge.Common.Utilities;
     using renlaVio.Bridge.Core;
     using renlaVio.Bridge.Core.License;
     using renlaVio.Bridge.Core.Model;
     using renlaVio.Bridge.Core.Services;
     using renlaVio.Bridge.DataProvider;
-    using renlaVio.Bridge.DataProvider.Services;
     using renlaVio.Bridge.EstimatingInterface;
     using renlaVio.Bridge.Infrastructure.Logging;
     using renlaVio.Bridge.TakeoffInterface;
@@ -32,8 +29,6 @@ namespace renlaVio.Bridge.Application.ViewModels
     using Microsoft.Win32;
 
     using Application = System.Windows.Forms.Application;
-    using ApplicationException = renlaVio.Bridge.Common.ApplicationException;
-    using ConstantValues = renlaVio.Bridge.Core.ConstantValues;
     using MouseEventArgs = System.Windows.Input.MouseEventArgs;
 
     using renlaVio.Bridge.Core.Extensions;
@@ -41,6 +36,8 @@ namespace renlaVio.Bridge.Application.ViewModels
     /// <summary>
     /// Represents the controller class associated with Assignment View.
     /// </summary>
+    [Export(typeof(AssignmentDetailViewModel))]
+    [PartCreationPolicy(CreationPolicy.NonShared)]
     public partial class AssignmentDetailViewModel : MainRegionViewModelBase<IAssignmentDetailView>
     {
         /// <summary>
@@ -407,7 +404,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                 // in the operation mode, so empty item details are disallowed only in that case
                 // and allowed in every other mode, including a mode that carries just one of the
                 // two flags.
-                var allowEmptyItemDetails = !ShellService.AssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.ReviewedInFullAuto | AssignmentViewOperationMode.ReviewedInSemiAuto);
+                var allowEmptyItemDetails = !ShellService.AssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.FullAutomaticAssignment | AssignmentViewOperationMode.SemiAutomaticAssignment);
                 List<string> mappedColumnsWithCompleteValues;
                 if (!BridgeAssignment.IsItemDetailMappingValidInAllPasses(
                     AssignmentManager.Columns,
@@ -478,7 +475,7 @@ namespace renlaVio.Bridge.Application.ViewModels
 
                 // For resource type I, an assignment with no items cannot be saved, and the
                 // quantity questions below are never reached.
-                if (this.AssignmentManager.CurrentResourceType == ResourceType.I && !this.AssignmentManager.HasItems())
+                if (this.AssignmentManager.CurrentResourceType == ResourceType.Item && !this.AssignmentManager.HasItems())
                 {
                     this.MessageService.ShowError(Messages.E100);
                     return false;
@@ -506,7 +503,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                 }
                 else if (!this.AssignmentManager.HasQuantities() && this.IsAssignmentInReviewMode)
                 {
-                    if (this.ShellService.ResourceTypeInManualMode == ResourceType.B)
+                    if (this.ShellService.ResourceTypeInManualMode == ResourceType.Item)
                     {
                         this.AssignmentManager.ClearWBSValuesForItemsIfQuantityIsZero();
                     }
@@ -734,7 +731,7 @@ namespace renlaVio.Bridge.Application.ViewModels
         {
             // The request's Completed callback always receives the outcome, true only when the
             // secondary takeoff object was added.
-            if (this.CanAddSecondaryTko(e.Data, string.Empty, ResourceType.N))
+            if (this.CanAddSecondaryTko(e.Data, string.Empty, ResourceType.None))
             {
                 this.AddSecondaryTko(e.Data);
                 e.Completed.Invoke(true);
@@ -776,7 +773,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                     var isOperationContinue = CheckIfUserCanAccessTko(new List<BridgeAssignmentTakeoffObject> { e.Data.Tko });
                     if (!isOperationContinue)
                     {
-                        isOperationContinue = MessageService.ShowWarning(this, Messages.W103, stopProcessing: true, doNotShowFlag: string.Empty);
+                        isOperationContinue = MessageService.ShowWarning(this, Messages.W103, "Warning", false, string.Empty, MessageBoxButton.YesNo);
                     }
 
                     if (!isOperationContinue)
@@ -843,7 +840,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                         // history type to FullAuto, and only when the user preference asks for it.
                         if (BridgeSettings.User.AssignmentPreference.DefaultOnetimeItemToFulAutoMode)
                         {
-                            this.SelectedAssignmentHistoryType = Common.AssignmentHistoryType.FullAuto;
+                            this.SelectedAssignmentHistoryType = Common.AssignmentHistoryType.FullyAutomatic;
                         }
 
                         this.AddPrimaryAndSecondaryTko(e.Data.Tko, null);
@@ -855,7 +852,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                     // needs confirmation, the assignment just opened is force-cancelled.
                     if (!item.IsOnetimeItem)
                     {
-                        if (this.ValidateSelectedAssignmentHistoryType(this.SelectedAssignmentHistoryType) == HistoryValidationResult.NeedConfirmation)
+                        if (this.ValidateSelectedAssignmentHistoryType(this.SelectedAssignmentHistoryType) == HistoryValidationResult.CancelAssignment)
                         {
                             CancelAssignment(true);
                         }
@@ -942,7 +939,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                     this.ItemDetailsViewModel.ItemFieldSchemaCollection.FirstOrDefault(
                         column =>
                         string.Equals(column.FieldName, fieldName, StringComparison.InvariantCultureIgnoreCase)
-                        && column.EditControl == ItemVariableFieldType.ComboBox);
+                        && column.EditControl == ItemVariableFieldType.DropDownList);
                 if (itemFieldSchema != null)
                 {
                     // Blank values are never added, and a value whose id is already in the

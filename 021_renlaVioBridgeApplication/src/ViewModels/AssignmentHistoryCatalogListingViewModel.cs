@@ -4,7 +4,6 @@ using renlaVio.Bridge.Application.Views;
 using renlaVio.Bridge.Common.Properties;
 using renlaVio.Bridge.Core.Model;
 using renlaVio.Bridge.Core.Services;
-using renlaVio.Bridge.Core.UserControls;
 using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel.Composition;

@@ -7,7 +7,7 @@ using renlaVio.Bridge.Core;
 using renlaVio.Bridge.Core.License;
 using renlaVio.Bridge.Core.Services;
 using renlaVio.Bridge.Infrastructure.Settings;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
@@ -115,7 +115,7 @@ namespace renlaVio.Bridge.Application.ViewModels
 
             // Assemblies are included only when the estimate supports assembly takeoff and the
             // shell's custom mode already has the Assemblies flag.
-            if (isAssemblyOptionSupported && _shellService.ResourceTypeInCustomMode.HasFlag(ResourceType.Assemblies))
+            if (isAssemblyOptionSupported && _shellService.ResourceTypeInCustomMode.HasFlag(ResourceType.Assembly))
             { AssignmentListingConfiguration.IncludeAssemblies = true; }
             if (_shellService.ResourceTypeInCustomMode.HasFlag(ResourceType.Item)) { AssignmentListingConfiguration.IncludeItems = true; }
 
@@ -125,36 +125,36 @@ namespace renlaVio.Bridge.Application.ViewModels
             // SaveAssignmentViewOption maps them back, so the two switches must stay in step.
             if (BridgeContext.Instance.AssignmentViewSetting.DisplayUserIdInReviewItemHierarchy)
             {
-                if (AssignmentListingConfiguration.DisplayHierarchy == ResourcrenlaVioDisplayHierarchy.None)
+                if (AssignmentListingConfiguration.DisplayHierarchy == ResourcrenlaVioDisplayHierarchy.ResourceFirst)
                 {
-                    AssignmentListingConfiguration.DisplayHierarchyConfig = ResourcrenlaVioDisplayHierarchyConfig.LoadNoneHierarchyWithUserId;
+                    AssignmentListingConfiguration.DisplayHierarchyConfig = ResourcrenlaVioDisplayHierarchyConfig.UserIdResourceFirst;
                 }
                 else
                 {
-                    AssignmentListingConfiguration.DisplayHierarchyConfig = ResourcrenlaVioDisplayHierarchyConfig.LoadDepartmentHierarchyWithUserId;
+                    AssignmentListingConfiguration.DisplayHierarchyConfig = ResourcrenlaVioDisplayHierarchyConfig.UserIdTakeoffObjectFirst;
                 }
             }
             else
             {
-                if (AssignmentListingConfiguration.DisplayHierarchy == ResourcrenlaVioDisplayHierarchy.None)
+                if (AssignmentListingConfiguration.DisplayHierarchy == ResourcrenlaVioDisplayHierarchy.ResourceFirst)
                 {
-                    AssignmentListingConfiguration.DisplayHierarchyConfig = ResourcrenlaVioDisplayHierarchyConfig.LoadNoneHierarchy;
+                    AssignmentListingConfiguration.DisplayHierarchyConfig = ResourcrenlaVioDisplayHierarchyConfig.ResourceFirst;
                 }
-                else { AssignmentListingConfiguration.DisplayHierarchyConfig = ResourcrenlaVioDisplayHierarchyConfig.LoadDepartmentHierarchy; }
+                else { AssignmentListingConfiguration.DisplayHierarchyConfig = ResourcrenlaVioDisplayHierarchyConfig.TakeoffObjectFirst; }
             }
 
             // Without both licenses these two flags stay false even when the operation mode has
             // them set, and the view may then fail the W070 check on save.
-            if (_shellService.AssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.Auto) && _licenseManager.CanPerformAutomaticAssignment && _licenseManager.CanPerformManualAssignment)
+            if (_shellService.AssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.FullAutomaticAssignment) && _licenseManager.CanPerformAutomaticAssignment && _licenseManager.CanPerformManualAssignment)
                 AssignmentListingConfiguration.IncludeFullAutomaticAssignments = true;
 
-            if (_shellService.AssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.SemiAuto) && _licenseManager.CanPerformAutomaticAssignment && _licenseManager.CanPerformManualAssignment)
+            if (_shellService.AssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.SemiAutomaticAssignment) && _licenseManager.CanPerformAutomaticAssignment && _licenseManager.CanPerformManualAssignment)
                 AssignmentListingConfiguration.IncludeSemiAutomaticAssignments = true;
 
-            if (_shellService.AssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.ModifiedAutoAssigment))
+            if (_shellService.AssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.ModifiedAssignment))
                 AssignmentListingConfiguration.IncludeModifiedAutomaticAssignments = true;
 
-            if (_shellService.AssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.UnmodifiedAutoAssigment))
+            if (_shellService.AssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.UnModifiedAssignment))
                 AssignmentListingConfiguration.IncludeUnModifiedAutomaticAssignments = true;
 
             // Called after the flags are set so the view hides the assembly option whenever
@@ -203,23 +203,23 @@ namespace renlaVio.Bridge.Application.ViewModels
             // Turns the combined config back into DisplayHierarchy and the user id flag. A config
             // outside these four leaves both unchanged. The user id flag is only ever set to true
             // here, never cleared.
-            if (AssignmentListingConfiguration.DisplayHierarchyConfig == ResourcrenlaVioDisplayHierarchyConfig.LoadNoneHierarchy)
+            if (AssignmentListingConfiguration.DisplayHierarchyConfig == ResourcrenlaVioDisplayHierarchyConfig.ResourceFirst)
             {
-                AssignmentListingConfiguration.DisplayHierarchy = ResourcrenlaVioDisplayHierarchy.None;
+                AssignmentListingConfiguration.DisplayHierarchy = ResourcrenlaVioDisplayHierarchy.ResourceFirst;
             }
-            else if (AssignmentListingConfiguration.DisplayHierarchyConfig == ResourcrenlaVioDisplayHierarchyConfig.LoadDepartmentHierarchy)
+            else if (AssignmentListingConfiguration.DisplayHierarchyConfig == ResourcrenlaVioDisplayHierarchyConfig.TakeoffObjectFirst)
             {
-                AssignmentListingConfiguration.DisplayHierarchy = ResourcrenlaVioDisplayHierarchy.Department;
+                AssignmentListingConfiguration.DisplayHierarchy = ResourcrenlaVioDisplayHierarchy.TakeoffObjectFirst;
             }
-            else if (AssignmentListingConfiguration.DisplayHierarchyConfig == ResourcrenlaVioDisplayHierarchyConfig.LoadNoneHierarchyWithUserId)
+            else if (AssignmentListingConfiguration.DisplayHierarchyConfig == ResourcrenlaVioDisplayHierarchyConfig.UserIdResourceFirst)
             {
                 AssignmentListingConfiguration.DisplayUserIdInReviewItemHierarchyUserId = true;
-                AssignmentListingConfiguration.DisplayHierarchy = ResourcrenlaVioDisplayHierarchy.None;
+                AssignmentListingConfiguration.DisplayHierarchy = ResourcrenlaVioDisplayHierarchy.ResourceFirst;
             }
-            else if (AssignmentListingConfiguration.DisplayHierarchyConfig == ResourcrenlaVioDisplayHierarchyConfig.LoadDepartmentHierarchyWithUserId)
+            else if (AssignmentListingConfiguration.DisplayHierarchyConfig == ResourcrenlaVioDisplayHierarchyConfig.UserIdTakeoffObjectFirst)
             {
                 AssignmentListingConfiguration.DisplayUserIdInReviewItemHierarchyUserId = true;
-                AssignmentListingConfiguration.DisplayHierarchy = ResourcrenlaVioDisplayHierarchy.Department;
+                AssignmentListingConfiguration.DisplayHierarchy = ResourcrenlaVioDisplayHierarchy.TakeoffObjectFirst;
             }
 
             // The same instance is added to the shell collection and then stored in the user

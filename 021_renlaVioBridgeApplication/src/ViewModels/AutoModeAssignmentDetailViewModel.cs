@@ -1,20 +1,13 @@
 using renlaVio.Bridge.Application.Services;
 using renlaVio.Bridge.Application.Views;
 using renlaVio.Bridge.Common;
-using renlaVio.Bridge.Common.Constants;
-using renlaVio.Bridge.Common.Constants.Exceptions;
-using renlaVio.Bridge.Common.Extensions;
+using static renlaVio.Bridge.Common.Constants;
 using renlaVio.Bridge.Common.Properties;
 using renlaVio.Bridge.Core;
-using renlaVio.Bridge.Core.Array.Input;
-using renlaVio.Bridge.Core.Authentication.Facade;
-using renlaVio.Bridge.Core.Exceptions;
 using renlaVio.Bridge.Core.Extensions;
 using renlaVio.Bridge.Core.Integration;
 using renlaVio.Bridge.Core.Model;
 using renlaVio.Bridge.Core.Services;
-using renlaVio.Bridge.Core.Utilities.Input;
-using renlaVio.Bridge.Core.Utilities.Output;
 using renlaVio.Bridge.DataProvider;
 using renlaVio.Bridge.EstimatingInterface;
 using renlaVio.Bridge.TakeoffInterface;
@@ -28,7 +21,7 @@ using System.Waf.Applications.Services;
 using System.Waf.Presentation.Services;
 using System.Windows;
 using System.Windows.Threading;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace renlaVio.Bridge.Application.ViewModels
 {
@@ -150,7 +143,7 @@ namespace renlaVio.Bridge.Application.ViewModels
             if (distinctTkoDataCollection.Select(item => item.TakeoffObjectType).Distinct().Count() > 1)
             {
                 MessageService.ShowError(System.Windows.Application.Current.MainWindow, Messages.E034, Messages.C008,
-                    autoSize: false, imageType: MessageBoxImage.Error);
+                    messageBoxImage: MessageBoxImage.Error);
                 Close(true);
                 return false;
             }
@@ -161,7 +154,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                 // A resource type only exists once passes exist. NotApplicable skips the
                 // resource-type rules.
                 var type = AssignmentManager.CurrentResourceType;
-                if (type != ResourceType.NotApplicable)
+                if (type != ResourceType.None)
                 {
                     var newResourceType = distinctTkoDataCollection.FirstOrDefault().EstResourceType;
                     // An assembly selection is always refused while a typed assignment is open:
@@ -172,14 +165,14 @@ namespace renlaVio.Bridge.Application.ViewModels
                         if (type != newResourceType)
                         {
                             MessageService.ShowError(System.Windows.Application.Current.MainWindow, Messages.E038, Messages.C008,
-                                autoSize: false, imageType: MessageBoxImage.Error);
+                                messageBoxImage: MessageBoxImage.Error);
                         }
                         else
                         {
                             if (type == newResourceType)
                             {
                                 MessageService.ShowError(System.Windows.Application.Current.MainWindow, Messages.E024, Messages.C008,
-                                    autoSize: false, imageType: MessageBoxImage.Error);
+                                    messageBoxImage: MessageBoxImage.Error);
                             }
                         }
                         return false;
@@ -189,7 +182,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                     if (newResourceType == ResourceType.Item && type != newResourceType)
                     {
                         MessageService.ShowError(System.Windows.Application.Current.MainWindow, Messages.E039, Messages.C008,
-                            autoSize: false, imageType: MessageBoxImage.Error);
+                            messageBoxImage: MessageBoxImage.Error);
                         return false;
                     }
                 }
@@ -209,7 +202,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                     {
                         MessageService.ShowError(System.Windows.Application.Current.MainWindow,
                             string.Format(Messages.E010, newType, firstTkoObject.TkoTypeId), Messages.C008,
-                            autoSize: false, imageType: MessageBoxImage.Error);
+                            messageBoxImage: MessageBoxImage.Error);
                         return false;
                     }
 
@@ -307,7 +300,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                 }
                 AssignmentInProgress = true;
             }
-            else if (ShellService.ReviewItemDisplayHierarchy == ResourcrenlaVioDisplayHierarchy.TakeoffFirst)
+            else if (ShellService.ReviewItemDisplayHierarchy == ResourcrenlaVioDisplayHierarchy.TakeoffObjectFirst)
             {
                 ServiceLocatorHelper.Instance.MessageBusService.NotifyMethodInvocation("AddAssignmentInTakeoffFirstHierarchy");
                 //Add resources and takeoff objects in the new pass

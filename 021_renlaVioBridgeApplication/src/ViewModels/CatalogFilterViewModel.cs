@@ -96,14 +96,14 @@ namespace renlaVio.Bridge.Application.ViewModels
             _collection = collection;
             // The filtered collections share their CatalogFilter instances with _collection, so
             // Selected changes made through the view also show in GetFilterCollection.
-            TakeoffSystemFilterCollection = new System.Collections.ObjectModel.ObservableCollection<CatalogFilter>(_collection.Where(a => a.FilterType == CatalogFilterType.Takeoff).OrderBy(a => a.Name));
+            TakeoffSystemFilterCollection = new System.Collections.ObjectModel.ObservableCollection<CatalogFilter>(_collection.Where(a => a.FilterType == CatalogFilterType.TakeoffSystem).OrderBy(a => a.Name));
             // The takeoff filter is shown only when there are two or more takeoff systems; with
             // one or none there is nothing to choose between.
-            TakeoffSystemFilterVisible = _collection.Count(a => a.FilterType == CatalogFilterType.Takeoff) > 1;
-            EstimatingSystemFilterCollection = new System.Collections.ObjectModel.ObservableCollection<CatalogFilter>(_collection.Where(a => a.FilterType == CatalogFilterType.Estimating).OrderBy(a => a.Name));
+            TakeoffSystemFilterVisible = _collection.Count(a => a.FilterType == CatalogFilterType.TakeoffSystem) > 1;
+            EstimatingSystemFilterCollection = new System.Collections.ObjectModel.ObservableCollection<CatalogFilter>(_collection.Where(a => a.FilterType == CatalogFilterType.EstimatingSystem).OrderBy(a => a.Name));
             // The estimating filter uses the same rule as takeoff: it is shown only when there are
             // at least two estimating systems.
-            EstimatingSystemFilterVisible = _collection.Count(a => a.FilterType == CatalogFilterType.Estimating) > 1;
+            EstimatingSystemFilterVisible = _collection.Count(a => a.FilterType == CatalogFilterType.EstimatingSystem) > 1;
             RefreshClearFilterActionStatus();
         }
 

@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Threading;
 using System.Waf.Applications;
 using System.Waf.Applications.Services;
-using renlaVio.Bridge.Application.Common;
 using renlaVio.Bridge.Application.Views;
 using renlaVio.Bridge.Common.Properties;
 using renlaVio.Bridge.Core;
@@ -259,7 +258,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                 // A new engine context and settings window are created on each system change. The
                 // event handler on a previous window is not detached here.
                 this._tkoContext = this._takeoffEngineFactory.GetTakeoffEngine(tkoSystem.Id);
-                this.TkoProjectConfigurationView = this._tkoContext.GetProjectSettingsWindow(OperationMode.SelectTakeoffProject);
+                this.TkoProjectConfigurationView = this._tkoContext.GetProjectSettingsWindow(OperationMode.Create);
                 this.TkoProjectConfigurationView.ProjectSelected += TkoProjectConfigurationView_ProjectSelected;
             }
             catch (TakeoffEngineException takeoffEngineException)

@@ -71,12 +71,12 @@ namespace renlaVio.Bridge.Application.ViewModels
                 // Only other Measurement products count here; another license of the same
                 // abbreviation does not block the checkout.
                 var checkedOutLicenses = _licenseManager.InstalledLicenseCollection.Where((license) =>
-                                                       license.IsConcurrent && license.Product.ProductType == SbProductType.Measurement &&
+                                                       license.IsConcurrent && license.Product.ProductType == SbProductType.TkoInterfaceLicense &&
                                             license.Product.Abbreviation != product.Abbreviation && _licenseManager.GetProductsToCheckOut().Contains(license.Product.Abbreviation)).ToList();
 
                 // Only one concurrent Measurement product may be reserved at a time; any other
                 // Measurement product already queued for checkout rejects this one.
-                if (checkedOutLicenses.Any() && product.ProductType == SbProductType.Measurement)
+                if (checkedOutLicenses.Any() && product.ProductType == SbProductType.TkoInterfaceLicense)
                 {
                     _messageService.ShowError(string.Format(Messages.E052, checkedOutLicenses.FirstOrDefault().Product.Description), "Error");
                     checkedout.Invoke(false);

@@ -10,7 +10,7 @@ using renlaVio.Bridge.Core.License;
 using renlaVio.Bridge.Core.Model;
 using renlaVio.Bridge.Core.Services;
 using renlaVio.Bridge.Infrastructure.Logging;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System.Waf.Applications;
 using System.Waf.Applications.Services;
 
@@ -204,7 +204,7 @@ namespace renlaVio.Bridge.Application.ViewModels
             // Have to check for more than on license installed at start up
             if (ConcurrentLicenseConfiguration.CheckOutLicenseAtApplicationStart)
             {
-                if (selectedLicenseCollection.Where(license => license.IsConcurrent && license.Product.ProductType == SbProductType.Measurement).ToList().Count > 1)
+                if (selectedLicenseCollection.Where(license => license.IsConcurrent && license.Product.ProductType == SbProductType.TkoInterfaceLicense).ToList().Count > 1)
                 {
                     if (ConcurrentLicenseConfiguration.CheckOutLicenseAtApplicationStart || ConcurrentLicenseConfiguration.CheckoutSelectedLicensesNow)
                     {
@@ -240,7 +240,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                 // Measurement count check below, so that failure still leaves licenses checked in.
                 _licenseManager.CheckInAllConcurrent();
 
-                if (selectedLicenseCollection.Where(license => license.IsConcurrent && license.Product.ProductType == SbProductType.Measurement).ToList().Count > 1)
+                if (selectedLicenseCollection.Where(license => license.IsConcurrent && license.Product.ProductType == SbProductType.TkoInterfaceLicense).ToList().Count > 1)
                 {
                     if (ConcurrentLicenseConfiguration.CheckOutLicenseAtApplicationStart || ConcurrentLicenseConfiguration.CheckoutSelectedLicensesNow)
                     {
@@ -268,7 +268,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                 offlineUpdate = true;
                 _licenseManager.ExcludeDefaultCheckoutLicenses = true;
 
-                if (selectedLicenseCollection.Where(license => license.IsConcurrent && license.Product.ProductType == SbProductType.Measurement).ToList().Count > 1)
+                if (selectedLicenseCollection.Where(license => license.IsConcurrent && license.Product.ProductType == SbProductType.TkoInterfaceLicense).ToList().Count > 1)
                 {
                     if (ConcurrentLicenseConfiguration.CheckOutLicenseAtApplicationStart || ConcurrentLicenseConfiguration.CheckoutSelectedLicensesForOfflineUse || ConcurrentLicenseConfiguration.CheckoutSelectedLicensesNow)
                     {

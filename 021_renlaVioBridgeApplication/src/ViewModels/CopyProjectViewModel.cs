@@ -13,7 +13,6 @@ using System.Windows;
 
 using renlaVio.Bridge.Core.Services;
 using renlaVio.Bridge.Core.Model;
-using renlaVio.Bridge.Application.Views.Shared;
 using System.Threading.Tasks;
 using renlaVio.Bridge.TakeoffInterface;
 using renlaVio.Bridge.EstimatingInterface;
@@ -182,7 +181,7 @@ namespace renlaVio.Bridge.Application.ViewModels
         public async Task<bool> CopyProject()
         {
             List<BridgeExportDto> backupDataCollection = null;
-            var progressManager = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<IProgressManager>();
+            var progressManager = CommonServiceLocator.ServiceLocator.Current.GetInstance<IProgressManager>();
             try
             {
                 // Re-entry guard. The flag is cleared in the finally block, so every exit path,
@@ -198,9 +197,9 @@ namespace renlaVio.Bridge.Application.ViewModels
 
                 // The current bridge is closed before exporting, keeping the project and
                 // application open, so the export reads data that is no longer being edited.
-                _bridgeController.CloseBridge(closingSettingsWindow: true, closingProject: false, closingApplication: false);
+                _bridgeController.CloseBridge(checkForAutoBackup: true, ignoreUnsavedChanges: false, openEstimateAtSource: false);
 
-                progressManager.BeginWaiting(allowCancel: true);
+                progressManager.BeginWaiting(true, canCancel: true, text: string.Empty);
 
                 // The export writes to disk before the cancel or error check. This is why the
                 // cancel and error messages warn that files may already exist in the estimate and
@@ -221,7 +220,7 @@ namespace renlaVio.Bridge.Application.ViewModels
 
                 // A second wait is started because the export step is expected to end the first
                 // one. The early returns above leave EndWaiting to that call.
-                progressManager.BeginWaiting(allowCancel: true);
+                progressManager.BeginWaiting(true, canCancel: true, text: string.Empty);
                 backupDataCollection = await _bridgeController.ReadProjectExportFileContent(tempArchiveFullPath, progressManager);
 
                 // Each archive entry gets the same suffix rule used by ShowBackupFiles and

@@ -17,7 +17,6 @@ using renlaVio.Bridge.Core;
 using renlaVio.Bridge.Core.Model;
 using renlaVio.Bridge.Core.Services;
 using renlaVio.Bridge.Infrastructure.Logging;
-using renlaVio.Bridge.Infrastructure.Utilities;
 
 namespace renlaVio.Bridge.Application.ViewModels
 {

@@ -17,6 +17,7 @@ using renlaVio.Bridge.Common;
 using renlaVio.Bridge.Common.Properties;
 using renlaVio.Bridge.Core;
 using renlaVio.Bridge.Core.Model;
+using AssignmentHistoryType = renlaVio.Bridge.Common.AssignmentHistoryType;
 using renlaVio.Bridge.Core.Services;
 using renlaVio.Bridge.Infrastructure.Settings;
 namespace renlaVio.Bridge.Application.ViewModels
@@ -59,7 +60,7 @@ namespace renlaVio.Bridge.Application.ViewModels
             , IShellService shellService)
             : base(view)
         {
-            _bridgeSecurityService = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<IBridgeSecurityService>();
+            _bridgeSecurityService = CommonServiceLocator.ServiceLocator.Current.GetInstance<IBridgeSecurityService>();
             _currentFilterCollection = shellService.HistoryScreenFilter;
             _bridgeDataService = ServiceLocatorHelper.Instance.BridgeDataService;
             _bridgeSettings = ServiceLocatorHelper.Instance.BridgeSettings;
@@ -201,7 +202,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                     _isBusyReset = true;
                     StatusText = string.Empty;
                     ViewCore.SetProgressManagerValue(0.0);
-                    ViewCore.UpdateProgressManagerType(indeterminate: true);
+                    ViewCore.UpdateProgressManagerType(isInderminateProgress: true);
                     RaisePropertyChanged(() => IsProgresssBarVisible);
                 }
             }
@@ -279,8 +280,8 @@ namespace renlaVio.Bridge.Application.ViewModels
         {
             if (_currentFilterCollection != null)
             {
-                var takeoffCount = _currentFilterCollection.Count(a => a.FilterType == CatalogFilterType.TakeoffFilterType);
-                var estimatingCount = _currentFilterCollection.Count(a => a.FilterType == CatalogFilterType.EstimatingFilterType);
+                var takeoffCount = _currentFilterCollection.Count(a => a.FilterType == CatalogFilterType.TakeoffSystem);
+                var estimatingCount = _currentFilterCollection.Count(a => a.FilterType == CatalogFilterType.EstimatingSystem);
 
                 if (takeoffCount > 1 || estimatingCount > 1)
                 {
@@ -291,8 +292,8 @@ namespace renlaVio.Bridge.Application.ViewModels
 
         private void AddCatalog()
         {
-            var modalDialogService = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<IModalDialogService>();
-            var viewModel = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<AddAssignmentHistoryCatalogViewModel>();
+            var modalDialogService = CommonServiceLocator.ServiceLocator.Current.GetInstance<IModalDialogService>();
+            var viewModel = CommonServiceLocator.ServiceLocator.Current.GetInstance<AddAssignmentHistoryCatalogViewModel>();
             var view = viewModel.View as IAddAssignmentHistoryCatalogView;
             modalDialogService.ShowDialog(view, viewModel, async data =>
             {
@@ -305,8 +306,8 @@ namespace renlaVio.Bridge.Application.ViewModels
 
         private void EditCatalog()
         {
-            var modalDialogService = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<IModalDialogService>();
-            var viewModel = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<AddAssignmentHistoryCatalogViewModel>();
+            var modalDialogService = CommonServiceLocator.ServiceLocator.Current.GetInstance<IModalDialogService>();
+            var viewModel = CommonServiceLocator.ServiceLocator.Current.GetInstance<AddAssignmentHistoryCatalogViewModel>();
             viewModel.Edit(SelectedAssignmentHistoryCatalog.Name);
             var view = viewModel.View as IAddAssignmentHistoryCatalogView;
             modalDialogService.ShowDialog(view, viewModel, async data =>
@@ -370,13 +371,13 @@ namespace renlaVio.Bridge.Application.ViewModels
             var newItemCollection = new ObservableCollection<BarSubItemLinkModel>();
             newItemCollection.Add(new BarSubItemLinkModel
             {
-                Id = ((int)ResourcrenlaVioDisplayHierarchy.TakeoffObject).ToString(CultureInfo.InvariantCulture),
+                Id = ((int)ResourcrenlaVioDisplayHierarchy.TakeoffObjectFirst).ToString(CultureInfo.InvariantCulture),
                 Caption = Resources.TakeoffObjectFirstComboboxItem,
 
             });
             newItemCollection.Add(new BarSubItemLinkModel
             {
-                Id = ((int)ResourcrenlaVioDisplayHierarchy.ResourceBidItem).ToString(CultureInfo.InvariantCulture),
+                Id = ((int)ResourcrenlaVioDisplayHierarchy.ResourceFirst).ToString(CultureInfo.InvariantCulture),
                 Caption = Resources.ResourceFirstComboboxItem
             });
             newItemCollection.Add(new BarSubItemLinkModel
@@ -437,7 +438,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                     reportProgress(counter);
                 }
 
-                if (item.AssignmentHistoryType == AssignmentHistoryType.SystemImport)
+                if (item.AssignmentHistoryType == AssignmentHistoryType.FullyAutomatic)
                 {
                     if (_bridgeSettings.User.AssignmentPreference.GenerateSingleAssignmentOnlyInFullAuto != null)
                     {
@@ -547,7 +548,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                     reportProgress(counter);
                 }
 
-                if (item.AssignmentHistoryType == AssignmentHistoryType.SystemImport)
+                if (item.AssignmentHistoryType == AssignmentHistoryType.FullyAutomatic)
                 {
                     if (_bridgeSettings.User.AssignmentPreference.GenerateSingleAssignmentOnlyInFullAuto != null)
                     {
@@ -628,7 +629,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                 HistoricalAssignmentCollection = new ObservableCollection<AssignmentHistory>(HistoricalAssignmentCollection.Where(rec => (rec.IsSelected == true && rec.HasError == true) || rec.IsSelected == false).ToList());
             }
 
-            if (DisplayHierarchy == ResourcrenlaVioDisplayHierarchy.TakeoffObject)
+            if (DisplayHierarchy == ResourcrenlaVioDisplayHierarchy.TakeoffObjectFirst)
             {
                 _distinctTkoAssignmentHistoryRecords = null;
                 LoadTkoFirstTreeView();
@@ -794,7 +795,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                     fileLoadResult = ExportFileHelper.ReadAssignmentHistory(_fileName, reportProgress, out assignmentHistoryCollection, out catalog);
                 });
 
-                if (fileLoadResult == AssignmentHistoryExportFileReadResult.InvalidAssignmentHistoryFileFormat || fileLoadResult == AssignmentHistoryExportFileReadResult.InvalidAssignmentHistoryFileVersion)
+                if (fileLoadResult == AssignmentHistoryExportFileReadResult.InvalidFile || fileLoadResult == AssignmentHistoryExportFileReadResult.Fail)
                 {
                     IsBusy = false;
                     _messageService.ShowError(Messages.E032, "Error");
@@ -820,7 +821,7 @@ namespace renlaVio.Bridge.Application.ViewModels
 
                 if (FilterApplied && _currentFilterCollection.Any(a => a.Selected == false))
                 {
-                    var excludedTakeoffSystem = _currentFilterCollection.Where(a => a.FilterType == CatalogFilterType.TakeoffFilterType && a.Selected == false).Select(a => a.Id);
+                    var excludedTakeoffSystem = _currentFilterCollection.Where(a => a.FilterType == CatalogFilterType.TakeoffSystem && a.Selected == false).Select(a => a.Id);
                     if (excludedTakeoffSystem.Any())
                     {
                         _historicalAssignmentCollection = new ObservableCollection<AssignmentHistory>(_assignmentHistoryCollection.Where(a => !excludedTakeoffSystem.Contains(a.TakeoffSystemId)));
@@ -830,7 +831,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                         _historicalAssignmentCollection = new ObservableCollection<AssignmentHistory>(_assignmentHistoryCollection);
                     }
 
-                    var excludedEstimatingSystem = _currentFilterCollection.Where(a => a.FilterType == CatalogFilterType.EstimatingFilterType && a.Selected == false).Select(a => a.Id);
+                    var excludedEstimatingSystem = _currentFilterCollection.Where(a => a.FilterType == CatalogFilterType.EstimatingSystem && a.Selected == false).Select(a => a.Id);
                     if (excludedEstimatingSystem.Any())
                     {
                         _historicalAssignmentCollection = new ObservableCollection<AssignmentHistory>(_historicalAssignmentCollection.Where(a => !excludedEstimatingSystem.Contains(a.EstSystemId)));
@@ -871,7 +872,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                     resourceAssignmentHierarchy.IsChecked = true;
                 }
 
-                if (displayHierarchy == ResourcrenlaVioDisplayHierarchy.TakeoffObject)
+                if (displayHierarchy == ResourcrenlaVioDisplayHierarchy.TakeoffObjectFirst)
                 {
                     SelectedItemImageUri = new Uri("pack://application:,,,/renlaVio.Bridge.UILib;Component/Images/Icons/HierTakeoffResource-16x16.png", UriKind.Absolute);
                     StatusText = "Loading records...";
@@ -925,7 +926,7 @@ namespace renlaVio.Bridge.Application.ViewModels
 
                 if (FilterApplied && _currentFilterCollection.Any(a => a.Selected == false))
                 {
-                    var excludedTakeoffSystem = _currentFilterCollection.Where(a => a.FilterType == CatalogFilterType.TakeoffFilterType && a.Selected == false).Select(a => a.Id);
+                    var excludedTakeoffSystem = _currentFilterCollection.Where(a => a.FilterType == CatalogFilterType.TakeoffSystem && a.Selected == false).Select(a => a.Id);
                     if (excludedTakeoffSystem.Any())
                     {
                         _historicalAssignmentCollection = new ObservableCollection<AssignmentHistory>(_assignmentHistoryCollection.Where(a => !excludedTakeoffSystem.Contains(a.TakeoffSystemId)));
@@ -935,7 +936,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                         _historicalAssignmentCollection = new ObservableCollection<AssignmentHistory>(_assignmentHistoryCollection);
                     }
 
-                    var excludedEstimatingSystem = _currentFilterCollection.Where(a => a.FilterType == CatalogFilterType.EstimatingFilterType && a.Selected == false).Select(a => a.Id);
+                    var excludedEstimatingSystem = _currentFilterCollection.Where(a => a.FilterType == CatalogFilterType.EstimatingSystem && a.Selected == false).Select(a => a.Id);
                     if (excludedEstimatingSystem.Any())
                     {
                         _historicalAssignmentCollection = new ObservableCollection<AssignmentHistory>(_historicalAssignmentCollection.Where(a => !excludedEstimatingSystem.Contains(a.EstSystemId)));

@@ -13,7 +13,7 @@ using renlaVio.Bridge.Core.Model;
 using renlaVio.Bridge.Core.Services;
 using renlaVio.Bridge.Infrastructure;
 using renlaVio.Bridge.Infrastructure.Logging;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Microsoft.Win32;
 using Cursor = System.Windows.Forms.Cursor;
 using Cursors = System.Windows.Forms.Cursors;
@@ -290,7 +290,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                 if (statusCode == 0)
                 {
                     string error = this._licenseServerAgent.Error;
-                    this._logger.Log(error, Category.Debug, Priority.Low);
+                    this._logger.Log(error, Category.Information, Priority.Low);
                     if (string.IsNullOrEmpty(error))
                     {
                         error = "Error occurred when installing the license. Please contact support.";

@@ -9,7 +9,7 @@ namespace renlaVio.Bridge.Application.ViewModels
     using renlaVio.Bridge.Core.Services;
     using renlaVio.Bridge.Infrastructure.Logging;
     using renlaVio.Bridge.Core.License;
-    using Microsoft.Practices.ServiceLocation;
+    using CommonServiceLocator;
 
     [Export(typeof(PasswordViewModel))]
     [PartCreationPolicy(CreationPolicy.NonShared)]

@@ -8,7 +8,7 @@ namespace renlaVio.Bridge.Application.ViewModels
     using renlaVio.Bridge.Core;
     using renlaVio.Bridge.Core.Services;
     using renlaVio.Bridge.Core.License;
-    using Microsoft.Practices.ServiceLocation;
+    using CommonServiceLocator;
 	using System.Windows;
     using renlaVio.Bridge.Infrastructure.Settings;
 

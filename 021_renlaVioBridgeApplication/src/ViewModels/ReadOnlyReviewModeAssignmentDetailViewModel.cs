@@ -2,14 +2,8 @@ namespace renlaVio.Bridge.Application.ViewModels
 {
     using renlaVio.Bridge.Application.Views;
     using renlaVio.Bridge.Common;
-    using renlaVio.Bridge.Common.Common;
     using renlaVio.Bridge.Core;
     using renlaVio.Bridge.Core.Model;
-    using renlaVio.Bridge.Core.Utility;
-    using renlaVio.Bridge.Core.ViewModels;
-    using renlaVio.Bridge.EstimatingInterface.Response;
-    using renlaVio.Bridge.Infrastructure.Global;
-    using renlaVio.Bridge.Infrastructure.Utility;
     using System;
     using System.ComponentModel.Composition;
     using System.Linq;
@@ -115,7 +109,7 @@ namespace renlaVio.Bridge.Application.ViewModels
             this.OnAssignmentContextChanged();
         }
 
-        protected override void Cancel(bool force = false)
+        protected override void CancelAssignment(bool force = false)
         {
             // The wait cursor is shown and DoEvents is called so the cursor appears before the
             // cancel work starts; the old cursor is restored afterwards.

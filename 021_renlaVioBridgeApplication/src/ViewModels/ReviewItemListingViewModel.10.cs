@@ -1,27 +1,15 @@
-using renlaVio.AutoText.Entity;
-using renlaVio.Bridge.Application.Menu;
 using renlaVio.Bridge.Application.Views;
 using renlaVio.Bridge.Common;
-using renlaVio.Bridge.Common.Collections;
-using renlaVio.Bridge.Common.Entity;
-using renlaVio.Bridge.Common.Models;
-using renlaVio.Bridge.Common.Models.RenlavioProcessor;
-using renlaVio.Bridge.Common.Models.RenlavioProcessor.Post;
 using renlaVio.Bridge.Common.Properties;
 using renlaVio.Bridge.Core;
 using renlaVio.Bridge.Core.Extensions;
-using renlaVio.Bridge.Core.Helpers;
 using renlaVio.Bridge.Core.Model;
+using AssignmentHistoryType = renlaVio.Bridge.Common.AssignmentHistoryType;
 using renlaVio.Bridge.Core.Validation;
-using renlaVio.Bridge.Core.Wrapper;
 using renlaVio.Bridge.DataProvider;
-using renlaVio.Bridge.DataProvider.Services;
 using renlaVio.Bridge.Infrastructure;
 using renlaVio.Bridge.TakeoffInterface;
-using renlaVio.EstimatingInterface;
-using renlaVio.Etk.FileExchangeService.ViewModels;
-using renlaVio.TakeOffSpecsInterface.Entity;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -84,38 +72,38 @@ namespace renlaVio.Bridge.Application.ViewModels{
                 bool bViewLoaded = false;
                 if (_licenseManager.CanPerformAutomaticAssignment)
                 {
-                    if (_shellService.AssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.DisplaySemiAutomaticAssignment) ||
-                        _shellService.AssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.DisplayFullAutomaticAssignment))
+                    if (_shellService.AssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.SemiAutomaticAssignment) ||
+                        _shellService.AssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.FullAutomaticAssignment))
                     {
                         // The proposed links are fetched again only when a selected kind has not
                         // been loaded yet or an auto refresh was requested. Switching back to an
                         // already loaded kind reuses the cache.
                         if ((!_isSemiAutomaticAssignmentLoaded &&
                             _shellService.AssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.
-                                DisplaySemiAutomaticAssignment)) ||
+                                SemiAutomaticAssignment)) ||
                             (!_isFullAutomaticAssignmentLoaded &&
                              _shellService.AssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.
-                                 DisplayFullAutomaticAssignment)) || IsAutoRefreshRequired)
+                                 FullAutomaticAssignment)) || IsAutoRefreshRequired)
                         {
                             // The view flags map onto history flags. With both auto kinds
                             // displayed, both history types are requested in one scan.
-                            AssignmentHistoryType assignmentHistoryType = AssignmentHistoryType.FullAutomaticAssignment;
+                            AssignmentHistoryType assignmentHistoryType = AssignmentHistoryType.FullyAutomatic;
                             if (_shellService.AssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.
-                                DisplaySemiAutomaticAssignment)  &&  
+                                SemiAutomaticAssignment)  &&  
                                 _shellService.AssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.
-                                    DisplayFullAutomaticAssignment))
+                                    FullAutomaticAssignment))
                             {
-                                assignmentHistoryType = AssignmentHistoryType.SemiAutomaticAssignment | AssignmentHistoryType.FullAutomaticAssignment;
+                                assignmentHistoryType = AssignmentHistoryType.SemiAutomatic | AssignmentHistoryType.FullyAutomatic;
                             }
                             else if(_shellService.AssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.
-                                DisplayFullAutomaticAssignment))
+                                FullAutomaticAssignment))
                                 {
-                                     assignmentHistoryType = AssignmentHistoryType.FullAutomaticAssignment;
+                                     assignmentHistoryType = AssignmentHistoryType.FullyAutomatic;
                                 }
                                 else if(_shellService.AssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.
-                                    DisplaySemiAutomaticAssignment))
+                                    SemiAutomaticAssignment))
                                      {
-                                          assignmentHistoryType = AssignmentHistoryType.SemiAutomaticAssignment;
+                                          assignmentHistoryType = AssignmentHistoryType.SemiAutomatic;
                                      }
                           
 
@@ -123,8 +111,8 @@ namespace renlaVio.Bridge.Application.ViewModels{
                             // semi- or full-automatic items. Passing cachePersisted = false always
                             // forces the scan.
                             if (!cachePersisted || !_reviewItemNodeCollectionCache.Any(a =>
-                                a.Value.ReviewItemType == ReviewItemType.SemiAuto ||
-                                a.Value.ReviewItemType == ReviewItemType.FullAuto))
+                                a.Value.ReviewItemType == ReviewItemType.SemiAutomaticAssignment ||
+                                a.Value.ReviewItemType == ReviewItemType.FullAutomaticAssignment))
                             {
                                 progressManager.BeginWaiting(true, false, "Scanning for Auto Takeoff Objects . . .",
                                     1000, "Stop");
@@ -136,14 +124,14 @@ namespace renlaVio.Bridge.Application.ViewModels{
                             // throws, they stay false and the next call tries again.
                             if (!_isSemiAutomaticAssignmentLoaded &&
                                 _shellService.AssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.
-                                    DisplaySemiAutomaticAssignment))
+                                    SemiAutomaticAssignment))
                             {
                                 _isSemiAutomaticAssignmentLoaded = true;
                             }
 
                             if (!_isFullAutomaticAssignmentLoaded &&
                                 _shellService.AssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.
-                                    DisplayFullAutomaticAssignment))
+                                    FullAutomaticAssignment))
                             {
                                 _isFullAutomaticAssignmentLoaded = true;
                             }
@@ -160,15 +148,15 @@ namespace renlaVio.Bridge.Application.ViewModels{
 
                 if (_licenseManager.CanPerformAssignmentReview)
                 {
-                    if ((!_isUnModifiedAssignmentLoaded && _shellService.AssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.DisplayUnModifiedAssignment)) ||
-                            (!_isModifiedAssignmentLoaded && _shellService.AssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.DisplayModifiedAssignment)) )
+                    if ((!_isUnModifiedAssignmentLoaded && _shellService.AssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.UnModifiedAssignment)) ||
+                            (!_isModifiedAssignmentLoaded && _shellService.AssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.ModifiedAssignment)) )
                     {
                         // A pending new manual link forces a reload even when saved links are
                         // already cached. The flag is cleared before loading, so a failed load
                         // does not retry for that reason alone.
                         if (!cachePersisted || _updateRequiredForNewManualAssignment || !_reviewItemNodeCollectionCache.Any(a =>
-                                a.Value.ReviewItemType == ReviewItemType.UserModifiedAssignment ||
-                                a.Value.ReviewItemType == ReviewItemType.Assignment))
+                                a.Value.ReviewItemType == ReviewItemType.ModifiedAssignment ||
+                                a.Value.ReviewItemType == ReviewItemType.UnModifiedAssignment))
                         {
                             _updateRequiredForNewManualAssignment = false;
                             // When the auto scan has already opened the progress display, a second
@@ -215,7 +203,7 @@ namespace renlaVio.Bridge.Application.ViewModels{
                 // groups are filled again from the rebuilt tree.
                 await RestoreExpandedNodeCollectionView();
 
-                if (_shellService.AssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.DisplayFullAutomaticAssignment))
+                if (_shellService.AssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.FullAutomaticAssignment))
                 {
                     UpdateFullAutoAssignmentSubmissionErrorInfo(_fullAutoSubmisstionErrorInfo);
                 }
@@ -288,7 +276,7 @@ namespace renlaVio.Bridge.Application.ViewModels{
                 // Otherwise they are matched by resource id and description, and optionally by
                 // creator (compared ignoring case). In every case the resource type must be
                 // enabled in custom mode and the review item type must match.
-                if (this.SelectedReviewItemHierarchy == (int)ReviewItemDisplayHierarchy.TakeoffObjectType)
+                if (this.SelectedReviewItemHierarchy == (int)ResourcrenlaVioDisplayHierarchy.TakeoffObjectFirst)
                 {
 
                     records = new ObservableCollection<ReviewItemNodeDto>(_reviewItemNodeCollectionCache.Select(item=> item.Value).Where(
@@ -379,21 +367,21 @@ namespace renlaVio.Bridge.Application.ViewModels{
             {
                 return _reviewItemNodeCollectionView.Any(a => a.ParentId == reviewItemNode.Id && a.IsVisible);
             }
-            else if (reviewItemNode.ReviewItemType == ReviewItemType.SemiAuto)
+            else if (reviewItemNode.ReviewItemType == ReviewItemType.SemiAutomaticAssignment)
             {
-                return _shellService.AssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.DisplaySemiAutomaticAssignment);
+                return _shellService.AssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.SemiAutomaticAssignment);
             }
-            else if (reviewItemNode.ReviewItemType == ReviewItemType.FullAuto)
+            else if (reviewItemNode.ReviewItemType == ReviewItemType.FullAutomaticAssignment)
             {
-                return _shellService.AssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.DisplayFullAutomaticAssignment);
+                return _shellService.AssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.FullAutomaticAssignment);
             }
-            else if (reviewItemNode.ReviewItemType == ReviewItemType.Assignment)
+            else if (reviewItemNode.ReviewItemType == ReviewItemType.UnModifiedAssignment)
             {
-                return _shellService.AssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.DisplayUnModifiedAssignment);
+                return _shellService.AssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.UnModifiedAssignment);
             }
-            else if (reviewItemNode.ReviewItemType == ReviewItemType.UserModifiedAssignment)
+            else if (reviewItemNode.ReviewItemType == ReviewItemType.ModifiedAssignment)
             {
-                return _shellService.AssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.DisplayModifiedAssignment);
+                return _shellService.AssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.ModifiedAssignment);
             }
             return false;
         }
@@ -529,7 +517,7 @@ namespace renlaVio.Bridge.Application.ViewModels{
             }
             // Only a selection made entirely of proposed items goes out as one batch. Any other
             // selection opens only its first record, and only if that record is a saved link.
-            if (data.All(item => item.ReviewItemType == ReviewItemType.SemiAuto || item.ReviewItemType == ReviewItemType.FullAuto))
+            if (data.All(item => item.ReviewItemType == ReviewItemType.SemiAutomaticAssignment || item.ReviewItemType == ReviewItemType.FullAutomaticAssignment))
             {
                 _messageBusService.SendMessage("LoadAutoAssignmentRequest", new NotificationEventArgs<Collection<ReviewItemNodeDto>, bool>("LoadAutoAssignmentRequest", data, (args) => { retVule = args; }));
             }
@@ -538,7 +526,7 @@ namespace renlaVio.Bridge.Application.ViewModels{
                 var firstRecord = data.FirstOrDefault();
                 if (firstRecord != null)
                 {
-                    if (firstRecord.ReviewItemType == ReviewItemType.UserModifiedAssignment || firstRecord.ReviewItemType == ReviewItemType.Assignment)
+                    if (firstRecord.ReviewItemType == ReviewItemType.ModifiedAssignment || firstRecord.ReviewItemType == ReviewItemType.UnModifiedAssignment)
                     {
                         // Focus requests are turned off before opening a saved link, presumably so
                         // that opening it does not send a focus request back to the review list.
@@ -561,8 +549,8 @@ namespace renlaVio.Bridge.Application.ViewModels{
             {
                 // Only saved links (modified or not) can be deleted here. Proposed items return
                 // false without any message being sent.
-                if (data.ReviewItemType  == ReviewItemType.UserModifiedAssignment
-                    || data.ReviewItemType == ReviewItemType.Assignment)
+                if (data.ReviewItemType  == ReviewItemType.ModifiedAssignment
+                    || data.ReviewItemType == ReviewItemType.UnModifiedAssignment)
                 {
                     _messageBusService.SendMessage("LoadDeleteAssignmentRequest", new NotificationEventArgs<ReviewItemNodeDto, bool>("LoadAssignmentReviewRequest", data, (args) => { retVule = args; }));
                 }

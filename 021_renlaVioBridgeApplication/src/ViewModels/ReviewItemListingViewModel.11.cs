@@ -9,7 +9,8 @@ using renlaVio.Bridge.Common;
 using renlaVio.Bridge.Common.Properties;
 using renlaVio.Bridge.Core;
 using renlaVio.Bridge.Core.Model;
-using Microsoft.Practices.ServiceLocation;
+using AssignmentHistoryType = renlaVio.Bridge.Common.AssignmentHistoryType;
+using CommonServiceLocator;
 
 namespace renlaVio.Bridge.Application.ViewModels
 {
@@ -60,9 +61,9 @@ namespace renlaVio.Bridge.Application.ViewModels
 
             // The type flips between two values. BidPrice becomes FullAuto, and any other current
             // type becomes BidPrice.
-            var newAssignmentHistoryType = AssignmentHistoryType.BidPrice;
-            if (reviewItem.AssignmentHistoryType == AssignmentHistoryType.BidPrice)
-                newAssignmentHistoryType = AssignmentHistoryType.FullAuto;
+            var newAssignmentHistoryType = AssignmentHistoryType.SemiAutomatic;
+            if (reviewItem.AssignmentHistoryType == AssignmentHistoryType.SemiAutomatic)
+                newAssignmentHistoryType = AssignmentHistoryType.FullyAutomatic;
             // Children must be populated before querying ReviewItemNodeCollectionView, or a
             // collapsed parent yields no children and the update falls to the parent-only branch.
             if (!reviewItem.IsExpanded)
@@ -73,7 +74,7 @@ namespace renlaVio.Bridge.Application.ViewModels
             // Children are grouped by the key that identifies one assignment record in each
             // hierarchy. Only the first of each group is kept, so each record is updated once.
             // Dummy placeholder nodes are excluded.
-            if (_shellService.ReviewItemDisplayHierarchy == ResourcrenlaVioDisplayHierarchy.ResourceItem)
+            if (_shellService.ReviewItemDisplayHierarchy == ResourcrenlaVioDisplayHierarchy.ResourceFirst)
             {
                 reviewItemCollection =
                     ReviewItemNodeCollectionView.Where(rec => rec.ParentId == reviewItem.Id && !rec.IsDummy)
@@ -81,7 +82,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                         .Select(rec => rec.FirstOrDefault())
                         .ToList();
             }
-            else if (_shellService.ReviewItemDisplayHierarchy == ResourcrenlaVioDisplayHierarchy.ItemResource)
+            else if (_shellService.ReviewItemDisplayHierarchy == ResourcrenlaVioDisplayHierarchy.ResourceFirst)
             {
                 reviewItemCollection =
                     ReviewItemNodeCollectionView.Where(rec => rec.ParentId == reviewItem.Id && !rec.IsDummy)
@@ -99,8 +100,8 @@ namespace renlaVio.Bridge.Application.ViewModels
                 if (_bridgeSettings.User.AssignmentPreference.GenerateSingleAssignmentOnlyInFullAuto != null)
                 {
                     if (_bridgeSettings.User.AssignmentPreference.GenerateSingleAssignmentOnlyInFullAuto.Value &&
-                        newAssignmentHistoryType == AssignmentHistoryType.FullAuto && reviewItemCollection.Count > 1 &&
-                        _shellService.ReviewItemDisplayHierarchy == ResourcrenlaVioDisplayHierarchy.ItemResource)
+                        newAssignmentHistoryType == AssignmentHistoryType.FullyAutomatic && reviewItemCollection.Count > 1 &&
+                        _shellService.ReviewItemDisplayHierarchy == ResourcrenlaVioDisplayHierarchy.ResourceFirst)
                     {
                         _messageService.ShowError(Messages.E068, "Error");
                         return;
@@ -150,14 +151,14 @@ namespace renlaVio.Bridge.Application.ViewModels
         private bool ValidateAssignmentHistoryTypeChangeRequest(ReviewItemNodeDto reviewItem,
             AssignmentHistoryType newAssignmentHistoryType)
         {
-            if (newAssignmentHistoryType != AssignmentHistoryType.FullAuto)
+            if (newAssignmentHistoryType != AssignmentHistoryType.FullyAutomatic)
             {
                 return true;
             }
             // Only takeoff resources are checked against select-at-takeoff items. E090 takes
             // precedence over E088 when both would apply.
-            if (newAssignmentHistoryType == AssignmentHistoryType.FullAuto &&
-                reviewItem.EstResourceType == ResourceType.TakeoffResource)
+            if (newAssignmentHistoryType == AssignmentHistoryType.FullyAutomatic &&
+                reviewItem.EstResourceType == ResourceType.Item)
             {
                 bool isSelectedALLNodesAtTakeoffItemLevel = true;
                 bool result = BridgeContext.Instance.Bridge.Estimate.EstimateContext.HasSelectAtTakeoffItems(
@@ -393,7 +394,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                 }
                 var invalidSelectionNodeByBidPriceAssignmentInItemHierarchy =
                 _selectedReviewItemNodeCollection.Where(
-                    item => item.Id != reviewItem.Id && item.EstResourceType == ResourceType.TakeoffResource);
+                    item => item.Id != reviewItem.Id && item.EstResourceType == ResourceType.Item);
                 if (invalidSelectionNodeByBidPriceAssignmentInItemHierarchy.Any())
                 {
                     if (!suppressMessage)

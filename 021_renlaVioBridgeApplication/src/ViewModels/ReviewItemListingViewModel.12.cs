@@ -6,7 +6,6 @@ namespace renlaVio.Bridge.Application.ViewModels
     using System.Linq;
     using System.Waf.Applications;
 
-    using renlaVio.Bridge.Application.Properties;
     using renlaVio.Bridge.Application.Views;
     using renlaVio.Bridge.Common;
     using renlaVio.Bridge.Core.Model;
@@ -35,8 +34,8 @@ namespace renlaVio.Bridge.Application.ViewModels
             // loop below without changing the sequence being read.
             var questionParentNodes = this.ReviewItemCollection.Where(
                 a =>
-                    (a.Value.ReviewItemType == ReviewItemType.Question
-                     || a.Value.ReviewItemType == ReviewItemType.Clarification)
+                    (a.Value.ReviewItemType == ReviewItemType.FullAutomaticAssignment
+                     || a.Value.ReviewItemType == ReviewItemType.SemiAutomaticAssignment)
                     && currentTkoIdCollection.Contains(a.Value.TakeoffObject.TkoId)).ToList();
 
             if (questionParentNodes.Any())

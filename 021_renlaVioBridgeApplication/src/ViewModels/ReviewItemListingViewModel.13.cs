@@ -1,4 +1,4 @@
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -8,24 +8,15 @@ using System.Linq;
 using System.Waf.Applications;
 using System.Windows;
 using System.Windows.Input;
-using renlaVio.Bridge.Application.ApiProxies;
 using renlaVio.Bridge.Application.Views;
 using renlaVio.Bridge.Common;
-using renlaVio.Bridge.Common.Constants;
+using static renlaVio.Bridge.Common.Constants;
 using renlaVio.Bridge.Core.Extensions;
-using renlaVio.Bridge.Core.Interface;
-using renlaVio.Bridge.Core.Interface.Services;
 using renlaVio.Bridge.Core.Model;
-using renlaVio.Bridge.Application.ViewCoreModels;
-using renlaVio.Bridge.Core.ViewModels;
 using renlaVio.Bridge.DataProvider;
-using renlaVio.Bridge.Infrastructure.Commands;
-using renlaVio.Bridge.Infrastructure.Utility;
-using renlaVio.Bridge.Infrastructure.ViewModels;
 
 namespace renlaVio.Bridge.Application.ViewModels
 {
-    [PartCreationPolicy(CreationPolicy.Shared), Export(typeof(ReviewItemListingViewModel))]
     public partial class ReviewItemListingViewModel : ViewModelBase<IReviewItemListingView>
     {
         #region Event Handler  Methods
@@ -34,7 +25,7 @@ namespace renlaVio.Bridge.Application.ViewModels
         /// This is an async void event handler, so an exception rethrown from either catch block
         /// goes straight to the dispatcher and not back to whoever raised the event.
         /// </summary>
-        private async void OnUpdateReviewItemNodeListInvoked(object sender, ReviewItemListUpdateEventArgs e)
+        private async void OnUpdateReviewItemNodeListInvoked(object sender, NotificationEventArgs<AssignmentSubmittedEventArgs> e)
         {
             
             switch (_shellService.AssignmentViewOperationMode)
@@ -136,7 +127,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                                         // The comparer that finds the parent must match the
                                         // current display hierarchy: by takeoff object, by
                                         // resource, or by resource and user.
-                                        if (this._shellService.ReviewItemDisplayHierarchy == ResourcrenlaVioDisplayHierarchy.TakeoffObject)
+                                        if (this._shellService.ReviewItemDisplayHierarchy == ResourcrenlaVioDisplayHierarchy.TakeoffObjectFirst)
                                         {
                                             var tkoComparer = new TakeoffObjectNodeComparer();
                                             parentItem = this._reviewItemNodeCollectionView.FirstOrDefault(f => tkoComparer.Equals(f, newNode as ReviewItemNodeDto));
@@ -230,7 +221,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                                     {
                                         var nodeExistInAssignment = false;
 
-                                        if (this.SelectedReviewItemHierarchy == (int)ResourcrenlaVioDisplayHierarchy.TakeoffObject)
+                                        if (this.SelectedReviewItemHierarchy == (int)ResourcrenlaVioDisplayHierarchy.TakeoffObjectFirst)
                                         {
                                             // The hierarchy is read from
                                             // SelectedReviewItemHierarchy here, but from the shell
@@ -285,7 +276,7 @@ namespace renlaVio.Bridge.Application.ViewModels
 
                                     // "No records" means that no row has a non-zero RowCnt, not
                                     // that the view is empty.
-                                    this.NoRecordsExist = this.ReviewItemNodeCollectionView == null || !this.ReviewItemNodeCollectionView.Any(a => a.RowCnt != 0);
+                                    this.NoRecordsExist = this.ReviewItemNodeCollectionView == null || !this.ReviewItemNodeCollectionView.Any(a => !a.IsDummy);
                                     this.RaisePropertyChanged(() => this.ReviewItemNodeCollectionView);
                                     this.RaisePropertyChanged(() => this.NoRecordsExist);
                                     this.ViewCore.RefreshList();
@@ -332,18 +323,18 @@ namespace renlaVio.Bridge.Application.ViewModels
                                 e.Data.Assignment.SecondaryTkoCollection.Any())
                             {
                                 var usedTkoIdCollection =
-                                    e.Data.Assignment.SecondaryTkoCollection.Select(s => s.TakeoffObject.Id);
+                                    e.Data.Assignment.SecondaryTkoCollection.Select(s => s.TkoId);
                                 // Secondary takeoff objects used by the new assignment no longer
                                 // count as unused.
                                 this._unusedSecondaryTkoObjectCollection = this._unusedSecondaryTkoObjectCollection
-                                    .Where(w => !(usedTkoIdCollection.Contains(w.TakeoffObject.Id))).ToList();
+                                    .Where(w => !(usedTkoIdCollection.Contains(w.TkoId))).ToList();
                             }
 
                             if ((e.Data.Assignment.PrimaryTkoCollection != null) &&
                                 e.Data.Assignment.PrimaryTkoCollection.Any())
                             {
                                 var resourceNodes =
-                                    _reviewItemNodeCollectionView.Where(x => x.IsResource == true);
+                                    _reviewItemNodeCollectionView.Where(x => !x.IsDummy && !x.IsUserIdNode);
                                 var currentResourceIdCollection = e.Data.Assignment.ResourceCollection
                                     .Select(s => s.ResourceId).ToList();
                                 
@@ -353,7 +344,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                                 var removeAllUsedNodes = _bridgeSettings.User.AssignmentPreference.GenerateSingleAssignmentOnlyInFullAuto ?? false;
 
                                 var currentTkoIdCollection = e.Data.Assignment.PrimaryTkoCollection
-                                    .Select(s => s.TakeoffObject.Id);
+                                    .Select(s => s.TkoId);
 
                                 //In Extension mode, we need to expand the resource nodes in order to get the full list of tko objects
                                 //Based on assignment tko objects, we remove the existing tko from the grid   
@@ -361,7 +352,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                                     _reviewItemNodeCollectionCache.Where(w =>
                                         currentResourceIdCollection.Contains(w.Value.EstResourceId) ||
                                         //If partial assignment in full auto, we need to add the parent node
-                                        currentResourceType.ToLower() == "partial").Select(s => s.Key));
+                                        currentResourceType.ToString().ToLower() == "partial").Select(s => s.Key));
 
                                 var parentNodesOfExpandedItems = new List<ReviewItemNodeDto>();
                                 var removableParentNodes = resourceNodes
@@ -382,7 +373,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                                     // A resource node qualifies only when its Id equals the
                                     // takeoff object's GowId.
                                     parentNodesOfExpandedItems.AddRange(resourceNodes
-                                        .Where(w => w.Id == item.TakeoffObject.GowId));
+                                        .Where(w => w.Id == item.TkoRefId));
                                 }
 
                                 if (parentNodesOfExpandedItems.Any())
@@ -447,7 +438,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                                     }
 
                                     this.NoRecordsExist = this.ReviewItemNodeCollectionView == null ||
-                                                          !this.ReviewItemNodeCollectionView.Any(a => a.RowCnt != 0);
+                                                          !this.ReviewItemNodeCollectionView.Any(a => !a.IsDummy);
                                     this.RaisePropertyChanged(() => this.ReviewItemNodeCollectionView);
                                     this.RaisePropertyChanged(() => this.NoRecordsExist);
                                     this.ViewCore.RefreshList();

@@ -5,20 +5,12 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Waf.Applications;
 using System.Windows;
-using renlaVio.Bridge.Application.Events;
 using renlaVio.Bridge.Application.Views;
 using renlaVio.Bridge.Application.Services;
 using renlaVio.Bridge.Common;
 using renlaVio.Bridge.Core;
-using renlaVio.Bridge.Core.Interfaces;
 using renlaVio.Bridge.Core.Model;
 using renlaVio.Bridge.Common.Properties;
-using renlaVio.Bridge.EstimatingInterface.Interface;
-using renlaVio.Bridge.Infrastructure.Commands;
-using renlaVio.Bridge.Infrastructure.CommonData;
-using renlaVio.Bridge.Infrastructure.Services;
-using renlaVio.Bridge.TakeoffInterface.Interface;
-using Measurement = renlaVio.Bridge.Core.Model.Measurement;
 using System.Linq.Expressions;
 
 
@@ -47,7 +39,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                 {
                     // When the automatically assigned filter is on, the status text and empty flag
                     // are left as they are after loading ends.
-                    if (!CurrentAssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.ShowAutomaticallyAssigned))
+                    if (!CurrentAssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.FullAutomaticAssignment))
                     {
                         NoRecordsExist = false;
                         ReviewItemListingStatusDisplayText = string.Empty;
@@ -68,8 +60,8 @@ namespace renlaVio.Bridge.Application.ViewModels
                 // Both the passed-assignments filter and the review root mode submit modified
                 // assignments, so they share this header. Every other mode submits full automatic
                 // assignments.
-                if (_shellService.AssignmentViewOperationMode == AssignmentViewOperationMode.ShowSelectPassedAssignments ||
-                    _shellService.RootAssignmentViewOperationMode == RootAssignmentViewOperationMode.PerformAssignmentReview)
+                if (_shellService.AssignmentViewOperationMode == AssignmentViewOperationMode.ModifiedAssignment ||
+                    _shellService.RootAssignmentViewOperationMode == RootAssignmentViewOperationMode.Review)
                     return Resources.SubmitModifiedAssignmentsTooltipHeader;
 
                 return Resources.SubmitFullAutomaticAssignmentsTooltipHeader;
@@ -82,8 +74,8 @@ namespace renlaVio.Bridge.Application.ViewModels
             {
                 // Uses the same condition as ProcessAllNodesTooltipHeader, so the header and the
                 // body always describe the same action.
-                if (_shellService.AssignmentViewOperationMode == AssignmentViewOperationMode.ShowSelectPassedAssignments ||
-                    _shellService.RootAssignmentViewOperationMode == RootAssignmentViewOperationMode.PerformAssignmentReview)
+                if (_shellService.AssignmentViewOperationMode == AssignmentViewOperationMode.ModifiedAssignment ||
+                    _shellService.RootAssignmentViewOperationMode == RootAssignmentViewOperationMode.Review)
                     return Resources.SubmitModifiedAssignmentsTooltip;
 
                 return Resources.SubmitFullAutomaticAssignmentsTooltip;
@@ -139,19 +131,19 @@ namespace renlaVio.Bridge.Application.ViewModels
         /// </summary>
         private bool CanProcessAllNodes()
         {
-            if (ReviewItemNodeCollection.Any(reviewItemNode => reviewItemNode.ReviewItemType == ReviewItemType.Assignment))
+            if (ReviewItemNodeCollection.Any(reviewItemNode => reviewItemNode.ReviewItemType == ReviewItemType.UnModifiedAssignment))
             {
                 if (_licenseManager.CanPerformAutomaticAssignment &&
                     _licenseManager.CanPerformManualAssignment &&
                     !IsAssignmentInProgress &&
-                    CurrentAssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.ShowSelectManualAssignments))
+                    CurrentAssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.FullAutomaticAssignment))
                 {
                     return true;
                 }
             }
             return ReviewItemNodeCollection.Count(reviewItemNode => reviewItemNode.ReviewItemType == ReviewItemType.TakeoffItem) > 0 &&
                 (_licenseManager.CanPerformAssignmentReview &&
-                _shellService.AssignmentViewOperationMode == AssignmentViewOperationMode.ShowSelectPassedAssignments &&
+                _shellService.AssignmentViewOperationMode == AssignmentViewOperationMode.ModifiedAssignment &&
                 !IsAssignmentInProgress);
         }
 
@@ -166,10 +158,10 @@ namespace renlaVio.Bridge.Application.ViewModels
 
             // Flips only the manual-assignments flag and keeps the other filter flags. The
             // expanded nodes are saved before the reload so the reload can restore them.
-            if (CurrentAssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.ShowSelectManualAssignments))
-                CurrentAssignmentViewOperationMode &= ~AssignmentViewOperationMode.ShowSelectManualAssignments;
+            if (CurrentAssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.FullAutomaticAssignment))
+                CurrentAssignmentViewOperationMode &= ~AssignmentViewOperationMode.FullAutomaticAssignment;
             else
-                CurrentAssignmentViewOperationMode |= AssignmentViewOperationMode.ShowSelectManualAssignments;
+                CurrentAssignmentViewOperationMode |= AssignmentViewOperationMode.FullAutomaticAssignment;
 
             RaisePropertyChanged(() => CurrentAssignmentViewOperationMode);
 
@@ -186,10 +178,10 @@ namespace renlaVio.Bridge.Application.ViewModels
             IsBusy = true;
 
             // Flips only the passed-assignments flag and keeps the other filter flags.
-            if (CurrentAssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.ShowSelectPassedAssignments))
-                CurrentAssignmentViewOperationMode &= ~AssignmentViewOperationMode.ShowSelectPassedAssignments;
+            if (CurrentAssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.ModifiedAssignment))
+                CurrentAssignmentViewOperationMode &= ~AssignmentViewOperationMode.ModifiedAssignment;
             else
-                CurrentAssignmentViewOperationMode |= AssignmentViewOperationMode.ShowSelectPassedAssignments;
+                CurrentAssignmentViewOperationMode |= AssignmentViewOperationMode.ModifiedAssignment;
 
             RaisePropertyChanged(() => CurrentAssignmentViewOperationMode);
 
@@ -205,10 +197,10 @@ namespace renlaVio.Bridge.Application.ViewModels
             IsBusy = true;
 
             // Flips only the mapped-assignments flag and keeps the other filter flags.
-            if (CurrentAssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.ShowSelectMappedAssignments))
-                CurrentAssignmentViewOperationMode &= ~AssignmentViewOperationMode.ShowSelectMappedAssignments;
+            if (CurrentAssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.SemiAutomaticAssignment))
+                CurrentAssignmentViewOperationMode &= ~AssignmentViewOperationMode.SemiAutomaticAssignment;
             else
-                CurrentAssignmentViewOperationMode |= AssignmentViewOperationMode.ShowSelectMappedAssignments;
+                CurrentAssignmentViewOperationMode |= AssignmentViewOperationMode.SemiAutomaticAssignment;
 
             RaisePropertyChanged(() => CurrentAssignmentViewOperationMode);
 
@@ -224,10 +216,10 @@ namespace renlaVio.Bridge.Application.ViewModels
             IsBusy = true;
 
             // Flips only the unmodified-assignments flag and keeps the other filter flags.
-            if (CurrentAssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.ShowUnModifiedAssignments))
-                CurrentAssignmentViewOperationMode &= ~AssignmentViewOperationMode.ShowUnModifiedAssignments;
+            if (CurrentAssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.UnModifiedAssignment))
+                CurrentAssignmentViewOperationMode &= ~AssignmentViewOperationMode.UnModifiedAssignment;
             else
-                CurrentAssignmentViewOperationMode |= AssignmentViewOperationMode.ShowUnModifiedAssignments;
+                CurrentAssignmentViewOperationMode |= AssignmentViewOperationMode.UnModifiedAssignment;
 
             RaisePropertyChanged(() => CurrentAssignmentViewOperationMode);
 
@@ -245,7 +237,7 @@ namespace renlaVio.Bridge.Application.ViewModels
         private async Task ShowUnModifiedAssignments()
         {
             IsBusy = true;
-            CurrentAssignmentViewOperationMode = AssignmentViewOperationMode.ShowUnModifiedAssignments;
+            CurrentAssignmentViewOperationMode = AssignmentViewOperationMode.UnModifiedAssignment;
 
             RaisePropertyChanged(() => CurrentAssignmentViewOperationMode);
 
@@ -310,8 +302,8 @@ namespace renlaVio.Bridge.Application.ViewModels
         {
             // The refresh is skipped only while a manual or mapped assignment is in progress. This
             // keeps the tree stable during that work.
-            if ((!_shellService.AssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.ShowSelectManualAssignments) &&
-                !_shellService.AssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.ShowSelectMappedAssignments)) ||
+            if ((!_shellService.AssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.FullAutomaticAssignment) &&
+                !_shellService.AssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.SemiAutomaticAssignment)) ||
                 !IsAssignmentInProgress)
             {
                 // The filter flag is read from the user's saved preference before the user-id view
@@ -349,12 +341,13 @@ namespace renlaVio.Bridge.Application.ViewModels
 
             // Uses the same guard as OnUserIDFilterValueChanged, so no refresh runs during a
             // manual or mapped assignment.
-            if ((!_shellService.AssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.ShowSelectManualAssignments) &&
-                !_shellService.AssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.ShowSelectMappedAssignments)) ||
+            if ((!_shellService.AssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.FullAutomaticAssignment) &&
+                !_shellService.AssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.SemiAutomaticAssignment)) ||
                 !IsAssignmentInProgress)
                 Refresh();
         }
 
+#if false // Second copy of the AssignmentSubmitted handler; the built one is OnUpdateReviewItemNodeListInvoked in ReviewItemListingViewModel.13.cs.
         private async void OnAssignmentSubmitted(object sender, NotificationEventArgs<AssignmentSubmittedEventArgs> e)
         {
             // On an error, the user is asked whether to continue. Any answer but Yes leaves the
@@ -460,6 +453,7 @@ namespace renlaVio.Bridge.Application.ViewModels
             // followed by "TakeoffSuccessfullyAssigned", for the view to resolve.
             LastAssignedReviewItemStatus = assignmentAction + nameof(Resources.TakeoffSuccessfullyAssigned);
         }
+#endif
 
         /// <summary>
         /// Removes a node's expanded state from one of four caches. The cache is chosen by the
@@ -471,7 +465,7 @@ namespace renlaVio.Bridge.Application.ViewModels
             if (ReviewItemNodeCollectionView == null || !ReviewItemNodeCollectionView.Any())
                 return;
 
-            if (SelectedReviewItemHierarchy == (int)renlaVio.Bridge.Common.ResourcrenlaVioDisplayHierarchy.TakeoffObject)
+            if (SelectedReviewItemHierarchy == (int)renlaVio.Bridge.Common.ResourcrenlaVioDisplayHierarchy.TakeoffObjectFirst)
             {
                 if (_expandedTakeoffObjectNodeCollectionCache == null)
                     _expandedTakeoffObjectNodeCollectionCache = new HashSet<string>();
@@ -559,7 +553,7 @@ namespace renlaVio.Bridge.Application.ViewModels
             if (ReviewItemNodeCollectionView == null || !ReviewItemNodeCollectionView.Any())
                 return;
 
-            if (SelectedReviewItemHierarchy == (int)renlaVio.Bridge.Common.ResourcrenlaVioDisplayHierarchy.TakeoffObject)
+            if (SelectedReviewItemHierarchy == (int)renlaVio.Bridge.Common.ResourcrenlaVioDisplayHierarchy.TakeoffObjectFirst)
             {
                 if (_expandedTakeoffObjectNodeCollectionCache == null)
                     _expandedTakeoffObjectNodeCollectionCache = new HashSet<string>();
@@ -661,7 +655,7 @@ namespace renlaVio.Bridge.Application.ViewModels
 
                 ReviewItemNodeDto parentItem = null;
 
-                if (_shellService.ReviewItemDisplayHierarchy == ResourcrenlaVioDisplayHierarchy.TakeoffObject)
+                if (_shellService.ReviewItemDisplayHierarchy == ResourcrenlaVioDisplayHierarchy.TakeoffObjectFirst)
                 {
                     var tkoComparer = new TakeoffObjectNodeComparer();
                     // Dummy nodes are skipped, so a placeholder is never chosen as a parent. The
@@ -777,12 +771,12 @@ namespace renlaVio.Bridge.Application.ViewModels
                         SelectedReviewItemHierarchy = (int)_shellService.ReviewItemDisplayHierarchy;
                         Clear();
                     }
-                    else if (_shellService.ResourceTypeInCustomMode.HasFlag(ResourceType.Csi) || _shellService.ResourceTypeInCustomMode.HasFlag(ResourceType.Trade))
+                    else if (_shellService.ResourceTypeInCustomMode.HasFlag(ResourceType.RaldaVoAssembly) || _shellService.ResourceTypeInCustomMode.HasFlag(ResourceType.Labor))
                     {
                         // With CSI or Trade custom resources, entering automatic assignment saves
                         // the expansion and then clears the tree. The reload then regroups the
                         // nodes.
-                        if (e.Data.NewValue == RootAssignmentViewOperationMode.PerformAutomaticAssignment)
+                        if (e.Data.NewValue == RootAssignmentViewOperationMode.Automatic)
                         {
                             SaveExpandedNodeCollectionView();
                             Clear();
@@ -810,7 +804,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                 ToggleShowSecondaryMeasurements();
             }
 
-            if (e.Data.NewValue == RootAssignmentViewOperationMode.PerformManualAssignment && _showSecondaryMeasurementsActivated)
+            if (e.Data.NewValue == RootAssignmentViewOperationMode.Manual && _showSecondaryMeasurementsActivated)
             {
                 _showSecondaryMeasurementsActivated = false;
                 ToggleShowSecondaryMeasurements();

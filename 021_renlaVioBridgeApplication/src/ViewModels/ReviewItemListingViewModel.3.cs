@@ -28,7 +28,7 @@ namespace renlaVio.Bridge.Application.ViewModels {
     using renlaVio.Bridge.EstimatingInterface;
     using renlaVio.Bridge.Infrastructure.Logging;
 
-    using Microsoft.Practices.ServiceLocation;
+    using CommonServiceLocator;
 
     #endregion
 
@@ -54,7 +54,7 @@ namespace renlaVio.Bridge.Application.ViewModels {
                 // The reconnect and the switch to the review tab happen only when the current view
                 // really closed; a dirty document is not forced closed, and the else branch runs
                 // instead.
-                if (_shellService.CloseCurrentView(closeEvenIfDocumentIsDirty: false, saveViewState: false)) {
+                if (_shellService.CloseCurrentView(forceClose: false, hideAll: false)) {
                     //Reconnect to Estimate in case the asyn save operation moved this bridge another estimate
                     IEstimateContext estimate = BridgeContext.Instance.Bridge.Estimate.EstimateContext;
                     bool loadStatus = true;
@@ -292,11 +292,11 @@ namespace renlaVio.Bridge.Application.ViewModels {
 
         private void SetReviewItemDisplayHierarchyImageSource(int selectedViewModeId) {
             // Any id other than Takeoff or Resource leaves the image and its visibility unchanged.
-            if (selectedViewModeId == (int)ResourcrenlaVioDisplayHierarchy.Takeoff) {
+            if (selectedViewModeId == (int)ResourcrenlaVioDisplayHierarchy.TakeoffObjectFirst) {
                 SelectedItemImageUri = new Uri("pack://application:,,,/renlaVio.Bridge.UILib;Component/Images/Icons/HierTakeoffResource-16x16.png");
                 ImageVisible = false;
 
-            } else if (selectedViewModeId == (int)ResourcrenlaVioDisplayHierarchy.Resource) {
+            } else if (selectedViewModeId == (int)ResourcrenlaVioDisplayHierarchy.ResourceFirst) {
                 SelectedItemImageUri = new Uri("pack://application:,,,/renlaVio.Bridge.UILib;Component/Images/Icons/HierResourcrenlaVio-16x16.png");
                 ImageVisible = true;
             }
@@ -369,7 +369,7 @@ namespace renlaVio.Bridge.Application.ViewModels {
                 // In takeoff-first order the takeoff object is a level-1 node, matched on system,
                 // project, type and takeoff id, all case-insensitive. Without a primary takeoff
                 // object there is nothing to match, so focus stays cleared.
-                if (_shellService.ReviewItemDisplayHierarchy == ResourcrenlaVioDisplayHierarchy.Takeoff) {
+                if (_shellService.ReviewItemDisplayHierarchy == ResourcrenlaVioDisplayHierarchy.TakeoffObjectFirst) {
                     if (primaryTko == null) {
                         return;
                     }
@@ -394,7 +394,7 @@ namespace renlaVio.Bridge.Application.ViewModels {
                     }
 
                     if (resourceNode == null) {
-                        resourceNode = takeoffNodes.FirstOrDefault(reviewItem => reviewItem.ReviewItemType == ReviewItemType.UnchangedAssignment);
+                        resourceNode = takeoffNodes.FirstOrDefault(reviewItem => reviewItem.ReviewItemType == ReviewItemType.UnModifiedAssignment);
                     }
 
                     // When nothing matches, the candidates are logged, and SetFocusedReviewItem
@@ -499,8 +499,8 @@ namespace renlaVio.Bridge.Application.ViewModels {
             ReviewItemNodeDto resourceNode = null;
             // Only a variable item in resource-first order is resolved here; everything else
             // clears focus and returns null.
-            if (_shellService.ReviewItemDisplayHierarchy == ResourcrenlaVioDisplayHierarchy.Resource &&
-                SelectedReviewItem.EstResourceType == ResourceType.VariableItem) {
+            if (_shellService.ReviewItemDisplayHierarchy == ResourcrenlaVioDisplayHierarchy.ResourceFirst &&
+                SelectedReviewItem.EstResourceType == ResourceType.Item) {
                 // A positive ParentId means the selection is a child node, so its parent node is
                 // focused. Otherwise the node is matched on assignment id and resource id.
                 if (SelectedReviewItem.ParentId > 0) {

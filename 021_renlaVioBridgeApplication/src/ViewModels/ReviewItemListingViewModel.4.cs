@@ -9,7 +9,7 @@ using renlaVio.Bridge.EstimatingInterface;
 using renlaVio.Bridge.Infrastructure;
 using renlaVio.Bridge.Infrastructure.Logging;
 using renlaVio.Bridge.Infrastructure.Settings;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -48,7 +48,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                     ResourcrenlaVioDisplayHierarchy resourcrenlaVioDisplayHierarchy = (ResourcrenlaVioDisplayHierarchy) SelectedReviewItemHierarchy;
                     if (ReviewItemNodeCollectionView != null && ReviewItemNodeCollectionView.Any())
                     {
-                        if (resourcrenlaVioDisplayHierarchy == ResourcrenlaVioDisplayHierarchy.TakeoffObject)
+                        if (resourcrenlaVioDisplayHierarchy == ResourcrenlaVioDisplayHierarchy.TakeoffObjectFirst)
                         {
                             if (DisplayUserIdInReviewItemHierarchyUserId)
                             {
@@ -202,8 +202,8 @@ namespace renlaVio.Bridge.Application.ViewModels
             try
             {
                 _shellService.IsProcessingInAutoMode = true;
-                if ((_shellService.AssignmentViewOperationMode == AssignmentViewOperationMode.NoMatchView) ||
-                    (_shellService.RootAssignmentViewOperationMode == RootAssignmentViewOperationMode.AuditAssignment))
+                if ((_shellService.AssignmentViewOperationMode == AssignmentViewOperationMode.ModifiedAssignment) ||
+                    (_shellService.RootAssignmentViewOperationMode == RootAssignmentViewOperationMode.Custom))
                 {
                     // Selection and focus are cleared before submitting. Stale selected nodes
                     // would otherwise point at rows that the refresh after submission replaces.
@@ -254,7 +254,7 @@ namespace renlaVio.Bridge.Application.ViewModels
             {
                 // Only root assignment nodes are submitted. An empty result returns before any
                 // dialog, progress display or estimate lock.
-                List<ReviewItemNodeDto> reviewItemNodeCollection = _reviewItemNodeCollectionCache.Where(a => a.Value.ReviewItemType == ReviewItemType.RootAssignment).Select(a => a.Value).ToList();
+                List<ReviewItemNodeDto> reviewItemNodeCollection = _reviewItemNodeCollectionCache.Where(a => a.Value.ReviewItemType == ReviewItemType.ModifiedAssignment).Select(a => a.Value).ToList();
 
                 if (!reviewItemNodeCollection.Any())
                 {
@@ -321,7 +321,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                 {
                     stdItemChangeCodePreference = new AutoChangeCodePreferenceDto();
 
-                    if (_reviewItemNodeCollectionCache.Any(a => a.Value.ReviewItemType == ReviewItemType.RootAssignment))
+                    if (_reviewItemNodeCollectionCache.Any(a => a.Value.ReviewItemType == ReviewItemType.ModifiedAssignment))
                     {
                         var viewModel = ServiceLocator.Current.GetInstance<UpdateAssignmentAttributesViewModel>();
                         var messageService = ServiceLocator.Current.GetInstance<IModalDialogService>();

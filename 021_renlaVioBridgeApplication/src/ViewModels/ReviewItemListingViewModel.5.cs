@@ -1,22 +1,18 @@
-using renlaVio.Bridge.Application.Common.Commands;
-using renlaVio.Bridge.Application.Common.Events;
-using renlaVio.Bridge.Application.Helpers;
 using renlaVio.Bridge.Application.Views;
 using renlaVio.Bridge.Common;
 using renlaVio.Bridge.Common.Properties;
 using renlaVio.Bridge.Core;
 using renlaVio.Bridge.Core.Extensions;
-using renlaVio.Bridge.Core.Helpers;
 using renlaVio.Bridge.Core.Integration;
 using renlaVio.Bridge.Core.Model;
+using AssignmentHistoryType = renlaVio.Bridge.Common.AssignmentHistoryType;
 using renlaVio.Bridge.Core.Services;
 using renlaVio.Bridge.EstimatingInterface;
 using renlaVio.Bridge.Infrastructure;
 using renlaVio.Bridge.Infrastructure.Logging;
-using renlaVio.Bridge.Infrastructure.Report;
 using renlaVio.Bridge.Infrastructure.Settings;
 using renlaVio.Bridge.TakeoffInterface;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -95,7 +91,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                 // fallback.
                 if (fullAutoNodeCollection != null && fullAutoNodeCollection.Count > 0)
                 {
-                    fullAutoItems = fullAutoNodeCollection.Where(item => !item.IsDummy && item.AssignmentHistoryType == AssignmentHistoryType.FullAutomatic).ToList();
+                    fullAutoItems = fullAutoNodeCollection.Where(item => !item.IsDummy && item.AssignmentHistoryType == AssignmentHistoryType.FullyAutomatic).ToList();
                     if (!fullAutoItems.Any())
                     {
                         _messageService.ShowError((object)System.Windows.Application.Current.MainWindow, "There are no full automatic items in the selected list of items.", "Error");
@@ -106,7 +102,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                 {
                     //Usecase 2 - If no Items are selected and filtered view is opted
                     // default to all items in the complete list of Review items available
-                    fullAutoItems = _reviewItemNodeCollectionCache.Select(item => item.Value).Where(item => !item.IsDummy && item.AssignmentHistoryType == AssignmentHistoryType.FullAutomatic).ToList();
+                    fullAutoItems = _reviewItemNodeCollectionCache.Select(item => item.Value).Where(item => !item.IsDummy && item.AssignmentHistoryType == AssignmentHistoryType.FullyAutomatic).ToList();
 
                     if (!fullAutoItems.Any())
                     {
@@ -122,7 +118,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                     // This finds the first full automatic item whose takeoff system is not among
                     // the licensed system ids. One such item stops the whole submit, and the
                     // message names only that item's system.
-                    var firstReviewItemNode = fullAutoItems.FirstOrDefault(a => !licenseManager.GetAvailableLicensedTkoSystemIds().Select(tv => tv.Value).Contains(a.TakeoffSystemId));
+                    var firstReviewItemNode = fullAutoItems.FirstOrDefault(a => !licenseManager.IsTakeoffInterfaceRegistered(a.TakeoffSystemId));
                     if (firstReviewItemNode != null)
                     {
                         var takeoffSystemName = takeoffEngineFactory.GetTkoSystemDescription(firstReviewItemNode.TakeoffSystemId);

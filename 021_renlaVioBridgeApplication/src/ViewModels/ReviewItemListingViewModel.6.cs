@@ -69,7 +69,7 @@ namespace renlaVio.Bridge.Application.ViewModels
         var limitPassCount = -1;
         var mergeMeasurementAcrossFile = false;
 
-        if (resource.EstResourceType == ResourceType.EstimatingItem)
+        if (resource.EstResourceType == ResourceType.Item)
         {
           createPassObject = createItemMultiplePassObjects;
           // The flag is inverted: when merging by project is off, groups are also split by
@@ -141,7 +141,7 @@ namespace renlaVio.Bridge.Application.ViewModels
             reviewItemNode.ReloadVariable = true;
 
             index++;
-            progressManager.ReportStatus($"Merging {(resource.EstResourceType == ResourceType.EstimatingAssembly ? "Assemblies" : "Items")} – Optimizing Estimate Details {index} - {tkoItemReviewNodeCollection.Count()}");
+            progressManager.ReportStatus($"Merging {(resource.EstResourceType == ResourceType.Assembly ? "Assemblies" : "Items")} – Optimizing Estimate Details {index} - {tkoItemReviewNodeCollection.Count()}");
             // Cleared first so a key is never carried over from an earlier call.
             reviewItemNode.VariableGroupKey = string.Empty;
 

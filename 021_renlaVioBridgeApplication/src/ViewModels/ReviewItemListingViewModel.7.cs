@@ -8,16 +8,14 @@ using System.Waf.Applications;
 using System.Waf.Applications.Services;
 using System.Windows;
 using System.Windows.Input;
-using renlaVio.Bridge.Application.PrimaryServices;
 using renlaVio.Bridge.Application.Views;
 using renlaVio.Bridge.Common;
-using renlaVio.Bridge.Common.Helper;
 using renlaVio.Bridge.Core;
 using renlaVio.Bridge.Core.Model;
+using AssignmentHistoryType = renlaVio.Bridge.Common.AssignmentHistoryType;
 using renlaVio.Bridge.Core.Services;
 using renlaVio.Bridge.DataProvider;
-using renlaVio.Bridge.Infrastructure.Services;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using static renlaVio.Bridge.Common.Properties.Messages;
 
 namespace renlaVio.Bridge.Application.ViewModels
@@ -54,14 +52,14 @@ namespace renlaVio.Bridge.Application.ViewModels
                 // In the takeoff view, a takeoff row (L1) is the parent and its resources (L0) are
                 // the children. A "TkoError" marks the L1 row itself, and a "ResError" marks a
                 // matching child resource.
-                if (SelectedReviewItemHierarchy == (int)ReviewItemHierarchy.TakeoffView)
+                if (SelectedReviewItemHierarchy == (int)ResourcrenlaVioDisplayHierarchy.TakeoffObjectFirst)
                 {
                     var relevantNodeCollection = ReviewItemNodeCollectionView.Where(rec => { 
                         return !rec.IsDummy && rec.TakeoffObject.TkoProjectId == item.ReviewItemNodeDto.TakeoffObject.TkoProjectId
                             && rec.TakeoffObjectType == item.ReviewItemNodeDto.TakeoffObjectType 
                             && rec.TakeoffSystemId == item.ReviewItemNodeDto.TakeoffSystemId 
                             && rec.TakeoffObject.TkoId == item.ReviewItemNodeDto.TakeoffObject.TkoId 
-                            && rec.AssignmentHistoryType == AssignmentHistoryType.Fully;}
+                            && rec.AssignmentHistoryType == AssignmentHistoryType.FullyAutomatic;}
                             );
                     var relevantNode = relevantNodeCollection.FirstOrDefault(rec => rec.Level == (int)TakeoffReviewItemLevel.L1);
 
@@ -90,7 +88,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                     var relevantNodeCollection = ReviewItemNodeCollectionView.Where(rec => { 
                         return !rec.IsDummy && rec.EstResourceId == item.ReviewItemNodeDto.EstResourceId
                         && rec.EstResourceType == item.ReviewItemNodeDto.EstResourceType
-                        && rec.AssignmentHistoryType == AssignmentHistoryType.Fully;
+                        && rec.AssignmentHistoryType == AssignmentHistoryType.FullyAutomatic;
                         });
                     var relevantNode = relevantNodeCollection.FirstOrDefault(rec => rec.Level == (int)ResourceReviewItemLevel.L1);
                     if (item.ErrorCode == "TkoError")
@@ -154,13 +152,13 @@ namespace renlaVio.Bridge.Application.ViewModels
             foreach (var item in autoSubmisstionErrorInfo)
             {
                 ReviewItemNodeDto errorInfoObj = null;
-                if (SelectedReviewItemHierarchy == (int)ReviewItemHierarchy.TakeoffView)
+                if (SelectedReviewItemHierarchy == (int)ResourcrenlaVioDisplayHierarchy.TakeoffObjectFirst)
                 {
                     var relevantNodeCollection = ReviewItemNodeCollectionView.Where(rec=> { return !rec.IsDummy && rec.TakeoffObject.TkoProjectId == item.ReviewItemNodeDto.TakeoffObject.TkoProjectId
                         && rec.TakeoffObjectType == item.ReviewItemNodeDto.TakeoffObjectType 
                         && rec.TakeoffSystemId == item.ReviewItemNodeDto.TakeoffSystemId
                         && rec.TakeoffObject.TkoId == item.ReviewItemNodeDto.TakeoffObject.TkoId
-                        && rec.ReviewItemType == ReviewItemType.Modified; });
+                        && rec.ReviewItemType == ReviewItemType.ModifiedAssignment; });
                     var relevantNode = relevantNodeCollection.FirstOrDefault(rec => rec.Level == (int)TakeoffReviewItemLevel.L1);
 
                     if (item.ErrorCode == "TkoError")
@@ -187,7 +185,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                         return !rec.IsDummy && rec.EstResourceId == item.ReviewItemNodeDto.EstResourceId
                         && (string.IsNullOrEmpty(item.ReviewItemNodeDto.EstResourceDesc) || item.ReviewItemNodeDto.EstResourceDesc.Equals(rec.EstResourceDesc, StringComparison.InvariantCultureIgnoreCase))
                         && rec.EstResourceType == item.ReviewItemNodeDto.EstResourceType
-                        && rec.ReviewItemType == ReviewItemType.Modified;
+                        && rec.ReviewItemType == ReviewItemType.ModifiedAssignment;
                         });
                     var relevantNode = relevantNodeCollection.FirstOrDefault(rec => rec.Level == (int)ResourceReviewItemLevel.L1);
 
@@ -260,7 +258,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                             {
                                 // This takes whatever the dialog's view model holds when the
                                 // callback runs, which may be null.
-                                _currentTkoProjectForAutoAssignment = viewModel.BridgrenlaVioProject;
+                                _currentTkoProjectForAutoAssignment = viewModel.SelectedTakeoffProject;
                                 tkoProjectSelected = true;
                             });
                     }

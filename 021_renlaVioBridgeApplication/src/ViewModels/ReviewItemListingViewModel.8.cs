@@ -7,23 +7,19 @@ using System.Waf.Applications;
 using System.Waf.Presentation.Services;
 using renlaVio.Bridge.Application.Views;
 using renlaVio.Bridge.Common;
-using renlaVio.Bridge.Core.BridgeError;
-using renlaVio.Bridge.Common.Utilities;
 using renlaVio.Bridge.Core.Model;
+using AssignmentHistoryType = renlaVio.Bridge.Common.AssignmentHistoryType;
 using renlaVio.Bridge.Core.Services;
 using renlaVio.Bridge.EstimatingInterface;
 using renlaVio.Bridge.Infrastructure.Logging;
 using renlaVio.Bridge.Infrastructure.Settings;
-using Microsoft.Practices.ServiceLocation;
-using renlaVio.Bridge.Application.Extensions;
+using CommonServiceLocator;
 using renlaVio.Bridge.Core;
 using System.Windows.Input;
 using renlaVio.Bridge.Application.Controllers;
-using renlaVio.Bridge.Application.Utilities;
 using renlaVio.Bridge.Common.Properties;
 using System.Runtime.CompilerServices;
 using System.Windows;
-using renlaVio.Bridge.Common.Model;
 using System.ComponentModel.Composition;
 
 namespace renlaVio.Bridge.Application.ViewModels
@@ -151,11 +147,11 @@ namespace renlaVio.Bridge.Application.ViewModels
                                                           TakeoffSystemId = history.TakeoffSystemId,
                                                           EstSystemId = history.EstSystemId,
                                                           TakeoffObjectType = history.TakeoffObjectType,
-                                                          IsItem = history.EstResourceType == ResourceType.ESLinkItem,
+                                                          IsItem = history.EstResourceType == ResourceType.Item,
                                                           ReviewItemType =
-                                                              history.AssignmentHistoryType == AssignmentHistoryType.ReverseFull
-                                                                  ? Common.ReviewItemType.Item
-                                                                  : Common.ReviewItemType.ProposedAssignment,
+                                                              history.AssignmentHistoryType == AssignmentHistoryType.FullyAutomatic
+                                                                  ? Common.ReviewItemType.FullAutomaticAssignment
+                                                                  : Common.ReviewItemType.SemiAutomaticAssignment,
                                                           AssignmentHistoryType = history.AssignmentHistoryType,
                                                           EstResourceId = history.EstResourceId,
                                                           EstResourceDesc = history.EstResourceDesc,

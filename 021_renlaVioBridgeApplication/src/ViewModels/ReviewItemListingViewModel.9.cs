@@ -1,6 +1,5 @@
 using renlaVio.Bridge.Application.Views;
 using renlaVio.Bridge.Common;
-using renlaVio.Bridge.Common.TakeoffObjects;
 using renlaVio.Bridge.Core.Model;
 using System.Collections.Generic;
 using System.Linq;
@@ -38,50 +37,50 @@ namespace renlaVio.Bridge.Application.ViewModels
             int id = -1;
 
             //-----------------------------------------------------------------------
-            ReviewItemType reviewItemType = ReviewItemType.EstimateAssigned;
+            ReviewItemType reviewItemType = ReviewItemType.None;
 
             //-----------------------------------------------------------------------
-            if (this._shellService.AssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.IncludeAssignmentConditionReview) && reviewItemType == ReviewItemType.EstimateAssigned)
+            if (this._shellService.AssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.FullAutomaticAssignment) && reviewItemType == ReviewItemType.None)
             {
-                reviewItemType = ReviewItemType.AssignmentConditionApplied;
+                reviewItemType = ReviewItemType.FullAutomaticAssignment;
             }
 
             //-----------------------------------------------------------------------
-            if (this._shellService.AssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.IncludrenlaVioConditionReview))
+            if (this._shellService.AssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.SemiAutomaticAssignment))
             {
-                if (reviewItemType == ReviewItemType.EstimateAssigned)
+                if (reviewItemType == ReviewItemType.None)
                 {
-                    reviewItemType = ReviewItemType.TakeoffConditionApplied;
+                    reviewItemType = ReviewItemType.SemiAutomaticAssignment;
                 }
                 else
                 {
-                    reviewItemType |= ReviewItemType.TakeoffConditionApplied;
-                }
-            }
-
-            //-----------------------------------------------------------------------
-            if (this._shellService.AssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.IncludeAutomaticAssignment))
-            {
-                if (reviewItemType == ReviewItemType.EstimateAssigned)
-                {
-                    reviewItemType = ReviewItemType.AutomaticEstimateAssignment;
-                }
-                else
-                {
-                    reviewItemType |= ReviewItemType.AutomaticEstimateAssignment;
+                    reviewItemType |= ReviewItemType.SemiAutomaticAssignment;
                 }
             }
 
             //-----------------------------------------------------------------------
-            if (this._shellService.AssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.IncludeResourceImplode))
+            if (this._shellService.AssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.UnModifiedAssignment))
             {
-                if (reviewItemType == ReviewItemType.EstimateAssigned)
+                if (reviewItemType == ReviewItemType.None)
                 {
-                    reviewItemType = ReviewItemType.RsmeansGroupAssignment;
+                    reviewItemType = ReviewItemType.UnModifiedAssignment;
                 }
                 else
                 {
-                    reviewItemType |= ReviewItemType.RsmeansGroupAssignment;
+                    reviewItemType |= ReviewItemType.UnModifiedAssignment;
+                }
+            }
+
+            //-----------------------------------------------------------------------
+            if (this._shellService.AssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.ModifiedAssignment))
+            {
+                if (reviewItemType == ReviewItemType.None)
+                {
+                    reviewItemType = ReviewItemType.ModifiedAssignment;
+                }
+                else
+                {
+                    reviewItemType |= ReviewItemType.ModifiedAssignment;
                 }
             }
 
@@ -128,30 +127,30 @@ namespace renlaVio.Bridge.Application.ViewModels
             var distinctCollection = new List<ReviewItemNodeDto>();
 
             //-----------------------------------------------------------------------
-            if (this._shellService.ReviewItemDisplayHierarchy == ResourcrenlaVioDisplayHierarchy.Task)
+            if (this._shellService.ReviewItemDisplayHierarchy == ResourcrenlaVioDisplayHierarchy.TakeoffObjectFirst)
             {
                 // The cache is ordered by key before Distinct, so when the comparer treats entries
                 // as duplicates, the one with the lowest key is kept. The sort is by description.
                 // Then each ThenBy on a type check puts false before true, so items of the listed
                 // types come after the rest.
-                distinctCollection = (from a in this._reviewItemNodeCollectionCache.OrderBy(a => a.Key).Where(a => a.Value.TakeoffObject is CompositionContainerNodeDto)
+                distinctCollection = (from a in this._reviewItemNodeCollectionCache.OrderBy(a => a.Key).Where(a => a.Value.TakeoffObject != null)
                                       select a).Select(a => a.Value).Distinct(new TakeoffObjectNodeComparer()).OrderBy(item => item.TakeoffObject.Description)
-                                      .ThenBy(item => item.ReviewItemType == ReviewItemType.AutomaticEstimateAssignment).ThenBy(item => item.ReviewItemType == ReviewItemType.RsmeansGroupAssignment).ThenBy(item => item.ReviewItemType == ReviewItemType.TakeoffConditionApplied).ThenBy(item => item.ReviewItemType == ReviewItemType.AssignmentConditionApplied).ToList();
+                                      .ThenBy(item => item.ReviewItemType == ReviewItemType.UnModifiedAssignment).ThenBy(item => item.ReviewItemType == ReviewItemType.ModifiedAssignment).ThenBy(item => item.ReviewItemType == ReviewItemType.SemiAutomaticAssignment).ThenBy(item => item.ReviewItemType == ReviewItemType.FullAutomaticAssignment).ToList();
             }
             else if (!DisplayUserIdInReviewItemHierarchyUserId)
             {
                 // Without user grouping, duplicates are judged by resource alone.
-                distinctCollection = (from a in this._reviewItemNodeCollectionCache.OrderBy(a => a.Key).Where(a => a.Value.TakeoffObject is ResourceAssemblyNodeDto)
+                distinctCollection = (from a in this._reviewItemNodeCollectionCache.OrderBy(a => a.Key).Where(a => !string.IsNullOrEmpty(a.Value.EstResourceId))
                                       select a).Select(a => a.Value).Distinct(new ResourceNodeComparer()).OrderBy(item => item.EstResourceDesc)
-                                      .ThenBy(item => item.ReviewItemType == ReviewItemType.AutomaticEstimateAssignment).ThenBy(item => item.ReviewItemType == ReviewItemType.RsmeansGroupAssignment).ThenBy(item => item.ReviewItemType == ReviewItemType.TakeoffConditionApplied).ThenBy(item => item.ReviewItemType == ReviewItemType.AssignmentConditionApplied).ToList();
+                                      .ThenBy(item => item.ReviewItemType == ReviewItemType.UnModifiedAssignment).ThenBy(item => item.ReviewItemType == ReviewItemType.ModifiedAssignment).ThenBy(item => item.ReviewItemType == ReviewItemType.SemiAutomaticAssignment).ThenBy(item => item.ReviewItemType == ReviewItemType.FullAutomaticAssignment).ToList();
             }
             else
             {
                 // With user grouping, the comparer also takes the user into account, so the same
                 // resource can appear once per user.
-                distinctCollection = (from a in this._reviewItemNodeCollectionCache.OrderBy(a => a.Key).Where(a => a.Value.TakeoffObject is ResourceAssemblyNodeDto)
+                distinctCollection = (from a in this._reviewItemNodeCollectionCache.OrderBy(a => a.Key).Where(a => !string.IsNullOrEmpty(a.Value.EstResourceId))
                                       select a).Select(a => a.Value).Distinct(new ResourceAndUserNodeComparer()).OrderBy(item => item.EstResourceDesc)
-                                      .ThenBy(item => item.ReviewItemType == ReviewItemType.AutomaticEstimateAssignment).ThenBy(item => item.ReviewItemType == ReviewItemType.RsmeansGroupAssignment).ThenBy(item => item.ReviewItemType == ReviewItemType.TakeoffConditionApplied).ThenBy(item => item.ReviewItemType == ReviewItemType.AssignmentConditionApplied).ToList();
+                                      .ThenBy(item => item.ReviewItemType == ReviewItemType.UnModifiedAssignment).ThenBy(item => item.ReviewItemType == ReviewItemType.ModifiedAssignment).ThenBy(item => item.ReviewItemType == ReviewItemType.SemiAutomaticAssignment).ThenBy(item => item.ReviewItemType == ReviewItemType.FullAutomaticAssignment).ToList();
             }
 
             //-----------------------------------------------------------------------
@@ -192,8 +191,8 @@ namespace renlaVio.Bridge.Application.ViewModels
         {
             // Returns true when either licence is granted together with one of the two modes
             // paired with it. A mode flag alone, without its paired licence, returns false.
-            return (this._licenseManager.CanPerformAutomaticAssignment && (this._shellService.AssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.IncludrenlaVioConditionReview) || this._shellService.AssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.IncludeAssignmentConditionReview))) ||
-                (this._licenseManager.CanPerformAssignmentReview && (this._shellService.AssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.IncludeAutomaticAssignment) || this._shellService.AssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.IncludeResourceImplode)));
+            return (this._licenseManager.CanPerformAutomaticAssignment && (this._shellService.AssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.SemiAutomaticAssignment) || this._shellService.AssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.FullAutomaticAssignment))) ||
+                (this._licenseManager.CanPerformAssignmentReview && (this._shellService.AssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.UnModifiedAssignment) || this._shellService.AssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.ModifiedAssignment)));
         }
         #endregion
     }

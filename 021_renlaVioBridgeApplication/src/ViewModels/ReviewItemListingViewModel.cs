@@ -7,17 +7,14 @@ using System.Globalization;
 using System.Linq;
 using System.Waf.Applications;
 using System.Waf.Applications.Services;
-using System.Waf.Foundation;
 using System.Windows;
 using System.Windows.Input;
 using renlaVio.Bridge.Application.Controllers;
-using renlaVio.Bridge.Application.Properties;
 using renlaVio.Bridge.Application.Services;
 using renlaVio.Bridge.Application.Views;
 using renlaVio.Bridge.Common;
 using renlaVio.Bridge.Infrastructure.Logging;
-using renlaVio.Bridge.TakeoffInterface.Core.Messages;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using renlaVio.Bridge.Infrastructure.Settings;
 using renlaVio.Bridge.Application.ViewModels;
 using renlaVio.Bridge.Core.Services;
@@ -75,16 +72,13 @@ namespace renlaVio.Bridge.Application.ViewModels
         private int _selectedReviewItemHierarchy;
         private bool _updateRequiredForNewManualAssignment;
         private bool _restoringExpandedNodes;
-        public bool DisplayUserIdInReviewItemHierarchyUserId { get; set; }
         private string _currentProjectId;
         private bool _userIdFilterActivated;
         private bool _isFullAutomaticAssignmentLoaded, _isSemiAutomaticAssignmentLoaded, _isModifiedAssignmentLoaded, _isUnModifiedAssignmentLoaded;
         private Dictionary<string, int> _userIdMap;
         private List<BridgeAssignmentTakeoffObject> _unusedSecondaryTkoObjectCollection;
-        public bool ShowSecondaryMeasurements { get; set; }
         private bool _showSecondaryMeasurementsActivated;
         private bool _canShowSecondaryMeasurements;
-        public bool CanShowSecondaryMeasurements { get; set; }
         /// <summary>
         /// Holds the project chosen for automatic assignment between steps of that process.
         /// </summary>
@@ -219,7 +213,7 @@ namespace renlaVio.Bridge.Application.ViewModels
             // CanShowSecondaryMeasurements applies on the next re-query.
             ShowSecondaryMeasurementsCommand = new DelegateCommand(ToggleShowSecondaryMeasurements, () => CanShowSecondaryMeasurements);
 
-            _messageBusService.RegisterToReceiveMessages<AssignmentSubmittedEventArgs>("AssignmentSubmitted", (sender, args) => OnAssignmentSubmitted(sender, args));
+            _messageBusService.RegisterToReceiveMessages<AssignmentSubmittedEventArgs>("AssignmentSubmitted", (sender, args) => OnUpdateReviewItemNodeListInvoked(sender, args));
 
             _dialogService = ServiceLocatorHelper.Instance.ModalDialogService;
             _messageBusService.RegisterToReceiveMessages<bool, List<BridgeAssignmentTakeoffObject>>("GetUnusedSecondaryTkoCollection",

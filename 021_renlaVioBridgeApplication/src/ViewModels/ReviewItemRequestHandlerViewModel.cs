@@ -3,7 +3,6 @@ using System.ComponentModel.Composition;
 using System.Linq;
 using System.Waf.Applications;
 using System.Waf.Applications.Services;
-using renlaVio.Bridge.Application.Properties;
 using renlaVio.Bridge.Application.Services;
 using renlaVio.Bridge.Application.Views;
 using renlaVio.Bridge.Common;
@@ -81,7 +80,7 @@ namespace renlaVio.Bridge.Application.ViewModels
             // manual.
             ServiceLocatorHelper.Instance.MessageBusService.NotifyMethodInvocation("LoadRequest");
             // Handling Auto-Assignment functionality
-            if (reviewItemCollection.All(item => item.ReviewItemType == ReviewItemType.AssignmentAutoAssignment || item.ReviewItemType == ReviewItemType.DivisionAutoAssignment))
+            if (reviewItemCollection.All(item => item.ReviewItemType == ReviewItemType.FullAutomaticAssignment || item.ReviewItemType == ReviewItemType.SemiAutomaticAssignment))
             {
                 // Reached only when every item is an auto-assignment type. All is true for an
                 // empty collection, so an empty selection that passes validation lands here.
@@ -95,8 +94,8 @@ namespace renlaVio.Bridge.Application.ViewModels
             {
                 // Manual assignment looks only at the first item. Types other than DrawingSheet or
                 // EstimatingProject send nothing.
-                if (firstFile.ReviewItemType == ReviewItemType.DrawingSheet ||
-                    firstFile.ReviewItemType == ReviewItemType.EstimatingProject)
+                if (firstFile.ReviewItemType == ReviewItemType.UnModifiedAssignment ||
+                    firstFile.ReviewItemType == ReviewItemType.ModifiedAssignment)
                 {
                     LoadAssignmentReviewRequest(firstFile);
                 }                             

@@ -2,7 +2,6 @@
 
 using renlaVio.Bridge.Application.Views;
 using renlaVio.Bridge.Common;
-using renlaVio.Bridge.Common.Extensions;
 using renlaVio.Bridge.Common.Properties;
 using renlaVio.Bridge.Core;
 using renlaVio.Bridge.Core.Extensions;
@@ -10,8 +9,8 @@ using renlaVio.Bridge.Core.Integration;
 using renlaVio.Bridge.Core.Model;
 using renlaVio.Bridge.Core.Services;
 using renlaVio.Bridge.EstimatingInterface;
-using renlaVio.Bridge.Infrastructure.Extensions;
-using Microsoft.Practices.ServiceLocation;
+using static renlaVio.Bridge.Infrastructure.Extensions;
+using CommonServiceLocator;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
@@ -329,7 +328,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                     {
                         return;
                     }
-                    var itemVariablesColl = itemVariables.Where((rec) => rec.IsItemVariable);
+                    var itemVariablesColl = itemVariables.Where((rec) => rec.IsMappedToTakeoffVariable);
                     foreach (var itemVariable in itemVariablesColl)
                     {
                         if (this.AssignmentManager.ValidateItemValueUpdateFromChangedTakeoffValue(index, itemVariable.ToVariableName, itemVariable))
@@ -887,7 +886,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                 this.ShellService.IsAssignmentReviewInProgress = true;
                 this.AssignmentInProgress = true;
 
-                if (this.AssignmentManager.BridgeAssignment.ResourceType == ResourceType.AssemblyTakeoff)
+                if (this.AssignmentManager.BridgeAssignment.ResourceType == ResourceType.Assembly)
                 {
                     this.IsAssemblyTakeoffInProgress = true;
                 }

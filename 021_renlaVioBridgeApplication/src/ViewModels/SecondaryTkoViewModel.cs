@@ -9,7 +9,7 @@ using System.Waf.Applications;
 using System.Waf.Applications.Services;
 using renlaVio.Bridge.Application.Views;
 using renlaVio.Bridge.Core.Model;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using renlaVio.Bridge.Core.Extensions;
 
 namespace renlaVio.Bridge.Application.ViewModels

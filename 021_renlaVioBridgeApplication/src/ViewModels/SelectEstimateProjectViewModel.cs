@@ -14,7 +14,7 @@ namespace renlaVio.Bridge.Application.ViewModels
     using renlaVio.Bridge.Core.Services;
     using renlaVio.Bridge.EstimatingInterface;
     using renlaVio.Bridge.Infrastructure.Logging;
-    using Microsoft.Practices.ServiceLocation;
+    using CommonServiceLocator;
 
     /// <summary>
     /// A new instance is created for each import, so the selected system, the settings view and the
@@ -186,7 +186,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                 EstimateContext.SetEstimateProjectId(currentEstimate);
             }
 
-            EstimatingProjectConfigurationView = EstimateContext.GetProjectSettingsWindow(OperationMode.Link);
+            EstimatingProjectConfigurationView = EstimateContext.GetProjectSettingsWindow(OperationMode.Create);
             // Linking picks an estimate that already exists, so the option to add a new one is
             // removed.
             EstimatingProjectConfigurationView.HideAddNewOption();

@@ -86,6 +86,26 @@ namespace renlaVio.Bridge.Application.ViewModels
             _appendOptionSelected = true;
         }
 
+        /// <summary>
+        /// The dialog's outcome for callers that read it generically: the first slot tells whether
+        /// the mapping goes on (CreateNew, after OK) or keeps the existing value (Existing), then
+        /// the replace and append choices.
+        /// </summary>
+        public object GetViewModelData()
+        {
+            var choice = ViewCore.DialogResult == true ? ExistingVariableOrCreateNew.CreateNew : ExistingVariableOrCreateNew.Existing;
+            return new object[] { choice, ReplaceOptionSelected, AppendOptionSelected };
+        }
+
         #endregion
+    }
+}
+
+namespace renlaVio.Bridge.Application.ViewModels
+{
+    public enum ExistingVariableOrCreateNew
+    {
+        Existing,
+        CreateNew
     }
 }

@@ -171,7 +171,7 @@ namespace renlaVio.Bridge.Application.ViewModels
             if (includeAllExistingBridges)
             {
                 TkoBridges = _allBridges;
-                TkoProjectSelectionMode = TkoProjectSelectionMode.None;
+                TkoProjectSelectionMode = TkoProjectSelectionMode.FromExistingBridges;
             }
             else
             {
@@ -219,7 +219,7 @@ namespace renlaVio.Bridge.Application.ViewModels
             // every bridge.
             if (_associatedBridgesToTkoProject != null && _associatedBridgesToTkoProject.Any())
             {
-                TkoProjectSelectionMode = TkoProjectSelectionMode.TkoProjectAssociated;
+                TkoProjectSelectionMode = TkoProjectSelectionMode.FromMatchingBridges;
                 TkoBridges = _associatedBridgesToTkoProject;
                 // The show-all option is offered only when the license allows more than one
                 // engine.
@@ -233,7 +233,7 @@ namespace renlaVio.Bridge.Application.ViewModels
             }
             else
             {
-                TkoProjectSelectionMode = TkoProjectSelectionMode.None;
+                TkoProjectSelectionMode = TkoProjectSelectionMode.FromExistingBridges;
                 TkoBridges = _allBridges;
                 ShowAllProjectsVisible = false;
                 WarningMessage = string.Format(Messages.W033.Replace("\\n", Environment.NewLine), bridgrenlaVioProject.TkoProjectName);

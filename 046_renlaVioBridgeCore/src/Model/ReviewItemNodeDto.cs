@@ -44,6 +44,9 @@ namespace renlaVio.Bridge.Core.Model
         public bool ReloadVariable { get; set; }
         
         public bool IsUserIdNode { get; set; }
+
+        /// <summary>A node of a stored (manual) assignment rather than a proposal from history.</summary>
+        public bool IsManual => ReviewItemType == ReviewItemType.UnModifiedAssignment || ReviewItemType == ReviewItemType.ModifiedAssignment;
         
         public string UserId { get; set; }
 
@@ -375,6 +378,15 @@ namespace renlaVio.Bridge.Core.Model
         /// SecondaryTakeoffObjectCollection list. It also keeps the original's PropertyChanged
         /// subscribers, so the clone's changes notify them too.
         /// </summary>
+        /// <summary>Same takeoff object node, as TakeoffObjectNodeComparer decides.</summary>
+        public bool TkoEquals(ReviewItemNodeDto other) => new TakeoffObjectNodeComparer().Equals(this, other);
+
+        /// <summary>Same resource node, as ResourceNodeComparer decides.</summary>
+        public bool ResourceEquals(ReviewItemNodeDto other) => new ResourceNodeComparer().Equals(this, other);
+
+        /// <summary>Same resource node of the same user, as ResourceAndUserNodeComparer decides.</summary>
+        public bool ResourceAndUserEquals(ReviewItemNodeDto other) => new ResourceAndUserNodeComparer().Equals(this, other);
+
         public object Clone()
         {
             return MemberwiseClone();

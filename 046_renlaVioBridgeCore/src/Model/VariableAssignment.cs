@@ -272,6 +272,24 @@ namespace renlaVio.Bridge.Core.Model
             set { this._comboboxItemCollection = value; }
         }
 
+        /// <summary>Set when a modified measurement value has been applied to this variable.</summary>
+        public bool ModifiedMeasurementValueApplied { get; set; }
+
+        /// <summary>Drops the error state left by a failed update.</summary>
+        public void ClearError()
+        {
+            HasError = false;
+            ErrorMessage = null;
+            ErrorCode = null;
+        }
+
+        /// <summary>True when this variable takes its value from the given takeoff variable.</summary>
+        public bool MappedToTakeoffVariable(TakeoffVariableDto takeoffVariable)
+        {
+            return IsMappedToTakeoffVariable && FromTakeoffNumber == takeoffVariable.TkoRefId &&
+                   string.Equals(FromVariableName, takeoffVariable.VariableName, StringComparison.Ordinal);
+        }
+
         public void SetMappingUpdatedTimestamp()
         {
             this.MappingUpdatedTimeStamp = DateTime.Now;

@@ -4,6 +4,11 @@ namespace renlaVio.Bridge.Core.Services
 {
     public class SecurityConfig
     {
+        /// <summary>A plain user account (type 1), as a decrypted empty password gives.</summary>
+        public SecurityConfig() : this(1)
+        {
+        }
+
         public SecurityConfig(int typeID)
         {
             TypeId = typeID;

@@ -1,0 +1,11 @@
+using System.Waf.Applications;
+
+namespace renlaVio.Bridge.Application.Views
+{
+    /// <summary>
+    /// About dialog.
+    /// </summary>
+    public interface IAboutView : IModalView
+    {
+    }
+}

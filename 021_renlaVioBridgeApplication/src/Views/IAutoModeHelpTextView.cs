@@ -1,0 +1,11 @@
+using System.Waf.Applications;
+
+namespace renlaVio.Bridge.Application.Views
+{
+    /// <summary>
+    /// Help text shown for automatic assignment mode.
+    /// </summary>
+    public interface IAutoModeHelpTextView : IModalView
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using System.Waf.Applications;
+
+namespace renlaVio.Bridge.Application.Views
+{
+    /// <summary>
+    /// Licence administration dialog.
+    /// </summary>
+    public interface ILicenseAdministrationView : IModalView
+    {
+    }
+}

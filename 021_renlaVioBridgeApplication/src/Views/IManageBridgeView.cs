@@ -1,0 +1,11 @@
+using System.Waf.Applications;
+
+namespace renlaVio.Bridge.Application.Views
+{
+    /// <summary>
+    /// Dialog for managing bridges.
+    /// </summary>
+    public interface IManageBridgeView : IModalView
+    {
+    }
+}

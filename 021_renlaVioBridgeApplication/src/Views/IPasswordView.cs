@@ -1,0 +1,11 @@
+using System.Waf.Applications;
+
+namespace renlaVio.Bridge.Application.Views
+{
+    /// <summary>
+    /// Password dialog.
+    /// </summary>
+    public interface IPasswordView : IModalView
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using System.Waf.Applications;
+
+namespace renlaVio.Bridge.Application.Views
+{
+    /// <summary>
+    /// Review item settings dialog.
+    /// </summary>
+    public interface IReviewItemSettingsView : IModalView
+    {
+    }
+}
