@@ -10,7 +10,7 @@ using DevExpress.Xpf.Grid.TreeList;
 using renlaVio.Bridge.Infrastructure.Settings;
 using renlaVio.Bridge.UILib;
 using DevExpress.Xpf.Core;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace renlaVio.Bridge.DorriVia.SQL
 {

@@ -324,7 +324,19 @@ namespace renlaVio.Bridge.DorriVia.SQL
             string phaseCode = Helper.GetPhase(item.ResourceId);
             string itemCode = Helper.GetItemCode(item.ResourceId);
             this.SelectedItem = _sageEstimateContext.GetItem(phaseCode, itemCode);
+            // The picked database item joins the open assembly takeoff, as the one-time item
+            // dialog's database items do.
+            if (this.SelectedItem != null && _sageEstimateContext.AssemblyTakeoffSession != null)
+            {
+                _sageEstimateContext.AssemblyTakeoffSession.AddItem(this.SelectedItem);
+                IsAdded = true;
+            }
         }
+
+        /// <summary>
+        /// True once the dialog's selection has been added to the takeoff.
+        /// </summary>
+        public bool IsAdded { get; private set; }
 
         internal void ClearSearch()
         {

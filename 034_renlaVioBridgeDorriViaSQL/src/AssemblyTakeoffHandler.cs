@@ -3,7 +3,7 @@ using renlaVio.Bridge.DorriVia.SQL;
 using renlaVio.Bridge.DorriVia.SQL.Properties;
 using renlaVio.Bridge.DorriVia.SQL.Resources;
 using renlaVio.Domain;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using DorriVia.Data;
 using DorriVia.Takeoff;
 using System;
@@ -152,7 +152,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
             EstResVariable quantityVariable = new EstResVariable
             {
                 Just = Justify.Right,
-                Type = RVar.VarType.Units,
+                Type = RVar.VarType.Double,
                 DisplayFormatString = "N3",
                 Name = "Quantity",
                 RestrictCaching = true,
@@ -216,7 +216,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
             EstResVariable quantityVariable = new EstResVariable
             {
                 Just = Justify.Right,
-                Type = RVar.VarType.Units,
+                Type = RVar.VarType.Double,
                 DisplayFormatString = "N3",
                 Name = "Quantity",
                 RestrictCaching = true,
@@ -1466,7 +1466,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
                                 !string.Equals(viewModel.DefaultItem.TakeoffUnit.Name, viewModel.SelectedItem.TakeoffUnit.Name, StringComparison.InvariantCultureIgnoreCase))
                         {
                             var message = string.Format(Messages.W005, viewModel.SelectedItem.TakeoffUnit.Name, viewModel.DefaultItem.TakeoffUnit.Name);
-                            if (!_messageService.ShowWarning(System.Windows.Application.Current.MainWindow, message, "DorriVia", res: "", button2: true, buttonsEnum: MessageBoxButton.YesNo))
+                            if (!_messageService.ShowWarning(System.Windows.Application.Current.MainWindow, message, "DorriVia", hint: "", setDefaultButton: true, messageBoxButton: MessageBoxButton.YesNo))
                             {
                                 displaySelectionWindow = true;
                                 return;
@@ -1810,7 +1810,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
 
                     var pass = new AssignmentPass();
                     var variableCollection1 = new Collection<EstResVariable>();
-                    var quantityVariable = new EstResVariable { Just = Justify.Right, Type = RVar.VarType.Units, DisplayFormatString = "N3", Name = "Quantity", RestrictCaching = true, Uom = "each" };
+                    var quantityVariable = new EstResVariable { Just = Justify.Right, Type = RVar.VarType.Double, DisplayFormatString = "N3", Name = "Quantity", RestrictCaching = true, Uom = "each" };
                     quantityVariable.Value.SetDouble(this.Context.AssemblyTakeoffSession.GetDimensionPassQuantityMultiplier(iCount));
                     variableCollection1.Add(quantityVariable);
                     takeoffVariableCollection.Where(item => item.DisplayOrder.HasValue && item.DisplayOrder.Value >= 0)
@@ -2104,14 +2104,14 @@ namespace renlaVio.Bridge.DorriVia.SQL
 
                 return result;
             }
-            catch (DorriVia.Data.EstimateLockException e)
+            catch (global::DorriVia.Data.EstimateLockException e)
             {
                 this.Context.Logger.LogError(e);
                 result.IsSuccess = false;
                 result.Error = "The estimate cannot be saved. It was exclusively opened by another user.";
                 return result;
             }
-            catch (DorriVia.EstimatingAutomationException e)
+            catch (global::DorriVia.EstimatingAutomationException e)
             {
                 this.Context.Logger.LogError(e);
                 result.IsSuccess = false;

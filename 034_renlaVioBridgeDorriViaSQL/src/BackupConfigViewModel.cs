@@ -1,5 +1,5 @@
 using renlaVio.Bridge.Infrastructure.Settings;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using DorriVia;
 using DorriVia.Data;
 using System.Collections.ObjectModel;

@@ -13,8 +13,8 @@ namespace renlaVio.Bridge.DorriVia.SQL
     using DevExpress.Xpf.Grid;
 
     using Bridge.EstimatingInterface;
-    using DorriVia;
-    using DorriVia.Data;
+    using global::DorriVia;
+    using global::DorriVia.Data;
 
     [PartCreationPolicy(CreationPolicy.NonShared)]
     [Export(typeof(IBackupConfigView))]

@@ -14,7 +14,7 @@ using DevExpress.Xpf.Grid.LookUp;
 using DevExpress.Xpf.Grid.TreeList;
 using renlaVio.Bridge.Infrastructure.Settings;
 using renlaVio.Bridge.UILib;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System.Runtime.CompilerServices;
 
 namespace renlaVio.Bridge.DorriVia.SQL {

@@ -9,7 +9,7 @@ using System.Waf.Applications.Services;
 using System.Windows;
 using System.Windows.Threading;
 using renlaVio.Bridge.Infrastructure.Settings;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using DorriVia.Data;
 
 namespace renlaVio.Bridge.DorriVia.SQL
@@ -51,7 +51,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
 
         private EstimateInfo _selectedEstimateBranch;
 
-        private DorriVia.InstanceConnectionInfo _connectionInfo;
+        private global::DorriVia.InstanceConnectionInfo _connectionInfo;
 
         private bool _isEditMode;
 
@@ -231,9 +231,9 @@ namespace renlaVio.Bridge.DorriVia.SQL
 
         internal void Load()
         {
-            _connectionInfo = DorriVia.Data.InstanceService.ReadActiveInstance();
+            _connectionInfo = global::DorriVia.Data.InstanceService.ReadActiveInstance();
             CurrentServer = _connectionInfo.Name;
-            var dbService = new DorriVia.Data.DBService(_connectionInfo);
+            var dbService = new global::DorriVia.Data.DBService(_connectionInfo);
             var databaseNames = dbService.ReadDBNames();
 
             // The collection is set to an empty list first, then replaced by the folder list once
@@ -287,7 +287,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
                     continue;
 
                 if (!dbInfo.IsSupported || dbInfo.Invalid || !dbInfo.IsCompatibilityLevelSupported || !dbInfo.IsEstimatingVersionSupported
-                    || dbInfo.DBState != DBState.Ready || dbInfo.ConnectionInfo as DorriVia.StandardDBConnectionInfo == null)
+                    || dbInfo.DBState != DBState.Online || dbInfo.ConnectionInfo as global::DorriVia.StandardDBConnectionInfo == null)
                 {
                     continue;
                 }
@@ -338,7 +338,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
                     EstimateCreationInfo creationInfo;
                     if (SelectedStandardDatabase != null)
                     {
-                        var standardDbConnectionInfo = new DorriVia.StandardDBConnectionInfo(_connectionInfo, SelectedStandardDatabase.Name);
+                        var standardDbConnectionInfo = new global::DorriVia.StandardDBConnectionInfo(_connectionInfo, SelectedStandardDatabase.Name);
                         creationInfo = new EstimateCreationInfo(EstimateName, standardDbConnectionInfo);
                     }
                     else
@@ -348,10 +348,10 @@ namespace renlaVio.Bridge.DorriVia.SQL
 
                     // The "All Estimates" prefix is removed from the path before branches are
                     // written or read. For example, "All Estimates\Jobs" becomes "\Jobs".
-                    creationInfo.Branch = new BranchService(DorriVia.Data.EstimateDBService.ReadActiveEstimateDB())
+                    creationInfo.Branch = new BranchService(global::DorriVia.Data.EstimateDBService.ReadActiveEstimateDB())
                             .WriteOrReadBranches(selectedBranch.Replace("All Estimates", string.Empty));
 
-                    var creationInfo1 = new DorriVia.Data.EstimateDBService(DorriVia.Data.EstimateDBService.ReadActiveEstimateDB())
+                    var creationInfo1 = new global::DorriVia.Data.EstimateDBService(global::DorriVia.Data.EstimateDBService.ReadActiveEstimateDB())
                         .CreateEstimate(creationInfo);
                     // This is set on the worker thread. Callers read it only after
                     // completed(true).

@@ -3,8 +3,8 @@ namespace renlaVio.Bridge.DorriVia.SQL
     using System;
     using System.Collections.Generic;
     using System.Collections.ObjectModel;
-    using DorriVia.Data;
-    using DorriVia.Takeoff;
+    using global::DorriVia.Data;
+    using global::DorriVia.Takeoff;
     using Bridge.EstimatingInterface;
     using Domain;
 

@@ -1,8 +1,8 @@
 namespace renlaVio.Bridge.DorriVia.SQL
 {
     using System.Windows;
-    using DorriVia;
-    using DorriVia.Data;
+    using global::DorriVia;
+    using global::DorriVia.Data;
 
     /// <summary>
     /// The estimate info.

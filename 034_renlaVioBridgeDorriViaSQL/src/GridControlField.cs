@@ -3,7 +3,6 @@ namespace renlaVio.Bridge.DorriVia.SQL
     using System;
     using System.Linq.Expressions;
 
-    using Infrastructure.Common;
 
     /// <summary>
     /// The grid control field.

@@ -3,7 +3,6 @@ namespace renlaVio.Bridge.DorriVia.SQL
     using System.Collections.ObjectModel;
     using System.Linq.Expressions;
 
-    using renlaVio.Bridge.Infrastructure.Common;
 
     /// <summary>
     /// The grid control record.

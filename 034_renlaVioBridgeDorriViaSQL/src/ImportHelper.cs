@@ -3,8 +3,8 @@ namespace renlaVio.Bridge.DorriVia.SQL
     using System;
     using System.Reflection;
     using System.IO;
-    using DorriVia.Data;
-    using DorriVia;
+    using global::DorriVia.Data;
+    using global::DorriVia;
     using System.Linq;
 
     /// <summary>

@@ -1,9 +1,8 @@
 namespace renlaVio.Bridge.DorriVia.SQL
 {
     using Bridge.EstimatingInterface;
-    using Bridge.Infrastructure.Common.Exceptions;
-    using DorriVia.Data;
-    using DorriVia.Takeoff;
+    using global::DorriVia.Data;
+    using global::DorriVia.Takeoff;
     using Domain;
 
     /// <summary>

@@ -5,7 +5,7 @@ using renlaVio.Bridge.DorriVia.SQL.Properties;
 using renlaVio.Bridge.DorriVia.SQL.Resources;
 using renlaVio.Bridge.UILib;
 using renlaVio.Domain;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using DorriVia.Data;
 using DorriVia.Takeoff;
 using System;
@@ -16,7 +16,6 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Waf.Applications.Services;
 using System.Windows.Forms;
-using renlaVio.Bridge.DorriVia.SQL.Views;
 
 namespace renlaVio.Bridge.DorriVia.SQL
 {
@@ -890,7 +889,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
 
                         _noFormulaItemVariables?.Values
                             .Where(a => a.Description == item.Description)
-                            .ForEach(a => a.Quantity = viewModel.OneTimeItem.Quantity);
+                            .ToList().ForEach(a => a.Quantity = viewModel.OneTimeItem.Quantity);
 
 
 
@@ -1571,7 +1570,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
                 result.Error = "The estimate cannot be saved. It was exclusively opened by another user.";
                 return result;
             }
-            catch (DorriVia.EstimatingAutomationException estimatingException)
+            catch (global::DorriVia.EstimatingAutomationException estimatingException)
             {
                 Context.Logger.LogError(estimatingException);
 

@@ -7,12 +7,12 @@ namespace renlaVio.Bridge.DorriVia.SQL
     using System.Waf.Applications.Services;
     using System.Collections.Generic;
     using System.Linq;
-    using DorriVia.Data;
+    using global::DorriVia.Data;
     using System.Linq.Expressions;
     using renlaVio.Bridge.Infrastructure.Settings;
     using renlaVio.Bridge.EstimatingInterface;
-    using Microsoft.Practices.ServiceLocation;
-    using DorriVia;
+    using CommonServiceLocator;
+    using global::DorriVia;
 
     /// <summary>
     /// This is the View Model for the merge config
@@ -127,11 +127,11 @@ namespace renlaVio.Bridge.DorriVia.SQL
 
             // Load estimate with ids
             EstimateDBService dbService = new EstimateDBService(EstimateDBService.ReadActiveEstimateDB());
-            IList<DorriVia.Data.EstimateInfo> estimateCollection = dbService.ReadEstimatesInfo();
+            IList<global::DorriVia.Data.EstimateInfo> estimateCollection = dbService.ReadEstimatesInfo();
             List<EstimateInfo> localCollection = new List<EstimateInfo>();
             if (estimateCollection != null && estimateCollection.Count != 0)
             {
-                foreach (DorriVia.Data.EstimateInfo item in estimateCollection)
+                foreach (global::DorriVia.Data.EstimateInfo item in estimateCollection)
                 {
                     // The Id is the connection's Id as a string, and GetConfig passes it on as
                     // MasterEstimateId.

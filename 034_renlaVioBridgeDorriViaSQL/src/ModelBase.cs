@@ -7,6 +7,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
     using System.Reflection;
 
     using FluentValidation.Results;
+    using renlaVio.Bridge.Core;
 
     /// <summary>
     /// Base for bindable models: raises change notices and reports validation errors from

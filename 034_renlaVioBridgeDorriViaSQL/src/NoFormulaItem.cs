@@ -1,6 +1,6 @@
 namespace renlaVio.Bridge.DorriVia.SQL
 {
-    using DorriVia.Data;
+    using global::DorriVia.Data;
 
     /// <summary>
     /// The no formula item.

@@ -5,9 +5,9 @@ namespace renlaVio.Bridge.DorriVia.SQL
 
     using FluentValidation.Results;
 
-    using DorriVia.Data;
+    using global::DorriVia.Data;
     using renlaVio.Bridge.EstimatingInterface;
-    using Infrastructure.Common;
+    using renlaVio.Bridge.Core;
 
     /// <summary>
     /// Entry form data for a one-off item; rules apply only while IsValidationEnabled is true.

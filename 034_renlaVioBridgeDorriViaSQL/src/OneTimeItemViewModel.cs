@@ -4,7 +4,7 @@ using System.Linq;
 using System.Waf.Applications.Services;
 using System.Waf.Applications;
 using System.ComponentModel.Composition;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using DorriVia.Data;
 using renlaVio.Bridge.DorriVia.SQL.Properties;
 using renlaVio.Bridge.EstimatingInterface;

@@ -130,7 +130,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
                     var rvar = item.GetFieldValue(schemaField);
                     // Each value is converted with rvnone before GetString reads it as display
                     // text.
-                    rvar.TypeChange(RVar.VarType.rvnone);
+                    rvar.TypeChange(RVar.VarType.String);
 
                     GridControlField fld = new GridControlField()
                     {

@@ -6,7 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Markup;
 using DevExpress.Xpf.Editors;
 using renlaVio.Bridge.EstimatingInterface;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using DorriVia;
 using DorriVia.Data;
 using System.Waf.Applications.Services;

@@ -1,6 +1,6 @@
 using renlaVio.Bridge.EstimatingInterface;
 using renlaVio.Bridge.Infrastructure.Settings;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using DorriVia;
 using System;
 using System.Collections.Generic;
@@ -134,7 +134,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
         {
             _backupConfigCollection = backupConfigCollection;
             _sageEstimateContext = sageEstimateContext;
-            _connectionInfo = DorriVia.Data.InstanceService.ReadActiveInstance();
+            _connectionInfo = global::DorriVia.Data.InstanceService.ReadActiveInstance();
             EstimateBranchCollection = new ObservableCollection<EstimateInfo>();
             EstimateBranchCollection = new ObservableCollection<EstimateInfo>(_sageEstimateContext.GetEsimateBranchCollection().Where(a => a.IsFolder));
             SelectedEstimateBranch = EstimateBranchCollection.FirstOrDefault(a => a.ParentId == "-2");

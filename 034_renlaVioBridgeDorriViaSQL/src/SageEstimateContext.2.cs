@@ -8,7 +8,7 @@ using renlaVio.Bridge.EstimatingInterface;
 using renlaVio.Bridge.Infrastructure.Logging;
 using renlaVio.Bridge.DorriVia.SQL.Resources;
 using renlaVio.Domain;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using DorriVia;
 using DorriVia.Data;
 using DorriVia.Takeoff;
@@ -159,7 +159,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
             }
             // The last result set is kept so later operations can refer to the rows that were
             // shown.
-            _resourceSearchResultCollection = rowDataCollection;
+            ResourceSearchResultCollection = rowDataCollection;
             return rowDataCollection;
         }
 
@@ -309,7 +309,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
                     item.OtherCategory.IsApplicable = true;
                     item.OtherCategory.OrderUnit = unit;
                 }
-                if (categories.Contains(CostCategory.Materials))
+                if (categories.Contains(CostCategory.Material))
                 {
                     item.MaterialCategory.IsApplicable = true;
                     item.MaterialCategory.OrderUnit = unit;
@@ -462,10 +462,10 @@ namespace renlaVio.Bridge.DorriVia.SQL
                         if (item != null)
                         {
                             // Each plain item line gets, as its reference id, the count of lines
-                            // already collected that share its generic code: the first line with
-                            // code "X" gets "0" and a third gets "2". This keeps repeated generic
-                            // codes apart.
-                            item.LineItemRefId = (items.Count(a => !string.IsNullOrEmpty(a.Entity.GenericCode) && a.Entity.GenericCode.Equals(item.Entity.GenericCode))).ToString();
+                            // already collected that share its item id: the first line with
+                            // id "X" gets "0" and a third gets "2". This keeps repeated item
+                            // ids apart.
+                            item.LineItemRefId = (items.Count(a => !string.IsNullOrEmpty(a.EstItemId) && a.EstItemId.Equals(item.EstItemId))).ToString();
                             items.Add(item);
                         }
                     }

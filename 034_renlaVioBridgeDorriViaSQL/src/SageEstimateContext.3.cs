@@ -212,7 +212,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
         {
             EstimateItemEntityCollection itemCategory = AssemblyTakeoffSession.GetItems();
 
-            var detailCollection = AssemblyTakeoffSession.Assembly.Details.OrderBy(d => d.DetailIndex);
+            var detailCollection = AssemblyTakeoffSession.Assembly.Details.OrderBy(d => d.Ordinal);
 
             int currIndex = 0;
             // currIndex counts rows in display order. Each detail takes one row, and the item

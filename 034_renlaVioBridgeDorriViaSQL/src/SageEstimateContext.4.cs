@@ -7,13 +7,11 @@ using System.Waf.Applications;
 using System.Waf.Applications.Services;
 using System.Xml.Linq;
 using renlaVio.Bridge.EstimatingInterface;
-using renlaVio.Bridge.Infrastructure.Common;
 using renlaVio.Bridge.Infrastructure.Logging;
 using renlaVio.Bridge.Infrastructure.Settings;
 using renlaVio.Bridge.DorriVia.SQL.Properties;
-using renlaVio.Bridge.DorriVia.SQL.Takeoff;
-using renlaVio.Domain.RVar;
-using Microsoft.Practices.ServiceLocation;
+using static renlaVio.Domain.RVar;
+using CommonServiceLocator;
 using DorriVia;
 using DorriVia.Data;
 using DorriVia.Takeoff;
@@ -252,7 +250,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
                                 // Only one value per WBS definition is kept on an item. A changed
                                 // value replaces the old one, and an unchanged value (compared
                                 // after trimming) leaves the item as it is.
-                                var index = item.WbsValues.FindIndex(w => w.WbsDefinition == wbsDefinition);
+                                var index = item.WbsValues.ToList().FindIndex(w => w.WbsDefinition == wbsDefinition);
 
                                 if (index >= 0)
                                 {
@@ -289,8 +287,8 @@ namespace renlaVio.Bridge.DorriVia.SQL
                                     // the new value.
                                     if (_standardDbWbsCodeCollection != null)
                                     {
-                                        var readonlyvalueinsw = _standardDbWbsCodeCollection.FirstOrDefault(a => a.WbsName == wbsDefinition.Description);
-                                        var dbdesc = readonlyvalueinsw?.WbsValueCollection.FirstOrDefault(a => a.WbsValueCode == variableValue)?.Description;
+                                        var readonlyvalueinsw = _standardDbWbsCodeCollection.FirstOrDefault(a => a.Name == wbsDefinition.Description);
+                                        var dbdesc = readonlyvalueinsw?.WbsValueCollection.FirstOrDefault(a => a.Id == variableValue)?.Description;
 
                                         if (!string.IsNullOrEmpty(dbdesc))
                                         {
@@ -493,7 +491,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
                 // Phase
                 var field = new EstResFieldSchema("Phase", VarType.String, 20)
                 {
-                    EditControl = FieldType.ReadOnlyField,
+                    EditControl = FieldType.Text,
                     KnownFieldType = KnownFieldType.Phase,
                     IsReadOnly = true
                 };
@@ -502,7 +500,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
                 // Item
                 field = new EstResFieldSchema("Item", VarType.String, 15)
                 {
-                    EditControl = FieldType.ReadOnlyField,
+                    EditControl = FieldType.Text,
                     KnownFieldType = KnownFieldType.Item,
                     IsReadOnly = false,
                     IsDropAllowed = false
@@ -512,7 +510,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
                 // Description
                 field = new EstResFieldSchema("Description", VarType.String, 150)
                 {
-                    EditControl = FieldType.ReadOnlyField,
+                    EditControl = FieldType.Text,
                     EstDropDownItemCollection = new List<EstDropDownItem>(),
                     KnownFieldType = KnownFieldType.Description,
                     IsDropAllowed = true,
@@ -522,9 +520,9 @@ namespace renlaVio.Bridge.DorriVia.SQL
                 _historySchema.Add(field);
 
                 // Quantity
-                field = new EstResFieldSchema("Quantity", VarType.FDouble, 12, Justify.Left)
+                field = new EstResFieldSchema("Quantity", VarType.Double, 12, Justify.Left)
                 {
-                    EditControl = FieldType.ReadOnlyField,
+                    EditControl = FieldType.Text,
                     KnownFieldType = KnownFieldType.Quantity,
                     DisplayFormatString = "N3",
                     AllowAutoPopulate = false,
@@ -537,7 +535,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
                 // Unit
                 field = new EstResFieldSchema("Unit", VarType.String, 8)
                 {
-                    EditControl = FieldType.EditableComboBox,
+                    EditControl = FieldType.DropDownList,
                     KnownFieldType = KnownFieldType.Unit,
                     AllowAutoPopulate = false
                 };
@@ -553,7 +551,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
                 // Location
                 field = new EstResFieldSchema("Location", VarType.String, 50)
                 {
-                    EditControl = FieldType.EditableComboBox,
+                    EditControl = FieldType.DropDownList,
                     KnownFieldType = KnownFieldType.Location,
                     EstDropDownItemCollection = new List<EstDropDownItem>(),
                     AllowAutoPopulate = true,
@@ -572,7 +570,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
                 {
                     field = new EstResFieldSchema("Alternate", VarType.String, 50)
                     {
-                        EditControl = FieldType.EditableComboBox,
+                        EditControl = FieldType.DropDownList,
                         EstDropDownItemCollection = new List<EstDropDownItem>(),
                         AllowAutoPopulate = true,
                         IsDropAllowed = true,
@@ -602,16 +600,16 @@ namespace renlaVio.Bridge.DorriVia.SQL
                 {
                     var wbsDefinition = wbsDefinitionEntityCollection[i];
                     // Only item-level WBS types get columns. Other WBS types are skipped.
-                    if (wbsDefinition.WbsType == WbsType.ItemItem || wbsDefinition.WbsType == WbsType.AssemblyItem)
+                    if (wbsDefinition.WbsType == WbsType.Takeoff || wbsDefinition.WbsType == WbsType.Detail)
                     {
                         var length = wbsDefinition.FormattedWbsValueLength;
                         field = new EstResFieldSchema(wbsDefinition.Description, VarType.String, length)
                         {
                             AllowAutoPopulate = true,
                             EstDropDownItemCollection = new List<EstDropDownItem>(),
-                            EditControl = FieldType.EditableComboBox,
+                            EditControl = FieldType.DropDownList,
                             IsDropAllowed = true,
-                            KnownFieldType = KnownFieldType.WBS,
+                            KnownFieldType = KnownFieldType.Wbs,
                             AllowTruncate = true
                         };
                         foreach (var wbsValue in wbsDefinition.Values)

@@ -7,7 +7,7 @@ using renlaVio.Bridge.EstimatingInterface;
 using renlaVio.Bridge.Infrastructure.Logging;
 using renlaVio.Bridge.Infrastructure.Settings;
 using renlaVio.Domain;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using DorriVia;
 using DorriVia.Data;
 
@@ -26,7 +26,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
             var items = new List<EstimateInfo>();
             var estimateService = new EstimateDBService(EstimateDBService.ReadActiveEstimateDB());
             //filter a branch or all estimates
-            IList<DorriVia.Data.EstimateInfo> branchEstimatesInfo = null;
+            IList<global::DorriVia.Data.EstimateInfo> branchEstimatesInfo = null;
             if (branch == null)
             {
                 branchEstimatesInfo = estimateService.ReadEstimatesInfoByBranch((BranchEntity)null);
@@ -58,7 +58,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
         {
             var existingBranches = new HashSet<string>();
 
-            var branchService = new DorriVia.Data.BranchService(EstimateDBService.ReadActiveEstimateDB());
+            var branchService = new global::DorriVia.Data.BranchService(EstimateDBService.ReadActiveEstimateDB());
             var branches = branchService.ReadBranches();
             var rootId = BranchEntity.GetBranchPath(null);
             //add root branch
@@ -124,8 +124,8 @@ namespace renlaVio.Bridge.DorriVia.SQL
                     {
                         if (!string.IsNullOrEmpty(item.Description))
                         {
-                            if (item.WbsType == WbsType.Department
-                                || item.WbsType == WbsType.Stock)
+                            if (item.WbsType == WbsType.Takeoff
+                                || item.WbsType == WbsType.Detail)
                             {
                                 options.Add(item.Description);
                             }
@@ -224,13 +224,13 @@ namespace renlaVio.Bridge.DorriVia.SQL
             await new ImportHelper(this).ImportEstimate(filePath, sqlBackupConfig);
 
             EstimateConnectionInfo connectionInfo = new EstimateDBService(EstimateDBService.ReadActiveEstimateDB()).ReadEstimateInfo(new Guid(sqlBackupConfig.NewEstimateId)).ConnectionInfo;
-            var estimateService = new DorriVia.Data.EstimateService(connectionInfo);
+            var estimateService = new global::DorriVia.Data.EstimateService(connectionInfo);
 
             estimateService.RenameEstimate(sqlBackupConfig.EstimateName);
             //move to a branch
             if (!string.IsNullOrEmpty(sqlBackupConfig.BranchId))
             {
-                var branchs = new DorriVia.Data.BranchService(EstimateDBService.ReadActiveEstimateDB()).ReadBranches();
+                var branchs = new global::DorriVia.Data.BranchService(EstimateDBService.ReadActiveEstimateDB()).ReadBranches();
                 // Branch ids are compared as strings; an id that matches no branch leaves the
                 // estimate in its default place.
                 var branch = branchs.FirstOrDefault(a => a.Id.ToString() == sqlBackupConfig.BranchId);
@@ -326,7 +326,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
         /// </summary>
         private void CloseEstimate(string estimateId)
         {
-            DorriVia.Data.EstimateInfo estimateInfo = EstimateDbService.ReadEstimateInfo(new Guid(estimateId));
+            global::DorriVia.Data.EstimateInfo estimateInfo = EstimateDbService.ReadEstimateInfo(new Guid(estimateId));
             if (EstimatingAutomationServer.IsEstimatingRunning() && estimateInfo.LockState == EstimateLockState.Locked)
                 EstimatingAutomationServer.CloseEstimate(estimateInfo.ConnectionInfo);
         }
@@ -414,7 +414,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
             return config;
         }
 
-        public override RestoreConfigWindow GetRestoreConfigurationWindow(IEnumerable<EstimateBackupConfig> backupConfigCollection)
+        public override EstimatingInterface.RestoreConfigWindow GetRestoreConfigurationWindow(IEnumerable<EstimateBackupConfig> backupConfigCollection)
         {
 
             RestoreConfigViewModel viewmodel = ServiceLocator.Current.GetInstance<RestoreConfigViewModel>();
@@ -422,7 +422,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
             return viewmodel.View as RestoreConfigWindow;
         }
 
-        public override RestoreParametersConfigWindow GetRestoreParamatersConfigurationWindow(IEnumerable<EstimateBackupConfig> backupConfigCollection)
+        public override EstimatingInterface.RestoreParametersConfigWindow GetRestoreParamatersConfigurationWindow(IEnumerable<EstimateBackupConfig> backupConfigCollection)
         {
 
             RestoreParametersConfigViewModel viewmodel = ServiceLocator.Current.GetInstance<RestoreParametersConfigViewModel>();
@@ -496,7 +496,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
                 mergeEstimatesInfo.AddSourceEstimate(estimate.ConnectionInfo.Identity, EstimateDetailLevel.Totals);
                 if (string.IsNullOrEmpty(databaseName))
                 {
-                    var estimateDBLinkService = new DorriVia.Data.StandardDBLinkService(estimate.ConnectionInfo);
+                    var estimateDBLinkService = new global::DorriVia.Data.StandardDBLinkService(estimate.ConnectionInfo);
                     var dbLink = estimateDBLinkService.ReadActivateStandardDBLink();
                     estimatingDatabaseId = dbLink.StandardDBId;
                     databaseName = dbLink.DBName;
@@ -512,7 +512,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
             }
 
             var mergedEstimate = estimateDBService.MergeEstimates(mergeEstimatesInfo);
-            DorriVia.Data.EstimateInfo estimateInto = estimateDBService.ReadEstimateInfo(mergedEstimate.Id);
+            global::DorriVia.Data.EstimateInfo estimateInto = estimateDBService.ReadEstimateInfo(mergedEstimate.Id);
 
             // The branch is matched by full path, ignoring case, against the same list the branch
             // picker uses; an unmatched path leaves the merged estimate where the merge put it.
@@ -522,7 +522,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
                 EstimateInfo branch = branches.FirstOrDefault(a => string.Equals(a.FullPath, config.Branch, StringComparison.CurrentCultureIgnoreCase));
                 if (branch != null)
                 {
-                    var estimateInfo = new DorriVia.Data.EstimateService(estimateInto.ConnectionInfo);
+                    var estimateInfo = new global::DorriVia.Data.EstimateService(estimateInto.ConnectionInfo);
                     estimateInfo.WriteEstimateBranch(branch.BranchEntity);
                 }
 

@@ -3,13 +3,11 @@ using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.IO;
 using System.Linq;
-using renlaVio.Bridge.BridgeActions;
 using renlaVio.Bridge.EstimatingInterface;
 using renlaVio.Domain;
 using DorriVia;
 using DorriVia.Data;
 using DorriVia.Takeoff;
-using DorriVia.Takeoff.Factories;
 using System.Diagnostics;
 using System.Text.RegularExpressions;
 namespace renlaVio.Bridge.DorriVia.SQL
@@ -185,7 +183,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
         {
             var service = new WbsService(_standardDbConnectionInfo);
             service.ReadOptions = new EntityReadOptions { ReadWithAll = true };
-            return service.ReadWbsDefinitions().Where(dtwd => !string.IsNullOrEmpty(dtwd.Description) && (dtwd.WbsType == WbsType.Standard || dtwd.WbsType == WbsType.User)).ToList();
+            return service.ReadWbsDefinitions().Where(dtwd => !string.IsNullOrEmpty(dtwd.Description) && (dtwd.WbsType == WbsType.Takeoff || dtwd.WbsType == WbsType.Detail)).ToList();
         }
 
         internal List<WbsDefinitionEntity> GetWbsEstimateDbDefinitionCollection()
@@ -198,7 +196,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
                 // 30000 again after 29999 cached returns.
                 var service = new WbsService(_estimateConnectionInfo);
                 service.ReadOptions = new EntityReadOptions { ReadWithAll = true };
-                _wbsEstimateDbDefinitionCollection = service.ReadWbsDefinitions().Where(dtwd => !string.IsNullOrEmpty(dtwd.Description) && (dtwd.WbsType == WbsType.Standard || dtwd.WbsType == WbsType.User)).ToList();
+                _wbsEstimateDbDefinitionCollection = service.ReadWbsDefinitions().Where(dtwd => !string.IsNullOrEmpty(dtwd.Description) && (dtwd.WbsType == WbsType.Takeoff || dtwd.WbsType == WbsType.Detail)).ToList();
                 _wbsEstimateDbDefinitionRequestCount = 0;
             }
 

@@ -56,7 +56,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
                 // and the estimate is locked by a user.
                 var doReopen = EstimatingAutomationServer.IsEstimatingRunning()
                                && estimateInfo.LockState ==
-                               EstimateLockState.LockedByUser;
+                               EstimateLockState.Locked;
 
                 // A user-held estimate is closed first so the temporary lock can be taken.
                 if (doReopen) EstimatingAutomationServer.CloseEstimate(estimateInfo.ConnectionInfo);

@@ -7,23 +7,16 @@ using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using System.Waf.Applications.Services;
 using System.Windows;
-using renlaVio.Bridge.Domain.Utility;
 using renlaVio.Bridge.EstimatingInterface;
 using renlaVio.Bridge.Infrastructure.Logging;
 using renlaVio.Bridge.Infrastructure.Settings;
-using renlaVio.Bridge.Infrastructure.ViewModels;
-using renlaVio.Bridge.DorriVia.SQL.Events;
-using renlaVio.Bridge.DorriVia.SQL.Handlers;
 using renlaVio.Bridge.DorriVia.SQL.Resources;
-using renlaVio.Bridge.DorriVia.SQL.ViewModels;
 using renlaVio.Domain;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Microsoft.Win32;
 using DorriVia;
-using DorriVia.Csi;
 using DorriVia.Data;
 using DorriVia.Takeoff;
-using renlaVio.Bridge.DorriVia.SQL.DataModel.Routines;
 
 namespace renlaVio.Bridge.DorriVia.SQL
 {
@@ -480,7 +473,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
         private void InitializeVariable(EstResVariable variable,  VariableEntity variableDefinition)
         {
             variable.Name = variableDefinition.Name;
-            variable.Help = variableDefinition.HelpText;
+            variable.Help = variableDefinition.VariableHelp;
             if (variableDefinition.Unit != null)
             {
                 variable.Uom = variableDefinition.Unit.Name;
@@ -494,8 +487,8 @@ namespace renlaVio.Bridge.DorriVia.SQL
 
             if (variableDefinition.IsBoolean)
             {
-                variable.Type = RVar.VarType.Radio;
-                variable.VariableFieldType = FieldType.Drop;
+                variable.Type = RVar.VarType.Bool;
+                variable.VariableFieldType = FieldType.DropDownList;
                 variable.EstDropDownItemCollection.Add(new EstDropDownItem {Name = "Yes", Id = "1"});
                 variable.EstDropDownItemCollection.Add(new EstDropDownItem {Name = "No", Id = "0"});
                 // Only an exact default of 1.0 means Yes; any other default, such as 0.5 or 2,
@@ -504,7 +497,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
             }
             else
             {
-                variable.Type = RVar.VarType.Float;
+                variable.Type = RVar.VarType.Double;
                 variable.DisplayFormatString = "N3";
             }
         }
@@ -840,7 +833,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
 
             }
 
-            var resourceSchema = isItems ? this.BuildItemResourceSchema(sortOrder) : this.BuildAssemblyResourceSchema();
+            var resourceSchema = isItems ? EstimateExtensions.BuildItemResourceSchema(sortOrder) : EstimateExtensions.BuildAssemblyResourceSchema();
             EstResData estRowData = null;
             if (isItems)
             {

@@ -90,7 +90,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
                     var v = item.GetFieldValue(f);
                     // Every field value is converted to text so the grid can show all columns as
                     // strings.
-                    v.TypeChange(Domain.RVar.VarType.Text);
+                    v.TypeChange(Domain.RVar.VarType.String);
 
                     var gridControlField = new GridControlField
                     {

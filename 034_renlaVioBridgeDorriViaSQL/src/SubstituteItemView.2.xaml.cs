@@ -105,7 +105,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
                                            // The value is switched to text in place so GetString
                                            // yields the displayable form whatever the field's
                                            // native type.
-                                           val.TypeChange(RVar.VarType.Text);
+                                           val.TypeChange(RVar.VarType.String);
                                            var fieldValue = new GridControlField
                                                             {
                                                                 Name = field.Name,

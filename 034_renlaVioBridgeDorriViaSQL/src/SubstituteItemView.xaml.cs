@@ -31,7 +31,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
             this.InitializeComponent();
             this.Owner = Application.Current.MainWindow;
             _windowLayoutHelper = new ModalWindowLayoutHelper(this);
-            _windowLayoutHelper.RestoreLayout(isDefaultMaximized: true);
+            _windowLayoutHelper.RestoreLayout(useDefault: true);
 
             this.Loaded += OnLoaded;
             // On close, the search state held by the context is ended so the next opening starts

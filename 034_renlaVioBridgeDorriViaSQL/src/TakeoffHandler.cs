@@ -37,6 +37,23 @@ namespace renlaVio.Bridge.DorriVia.SQL
 
         public abstract void Close();
 
+        internal abstract UpdateVariableResult SavePassVariableCollection(int passIndex, List<ModifiedVariableInput> variableCollection);
+        public abstract ItemResource AddAndSubstituteItem(string newItemCode, int itemIndex, out string error);
+        internal abstract string GetResourceDefaultNotes(string resourceId, bool isItem);
+
+        /// <summary>
+        /// Only item takeoffs delete items; the base deletes nothing and returns no resource id.
+        /// </summary>
+        internal virtual string DeleteItem(int itemIndex)
+        {
+            return null;
+        }
+
+        internal virtual bool IsAnyItemAddedInFirstPass()
+        {
+            return true;
+        }
+
         /// <summary>
         /// Defaults to false; handlers override it to report that a resource was added.
         /// </summary>
@@ -58,8 +75,8 @@ namespace renlaVio.Bridge.DorriVia.SQL
         protected void InitializeVariable(EstResVariable variable, VariableEntity variableDefinition)
         {
             variable.Name = variableDefinition.Name;
-            variable.DefaultValueExists = variableDefinition.UseDefaultValue;
-            variable.Help = variableDefinition.HelpText;
+            variable.DefaultValueExists = variableDefinition.UseDefault;
+            variable.Help = variableDefinition.VariableHelp;
             if (variableDefinition.Unit != null)
             {
                 variable.Uom = variableDefinition.Unit.Name;
@@ -72,7 +89,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
             if (variableDefinition.IsBoolean)
             {
                 variable.Type = RVar.VarType.Bool;
-                variable.VariableFieldType = FieldType.Enumerated;
+                variable.VariableFieldType = FieldType.DropDownList;
                 variable.EstDropDownItemCollection.Add(new EstDropDownItem() { Name = "Yes", Id = "1" });
                 variable.EstDropDownItemCollection.Add(new EstDropDownItem() { Name = "No", Id = "0" });
                 variable.Value.SetBoolean(variableDefinition.DefaultValue == 1 ? true : false);

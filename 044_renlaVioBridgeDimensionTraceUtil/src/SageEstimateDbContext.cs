@@ -14,11 +14,12 @@ using renlaVio.Bridge.DimensionTraceUtility.Core.Model;
 using renlaVio.Bridge.DimensionTraceUtility.Core.SageInterface;
 using renlaVio.Bridge.Infrastructure.Logging;
 using renlaVio.Bridge.Infrastructure.Settings;
-using renlaVio.Domain.RVar;
-using Microsoft.Practices.ServiceLocation;
+using static renlaVio.Domain.RVar;
+using CommonServiceLocator;
 using DorriVia;
 using DorriVia.Data;
 using DorriVia.Takeoff;
+using Helper = renlaVio.Bridge.DorriVia.SQL.Helper;
 
 namespace renlaVio.Bridge.DimensionTraceUtility.DorriVia.SQL
 {
@@ -188,7 +189,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.DorriVia.SQL
                             info.Invalid ||
                             !info.IsCompatibilityLevelSupported ||
                             !info.IsEstimatingVersionSupported ||
-                            info.DBState != DBState.Attached)
+                            info.DBState != DBState.Online)
                         {
                             logger.Log($"The database {info.DBName} cannot be loaded. " +
                                        $"IsSupported:{info.IsSupported}, " +
@@ -330,25 +331,25 @@ namespace renlaVio.Bridge.DimensionTraceUtility.DorriVia.SQL
 
             int count = wbsCodes.Count;
             schema = new EstResSchema();
-            EstResFieldSchema field = new EstResFieldSchema("Phase", VarType.CHARVAR, 20, Justify.Left)
+            EstResFieldSchema field = new EstResFieldSchema("Phase", VarType.String, 20, Justify.Left)
             {
-                EditControl = FieldType.Combo,
+                EditControl = FieldType.Text,
                 KnownFieldType = KnownFieldType.Phase,
                 IsReadOnly = true
             };
             schema.Add(field);
-            field = new EstResFieldSchema("Item", VarType.CHARVAR, 15, Justify.Left)
+            field = new EstResFieldSchema("Item", VarType.String, 15, Justify.Left)
             {
-                EditControl = FieldType.Combo,
+                EditControl = FieldType.Text,
                 KnownFieldType = KnownFieldType.Item,
                 IsReadOnly = false,
                 IsDropAllowed = false
             };
 
             schema.Add(field);
-            field = new EstResFieldSchema("Description", VarType.CHARVAR, 150, Justify.Left)
+            field = new EstResFieldSchema("Description", VarType.String, 150, Justify.Left)
             {
-                EditControl = FieldType.Combo,
+                EditControl = FieldType.Text,
                 EstDropDownItemCollection = new List<EstDropDownItem>(),
                 KnownFieldType = KnownFieldType.Description,
                 IsDropAllowed = true,
@@ -356,9 +357,9 @@ namespace renlaVio.Bridge.DimensionTraceUtility.DorriVia.SQL
                 AllowTruncate = true
             };
             schema.Add(field);
-            field = new EstResFieldSchema("Quantity", VarType.REALVAR, 12, Justify.Right)
+            field = new EstResFieldSchema("Quantity", VarType.Double, 12, Justify.Right)
             {
-                EditControl = FieldType.Combo,
+                EditControl = FieldType.Text,
                 KnownFieldType = KnownFieldType.Quantity,
                 DisplayFormatString = "N3",
                 AllowAutoPopulate = false,
@@ -367,16 +368,16 @@ namespace renlaVio.Bridge.DimensionTraceUtility.DorriVia.SQL
                 AllowOverride = true
             };
             schema.Add(field);
-            field = new EstResFieldSchema("Unit", VarType.CHARVAR, 8, Justify.Left)
+            field = new EstResFieldSchema("Unit", VarType.String, 8, Justify.Left)
             {
-                EditControl = FieldType.Edit,
+                EditControl = FieldType.DropDownList,
                 KnownFieldType = KnownFieldType.Unit,
                 AllowAutoPopulate = false,
             };
             schema.Add(field);
-            field = new EstResFieldSchema("Location", VarType.CHARVAR, 50, Justify.Left)
+            field = new EstResFieldSchema("Location", VarType.String, 50, Justify.Left)
             {
-                EditControl = FieldType.Edit,
+                EditControl = FieldType.DropDownList,
                 KnownFieldType = KnownFieldType.Location,
                 EstDropDownItemCollection = new List<EstDropDownItem>(),
                 AllowAutoPopulate = true,
@@ -389,10 +390,10 @@ namespace renlaVio.Bridge.DimensionTraceUtility.DorriVia.SQL
             // columns, so WBS column positions depend on the product type.
             if (IsAssemblyTakeoffSupported())
             {
-                field = new EstResFieldSchema("Alternate", VarType.CHARVAR, 50, Justify.Left)
+                field = new EstResFieldSchema("Alternate", VarType.String, 50, Justify.Left)
                 {
                     EditControl =
-                        FieldType.Edit,
+                        FieldType.DropDownList,
                     EstDropDownItemCollection = new List<EstDropDownItem>(),
                     AllowAutoPopulate = true,
                     IsDropAllowed =
@@ -410,12 +411,12 @@ namespace renlaVio.Bridge.DimensionTraceUtility.DorriVia.SQL
                 if (!string.IsNullOrEmpty(code.Description))
                 {
                     int maxTextLength = code.MaxLength;
-                    field = new EstResFieldSchema(code.Description, VarType.CHARVAR, maxTextLength, Justify.Left)
+                    field = new EstResFieldSchema(code.Description, VarType.String, maxTextLength, Justify.Left)
                     {
                         AllowAutoPopulate = true,
-                        EditControl = FieldType.Edit,
+                        EditControl = FieldType.DropDownList,
                         IsDropAllowed = true,
-                        KnownFieldType = KnownFieldType.Determinant,
+                        KnownFieldType = KnownFieldType.Wbs,
                         AllowTruncate = true
                     };
                     // Counts schema fields already holding this name, ignoring case, so the field
@@ -447,7 +448,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.DorriVia.SQL
             int index = 0;
             // Only Location and BidItemCode definitions with a description are taken. Index counts
             // up from zero but is never incremented, so every WbsCode gets index 0.
-            var wbsCodes = _wbsService.ReadWbsDefinitions().Where(dtwd => !string.IsNullOrEmpty(dtwd.Description) && (dtwd.WbsType == WbsType.Location || dtwd.WbsType == WbsType.BidItemCode)).ToList();
+            var wbsCodes = _wbsService.ReadWbsDefinitions().Where(dtwd => !string.IsNullOrEmpty(dtwd.Description) && (dtwd.WbsType == WbsType.Takeoff || dtwd.WbsType == WbsType.Detail)).ToList();
             List<WbsCode> returnWbsCodeCollection = new List<WbsCode>();
             foreach (WbsDefinitionEntity item in wbsCodes)
             {
@@ -615,7 +616,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.DorriVia.SQL
         void InitializeVariable(EstResVariable variable, VariableEntity variableDefinition)
         {
             variable.Name = variableDefinition.Name;
-            variable.Help = variableDefinition.HelpText;
+            variable.Help = variableDefinition.VariableHelp;
             if (variableDefinition.Unit != null)
             {
                 variable.Uom = variableDefinition.Unit.Name;
@@ -625,18 +626,18 @@ namespace renlaVio.Bridge.DimensionTraceUtility.DorriVia.SQL
             variable.Value.SetDouble(variableDefinition.DefaultValue);
             variable.MinValue.SetDouble(variableDefinition.MinimumValue);
             variable.MaxValue.SetDouble(variableDefinition.MaximumValue);
-            variable.DefaultValueExists = variableDefinition.UseDefaultValue;
+            variable.DefaultValueExists = variableDefinition.UseDefault;
             if (variableDefinition.IsBoolean)
             {
-                variable.Type = VarType.LOGVAR;
-                variable.VariableFieldType = FieldType.Edit;
+                variable.Type = VarType.Bool;
+                variable.VariableFieldType = FieldType.DropDownList;
                 variable.EstDropDownItemCollection.Add(new EstDropDownItem() { Name = "Yes", Id = "1" });
                 variable.EstDropDownItemCollection.Add(new EstDropDownItem() { Name = "No", Id = "0" });
                 variable.Value.SetBoolean(variableDefinition.DefaultValue == 1 ? true : false);
             }
             else
             {
-                variable.Type = VarType.REALVAR;
+                variable.Type = VarType.Double;
                 variable.DisplayFormatString = "N3";
             }
         }
