@@ -1,6 +1,5 @@
 namespace DorriVia.Models
 {
-	using Sage.EstBusinessObjects;
 	using DorriVia.Takeoff;
 
 	/// <summary>
