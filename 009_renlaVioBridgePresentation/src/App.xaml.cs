@@ -8,7 +8,7 @@ using renlaVio.Bridge.DataProvider;
 using renlaVio.Bridge.Infrastructure.Logging;
 using renlaVio.Bridge.Infrastructure.Settings;
 using renlaVio.Domain;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System;
 using System.Diagnostics;
 using System.Waf.Applications;

@@ -12,9 +12,8 @@ using renlaVio.Bridge.Core.Integration;
 using renlaVio.Bridge.Common.Properties;
 using renlaVio.Bridge.Infrastructure.Logging;
 using renlaVio.Bridge.Infrastructure.Settings;
-using Microsoft.ComponentModel.Composition.Hosting;
-using Microsoft.Practices.ServiceLocation;
-using Message = Microsoft.Practices.ServiceLocation.ActivationException;
+using CommonServiceLocator;
+using Message = CommonServiceLocator.ActivationException;
 
 namespace renlaVio.Bridge.Presentation
 {
@@ -66,13 +65,11 @@ namespace renlaVio.Bridge.Presentation
 
             //Create the CompositionContainer with the AggregateCatalog:
             var mefCatalog = new CatalogExportProvider(_catalog, true);
-            // ExportFactoryProvider supplies ExportFactory imports. Both providers need the
-            // container as their SourceProvider before any part is resolved.
-            var factoryProvider = new ExportFactoryProvider();
-            _container = new CompositionContainer(mefCatalog, factoryProvider);
+            // .NET 4's MEF supplies ExportFactory imports itself. The provider needs the
+            // container as its SourceProvider before any part is resolved.
+            _container = new CompositionContainer(mefCatalog);
 
             mefCatalog.SourceProvider = _container;
-            factoryProvider.SourceProvider = _container;
 
             //Fill the imports of this object:
             var batch = new CompositionBatch();

@@ -37,7 +37,7 @@ namespace renlaVio.Bridge.Presentation
                 // an empty string then fails.
                 string xaml = string.Empty;
 
-                if (column.EditControl == Common.ItemVariableFieldType.TextField)
+                if (column.EditControl == Common.ItemVariableFieldType.Text)
                 {
                     // The local and converter prefixes are declared here because the header and
                     // cell markup below use them.
@@ -129,7 +129,7 @@ namespace renlaVio.Bridge.Presentation
                         // MaxLength.
                         xaml += string.Format(" MaxLength=\"{0}\" ", column.MaxLength);
 
-                        if (column.Type == Domain.RVar.VarType.decimal_type)
+                        if (column.Type == Domain.RVar.VarType.Double)
                         {
                             // Decimal columns use N2 unless the column supplies a non-blank format
                             // string.
@@ -196,7 +196,7 @@ namespace renlaVio.Bridge.Presentation
 
                         xaml += string.Format(" MaxLength=\"{0}\" ", column.MaxLength);
 
-                        if (column.Type == Domain.RVar.VarType.decimal_type)
+                        if (column.Type == Domain.RVar.VarType.Double)
                         {
                             string displayFormat = "N2";
 
@@ -218,7 +218,7 @@ namespace renlaVio.Bridge.Presentation
                     // branch.
                     xaml += " </dxg:GridColumn></ContentControl></DataTemplate>";
                 }
-                else if (column.EditControl == Common.ItemVariableFieldType.TextArea)
+                else if (column.EditControl == Common.ItemVariableFieldType.Checkbox)
                 {
                     // Declares neither the local nor the converter prefix, yet the cell markup
                     // below uses converter, so this template relies on those prefixes being
@@ -277,7 +277,7 @@ namespace renlaVio.Bridge.Presentation
 
                     xaml += " </dxg:GridColumn></ContentControl> </DataTemplate>";
                 }
-                else if (column.EditControl == Common.ItemVariableFieldType.Dropdown)
+                else if (column.EditControl == Common.ItemVariableFieldType.DropDownList)
                 {
                     // Drop-down columns need local for the combo editors and converter for the
                     // bindings below.

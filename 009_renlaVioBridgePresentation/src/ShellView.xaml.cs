@@ -457,7 +457,7 @@ namespace renlaVio.Bridge.Presentation
 
 		/// <summary>
 		/// state is false when the window was restored from minimized; only an already
-		/// non-minimized window also gets the extra activation through WindowHelper. Any failure
+		/// non-minimized window also gets the extra activation through ActivateWindow. Any failure
 		/// during restore is ignored, and the tray icon is hidden either way.
 		/// </summary>
 		public void Reload()
@@ -475,7 +475,7 @@ namespace renlaVio.Bridge.Presentation
 				Activate();
 				if (state)
 				{
-					WindowHelper.ActivateWindow(Process.GetCurrentProcess().MainWindowHandle);
+					ActivateWindow();
 				}
 			}
 			catch
@@ -548,7 +548,7 @@ namespace renlaVio.Bridge.Presentation
 					{
 						if (viewModel.RootAssignmentViewOperationMode == RootAssignmentViewOperationMode.Automatic)
 							BridgeHelpProvider.SetKeyword(this, "AutomaticAssignment.html");
-						else if (viewModel.RootAssignmentViewOperationMode == RootAssignmentViewOperationMode.ReviewAssignment)
+						else if (viewModel.RootAssignmentViewOperationMode == RootAssignmentViewOperationMode.Review)
 						{
 							BridgeHelpProvider.SetKeyword(this, "AssignmentReview.html");
 						}
@@ -986,14 +986,14 @@ namespace renlaVio.Bridge.Presentation
 
 		/// <summary>
 		/// Builds a flag combination from both check boxes, for example Item | Assembly when both
-		/// are checked. NoResource is sent when neither is checked.
+		/// are checked. None is sent when neither is checked.
 		/// </summary>
 		private void checkEditResource_EditValueChanged(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
 		{
 			if (_suppresResourceTypeInCustomModeCheckEvent)
 				return;
 
-			var value = ResourceType.NoResource;
+			var value = ResourceType.None;
 			if ((bool)(checkEditItems.EditValue))
 			{
 				value = value | ResourceType.Item;

@@ -8,6 +8,8 @@ namespace renlaVio.Bridge.Presentation
 {
     public partial class SplashScreen : Window, ISplashScreen
     {
+        private System.Windows.Media.Animation.Storyboard board => (System.Windows.Media.Animation.Storyboard)Resources["board"];
+
         public SplashScreen()
         {
             InitializeComponent();

@@ -1,5 +1,5 @@
 using renlaVio.Bridge.Common;
-using renlaVio.Domain.RVar;
+using static renlaVio.Domain.RVar;
 using System;
 using System.ComponentModel;
 using System.IO;
@@ -42,7 +42,7 @@ namespace renlaVio.Bridge.Presentation.Controls
                 string fieldTypeAsString = fieldType.ToString();
                 // Compared as text, so FieldType may be the enum value itself or a string holding
                 // its name.
-                if (fieldTypeAsString == ResourceVariableFieldType.NumericResourceVariable.ToString())
+                if (fieldTypeAsString == ResourceVariableFieldType.Text.ToString())
                 {
                     var parserContext = new ParserContext();
                     // The empty prefix makes WPF the default namespace, so the unprefixed
@@ -66,7 +66,7 @@ namespace renlaVio.Bridge.Presentation.Controls
                             horizontalAlignment = HorizontalAlignment.Center;
                     }
 
-                    VarType variableType = renlaVio.Domain.RVar.VarType.Undefined;
+                    VarType variableType = renlaVio.Domain.RVar.VarType.Null;
                     if (varType != null && varType is VarType)
                     {
                         variableType = (VarType)varType;
@@ -112,7 +112,7 @@ namespace renlaVio.Bridge.Presentation.Controls
                     // Only user-defined numbers get a numeric mask, shown as the display format.
                     // Without a format the mask is N2, e.g. 1234.5 shows with two decimals.
                     // Validation is not run on each keystroke.
-                    if (variableType == renlaVio.Domain.RVar.VarType.UserDefinedNumber)
+                    if (variableType == renlaVio.Domain.RVar.VarType.Double)
                     {
                         string mask = "N2";
                         if (format != null)
@@ -138,7 +138,7 @@ namespace renlaVio.Bridge.Presentation.Controls
                     DataTemplate ddt = (DataTemplate)XamlReader.Load(new MemoryStream(Encoding.ASCII.GetBytes(template)), parserContext);
                     return ddt;
                 }
-                else if (fieldTypeAsString == ResourceVariableFieldType.ListResourceVariable.ToString())
+                else if (fieldTypeAsString == ResourceVariableFieldType.DropDownList.ToString())
                 {
                     // Same namespace set as the numeric branch.
                     var parserContext = new ParserContext();

@@ -19,7 +19,7 @@ namespace renlaVio.Bridge.Presentation.Controls
     using Core.Model;
     using renlaVio.Bridge.Core.Services;
 
-    using ServiceLocator = Microsoft.Practices.ServiceLocation.ServiceLocator;
+    using ServiceLocator = CommonServiceLocator.ServiceLocator;
 
     /// <summary>
     /// The grid column header manager.
@@ -162,7 +162,7 @@ namespace renlaVio.Bridge.Presentation.Controls
                             // Whether any row is a Parts line decides the path. Without Parts
                             // rows, a drop-allowed column is filled once at row 0 as an item
                             // variable. Otherwise each Parts row is filled in turn.
-                            bool anyParts = itemDetailsViewModel.ItemDetailCollection.Any(itemdetail => itemdetail.LineType == EstimatingInterface.LineType.Parts);
+                            bool anyParts = itemDetailsViewModel.ItemDetailCollection.Any(itemdetail => itemdetail.LineType == EstimatingInterface.LineType.Item);
 
                             bool descriptionFormatType = false;
                             if (columnData != null && !anyParts && columnData.IsDropAllowed)
@@ -201,7 +201,7 @@ namespace renlaVio.Bridge.Presentation.Controls
 
                                     // Only Parts rows are filled, and only when the column is
                                     // editable; other rows are skipped.
-                                    if (itemdetail.LineType == EstimatingInterface.LineType.Parts && !columnToFill.ReadOnly)
+                                    if (itemdetail.LineType == EstimatingInterface.LineType.Item && !columnToFill.ReadOnly)
                                     {
                                         // A column that refuses drops ends the whole fill at the
                                         // first Parts row.

@@ -59,7 +59,7 @@ namespace renlaVio.Bridge.Presentation.Converters
                 if (rwNode.Level == 1 && imageType == 0)
                 {
                     // Check resource type for assembly
-                    img = (rwNode.EstResourceType == ResourceType.NonStockAssembly)
+                    img = (rwNode.EstResourceType == ResourceType.Assembly)
                                   ? new BitmapImage(new Uri("pack://application:,,,/renlaVio.Bridge.UILib;Component/Images/Icons/Assembly-16x16.png"))
                                   : new BitmapImage(new Uri("pack://application:,,,/renlaVio.Bridge.UILib;Component/Images/Icons/Item-16x16.png"));
                 }

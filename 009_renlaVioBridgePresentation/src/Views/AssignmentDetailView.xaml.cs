@@ -29,7 +29,7 @@ using DevExpress.Xpf.LayoutControl;
 using System.Windows.Interop;
 using System.Windows.Threading;
 using DevExpress.Xpf.Grid.DragDrop;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using DragEventArgs = System.Windows.DragEventArgs;
 using DragEventHandler = System.Windows.DragEventHandler;
 
@@ -1653,7 +1653,7 @@ namespace renlaVio.Bridge.Presentation.Views
                     string sErrorMessage = string.Empty;
                     var result = ViewModel.AddResource(resource, shellService.ResourceTypeInManualMode, out sErrorMessage);
 
-                    if (result == AddResourceResult.Cancel)
+                    if (result == AddResourceResult.CancelAssignment)
                         return;
 
                     // Only a record not yet selected is marked, and it is marked only when the add
@@ -1661,7 +1661,7 @@ namespace renlaVio.Bridge.Presentation.Views
                     if(resource.IsSelected == false)
                         resource.IsSelected = result == AddResourceResult.Success;
 
-                    if (result == AddResourceResult.Failure)
+                    if (result == AddResourceResult.Fail)
                     {
                         ViewModel.MessageService.ShowError(sErrorMessage, "Error");
                         break;

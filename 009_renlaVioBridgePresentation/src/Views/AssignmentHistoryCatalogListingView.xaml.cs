@@ -6,7 +6,6 @@ using DevExpress.Xpf.Grid;
 using renlaVio.Bridge.Application.ViewModels;
 using renlaVio.Bridge.Application.Views;
 using renlaVio.Bridge.Core.Model;
-using renlaVio.Bridge.Presentation.EditorsHelper;
 using DevExpress.Xpf.Core;
 
 namespace renlaVio.Bridge.Presentation.Views

@@ -34,7 +34,7 @@ namespace renlaVio.Bridge.Presentation.Views
     public BridgeListingView()
     {
       InitializeComponent();
-      _bridgeSettings = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<IBridgeSettings>();
+      _bridgeSettings = CommonServiceLocator.ServiceLocator.Current.GetInstance<IBridgeSettings>();
       // No row is current when the window first appears. A row is selected only when
       // InitRowSelection runs.
       gvBridgeProjectList.CurrentItem = null;

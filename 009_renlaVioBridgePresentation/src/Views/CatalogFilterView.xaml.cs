@@ -14,7 +14,7 @@ using renlaVio.Bridge.Core.Model;
 using renlaVio.Bridge.Core.Services;
 using renlaVio.Bridge.Infrastructure.Settings;
 using renlaVio.Bridge.UILib;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System.Waf.Applications;
 
 namespace renlaVio.Bridge.Presentation.Views
@@ -296,7 +296,7 @@ namespace renlaVio.Bridge.Presentation.Views
                     _suppressCheckedEvent = false;
 
                     var messageService = ServiceLocatorHelper.Instance.MessageService;
-                    if (filter.FilterType == CatalogFilterType.TakeOffSystem)
+                    if (filter.FilterType == CatalogFilterType.TakeoffSystem)
                     {
                         messageService.ShowError(this, "You must select at least one takeoff system", "Error");
                     }

@@ -14,7 +14,6 @@ using System.Windows.Interactivity;
 using renlaVio.Bridge.Common;
 using renlaVio.Bridge.Core.License;
 using renlaVio.Bridge.Core.Model;
-using renlaVio.Bridge.Presentation.EditorsHelper;
 using DevExpress.Xpf.Core;
 using renlaVio.Bridge.UILib; 
 

@@ -7,10 +7,9 @@ using System.Waf.Applications;
 using System.Waf.Applications.Services;
 using System.Windows.Data;
 using System.Windows.Media;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using renlaVio.Bridge.Application.ViewModels;
 using renlaVio.Bridge.Infrastructure.Settings;
-using renlaVio.Bridge.Core.Data;
 using renlaVio.Bridge.Core.Integration;
 using renlaVio.Bridge.Presentation.Controls;
 using DevExpress.Xpf.Grid;
@@ -26,7 +25,6 @@ using System.Linq;
 using renlaVio.Bridge.Core.Extensions;
 using renlaVio.Bridge.Common;
 using renlaVio.Bridge.Application.Views;
-using renlaVio.Bridge.Core.Logging;
 using DevExpress.Data;
 using System.Text;
 using System.Windows.Input;
@@ -37,7 +35,6 @@ using DevExpress.Xpf.Grid.DragDrop;
 using DevExpress.Xpf.Core.Native;
 using renlaVio.Bridge.Core.Services;
 using renlaVio.Bridge.Common.Properties;
-using renlaVio.Bridge.Application.Views.ResourceGridHandler;
 using CommonResources = renlaVio.Bridge.Common.Properties.Resources;
 
 namespace renlaVio.Bridge.Presentation.Views
@@ -47,7 +44,7 @@ namespace renlaVio.Bridge.Presentation.Views
     /// </summary>
     [PartCreationPolicy(CreationPolicy.NonShared)]
     [Export(typeof(IExportAssignmentHistoryView))]
-    public partial class ExportAssignmentHistoryView : DXWindow, IExportAssignmentHistoryView
+    public partial class ExportAssignmentHistoryView : DXWindow, IExportAssignmentHistoryView, IDragDropView
     {
         private bool _selectAllInnerSelection;
         private readonly ITakeoffEngineFactory _takeoffEngineFactory;
@@ -549,7 +546,7 @@ namespace renlaVio.Bridge.Presentation.Views
             // or update the history type.
             _loaded = false;
             // Deferred to ApplicationIdle so the window renders before loading starts.
-            Application.Current.Dispatcher.BeginInvoke(
+            System.Windows.Application.Current.Dispatcher.BeginInvoke(
                 System.Windows.Threading.DispatcherPriority.ApplicationIdle, new Action(async () =>
                 {
                     await ViewModel.InitAsync(null);
@@ -867,7 +864,7 @@ namespace renlaVio.Bridge.Presentation.Views
                 dropMonitorTimer.Interval = 5;
                 dropMonitorTimer.Tick += (a, b) =>
                 {
-                    Application.Current.Dispatcher.Invoke(new Action(() =>
+                    System.Windows.Application.Current.Dispatcher.Invoke(new Action(() =>
                     {
                         if (Mouse.LeftButton != MouseButtonState.Pressed)
                         {

@@ -12,7 +12,7 @@ using renlaVio.Bridge.Application.Views;
 using renlaVio.Bridge.Common.Properties;
 using renlaVio.Bridge.Core;
 using renlaVio.Bridge.Infrastructure.Settings;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System.Windows.Interop;
 using System.Windows.Media.Imaging;
 

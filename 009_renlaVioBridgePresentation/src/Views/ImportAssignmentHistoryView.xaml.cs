@@ -9,7 +9,7 @@ using renlaVio.Bridge.Core.Model;
 using renlaVio.Bridge.Core.Services;
 using renlaVio.Bridge.Infrastructure.Settings;
 using renlaVio.Bridge.UILib;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -16,8 +16,7 @@ using renlaVio.Bridge.Core;
 using renlaVio.Bridge.Core.Model;
 using renlaVio.Bridge.Core.Services;
 using renlaVio.Bridge.Presentation.Controls;
-using renlaVio.Bridge.Presentation.Helpers;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System.ComponentModel.Composition;
 using System.Waf.Applications.Services;
 using renlaVio.Bridge.EstimatingInterface;
@@ -297,7 +296,7 @@ namespace renlaVio.Bridge.Presentation.Views
                                 viewModel.UpdateItemValueUpdateFromDropObjectEvent(currentrowhandle, column.Tag.ToString(), tvDto, oldValue, false, true, isDescFormatTypeFreeForm);
                             }
                             // editable corner point
-                            else if ( currentAssemblyItem != null && est_item != null && est_item.LineType == LineType.CornerPoint )
+                            else if ( currentAssemblyItem != null && est_item != null && est_item.LineType == LineType.ItemTable )
                             {
                                 if (columnInfo.KnownFieldType == ItemVariableKnownFieldType.Description)
                                 {
@@ -415,7 +414,7 @@ namespace renlaVio.Bridge.Presentation.Views
 
                 // Add Item is not offered when the current resource type is EstimatingItem, or
                 // when adding items during assembly takeoff is not allowed.
-                if (viewmodel != null && viewmodel.CurrentResourceType!=ResourceType.EstimatingItem && viewmodel.CanAddItemsDuringAssemblyTakeoff)
+                if (viewmodel != null && viewmodel.CurrentResourceType!=ResourceType.Item && viewmodel.CanAddItemsDuringAssemblyTakeoff)
                 {
                     //Item: AddItem
                     BarButtonItem btnAddItem = new BarButtonItem { Name = "btnAddItem", Content = "Add Item" };
@@ -446,8 +445,8 @@ namespace renlaVio.Bridge.Presentation.Views
 
                 //Item: SubstituteItem
                 if (itemVariable != null && !itemVariable.HasError && !itemVariable.IsMappedToTakeoffVariable &&
-                     itemVariable.LineType == LineType.EstItem
-                    && viewmodel != null &&viewmodel.CurrentResourceType != ResourceType.EstimatingItem  && viewmodel.CanSubstituteItem())
+                     itemVariable.LineType == LineType.Item
+                    && viewmodel != null &&viewmodel.CurrentResourceType != ResourceType.Item  && viewmodel.CanSubstituteItem())
                 {
                     BarButtonItem substituteItmBtn = new BarButtonItem { Name = "btnSubstituteItem", Content = renlaVio.Bridge.Common.Properties.Resources.SubstituteItemLabel };
                     substituteItmBtn.ItemClick += btnSubstituteItem_ItemClick;
@@ -462,9 +461,9 @@ namespace renlaVio.Bridge.Presentation.Views
                 }
 
                 //VariableAssignment: delete mapping
-                if (itemVariable != null && !itemVariable.HasError && (itemVariable.LineType == LineType.EstItem || itemVariable.LineType == LineType.CornerPoint))
+                if (itemVariable != null && !itemVariable.HasError && (itemVariable.LineType == LineType.Item || itemVariable.LineType == LineType.ItemTable))
                 {
-                    if (itemVariable.LineType == LineType.EstItem)
+                    if (itemVariable.LineType == LineType.Item)
                     {
                         // Delete Mapping is added for EstItem lines only when exactly one cell is
                         // selected. It stays disabled when the variable has no takeoff mapping.
@@ -480,11 +479,11 @@ namespace renlaVio.Bridge.Presentation.Views
                             deleteMappingBtn.Tag = cell; //<--IMPORTANT: this is mandatory to check for this control in IsEnable based on content click
 
                             e.Customizations.Add(deleteMappingBtn);
-                            if (viewmodel.ItemDetailCollection == null || viewmodel.IsReadOnly || (selectedcells != null && selectedcells.Count > 1) || ((!itemVariable.IsMappedToTakeoffVariable) && (itemVariable.LineType == LineType.EstItem)))
+                            if (viewmodel.ItemDetailCollection == null || viewmodel.IsReadOnly || (selectedcells != null && selectedcells.Count > 1) || ((!itemVariable.IsMappedToTakeoffVariable) && (itemVariable.LineType == LineType.Item)))
                                 deleteMappingBtn.IsEnabled = false;
                         }
                     }
-                    else if (itemVariable.LineType == LineType.CornerPoint)
+                    else if (itemVariable.LineType == LineType.ItemTable)
                     {
                         int rowhanle = info.Row.RowHandle.Value;
                         // CornerPoint lines get Delete Mapping whatever the selection count. It is
@@ -520,7 +519,7 @@ namespace renlaVio.Bridge.Presentation.Views
                     || (columnInfo.KnownFieldType == ItemVariableKnownFieldType.Item);
 
 
-                if (itemVariable != null && !itemVariable.HasError && itemVariable.LineType == LineType.EstItem)
+                if (itemVariable != null && !itemVariable.HasError && itemVariable.LineType == LineType.Item)
                 {
                     // Shift held or a selection of several cells gives Fill Selected. Otherwise
                     // the menu gets Fill Column. The return skips the focus call below.
@@ -699,7 +698,7 @@ namespace renlaVio.Bridge.Presentation.Views
                         for (int i = 0; i < viewModel.ItemDetailCollection.Count; i++)
                         {
                             BridgeAssignmentEstItem SelectedItem = viewModel.ItemDetailCollection[i];
-                            if (SelectedItem.LineType == LineType.EstItem || SelectedItem.IsItemTableLineItem)
+                            if (SelectedItem.LineType == LineType.Item || SelectedItem.IsItemTableLineItem)
                             {
                                 VariableAssignment descVariable = SelectedItem.VariableAssignmentList.FirstOrDefault(a => a.ToVariableName == "Description");
                                 if (descVariable != null && !string.IsNullOrEmpty(descVariable.VariableValue))
@@ -1002,7 +1001,7 @@ namespace renlaVio.Bridge.Presentation.Views
             if (item == null)
                 return;
 
-            if (item.LineType != LineType.EstItem)
+            if (item.LineType != LineType.Item)
                 return;
 
             //selected object doesn't have description, not editable
@@ -1111,6 +1110,19 @@ namespace renlaVio.Bridge.Presentation.Views
             }
 
             return columns;
+        }
+
+        /// <summary>
+        /// The variable shown in a cell: the row's VariableAssignmentList entry at the cell column's
+        /// visible index, the order the columns are built in. Null for a cell of no item row.
+        /// </summary>
+        private VariableAssignment GetItemVariable(FrameworkElement cell)
+        {
+            var editor = cell as LightweightCellEditor;
+            var item = (cell?.DataContext as GridCellData)?.RowData?.Row as BridgeAssignmentEstItem;
+            if (editor?.Column == null || item?.VariableAssignmentList == null)
+                return null;
+            return item.VariableAssignmentList[editor.Column.VisibleIndex];
         }
 
     }

@@ -58,9 +58,9 @@ namespace renlaVio.Bridge.Presentation.Views
 
                     // The help keyword follows the mode, so F1 opens the create or edit section of
                     // the same page.
-                    if (viewModel.ViewMode == OperationMode.Create_Bridge)
+                    if (viewModel.ViewMode == OperationMode.Create)
                         BridgeHelpProvider.SetKeyword(this, "BridgeDetails.html#CreateBridge");
-                    else if (viewModel.ViewMode == OperationMode.Edit_Bridge)
+                    else if (viewModel.ViewMode == OperationMode.Edit)
                         BridgeHelpProvider.SetKeyword(this, "BridgeDetails.html#EditBridge");
                 } 
             };

@@ -31,9 +31,9 @@ namespace renlaVio.Bridge.Presentation.Views
 
             // The main window becomes the owner only when visible; WPF rejects an owner that has
             // not been shown yet.
-            if (Application.Current.MainWindow.IsVisible)
+            if (System.Windows.Application.Current.MainWindow.IsVisible)
             {
-                this.Owner = Application.Current.MainWindow;
+                this.Owner = System.Windows.Application.Current.MainWindow;
             }
 
             this.Loaded += (sender,args) =>

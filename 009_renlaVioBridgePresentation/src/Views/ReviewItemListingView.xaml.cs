@@ -19,7 +19,7 @@ using renlaVio.Bridge.Application.Views;
 using renlaVio.Bridge.Common;
 using renlaVio.Bridge.Core.Model;
 using renlaVio.Bridge.Infrastructure;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System.Windows.Input;
 
 namespace renlaVio.Bridge.Presentation.Views
@@ -358,7 +358,7 @@ namespace renlaVio.Bridge.Presentation.Views
                 // user-id level.
                 viewModel.SaveExpandedNodeCollectionView();
                 viewModel.DisplayUserIdInReviewItemHierarchyUserId = false;
-                viewModel.SelectedReviewItemHierarchy = (int)ReviewItemCollectionNameType.TakeoffObjectFirst;
+                viewModel.SelectedReviewItemHierarchy = (int)ResourcrenlaVioDisplayHierarchy.TakeoffObjectFirst;
                 viewModel.Clear();
                 viewModel.OnTreeDisplayHierarchySelected(1, false, false);
             }
@@ -366,7 +366,7 @@ namespace renlaVio.Bridge.Presentation.Views
             {
                 viewModel.SaveExpandedNodeCollectionView();
                 viewModel.DisplayUserIdInReviewItemHierarchyUserId = false;
-                viewModel.SelectedReviewItemHierarchy = (int)ReviewItemCollectionNameType.ResourceFirst;
+                viewModel.SelectedReviewItemHierarchy = (int)ResourcrenlaVioDisplayHierarchy.ResourceFirst;
                 viewModel.Clear();
                 viewModel.OnTreeDisplayHierarchySelected(0, false, false);
             }
@@ -374,7 +374,7 @@ namespace renlaVio.Bridge.Presentation.Views
             {
                 viewModel.SaveExpandedNodeCollectionView();
                 viewModel.DisplayUserIdInReviewItemHierarchyUserId = true;
-                viewModel.SelectedReviewItemHierarchy = (int)ReviewItemCollectionNameType.TakeoffObjectFirst;
+                viewModel.SelectedReviewItemHierarchy = (int)ResourcrenlaVioDisplayHierarchy.TakeoffObjectFirst;
                 viewModel.Clear();
                 viewModel.OnTreeDisplayHierarchySelected(1, false, true);
             }
@@ -382,7 +382,7 @@ namespace renlaVio.Bridge.Presentation.Views
             {
                 viewModel.SaveExpandedNodeCollectionView();
                 viewModel.DisplayUserIdInReviewItemHierarchyUserId = true;
-                viewModel.SelectedReviewItemHierarchy = (int)ReviewItemCollectionNameType.ResourceFirst;
+                viewModel.SelectedReviewItemHierarchy = (int)ResourcrenlaVioDisplayHierarchy.ResourceFirst;
                 viewModel.Clear();
                 viewModel.OnTreeDisplayHierarchySelected(0, false, true);
             }
@@ -482,9 +482,9 @@ namespace renlaVio.Bridge.Presentation.Views
             // (off, resource), and back to (off, takeoff).
             if (!viewModel.CanDisplayUserIdView())
             {
-                if (viewModel.SelectedReviewItemHierarchy == (int)ReviewItemCollectionNameType.TakeoffObjectFirst)
+                if (viewModel.SelectedReviewItemHierarchy == (int)ResourcrenlaVioDisplayHierarchy.TakeoffObjectFirst)
                 {
-                    viewModel.SelectedReviewItemHierarchy = (int)ReviewItemCollectionNameType.ResourceFirst;
+                    viewModel.SelectedReviewItemHierarchy = (int)ResourcrenlaVioDisplayHierarchy.ResourceFirst;
                     _isSelectAll = false;
                     _isNoNodesSelected = false;
                     viewModel.OnTreeDisplayHierarchySelected(0, false, false);
@@ -492,7 +492,7 @@ namespace renlaVio.Bridge.Presentation.Views
                 else
                 {
                     viewModel.DisplayUserIdInReviewItemHierarchyUserId = false;
-                    viewModel.SelectedReviewItemHierarchy = (int)ReviewItemCollectionNameType.TakeoffObjectFirst;
+                    viewModel.SelectedReviewItemHierarchy = (int)ResourcrenlaVioDisplayHierarchy.TakeoffObjectFirst;
                     _isSelectAll = false;
                     _isNoNodesSelected = false;
                     viewModel.OnTreeDisplayHierarchySelected(1, false, false);
@@ -502,10 +502,10 @@ namespace renlaVio.Bridge.Presentation.Views
             {
                 if (!viewModel.DisplayUserIdInReviewItemHierarchyUserId)
                 {
-                    if (viewModel.SelectedReviewItemHierarchy == (int)ReviewItemCollectionNameType.TakeoffObjectFirst)
+                    if (viewModel.SelectedReviewItemHierarchy == (int)ResourcrenlaVioDisplayHierarchy.TakeoffObjectFirst)
                     {
                         viewModel.DisplayUserIdInReviewItemHierarchyUserId = true;
-                        viewModel.SelectedReviewItemHierarchy = (int)ReviewItemCollectionNameType.ResourceFirst;
+                        viewModel.SelectedReviewItemHierarchy = (int)ResourcrenlaVioDisplayHierarchy.ResourceFirst;
                         _isSelectAll = false;
                         _isNoNodesSelected = false;
                         viewModel.OnTreeDisplayHierarchySelected(0, false, viewModel.DisplayUserIdInReviewItemHierarchyUserId);
@@ -513,7 +513,7 @@ namespace renlaVio.Bridge.Presentation.Views
                     else
                     {
                         viewModel.DisplayUserIdInReviewItemHierarchyUserId = false;
-                        viewModel.SelectedReviewItemHierarchy = (int)ReviewItemCollectionNameType.TakeoffObjectFirst;
+                        viewModel.SelectedReviewItemHierarchy = (int)ResourcrenlaVioDisplayHierarchy.TakeoffObjectFirst;
                         _isSelectAll = false;
                         _isNoNodesSelected = false;
                         viewModel.OnTreeDisplayHierarchySelected(1, false, viewModel.DisplayUserIdInReviewItemHierarchyUserId);
@@ -521,17 +521,17 @@ namespace renlaVio.Bridge.Presentation.Views
                 }
                 else
                 {
-                    if (viewModel.SelectedReviewItemHierarchy == (int)ReviewItemCollectionNameType.TakeoffObjectFirst)
+                    if (viewModel.SelectedReviewItemHierarchy == (int)ResourcrenlaVioDisplayHierarchy.TakeoffObjectFirst)
                     {
                         viewModel.DisplayUserIdInReviewItemHierarchyUserId = false;
-                        viewModel.SelectedReviewItemHierarchy = (int)ReviewItemCollectionNameType.ResourceFirst;
+                        viewModel.SelectedReviewItemHierarchy = (int)ResourcrenlaVioDisplayHierarchy.ResourceFirst;
                         _isSelectAll = false;
                         _isNoNodesSelected = false;
                         viewModel.OnTreeDisplayHierarchySelected(0, false, viewModel.DisplayUserIdInReviewItemHierarchyUserId);
                     }
                     else
                     {
-                        viewModel.SelectedReviewItemHierarchy = (int)ReviewItemCollectionNameType.TakeoffObjectFirst;
+                        viewModel.SelectedReviewItemHierarchy = (int)ResourcrenlaVioDisplayHierarchy.TakeoffObjectFirst;
                         _isSelectAll = false;
                         _isNoNodesSelected = false;
                         viewModel.OnTreeDisplayHierarchySelected(1, false, true);
@@ -574,12 +574,12 @@ namespace renlaVio.Bridge.Presentation.Views
                     {
                         // Root actions are enabled only for semi-automatic or full-automatic
                         // items, and only while no assignment is in progress.
-                        bool isEnabled = (reviewItemType.HasFlag(ReviewItemType.SemiAutomatic) || reviewItemType.HasFlag(ReviewItemType.FullAutomatic)) && !viewModel.IsAssignmentInProgress;
+                        bool isEnabled = (reviewItemType.HasFlag(ReviewItemType.SemiAutomaticAssignment) || reviewItemType.HasFlag(ReviewItemType.FullAutomaticAssignment)) && !viewModel.IsAssignmentInProgress;
                         // isMultiSelect counts everything in the custom selection, roots included,
                         // so drill down is disabled as soon as two rows are selected.
                         var isMultiSelect = GetSelectedTreeNodes() != null ? GetSelectedTreeNodes().Count > 1 : false;
 
-                        if (viewModel.SelectedReviewItemHierarchy == (int)ReviewItemCollectionNameType.TakeoffObjectFirst)
+                        if (viewModel.SelectedReviewItemHierarchy == (int)ResourcrenlaVioDisplayHierarchy.TakeoffObjectFirst)
                         {
                             // Drill down is offered on roots only in the takeoff-object-first
                             // grouping, because there the root is the measurement. In the
@@ -595,11 +595,11 @@ namespace renlaVio.Bridge.Presentation.Views
 
                         // Semi-automatic items are checked first, so an item flagged both ways
                         // gets only the semi-automatic entry.
-                        if (reviewItemType.HasFlag(ReviewItemType.SemiAutomatic))
+                        if (reviewItemType.HasFlag(ReviewItemType.SemiAutomaticAssignment))
                         {
                             menu.ItemLinks.Add(new DevExpress.Xpf.Bars.BarButtonItemLink() { BarItemName = "convertToSemiAutomaticItem", IsEnabled = isEnabled });
                         }
-                        else if (reviewItemType.HasFlag(ReviewItemType.FullAutomatic))
+                        else if (reviewItemType.HasFlag(ReviewItemType.FullAutomaticAssignment))
                         {
                             menu.ItemLinks.Add(new DevExpress.Xpf.Bars.BarButtonItemLink() { BarItemName = "convertToFullAutomaticItem", IsEnabled = isEnabled });
                         }
@@ -609,7 +609,7 @@ namespace renlaVio.Bridge.Presentation.Views
                         var sourceResourceNode = (ReviewItemNodeDto)rowData.Node.Content;
                         var isMultiSelect = GetSelectedTreeNodes() != null ? GetSelectedTreeNodes().Count > 1 : false;
 
-                        if (viewModel.SelectedReviewItemHierarchy == (int)ReviewItemCollectionNameType.ResourceFirst)
+                        if (viewModel.SelectedReviewItemHierarchy == (int)ResourcrenlaVioDisplayHierarchy.ResourceFirst)
                         {
                             menu.ItemLinks.Add(new DevExpress.Xpf.Bars.BarButtonItemLink() { BarItemName = "drillDownToTakeoffItem", IsEnabled = !((ReviewItemNodeDto)rowData.Node.Content).IsMappedMeasurementRemoved && !isMultiSelect && !reviewItemNode.StandaloneAssignment });
                             menu.ItemLinks.Add(new DevExpress.Xpf.Bars.BarItemLinkSeparator());
@@ -714,7 +714,7 @@ namespace renlaVio.Bridge.Presentation.Views
                         // An exact comparison is used here, so an item whose flags combine
                         // SemiAutomatic or FullAutomatic with another flag does not take the
                         // multi-selection path.
-                        if (selectedTransferReviewItem.ReviewItemType == ReviewItemType.SemiAutomatic || selectedTransferReviewItem.ReviewItemType == ReviewItemType.FullAutomatic)
+                        if (selectedTransferReviewItem.ReviewItemType == ReviewItemType.SemiAutomaticAssignment || selectedTransferReviewItem.ReviewItemType == ReviewItemType.FullAutomaticAssignment)
                         {
                             // The multi-selection is transferred only if the focused assignment is
                             // part of it. Otherwise the focused assignment is transferred alone,
@@ -1584,7 +1584,7 @@ namespace renlaVio.Bridge.Presentation.Views
                 {
                     // In the resource-first grouping during an assignment, the item's parent is
                     // expanded so that the focused row is visible.
-                    if (viewmodel.SelectedReviewItemHierarchy == (int)ReviewItemCollectionNameType.ResourceFirst && viewmodel.IsAssignmentInProgress)
+                    if (viewmodel.SelectedReviewItemHierarchy == (int)ResourcrenlaVioDisplayHierarchy.ResourceFirst && viewmodel.IsAssignmentInProgress)
                     {
                         ExpandTreeListRowData(selectedNode.Content as ReviewItemNodeDto);
                     }

@@ -9,7 +9,7 @@ using renlaVio.Bridge.Application.ViewModels;
 using renlaVio.Bridge.Core.Model;
 using renlaVio.Bridge.UILib;
 using DevExpress.Xpf.Grid;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System.Waf.Applications;
 using System.Waf.Applications.Services;
 using renlaVio.Bridge.Core.Services;

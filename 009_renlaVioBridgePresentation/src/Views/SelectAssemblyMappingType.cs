@@ -4,7 +4,6 @@ using System.Waf.Applications;
 using System.Windows;
 using System.Windows.Controls;
 using renlaVio.Bridge.Application.ViewModels;
-using renlaVio.Bridge.Infrastructure.Common;
 using renlaVio.Bridge.UILib;
 using DevExpress.Xpf.Core;
 using renlaVio.Bridge.Application.Views;

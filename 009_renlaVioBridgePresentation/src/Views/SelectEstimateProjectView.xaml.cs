@@ -11,7 +11,7 @@ namespace renlaVio.Bridge.Presentation.Views
     using Core.Services;
     using DevExpress.Xpf.Core;
     using Infrastructure.Settings;
-    using Microsoft.Practices.ServiceLocation;
+    using CommonServiceLocator;
     using UILib;
 
     #endregion

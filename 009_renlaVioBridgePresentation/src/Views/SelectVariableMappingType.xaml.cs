@@ -12,7 +12,7 @@ namespace renlaVio.Bridge.Presentation.Views
     using Bridge.Common;
     using Core.Services;
     using DevExpress.Xpf.Core;
-    using Microsoft.Practices.ServiceLocation;
+    using CommonServiceLocator;
     using UILib;
 
     #endregion
@@ -140,7 +140,7 @@ namespace renlaVio.Bridge.Presentation.Views
         public void SetResourceType(ResourceType resourceType)
         {
             // Every resource type other than ItemDescription gets the assembly name wording.
-            if (resourceType == ResourceType.ItemDescription)
+            if (resourceType == ResourceType.Item)
             {
                 txtMessage.Text = "You can replace or append the Item description:";
                 Title = "Item Description Mapping";

@@ -74,7 +74,7 @@ namespace renlaVio.Bridge.Presentation.Views
         {
             // Requires DataContext to be an UpdateAssignmentAttributesViewModel; the view model
             // persists the values before the dialog reports true.
-            var UpdateAssignmentAttributesViewModel = this.DataContext as UpdateAssignmentAttributesViewModel;
+            var UpdateAssignmentAttributesViewModel = this.DataContext as renlaVio.Bridge.Application.ViewModels.UpdateAssignmentAttributesViewModel;
             UpdateAssignmentAttributesViewModel.SaveSettings();
             this.DialogResult = true;
             this.Close();

@@ -24,7 +24,7 @@ namespace renlaVio.Bridge.Presentation.Views
         public MergeProject()
         {
             this.InitializeComponent();
-            this._bridgeSettings = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<IBridgeSettings>();
+            this._bridgeSettings = CommonServiceLocator.ServiceLocator.Current.GetInstance<IBridgeSettings>();
             // The main window is set as owner, so that CenterOwner and the modal dialog relate to
             // it.
             base.Owner = System.Windows.Application.Current.MainWindow;
@@ -498,7 +498,7 @@ namespace renlaVio.Bridge.Presentation.Views
                 MergeProjectViewModel dataContext = base.DataContext as MergeProjectViewModel;
                 if (this.lbProjects.SelectedItem is BridgeSummary bridge)
                 {
-                    decimal bridgeId = bridge.BridgeId;
+                    string bridgeId = bridge.BridgeId;
                     dataContext.SelectedBridgeId = bridgeId;
                     base.DialogResult = true;
                 }

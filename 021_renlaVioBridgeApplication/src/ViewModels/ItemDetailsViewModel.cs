@@ -38,6 +38,18 @@ namespace renlaVio.Bridge.Application.ViewModels
 
         public IMessageService MessageService { get; }
 
+        /// <summary>Whether the open estimate lets items be added to an assembly during takeoff.</summary>
+        public bool CanAddItemsDuringAssemblyTakeoff => BridgeContext.Instance.Bridge?.Estimate?.EstimateContext?.CanAddItemsDuringAssemblyTakeoff ?? false;
+
+        /// <summary>Asks the assignment whether an item table header's drop info for the column may be cleared.</summary>
+        public bool CanClearItemTableHeaderDropInfo(string itemTableName, string columnName)
+        {
+            var result = false;
+            _messageBusService.SendMessage("CanClearItemTableHeaderDropInfo", new NotificationEventArgs<CanClearItemTableHeaderDropInfoRequest, bool>(
+                "CanClearItemTableHeaderDropInfo", new CanClearItemTableHeaderDropInfoRequest { ItemTableName = itemTableName, ColumnName = columnName }, done => result = done));
+            return result;
+        }
+
         public ObservableCollection<BridgeAssignmentEstItem> ItemDetailCollection
         {
             get { return _itemDetailCollection; }
