@@ -15,5 +15,7 @@ namespace DorriVia
         void Open(OpenEstimateSettings settings);
 
         void Close();
+
+        void ExportJobCostSummary(DorriVia.JobCost.JobCostExportSummary2 summary, bool recalculateTotals);
     }
 }

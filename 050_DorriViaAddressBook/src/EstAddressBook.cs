@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Data.Common;
+using System.Data.Entity.Core;
 using System.Data.Entity.Core.Objects;
 using System.Globalization;
 using System.Linq;
@@ -51,7 +52,7 @@ namespace DorriVia.AddressBook
                     if (m_abEntityContext.DatabaseExists())
                         AddressBookConnectionStatus = true;
                     if ((AddressBookConnectionStatus == false) && notify)
-                        AddressBookTaskDialog.ShowAddressBookNotFound(m_abConnection.BuildConnectionInfo(), parent);
+                        AddressBookTaskDialog.ShowAddressBookNotFound(m_abConnection.BuildConnectionInfo(), (IntPtr)parent);
                 }
                 catch (EntityException e)
                 {
@@ -78,7 +79,7 @@ namespace DorriVia.AddressBook
         private void doShowConnectionExceptionMsg(bool notify, int parent, Exception exception)
         {
             if (notify)
-                AddressBookTaskDialog.ShowAddressBookConnectionFailed(m_abConnection.BuildConnectionInfo(), exception.Message, parent);
+                AddressBookTaskDialog.ShowAddressBookConnectionFailed(m_abConnection.BuildConnectionInfo(), exception.Message, (IntPtr)parent);
             AddressBookConnectionStatus = false;
         }
 
@@ -284,7 +285,7 @@ namespace DorriVia.AddressBook
                 catch (DbException e)
                 {
                     if (notify)
-                        AddressBookTaskDialog.ShowSortAsUpdateFailure(m_abConnection.BuildConnectionInfo(), estConnection.BuildConnectionInfo(), e.Message, parent);
+                        AddressBookTaskDialog.ShowSortAsUpdateFailure(m_abConnection.BuildConnectionInfo(), estConnection.BuildConnectionInfo(), e.Message, (IntPtr)parent);
                 }
             }
             return (count);
@@ -316,7 +317,7 @@ namespace DorriVia.AddressBook
             catch (DbException e)
             {
                 if (notify)
-                    AddressBookTaskDialog.ShowSortAsUpdateFailure(m_abConnection.BuildConnectionInfo(), sdbConnection.BuildConnectionInfo(), e.Message, parent);
+                    AddressBookTaskDialog.ShowSortAsUpdateFailure(m_abConnection.BuildConnectionInfo(), sdbConnection.BuildConnectionInfo(), e.Message, (IntPtr)parent);
             }
             return (count);
         }
@@ -348,7 +349,7 @@ namespace DorriVia.AddressBook
         private void doShowRefreshException(bool notify, int parent, Exception exception)
         {
             if (notify)
-                AddressBookTaskDialog.ShowAddressBookRefreshFailure(m_abConnection.BuildConnectionInfo(), exception.Message, parent);
+                AddressBookTaskDialog.ShowAddressBookRefreshFailure(m_abConnection.BuildConnectionInfo(), exception.Message, (IntPtr)parent);
         }
 
         #region IDisposable Members

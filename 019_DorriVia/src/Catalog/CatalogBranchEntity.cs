@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data.SqlTypes;
 using DorriVia.Catalog.EntityValues;
@@ -6,6 +7,19 @@ using DorriVia.Data;
 
 namespace DorriVia.Catalog
 {
+    [EditorBrowsable(EditorBrowsableState.Never)]
+    public sealed class CatalogBranchEntityCollection : CatalogEntityCollection<CatalogBranchEntity>
+    {
+        public CatalogBranchEntityCollection()
+        {
+        }
+
+        public CatalogBranchEntityCollection(IEnumerable<CatalogBranchEntity> entities)
+            : base(entities)
+        {
+        }
+    }
+
     /// <summary>
     /// A branch of the catalog tree, holding databases, estimates or reports of one kind.
     /// </summary>
@@ -76,6 +90,12 @@ namespace DorriVia.Catalog
         public override string ToString()
         {
             return Name;
+        }
+
+        /// <summary>A branch path with surrounding white space removed.</summary>
+        internal static string NormalizeBranchPath(string path)
+        {
+            return (path ?? string.Empty).Trim();
         }
     }
 }

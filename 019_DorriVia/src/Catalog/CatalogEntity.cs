@@ -21,7 +21,7 @@ namespace DorriVia.Catalog
 
         public event PropertyChangedEventHandler PropertyChanged;
 
-        public EntityState EntityState { get; private set; }
+        public EntityState EntityState { get; internal set; }
 
         public abstract Guid GlobalRowIdentifier { get; internal set; }
 
@@ -60,6 +60,18 @@ namespace DorriVia.Catalog
                 EntityState = EntityState.Modified;
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
+
+        /// <summary>Sets a reference field and marks the entity modified when the value changes.</summary>
+        protected void CheckReferencePropertyChanged<T>(string propertyName, ref T field, T value) where T : class
+        {
+            CheckValuePropertyValue(propertyName, ref field, value);
+        }
+
+        /// <summary>Raises <see cref="PropertyChanged"/> without a change check.</summary>
+        protected void FirePropertyChanged(string propertyName)
+        {
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+        }
     }
 
     /// <summary>
@@ -75,6 +87,12 @@ namespace DorriVia.Catalog
         protected CatalogEntityCollection(IEnumerable<TEntity> entities)
             : base(new List<TEntity>(entities ?? throw new ArgumentNullException(nameof(entities))))
         {
+        }
+
+        public void AddRange(IEnumerable<TEntity> entities)
+        {
+            foreach (TEntity entity in entities)
+                Add(entity);
         }
     }
 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using DorriVia.Data;
+using Sage.Platform.EventLogging;
 
 namespace DorriVia.Catalog
 {
@@ -21,7 +22,7 @@ namespace DorriVia.Catalog
             Repository = repository ?? throw new ArgumentNullException( nameof( repository ) );
             // Checks the connection at construction so a bad catalog connection fails here rather
             // than on the first read or write.
-            CatalogWriter.Validate( Repository.ConnectionInfo );
+            ValidationCache.Validate( Repository.ConnectionInfo );
         }
 
         /// <summary>

@@ -471,11 +471,14 @@ namespace DorriVia.Data
 
         #region Static Internal Methods
 
+        /// <summary>Serializes use of the native database proxies.</summary>
+        internal static readonly object DatabaseProxySync = new object();
+
         internal static IStandardDBProxy BuildStandardDBProxy()
         {
             // The type is resolved by name at run time, so renaming that class is not caught by
             // the compiler and only fails when this method runs.
-            return NativeObjectHelper.CreateBusinessObjectInstance<IStandardDBProxy>("Sage.EstBusinessObjects.StandardDBProxy");
+            return NativeObjectHelper.CreateBusinessObjectInstance<IStandardDBProxy>("Sage.EstSqlBusinessObjects.StandardDBProxy");
         }
 
         internal static DorriVia.Takeoff.IModelInterviewProxy BuildModelInterviewProxy()

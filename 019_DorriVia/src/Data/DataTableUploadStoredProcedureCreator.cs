@@ -1,3 +1,4 @@
+using Sage;
 using Sage.Database.SqlClient;
 using DorriVia.Database.SqlClient;
 using DorriVia.TypedDataSets;

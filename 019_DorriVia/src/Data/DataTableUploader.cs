@@ -164,7 +164,7 @@ namespace DorriVia.Data
         private static bool IsDBCurrentVersion(EstimatingDBKind databaseType, SqlConnection connection)
         {
             DBVersion databaseVersion = SqlUtilities.GetDatabaseVersion(connection);
-            DBVersion environmentVersion = EstimatingEnvironment.GetCurrentDBSchemaVersion(databaseType);
+            DBVersion environmentVersion = SqlDBEstimatingEnvironment.GetCurrentDBSchemaVersion(databaseType);
             return environmentVersion == databaseVersion;
         }
 

@@ -604,7 +604,7 @@ namespace DorriVia.Data
       try
       {
         return NativeObjectHelper.CreateBusinessObjectInstance<IEstimateProxy>(
-          "Sage.EstBusinessObjects.EstimateProxy");
+          "Sage.EstSqlBusinessObjects.EstimateProxy");
       }
       catch (MissingMethodException e)
       {

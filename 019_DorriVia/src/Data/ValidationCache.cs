@@ -208,6 +208,25 @@ namespace DorriVia.Data
             EstimateInfoCache.TryAdd(key, true);
         }
 
+        /// <summary>Whether the connection is already in the cache of its kind.</summary>
+        internal static bool IsValidated(ConnectionInfo connectionInfo)
+        {
+            if (connectionInfo == null || !connectionInfo.IsValid)
+            {
+                return false;
+            }
+
+            string key = CreateKey(connectionInfo);
+            return connectionInfo is InstanceConnectionInfo ? InstanceInfoCache.ContainsKey(key)
+                : connectionInfo is DBConnectionInfo ? DatabaseInfoCache.ContainsKey(key)
+                : EstimateInfoCache.ContainsKey(key);
+        }
+
+        internal static bool AreValidated(System.Collections.Generic.IEnumerable<ConnectionInfo> connectionInfos)
+        {
+            return connectionInfos.All(IsValidated);
+        }
+
         /// <summary>
         /// Marks a connection as valid with no round trip, for callers that have already checked it
         /// themselves.

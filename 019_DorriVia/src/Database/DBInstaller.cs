@@ -11,6 +11,7 @@ using DorriVia.Algorithms;
 using DorriVia.Catalog;
 using DorriVia.Data;
 using DorriVia.ImportExport;
+using DorriVia.Licensing;
 using DorriVia.Licensing.Internal;
 using DorriVia.Resources;
 using Sage.Database.SqlClient;
@@ -161,7 +162,7 @@ namespace DorriVia.Database
 				// database so it can be upgraded, then merged by the branch further down.
 				if (settings.SupportsMergingEstimates &&
 					embeddedInfoDatabaseType == EstimatingDBKind.Estimate &&
-					embeddedInfoVersion == EstimatingEnvironment.CurrentEstimateDBSchemaVersion) {
+					embeddedInfoVersion == SqlDBEstimatingEnvironment.CurrentEstimateDBSchemaVersion) {
 					IEnumerable<EstimateConnectionInfo> importedEstimates =
 						ImportEstimatesFromFileToActiveEstimateDB(settings, embeddedInfo, instanceConnectionInfo,
 							estimateDBName);
@@ -185,7 +186,7 @@ namespace DorriVia.Database
 				// then drops it.
 				if (settings.SupportsMergingEstimates &&
 					embeddedInfoDatabaseType == EstimatingDBKind.Estimate &&
-					embeddedInfoVersion != EstimatingEnvironment.CurrentEstimateDBSchemaVersion) {
+					embeddedInfoVersion != SqlDBEstimatingEnvironment.CurrentEstimateDBSchemaVersion) {
 					IEnumerable<EstimateConnectionInfo> importedEstimates =
 						ImportEstimatesFromTemporaryDBToActiveEstimateDB(settings, instanceConnectionInfo, estimateDBName);
 					importedConnections.AddRange(importedEstimates);
@@ -620,7 +621,7 @@ END";
 				temporaryEstimateDBName = temporaryDBConnectionInfo.Name;
 				var estimateDBService = new EstimateDBService(temporaryDBConnectionInfo);
 				var temporaryEstimateConnections = estimateDBService.ReadEstimatesInfo()
-					.Select(estimateInfo => estimateInfo.ConnectionInfo).ToList();
+					.Select(estimateInfo => (ConnectionInfo)estimateInfo.ConnectionInfo).ToList();
 
 				using (var exportStream = new FileStream(fullPathExportFile, FileMode.Create)) {
 					// Export estimates from the temporary DB.

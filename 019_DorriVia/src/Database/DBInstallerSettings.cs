@@ -50,7 +50,7 @@ namespace DorriVia.Database
 		public void Validate()
 		{
 			// Checked first, so an unspecified package never reaches the availability lookup.
-			if (Package == DBPackage.Unspecified) {
+			if (Package == DBPackage.None) {
 				throw new DBInstallerException(Strings.DBPackageNotSpecifiedMsg);
 			}
 
@@ -82,7 +82,7 @@ namespace DorriVia.Database
 			// MemberwiseClone shares reference members. ConnectionInfo is copied separately
 			// because Install changes its name and can replace it.
 			var dbInstallerSettings = (DBInstallerSettings)MemberwiseClone();
-			dbInstallerSettings.ConnectionInfo = ConnectionInfo.DeepCopy();
+			dbInstallerSettings.ConnectionInfo = (DBConnectionInfo)ConnectionInfo.DeepCopy();
 
 			return dbInstallerSettings;
 		}

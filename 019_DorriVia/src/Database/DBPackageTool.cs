@@ -4,7 +4,9 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using Sage;
 using Sage.IO;
+using DorriVia.Licensing;
 using DorriVia.Licensing.Internal;
 using DorriVia.Resources;
 

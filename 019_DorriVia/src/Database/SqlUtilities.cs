@@ -896,7 +896,7 @@ EXECUTE sp_executesql @Statement;";
             return false;
         }
 
-        internal static Guid GetDatabaseGuid(IDbConnection connection)
+        internal static Guid GetDatabaseGuid(this IDbConnection connection)
         {
             if (connection == null)
             {
@@ -940,7 +940,7 @@ END
             }
         }
 
-        internal static void SetDatabaseGuid(SqlConnection connection, Guid databaseId)
+        internal static void SetDatabaseGuid(this SqlConnection connection, Guid databaseId)
         {
             if (connection == null)
             {
@@ -957,7 +957,7 @@ END
             }
         }
 
-        internal static void SetDatabaseOwner(SqlConnection connection, Guid databaseId)
+        internal static void SetDatabaseOwner(this SqlConnection connection, Guid databaseId)
         {
             if (connection == null)
             {
@@ -974,7 +974,7 @@ END
             }
         }
 
-        internal static Guid? GetDatabaseOwner(SqlConnection connection)
+        internal static Guid? GetDatabaseOwner(this SqlConnection connection)
         {
             if (connection == null)
             {

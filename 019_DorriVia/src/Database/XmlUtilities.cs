@@ -5,6 +5,7 @@ using System.Runtime.InteropServices;
 using System.Security.Cryptography;
 using System.Xml;
 using System.Xml.Serialization;
+using Sage;
 
 namespace DorriVia.Database
 {

@@ -18,4 +18,11 @@ namespace DorriVia.ImportExport
     /// </summary>
     public EstimateConnectionInfoCollection Estimates { get; } = new EstimateConnectionInfoCollection();
   }
+
+  /// <summary>
+  /// A list of estimate connection infos.
+  /// </summary>
+  public sealed class EstimateConnectionInfoCollection : System.Collections.ObjectModel.Collection<EstimateConnectionInfo>
+  {
+  }
 }

@@ -6,6 +6,7 @@ using System.Data.SqlClient;
 using System.Diagnostics.CodeAnalysis;
 using System.Globalization;
 using System.IO;
+using Sage;
 
 using DorriVia.Data;
 using DorriVia.TypedDataSets;

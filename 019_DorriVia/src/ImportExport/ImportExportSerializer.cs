@@ -87,7 +87,7 @@ namespace DorriVia.ImportExport
                             {
                                 EntityReadCacheSet readCacheSet = new EntityReadCacheSet(dbEstimateConnectionInfo, readOptions);
 
-                                IEstimateDBService estimateStrategy = strategyFactory.CreateEstimateServiceStrategy(dbEstimateConnectionInfo, readOptions, readCacheSet);
+                                IEstimateServiceStrategy estimateStrategy = strategyFactory.CreateEstimateServiceStrategy(dbEstimateConnectionInfo, readOptions, readCacheSet);
                                 // The lock is held only while fillDataSet reads. It is released
                                 // before the XML is compressed into the archive.
                                 estimateLock = estimateStrategy.LockEstimateTemporarily(EstimateLockState.LockedToPreventModification);
@@ -255,7 +255,7 @@ namespace DorriVia.ImportExport
 
             int itemIndex = metadata.Items.Count;
             item.ContentItemName = string.Format(CultureInfo.InvariantCulture, DataSetContentEntryFormatName, itemIndex);
-            item.DataSchemaVersion = EstimatingEnvironment.GetCurrentDBSchemaVersion(connectionInfo);
+            item.DataSchemaVersion = Database.SqlDBEstimatingEnvironment.GetCurrentDBSchemaVersion(ConnectionInfoNavigator.GetDatabaseType(connectionInfo));
 
             DBConnectionInfo dbConnection = ConnectionInfoNavigator.GetDBConnectionInfo(connectionInfo);
 

@@ -116,7 +116,7 @@ namespace DorriVia.ImportExport
                 InstanceName = itemMetadata.ServerName,
                 IsSchemaSupported = !NonupgradableDBVersionRange.IsNonupgradeableDBVersion(EstimatingDBKind.Standard, itemMetadata.DataSchemaVersion),
                 DBSchemaVersion = itemMetadata.DataSchemaVersion,
-                RequiresUpgrade = (EstimatingEnvironment.CurrentStandardDBSchemaVersion > dbSchemaVersion),
+                RequiresUpgrade = (SqlDBEstimatingEnvironment.CurrentStandardDBSchemaVersion > dbSchemaVersion),
                 DBName = itemMetadata.DatabaseName,
                 ExportedFromMachine = metadata.ExportedFromMachineName,
                 ExportedOn = metadata.ExportDate,
@@ -145,7 +145,7 @@ namespace DorriVia.ImportExport
                 InstanceName = itemMetadata.ServerName,
                 IsSchemaSupported = !NonupgradableDBVersionRange.IsNonupgradeableDBVersion(EstimatingDBKind.Estimate, itemMetadata.DataSchemaVersion),
                 DBSchemaVersion = itemMetadata.DataSchemaVersion,
-                RequiresUpgrade = (EstimatingEnvironment.CurrentEstimateDBSchemaVersion > dbSchemaVersion),
+                RequiresUpgrade = (SqlDBEstimatingEnvironment.CurrentEstimateDBSchemaVersion > dbSchemaVersion),
                 DBName = itemMetadata.DatabaseName,
                 ExportedFromMachine = metadata.ExportedFromMachineName,
                 ExportedOn = metadata.ExportDate,
@@ -178,7 +178,7 @@ namespace DorriVia.ImportExport
             var itemMetadata = metadata.Items[0];
 
             // Checked before the DB is created, so a stream that is too new leaves nothing behind.
-            RaiseExceptionIfVersionTooLarge(itemMetadata.DataSchemaVersion, EstimatingEnvironment.CurrentStandardDBSchemaVersion);
+            RaiseExceptionIfVersionTooLarge(itemMetadata.DataSchemaVersion, SqlDBEstimatingEnvironment.CurrentStandardDBSchemaVersion);
 
             // Created at the stream's schema version so the data fits; an upgrade follows the
             // import when needed.
@@ -193,7 +193,7 @@ namespace DorriVia.ImportExport
                 // A standard DB import uses no branch and passes 0 for the timeout.
                 ImportHelper.Import(info.Stream, itemMetadata, standardDBConnectionInfo, 0, Guid.Empty);
 
-                if (EstimatingEnvironment.CurrentStandardDBSchemaVersion > itemMetadata.DataSchemaVersion)
+                if (SqlDBEstimatingEnvironment.CurrentStandardDBSchemaVersion > itemMetadata.DataSchemaVersion)
                 {
                     SqlDBUpgrader.Upgrade(standardDBConnectionInfo.InstanceConnectionInfo, standardDBConnectionInfo.Name);
                 }
@@ -325,7 +325,7 @@ namespace DorriVia.ImportExport
                     // ids before it is written.
                     ImportHelper.Import(importStreamInfo.Item1, connectionInfoMetadataPair.Item2, connectionInfo,
                         estimateDBConnectionInfo.InstanceConnectionInfo.CommandTimeoutSeconds,
-                        branch == null ? Guid.Empty : branch.Id, EstimatingEnvironment.CurrentEstimateDBSchemaVersion,
+                        branch == null ? Guid.Empty : branch.Id, SqlDBEstimatingEnvironment.CurrentEstimateDBSchemaVersion,
                         dataSet =>
                         {
                             SqlAddressBookDuplicateCompanyAndPersonHelper.UpdateCompanyAndPersonIdsInEstimate(dataSet,
@@ -401,7 +401,7 @@ namespace DorriVia.ImportExport
                 var exportedEstimateMap =
                     tempDBExportedEstimateInfos.ToDictionarySetCapacity(e => e.Branch?.Name);
 
-                var connectionInfos = toImport.Select(i => exportedEstimateMap[i.Item2.ContentItemName].ConnectionInfo).ToList();
+                var connectionInfos = toImport.Select(i => (ConnectionInfo)exportedEstimateMap[i.Item2.ContentItemName].ConnectionInfo).ToList();
 
                 temp = new MemoryStream();
                 ExportHelper.Export(string.Empty, connectionInfos, temp, 
@@ -497,7 +497,7 @@ namespace DorriVia.ImportExport
                     // Copied so that pointing it at the temp DB below does not change the entry in
                     // toImport, which later targets the destination DB.
                     var connectionInfo = (EstimateConnectionInfo)connectionInfoMetadataPair.Item1.DeepCopy();
-                    var dbConnectionInfo = connectionInfo.GetDBConnectionInfo();
+                    var dbConnectionInfo = connectionInfo.DBConnectionInfo;
 
                     var branchId = Guid.NewGuid();
 
@@ -523,7 +523,7 @@ VALUES
                         // Naming the branch after the content item name lets the upgraded estimate
                         // be found again when the temp DB is re-exported.
                         cmd.Parameters.AddWithValue("@Name", connectionInfoMetadataPair.Item2.ContentItemName);
-                        cmd.Parameters.AddWithValue("@BranchType", (int)BranchType.PSS);
+                        cmd.Parameters.AddWithValue("@BranchType", (int)DorriVia.Catalog.CatalogBranchType.Estimate);
                         cmd.Parameters.AddWithValue("@GlobalRowIdentifier", Guid.NewGuid());
 
                         cmd.ExecuteNonQuery();
@@ -632,11 +632,11 @@ VALUES
                 return;
             }
 
-            RaiseExceptionIfVersionTooLarge(itemMetadata.DataSchemaVersion, EstimatingEnvironment.CurrentEstimateDBSchemaVersion);
+            RaiseExceptionIfVersionTooLarge(itemMetadata.DataSchemaVersion, SqlDBEstimatingEnvironment.CurrentEstimateDBSchemaVersion);
 
             // An upgrade is needed only when the stream is older than the current schema. A null
             // version tells CreateImportEstimateStream to skip the temp DB.
-            var importStreamRequiresUpgrade = (EstimatingEnvironment.CurrentEstimateDBSchemaVersion >
+            var importStreamRequiresUpgrade = (SqlDBEstimatingEnvironment.CurrentEstimateDBSchemaVersion >
                                                itemMetadata.DataSchemaVersion);
             // NOTE: must be set to null, otherwise the import will attempt to upgrade the temporary estimate DB.
             estimateDBVersion = importStreamRequiresUpgrade ? itemMetadata.DataSchemaVersion : null;
@@ -830,7 +830,7 @@ VALUES
                         }
                     }
                 }
-                catch (Exception ex) when (ExceptionHelper.IsCatchableExceptionType(ex))
+                catch (Exception ex) when (Sage.ExceptionHelper.IsCatchableExceptionType(ex))
                 {
                 }
             }

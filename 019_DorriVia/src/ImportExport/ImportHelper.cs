@@ -473,7 +473,7 @@ EXECUTE [dbo].[est__BuildInfo_Update]
                 // inline SQL below.
                 if (Database.SqlUtilities.HasStoredProcedure(connection, "dbo", "est_Estimate_Insert"))
                 {
-                    command.Parameters.Add(Data.EntityValues.ParameterHelper.CreateParameter("LockState", (int)LockState.Locked));
+                    command.Parameters.Add(Data.EntityValues.ParameterHelper.CreateParameter("LockState", (int)EstimateLockState.Locked));
                     command.Parameters.Add(Data.EntityValues.ParameterHelper.CreateParameter("SessionLockId", Guid.NewGuid()));
                     command.Parameters.Add(Data.EntityValues.ParameterHelper.CreateParameter("HideFromUser", 0));
                     command.Parameters.Add(Data.EntityValues.ParameterHelper.CreateParameter("UtcDateCreated",
@@ -521,7 +521,7 @@ BEGIN
     VALUES
     (
         @Name,
-        {(int)LockState.Locked},
+        {(int)EstimateLockState.Locked},
         UPPER(SUSER_SNAME()),
         GETDATE(),
         @LastLockedMachineName,
@@ -546,7 +546,7 @@ BEGIN
     VALUES
     (
         @Name,
-        {(int)LockState.Locked},
+        {(int)EstimateLockState.Locked},
         UPPER(SUSER_SNAME()),
         GETDATE(),
         @LastLockedMachineName,
@@ -574,7 +574,7 @@ FROM
             {
                 DataRow chunkRow = buildInfoTable.Rows[0];
                 chunkRow["Invalid"] = true;
-                chunkRow["ReasonInvalid"] = (int)ReasonInvalid.DataInvalid;
+                chunkRow["ReasonInvalid"] = (int)DataReasonInvalid.Import;
             }
         }
 

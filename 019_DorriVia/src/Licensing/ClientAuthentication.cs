@@ -18,6 +18,8 @@ namespace DorriVia.Licensing.Internal
 
         internal static ClientAuthentication BuildSqlDBRegistrationClient() => new ClientAuthentication("SqlDBRegistration");
 
+        internal static ClientAuthentication BuildSqlDBPackagerClient() => new ClientAuthentication("SqlDBPackager");
+
         internal void Authenticate()
         {
             throw new RegistrationException(RegistrationError.ClientAuthentication,

@@ -7,7 +7,10 @@ namespace DorriVia.Licensing.Internal
     /// </summary>
     internal static class EstimatingSecurity
     {
-        internal static uint CalcActivationCode(string serialNumber, string registrationName, string publisher)
+        /// <summary>The publisher that issues the Standard DB serial numbers.</summary>
+        internal const string SageDBPublisherName = "Sage";
+
+        internal static uint CalcActivationCode(string serialNumber, string registrationName, string publisherName)
         {
             throw Refuse();
         }

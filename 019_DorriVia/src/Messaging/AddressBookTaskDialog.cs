@@ -19,7 +19,7 @@ namespace DorriVia.Messaging
             setup.CollapsedControlText = TaskDialogSetup.ShowDetailsText;
             setup.ExpandedControlText = TaskDialogSetup.HideDetailsText;
 
-            setup.CommonButtons = TaskDialogCommonButtons.Ok;
+            setup.CommonButtons = TaskDialogCommonButtons.OK;
             // A null or empty name uses the alternate content. The name is still passed as an
             // argument, but an empty value adds no text.
             if (string.IsNullOrEmpty(companyName))
@@ -43,7 +43,7 @@ namespace DorriVia.Messaging
 
             setup.Flags = TaskDialogFlags.None;
             setup.FooterIcon = TaskDialogIcon.None;
-            setup.MainIcon = TaskDialogIcon.FullShield;
+            setup.MainIcon = TaskDialogIcon.Shield;
             setup.VerificationText = string.Empty;
             setup.Width = 0;
 
@@ -54,14 +54,14 @@ namespace DorriVia.Messaging
         {
             TaskDialogSetup setup = TaskDialogHelper.BuildSetup(parent);
 
-            setup.CommonButtons = TaskDialogCommonButtons.Ok;
+            setup.CommonButtons = TaskDialogCommonButtons.OK;
             // A null connection shows the "no address book" text instead of calling
             // BuildDisplayString.
             setup.ContentText = string.Format(CultureInfo.CurrentCulture, AddressBookStrings.AddressBookNotFoundTaskDlg_Content,
-                connectionInfo == null ? AddressBookStrings.NoAddressBook : connectionInfo.BuildDisplayString());
+                connectionInfo == null ? AddressBookStrings.NoAddressBook : ConnectionInfoRenderer.BuildDisplayString(connectionInfo));
             setup.Flags = TaskDialogFlags.None;
             setup.FooterIcon = TaskDialogIcon.None;
-            setup.MainIcon = TaskDialogIcon.FullShield;
+            setup.MainIcon = TaskDialogIcon.Shield;
             setup.MainInstructionText = AddressBookStrings.AddressBookNotFoundTaskDlg_MainInstruction;
             setup.VerificationText = string.Empty;
             setup.Width = 0;
@@ -78,11 +78,11 @@ namespace DorriVia.Messaging
         {
             TaskDialogSetup setup = TaskDialogHelper.BuildSetup(parent);
 
-            setup.CommonButtons = TaskDialogCommonButtons.Ok;
+            setup.CommonButtons = TaskDialogCommonButtons.OK;
             setup.ContentText = AddressBookStrings.AddressBookNotSpecifiedTaskDlg_Content;
             setup.Flags = TaskDialogFlags.None;
             setup.FooterIcon = TaskDialogIcon.None;
-            setup.MainIcon = TaskDialogIcon.FullShield;
+            setup.MainIcon = TaskDialogIcon.Shield;
             setup.MainInstructionText = AddressBookStrings.AddressBookNotSpecifiedTaskDlg_MainInstruction;
             setup.VerificationText = string.Empty;
             setup.Width = 0;
@@ -105,9 +105,9 @@ namespace DorriVia.Messaging
             setup.CollapsedControlText = TaskDialogSetup.ShowDetailsText;
             setup.ExpandedControlText = TaskDialogSetup.HideDetailsText;
 
-            setup.CommonButtons = TaskDialogCommonButtons.Ok;
+            setup.CommonButtons = TaskDialogCommonButtons.OK;
             setup.ContentText = string.Format(CultureInfo.CurrentCulture, AddressBookStrings.AddressBookConnectionFailedTaskDlg_Content,
-                connectionInfo == null ? AddressBookStrings.NoAddressBook : connectionInfo.BuildDisplayString(), message);
+                connectionInfo == null ? AddressBookStrings.NoAddressBook : ConnectionInfoRenderer.BuildDisplayString(connectionInfo), message);
             setup.Flags = TaskDialogFlags.None;
             setup.FooterIcon = TaskDialogIcon.None;
             setup.MainIcon = TaskDialogIcon.Warning;
@@ -132,7 +132,7 @@ namespace DorriVia.Messaging
             setup.CollapsedControlText = TaskDialogSetup.ShowDetailsText;
             setup.ExpandedControlText = TaskDialogSetup.HideDetailsText;
 
-            setup.CommonButtons = TaskDialogCommonButtons.Ok;
+            setup.CommonButtons = TaskDialogCommonButtons.OK;
             setup.FooterIcon = TaskDialogIcon.None;
             setup.Flags = TaskDialogFlags.None;
 
@@ -141,16 +141,43 @@ namespace DorriVia.Messaging
             string connectionInfoStr = AddressBookStrings.NoAddressBook;
             if (connectionInfo != null)
             {
-                connectionInfoStr = connectionInfo.BuildDisplayString();
+                connectionInfoStr = ConnectionInfoRenderer.BuildDisplayString(connectionInfo);
             }
             setup.ContentText = string.Format(CultureInfo.CurrentCulture, AddressBookStrings.ShowAddressBookRefreshFailure_Content,
                 connectionInfoStr, message);
             setup.ExpandedInformationText = AddressBookStrings.ShowAddressBookRefreshFailure_ExpandedInfo;
             setup.MainInstructionText = AddressBookStrings.ShowAddressBookRefreshFailure_MainInstruction;
-            setup.MainIcon = TaskDialogIcon.FullShield;
+            setup.MainIcon = TaskDialogIcon.Shield;
             setup.WindowTitleText = AddressBookStrings.ShowAddressBookRefreshFailure;
             setup.VerificationText = string.Empty;
             setup.Width = 0;
+
+            TaskDialogIndirect.Show(setup);
+        }
+
+        /// <summary>
+        /// Shown when the sort-as names of an estimate or standard database could not be updated
+        /// from the address book.
+        /// </summary>
+        public static void ShowSortAsUpdateFailure(ConnectionInfo addressBookConnectionInfo, ConnectionInfo targetConnectionInfo, string message, IntPtr parent)
+        {
+            TaskDialogSetup setup = TaskDialogHelper.BuildSetup(parent);
+
+            setup.CollapsedControlText = TaskDialogSetup.ShowDetailsText;
+            setup.ExpandedControlText = TaskDialogSetup.HideDetailsText;
+            setup.CommonButtons = TaskDialogCommonButtons.OK;
+            setup.ContentText = string.Format(CultureInfo.CurrentCulture, AddressBookStrings.ShowSortAsFailureTaskDlg_Content,
+                addressBookConnectionInfo == null ? AddressBookStrings.NoAddressBook : ConnectionInfoRenderer.BuildDisplayString(addressBookConnectionInfo),
+                ConnectionInfoRenderer.BuildDisplayString(targetConnectionInfo));
+            setup.ExpandedInformationText = AddressBookStrings.ShowSortAsFailureTaskDlg_ExpandedInfo;
+            TaskDialogHelper.AddErrorInfoToExpandedArea(setup, string.IsNullOrEmpty(message) ? AddressBookStrings.NoDetailedMessage : message, string.Empty);
+            setup.Flags = TaskDialogFlags.None;
+            setup.FooterIcon = TaskDialogIcon.None;
+            setup.MainIcon = TaskDialogIcon.Warning;
+            setup.MainInstructionText = AddressBookStrings.ShowSortAsFailureTaskDlg_MainInstruction;
+            setup.VerificationText = string.Empty;
+            setup.Width = 0;
+            setup.WindowTitleText = AddressBookStrings.ShowSortAsFailureTaskDlg;
 
             TaskDialogIndirect.Show(setup);
         }
@@ -190,20 +217,20 @@ namespace DorriVia.Messaging
             setup.WindowTitleText = AddressBookStrings.CompanyNotFoundAndReplaceTaskDlg;
 
             // CommandLinks shows the custom buttons as command links rather than push buttons.
-            setup.Flags = TaskDialogFlags.CommandLinks;
+            setup.Flags = TaskDialogFlags.UseCommandLinks;
             setup.FooterIcon = TaskDialogIcon.None;
-            setup.MainIcon = TaskDialogIcon.FullShield;
+            setup.MainIcon = TaskDialogIcon.Shield;
             setup.VerificationText = string.Empty;
             setup.Width = 0;
 
             TaskDialogButton savePlus = new TaskDialogButton
             {
-                ButtonId = (int)TaskDialogResult.FirstCustom,
+                ButtonId = 100,
                 ButtonText = AddressBookStrings.CompanyNotFoundAndReplaceTaskDlg_CommandLinkButton1
             };
             TaskDialogButton exit = new TaskDialogButton
             {
-                ButtonId = (int)TaskDialogResult.SecondCustom,
+                ButtonId = 101,
                 ButtonText = AddressBookStrings.ExitWindowCommandLinkButton
             };
             setup.Buttons.Add(savePlus);
@@ -221,7 +248,7 @@ namespace DorriVia.Messaging
             setup.CollapsedControlText = TaskDialogSetup.ShowDetailsText;
             setup.ExpandedControlText = TaskDialogSetup.HideDetailsText;
 
-            setup.CommonButtons = TaskDialogCommonButtons.Ok;
+            setup.CommonButtons = TaskDialogCommonButtons.OK;
 
             // The error text appears only in the expanded details, so an empty message is replaced
             // to keep that area from being blank.
@@ -237,7 +264,7 @@ namespace DorriVia.Messaging
             setup.WindowTitleText = AddressBookStrings.AddressBookConnectionFailureTaskDialog;
             setup.Flags = TaskDialogFlags.None;
             setup.FooterIcon = TaskDialogIcon.None;
-            setup.MainIcon = TaskDialogIcon.FullShield;
+            setup.MainIcon = TaskDialogIcon.Shield;
             setup.Width = 0;
 
             TaskDialogIndirect.Show(setup);
@@ -254,7 +281,7 @@ namespace DorriVia.Messaging
             setup.CollapsedControlText = TaskDialogSetup.ShowDetailsText;
             setup.ExpandedControlText = TaskDialogSetup.HideDetailsText;
 
-            setup.CommonButtons = TaskDialogCommonButtons.Ok;
+            setup.CommonButtons = TaskDialogCommonButtons.OK;
 
             setup.ContentText = AddressBookStrings.AddressBookDatabaseNotFoundTaskDialog_Content;
             setup.ExpandedInformationText = AddressBookStrings.AddressBookDatabaseNotFoundTaskDialog_ExpandedInfo;
@@ -263,7 +290,7 @@ namespace DorriVia.Messaging
             setup.WindowTitleText = AddressBookStrings.AddressBookDatabaseNotFoundTaskDialog;
             setup.Flags = TaskDialogFlags.None;
             setup.FooterIcon = TaskDialogIcon.None;
-            setup.MainIcon = TaskDialogIcon.FullShield;
+            setup.MainIcon = TaskDialogIcon.Shield;
             setup.Width = 0;
 
             TaskDialogIndirect.Show(setup);
@@ -296,13 +323,13 @@ namespace DorriVia.Messaging
                 setup.ContentText += Environment.NewLine;
                 setup.ContentText += AddressBookStrings.AddressBookInfoNotFoundTaskDialog_Content_Remove;
                 // if we can remove the AB info then show command link version
-                setup.Flags = TaskDialogFlags.CommandLinks;
+                setup.Flags = TaskDialogFlags.UseCommandLinks;
 
                 TaskDialogButton keepButton = new TaskDialogButton();
-                keepButton.ButtonId = (int)TaskDialogResult.FirstCustom;
+                keepButton.ButtonId = 100;
                 keepButton.ButtonText = AddressBookStrings.AddressBookInfoNotFoundTaskDialog_CommandLinkButton1;
                 TaskDialogButton removeButton = new TaskDialogButton();
-                removeButton.ButtonId = (int)TaskDialogResult.SecondCustom;
+                removeButton.ButtonId = 101;
                 removeButton.ButtonText = AddressBookStrings.AddressBookInfoNotFoundTaskDialog_CommandLinkButton2;
 
                 setup.Buttons.Add(keepButton);
@@ -310,7 +337,7 @@ namespace DorriVia.Messaging
             }                
             setup.ExpandedInformationText = AddressBookStrings.AddressBookInfoNotFoundTaskDialog_ExpandedInfo;
             setup.FooterIcon = TaskDialogIcon.None;
-            setup.MainIcon = TaskDialogIcon.FullShield;
+            setup.MainIcon = TaskDialogIcon.Shield;
             setup.MainInstructionText = AddressBookStrings.AddressBookInfoNotFoundTaskDialog_MainInstruction;
             setup.VerificationText = TaskDialogSetup.DoNotAskMeAgainText;
             setup.Width = 0;
@@ -319,7 +346,7 @@ namespace DorriVia.Messaging
             // True only when the Keep command link (FirstCustom) is chosen. When canRemoveABInfo
             // is false, no custom buttons are added and CommonButtons is None, so this is always
             // false on that path.
-            bool result = (TaskDialogIndirect.Show(setup) == TaskDialogResult.FirstCustom);
+            bool result = (TaskDialogIndirect.Show(setup) == (TaskDialogResult)100);
 
             // The checkbox state is written back on every show, not only when it is ticked, so
             // unticking it clears an earlier choice. It is saved straight away so the choice

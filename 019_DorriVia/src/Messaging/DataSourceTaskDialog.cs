@@ -5,9 +5,12 @@ using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
+using Sage;
 using Sage.Diagnostics;
+using DorriVia.Diagnostics;
 using DorriVia.Data;
 using Sage.Messaging;
+using Sage.Platform.EventLogging;
 using Sage.UserInteraction.TaskDialog;
 
 namespace DorriVia.Messaging
@@ -52,7 +55,7 @@ namespace DorriVia.Messaging
             setup.ContentText = DataSourceStrings.DatabaseAssociationTaskDlg_Content;
             setup.ExpandedInformationText = DataSourceStrings.DatabaseAssociationTaskDlg_ExpandedInfo;
             setup.Flags = TaskDialogFlags.UseCommandLinks;
-            setup.FooterIcon = TaskDialogIcon.Blank;
+            setup.FooterIcon = TaskDialogIcon.None;
             setup.MainIcon = TaskDialogIcon.Warning;
             setup.MainInstructionText = string.Format(
                 CultureInfo.CurrentCulture,
@@ -70,15 +73,15 @@ namespace DorriVia.Messaging
             // way of closing the dialog, falls through to Cancel.
             if (result == (TaskDialogResult)button1.ButtonId)
             {
-                return TaskDialogResult.Retry;
+                return TaskDialogResult.IDRETRY;
             }
             else if (result == (TaskDialogResult)button2.ButtonId)
             {
-                return TaskDialogResult.No;
+                return TaskDialogResult.IDNO;
             }
 
             // Callers see Cancel both for the third link and for a dismissal without a choice.
-            return TaskDialogResult.Cancel;
+            return TaskDialogResult.IDCANCEL;
         }
 
         /// <summary>
@@ -98,7 +101,7 @@ namespace DorriVia.Messaging
 
             TaskDialogSetup setup = TaskDialogHelper.BuildSetup(parent);
             StringBuilder builder = new StringBuilder();
-            setup.CommonButtons = TaskDialogCommonButtons.Ok;
+            setup.CommonButtons = TaskDialogCommonButtons.OK;
             setup.CollapsedControlText = TaskDialogSetup.ShowDetailsText;
             setup.ExpandedControlText = TaskDialogSetup.HideDetailsText;
 
@@ -151,8 +154,8 @@ namespace DorriVia.Messaging
             }
 
             setup.Flags = 0;
-            setup.FooterIcon = TaskDialogIcon.Blank;
-            setup.MainIcon = TaskDialogIcon.Error;
+            setup.FooterIcon = TaskDialogIcon.None;
+            setup.MainIcon = TaskDialogIcon.Stop;
             setup.VerificationText = string.Empty;
             setup.Width = 0;
 
@@ -195,15 +198,15 @@ namespace DorriVia.Messaging
                 DataSourceStrings.DeleteAddressBookTaskDlg_Content,
                 ConnectionInfoRenderer.BuildDisplayString(connectionInfo));
             setup.ExpandedInformationText = DataSourceStrings.DeleteAddressBookTaskDlg_ExpandedInfo;
-            setup.Flags = TaskDialogFlags.Default;
-            setup.FooterIcon = TaskDialogIcon.Blank;
+            setup.Flags = TaskDialogFlags.None;
+            setup.FooterIcon = TaskDialogIcon.None;
             setup.MainIcon = TaskDialogIcon.Warning;
             setup.MainInstructionText = DataSourceStrings.DeleteAddressBookTaskDlg_MainInstruction;
             setup.VerificationText = string.Empty;
             setup.Width = 0;
             setup.WindowTitleText = DataSourceStrings.DeleteAddressBookTaskDlg;
 
-            return TaskDialogIndirect.Show(setup) == TaskDialogResult.Yes;
+            return TaskDialogIndirect.Show(setup) == TaskDialogResult.IDYES;
         }
 
         /// <summary>
@@ -227,15 +230,15 @@ namespace DorriVia.Messaging
                 DataSourceStrings.DeleteEstimateDBTaskDlg_Content,
                 ConnectionInfoRenderer.BuildDisplayString(connectionInfo));
             setup.ExpandedInformationText = DataSourceStrings.DeleteEstimateDBTaskDlg_ExpandedInfo;
-            setup.Flags = TaskDialogFlags.Default;
-            setup.FooterIcon = TaskDialogIcon.Blank;
+            setup.Flags = TaskDialogFlags.None;
+            setup.FooterIcon = TaskDialogIcon.None;
             setup.MainIcon = TaskDialogIcon.Warning;
             setup.MainInstructionText = DataSourceStrings.DeleteEstimateDBTaskDlg_MainInstruction;
             setup.VerificationText = string.Empty;
             setup.Width = 0;
             setup.WindowTitleText = DataSourceStrings.DeleteEstimateDBTaskDlg;
 
-            return TaskDialogIndirect.Show(setup) == TaskDialogResult.Yes;
+            return TaskDialogIndirect.Show(setup) == TaskDialogResult.IDYES;
         }
 
         /// <summary>
@@ -282,8 +285,8 @@ namespace DorriVia.Messaging
                 setup.ExpandedInformationText = DataSourceStrings.SoftDeleteEstimateTaskDlg_ExpandedInfo;
             }
 
-            setup.Flags = TaskDialogFlags.Default;
-            setup.FooterIcon = TaskDialogIcon.Blank;
+            setup.Flags = TaskDialogFlags.None;
+            setup.FooterIcon = TaskDialogIcon.None;
             setup.MainIcon = TaskDialogIcon.Warning;
 
             if (permanentlyDeleteEstimate)
@@ -307,7 +310,7 @@ namespace DorriVia.Messaging
                 setup.WindowTitleText = DataSourceStrings.SoftDeleteEstimateTaskDlg;
             }
 
-            return TaskDialogIndirect.Show(setup) == TaskDialogResult.Yes;
+            return TaskDialogIndirect.Show(setup) == TaskDialogResult.IDYES;
         }
 
         /// <summary>
@@ -333,8 +336,8 @@ namespace DorriVia.Messaging
                 setup.ContentText = DataSourceStrings.DeleteEstimateAuditsTaskDlg_Content;
             }
                 
-            setup.Flags = TaskDialogFlags.Default;
-            setup.FooterIcon = TaskDialogIcon.Blank;
+            setup.Flags = TaskDialogFlags.None;
+            setup.FooterIcon = TaskDialogIcon.None;
             setup.MainIcon = TaskDialogIcon.Warning;
             setup.MainInstructionText = (connectionInfo != null) ?
                 DataSourceStrings.DeleteEstimateAuditTaskDlg_MainInstruction :
@@ -345,7 +348,7 @@ namespace DorriVia.Messaging
                 DataSourceStrings.DeleteEstimateAuditTaskDlg :
                 DataSourceStrings.DeleteEstimateAuditsTaskDlg;
 
-            return TaskDialogIndirect.Show(setup) == TaskDialogResult.Yes;
+            return TaskDialogIndirect.Show(setup) == TaskDialogResult.IDYES;
         }
 
         /// <summary>
@@ -375,8 +378,8 @@ namespace DorriVia.Messaging
             {
                 setup.ExpandedInformationText = DataSourceStrings.SoftDeleteEstimatesTaskDlg_ExpandedInfo;
             }
-            setup.Flags = TaskDialogFlags.Default;
-            setup.FooterIcon = TaskDialogIcon.Blank;
+            setup.Flags = TaskDialogFlags.None;
+            setup.FooterIcon = TaskDialogIcon.None;
             setup.MainIcon = TaskDialogIcon.Warning;
             setup.MainInstructionText = DataSourceStrings.DeleteEstimatesTaskDlg_MainInstruction;
             setup.VerificationText = string.Empty;
@@ -390,7 +393,7 @@ namespace DorriVia.Messaging
                 setup.WindowTitleText = DataSourceStrings.SoftDeleteEstimatesTaskDlg;
             }
 
-            return TaskDialogIndirect.Show(setup) == TaskDialogResult.Yes;
+            return TaskDialogIndirect.Show(setup) == TaskDialogResult.IDYES;
         }
 
         /// <summary>
@@ -433,13 +436,13 @@ namespace DorriVia.Messaging
                 setup.ExpandedInformationText = DataSourceStrings.DeleteStandardDatabaseTaskDlg_ExpandedInfo;
                 setup.MainInstructionText = DataSourceStrings.DeleteStandardDatabaseTaskDlg_MainInstruction;
             }
-            setup.Flags = TaskDialogFlags.Default;
-            setup.FooterIcon = TaskDialogIcon.Blank;
+            setup.Flags = TaskDialogFlags.None;
+            setup.FooterIcon = TaskDialogIcon.None;
             setup.MainIcon = TaskDialogIcon.Warning;
             setup.VerificationText = string.Empty;
             setup.Width = 0;
 
-            return TaskDialogIndirect.Show(setup) == TaskDialogResult.Yes;
+            return TaskDialogIndirect.Show(setup) == TaskDialogResult.IDYES;
         }
 
         /// <summary>
@@ -473,7 +476,7 @@ namespace DorriVia.Messaging
                     };
                 }
             }
-            catch (Exception exception)
+            catch (System.Exception exception)
             {
                 EventLogger.WriteMessage("DataSourceTaskDialog.GetCheckedOutDatabaseInfo",
                                          exception.Message,
@@ -529,7 +532,7 @@ namespace DorriVia.Messaging
             }
 
             TaskDialogSetup setup = TaskDialogHelper.BuildSetup(parent);
-            setup.CommonButtons = TaskDialogCommonButtons.Ok;
+            setup.CommonButtons = TaskDialogCommonButtons.OK;
 
             DBConnectionInfo dbConnectionInfo = ConnectionInfoNavigator.GetDBConnectionInfo(connectionInfo);
             // With no database info, an empty name is formatted into the text rather than a
@@ -550,8 +553,8 @@ namespace DorriVia.Messaging
                 DataSourceStrings.DeleteDataSourceSuccessfulTaskDialog_Content,
                 databaseName,
                 serverName);
-            setup.Flags = TaskDialogFlags.Default;
-            setup.FooterIcon = TaskDialogIcon.Blank;
+            setup.Flags = TaskDialogFlags.None;
+            setup.FooterIcon = TaskDialogIcon.None;
             setup.MainIcon = TaskDialogIcon.Information;
             setup.MainInstructionText = DataSourceStrings.DeleteDataSourceSuccessfulTaskDialog_MainInstruction;
             setup.VerificationText = TaskDialogSetup.DoNotShowMeAgainText;
@@ -572,7 +575,7 @@ namespace DorriVia.Messaging
         public static void ShowDeleteDataSourceNotFound(ConnectionInfo failedConnectionInfo, IntPtr parent)
         {
             TaskDialogSetup setup = TaskDialogHelper.BuildSetup(parent);
-            setup.CommonButtons = TaskDialogCommonButtons.Ok;
+            setup.CommonButtons = TaskDialogCommonButtons.OK;
             string connectionDisplayString = (failedConnectionInfo != null) ?
                 ConnectionInfoRenderer.BuildDisplayString(failedConnectionInfo) :
                 DataSourceStrings.NoDataSource;
@@ -581,7 +584,7 @@ namespace DorriVia.Messaging
                 DataSourceStrings.DeleteDataSourceNotFoundTaskDlg_Content,
                 connectionDisplayString);
             setup.Flags = TaskDialogFlags.UseCommandLinks;
-            setup.FooterIcon = TaskDialogIcon.Blank;
+            setup.FooterIcon = TaskDialogIcon.None;
             setup.MainIcon = TaskDialogIcon.Warning;
             setup.MainInstructionText = DataSourceStrings.DeleteDataSourceNotFoundTaskDlg_MainInstruction;
             setup.VerificationText = string.Empty;
@@ -602,7 +605,7 @@ namespace DorriVia.Messaging
             TaskDialogSetup setup = TaskDialogHelper.BuildSetup(parent);
             setup.CollapsedControlText = TaskDialogSetup.ShowDetailsText;
             setup.ExpandedControlText = TaskDialogSetup.HideDetailsText;
-            setup.CommonButtons = TaskDialogCommonButtons.Ok;
+            setup.CommonButtons = TaskDialogCommonButtons.OK;
 
             // A null connection is shown with the NoStandardDatabase text.
             string connectionInfoDisplayString = (dbConnection != null) ?
@@ -691,8 +694,8 @@ namespace DorriVia.Messaging
                     DataSourceStrings.ShowDBActivationFailedTaskDlg_ExpandedInfo,
                     message);
             }
-            setup.Flags = TaskDialogFlags.Default;
-            setup.FooterIcon = TaskDialogIcon.Blank;
+            setup.Flags = TaskDialogFlags.None;
+            setup.FooterIcon = TaskDialogIcon.None;
             setup.MainIcon = TaskDialogIcon.Warning;
             setup.VerificationText = string.Empty;
             setup.Width = 0;
@@ -715,16 +718,16 @@ namespace DorriVia.Messaging
             }
 
             TaskDialogSetup setup = TaskDialogHelper.BuildSetup(parent);
-            setup.CommonButtons = TaskDialogCommonButtons.Ok;
+            setup.CommonButtons = TaskDialogCommonButtons.OK;
             string connectionDisplayString = ConnectionInfoRenderer.BuildDisplayString(connectionInfo);
             setup.ContentText = string.Format(
                 CultureInfo.CurrentCulture,
                 DataSourceStrings.RetrieveLockInfoFailedTaskDialog_Content,
                 connectionDisplayString,
                 message);
-            setup.Flags = TaskDialogFlags.Default;
-            setup.FooterIcon = TaskDialogIcon.Blank;
-            setup.MainIcon = TaskDialogIcon.Error;
+            setup.Flags = TaskDialogFlags.None;
+            setup.FooterIcon = TaskDialogIcon.None;
+            setup.MainIcon = TaskDialogIcon.Stop;
             setup.MainInstructionText = DataSourceStrings.RetrieveLockInfoFailedTaskDialog_MainInstruction;
             setup.VerificationText = string.Empty;
             setup.Width = 0;
@@ -753,7 +756,7 @@ namespace DorriVia.Messaging
                 // Show the Task Dialog with the Lock Info
                 ShowEstimateInUse(estimateInfo, connectionInfo, false, parent);
             }
-            catch (Exception exception) when (ExceptionHelper.IsCatchableExceptionType(exception))
+            catch (System.Exception exception) when (ExceptionHelper.IsCatchableExceptionType(exception))
             {
                 ShowRetrieveEstimateLockInfoFailed(connectionInfo, exception.Message, parent);
             }
@@ -801,13 +804,13 @@ namespace DorriVia.Messaging
             TaskDialogSetup setup = TaskDialogHelper.BuildSetup(parent);
             setup.CollapsedControlText = TaskDialogSetup.ShowDetailsText;
             setup.ExpandedControlText = TaskDialogSetup.HideDetailsText;
-            setup.CommonButtons = TaskDialogCommonButtons.Ok;
+            setup.CommonButtons = TaskDialogCommonButtons.OK;
 
             // Build the Task Dialog from the Lock Info
             setup.ContentText = estimateInfo.GetDetailedMessage(connectionInfo);
             setup.ExpandedInformationText = DataSourceStrings.EstimateInUseTaskDialog_ExpandedInfo;
-            setup.Flags = TaskDialogFlags.Default;
-            setup.FooterIcon = TaskDialogIcon.Blank;
+            setup.Flags = TaskDialogFlags.None;
+            setup.FooterIcon = TaskDialogIcon.None;
             HyperlinkBuilders.BuildLockUnlockHyperlink(setup);
             setup.MainIcon = TaskDialogIcon.Warning;
             setup.MainInstructionText = DataSourceStrings.EstimateInUseTaskDialog_MainInstruction;
@@ -861,7 +864,7 @@ namespace DorriVia.Messaging
             TaskDialogSetup setup = TaskDialogHelper.BuildSetup(parent);
             setup.CollapsedControlText = TaskDialogSetup.ShowDetailsText;
             setup.ExpandedControlText = TaskDialogSetup.HideDetailsText;
-            setup.CommonButtons = TaskDialogCommonButtons.Ok;
+            setup.CommonButtons = TaskDialogCommonButtons.OK;
 
             // Unlocked entries are left out, so the list holds only estimates that are still in
             // use.
@@ -877,8 +880,8 @@ namespace DorriVia.Messaging
             // This overrides the hide-details caption set above and leaves it empty.
             setup.ExpandedControlText = string.Empty;
             setup.ExpandedInformationText = DataSourceStrings.EstimateInUseTaskDialog_ExpandedInfo;
-            setup.Flags = TaskDialogFlags.Default;
-            setup.FooterIcon = TaskDialogIcon.Blank;
+            setup.Flags = TaskDialogFlags.None;
+            setup.FooterIcon = TaskDialogIcon.None;
             HyperlinkBuilders.BuildLockUnlockHyperlink(setup);
             setup.MainIcon = TaskDialogIcon.Warning;
             setup.MainInstructionText = DataSourceStrings.MultipleEstimatesInUseTaskDialog_MainInstruction;
@@ -902,7 +905,7 @@ namespace DorriVia.Messaging
             }
             
             TaskDialogSetup setup = TaskDialogHelper.BuildSetup(parent);
-            setup.CommonButtons = TaskDialogCommonButtons.Ok;
+            setup.CommonButtons = TaskDialogCommonButtons.OK;
 
             string displayString = ConnectionInfoRenderer.BuildDisplayString(connectionInfo);
             setup.ContentText = String.Format(System.Globalization.CultureInfo.CurrentCulture,
@@ -910,9 +913,9 @@ namespace DorriVia.Messaging
                                               displayString);
             setup.ExpandedControlText = TaskDialogSetup.HideDetailsText;
             setup.ExpandedInformationText = DataSourceStrings.EstimateDoesNotExistTaskDlg_ExpandedInfo;
-            setup.Flags = TaskDialogFlags.Default;
-            setup.FooterIcon = TaskDialogIcon.Blank;
-            setup.MainIcon = TaskDialogIcon.Error;
+            setup.Flags = TaskDialogFlags.None;
+            setup.FooterIcon = TaskDialogIcon.None;
+            setup.MainIcon = TaskDialogIcon.Stop;
             setup.MainInstructionText = DataSourceStrings.EstimateDoesNotExistTaskDlg_MainInstruction;
             setup.VerificationText = string.Empty;
             setup.Width = 0;
@@ -938,7 +941,7 @@ namespace DorriVia.Messaging
             }
 
             TaskDialogSetup setup = TaskDialogHelper.BuildSetup(parent);
-            setup.CommonButtons = TaskDialogCommonButtons.Ok;
+            setup.CommonButtons = TaskDialogCommonButtons.OK;
             setup.MainInstructionText = DataSourceStrings.OpenDBServerNotAvailableTaskDialog_MainInstruction;
 
             StringBuilder builder = new StringBuilder();
@@ -1014,9 +1017,9 @@ namespace DorriVia.Messaging
 
             builder.Append(DataSourceStrings.ServerOrDatabaseConnectionFailureExpandedInfo);
             setup.ExpandedInformationText = builder.ToString();
-            setup.Flags = TaskDialogFlags.Default;
-            setup.FooterIcon = TaskDialogIcon.Blank;
-            setup.MainIcon = TaskDialogIcon.Error;
+            setup.Flags = TaskDialogFlags.None;
+            setup.FooterIcon = TaskDialogIcon.None;
+            setup.MainIcon = TaskDialogIcon.Stop;
             setup.VerificationText = string.Empty;
             setup.Width = 0;
             HyperlinkBuilders.BuildSqlServerErrorHyperlink(setup);
@@ -1040,7 +1043,7 @@ namespace DorriVia.Messaging
             }
 
             TaskDialogSetup setup = TaskDialogHelper.BuildSetup(parent);
-            setup.CommonButtons = TaskDialogCommonButtons.Ok;
+            setup.CommonButtons = TaskDialogCommonButtons.OK;
             setup.MainInstructionText = DataSourceStrings.OpenDBNotSupportedTaskDialog_MainInstruction;
 
             StringBuilder builder = new StringBuilder();
@@ -1093,9 +1096,9 @@ namespace DorriVia.Messaging
             // Unlike the server dialogs, no standard help text is added, so the expanded area is
             // empty when there is no message.
             setup.ExpandedInformationText = builder.ToString();
-            setup.Flags = TaskDialogFlags.Default;
-            setup.FooterIcon = TaskDialogIcon.Blank;
-            setup.MainIcon = TaskDialogIcon.Error;
+            setup.Flags = TaskDialogFlags.None;
+            setup.FooterIcon = TaskDialogIcon.None;
+            setup.MainIcon = TaskDialogIcon.Stop;
             setup.VerificationText = string.Empty;
             setup.Width = 0;
 
@@ -1114,7 +1117,7 @@ namespace DorriVia.Messaging
             }
 
             TaskDialogSetup setup = TaskDialogHelper.BuildSetup(parent);
-            setup.CommonButtons = TaskDialogCommonButtons.Ok;
+            setup.CommonButtons = TaskDialogCommonButtons.OK;
             setup.MainInstructionText = DataSourceStrings.OpenDBUpgradeRequiredTaskDialog_MainInstruction;
 
             StringBuilder builder = new StringBuilder();
@@ -1165,9 +1168,9 @@ namespace DorriVia.Messaging
             }
 
             setup.ExpandedInformationText = builder.ToString();
-            setup.Flags = TaskDialogFlags.Default;
-            setup.FooterIcon = TaskDialogIcon.Blank;
-            setup.MainIcon = TaskDialogIcon.Error;
+            setup.Flags = TaskDialogFlags.None;
+            setup.FooterIcon = TaskDialogIcon.None;
+            setup.MainIcon = TaskDialogIcon.Stop;
             setup.VerificationText = string.Empty;
             setup.Width = 0;
 
@@ -1180,7 +1183,7 @@ namespace DorriVia.Messaging
         public static void ShowServerOffline(string serverName, string detailedErrorMessage, IntPtr parent)
         {
             TaskDialogSetup setup = TaskDialogHelper.BuildSetup(parent);
-            setup.CommonButtons = TaskDialogCommonButtons.Ok;
+            setup.CommonButtons = TaskDialogCommonButtons.OK;
             StringBuilder builder = new StringBuilder();
 
             if (string.IsNullOrEmpty(serverName))
@@ -1205,9 +1208,9 @@ namespace DorriVia.Messaging
                 serverName);
             builder.Append(DataSourceStrings.ServerOrDatabaseConnectionFailureExpandedInfo);
             setup.ExpandedInformationText = builder.ToString();
-            setup.Flags = TaskDialogFlags.Default;
-            setup.FooterIcon = TaskDialogIcon.Blank;
-            setup.MainIcon = TaskDialogIcon.Error;
+            setup.Flags = TaskDialogFlags.None;
+            setup.FooterIcon = TaskDialogIcon.None;
+            setup.MainIcon = TaskDialogIcon.Stop;
             setup.VerificationText = string.Empty;
             setup.Width = 0;
             HyperlinkBuilders.BuildSqlServerErrorHyperlink(setup);
@@ -1222,7 +1225,7 @@ namespace DorriVia.Messaging
         public static void ShowServerNotSupported(string serverName, string detailedErrorMessage, IntPtr parent)
         {
             TaskDialogSetup setup = TaskDialogHelper.BuildSetup(parent);
-            setup.CommonButtons = TaskDialogCommonButtons.Ok;
+            setup.CommonButtons = TaskDialogCommonButtons.OK;
             setup.MainInstructionText = DataSourceStrings.ServerNotSupportedTaskDialog_MainInstruction;
             setup.WindowTitleText = DataSourceStrings.ServerNotSupportedTaskDialog;
 
@@ -1242,9 +1245,9 @@ namespace DorriVia.Messaging
                 serverName);
             builder.Append(DataSourceStrings.DBNotSupportedTaskDialog_ExpandedInfo);
             setup.ExpandedInformationText = builder.ToString();
-            setup.Flags = TaskDialogFlags.Default;
-            setup.FooterIcon = TaskDialogIcon.Blank;
-            setup.MainIcon = TaskDialogIcon.Error;
+            setup.Flags = TaskDialogFlags.None;
+            setup.FooterIcon = TaskDialogIcon.None;
+            setup.MainIcon = TaskDialogIcon.Stop;
             setup.VerificationText = string.Empty;
             setup.Width = 0;
             HyperlinkBuilders.BuildSqlServerErrorHyperlink(setup);
@@ -1264,7 +1267,7 @@ namespace DorriVia.Messaging
             }
 
             TaskDialogSetup setup = TaskDialogHelper.BuildSetup(parent);
-            setup.CommonButtons = TaskDialogCommonButtons.Ok;
+            setup.CommonButtons = TaskDialogCommonButtons.OK;
             StringBuilder builder = new StringBuilder();
                         
             // Build the detailed message, if needed, for the TaskDialog.
@@ -1284,9 +1287,9 @@ namespace DorriVia.Messaging
 
             builder.Append(DataSourceStrings.DBNotSupportedTaskDialog_ExpandedInfo);
             setup.ExpandedInformationText = builder.ToString();
-            setup.Flags = TaskDialogFlags.Default;
-            setup.FooterIcon = TaskDialogIcon.Blank;
-            setup.MainIcon = TaskDialogIcon.Error;
+            setup.Flags = TaskDialogFlags.None;
+            setup.FooterIcon = TaskDialogIcon.None;
+            setup.MainIcon = TaskDialogIcon.Stop;
             setup.MainInstructionText = DataSourceStrings.DBNotSupportedTaskDialog_MainInstruction;
             setup.VerificationText = string.Empty;
             setup.Width = 0;
@@ -1327,9 +1330,9 @@ namespace DorriVia.Messaging
             }
             StringBuilder builder = new StringBuilder();
             string connectionDisplayString = ConnectionInfoRenderer.BuildDisplayString(connectionInfo);
-            // The AllApplications option takes priority over closeAllOpenDataSources, and it also
+            // The ForcedShutdown option takes priority over closeAllOpenDataSources, and it also
             // changes the window title.
-            if (shutdownOption == ApplicationShutdownOption.AllApplications)
+            if (shutdownOption == ApplicationShutdownOption.ForcedShutdown)
             {
                 setup.WindowTitleText = DataSourceStrings.ForceShutdownApplicationTaskDlg;
                 builder.Append(string.Format(
@@ -1354,7 +1357,7 @@ namespace DorriVia.Messaging
                     connectionDisplayString,
                     applicationName));
             }
-            if (shutdownOption == ApplicationShutdownOption.AllApplications)
+            if (shutdownOption == ApplicationShutdownOption.ForcedShutdown)
             {
                 builder.Append(" ");
                 builder.Append(DataSourceStrings.ForceShutdownMainContentAppendMsg);
@@ -1370,14 +1373,14 @@ namespace DorriVia.Messaging
 
             // The OR keeps flags already on setup and only adds hyperlink support.
             setup.Flags |= TaskDialogFlags.EnableHyperlinks;
-            setup.FooterIcon = TaskDialogIcon.Blank;
-            setup.MainIcon = TaskDialogIcon.Error;
+            setup.FooterIcon = TaskDialogIcon.None;
+            setup.MainIcon = TaskDialogIcon.Stop;
             setup.MainInstructionText = DataSourceStrings.ForceShutdownDataSourceTaskDlg_MainInstruction;
             setup.VerificationText = string.Empty;
             setup.Width = 250;
 
             // This dialog runs in WinForms modal emulation, unlike the others in this class.
-            TaskDialogResult result = TaskDialogIndirect.Show(setup, TaskDialogEmulationMode.WinFormsModal);
+            TaskDialogResult result = TaskDialogIndirect.Show(setup, TaskDialogEmulationMode.Emulate);
 
             return TaskDialogHelper.ConvertShutdownResult(shutdownOption, result);
         }
@@ -1402,7 +1405,7 @@ namespace DorriVia.Messaging
                 DataSourceStrings.EstimateOpenedInEstimatingTaskDialog_Content,
                 ConnectionInfoRenderer.BuildDisplayString(connectionInfo));
             setup.Flags = TaskDialogFlags.UseCommandLinks;
-            setup.FooterIcon = TaskDialogIcon.Blank;
+            setup.FooterIcon = TaskDialogIcon.None;
             setup.MainIcon = TaskDialogIcon.Warning;
             setup.MainInstructionText = DataSourceStrings.EstimateOpenedInEstimatingTaskDialog_MainInstruction;
             setup.VerificationText = string.Empty;
@@ -1433,7 +1436,7 @@ namespace DorriVia.Messaging
             setup.CommonButtons = 0;
             setup.ContentText = DataSourceStrings.MultipleEstimatesOpenedInEstimatingTaskDialog_Content;
             setup.Flags = TaskDialogFlags.UseCommandLinks;
-            setup.FooterIcon = TaskDialogIcon.Blank;
+            setup.FooterIcon = TaskDialogIcon.None;
             setup.MainIcon = TaskDialogIcon.Warning;
             setup.MainInstructionText = DataSourceStrings.MultipleEstimatesOpenedInEstimatingTaskDialog_MainInstruction;
             setup.VerificationText = string.Empty;
@@ -1458,7 +1461,7 @@ namespace DorriVia.Messaging
                                                    IntPtr parent)
         {
             // This overload defaults to the error icon.
-            ShowCatalogDBReadFailed(connectionInfo, detailedErrorMessage, TaskDialogIcon.Error, parent);
+            ShowCatalogDBReadFailed(connectionInfo, detailedErrorMessage, TaskDialogIcon.Stop, parent);
         }
 
         /// <summary>
@@ -1471,7 +1474,7 @@ namespace DorriVia.Messaging
                                                    IntPtr parent)
         {
             TaskDialogSetup setup = TaskDialogHelper.BuildSetup(parent);
-            setup.CommonButtons = TaskDialogCommonButtons.Ok;
+            setup.CommonButtons = TaskDialogCommonButtons.OK;
             setup.MainInstructionText = DataSourceStrings.CatalogDBReadFailedTaskDlg_MainInstruction;
             setup.WindowTitleText = DataSourceStrings.CatalogDBReadFailedTaskDlg;
 
@@ -1491,8 +1494,8 @@ namespace DorriVia.Messaging
                 connectionInfo == null ? DataSourceStrings.NoDatabase : ConnectionInfoRenderer.BuildDisplayString(connectionInfo));
             builder.Append(DataSourceStrings.ServerOrDatabaseConnectionFailureExpandedInfo);
             setup.ExpandedInformationText = builder.ToString();
-            setup.Flags = TaskDialogFlags.Default;
-            setup.FooterIcon = TaskDialogIcon.Blank;
+            setup.Flags = TaskDialogFlags.None;
+            setup.FooterIcon = TaskDialogIcon.None;
             setup.MainIcon = mainIcon;
             setup.VerificationText = string.Empty;
             setup.Width = 0;
@@ -1507,7 +1510,7 @@ namespace DorriVia.Messaging
                                                           IntPtr parent)
         {
             TaskDialogSetup setup = TaskDialogHelper.BuildSetup(parent);
-            setup.CommonButtons = TaskDialogCommonButtons.Ok;
+            setup.CommonButtons = TaskDialogCommonButtons.OK;
             setup.MainInstructionText = DataSourceStrings.CatalogDBReadNotAuthorizedTaskDlg_MainInstruction;
             setup.WindowTitleText = DataSourceStrings.CatalogDBReadNotAuthorizedTaskDlg;
 
@@ -1527,8 +1530,8 @@ namespace DorriVia.Messaging
                 connectionInfo == null ? DataSourceStrings.NoDatabase : ConnectionInfoRenderer.BuildDisplayString(connectionInfo));
             builder.Append(DataSourceStrings.ServerOrDatabaseConnectionFailureExpandedInfo);
             setup.ExpandedInformationText = builder.ToString();
-            setup.Flags = TaskDialogFlags.Default;
-            setup.FooterIcon = TaskDialogIcon.Blank;
+            setup.Flags = TaskDialogFlags.None;
+            setup.FooterIcon = TaskDialogIcon.None;
             setup.MainIcon = TaskDialogIcon.SecurityError;
             setup.VerificationText = string.Empty;
             setup.Width = 0;
@@ -1544,7 +1547,7 @@ namespace DorriVia.Messaging
         public static void ShowCatalogDBNotAvailable(ConnectionInfo connectionInfo, IntPtr parent)
         {
             TaskDialogSetup setup = TaskDialogHelper.BuildSetup(parent);
-            setup.CommonButtons = TaskDialogCommonButtons.Ok;
+            setup.CommonButtons = TaskDialogCommonButtons.OK;
             setup.MainInstructionText = DataSourceStrings.CatalogDBNotAvailableTaskDlg_MainInstruction;
             setup.WindowTitleText = DataSourceStrings.CatalogDBNotAvailableTaskDlg;
             StringBuilder builder = new StringBuilder();
@@ -1555,9 +1558,9 @@ namespace DorriVia.Messaging
                 connectionInfo == null ? DataSourceStrings.NoDatabase : ConnectionInfoRenderer.BuildDisplayString(connectionInfo));
             builder.Append(DataSourceStrings.ServerOrDatabaseConnectionFailureExpandedInfo);
             setup.ExpandedInformationText = builder.ToString();
-            setup.Flags = TaskDialogFlags.Default;
-            setup.FooterIcon = TaskDialogIcon.Blank;
-            setup.MainIcon = TaskDialogIcon.Error;
+            setup.Flags = TaskDialogFlags.None;
+            setup.FooterIcon = TaskDialogIcon.None;
+            setup.MainIcon = TaskDialogIcon.Stop;
             setup.VerificationText = string.Empty;
             setup.Width = 0;
             HyperlinkBuilders.BuildSqlServerErrorHyperlink(setup);
@@ -1571,7 +1574,7 @@ namespace DorriVia.Messaging
                                                    IntPtr parent)
         {
             TaskDialogSetup setup = TaskDialogHelper.BuildSetup(parent);
-            setup.CommonButtons = TaskDialogCommonButtons.Ok;
+            setup.CommonButtons = TaskDialogCommonButtons.OK;
             setup.MainInstructionText = DataSourceStrings.CatalogDBSaveFailedTaskDlg_MainInstruction;
             setup.WindowTitleText = DataSourceStrings.CatalogDBSaveFailedTaskDlg;
 
@@ -1591,9 +1594,9 @@ namespace DorriVia.Messaging
                 connectionInfo == null ? DataSourceStrings.NoDatabase : ConnectionInfoRenderer.BuildDisplayString(connectionInfo));
             builder.Append(DataSourceStrings.ServerOrDatabaseConnectionFailureExpandedInfo);
             setup.ExpandedInformationText = builder.ToString();
-            setup.Flags = TaskDialogFlags.Default;
-            setup.FooterIcon = TaskDialogIcon.Blank;
-            setup.MainIcon = TaskDialogIcon.Error;
+            setup.Flags = TaskDialogFlags.None;
+            setup.FooterIcon = TaskDialogIcon.None;
+            setup.MainIcon = TaskDialogIcon.Stop;
             setup.VerificationText = string.Empty;
             setup.Width = 0;
             HyperlinkBuilders.BuildSqlServerErrorHyperlink(setup);
@@ -1611,7 +1614,7 @@ namespace DorriVia.Messaging
                                                           IntPtr parent)
         {
             TaskDialogSetup setup = TaskDialogHelper.BuildSetup(parent);
-            setup.CommonButtons = TaskDialogCommonButtons.Ok;
+            setup.CommonButtons = TaskDialogCommonButtons.OK;
             setup.MainInstructionText = DataSourceStrings.CatalogDBEditNotAuthorizedTaskDlg_MainInstruction;
             setup.WindowTitleText = DataSourceStrings.CatalogDBEditNotAuthorizedTaskDlg;
 
@@ -1630,8 +1633,8 @@ namespace DorriVia.Messaging
                 DataSourceStrings.CatalogDBEditNotAuthorizedTaskDlg_Content,
                 connectionInfo == null ? DataSourceStrings.NoDatabase : ConnectionInfoRenderer.BuildDisplayString(connectionInfo));
             setup.ExpandedInformationText = builder.ToString();
-            setup.Flags = TaskDialogFlags.Default;
-            setup.FooterIcon = TaskDialogIcon.Blank;
+            setup.Flags = TaskDialogFlags.None;
+            setup.FooterIcon = TaskDialogIcon.None;
             setup.MainIcon = TaskDialogIcon.Shield;
             setup.VerificationText = string.Empty;
             setup.Width = 0;
@@ -1645,7 +1648,7 @@ namespace DorriVia.Messaging
                                                               IntPtr parent)
         {
             TaskDialogSetup setup = TaskDialogHelper.BuildSetup(parent);
-            setup.CommonButtons = TaskDialogCommonButtons.Ok;
+            setup.CommonButtons = TaskDialogCommonButtons.OK;
             setup.MainInstructionText = DataSourceStrings.AuthorizationManagerReadFailedTaskDlg_MainInstruction;
             setup.WindowTitleText = DataSourceStrings.AuthorizationManagerReadFailedTaskDlg;
 
@@ -1665,9 +1668,9 @@ namespace DorriVia.Messaging
                 connectionInfo == null ? DataSourceStrings.NoDatabase : ConnectionInfoRenderer.BuildDisplayString(connectionInfo));
             builder.Append(DataSourceStrings.ServerOrDatabaseConnectionFailureExpandedInfo);
             setup.ExpandedInformationText = builder.ToString();
-            setup.Flags = TaskDialogFlags.Default;
-            setup.FooterIcon = TaskDialogIcon.Blank;
-            setup.MainIcon = TaskDialogIcon.Error;
+            setup.Flags = TaskDialogFlags.None;
+            setup.FooterIcon = TaskDialogIcon.None;
+            setup.MainIcon = TaskDialogIcon.Stop;
             setup.VerificationText = string.Empty;
             // This width differs from the zero used by most dialogs here.
             setup.Width = 300;
@@ -1686,7 +1689,7 @@ namespace DorriVia.Messaging
             }
 
             TaskDialogSetup setup = TaskDialogHelper.BuildSetup(parent);
-            setup.CommonButtons = TaskDialogCommonButtons.Ok;
+            setup.CommonButtons = TaskDialogCommonButtons.OK;
             setup.MainInstructionText = DataSourceStrings.TaskNotAuthorizedTaskDlg_MainInstruction;
             setup.WindowTitleText = DataSourceStrings.TaskNotAuthorizedTaskDlg;
 
@@ -1694,8 +1697,8 @@ namespace DorriVia.Messaging
                 CultureInfo.CurrentCulture,
                 DataSourceStrings.TaskNotAuthorizedTaskDlg_Content,
                 task);
-            setup.Flags = TaskDialogFlags.Default;
-            setup.FooterIcon = TaskDialogIcon.Blank;
+            setup.Flags = TaskDialogFlags.None;
+            setup.FooterIcon = TaskDialogIcon.None;
             setup.MainIcon = TaskDialogIcon.SecurityError;
             setup.VerificationText = string.Empty;
 
@@ -1708,7 +1711,7 @@ namespace DorriVia.Messaging
                                                    IntPtr parent)
         {
             TaskDialogSetup setup = TaskDialogHelper.BuildSetup(parent);
-            setup.CommonButtons = TaskDialogCommonButtons.Ok;
+            setup.CommonButtons = TaskDialogCommonButtons.OK;
             setup.MainInstructionText = DataSourceStrings.SqlPermissionsErrorTaskDlg_MainInstruction;
             setup.WindowTitleText = DataSourceStrings.SqlPermissionsErrorTaskDlg;
 
@@ -1727,8 +1730,8 @@ namespace DorriVia.Messaging
                 DataSourceStrings.SqlPermissionsErrorTaskDlg_Content,
                 connectionInfo == null ? DataSourceStrings.NoDatabase : ConnectionInfoRenderer.BuildDisplayString(connectionInfo));
             setup.ExpandedInformationText = builder.ToString();
-            setup.Flags = TaskDialogFlags.Default;
-            setup.FooterIcon = TaskDialogIcon.Blank;
+            setup.Flags = TaskDialogFlags.None;
+            setup.FooterIcon = TaskDialogIcon.None;
             setup.MainIcon = TaskDialogIcon.SecurityError;
             setup.VerificationText = string.Empty;
 
@@ -1742,7 +1745,7 @@ namespace DorriVia.Messaging
             IntPtr parent)
         {
             TaskDialogSetup setup = TaskDialogHelper.BuildSetup(parent);
-            setup.CommonButtons = TaskDialogCommonButtons.Ok;
+            setup.CommonButtons = TaskDialogCommonButtons.OK;
             // Any connection that is not an estimate, null included, gets the database wording.
             string contextString = connectionInfo is EstimateConnectionInfo ? DataSourceStrings.Estimate : DataSourceStrings.Database;
             setup.MainInstructionText = string.Format(
@@ -1779,8 +1782,8 @@ namespace DorriVia.Messaging
                     contextString.ToLower(CultureInfo.CurrentCulture));
             }
             setup.ExpandedInformationText = builder.ToString();
-            setup.Flags = TaskDialogFlags.Default;
-            setup.FooterIcon = TaskDialogIcon.Blank;
+            setup.Flags = TaskDialogFlags.None;
+            setup.FooterIcon = TaskDialogIcon.None;
             setup.MainIcon = TaskDialogIcon.SecurityError;
             setup.VerificationText = string.Empty;
 
@@ -1791,13 +1794,13 @@ namespace DorriVia.Messaging
         public static void ShowStandardDBCheckedOutCannotBeEdited(IntPtr parent)
         {
             TaskDialogSetup setup = TaskDialogHelper.BuildSetup(parent);
-            setup.CommonButtons = TaskDialogCommonButtons.Ok;
+            setup.CommonButtons = TaskDialogCommonButtons.OK;
             setup.MainInstructionText = DataSourceStrings.StandardDBCheckedOutCannotBeEditedTskDlg_MainInstruction;
             setup.WindowTitleText = DataSourceStrings.StandardDBCheckedOutCannotBeEditedTaskDlg;
 
             setup.ContentText = DataSourceStrings.StandardDBCheckedOutCannotBeEditedTaskDlg_Content;
-            setup.Flags = TaskDialogFlags.Default;
-            setup.FooterIcon = TaskDialogIcon.Blank;
+            setup.Flags = TaskDialogFlags.None;
+            setup.FooterIcon = TaskDialogIcon.None;
             setup.MainIcon = TaskDialogIcon.Warning;
             setup.VerificationText = string.Empty;
 
@@ -1823,7 +1826,7 @@ namespace DorriVia.Messaging
                 dbTypeString = DataSourceStrings.Estimate.ToLower(
                     System.Globalization.CultureInfo.CurrentCulture);
             }
-            else if (databaseType == EstimatingDBKind.Estimating)
+            else if (databaseType == EstimatingDBKind.Standard)
             {
                 dbTypeString = DataSourceStrings.Database.ToLower(System.Globalization.CultureInfo.CurrentCulture);
             }

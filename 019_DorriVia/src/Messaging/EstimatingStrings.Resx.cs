@@ -354,9 +354,9 @@ namespace DorriVia.Messaging
             int id = (int)TaskDialogIndirect.Show(setup);
 
             if (id == 200)
-                return TaskDialogResult.No;
+                return TaskDialogResult.IDNO;
             else
-                return TaskDialogResult.Yes;
+                return TaskDialogResult.IDYES;
         }
 
         public static TaskDialogResult ShowWbsOverflow(string estimateName, string wbsCodes, IntPtr parent)
@@ -390,9 +390,9 @@ namespace DorriVia.Messaging
             int id = (int)TaskDialogIndirect.Show(setup);
 
             if (id == 200)
-                return TaskDialogResult.No;
+                return TaskDialogResult.IDNO;
             else
-                return TaskDialogResult.Yes;
+                return TaskDialogResult.IDYES;
         }
 
         public static void ShowTotalDiscrepancies(string estimateName, string discrepancyList, IntPtr parent)
@@ -473,9 +473,9 @@ namespace DorriVia.Messaging
             int id = (int)TaskDialogIndirect.Show(setup);
 
             if (id == button1.ButtonId)
-                return TaskDialogResult.Yes;
+                return TaskDialogResult.IDYES;
             else
-                return TaskDialogResult.No;
+                return TaskDialogResult.IDNO;
         }
         
         public static void ShowForceCloseEstimating()

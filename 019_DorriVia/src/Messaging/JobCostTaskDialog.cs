@@ -53,7 +53,7 @@ namespace DorriVia.Messaging
       setup.ExpandedInformationText = JobCostStrings.JobCostInterfaceExceptionTaskDlg_ExpandedInfo;
       setup.Flags = TaskDialogFlags.None;
       setup.FooterIcon = TaskDialogIcon.None;
-      setup.MainIcon = TaskDialogIcon.InformationBlue;
+      setup.MainIcon = TaskDialogIcon.ShieldBlue;
       setup.MainInstructionText = JobCostStrings.JobCostInterfaceExceptionTaskDlg_MainInstruction;
       setup.Width = 0;
       setup.WindowTitleText = JobCostStrings.JobCostInterfaceExceptionTaskDlg;
@@ -185,7 +185,7 @@ namespace DorriVia.Messaging
       setup.ExpandedInformationText = JobCostStrings.JobCostValidationErrorTaskDlg_ExpandedInfo;
       setup.Flags = TaskDialogFlags.None;
       setup.FooterIcon = TaskDialogIcon.None;
-      setup.MainIcon = TaskDialogIcon.InformationBlue;
+      setup.MainIcon = TaskDialogIcon.ShieldBlue;
       setup.MainInstructionText = JobCostStrings.JobCostValidationErrorTaskDlg_MainInstruction;
       setup.Width = 0;
       setup.WindowTitleText = JobCostStrings.JobCostValidationErrorTaskDlg;
@@ -214,7 +214,7 @@ namespace DorriVia.Messaging
       setup.ContentText = String.Format(CultureInfo.CurrentCulture, JobCostStrings.JobCostExtensionLogonExceptionTaskDlg_Content, jobCostSystem, message);
       setup.Flags = TaskDialogFlags.None;
       setup.FooterIcon = TaskDialogIcon.None;
-      setup.MainIcon = TaskDialogIcon.InformationBlue;
+      setup.MainIcon = TaskDialogIcon.ShieldBlue;
       setup.MainInstructionText = JobCostStrings.JobCostExtensionLogonExceptionTaskDlg_MainInstruction;
       setup.VerificationText = String.Empty;
       setup.Width = 0;
@@ -254,7 +254,7 @@ namespace DorriVia.Messaging
       setup.ExpandedInformationText = String.Empty;
       setup.Flags = TaskDialogFlags.None;
       setup.FooterIcon = TaskDialogIcon.None;
-      setup.MainIcon = TaskDialogIcon.InformationBlue;
+      setup.MainIcon = TaskDialogIcon.ShieldBlue;
       setup.MainInstructionText = JobCostStrings.JobCostExtensionExportExceptionTaskDlg_MainInstruction;
       setup.VerificationText = String.Empty;
       setup.Width = 0;
@@ -292,7 +292,7 @@ namespace DorriVia.Messaging
 
       setup.CollapsedControlText = TaskDialogSetup.ShowDetailsText;
       setup.ExpandedControlText = TaskDialogSetup.HideDetailsText;
-      setup.CommonButtons = TaskDialogCommonButtons.YesNo;
+      setup.CommonButtons = TaskDialogCommonButtons.Yes | TaskDialogCommonButtons.No;
       if (supportsDoNotAsk)
       {
         setup.VerificationText = TaskDialogSetup.DoNotAskMeAgainText;
@@ -324,7 +324,7 @@ namespace DorriVia.Messaging
         DataMessagesSettings.Default.DoNotAskJobCostJobNumberNotFoundTaskDialog = setup.IsVerificationChecked;
         DataMessagesSettings.Default.Save();
       }
-      return result == TaskDialogResult.Yes;
+      return result == TaskDialogResult.IDYES;
     }
 
     #endregion JobCostJobNumberNotFound

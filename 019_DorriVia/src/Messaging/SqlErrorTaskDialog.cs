@@ -195,7 +195,7 @@ namespace DorriVia.Messaging
             // Without this flag the footer link would not be clickable and Setup_CallbackEvent
             // would never see a HyperlinkClick.
             setup.Flags = setup.Flags | TaskDialogFlags.EnableHyperlinks;
-            setup.FooterIcon = TaskDialogIcon.Blank;
+            setup.FooterIcon = TaskDialogIcon.None;
             setup.MainIcon = icon;
             setup.MainInstructionText = mainInstruction;
 
@@ -240,7 +240,7 @@ namespace DorriVia.Messaging
             // event data.
             setup.CallbackEvent += new TaskDialogCallback(Setup_CallbackEvent);
 
-            TaskDialogIndirect.Show(setup, TaskDialogEmulationMode.OldStyle);
+            TaskDialogIndirect.Show(setup, TaskDialogEmulationMode.Emulate);
         }
 
         #endregion public members
@@ -257,7 +257,7 @@ namespace DorriVia.Messaging
         {
             // Only hyperlink clicks raised by a TaskDialogSetup are handled; every other action is
             // reported as not handled.
-            if (e.Action == CallbackAction.HyperlinkClick && sender is TaskDialogSetup)
+            if (e.Action == CallbackAction.HyperLinkClicked && sender is TaskDialogSetup)
             {
                 // Process hyperlink clicks.
                 string url = string.Empty;

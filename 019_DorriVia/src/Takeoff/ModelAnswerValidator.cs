@@ -100,11 +100,11 @@ namespace DorriVia.Takeoff
                                     }
                                     // The minimum is checked before the maximum, and at most one
                                     // limit error is reported for each value.
-                                    if (variable.UseMinimumValue && number < variable.MinimumValue)
+                                    if (variable.UseMinimum && number < variable.MinimumValue)
                                     {
                                         result.VariableValueErrors.Add(variableValue.Create(ModelVariableValueAnswerError.LessThanMinimumValue));
                                     }
-                                    else if (variable.UseMaximumValue && number > variable.MaximumValue)
+                                    else if (variable.UseMaximum && number > variable.MaximumValue)
                                     {
                                         result.VariableValueErrors.Add(variableValue.Create(ModelVariableValueAnswerError.GreaterThanMaximumValue));
                                     }
@@ -348,11 +348,11 @@ namespace DorriVia.Takeoff
                         continue;
                 }
                 // Only kinds that the switch above did not handle reach this point.
-                if (field.FieldKind >= ModelFieldKind.WbsOne && field.FieldKind <= ModelFieldKind.WbsForty)
+                if (field.FieldKind >= ModelFieldKind.Wbs01 && field.FieldKind <= ModelFieldKind.Wbs40)
                 {
-                    // WbsOne maps to index 0, and each WBS field needs a definition with its index
+                    // Wbs01 maps to index 0, and each WBS field needs a definition with its index
                     // in wbsDefinitions.
-                    wbsIndex = (int)field.FieldKind - (int)ModelFieldKind.WbsOne;
+                    wbsIndex = (int)field.FieldKind - (int)ModelFieldKind.Wbs01;
                     wbsDefinition = wbsDefinitions[wbsIndex];
                     // Length is checked only for WBS segments that have a formatted length and a
                     // description. It applies only to Takeoff and Detail types.

@@ -139,7 +139,7 @@ namespace DorriVia.Takeoff
 
             // Any missing value on any line leaves the model at InitialInterview so the user can
             // supply more answers; otherwise it becomes Generated.
-            model.Status = missingResources ? ModelStatus.InitialInterview : ModelStatus.Generated;
+            model.Status = missingResources ? ModelStatus.GeneratedWithErrors : ModelStatus.Generated;
         }
 
         /// <summary>
@@ -278,8 +278,8 @@ namespace DorriVia.Takeoff
                 // Once missingValue is set, short-circuiting skips the range checks. A null value
                 // or a value past an enabled maximum or minimum marks the pass as missing.
                 missingValue = missingValue || variable.Value == null ||
-                               (variable.Variable.UseMaximumValue && variable.Value > variable.Variable.MaximumValue) ||
-                               (variable.Variable.UseMinimumValue && variable.Value < variable.Variable.MinimumValue);
+                               (variable.Variable.UseMaximum && variable.Value > variable.Variable.MaximumValue) ||
+                               (variable.Variable.UseMinimum && variable.Value < variable.Variable.MinimumValue);
             }
 
 
@@ -383,10 +383,10 @@ namespace DorriVia.Takeoff
         {
             // This relies on Wbs1 through Wbs40 being consecutive enum values, which also gives
             // the definition index (Wbs1 is 0).
-            if (fieldValue.FieldKind < ModelFieldKind.Wbs1 || fieldValue.FieldKind > ModelFieldKind.Wbs40)
+            if (fieldValue.FieldKind < ModelFieldKind.Wbs01 || fieldValue.FieldKind > ModelFieldKind.Wbs40)
                 return false;
 
-            int definitionIndex = (int)fieldValue.FieldKind - (int)ModelFieldKind.Wbs1;
+            int definitionIndex = (int)fieldValue.FieldKind - (int)ModelFieldKind.Wbs01;
             var wbsDefinition = entities.EstimateWbsDefinitions[definitionIndex];
             // Returning true means the field was handled, not that something is missing, so
             // Item-type WBS answers are dropped without any error.

@@ -81,8 +81,8 @@ namespace DorriVia.Takeoff
             AnswerValidator = new ModelAnswerValidator(Model, estimateConnectionInfo, standardDBConnectionInfo);
             ModelAnswerErrors errors = AnswerValidator.ValidateAnswers();
             // The validator's result overrides the status the proxy set just before. Any error
-            // gives Error.
-            Model.Status = errors.ErrorCount == 0 ? ModelStatus.Ok : ModelStatus.Error;
+            // gives Interview.
+            Model.Status = errors.ErrorCount == 0 ? ModelStatus.Complete : ModelStatus.Interview;
         }
 
         /// <summary>
@@ -192,7 +192,7 @@ namespace DorriVia.Takeoff
             UpdateModelInterviewFromProxy();
 
             ModelAnswerErrors errors = AnswerValidator.ValidateAnswers();
-            Model.Status = errors.ErrorCount == 0 ? ModelStatus.Ok : ModelStatus.Error;
+            Model.Status = errors.ErrorCount == 0 ? ModelStatus.Complete : ModelStatus.Interview;
         }
 
         internal ModelInterviewTakeoffPass AddTakeoffPass(ModelInterviewLine line)
@@ -489,7 +489,7 @@ namespace DorriVia.Takeoff
                             VariableEntity variableEntity = takeoffVariable.Variable;
 
                             string answer = string.Empty;
-                            if (variableEntity.UseDefaultValue)
+                            if (variableEntity.UseDefault)
                             {
                                 // The custom format keeps at most three decimals and drops
                                 // trailing zeros. For example, 2.5 gives "2.5", 1.23456 gives

@@ -97,7 +97,7 @@ namespace DorriVia.Takeoff
         {
             // Counts only live dimension actions, so undone passes drop out. Unlike PassCount,
             // this excludes quantity change passes.
-            get { return this.AuditBuilder.AuditEntity.Actions.Count(a => a.ActionType == TakeoffAuditActionType.Dimension && !a.IsEntityStateDeletedOrDeletePending); }
+            get { return this.AuditBuilder.AuditEntity.Actions.Count(a => a.ActionType == TakeoffAuditActionType.AddPass && !a.IsEntityStateDeletedOrDeletePending); }
         }
 
         internal TakeoffAuditEntityBuilder AuditBuilder { get; }
@@ -305,7 +305,7 @@ namespace DorriVia.Takeoff
             // Only live dimension actions are indexed, ordered by pass number, so quantity change
             // passes in between are skipped. For example, with stored passes 1 (dimension), 2
             // (quantity) and 3 (dimension), dimensionPass 1 returns pass 3.
-            var actions = this.AuditBuilder.AuditEntity.Actions.Where(a => a.ActionType == TakeoffAuditActionType.Dimension && !a.IsEntityStateDeletedOrDeletePending).OrderBy(a => a.PassNumber).ToArray();
+            var actions = this.AuditBuilder.AuditEntity.Actions.Where(a => a.ActionType == TakeoffAuditActionType.AddPass && !a.IsEntityStateDeletedOrDeletePending).OrderBy(a => a.PassNumber).ToArray();
             var action = actions[dimensionPass];
             return TakeoffAuditEntityBuilder.GetVariables(action);
         }
@@ -359,7 +359,7 @@ namespace DorriVia.Takeoff
 
             // Same indexing as GetDimensionPassVariables: live dimension actions in pass number
             // order.
-            var actions = this.AuditBuilder.AuditEntity.Actions.Where(a => a.ActionType == TakeoffAuditActionType.Dimension && !a.IsEntityStateDeletedOrDeletePending).OrderBy(a => a.PassNumber).ToArray();
+            var actions = this.AuditBuilder.AuditEntity.Actions.Where(a => a.ActionType == TakeoffAuditActionType.AddPass && !a.IsEntityStateDeletedOrDeletePending).OrderBy(a => a.PassNumber).ToArray();
             var action = actions[dimensionPass];
             var quantityMultiplier = TakeoffAuditEntityBuilder.GetQuantityMultiplier(action);
             return quantityMultiplier;
@@ -729,8 +729,8 @@ namespace DorriVia.Takeoff
                 // Only variables with a display order are range checked.
                 if (takeoffVariable.DisplayOrder != null)
                 {
-                    if ((variable.UseMaximumValue && value > variable.MaximumValue) ||
-                        (variable.UseMinimumValue && value < variable.MinimumValue))
+                    if ((variable.UseMaximum && value > variable.MaximumValue) ||
+                        (variable.UseMinimum && value < variable.MinimumValue))
                     {
                         // Every out-of-range variable is collected, so a single exception reports
                         // all of them.
@@ -757,8 +757,8 @@ namespace DorriVia.Takeoff
                 // Applicable categories continue scanning when zero; non-applicable categories are
                 // never scanned.
                 category.ZeroScanAlgorithm = category.IsApplicable
-                    ? ZeroScanAlgorithm.ContinueScanIfZero
-                    : ZeroScanAlgorithm.NeverScan;
+                    ? ZeroScanAlgorithm.IncompleteValue
+                    : ZeroScanAlgorithm.ExplicitZeroValue;
             }
         }
 
@@ -811,7 +811,7 @@ namespace DorriVia.Takeoff
                     continue;
                 }
 
-                if (!DorriVia.IO.NativeMethods.PathIsRelative(path))
+                if (System.IO.Path.IsPathRooted(path))
                 {
                     continue;
                 }

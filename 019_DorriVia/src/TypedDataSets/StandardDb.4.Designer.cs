@@ -1,7 +1,7 @@
 namespace DorriVia.TypedDataSets {
     
     
-    public partial class StandardDb : global::System.Data.DataSet {
+    public partial class StandardDB : global::System.Data.DataSet {
         
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "17.0.0.0")]

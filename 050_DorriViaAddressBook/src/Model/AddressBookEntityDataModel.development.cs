@@ -3,7 +3,7 @@ namespace DorriVia.AddressBook.Model
     using System;
     using System.Reflection;
     using System.Text;
-    using System.Data.EntityClient;
+    using System.Data.Entity.Core.EntityClient;
     using System.Data.SqlClient;
     using System.Diagnostics;
     using System.Globalization;

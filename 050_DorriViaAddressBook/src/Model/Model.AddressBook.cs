@@ -164,6 +164,7 @@ namespace DorriVia.AddressBook.Model {
         private global::System.String _Name;
 
         partial void OnNameChanging(global::System.String value);
+        partial void OnNameChanged();
 
         /// <summary>
         /// DefaultSortAs and SortAsCanBeReset are computed from Name and have no change tracking of
@@ -200,6 +201,7 @@ namespace DorriVia.AddressBook.Model {
         private global::System.String _SortAs;
 
         partial void OnSortAsChanging(global::System.String value);
+        partial void OnSortAsChanged();
 
         /// <summary>
         /// Only SortAsCanBeReset depends on SortAs, so DefaultSortAs does not need a notification

@@ -135,7 +135,7 @@ namespace DorriVia.Catalog.SqlClient
 
       // When the cache already holds every entry, the unfiltered collection is returned and the
       // removal loop below never runs.
-      if (ValidationCache.AreValidated(collection))
+      if (ValidationCache.AreValidated(collection.Select(entity => entity.DBConnectionInfo)))
       {
         return collection;
       }
