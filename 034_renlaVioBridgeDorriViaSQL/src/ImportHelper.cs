@@ -51,7 +51,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
                         + "Please specify a different name.");
                 }
 
-                string sagesEstimatingSdkAssemblyPath = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DorriVia.Sdk.dll");
+                string sagesEstimatingSdkAssemblyPath = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DorriVia.dll");
                 // The SDK's import/export types are reached through reflection from the copy next
                 // to the running executable; a missing or renamed type gives a null that fails
                 // further down.
@@ -90,7 +90,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
         {
             EstimateDBService estimateDBService = new EstimateDBService(EstimateDBService.ReadActiveEstimateDB());
             // Call internal methods with reflection instead, if not, some references have problems
-            string sagesEstimatingSdkAssemblyPath = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DorriVia.Sdk.dll");
+            string sagesEstimatingSdkAssemblyPath = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DorriVia.dll");
             Assembly sagesEstimatingSdkAssembly = Assembly.LoadFrom(sagesEstimatingSdkAssemblyPath);
             var exportEstimatesInfoType = sagesEstimatingSdkAssembly.GetTypes().FirstOrDefault(x => x.FullName.Equals("DorriVia.ImportExport.ExportEstimatesInfo"));
             object exportEstimatesInfoInstance = Activator.CreateInstance(exportEstimatesInfoType);

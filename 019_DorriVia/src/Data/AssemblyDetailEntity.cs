@@ -120,6 +120,20 @@ namespace DorriVia.Data
             }
         }
 
+        /// <summary>
+        /// The name the line goes by: its item table name, its select-at-takeoff description, or
+        /// else its item code.
+        /// </summary>
+        public string Name
+        {
+            get
+            {
+                return this.Kind == AssemblyItemTableDetailEntity.DetailKind ? this.ItemTableNameInternal
+                    : this.Kind == AssemblySelectAtTakeoffDetailEntity.DetailKind ? this.SelectAtTakeoffDescriptionInternal
+                    : this.ItemCodeInternal;
+            }
+        }
+
         public int Ordinal
         {
             get

@@ -36,6 +36,21 @@ namespace DorriVia.Data
             }
         }
 
+        /// <summary>
+        /// The item table the line names, read from the Standard DB: a Standard DB line's own, or
+        /// for an estimate line the estimate's active Standard DB link.
+        /// </summary>
+        public ItemTableEntity ItemTable
+        {
+            get
+            {
+                if (this is StandardDBAssemblyItemTableDetailEntity standardDBDetail)
+                    return standardDBDetail.ItemTable;
+                var link = new StandardDBLinkService((EstimateConnectionInfo)this.ConnectionInfo).ReadActivateStandardDBLink();
+                return link == null || string.IsNullOrEmpty(this.ItemTableName) ? null : new StandardDBService(link.StandardDBConnectionInfo).ReadItemTable(this.ItemTableName);
+            }
+        }
+
         internal override int Kind
         {
             get

@@ -861,6 +861,12 @@ namespace DorriVia.Data
             }
         }
 
+        /// <summary>The assembly line the item comes from (its <see cref="ParentEntity"/>), or null.</summary>
+        public AssemblyDetailEntity AssemblyDetailEntity
+        {
+            get { return ParentEntity; }
+        }
+
         /// <summary>
         /// AssemblyDetailId is set first, and it may move an Unchanged item to Modified. A null
         /// detail yields id 0, ordinal 0 and ManualItem, and leaves Assembly untouched. The

@@ -65,6 +65,18 @@ namespace DorriVia.Data
             internal set { SetPropertyValue(nameof(Note), ref CurrentValues.Note, value, OriginalValues.Note); }
         }
 
+        /// <summary>The phase of the table's items: the phase code of its first detail that names one.</summary>
+        public string PhaseCode
+        {
+            get
+            {
+                foreach (ItemTableDetailEntity detail in Details)
+                    if (!string.IsNullOrEmpty(detail.PhaseCode))
+                        return detail.PhaseCode;
+                return string.Empty;
+            }
+        }
+
         public ItemTableDetailEntityCollection Details
         {
             get

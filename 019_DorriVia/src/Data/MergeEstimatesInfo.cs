@@ -132,6 +132,15 @@ namespace DorriVia.Data
     }
 
     /// <summary>
+    /// Adds a source estimate at the given detail level. The merge procedure merges every source
+    /// whole (its totals), so the estimate is added with the multiplier 1.
+    /// </summary>
+    public void AddSourceEstimate(int sourceEstimateId, EstimateDetailLevel detailLevel)
+    {
+      AddSourceEstimate(sourceEstimateId, 1);
+    }
+
+    /// <summary>
     /// Called internally to validate the merge parameters.
     /// </summary>
     /// <exception cref="ArgumentException">Thrown if validation fails.</exception>
@@ -172,5 +181,13 @@ namespace DorriVia.Data
         throw new ArgumentException(error);
       }
     }
+  }
+
+  /// <summary>
+  /// The detail level a source estimate is merged at.
+  /// </summary>
+  public enum EstimateDetailLevel
+  {
+    Totals
   }
 }

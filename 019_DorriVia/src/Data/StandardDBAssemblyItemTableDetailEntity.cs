@@ -37,7 +37,7 @@ namespace DorriVia.Data
          *  - CalculateAmounts()
          */
 
-        public ItemTableEntity ItemTable
+        public new ItemTableEntity ItemTable
         {
             get
             {

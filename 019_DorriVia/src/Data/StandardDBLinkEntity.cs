@@ -57,6 +57,13 @@ namespace DorriVia.Data
             StandardDBConnectionInfo = standardDBConnectionInfo;
         }
 
+        /// <summary>A link to the Standard DB with that global id and database name, on the estimate's instance.</summary>
+        public StandardDBLinkEntity(Guid standardDBId, string dbName) : this()
+        {
+            StandardDBId = standardDBId;
+            DBName = dbName;
+        }
+
         /// <summary>The global id of the linked Standard DB (its GlobalDataSourceId).</summary>
         public Guid StandardDBId
         {

@@ -106,6 +106,14 @@ namespace DorriVia.Data
 		}
 
 		/// <summary>
+		/// 1 while the unit is shown, 0 once it is deleted or pending deletion (the Unit table has no hidden flag).
+		/// </summary>
+		public int Isvisible
+		{
+			get { return IsEntityStateDeletedOrDeletePending ? 0 : 1; }
+		}
+
+		/// <summary>
 		/// Gets or sets the unit type.  This is used by <see cref="IsCrewTimeType"/>, <see cref="IsManTimeType"/>, etc.
 		/// </summary>
 		public UnitEntityType UnitType

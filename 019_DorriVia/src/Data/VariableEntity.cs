@@ -86,6 +86,12 @@ namespace DorriVia.Data
             set { SetPropertyValue(nameof(DigitizerMode), ref CurrentValues.DigitizerMode, value, OriginalValues.DigitizerMode); }
         }
 
+        /// <summary>A name ending in '?' marks a yes/no variable (as ModelAnswerValidator reads it).</summary>
+        public bool IsBoolean
+        {
+            get { return Name != null && Name.EndsWith("?"); }
+        }
+
         private UnitEntity unit;
         private StandardDBAssemblyEntity assembly;
 

@@ -122,6 +122,12 @@ namespace DorriVia.Data
             }
         }
 
+        /// <summary>The WBS definition the value belongs to (its <see cref="ParentEntity" />).</summary>
+        public WbsDefinitionEntity WbsDefinition
+        {
+            get { return ParentEntity; }
+        }
+
         /// <summary>
         /// Gets the WBS sequence index of the <see cref="ParentEntity" /> for this WBS detail value, or
         /// <c>-1</c> to indicate this WBS value is not attached to a WBS.
