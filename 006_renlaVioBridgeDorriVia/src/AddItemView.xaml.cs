@@ -5,7 +5,7 @@ using System.Waf.Applications;
 using System.Windows.Input;
 using DevExpress.Xpf.Grid.TreeList;
 using renlaVio.Bridge.Infrastructure.Settings;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid;
 
@@ -23,7 +23,7 @@ namespace renlaVio.Bridge.DorriVia
         public AddItemView()
         {
             InitializeComponent();
-            Owner = Application.Current.MainWindow; 
+            Owner = System.Windows.Application.Current.MainWindow; 
             _bridgeSettings = ServiceLocator.Current.GetInstance<IBridgeSettings>();
 
             double doubleHold;

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Text;
 using System.Waf.Applications;
 using renlaVio.Bridge.EstimatingInterface;
-using renlaVio.Bridge.Infrastructure.PageTree;
 using renlaVio.Domain;
 
 namespace renlaVio.Bridge.DorriVia
@@ -52,7 +51,7 @@ namespace renlaVio.Bridge.DorriVia
         /// </summary>
         public void Load()
         {
-            EstRowDataCollection collection = _sageEstimateContext.GetResourceRootNodeCollection(editable: true);
+            EstRowDataCollection collection = _sageEstimateContext.GetResourceRootNodeCollection(isItems: true).Result;
             ResourceItemTreeRecordCollection records = GetResourceItemTreeRecordCollection(collection);
             _childNodesLoadingEnabled = false;
             ObservableCollection<ResourceItemTreeRecord> newCollection = new ObservableCollection<ResourceItemTreeRecord>();
@@ -123,7 +122,7 @@ namespace renlaVio.Bridge.DorriVia
                         var fieldSchema = rowSchema[I];
                         RVar tempRVar = (RVar)item.GetFieldValue(fieldSchema);
                         // TypeChange converts the value in place before GetString reads it.
-                        tempRVar.TypeChange(RVar.VarType.rv_String);
+                        tempRVar.TypeChange(RVar.VarType.String);
                         GridControlField field = new GridControlField
                         {
                             Name = fieldSchema.Name,

@@ -1,7 +1,9 @@
 using renlaVio.Bridge.EstimatingInterface;
 using renlaVio.Bridge.DorriVia.Resources;
+using renlaVio.Bridge.DorriVia.SQL;
+using renlaVio.Bridge.DorriVia.ViewModels;
 using renlaVio.Domain;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Interop.PEDataObj;
 using System;
 using System.Collections.Generic;
@@ -105,7 +107,7 @@ namespace renlaVio.Bridge.DorriVia
 
          // Quantity is always the first entry, followed by the assembly's variables in display
          // order.
-         var quantityVar = new EstResVariable { Just = Justify.Justify_Right, Type = renlaVio.Domain.RVar.VarType.VTYPE_QUANTITY, DisplayFormatString = "N3", Name = "Quantity", RestrictCaching = true, Uom = "each", DefaultValueExists = true };
+         var quantityVar = new EstResVariable { Just = Justify.Right, Type = renlaVio.Domain.RVar.VarType.Double, DisplayFormatString = "N3", Name = "Quantity", RestrictCaching = true, Uom = "each", DefaultValueExists = true };
          quantityVar.Value.SetDouble(Context.AssemblyTakeoff.Quantity);
          quantityVar.DefaultValueExists = true;
          quantityVar.AffectsDisplayOrder = false;
@@ -143,7 +145,7 @@ namespace renlaVio.Bridge.DorriVia
                                          var estResVariable = new EstResVariable
                                          {
                                             ItemIdx = item.DisplayOrder,
-                                            Just = Justify.Justify_Right,
+                                            Just = Justify.Right,
                                             AffectsDisplayOrder = item.AffectsDisplayOrder
                                          };
                                          InitializeVariable(estResVariable, item.VariableDefinition);
@@ -173,7 +175,7 @@ namespace renlaVio.Bridge.DorriVia
                for (int i = 0; i < count; i++)
                {
                   var pEVariableDefinition = (IPEVariableDefinition)variableDefinitionCollection[i + 1];
-                  var varEst = new EstResVariable { Just = Justify.Justify_Right };
+                  var varEst = new EstResVariable { Just = Justify.Right };
                   InitializeVariable(varEst, pEVariableDefinition);
                   if (_isEditMode && _passCollection != null && _passCollection.Any())
                   {
@@ -187,7 +189,7 @@ namespace renlaVio.Bridge.DorriVia
                   }
                   variableCollection.Add(varEst);
                }
-               var quantityVar = new EstResVariable { Just = Justify.Justify_Right, Type = renlaVio.Domain.RVar.VarType.VTYPE_QUANTITY, DisplayFormatString = "N3", Name = "Quantity", RestrictCaching = true, Uom = "each", AffectsDisplayOrder = ((IPEItemTakeoffEx)Context.ItemTakeoff).QuantityAffectsDisplayOrder };
+               var quantityVar = new EstResVariable { Just = Justify.Right, Type = renlaVio.Domain.RVar.VarType.Double, DisplayFormatString = "N3", Name = "Quantity", RestrictCaching = true, Uom = "each", AffectsDisplayOrder = ((IPEItemTakeoffEx)Context.ItemTakeoff).QuantityAffectsDisplayOrder };
                variableCollection.Add(quantityVar);
                return variableCollection;
             }
@@ -630,7 +632,7 @@ namespace renlaVio.Bridge.DorriVia
             // returned.
             if (view.DialogResult.HasValue && view.DialogResult.Value)
             {
-               Context.AssemblyTakeoff.AddOneTime(viewModel.OneTimeItem.Phase, viewModel.Categories, viewModel.OneTimeItem.Description, viewModel.OneTimeItem.Quantity, viewModel.OneTimeItem.Unit.Id, string.Empty);
+               Context.AssemblyTakeoff.AddOneTime(viewModel.OneTimeItem.Phase, viewModel.Categories, viewModel.OneTimeItem.Description, viewModel.OneTimeItem.Quantity, viewModel.OneTimeItem.Unit, string.Empty);
                resource = new ItemResource { IsOnetimeItem = true };
             }
          });
@@ -771,7 +773,7 @@ namespace renlaVio.Bridge.DorriVia
             _resetQuantityOnDeletingPass = true;
             foreach (var item in items)
             {
-               if (item.LineType == LineType.Line_Item)
+               if (item.LineType == LineType.Item)
                {
                   string error;
                   Context.SetItemVariableValue(itemIndex, "Quantity", "0", out error);

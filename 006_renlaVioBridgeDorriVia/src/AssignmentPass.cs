@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using renlaVio.Bridge.EstimatingInterface;
 using renlaVio.Domain;
+using renlaVio.Bridge.DorriVia.SQL;
 
 namespace renlaVio.Bridge.DorriVia
 {

@@ -6,7 +6,7 @@ using System.Windows.Markup;
 using DevExpress.Xpf.Core;
 using renlaVio.Bridge.Infrastructure.Settings;
 using renlaVio.Bridge.UILib;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System.ComponentModel.Composition;
 using System.IO;
 using Button = System.Windows.Controls.Button;

@@ -1,3 +1,5 @@
+using renlaVio.Bridge.DorriVia.SQL;
+
 namespace renlaVio.Bridge.DorriVia
 {
     /// <summary>

@@ -1,4 +1,5 @@
 using System.Collections.ObjectModel;
+using renlaVio.Bridge.DorriVia.SQL;
 
 namespace renlaVio.Bridge.DorriVia
 {

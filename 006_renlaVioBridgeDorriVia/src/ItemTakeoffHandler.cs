@@ -3,8 +3,9 @@ using renlaVio.Bridge.EstimatingInterface;
 using renlaVio.Bridge.DorriVia.Resources;
 using renlaVio.Bridge.DorriVia.Properties;
 using renlaVio.Bridge.DorriVia.ViewModels;
-using renlaVio.Domain.RVar;
-using Microsoft.Practices.ServiceLocation;
+using static renlaVio.Domain.RVar;
+using renlaVio.Bridge.DorriVia.SQL;
+using CommonServiceLocator;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -76,6 +77,11 @@ namespace renlaVio.Bridge.DorriVia {
             throw new Exception(string.Format("Item {0} not found", resourceId));
         }
 
+        public override bool OnNewResourceRequested(int currentPassIndex, SageEstMapping newResource) {
+            _resourceAdded = true;
+            return newResource.Register();
+        }
+
         /// <summary>
         /// Builds the variable list for a new pass. Quantity always comes first. Next comes one
         /// entry per takeoff item that has no variable definitions. Last come the takeoff's own
@@ -92,7 +98,7 @@ namespace renlaVio.Bridge.DorriVia {
 
             var quantityVariable = new EstResVariable {
                 Just = Justify.Right,
-                Type = VarType.REAL,
+                Type = VarType.Double,
                 DisplayFormatString = "N3",
                 Name = "Quantity",
                 RestrictCaching = true,
@@ -139,7 +145,7 @@ namespace renlaVio.Bridge.DorriVia {
 
                         var select = new EstResVariable {
                             Just = Justify.Right,
-                            Type = VarType.REAL,
+                            Type = VarType.Double,
                             RestrictCaching = true,
                             DisplayFormatString = "N3",
                             Name = _noFormulaItemVariables[iCount].Description,
@@ -222,7 +228,7 @@ namespace renlaVio.Bridge.DorriVia {
 
                     var quantityVariable = new EstResVariable {
                         Just = Justify.Right,
-                        Type = VarType.REAL,
+                        Type = VarType.Double,
                         DisplayFormatString = "N3",
                         Name = "Quantity",
                         RestrictCaching = true,
@@ -238,7 +244,7 @@ namespace renlaVio.Bridge.DorriVia {
                     if (variablesDefinitions.Count == 0) {
                         var noFormulaVariable = new EstResVariable {
                             Just = Justify.Right,
-                            Type = VarType.REAL,
+                            Type = VarType.Double,
                             DisplayFormatString = "N3",
                             RestrictCaching = true,
                             Name = estItem.Description,
@@ -517,14 +523,14 @@ namespace renlaVio.Bridge.DorriVia {
 
                     //Eğer geniş format variable ise validasyonunu yapalım.
                     EstResVariable tempEstResVar = new EstResVariable {
-                        Type = VarType.REAL
+                        Type = VarType.Double
                     };
                     tempEstResVar.MaxValue.SetDouble(99999999);
                     if (!tempEstResVar.AssignOk(actualValue, out error)) {
                         return false;
                     }
 
-                    _noFormulaItemVariables.Values.Where(item => item.Description == variableName).ForEach(a => a.Quantity = actualValue);
+                    _noFormulaItemVariables.Values.Where(item => item.Description == variableName).ToList().ForEach(a => a.Quantity = actualValue);
 
                     var selectFormulaVariables = Context.ItemTakeoff.TakeoffItemArray;
 
@@ -604,21 +610,18 @@ namespace renlaVio.Bridge.DorriVia {
             }
 
             // The callback sets result only when the dialog was saved. Otherwise the method
-            // returns null.
+            // returns null. The error is passed out after the dialog, as the callback cannot set it.
+            var dialogError = string.Empty;
             modalDialogService.ShowDialog(oneTimeItemView, oneTimeItemViewModel, delegate {
                 if (oneTimeItemViewModel.IsSaved) {
-                    //Item içinde bu değer arttığı için 1 eksiği lazım
-                    var lineIndex = 0;
                     var estItemId =
-                        Helper.GeneratePEItemIdentity(oneTimeItemViewModel.OneTimeItem.Phase.ToUpper(),
-                            oneTimeItemViewModel.OneTimeItem.ItemCode.ToUpper(), oneTimeItemViewModel.OneTimeItem.Description, ref lineIndex);
+                        Helper.CreateItemId(oneTimeItemViewModel.OneTimeItem.Phase.ToUpper(),
+                            oneTimeItemViewModel.OneTimeItem.ItemCode.ToUpper());
 
                     result = new ItemResource {
-                        ItemId = estItemId,
-                        QuantityGenerated = oneTimeItemViewModel.OneTimeItem.Quantity,
-                        Phase = oneTimeItemViewModel.OneTimeItem.Phase,
-                        Unit = oneTimeItemViewModel.OneTimeItem.Unit,
-                        RelatedItemId = oneTimeItemViewModel.OneTimeItem.ItemCode
+                        ResourceId = estItemId,
+                        Description = oneTimeItemViewModel.OneTimeItem.Description,
+                        IsOnetimeItem = true
                     };
 
                     try {
@@ -629,13 +632,14 @@ namespace renlaVio.Bridge.DorriVia {
                         // A COM failure here puts the handler into the faulted state and discards
                         // the result, even though the item identity was already generated.
                         FaultedState = true;
-                        error = ex.Message;
-                        Context.Logger.LogError(error);
+                        dialogError = ex.Message;
+                        Context.Logger.LogError(ex);
                         result = null;
                     }
                 }
             });
 
+            error = dialogError;
             return result;
         }
 
@@ -853,7 +857,7 @@ namespace renlaVio.Bridge.DorriVia {
                 var estItems = Context.GetItems();
                 int i = 1;
                 foreach (var estItem in estItems) {
-                    if (estItem.LineType == LineType.TakeoffItem && Math.Abs(estItem.QuantityGenerated) > 0.01) {
+                    if (estItem.LineType == LineType.Item && Math.Abs(estItem.QuantityGenerated) > 0.01) {
                         string error;
                         Context.SetItemVariableValue(i, "Quantity", "0", out error);
                     }

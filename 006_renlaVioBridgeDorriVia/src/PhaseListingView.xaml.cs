@@ -25,7 +25,7 @@ namespace renlaVio.Bridge.DorriVia
             this.InitializeComponent();
             // The owner is needed so that CenterOwner placement works and the main window can be
             // brought back to the front on close.
-            Owner = Application.Current.MainWindow;
+            Owner = System.Windows.Application.Current.MainWindow;
 
             _windowLayoutHelper = new ModalWindowLayoutHelper(this);
             _windowLayoutHelper.RestoreLayout();

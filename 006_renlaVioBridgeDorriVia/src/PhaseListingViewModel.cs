@@ -6,7 +6,6 @@ using System.Linq;
 using System.Text;
 using System.Waf.Applications;
 using renlaVio.Bridge.EstimatingInterface;
-using renlaVio.Bridge.EstimatingInterface.Interface;
 
 namespace renlaVio.Bridge.DorriVia
 {
@@ -50,7 +49,7 @@ namespace renlaVio.Bridge.DorriVia
         /// </summary>
         public void Load(SageEstimateContext sageEstimateContext)
         {
-            var rootNodeCollection = sageEstimateContext.GetResourceRootNodeCollection(true, "");
+            var rootNodeCollection = sageEstimateContext.GetResourceRootNodeCollection(true, "").Result;
             var treeNodeCollection = this.GetResourceItemTreeRecordCollection(rootNodeCollection);
 
             this._childNodesLoadingEnabled = false;
@@ -120,7 +119,7 @@ namespace renlaVio.Bridge.DorriVia
                     var variant = item.GetFieldValue(field);
                     // Each field value is converted to a string variant before GetString reads it,
                     // so every column type shows as text.
-                    variant.TypeChange(Domain.RVar.VarType.Variant_VT_BSTR);
+                    variant.TypeChange(Domain.RVar.VarType.String);
                     var gridField = new GridControlField
                     {
                         Name = field.Name,

@@ -13,10 +13,12 @@ using renlaVio.Bridge.DorriVia.Properties;
 namespace renlaVio.Bridge.DorriVia
 {
     using renlaVio.Bridge.EstimatingInterface;
-    using Microsoft.Practices.ServiceLocation;
+    using CommonServiceLocator;
     using System.Windows.Forms;
     using System.Waf.Applications.Services;
     using Cursors = System.Windows.Input.Cursors;
+    using renlaVio.Bridge.Application.ViewModels;
+    using renlaVio.Bridge.Application.Views;
 
     /// <summary>
     /// Project Configuration view
@@ -264,6 +266,19 @@ namespace renlaVio.Bridge.DorriVia
             return password;
         }
 
+        public override void HideAddNewOption()
+        {
+            btnAdd.IsEnabled = false;
+        }
+
+        /// <summary>
+        /// The PECom settings show the one estimate file that Load was given; there is no list of
+        /// estimates to select from.
+        /// </summary>
+        public override void SelectEstimate(string estimateId)
+        {
+        }
+
         public void RegisterProjectChangeNotification(Action onSuccess)
         {
             this._onSuccess = onSuccess;
@@ -286,7 +301,7 @@ namespace renlaVio.Bridge.DorriVia
             this.txtDatabasePath.Text = this._projectMetadata.DataBasePath;
             this.ViewMode = operationMode;
             //Prompt for bridge config not expecting edit option
-            if (this.ViewMode == OperationMode.ClientView)
+            if (this.ViewMode == OperationMode.View)
             {
                 this.txtFolderPath.IsEnabled = false;
                 this.btnBrowse.Visibility = Visibility.Collapsed;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Text;
+using renlaVio.Bridge.DorriVia.SQL;
 
 namespace renlaVio.Bridge.DorriVia
 {

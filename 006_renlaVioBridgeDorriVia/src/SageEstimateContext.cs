@@ -1,10 +1,13 @@
 using renlaVio.Bridge.EstimatingInterface;
 using renlaVio.Bridge.Infrastructure.Logging;
 using renlaVio.Bridge.DorriVia.Resources;
+using renlaVio.Bridge.DorriVia.SQL;
+using renlaVio.Bridge.Application.ViewModels;
+using renlaVio.Bridge.Application.Views;
 using renlaVio.Bridge.UILib;
 using renlaVio.Domain;
 using Interop.PEDataObj;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using pewin;
 using System;
 using System.Collections.Generic;
@@ -14,6 +17,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
+using System.Threading.Tasks;
 using System.Waf.Applications;
 using System.Waf.Applications.Services;
 using System.Windows.Forms;
@@ -214,7 +218,7 @@ namespace renlaVio.Bridge.DorriVia
             return _takeoffFactory.Current.AddResource(resourceId, passIndex);
         }
 
-        public override EstRowDataCollection GetResourceRootNodeCollection(bool isItems, string sortOrder = "") //retrieves assembly/item resources
+        public override Task<EstRowDataCollection> GetResourceRootNodeCollection(bool isItems, string sortOrder = "") //retrieves assembly/item resources
         {
             var schema = isItems ? EstimateExtensions.BuildItemResourceSchema(sortOrder) : EstimateExtensions.BuildAssemblyResourceSchema();
             EstResData estResData;
@@ -225,16 +229,16 @@ namespace renlaVio.Bridge.DorriVia
                 if (!string.IsNullOrWhiteSpace(sortOrder) && sortOrder.Equals("Description", StringComparison.InvariantCultureIgnoreCase))
                 {
                     estResData = new EstResDataDescItem(this, schema);
-                    return estResData.Fetch();
+                    return Task.FromResult(estResData.Fetch());
                 }
                 estResData = new EstResDataPEComItem(this, schema);
-                return estResData.Fetch();
+                return Task.FromResult(estResData.Fetch());
             }
             estResData = new EstResDataPEComAsm(this, schema);
-            return estResData.Fetch();
+            return Task.FromResult(estResData.Fetch());
         }
 
-        public override EstRowDataCollection GetResourceRootNodeCollection(bool isItems, string searchText, string sortOrder = "") //retrieves search resource
+        public override Task<EstRowDataCollection> GetResourceRootNodeCollection(bool isItems, string searchText, string sortOrder = "") //retrieves search resource
         {
             var schema = isItems ? EstimateExtensions.BuildItemResourceSchema("") : EstimateExtensions.BuildAssemblyResourceSchema();
             var data1 = new EstRowDataCollection(0);
@@ -385,7 +389,7 @@ namespace renlaVio.Bridge.DorriVia
             // The latest search result is kept so that callers can reach it through
             // ResourceSearchResultCollection.
             _resourceSearchResultCollection = data1;
-            return data1;
+            return Task.FromResult(data1);
         }
 
         private string GetPhaseDescription(string groupCode, string phaseCode) //get phase description
@@ -433,7 +437,7 @@ namespace renlaVio.Bridge.DorriVia
             return Database.IsResourceAvailable(estResId, isItem);
         }
 
-        private void InitializeVariable(EstResVariable estVar, IPEVariableDefinition varDef)
+        internal void InitializeVariable(EstResVariable estVar, IPEVariableDefinition varDef)
         {
             estVar.Name = varDef.Name;
             estVar.Help = varDef.VariableHelp;
@@ -466,8 +470,8 @@ namespace renlaVio.Bridge.DorriVia
 
             if (varDef.IsYesNoType)
             {
-                estVar.Type = RVar.VarType.kBool;
-                estVar.VariableFieldType = FieldType.DropDown;
+                estVar.Type = RVar.VarType.Bool;
+                estVar.VariableFieldType = FieldType.DropDownList;
 
                 // Yes/No variables map to a dropdown whose ids are the strings "1" and "0", so a
                 // selection can be read back as a boolean.
@@ -476,7 +480,7 @@ namespace renlaVio.Bridge.DorriVia
             }
             else
             {
-                estVar.Type = RVar.VarType.kFloat;
+                estVar.Type = RVar.VarType.Double;
                 estVar.DisplayFormatString = "N3"; 
             }
         }
@@ -603,7 +607,7 @@ namespace renlaVio.Bridge.DorriVia
                 // A special line in an assembly takeoff marks the takeoff as having
                 // select-at-takeoff items. The flag is only ever set here; it is cleared by
                 // Initialize, Clear and Close.
-                if (items.Any(item => item.LineType == LineType.LT_SPECIAL))
+                if (items.Any(item => item.LineType == LineType.SelectAtTakeoff))
                 {
                     _hasSelectAtTakeoffItems = true;
                 }
@@ -877,7 +881,7 @@ namespace renlaVio.Bridge.DorriVia
             // true is returned.
             if (_isInitialized)
             {
-                Close(null, false);
+                Close(null, false, out errorMessage);
                 DeletePecomServer();
                 bool editConnection;
                 return OpenEstimate(out errorMessage, out editConnection);
@@ -1081,8 +1085,9 @@ namespace renlaVio.Bridge.DorriVia
             ReInitalize();
         }
 
-        public override void Close(Action<string> reportStatus, bool openEstimateAtSource = false)
+        public override void Close(Action<string> reportStatus, bool openEstimateAtSource, out string error)
         {
+            error = string.Empty;
             // The takeoff handler is closed first, while the estimate is still open.
             _takeoffFactory.Close();
             _isItems = false;
@@ -1175,6 +1180,96 @@ namespace renlaVio.Bridge.DorriVia
             _itemTakeoff = _estimate.Takeoff.ItemTakeoff;
             _takeoffFactory.Clear();
         }
-        
+
+        // Members of the current estimating contract. Each calls the method above that does the
+        // work; what the PECom engine has no counterpart for answers "not done" (false, null or an
+        // error text), as the callers expect.
+
+        public override bool Load(string projectId, out string error, out bool editConnection)
+        {
+            // A PECom project is opened from its estimate file, not by project id.
+            return Load(out error, out editConnection);
+        }
+
+        public override string GetApplicationDisplayName(bool includeVersion = false)
+        {
+            return null;
+        }
+
+        public override string GetEstimateProjectId()
+        {
+            return _projectMetadata.ProjectId;
+        }
+
+        public override string GetEstimateProjectName()
+        {
+            return _projectMetadata.ProjectName;
+        }
+
+        public override void SetEstimateProjectId(string estimateId)
+        {
+            _projectMetadata.ProjectId = estimateId;
+        }
+
+        public override string GetStandardDatabaseName(string estimateId)
+        {
+            return _projectMetadata.DataBasePath;
+        }
+
+        public override string GetResourceItemDescription(string itemId)
+        {
+            return Database.GetResourceItem(itemId).DisplayName ?? string.Empty;
+        }
+
+        public override ICollection<EstResVariable> GetAllResourceVariableCollection()
+        {
+            return null;
+        }
+
+        public override string DeleteItem(int itemIndex)
+        {
+            return null;
+        }
+
+        public override ItemResource AddAndSubstituteItem(string newItemCode, int itemIndex, out string error)
+        {
+            error = "Items cannot be substituted in a PECom estimate.";
+            return null;
+        }
+
+        public override bool IsAnyItemAddedInFirstPass()
+        {
+            return true;
+        }
+
+        public override bool EstimateExists(string estimateName)
+        {
+            return false;
+        }
+
+        public override bool EstimateExists(string estimateName, string branchId)
+        {
+            return false;
+        }
+
+        // Backup is not supported (CanSupportBackup stays false), so estimates are neither exported
+        // nor imported, and there are no assignment references to move or clean up.
+        public override void ExportEstimate(string filePath, string estimateId)
+        {
+            throw new NotSupportedException("PECom estimates cannot be backed up.");
+        }
+
+        public override Task<string> ImportEstimate(string filePath, EstimateBackupConfig backupConfig)
+        {
+            return Task.FromResult<string>(null);
+        }
+
+        public override void UpdateAssignmentReference(Dictionary<string, string> attachments)
+        {
+        }
+
+        public override void CleanupAssignmentReference(IEnumerable<string> projectIdCollection)
+        {
+        }
     }
 }

@@ -53,7 +53,7 @@ namespace renlaVio.Bridge.DorriVia
         {
             // If this returns null, the records collection is null and the loop throws. The catch
             // below then publishes an empty tree.
-            EstRowDataCollection collection = sageEstimateContext.GetResourceRootNodeCollection(editable: true);
+            EstRowDataCollection collection = sageEstimateContext.GetResourceRootNodeCollection(isItems: true).Result;
             ResourceItemTreeRecordCollection records = GetResourceItemTreeRecordCollection(collection);
             _childNodesLoadingEnabled = false;
             ObservableCollection<ResourceItemTreeRecord> newCollection = new ObservableCollection<ResourceItemTreeRecord>();
@@ -122,7 +122,7 @@ namespace renlaVio.Bridge.DorriVia
                         var fieldSchema = rowSchema[I];
                         RVar tempRVar = (RVar)item.GetFieldValue(fieldSchema);
                         // TypeChange converts the value in place before GetString reads it.
-                        tempRVar.TypeChange(RVar.VarType.rv_String);
+                        tempRVar.TypeChange(RVar.VarType.String);
                         GridControlField field = new GridControlField
                         {
                             Name = fieldSchema.Name,

@@ -23,7 +23,7 @@ namespace renlaVio.Bridge.DorriVia
         public SubstituteItemView()
         {
             InitializeComponent();
-            Owner = Application.Current.MainWindow;
+            Owner = System.Windows.Application.Current.MainWindow;
             _windowLayoutHelper = new ModalWindowLayoutHelper(this);
             _windowLayoutHelper.RestoreLayout();
             Closing += (sender, args) =>

@@ -54,6 +54,7 @@ namespace Interop.PEDataObj
     public interface IPEGroupPhase
     {
         string Code { get; set; }
+        string Description { get; }
         IPEList Phases { get; }
     }
 
@@ -93,7 +94,7 @@ namespace Interop.PEDataObj
     {
         int DisplayOrder { get; }
         IPEVariableDefinition VariableDefinition { get; }
-        object Value { get; set; }
+        double Value { get; set; }
         bool IsAssignOK(object value, IPEVariableDefinition definition, out string error);
         bool AffectsDisplayOrder { get; }
     }
@@ -121,6 +122,8 @@ namespace Interop.PEDataObj
         void AddPass();
         void AddOneTime(string phase, string categories, string description, double quantity, string unit, string notes);
         int TakeoffEx();
+        void Add(string phase, string item, double quantity, string notes);
+        void LoadAssembly(string assemblyCode);
     }
 
     [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIUnknown), Guid("996db462-d4f7-497e-9e4e-ad5c8c58dda4")]
@@ -151,6 +154,9 @@ namespace Interop.PEDataObj
         double TakeoffQuantity { get; set; }
         string TakeoffUnit { get; set; }
         string Location { get; set; }
+        eLINE_TYPE LineType { get; }
+        eCATEGORY_TYPE Category { get; }
+        bool IsOneTime { get; }
     }
 
     [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIUnknown), Guid("8ae46e2c-3ebd-4ce9-9657-5d8437d47948")]
@@ -159,6 +165,7 @@ namespace Interop.PEDataObj
         int WbsCount { get; }
         string get_WbsName(int index);
         int get_WbsMaxLength(int index);
+        string get_WbsValue(int index);
         void set_WbsValue(int index, string value);
     }
 
@@ -183,6 +190,9 @@ namespace Interop.PEDataObj
         IPEEstInformation EstInformation { get; }
         IPEDatabase Database { get; }
         pewin.IPRenlaVio Takeoff { get; }
+        int WbsCount { get; }
+        string get_WbsName(int index);
+        int get_WbsMaxLength(int index);
     }
 
     [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIUnknown), Guid("32168cb3-cb2c-4a05-a4c8-d1cca98a625b")]
@@ -219,6 +229,12 @@ namespace Interop.PEDataObj
     {
         eOED_READ_ONLY,
         eOPENFILE_READ,
+    }
+
+    public enum eLINE_TYPE
+    {
+        LT_ITEM,
+        LT_SPECIAL,
     }
 
     public enum eCATEGORY_TYPE

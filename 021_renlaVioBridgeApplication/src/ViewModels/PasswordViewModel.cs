@@ -28,8 +28,15 @@ namespace renlaVio.Bridge.Application.ViewModels
             _licenseManager = ServiceLocatorHelper.Instance.LicenseManager;
         }
 
+        /// <summary>
+        /// The text last offered to ValidatePassword; the PECom engine (006) reads it as the entered
+        /// estimate password.
+        /// </summary>
+        public string Password { get; private set; }
+
         public bool ValidatePassword(string text)
         {
+            Password = text;
             var messageService = ServiceLocatorHelper.Instance.MessageService;
             if (string.IsNullOrEmpty(text))
             {
