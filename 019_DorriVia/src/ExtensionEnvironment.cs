@@ -8,7 +8,7 @@ namespace DorriVia
 		{
 			// Recomputed on each read by combining the product binaries directory with a
 			// resource-defined folder name.
-			get { return Path.Combine(Sage.Configuration.LibraryManager.ProductBinariesDirectory, DorriVia.Resources.Strings.JobCostExtensionsFolder); }
+			get { return Path.Combine(Sage.Configuration.LibraryManager.ProductBinariesDirectory, DorriVia.Extensions.Resources.Strings.JobCostExtensionsFolder); }
 		}
 	}
 }

@@ -15,7 +15,10 @@ namespace DorriVia.Extensions
   using DorriVia.Extensions.Windows;
   using Sage.Extensions;
   using Sage.JobCostIntegration;
+  using JobCostCache = DorriVia.JobCost.JobCostCache;
+  using JobCostFormatFieldType = DorriVia.JobCost.JobCostFormatFieldType;
   using JobCostInfo = DorriVia.JobCost.JobCostInfo;
+  using JobCostSystemInfo = DorriVia.JobCost.JobCostIntegrationMetadata;
   using LogOnInfo = DorriVia.JobCost.LogOnInfo;
   using QueryToCreateNewJob = DorriVia.JobCost.Views.QueryToCreateNewJob;
 
@@ -215,7 +218,7 @@ namespace DorriVia.Extensions
     private JobCostInfo m_jcInfo = new JobCostInfo();
 
     // Initialized at the top, and used whenever the job cost system gets changed.
-    private JobCostSystemInfo m_jcSystemInfo = JobCostSystemInfo.JobCostNoneSystemInfo;
+    private JobCostSystemInfo m_jcSystemInfo = JobCostSystemInfo.NoneMetadata;
 
     // Initialized at the top, and used as exchange by services and plugins.
     private JobCostSetupData m_systemExchangeData = new JobCostSetupData2();
@@ -292,7 +295,7 @@ namespace DorriVia.Extensions
     {
       get
       {
-        return JobCostSystemInfo.IsRealJobCostSystem(CurrentJobCostSystem);
+        return JobCostSystemInfo.IsRealIntegration(CurrentJobCostSystem);
       }
     }
 
@@ -333,8 +336,8 @@ namespace DorriVia.Extensions
         // A null system is stored as the "none" system, never as null. Setting this property loads
         // the plugin, which can throw, and then copies the exchange data back into the job cost
         // info.
-        m_jcSystemInfo = value ?? JobCostSystemInfo.JobCostNoneSystemInfo;
-        this.SelectJobCostSystem(m_jcSystemInfo.ExtensionId);
+        m_jcSystemInfo = value ?? JobCostSystemInfo.NoneMetadata;
+        this.SelectJobCostSystem(m_jcSystemInfo.Id);
         this.EmptySystemExchangeData();
       }
     }
@@ -501,7 +504,7 @@ namespace DorriVia.Extensions
     {
       m_jcInfo = new JobCostInfo
       {
-        SelectedInterface = JobCostSystemInfo.JobCostSystemNoneSelectedId,
+        SelectedInterface = JobCostSystemInfo.NoneSelectedId,
         HasPendingChanges = false
       };
 
@@ -585,7 +588,7 @@ namespace DorriVia.Extensions
       this.CurrentJobCostInterface = null;
 
       // Only process Job Cost selections
-      if (jobCostExtensionId != JobCostSystemInfo.JobCostSystemNoneSelectedId)
+      if (jobCostExtensionId != JobCostSystemInfo.NoneSelectedId)
       {
         try
         {
@@ -598,7 +601,7 @@ namespace DorriVia.Extensions
           {
             // Capture the found extension.
             this.CurrentJobCostInterface = extension.Value;
-            this.m_jcSystemInfo = new JobCostSystemInfo(extension.Metadata);
+            this.m_jcSystemInfo = extension.Metadata;
 
             // Only a change of plugin wipes credentials and the stored job cost info; loading the
             // same id again keeps the company, categories and export state.
@@ -808,7 +811,7 @@ namespace DorriVia.Extensions
         }
 
         // To make sure it was reset
-        this.SelectJobCostSystem(this.CurrentJobCostSystem.ExtensionId);
+        this.SelectJobCostSystem(this.CurrentJobCostSystem.Id);
 
         // Retrieve the cache session.
         var session = this.GetSession();
@@ -917,7 +920,7 @@ namespace DorriVia.Extensions
           this.FillSystemExchangeData();
           // The cache is keyed by company id, so switching company reads a fresh list while
           // switching back reuses the earlier one.
-          var cachedCategories = this.Cache.CategoryList(m_systemExchangeData.CompanyId);
+          var cachedCategories = JobCostTwin.List<CategoryListData>(this.Cache.CategoryList(m_systemExchangeData.CompanyId));
           if (cachedCategories == null)
           {
             cachedCategories = this.CurrentJobCostInterface.CategoryList(m_systemExchangeData);
@@ -935,7 +938,7 @@ namespace DorriVia.Extensions
               }
             }
 
-            this.Cache.SetCategoryList(m_systemExchangeData.CompanyId, cachedCategories);
+            this.Cache.SetCategoryList(m_systemExchangeData.CompanyId, JobCostTwin.List<DorriVia.JobCost.CategoryListData>(cachedCategories));
           }
 
           stopwatch.Stop();
@@ -978,7 +981,7 @@ namespace DorriVia.Extensions
         try
         {
           this.FillSystemExchangeData();
-          var cachedCategories = this.Cache.CostCodeList(m_systemExchangeData.CompanyId);
+          var cachedCategories = JobCostTwin.List<CostCodeListData>(this.Cache.CostCodeList(m_systemExchangeData.CompanyId));
           if (cachedCategories == null)
           {
             // forcePadding only affects a list fetched now; a list already cached for this company
@@ -996,7 +999,7 @@ namespace DorriVia.Extensions
               }
             }
 
-            this.Cache.SetCostCodeList(m_systemExchangeData.CompanyId, cachedCategories);
+            this.Cache.SetCostCodeList(m_systemExchangeData.CompanyId, JobCostTwin.List<DorriVia.JobCost.CostCodeListData>(cachedCategories));
           }
 
           return cachedCategories;
@@ -1027,7 +1030,7 @@ namespace DorriVia.Extensions
         try
         {
           this.FillSystemExchangeData();
-          var cachedCategories = this.Cache.JobList(m_systemExchangeData.CompanyId);
+          var cachedCategories = JobCostTwin.List<JobListData>(this.Cache.JobList(m_systemExchangeData.CompanyId));
           if (cachedCategories == null)
           {
             cachedCategories = this.CurrentJobCostInterface.JobList(m_systemExchangeData);
@@ -1042,7 +1045,7 @@ namespace DorriVia.Extensions
               }
             }
 
-            this.Cache.SetJobList(m_systemExchangeData.CompanyId, cachedCategories);
+            this.Cache.SetJobList(m_systemExchangeData.CompanyId, JobCostTwin.List<DorriVia.JobCost.JobListData>(cachedCategories));
           }
 
           return cachedCategories;
@@ -1076,7 +1079,7 @@ namespace DorriVia.Extensions
         if (windowedInterface != null)
         {
           // Sage 300 CM doesn't require username or password credentials.
-          if (this.CurrentJobCostSystem.ExtensionId == SageCMJobCostInterfaceGuid || this.LogOn())
+          if (this.CurrentJobCostSystem.Id == SageCMJobCostInterfaceGuid || this.LogOn())
           {
             return windowedInterface.ShowJobCostCategoryWindow(m_systemExchangeData, jobNumber, initialCategory);
           }
@@ -1164,7 +1167,7 @@ namespace DorriVia.Extensions
     private bool ShouldPad(string companyId, JobCostFormatFieldType fieldType)
     {
       // The Intacct plugin is never padded, whatever its section definitions say.
-      if (this.CurrentJobCostSystem.ExtensionId == SageIntacctJobCostInterfaceGuid)
+      if (this.CurrentJobCostSystem.Id == SageIntacctJobCostInterfaceGuid)
       {
         return false;
       }
@@ -1246,13 +1249,13 @@ namespace DorriVia.Extensions
       JobCostSectionDefinitions result = null;
       if (!string.IsNullOrEmpty(companyId))
       {
-        result = this.Cache.Sections(companyId);
+        result = JobCostTwin.Sections<JobCostSectionDefinitions>(this.Cache.Sections(companyId));
         if (result == null)
         {
           result = this.CurrentJobCostInterface.SectionFormats(m_systemExchangeData);
           // Stored under the exchange data's company id; callers pass that same id, so the lookup
           // and store keys agree.
-          this.Cache.SetSections(m_systemExchangeData.CompanyId, result);
+          this.Cache.SetSections(m_systemExchangeData.CompanyId, JobCostTwin.Sections<DorriVia.JobCost.JobCostSectionDefinitions>(result));
         }
       }
 
@@ -1285,10 +1288,9 @@ namespace DorriVia.Extensions
             JobCostSectionDefinitions definitions = this.Definitions(m_systemExchangeData.CompanyId);
             if (definitions != null)
             {
-              JobCostFormatter formatter = new JobCostFormatter(definitions);
               // Format checks come first; only a well-formed code is looked up in the category
               // list.
-              validationInfo = formatter.FormatCode(code, JobCostFormatFieldType.Category);
+              validationInfo = JobCostTwin.FormatCode(definitions, code, JobCostFormatFieldType.Category);
               if (validationInfo.State == ValidationState.ValidCode)
               {
                 // CategoryList returns null when log-on fails; the log-on succeeded just above, so
@@ -1390,8 +1392,7 @@ namespace DorriVia.Extensions
             JobCostSectionDefinitions definitions = this.Definitions(m_systemExchangeData.CompanyId);
             if (definitions != null)
             {
-              JobCostFormatter formatter = new JobCostFormatter(definitions);
-              validationInfo = formatter.FormatCode(code, JobCostFormatFieldType.CostCode);
+              validationInfo = JobCostTwin.FormatCode(definitions, code, JobCostFormatFieldType.CostCode);
               if (validationInfo.State == ValidationState.ValidCode)
               {
                 var cats = this.CostCodeList();
@@ -1486,8 +1487,7 @@ namespace DorriVia.Extensions
             JobCostSectionDefinitions definitions = this.Definitions(m_systemExchangeData.CompanyId);
             if (definitions != null)
             {
-              JobCostFormatter formatter = new JobCostFormatter(definitions);
-              validationInfo = formatter.FormatCode(code, JobCostFormatFieldType.Job);
+              validationInfo = JobCostTwin.FormatCode(definitions, code, JobCostFormatFieldType.Job);
               if (validationInfo.State == ValidationState.ValidCode)
               {
                 var cats = this.JobList();
@@ -1683,7 +1683,7 @@ namespace DorriVia.Extensions
 
               try
               {
-                estimate.ExportJobCostSummary(summary, connectionInfoCanRecalculate);
+                JobCostTwin.ExportJobCostSummary(estimate, summary, connectionInfoCanRecalculate);
                 if (this.CurrentJobCostInterface.ExportEstimate(m_systemExchangeData, summary))
                 {
                   // For this specific interface give the opportunity to update its settings after it has been completely exported
@@ -1796,7 +1796,7 @@ namespace DorriVia.Extensions
       // class, is never added.
       estimateInfo.WbsDefinitionsList.Add(BuildWbsDefinition(-1, Strings.LocationColumnName, locationValues));
       // The construction plugin only receives the location pseudo-column.
-      if (this.m_jcSystemInfo.ExtensionId != Sage300ConstructionJobCostInterfaceGuid)
+      if (this.m_jcSystemInfo.Id != Sage300ConstructionJobCostInterfaceGuid)
       {
         // Fake columns, not used for Sage 300 CE
         estimateInfo.WbsDefinitionsList.Add(BuildWbsDefinition(-2, Strings.AssemblyColumnName, assemblyValues));
@@ -2005,7 +2005,7 @@ namespace DorriVia.Extensions
                 await System.Threading.Tasks.Task.Run(() =>
                 {
                   summary = new JobCostExportSummary2((IEstJobCostInterface2)currentJobCostInterface, (ExportOptions2)options);
-                  estimate.ExportJobCostSummary(summary, connectionInfoCanRecalculate);
+                  JobCostTwin.ExportJobCostSummary(estimate, summary, connectionInfoCanRecalculate);
                 });
 
                 if (await currentJobCostInterface.ExportProposal(this.GetSession(), data2, summary, listErrorTextLines))
@@ -2151,7 +2151,7 @@ namespace DorriVia.Extensions
                 await System.Threading.Tasks.Task.Run(() =>
                 {
                   summary = new JobCostExportSummary2(currentJobCostInterface, options);
-                  estimate.ExportJobCostSummary(summary, connectionInfoCanRecalculate);
+                  JobCostTwin.ExportJobCostSummary(estimate, summary, connectionInfoCanRecalculate);
                 });
 
                 if (await currentJobCostInterface.ExportBudget(this.GetSession(), data2, summary, listErrorTextLines))
@@ -2276,7 +2276,7 @@ namespace DorriVia.Extensions
                 await System.Threading.Tasks.Task.Run(() =>
                 {
                   summary = new JobCostExportSummary2((IEstJobCostInterface2)currentJobCostInterface, (ExportOptions2)options);
-                  estimate.ExportJobCostSummary(summary, connectionInfoCanRecalculate);
+                  JobCostTwin.ExportJobCostSummary(estimate, summary, connectionInfoCanRecalculate);
                 });
 
                 // A successful change order saves the settings but sets no export flag.
@@ -2528,10 +2528,10 @@ namespace DorriVia.Extensions
         {
           m_jcInfo = JobCostInfo.Deserialize(jobCostXml);
 
-          m_jcSystemInfo = JobCostSystemInfo.JobCostNoneSystemInfo;
+          m_jcSystemInfo = JobCostSystemInfo.NoneMetadata;
           // A stored "not set yet" id leaves the system as "none" without loading a plugin;
           // VerifyState uses that id to trigger a reload later.
-          if (m_jcInfo.SelectedInterface != JobCostSystemInfo.JobCostSystemNotSetYetId)
+          if (m_jcInfo.SelectedInterface != JobCostSystemInfo.NotSetYetId)
           {
             // Initialize job cost system related settings
             this.SelectJobCostSystem(m_jcInfo.SelectedInterface);
@@ -2555,7 +2555,7 @@ namespace DorriVia.Extensions
       {
         // clear job cost information set to not "set"
         m_jcInfo.Clear();
-        m_jcInfo.SelectedInterface = JobCostSystemInfo.JobCostSystemNoneSelectedId;
+        m_jcInfo.SelectedInterface = JobCostSystemInfo.NoneSelectedId;
         m_jcInfo.HasPendingChanges = false;
       }
     }
@@ -2620,7 +2620,7 @@ namespace DorriVia.Extensions
     {
       // A system still marked "not set yet" is loaded from the database once before the checks
       // below.
-      if (this.CurrentJobCostSystem.ExtensionId == JobCostSystemInfo.JobCostSystemNotSetYetId)
+      if (this.CurrentJobCostSystem.Id == JobCostSystemInfo.NotSetYetId)
       {
         // The Operator accidentally called the wrong property and will now suffer the miss of a single method call.
         this.LoadXML();
@@ -2817,7 +2817,7 @@ namespace DorriVia.Extensions
     /// </summary>
     private void UpdateSageCMIfNeeded()
     {
-      if (string.IsNullOrEmpty(m_jcInfo.CompanyDisplayName) && m_jcSystemInfo.ExtensionId == SageCMJobCostInterfaceGuid)
+      if (string.IsNullOrEmpty(m_jcInfo.CompanyDisplayName) && m_jcSystemInfo.Id == SageCMJobCostInterfaceGuid)
       {
         // Sage CM: This attribute is elective, setup doesn't define it. Doesn't use CompanyDisplayName anywhere but here.
         m_jcInfo.CompanyDisplayName = m_systemExchangeData.CompanyDisplayName;

@@ -137,6 +137,12 @@ namespace DorriVia.Extensions.Resources {
             }
         }
         
+        internal static string JobCostExtensionsFolder {
+            get {
+                return ResourceManager.GetString("JobCostExtensionsFolder", resourceCulture);
+            }
+        }
+        
         internal static string JCInterfaceGetExtensionsFailedOldInterfaceMsg {
             get {
                 return ResourceManager.GetString("JCInterfaceGetExtensionsFailedOldInterfaceMsg", resourceCulture);
