@@ -4,6 +4,7 @@ using DorriVia.IO;
 using DorriVia.Preferences;
 using DorriVia.WinForms;
 using WindowSettings = Sage.Preferences.WindowSettings;
+using TestSupport;
 using Xunit;
 
 namespace DorriVia.Base.Tests
@@ -23,7 +24,7 @@ namespace DorriVia.Base.Tests
             options.SetFlagValue(PathCheckFlags.Notify, true);
             options.SetFlagValue(PathCheckFlags.CanCreateDirectory, true);
 
-            MessagingTests.AnswerWith("Yes");
+            Dialogs.AnswerWith("Yes");
             Assert.True(EstimatingPathChecker.CheckFolder(folder, options));
             Assert.True(Directory.Exists(folder));
         }

@@ -1,12 +1,9 @@
 using System;
-using System.Threading;
-using System.Windows.Forms;
 using DorriVia.Diagnostics;
 using DorriVia.Messaging;
 using Sage.UserInteraction.TaskDialog;
 using Xunit;
-
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
+using static TestSupport.Dialogs;
 
 namespace DorriVia.Base.Tests
 {
@@ -56,37 +53,6 @@ namespace DorriVia.Base.Tests
         public void ConvertShutdownResult_OnlyTheCloseLinkOrAForcedShutdownCloses(ApplicationShutdownOption option, int result, bool expected)
         {
             Assert.Equal(expected, TaskDialogHelper.ConvertShutdownResult(option, (TaskDialogResult)result));
-        }
-
-        /// <summary>
-        /// Clicks the visible button with this text once the dialog shown next is up.
-        /// </summary>
-        internal static void AnswerWith(string buttonText)
-        {
-            var timer = new System.Windows.Forms.Timer { Interval = 500 };
-            timer.Tick += (sender, e) =>
-            {
-                if (Application.OpenForms.Count > 0)
-                {
-                    timer.Dispose();
-                    ((Button)FindControl(Application.OpenForms[Application.OpenForms.Count - 1], buttonText)).PerformClick();
-                }
-            };
-            timer.Start();
-        }
-
-        private static Control FindControl(Control parent, string text)
-        {
-            foreach (Control control in parent.Controls)
-            {
-                Control found = control.Visible && control.Text == text ? control : FindControl(control, text);
-                if (found != null)
-                {
-                    return found;
-                }
-            }
-
-            return null;
         }
     }
 }

@@ -82,22 +82,15 @@ namespace DorriVia.Tests
         }
 
         [Theory]
-        [InlineData(0)]
-        [InlineData(-5)]
-        public void NonPositiveIdentity_GivesDatabaseLevelInfo(int identity)
+        [InlineData(";EstimateId=0;EstimateName=Dropped")]
+        [InlineData(";EstimateId=-5;EstimateName=Dropped")]
+        [InlineData("")]
+        public void NonPositiveOrMissingIdentity_GivesDatabaseLevelInfo(string identity)
         {
-            var info = ConnectionInfo.ConvertFromSerializableConnectionString(
-                "Data Source=SRV;Initial Catalog=Est;DatabaseType=1;EstimateId=" + identity + ";EstimateName=Dropped");
+            var info = ConnectionInfo.ConvertFromSerializableConnectionString("Data Source=SRV;Initial Catalog=Est;DatabaseType=1" + identity);
 
             var database = Assert.IsType<EstimateDBConnectionInfo>(info);
             Assert.Equal("Est", database.Name);
-        }
-
-        [Fact]
-        public void MissingIdentity_GivesDatabaseLevelInfo()
-        {
-            var info = ConnectionInfo.ConvertFromSerializableConnectionString("Data Source=SRV;Initial Catalog=Est;DatabaseType=1");
-            Assert.IsType<EstimateDBConnectionInfo>(info);
         }
 
         [Theory]

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using DorriVia.JobCost;
 using DorriVia.Messaging;
 using Sage.UserInteraction.TaskDialog;
+using TestSupport;
 using Xunit;
 
 namespace DorriVia.Tests
@@ -69,28 +70,21 @@ namespace DorriVia.Tests
         private static void AnswerWith(string text)
         {
             shownText = null;
-            var timer = new System.Windows.Forms.Timer { Interval = 500 };
-            timer.Tick += (sender, e) =>
+            Dialogs.WhileShown(form =>
             {
-                if (Application.OpenForms.Count > 0)
+                var texts = new StringBuilder();
+                Control target = Find(form, text, texts);
+                shownText = texts.ToString();
+                if (target is Button button)
                 {
-                    timer.Dispose();
-                    Form form = Application.OpenForms[Application.OpenForms.Count - 1];
-                    var texts = new StringBuilder();
-                    Control target = Find(form, text, texts);
-                    shownText = texts.ToString();
-                    if (target is Button button)
-                    {
-                        button.PerformClick();
-                    }
-                    else
-                    {
-                        typeof(Control).GetMethod("OnMouseUp", BindingFlags.NonPublic | BindingFlags.Instance)
-                            .Invoke(target, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
-                    }
+                    button.PerformClick();
                 }
-            };
-            timer.Start();
+                else
+                {
+                    typeof(Control).GetMethod("OnMouseUp", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Invoke(target, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
+                }
+            });
         }
 
         private static Control Find(Control parent, string text, StringBuilder texts)

@@ -9,8 +9,7 @@ using Sage.Messaging;
 using Sage.UserInteraction.Progress;
 using Sage.UserInteraction.TaskDialog;
 using Xunit;
-
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
+using static TestSupport.Dialogs;
 
 namespace Sage.Tests
 {
@@ -77,55 +76,6 @@ namespace Sage.Tests
             Assert.True(WaitFor(() => helper.MainForm?.ProgressText == "Item 3 of 10"));
             helper.Close();
             Assert.True(WaitFor(() => !helper.IsThreadRunning));
-        }
-
-        /// <summary>
-        /// Clicks the visible button with this text once the dialog shown next is up.
-        /// </summary>
-        private static void AnswerWith(string buttonText)
-        {
-            WhileShown(form => FindButton(form, buttonText).PerformClick());
-        }
-
-        /// <summary>
-        /// Runs the steps, half a second apart, on the dialog shown next.
-        /// </summary>
-        private static void WhileShown(params Action<Form>[] steps)
-        {
-            int step = 0;
-            var timer = new System.Windows.Forms.Timer { Interval = 500 };
-            timer.Tick += (sender, e) =>
-            {
-                if (Application.OpenForms.Count > 0)
-                {
-                    if (step == steps.Length - 1)
-                    {
-                        timer.Dispose();
-                    }
-
-                    steps[step++](Application.OpenForms[Application.OpenForms.Count - 1]);
-                }
-            };
-            timer.Start();
-        }
-
-        private static Button FindButton(Control parent, string text)
-        {
-            return FindControl(parent, text) as Button;
-        }
-
-        private static Control FindControl(Control parent, string text)
-        {
-            foreach (Control control in parent.Controls)
-            {
-                Control found = control.Visible && control.Text == text ? control : FindControl(control, text);
-                if (found != null)
-                {
-                    return found;
-                }
-            }
-
-            return null;
         }
 
         private static bool WaitFor(Func<bool> condition)

@@ -4,9 +4,6 @@ using Autodesk.Navisworks.Api;
 using Autodesk.Navisworks.Api.Automation;
 using Autodesk.Navisworks.Api.Plugins;
 using Microsoft.Data.Sqlite;
-using Xunit;
-
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace renlaVio.CYTEREL.Addin.Tests
 {
