@@ -110,8 +110,7 @@ namespace FairCom.CtreeDb
             {
                 var key = data.Key(_index, Values);
                 var at = data.LowerBound(_index, key, long.MinValue);
-                var order = data.Order(_index);
-                if (mode == FIND_MODE.EQ && (at >= order.Count || TableData.Compare(data.Key(_index, data.Rows[order[at]]), key) != 0))
+                if (mode == FIND_MODE.EQ && !data.KeyAt(_index, at, key))
                 {
                     _current = -1;
                     return false;
@@ -133,7 +132,7 @@ namespace FairCom.CtreeDb
                         continue;
                     var key = data.Key(i, values);
                     var order = data.Order(i);
-                    for (var at = data.LowerBound(i, key, long.MinValue); at < order.Count && TableData.Compare(data.Key(i, data.Rows[order[at]]), key) == 0; at++)
+                    for (var at = data.LowerBound(i, key, long.MinValue); data.KeyAt(i, at, key); at++)
                     {
                         if (order[at] != id)
                             throw new CTException(CTException.KDUP_ERR, "Key value already exists in index " + data.Indexes[i].Name);

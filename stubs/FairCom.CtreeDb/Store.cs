@@ -205,7 +205,7 @@ namespace FairCom.CtreeDb
         }
     }
 
-    /// <summary>A table's rows by record number, its locks, and its index orders (rebuilt after each change).</summary>
+    /// <summary>A table's rows by record number, its locks, and its index orders (built on first use, then kept up to date).</summary>
     internal sealed class TableData
     {
         internal string Name;
@@ -220,15 +220,31 @@ namespace FairCom.CtreeDb
 
         internal void Set(long id, object[] values)
         {
+            Unorder(id);
             Rows[id] = values;
             NextId = Math.Max(NextId, id + 1);
-            _orders.Clear();
+            foreach (var order in _orders)
+                order.Value.Insert(LowerBound(order.Key, Key(order.Key, values), id), id);
         }
 
         internal void Remove(long id)
         {
+            Unorder(id);
             Rows.Remove(id);
-            _orders.Clear();
+        }
+
+        private void Unorder(long id)
+        {
+            if (Rows.ContainsKey(id))
+                foreach (var ids in _orders.Values)
+                    ids.Remove(id);
+        }
+
+        /// <summary>Whether the record at this position in the index order has the key.</summary>
+        internal bool KeyAt(int index, int at, object[] key)
+        {
+            var ids = Order(index);
+            return at < ids.Count && Compare(Key(index, Rows[ids[at]]), key) == 0;
         }
 
         /// <summary>A number that names no index walks the records in the order they were added.</summary>
