@@ -681,8 +681,7 @@ namespace renlaVio.Bridge.Core
         /// </summary>
         public AssignmentHistory GetAssignmentHistoryForCurrentAssignment(string estSystemId, string tkoSystemId, string tkoTypeId, ResourceType resourceType, string resourceId)
         {
-            var records = _bridgeDataService.GetAssignmentHistoryRecords(BridgeContext.Instance.Bridge.AssignmentHistoryCatalogId, estSystemId, tkoSystemId, tkoTypeId, resourceType, resourceId);
-            return records?.LastOrDefault();
+            return GetAssignmentHistoryRecords(estSystemId, tkoSystemId, tkoTypeId, resourceType, resourceId)?.LastOrDefault();
         }
 
         /// <summary>

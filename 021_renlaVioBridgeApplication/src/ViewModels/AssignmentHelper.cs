@@ -38,24 +38,16 @@ namespace renlaVio.Bridge.Application.ViewModels
         public TkoUsageSummary GetTkoUsageSummary(BridgrenlaVioProject tkoProject, IProgressManager progressManager)
         {
             var bridge = BridgeContext.Instance.Bridge;
-            progressManager?.ReportStatus($"Reading takeoff objects of '{tkoProject.TkoProjectName}' . . .");
-            var history = _estimateCacheService.GetCurrentAssignmentHistoryRecords(bridge.AssignmentHistoryCatalogId, bridge.Estimate.EstSystemId, tkoProject.TkoSystemId)
-                          ?? new List<AssignmentHistorySummary>();
-            Func<UsedTkoSummary, bool> inProject = used => used.TkoSystemId == tkoProject.TkoSystemId && used.TkoProjectId == tkoProject.TkoProjectId;
-            var usedPrimary = _bridgeDataService.GetPrimaryTkoUsedSummary(bridge.BridgeId).Where(inProject).ToList();
-            var usedSecondaryIds = _bridgeDataService.GetSecondaryTkoUsedSummary(bridge.BridgeId).Where(inProject).Select(used => used.TkoId).Distinct().ToList();
+            var history = ReadHistory(tkoProject, progressManager);
+            var usedPrimary = _bridgeDataService.GetPrimaryTkoUsedSummary(bridge.BridgeId).Where(used => IsInProject(used, tkoProject)).ToList();
             var primaryTypes = history.Select(record => record.TakeoffObjectType).Distinct().ToList();
-            var secondaryTypes = history.Where(record => record.SecondaryTakeoffObjectTypeCollection != null)
-                                        .SelectMany(record => record.SecondaryTakeoffObjectTypeCollection).Distinct().ToList();
             return new TkoUsageSummary
             {
                 UsedPrimaryTkoCollection = usedPrimary,
                 UnusedPrimaryTkoCollection = primaryTypes.Any()
                     ? _estimateCacheService.GetAllUnusedPrimaryTakeoffObjects(primaryTypes, usedPrimary.Select(used => used.TkoId).Distinct().ToList(), tkoProject.TkoProjectId, tkoProject.TkoSystemId, true).ToList()
                     : new List<BridgeAssignmentTakeoffObject>(),
-                UnusedSecondaryTkoCollection = secondaryTypes.Any()
-                    ? _estimateCacheService.GetAllUnusedSecondaryTakeoffObjects(secondaryTypes, usedSecondaryIds, tkoProject.TkoProjectId, tkoProject.TkoSystemId, true).ToList()
-                    : new List<BridgeAssignmentTakeoffObject>()
+                UnusedSecondaryTkoCollection = GetUnusedSecondaryTko(tkoProject, history)
             };
         }
 
@@ -66,7 +58,36 @@ namespace renlaVio.Bridge.Application.ViewModels
         public List<BridgeAssignmentTakeoffObject> GetCurrentUnusedSecondaryTko(BridgrenlaVioProject tkoProject, IProgressManager progressManager)
         {
             var projects = tkoProject != null ? new[] { tkoProject } : BridgeContext.Instance.Bridge.TakeoffProjectCollection.ToArray();
-            return projects.SelectMany(project => GetTkoUsageSummary(project, progressManager).UnusedSecondaryTkoCollection).ToList();
+            return projects.SelectMany(project => GetUnusedSecondaryTko(project, ReadHistory(project, progressManager))).ToList();
+        }
+
+        /// <summary>
+        /// The current history records of the catalog for the project's takeoff system.
+        /// </summary>
+        private ICollection<AssignmentHistorySummary> ReadHistory(BridgrenlaVioProject tkoProject, IProgressManager progressManager)
+        {
+            var bridge = BridgeContext.Instance.Bridge;
+            progressManager?.ReportStatus($"Reading takeoff objects of '{tkoProject.TkoProjectName}' . . .");
+            return _estimateCacheService.GetCurrentAssignmentHistoryRecords(bridge.AssignmentHistoryCatalogId, bridge.Estimate.EstSystemId, tkoProject.TkoSystemId)
+                   ?? new List<AssignmentHistorySummary>();
+        }
+
+        /// <summary>
+        /// The unused secondary measurements of the project, of the secondary takeoff types the history maps.
+        /// </summary>
+        private List<BridgeAssignmentTakeoffObject> GetUnusedSecondaryTko(BridgrenlaVioProject tkoProject, ICollection<AssignmentHistorySummary> history)
+        {
+            var usedSecondaryIds = _bridgeDataService.GetSecondaryTkoUsedSummary(BridgeContext.Instance.Bridge.BridgeId).Where(used => IsInProject(used, tkoProject)).Select(used => used.TkoId).Distinct().ToList();
+            var secondaryTypes = history.Where(record => record.SecondaryTakeoffObjectTypeCollection != null)
+                                        .SelectMany(record => record.SecondaryTakeoffObjectTypeCollection).Distinct().ToList();
+            return secondaryTypes.Any()
+                ? _estimateCacheService.GetAllUnusedSecondaryTakeoffObjects(secondaryTypes, usedSecondaryIds, tkoProject.TkoProjectId, tkoProject.TkoSystemId, true).ToList()
+                : new List<BridgeAssignmentTakeoffObject>();
+        }
+
+        private static bool IsInProject(UsedTkoSummary used, BridgrenlaVioProject tkoProject)
+        {
+            return used.TkoSystemId == tkoProject.TkoSystemId && used.TkoProjectId == tkoProject.TkoProjectId;
         }
 
         /// <summary>

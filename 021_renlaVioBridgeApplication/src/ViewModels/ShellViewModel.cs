@@ -43,7 +43,6 @@ namespace renlaVio.Bridge.Application.ViewModels
         private ResourceType _resourceTypeInCustomMode = ResourceType.Item | ResourceType.Assembly;
         private ReadOnlyObservableCollection<RecentBridge> _recentBridgeCollection;
         private ObservableCollection<AssignmentListingConfiguration> _assignmentListingViewOptionCollection = new ObservableCollection<AssignmentListingConfiguration>();
-        private ObservableCollection<BarSubItemLinkModel> _assignmentViewCustomConfigurationMenuItems = new ObservableCollection<BarSubItemLinkModel>();
 
         [ImportingConstructor]
         public ShellViewModel(IShellView view, IMessageBusService messageBusService) : base(view)
@@ -224,8 +223,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                 items.Add(new BarSubItemLinkModel { Caption = "Seperator" });
                 items.Add(new CustomAssignmentViewCommand(this, CustomAssignmentViewCommandType.SaveCurrentConfiguration) { Caption = "Save Current View" });
                 items.Add(new CustomAssignmentViewCommand(this, CustomAssignmentViewCommandType.DeleteConfiguration) { Caption = "Delete Views", IsEnabled = AssignmentListingViewOptionCollection.Any() });
-                _assignmentViewCustomConfigurationMenuItems = items;
-                return _assignmentViewCustomConfigurationMenuItems;
+                return items;
             }
         }
 

@@ -16,7 +16,7 @@ namespace DorriVia.Diagnostics
 
         public static void WriteException(EstimatingEventSource eventSource, Exception exception, string message)
         {
-            EventLogger.LogException(eventSource.ToString(), exception, message);
+            EventLogger.WriteException(eventSource, exception, message);
         }
 
         public static void WriteErrorMessage(EstimatingEventSource eventSource, string message)
@@ -26,7 +26,7 @@ namespace DorriVia.Diagnostics
 
         public static void WriteInfoMessage(EstimatingEventSource eventSource, string message)
         {
-            EventLogger.WriteMessage(eventSource.ToString(), message, EventLogMessageType.Info);
+            EventLogger.WriteInfoMessage(eventSource, message);
         }
     }
 }

@@ -8,12 +8,9 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.SageInterface
     /// </summary>
     public class EstRowDataAGrp : EstRowData
     {
-        private readonly ISageEstimateDbContext _estimateContext;
-
         public EstRowDataAGrp(ISageEstimateDbContext context) : base(false)
         {
             Level = 1;
-            _estimateContext = context;
         }
 
         public override string ResourceId => GroupPhaseCode;

@@ -7,12 +7,9 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.SageInterface
     /// </summary>
     public class EstRowDataAsm : EstRowData
     {
-        private readonly ISageEstimateDbContext _estimateContext;
-
         public EstRowDataAsm(ISageEstimateDbContext context) : base(false)
         {
             Level = 0;
-            _estimateContext = context;
         }
 
         public override string ResourceId => Assembly;

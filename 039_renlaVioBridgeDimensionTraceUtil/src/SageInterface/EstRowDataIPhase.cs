@@ -7,12 +7,9 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.SageInterface
     /// </summary>
     public class EstRowDataIPhase : EstRowData
     {
-        private readonly ISageEstimateDbContext _estimateContext;
-
         public EstRowDataIPhase(ISageEstimateDbContext context) : base(true)
         {
             Level = 1;
-            _estimateContext = context;
         }
 
         public override string ResourceId => $"{GroupPhaseCode}{PhaseCode}";

@@ -173,6 +173,22 @@ namespace System.Waf.Presentation.Services
 
         public bool ShowWarning(object owner, string message, string caption = "Warning", bool displayDoNotShowMessageOption = false, string hint = "", MessageBoxButton messageBoxButton = MessageBoxButton.OK, bool setDefaultButton = false, bool topMost = true)
         {
+            return ShowWarningBox(owner, message, caption, displayDoNotShowMessageOption, hint, messageBoxButton, setDefaultButton, topMost, null);
+        }
+
+        /// <summary>
+        /// ShowWarning with the message drawn in red (RGB 192, 0, 0).
+        /// </summary>
+        public bool ShowCriticalWarning(object owner, string message, string caption = "Warning", bool displayDoNotShowMessageOption = false, string hint = "", MessageBoxButton messageBoxButton = MessageBoxButton.OK, bool setDefaultButton = false, bool topMost = true)
+        {
+            return ShowWarningBox(owner, message, caption, displayDoNotShowMessageOption, hint, messageBoxButton, setDefaultButton, topMost, new SolidColorBrush(Color.FromRgb(192, 0, 0)));
+        }
+
+        /// <summary>
+        /// A null messageForeground keeps the colour the hint gives the main message.
+        /// </summary>
+        private bool ShowWarningBox(object owner, string message, string caption, bool displayDoNotShowMessageOption, string hint, MessageBoxButton messageBoxButton, bool setDefaultButton, bool topMost, Brush messageForeground)
+        {
             DisplayDoNotShowMessageOption = displayDoNotShowMessageOption;
 
             Window parent = owner as Window;
@@ -186,6 +202,7 @@ namespace System.Waf.Presentation.Services
             // A non-blank hint also restyles the main message. The default empty hint keeps the
             // hint line collapsed.
             window.Hint = hint;
+            if (messageForeground != null) window.HeaderTitleForeground = messageForeground;
             if (parent != null && parent.IsVisible)
             {
                 window.Owner = parent;
@@ -199,32 +216,6 @@ namespace System.Waf.Presentation.Services
 
             // OK and Yes count as confirmation. No, Cancel and closing from the title bar return
             // false.
-            return (window.Result == MessageBoxResult.OK) || (window.Result == MessageBoxResult.Yes);
-        }
-
-        /// <summary>
-        /// ShowWarning with the message drawn in red (RGB 192, 0, 0).
-        /// </summary>
-        public bool ShowCriticalWarning(object owner, string message, string caption = "Warning", bool displayDoNotShowMessageOption = false, string hint = "", MessageBoxButton messageBoxButton = MessageBoxButton.OK, bool setDefaultButton = false, bool topMost = true)
-        {
-            DisplayDoNotShowMessageOption = displayDoNotShowMessageOption;
-            Window parent = owner as Window;
-            var window = new CustomMessageBoxWindow(message, caption, messageBoxButton, MessageBoxImage.Exclamation, setDefaultButton);
-            window.DisplayDoNotShowMessageOption = displayDoNotShowMessageOption;
-            window.DisplayApplyToAllMessageOption = DisplayApplyToAllMessageOption;
-            if (window.DisplayApplyToAllMessageOption) window.ApplyToAllMessageOptionContent = _description;
-            window.Hint = hint;
-            window.HeaderTitleForeground = new SolidColorBrush(Color.FromRgb(192, 0, 0));
-            if (parent != null && parent.IsVisible)
-            {
-                window.Owner = parent;
-            }
-
-            window.Topmost = topMost;
-            window.ShowDialog();
-
-            this.DisplayApplyToAllMessageOption = false;
-            IsApplyToAllSelected = IsDoNotShowMessageOptionSelected = window.IsOptionSelected;
             return (window.Result == MessageBoxResult.OK) || (window.Result == MessageBoxResult.Yes);
         }
 
