@@ -1193,7 +1193,8 @@ namespace renlaVio.Bridge.DorriVia
 
         public override string GetApplicationDisplayName(bool includeVersion = false)
         {
-            return null;
+            // The name the engine is exported under; the PECom engine has no version to add.
+            return "DorriVia(Pervasive)";
         }
 
         public override string GetEstimateProjectId()

@@ -557,7 +557,7 @@ namespace renlaVio.Domain
                     default: break;
                 }
             }
-            pattern = string.Format( "{{0:D{0}}}", maxDigs );
+            pattern = string.Format( "{{0,{0}:F0}}", maxDigs );
             conv = string.Format( pattern, dbl );
             blanks = conv.Length - maxDigs;
             // A '$' takes one extra leading position from the converted digits, unless the first
@@ -569,7 +569,7 @@ namespace renlaVio.Domain
             minus = 0;
             started = false;
             chars = conv.Length;
-            digs = pattern.Length;
+            digs = fmt.Length;
             for( i = 0; i < digs; i++ )
             {
                 ch = fmt[i];

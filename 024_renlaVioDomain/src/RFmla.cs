@@ -763,10 +763,9 @@ namespace renlaVio.Domain
                             ch = text[idx];
                             if (ch == quoteChar)
                             {
-                                // The substring runs from the opening quote up to but not
-                                // including the closing one; for "ab" starting at 0 and closing at
-                                // 3 it is "\"ab".
-                                RFmlaTokLitStr rflaStr = new RFmlaTokLitStr(text.Substring(tokIdxBgn, idx - tokIdxRel), quoteChar);
+                                // The substring is the text between the quotes; for "ab"
+                                // starting at 0 and closing at 3 it is ab.
+                                RFmlaTokLitStr rflaStr = new RFmlaTokLitStr(text.Substring(tokIdxBgn + 1, idx - tokIdxRel - 1), quoteChar);
                                 rflaStr.IdxBgn = tokIdxRel;
                                 Tokens.Add(rflaStr);
                                 idx += 1;

@@ -73,7 +73,7 @@ namespace renlaVio.Domain
 			new RUom(MeasUnit.WtTn,  MeasDim.Wt, MeasSys.Imperial,  0.0005,				"WTn", "Ton", "Tons"),
 			new RUom(MeasUnit.WtGr,  MeasDim.Wt, MeasSys.Metric,  453.592,				"WGr", "Grm", "Grams"),
 			new RUom(MeasUnit.WtKg,  MeasDim.Wt, MeasSys.Metric,    0.453592,			"WKg", "KGrm","Kilograms"),
-			new RUom(MeasUnit.WtMt,  MeasDim.Wt, MeasSys.Metric,    0.000453492,		"WMt", "MTon","Metric Tons"),
+			new RUom(MeasUnit.WtMt,  MeasDim.Wt, MeasSys.Metric,    0.000453592,		"WMt", "MTon","Metric Tons"),
 			new RUom(MeasUnit.Error, MeasDim.Cnt, MeasSys.Imperial, 1.0, "", "", "") // Default, leave last.
 		};
 		#region Construction

@@ -109,6 +109,17 @@ Text(""5,Depth,0,0xFF,,5,3,0xFF0000,0,0,WN,0xFFFFFF,Wall,,0,7,,Walls"")
         }
 
         [Fact]
+        public void TextVariableOfAnExtensionIsRead()
+        {
+            var file = WriteTsx("StdExt {\nDesc(\"Wall\")\nID(\"7\")\nVar {\nTxt {\nDesc(\"Finish\")\nName(\"Finish\")\n}\n}\n}\n");
+            var reader = new TsxFileReader(TsxDbContext.Instance);
+            reader.Load(file);
+
+            var finish = Assert.Single(Assert.Single(reader.GetAllExtensions()).ExtensionVariableCollection);
+            Assert.Equal(("Finish", "text"), (finish.Name, finish.Type));
+        }
+
+        [Fact]
         public void LoadFailsOnALayerWhoseIdIsNotANumber()
         {
             var file = WriteTsx("Layer {\nID(\"first\")\nDesc(\"Walls\")\n}\n");

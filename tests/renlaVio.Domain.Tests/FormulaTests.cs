@@ -35,6 +35,21 @@ namespace renlaVio.Domain.Tests
         }
 
         [Fact]
+        public void QuotedTextIsTheTextBetweenTheQuotes()
+        {
+            Assert.Equal("abc", Eval("\"abc\"").GetString());
+            Assert.Equal("ell", Eval("Mid('Hello', 2, 3)").GetString());
+        }
+
+        [Theory]
+        [InlineData("#,##0.00", "1234.5", "1,234.50")]
+        [InlineData("0.00", "3.14159", "3.14")]
+        public void FmtNumFormatsToThePlaceholders(string format, string value, string expected)
+        {
+            Assert.Equal(expected, Eval($"FmtNum(\"{format}\", {value})").GetString());
+        }
+
+        [Fact]
         public void NounsResolveThroughTheFactory()
         {
             var factory = NewFactory();

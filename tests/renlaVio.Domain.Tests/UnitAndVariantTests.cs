@@ -15,6 +15,12 @@ namespace renlaVio.Domain.Tests
         }
 
         [Fact]
+        public void PoundsConvertToMetricTons()
+        {
+            Assert.Equal(1.0, 2204.62 * RUom.FactorGet(RUom.MeasUnit.WtLb, RUom.MeasUnit.WtMt), 4);
+        }
+
+        [Fact]
         public void VariantConvertsTypesAndComparesAcrossThem()
         {
             var text = new RVar();

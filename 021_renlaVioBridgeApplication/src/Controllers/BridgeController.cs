@@ -1540,20 +1540,19 @@ namespace renlaVio.Bridge.Application.Controllers
                     progressManager.EndWaiting();
                     _messageService.ShowError(Messages.E032, Messages.C004);
                 }
-                if (result == BridgeExportFileReadResult.EstimateInterfaceNotRegistered)
+                else if (result == BridgeExportFileReadResult.EstimateInterfaceNotRegistered)
                 {
                     progressManager.EndWaiting();
                     _messageService.ShowError(Messages.E060, Messages.C004);
                 }
-                if (result == BridgeExportFileReadResult.TakeoffInterfaceNotRegistered)
+                else if (result == BridgeExportFileReadResult.TakeoffInterfaceNotRegistered)
                 {
                     progressManager.EndWaiting();
                     _messageService.ShowError(Messages.E082, Messages.C004);
                 }
-                // The chain breaks here: results other than TkoPluginUnRegistered, including the
-                // error cases above, fall into the else branch. There only BridgeAlreadyExists and
+                // Every other result falls into the else branch. There only DuplicateExists and
                 // Success are acted on.
-                if (result == BridgeExportFileReadResult.TakeoffInterfaceNotLicensed)
+                else if (result == BridgeExportFileReadResult.TakeoffInterfaceNotLicensed)
                 {
                     progressManager.EndWaiting();
                     if (bridgeExportFileContent.Bridge.TakeoffProjectCollection != null && bridgeExportFileContent.Bridge.TakeoffProjectCollection.Any())

@@ -347,7 +347,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                 Refresh();
         }
 
-#if false // Second copy of the AssignmentSubmitted handler; the built one is OnUpdateReviewItemNodeListInvoked in ReviewItemListingViewModel.13.cs.
+#if false // Written against AssignmentSubmitted event args (IsError, AssignmentAction, Key) and members that are in no file; the built handler is OnUpdateReviewItemNodeListInvoked in ReviewItemListingViewModel.13.cs.
         private async void OnAssignmentSubmitted(object sender, NotificationEventArgs<AssignmentSubmittedEventArgs> e)
         {
             // On an error, the user is asked whether to continue. Any answer but Yes leaves the

@@ -23,7 +23,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Model
 
         /// <summary>
         /// Scalar keywords overwrite earlier values, so the last one in the stream wins. Each Num,
-        /// Cmb, Fmla or Chk keyword adds a new record. Unknown keywords are skipped whole.
+        /// Cmb, Fmla, Chk or Txt keyword adds a new record. Unknown keywords are skipped whole.
         /// </summary>
         public void StreamIn(RStrmIn reader)
         {
@@ -54,7 +54,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Model
                         // record's own StreamIn never sets it, so this must be assigned here.
                         numRecord.VariableType = "Num";
                         numRecord.StreamIn(reader);
-                        // Records of all four kinds share one list in stream order. Use
+                        // Records of all five kinds share one list in stream order. Use
                         // VariableType to tell them apart.
                         StdExtVariableRecordCollection.Add(numRecord);
                         break;
@@ -75,6 +75,12 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Model
                         chkRecord.VariableType = "Chk";
                         chkRecord.StreamIn(reader);
                         StdExtVariableRecordCollection.Add(chkRecord);
+                        break;
+                    case (int)StdExtVariableProperty.Txt:
+                        var txtRecord = new StdExtVariableRecord();
+                        txtRecord.VariableType = "Txt";
+                        txtRecord.StreamIn(reader);
+                        StdExtVariableRecordCollection.Add(txtRecord);
                         break;
                     default:
                         reader.SkipObject();
@@ -101,7 +107,8 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Model
                                                         new RKwd( (int) StdExtVariableProperty.Fmla, StdExtVariableProperty.Fmla.ToString()),
                                                         new RKwd( (int) StdExtVariableProperty.Chk, StdExtVariableProperty.Chk.ToString()),
                                                         new RKwd( (int) StdExtVariableProperty.Cmb, StdExtVariableProperty.Cmb.ToString()),
-                                                        new RKwd( (int) StdExtVariableProperty.HelpLink, StdExtVariableProperty.HelpLink.ToString())
+                                                        new RKwd( (int) StdExtVariableProperty.HelpLink, StdExtVariableProperty.HelpLink.ToString()),
+                                                        new RKwd( (int) StdExtVariableProperty.Txt, StdExtVariableProperty.Txt.ToString())
                                                     });
 
         private enum StdExtVariableProperty
@@ -114,7 +121,8 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Model
             Fmla,
             Chk,
             Cmb,
-            HelpLink
+            HelpLink,
+            Txt
         }
 
     }
