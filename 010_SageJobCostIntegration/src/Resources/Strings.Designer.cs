@@ -48,7 +48,7 @@ namespace Sage.JobCostIntegration.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to An error occurred while attempting to create the error report file &apos;{0}&apos;. Please contact technical support..
+        ///   Looks up a localized string similar to An error occurred while attempting to create the error report file &apos;{0}&apos; ({1}). Please contact technical support..
         /// </summary>
         internal static string CouldNotCreateReportErrorFormat {
             get {

@@ -60,7 +60,7 @@ namespace DorriVia.JobCost.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Category does not exist, or you may not have privileges to use it &lt;{0}&gt;.
+        ///   Looks up a localized string similar to Category does not exist, or you may not have privileges to use it.
         /// </summary>
         internal static string CategoryNotFound {
             get {
@@ -78,7 +78,7 @@ namespace DorriVia.JobCost.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Cost Code does not exist, or you may not have privileges to use it &lt;{0}&gt;.
+        ///   Looks up a localized string similar to Cost Code does not exist, or you may not have privileges to use it.
         /// </summary>
         internal static string CostCodeNotFound {
             get {
@@ -96,7 +96,7 @@ namespace DorriVia.JobCost.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to INSERT INTO EJEST (Cap, JobNo, Description, LocFlg, HeadFlg) VALUES({0},&apos;{1}&apos;,&apos;{2}&apos;,&apos;{3}&apos;,&apos;{4}&apos;).
+        ///   Looks up a localized string similar to Job {0} does not exist in Job Cost. Create it as a new job, or use the original job?.
         /// </summary>
         internal static string CreateNewJobQueryFormat {
             get {
@@ -168,9 +168,9 @@ namespace DorriVia.JobCost.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Failed to export one or more jobs to {0}.
+        ///   Looks up a localized string similar to Failed to export one or more jobs.
         ///
-        ///Error: {1}.
+        ///Error: {0}.
         /// </summary>
         internal static string JCExternalError {
             get {
@@ -190,7 +190,7 @@ namespace DorriVia.JobCost.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The call to JCInterface GetExtensions failed due to a contract violation. This Job Cost extension will not be available..
+        ///   Looks up a localized string similar to The call to JCInterface GetExtensions failed due to a contract violation ({0}). This Job Cost extension will not be available..
         /// </summary>
         internal static string JCInterfaceGetExtensionsContractFailedMsg {
             get {
@@ -199,7 +199,7 @@ namespace DorriVia.JobCost.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Job Cost GetExtensions suppressed the following exception: {0}.
+        ///   Looks up a localized string similar to Job Cost GetExtensions suppressed the following exception:.
         /// </summary>
         internal static string JCInterfaceGetExtensionsFailedEventLogMsg {
             get {
@@ -257,7 +257,7 @@ namespace DorriVia.JobCost.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to There was an error connecting to Job Cost ({0}).
+        ///   Looks up a localized string similar to There was an error connecting to Job Cost.
         ///
         ///If this keeps happening, please contact Technical Support..
         /// </summary>
@@ -277,7 +277,7 @@ namespace DorriVia.JobCost.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Job does not exist, or you may not have privileges to use it &lt;{0}&gt;.
+        ///   Looks up a localized string similar to Job does not exist, or you may not have privileges to use it.
         /// </summary>
         internal static string JobNotFound {
             get {
@@ -286,7 +286,7 @@ namespace DorriVia.JobCost.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Invalid XML data:.
+        ///   Looks up a localized string similar to Invalid XML data: {0}.
         /// </summary>
         internal static string LoadXmlExceptionMsg {
             get {
@@ -385,7 +385,7 @@ namespace DorriVia.JobCost.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Could not find the Sage 100 Contractor Job Costing Interface.
+        ///   Looks up a localized string similar to Could not find the Sage 100 Contractor Job Costing Interface ({0}) in {1}.
         /// </summary>
         internal static string S100CJCInterfaceNotFound {
             get {
@@ -394,7 +394,7 @@ namespace DorriVia.JobCost.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Could not find the Sage 300 CRE Job Costing Interface.
+        ///   Looks up a localized string similar to Could not find the Sage 300 CRE Job Costing Interface ({0}) in {1}.
         /// </summary>
         internal static string Sage300CreJCInterfaceNotFound {
             get {
@@ -403,7 +403,7 @@ namespace DorriVia.JobCost.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Could not find the Sage Construction Management Job Cost interface.
+        ///   Looks up a localized string similar to Could not find the Sage Construction Management Job Cost interface ({0}) in {1}.
         /// </summary>
         internal static string SageCMJCInterfaceNotFound {
             get {
@@ -412,7 +412,7 @@ namespace DorriVia.JobCost.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Could not find the Sage Intacct Job Costing Interface.
+        ///   Looks up a localized string similar to Could not find the Sage Intacct Job Costing Interface ({0}) in {1}.
         /// </summary>
         internal static string SageIntacctJCInterfaceNotFound {
             get {
@@ -448,7 +448,7 @@ namespace DorriVia.JobCost.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Could not find the Text File Job Costing Interface.
+        ///   Looks up a localized string similar to Could not find the Text File Job Costing Interface ({0}) in {1}.
         /// </summary>
         internal static string TextJCInterfaceNotFound {
             get {
@@ -457,7 +457,7 @@ namespace DorriVia.JobCost.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Could not find the Unknown Job Costing Interface.
+        ///   Looks up a localized string similar to Could not find the Unknown Job Costing Interface ({0}) in {1}.
         /// </summary>
         internal static string UnknownJCInterfaceNotFound {
             get {
