@@ -821,6 +821,12 @@ namespace renlaVio.Bridge.Presentation
 
 		private void recentbtn_Click(object sender, MouseButtonEventArgs e)
 		{
+			var recent = ((BackstageButtonItem)sender).Content as RecentBridge;
+			var viewModel = DataContext as ShellViewModel;
+
+			if (viewModel != null)
+				viewModel.OpenRecentBridgeCommand.Execute(recent);
+
 			e.Handled = true;
 		}
 

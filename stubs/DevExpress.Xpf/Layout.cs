@@ -37,9 +37,13 @@ namespace DevExpress.Xpf.LayoutControl
 
 namespace DevExpress.Xpf.NavBar
 {
+    public enum DisplaySource { Items, Content }
+
     public class NavBarGroup : FrameworkContentElement
     {
         public object Header { get; set; }
+        public object Content { get; set; }
+        public DisplaySource DisplaySource { get; set; }
     }
 
     public class NavBarViewBase : Control { }

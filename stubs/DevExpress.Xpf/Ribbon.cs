@@ -3,6 +3,7 @@ using System;
 using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Input;
 using System.Windows.Markup;
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Core;
@@ -76,7 +77,11 @@ namespace DevExpress.Xpf.Ribbon
 
     public class BackstageItemBase : ContentControl { }
 
-    public class BackstageButtonItem : BackstageItemBase { }
+    public class BackstageButtonItem : BackstageItemBase
+    {
+        public static readonly DependencyProperty CommandProperty = DependencyProperty.Register("Command", typeof(ICommand), typeof(BackstageButtonItem), new PropertyMetadata(null));
+        public ICommand Command { get => (ICommand)GetValue(CommandProperty); set => SetValue(CommandProperty, value); }
+    }
 
     public class BackstageTabItem : BackstageItemBase
     {
