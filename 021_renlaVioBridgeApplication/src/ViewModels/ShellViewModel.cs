@@ -30,6 +30,7 @@ namespace renlaVio.Bridge.Application.ViewModels
     public class ShellViewModel : ViewModelBase<IShellView>
     {
         private IView _contentView;
+        private IView _itemDetailsView;
         private bool _isBusy;
         private bool _isMainWindowEnabled = true;
         private bool _isProjectLoaded;
@@ -160,7 +161,11 @@ namespace renlaVio.Bridge.Application.ViewModels
             set { _contentView = value; RaisePropertyChanged(() => ContentView); ViewCore.SetHelpKeyWord(); }
         }
 
-        public IView ItemDetailsView { get; set; }
+        public IView ItemDetailsView
+        {
+            get { return _itemDetailsView; }
+            set { _itemDetailsView = value; RaisePropertyChanged(() => ItemDetailsView); }
+        }
         public IView ResourceListingView { get; set; }
         public IView ReviewItemListingView { get; set; }
 
