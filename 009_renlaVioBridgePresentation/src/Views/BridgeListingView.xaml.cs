@@ -264,8 +264,8 @@ namespace renlaVio.Bridge.Presentation.Views
     }
 
     /// <summary>
-    /// A double-click closes the dialog with true without checking the selection. The
-    /// EventToCommand behaviour in the XAML also runs ViewTakeoffProjectCommand for the same event.
+    /// A double-click closes the dialog with true without checking the selection; the row it
+    /// lands on is already selected, so the view model holds it as SelectedBridge.
     /// </summary>
     private void gridView_RowDoubleClick(object sender, RowDoubleClickEventArgs e)
     {
@@ -304,6 +304,8 @@ namespace renlaVio.Bridge.Presentation.Views
         vm.CanExecuteRowAction = gvBridgeProjectList.SelectedItems == null || gvBridgeProjectList.SelectedItems.Count == 0 || gvBridgeProjectList.SelectedItems.Count > 1;
         // This is true only when two or more rows are selected.
         vm.CanExecuteRowActionWithMultipleRecords = !(gvBridgeProjectList.SelectedItems == null || gvBridgeProjectList.SelectedItems.Count <= 1);
+        // The grid's selected row is the bridge that OK, Return and a double-click open.
+        vm.SelectedBridge = gvBridgeProjectList.SelectedItem as BridgeSummary;
       }
 
     }

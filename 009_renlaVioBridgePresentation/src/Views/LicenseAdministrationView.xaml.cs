@@ -64,6 +64,16 @@ namespace renlaVio.Bridge.Presentation.Views
                 vmLicenseAdmin.setLicenseMode(true);
         }
 
+        /// <summary>
+        /// A PasswordBox cannot be bound, so each change is copied to the selected license.
+        /// </summary>
+        private void txtPassword_PasswordChanged(object sender, RoutedEventArgs e)
+        {
+            LicenseAdministrationViewModel vmLicenseAdmin = this.DataContext as LicenseAdministrationViewModel;
+            if (vmLicenseAdmin != null && vmLicenseAdmin.SelectedLicense != null)
+                vmLicenseAdmin.SelectedLicense.Password = txtPassword.Password;
+        }
+
         #endregion
     }
 }

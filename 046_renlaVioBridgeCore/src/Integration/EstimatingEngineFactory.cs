@@ -87,6 +87,7 @@ namespace renlaVio.Bridge.Core.Integration
                 try
                 {
                     EstimateContext estimateContext = estimate.CreateExport().Value;
+                    estimateSystemDto.EstimateContext = estimateContext;
                     estimateSystemDto.IsActive = estimateContext.IsActive();
                     estimateSystemDto.FullDisplayName = estimateContext.GetApplicationDisplayName(false);
                 }
