@@ -147,7 +147,7 @@ namespace DorriVia
     }
 
     /// <summary>
-    ///   Looks up a localized string similar to Technical Description (For Help Desk, Please include file version number from Help-&gt;About):.
+    ///   Looks up a localized string similar to Technical Description (For Help Desk, Please include file version number from Help-&gt;About): {0}.
     /// </summary>
     internal static string DetailedErrorMsg
     {
@@ -169,7 +169,7 @@ namespace DorriVia
     }
 
     /// <summary>
-    ///   Looks up a localized string similar to Error.
+    ///   Looks up a localized string similar to Error: {0}.
     /// </summary>
     internal static string ErrorMsg
     {
@@ -213,7 +213,7 @@ namespace DorriVia
     }
 
     /// <summary>
-    ///   Looks up a localized string similar to Estimating webpages files cannot be found. Contact your administrator..
+    ///   Looks up a localized string similar to Estimating webpages file {0} cannot be found. Contact your administrator..
     /// </summary>
     internal static string EstimatingWebpagesNotFoundMsg
     {
@@ -235,7 +235,7 @@ namespace DorriVia
     }
 
     /// <summary>
-    ///   Looks up a localized string similar to For more info visit the Customer Care community..
+    ///   Looks up a localized string similar to &lt;a href=&quot;{0}&quot;&gt;For more info visit the Customer Care community.&lt;/a&gt;.
     /// </summary>
     internal static string ForMoreInfoFooterLink
     {

@@ -174,7 +174,7 @@ namespace Sage.Wpf {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The data was unable to be exported to Excel due to an error in the Telerik grid export engine..
+        ///   Looks up a localized string similar to The data was unable to be exported to Excel due to an error in the Telerik grid export engine: {0}.
         /// </summary>
         internal static string ExportToExcelExceptionMsg {
             get {
@@ -327,7 +327,7 @@ namespace Sage.Wpf {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The view model must not be null or empty..
+        ///   Looks up a localized string similar to The view model {0} for window {1} must not be null or empty..
         /// </summary>
         internal static string ViewModelNotDefinedExceptionMsg {
             get {

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Windows.Forms;
 using DorriVia.IO;
 using DorriVia.Preferences;
 using DorriVia.WinForms;
@@ -27,6 +28,25 @@ namespace DorriVia.Base.Tests
             Dialogs.AnswerWith("Yes");
             Assert.True(EstimatingPathChecker.CheckFolder(folder, options));
             Assert.True(Directory.Exists(folder));
+        }
+
+        [Fact]
+        public void EstimatingPathChecker_EmptyPath_ShowsThePathBlankDialog()
+        {
+            var options = PathCheckOptions.Empty;
+            options.SetFlagValue(PathCheckFlags.Notify, true);
+            string title = null;
+            Control content = null;
+
+            Dialogs.WhileShown(form =>
+            {
+                title = form.Text;
+                content = Dialogs.FindControl(form, "You should supply a path name and file name, or a directory name.");
+                Dialogs.FindButton(form, "Close").PerformClick();
+            });
+            Assert.False(EstimatingPathChecker.CheckPath(string.Empty, options));
+            Assert.Equal("Path Blank", title);
+            Assert.NotNull(content);
         }
 
         [Theory]

@@ -1,10 +1,13 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Security.Cryptography;
 using System.Text;
+using System.Threading;
 using DorriVia.Configuration;
 using DorriVia.IO;
 using ICSharpCode.SharpZipLib.Zip;
+using Microsoft.Win32;
 using Sage.Configuration;
 using Sage.EstInstall;
 using Sage.IO;
@@ -217,6 +220,40 @@ namespace Sage.Tests
             Assert.Equal(severity, hresult.Severity);
             Assert.Equal(succeeded, hresult.IsSucceeded);
             Assert.Equal(value, HResult.MakeHResult(severity, facility, status));
+        }
+
+        [Fact]
+        public void EstimatingWebHelp_Topic_OpensTheBrowserAtTheHelpServerUrl()
+        {
+            // The browser is the program named by the http URL association: here a script that
+            // writes down the address it is given.
+            string folder = NewTempFolder();
+            string browser = Path.Combine(folder, "browser.sh");
+            string opened = Path.Combine(folder, "opened.txt");
+            File.WriteAllText(browser, "#!/bin/sh\necho \"$1\" > \"" + opened + "\"\n");
+            Process.Start("chmod", "+x " + browser).WaitForExit();
+            const string association = @"Software\Microsoft\Windows\Shell\Associations\UrlAssociations\http";
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(association))
+            {
+                key.SetValue(null, "\"" + browser + "\" \"%1\"");
+            }
+
+            try
+            {
+                Sage.WebHelp.EstimatingWebHelp.InvokeHelpByTopicUri("hid_help_using");
+                for (int i = 0; i < 100 && !(File.Exists(opened) && new FileInfo(opened).Length > 0); i++)
+                {
+                    Thread.Sleep(100);
+                }
+            }
+            finally
+            {
+                Registry.CurrentUser.DeleteSubKeyTree(association);
+            }
+
+            string url = File.ReadAllText(opened).Trim();
+            Assert.StartsWith("https://help.example.com/EN/", url);
+            Assert.EndsWith("/index.htm#cshid=hid_help_using?utm_source=UserLogins&utm_medium=InApp&utm_campaign=Estimating_WebHelp", url);
         }
 
         private static string NewTempFolder()

@@ -57,7 +57,7 @@ namespace Sage.Configuration {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The directory location for &apos;{1}&apos; was not found: &apos;{0}&apos;..
+        ///   Looks up a localized string similar to The directory location was not found: &apos;{0}&apos;..
         /// </summary>
         internal static string DirectoryLocationNotFoundErrorFormat {
             get {
@@ -75,7 +75,7 @@ namespace Sage.Configuration {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The version of the registry is unsupported..
+        ///   Looks up a localized string similar to The version of the registry is unsupported. File: '{0}', required version: {1}, found version: {2}..
         /// </summary>
         internal static string DotNetSettingsVersionUnsupportedMsg {
             get {
@@ -93,7 +93,7 @@ namespace Sage.Configuration {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to DorriVia - UBE31.
+        ///   Looks up a localized string similar to DorriVia - {0}.
         /// </summary>
         internal static string EstimatingVersionedFolderName {
             get {

@@ -125,7 +125,7 @@ namespace DorriVia {
         /// <summary>
         ///   Looks up a localized string similar to An exception occurred.
         ///Details are available in the logEx files.
-        ///.
+        ///{0}.
         /// </summary>
         internal static string DetailedErrorMsg {
             get {
@@ -144,7 +144,8 @@ namespace DorriVia {
         
         /// <summary>
         ///   Looks up a localized string similar to An error occurred attempting the operation.
-        ///If the error persists, call your administrator..
+        ///If the error persists, call your administrator.
+        ///{0}.
         /// </summary>
         internal static string ErrorMsg {
             get {
@@ -180,7 +181,7 @@ namespace DorriVia {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Available webpages are not found..
+        ///   Looks up a localized string similar to Available webpages are not found in {0}..
         /// </summary>
         internal static string EstimatingWebpagesNotFoundMsg {
             get {
@@ -198,7 +199,7 @@ namespace DorriVia {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to For more information on creating e-mail attachments.
+        ///   Looks up a localized string similar to &lt;a href=&quot;{0}&quot;&gt;For more information on creating e-mail attachments&lt;/a&gt;.
         /// </summary>
         internal static string ForMoreInfoFooterLink {
             get {
@@ -234,7 +235,7 @@ namespace DorriVia {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Directory does not exist..
+        ///   Looks up a localized string similar to Directory does not exist: '{0}'..
         /// </summary>
         internal static string NoDirectory {
             get {

@@ -58,7 +58,7 @@ namespace Sage.Messaging {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Sage 300 was unable to open the requested help file because of an unknown error.
+        ///   Looks up a localized string similar to Sage 300 was unable to open the requested help file &quot;{0}&quot; because of an unknown error.
         ///.
         /// </summary>
         internal static string HelpFailedTaskDialog_Content {
@@ -68,7 +68,7 @@ namespace Sage.Messaging {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Unable to open help
+        ///   Looks up a localized string similar to Unable to open help &quot;{0}&quot;, topic {1}
         ///.
         /// </summary>
         internal static string HelpFailedTaskDialog_MainInstruction {
@@ -106,7 +106,7 @@ namespace Sage.Messaging {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The help for this program is not present, and must be installed..
+        ///   Looks up a localized string similar to The help file &quot;{0}&quot; for this program is not present, and must be installed..
         /// </summary>
         internal static string HelpMissingWinTaskDlg_Content {
             get {
@@ -135,7 +135,7 @@ namespace Sage.Messaging {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Unable to open help
+        ///   Looks up a localized string similar to Unable to open help &quot;{0}&quot;
         ///.
         /// </summary>
         internal static string HTMLFileFailedTaskDialog_MainInstruction {
@@ -155,7 +155,7 @@ namespace Sage.Messaging {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The requested help file {0} is not installed for this program.
+        ///   Looks up a localized string similar to The requested help file is not installed for this program.
         ///.
         /// </summary>
         internal static string HTMLFileMissingTaskDialog_Content {
@@ -165,7 +165,7 @@ namespace Sage.Messaging {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Help file not found
+        ///   Looks up a localized string similar to Help file not found: &quot;{0}&quot;
         ///.
         /// </summary>
         internal static string HTMLFileMissingTaskDialog_MainInstruction {
@@ -195,7 +195,7 @@ namespace Sage.Messaging {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to No help file for {0}.
+        ///   Looks up a localized string similar to No help file for this program.
         ///.
         /// </summary>
         internal static string NoHelpWinTaskDialog_MainInstruction {
@@ -225,7 +225,7 @@ namespace Sage.Messaging {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Installation Error.  {0} isn't installed in {1}.
+        ///   Looks up a localized string similar to Installation Error.
         ///.
         /// </summary>
         internal static string WebpageInstallLocalHelpTaskDialog {
@@ -235,7 +235,7 @@ namespace Sage.Messaging {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to It appears {0} did not install correctly. We recommend reinstalling. Please contact Sage 300 Technical Support at .
+        ///   Looks up a localized string similar to It appears the help did not install correctly. We recommend reinstalling. Please contact Sage 300 Technical Support at .
         ///.
         /// </summary>
         internal static string WebpageInstallLocalHelpTaskDialog_Content {
@@ -245,7 +245,7 @@ namespace Sage.Messaging {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Installation Error. {0} isn't installed in {1}.
+        ///   Looks up a localized string similar to Installation Error. The help isn't installed.
         ///.
         /// </summary>
         internal static string WebpageInstallLocalHelpTaskDialog_MainInstruction
@@ -268,6 +268,7 @@ namespace Sage.Messaging {
         
         /// <summary>
         ///   Looks up a localized string similar to Sage 300 was unable to open the requested help file because of an unknown error.
+        ///{0}
         ///.
         /// </summary>
         internal static string WebpageUriFailedTaskDialog_Content {

@@ -48,7 +48,8 @@ namespace Sage.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Unable to save the configuration settings because the configuration file is not currently writable.  Please save the changes to another location or close the file and try saving directly..
+        ///   Looks up a localized string similar to Unable to save the configuration settings because the configuration file is not currently writable.  Please save the changes to another location or close the file and try saving directly.
+        ///{0}.
         /// </summary>
         internal static string SaveSettingsExceptionMsg {
             get {

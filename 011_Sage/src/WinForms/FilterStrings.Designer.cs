@@ -44,7 +44,7 @@ namespace Sage.WinForms {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to All Files (*.*)|*.* .
+        ///   Looks up a localized string similar to All Files (*.*)|*.*.
         /// </summary>
         internal static string AllFiles {
             get {

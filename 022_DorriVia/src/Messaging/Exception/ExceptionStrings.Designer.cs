@@ -52,7 +52,7 @@ namespace DorriVia.Messaging.Exception
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Please contact technical support..
+        ///   Looks up a localized string similar to Please contact technical support for {0}..
         /// </summary>
         internal static string SeriousErrorContactInfoMsg {
             get {

@@ -61,8 +61,7 @@ namespace DorriVia.Messaging.FileSystem
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to You can select a file of the following file type(s):
-        ///{0}.
+        ///   Looks up a localized string similar to You can select a file of the available file type(s)..
         /// </summary>
         internal static string BrowseVistaFileWinTaskDlg_Content {
             get {
@@ -71,7 +70,7 @@ namespace DorriVia.Messaging.FileSystem
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Browse for a file.
+        ///   Looks up a localized string similar to Browse for a file: &quot;{0}&quot;.
         /// </summary>
         internal static string BrowseVistaFileWinTaskDlg_MainInstruction {
             get {
@@ -89,7 +88,7 @@ namespace DorriVia.Messaging.FileSystem
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The system was unable to create directory &quot;{0}&quot; because it may have invalid characters or be too long. If the directory will be stored on a network drive, a common cause of this problem is that you do not have permission to create directories on the network drive. Contact your network administrator for further assistance..
+        ///   Looks up a localized string similar to The system was unable to create the directory because it may have invalid characters or be too long. If the directory will be stored on a network drive, a common cause of this problem is that you do not have permission to create directories on the network drive. Contact your network administrator for further assistance..
         /// </summary>
         internal static string CreateDirectoryFailedTaskDlg_Content {
             get {
@@ -98,7 +97,7 @@ namespace DorriVia.Messaging.FileSystem
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Unable to create directory because of security settings or disk full condition..
+        ///   Looks up a localized string similar to Unable to create directory &quot;{0}&quot; because of security settings or disk full condition..
         /// </summary>
         internal static string CreateDirectoryFailedTaskDlg_MainInstruction {
             get {
@@ -107,7 +106,7 @@ namespace DorriVia.Messaging.FileSystem
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Directory does not exist and cannot be created because of security settings or disk full condition..
+        ///   Looks up a localized string similar to Directory &quot;{0}&quot; does not exist and cannot be created because of security settings or disk full condition..
         /// </summary>
         internal static string DirectoryNotFoundNoCreateTaskDlg_MainInstruction {
             get {
@@ -152,7 +151,7 @@ namespace DorriVia.Messaging.FileSystem
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to A file name must contain the drive and optionally contain the directory/folder..
+        ///   Looks up a localized string similar to A file name must contain the drive and optionally contain the directory/folder: &quot;{0}&quot;..
         /// </summary>
         internal static string FilenameNoDirectoryTaskDlg_MainInstruction {
             get {
@@ -179,7 +178,7 @@ namespace DorriVia.Messaging.FileSystem
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Valid file extensions: {0}.
+        ///   Looks up a localized string similar to Use a file with a valid file extension..
         /// </summary>
         internal static string GenericFile_ExpandedInformation {
             get {
@@ -269,7 +268,7 @@ namespace DorriVia.Messaging.FileSystem
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Valid file extenion: {0}.
+        ///   Looks up a localized string similar to Use a valid file extension..
         /// </summary>
         internal static string InvalidFileExtensionTaskDlg_ExpandedInformation {
             get {
@@ -287,7 +286,7 @@ namespace DorriVia.Messaging.FileSystem
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Valid file extension to open: {0}.
+        ///   Looks up a localized string similar to Use a valid file extension to open the file..
         /// </summary>
         internal static string InvalidFileExtensionTaskDlgOpenFile_ExpandedInformation {
             get {
@@ -296,7 +295,7 @@ namespace DorriVia.Messaging.FileSystem
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Valid file extension to save: {0}.
+        ///   Looks up a localized string similar to Use a valid file extension to save the file..
         /// </summary>
         internal static string InvalidFileExtensionTaskDlgSaveFile_ExpandedInformation {
             get {
@@ -323,7 +322,7 @@ namespace DorriVia.Messaging.FileSystem
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The file name is invalid..
+        ///   Looks up a localized string similar to The file name &quot;{0}&quot; is invalid..
         /// </summary>
         internal static string InvalidFilenameTaskDlg_MainInstruction {
             get {
@@ -341,7 +340,9 @@ namespace DorriVia.Messaging.FileSystem
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Type a path name like &quot;drive:\directory&quot; or a file name like &quot;drive:\directory\filename.xxx&quot; where &quot;filename.&quot; is followed by an available extension. Reduce the overall name to fewer than 260 characters..
+        ///   Looks up a localized string similar to The path &quot;{0}&quot; is invalid: {1}
+        ///
+        ///Type a path name like &quot;drive:\directory&quot; or a file name like &quot;drive:\directory\filename.xxx&quot; where &quot;filename.&quot; is followed by an available extension. Reduce the overall name to fewer than 260 characters..
         /// </summary>
         internal static string InvalidPathFileTaskDlg_Content {
             get {
@@ -350,10 +351,7 @@ namespace DorriVia.Messaging.FileSystem
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Valid file extension to open: {0}.
-        ///
-        ///
-        ///Select Help for more.
+        ///   Looks up a localized string similar to Select Help for more.
         /// </summary>
         internal static string InvalidPathFileTaskDlg_ExpandedInformation {
             get {
@@ -389,7 +387,7 @@ namespace DorriVia.Messaging.FileSystem
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Code {0} ({1} Description).
+        ///   Looks up a localized string similar to The file could not be opened, saved or browsed at this location..
         /// </summary>
         internal static string OpenSaveBrowseNonVistaTaskDlg_Content {
             get {
@@ -425,8 +423,7 @@ namespace DorriVia.Messaging.FileSystem
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to You can select a file of the following file type(s):
-        ///{0}.
+        ///   Looks up a localized string similar to You can select a file of the available file type(s)..
         /// </summary>
         internal static string OpenVistaFileWinTaskDlg_Content {
             get {
@@ -435,7 +432,7 @@ namespace DorriVia.Messaging.FileSystem
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Open file.
+        ///   Looks up a localized string similar to Open file: &quot;{0}&quot;.
         /// </summary>
         internal static string OpenVistaFileWinTaskDlg_MainInstruction {
             get {
@@ -480,7 +477,7 @@ namespace DorriVia.Messaging.FileSystem
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The path &quot;{0}&quot; is too long. 
+        ///   Looks up a localized string similar to The path is too long. 
         ///
         ///To reduce the number of characters, remove some of the sub-directories and file names from the path..
         /// </summary>
@@ -491,7 +488,7 @@ namespace DorriVia.Messaging.FileSystem
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Path exceeds the maximum limit of {0} characters..
+        ///   Looks up a localized string similar to Path &quot;{0}&quot; exceeds the maximum limit of {1} characters..
         /// </summary>
         internal static string PathTooLongTaskDlg_MainInstruction {
             get {
@@ -509,8 +506,7 @@ namespace DorriVia.Messaging.FileSystem
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to You can save the file with one of the following file type(s):
-        ///{0}.
+        ///   Looks up a localized string similar to You can save the file with one of the available file type(s)..
         /// </summary>
         internal static string SaveVistaFileWinTaskDlg_Content {
             get {
@@ -519,7 +515,7 @@ namespace DorriVia.Messaging.FileSystem
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Enter or browse for a file name to save this file.
+        ///   Looks up a localized string similar to Enter or browse for a file name to save this file: &quot;{0}&quot;.
         /// </summary>
         internal static string SaveVistaFileWinTaskDlg_MainInstruction {
             get {
@@ -537,8 +533,9 @@ namespace DorriVia.Messaging.FileSystem
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to  &lt;{0}&gt; (Valid file extensions include: {1} and {2}.).
-        ///  &lt;{0}&gt; (Valid file extensions include: {1}.).
+        ///   Looks up a localized string similar to 
+        ///Valid file extensions include:
+        ///.
         /// </summary>
         internal static string ValidFileExtensionsInclude {
             get {

@@ -52,7 +52,7 @@ namespace DorriVia.Messaging.General {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to This is a 32-bit application running on a 64-bit operating system. 64-bit operating systems are restricted to 64-bit system components. %1 will not work. You will need to uninstall this version of your DorriVia software and install the 64-bit version.
+        ///   Looks up a localized string similar to This is a 32-bit application running on a 64-bit operating system. 64-bit operating systems are restricted to 64-bit system components. This application will not work. You will need to uninstall this version of your DorriVia software and install the 64-bit version.
         ///</summary>
         internal static string BadExeReinstallTaskDlg_Content {
             get {
@@ -61,7 +61,7 @@ namespace DorriVia.Messaging.General {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to An incorrect application installer was used for your %1 application. You need to uninstall your current version and re-install.
+        ///   Looks up a localized string similar to An incorrect application installer was used for your {0} application. You need to uninstall your current version and re-install.
         ///</summary>
         internal static string BadExeReinstallTaskDlg_MainInstruction {
             get {
@@ -79,7 +79,7 @@ namespace DorriVia.Messaging.General {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to A problem was encountered during the initialization of %1. This could be caused by a problem with installation or insufficient rights to run the application.
+        ///   Looks up a localized string similar to A problem was encountered during the initialization of {0}. This could be caused by a problem with installation or insufficient rights to run the application.
         ///</summary>
         internal static string CreateComponentFailedTaskDlg_Content {
             get {
@@ -151,7 +151,7 @@ namespace DorriVia.Messaging.General {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to &apos;{0}&apos; Failed to Launch
+        ///   Looks up a localized string similar to Application Failed to Launch
         ///</summary>
         internal static string LaunchApplicationFailedTaskDialog {
             get {
@@ -171,7 +171,7 @@ namespace DorriVia.Messaging.General {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Application &apos;{0}&apos; not found at location &apos;{1}&apos;.
+        ///   Looks up a localized string similar to Application not found.
         ///</summary>
         internal static string LaunchApplicationFailedTaskDialog_MainInstruction {
             get {
@@ -207,10 +207,10 @@ namespace DorriVia.Messaging.General {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Please check the %1 &apos;Data Path&apos;, either in Windows or in the %1 application. You can also change the &apos;Data Path&apos; manually in the registry.
+        ///   Looks up a localized string similar to Please check the {0} &apos;Data Path&apos;, either in Windows or in the {0} application. You can also change the &apos;Data Path&apos; manually in the registry.
         ///
         ///Error message:
-        ///%2
+        ///{1}
         ///</summary>
         internal static string RegionalSettingsTaskDlg_Content {
             get {
@@ -219,7 +219,7 @@ namespace DorriVia.Messaging.General {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The %1 &apos;Data Path&apos; must be updated.
+        ///   Looks up a localized string similar to The {0} &apos;Data Path&apos; must be updated.
         ///</summary>
         internal static string RegionalSettingsTaskDlg_MainInstruction {
             get {
@@ -228,7 +228,7 @@ namespace DorriVia.Messaging.General {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to %1 &apos;Data Path&apos; Incorrect
+        ///   Looks up a localized string similar to &apos;Data Path&apos; Incorrect
         ///</summary>
         internal static string RegionalSettingsTaskDlg_WindowTitle {
             get {
@@ -246,7 +246,7 @@ namespace DorriVia.Messaging.General {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Unable to %1 because an account with administrator rights has not been detected.
+        ///   Looks up a localized string similar to Unable to {0} because an account with administrator rights has not been detected.
         ///</summary>
         internal static string RequiresAdminOrElevationGeneralTaskDlg_MainInstruction {
             get {
@@ -255,7 +255,7 @@ namespace DorriVia.Messaging.General {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to This could be caused by insufficient rights, or a change in the department that manages user accounts. Permission to complete this task is determined by the department that manages user accounts.
+        ///   Looks up a localized string similar to This could be caused by insufficient rights, or a change in the department that manages user accounts. Permission to complete this task in {0} is determined by the department that manages user accounts.
         ///</summary>
         internal static string RequiresAdminTaskDlg_Content {
             get {
@@ -273,7 +273,7 @@ namespace DorriVia.Messaging.General {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Unable to {0} because an Administrator account has not been detected.
+        ///   Looks up a localized string similar to Unable to {0} in {1} because an Administrator account has not been detected.
         ///</summary>
         internal static string RequiresAdminTaskDlg_MainInstruction {
             get {
@@ -291,7 +291,7 @@ namespace DorriVia.Messaging.General {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to This could be caused by insufficient rights, or a change in the department that manages user accounts. An account with administrator permissions is required to complete this task.
+        ///   Looks up a localized string similar to This could be caused by insufficient rights, or a change in the department that manages user accounts. An account with administrator permissions is required to complete this task in {0}.
         ///</summary>
         internal static string RequiresElevationTaskDlg_Content {
             get {
@@ -309,7 +309,7 @@ namespace DorriVia.Messaging.General {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Unable to {0} because an account with administrator rights has not been detected.
+        ///   Looks up a localized string similar to Unable to {0} in {1} because an account with administrator rights has not been detected.
         ///</summary>
         internal static string RequiresElevationTaskDlg_MainInstruction {
             get {
@@ -372,7 +372,7 @@ namespace DorriVia.Messaging.General {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Type Library Registration Failed
+        ///   Looks up a localized string similar to Type Library Registration Failed: '{0}'
         ///</summary>
         internal static string TypeLibRegistrationFailedTaskDlg_MainInstruction {
             get {
@@ -381,7 +381,7 @@ namespace DorriVia.Messaging.General {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Registration of a required Type Library failed &apos;{0}&apos;.
+        ///   Looks up a localized string similar to Registration of a required Type Library failed.
         ///</summary>
         internal static string TypeLibRegistrationFailedTaskDlg_WindowTitle {
             get {

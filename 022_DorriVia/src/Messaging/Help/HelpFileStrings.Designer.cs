@@ -67,7 +67,7 @@ namespace DorriVia.Messaging.Help
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Unable to Load Help File.
+        ///   Looks up a localized string similar to Unable to Load Help File &quot;{0}&quot; (topic {1}).
         /// </summary>
         internal static string HelpFailedTaskDialog_MainInstruction {
             get {
@@ -76,7 +76,7 @@ namespace DorriVia.Messaging.Help
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Unable to view help topics.
+        ///   Looks up a localized string similar to Unable to view help topics in &quot;{0}&quot;.
         /// </summary>
         internal static string HelpFailedTaskDialogNoTopic_MainInstruction {
             get {
@@ -85,7 +85,7 @@ namespace DorriVia.Messaging.Help
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Help file could not be found. Would you like to visit the Sage Help Center website to download and install the help?.
+        ///   Looks up a localized string similar to Help file &quot;{0}&quot; could not be found. Would you like to visit the Sage Help Center website to download and install the help?.
         /// </summary>
         internal static string HelpMissingWinTaskDialog_MainInstruction {
             get {
@@ -103,9 +103,7 @@ namespace DorriVia.Messaging.Help
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The help file does not exist on your computer, however it is available to download and install from the Sage Help Center website.
-        ///
-        ///          To go  [rest of string was truncated]&quot;;.
+        ///   Looks up a localized string similar to The help file &quot;{0}&quot; does not exist on your computer, however it is available to download and install from the Sage Help Center website..
         /// </summary>
         internal static string HelpMissingWinTaskDlg_Content {
             get {
@@ -123,7 +121,7 @@ namespace DorriVia.Messaging.Help
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Windows was unable to open the file &quot;{0}&quot;. 
+        ///   Looks up a localized string similar to Windows was unable to open the file. 
         ///
         ///Before opening this file, you need to install a program that can open it or buy one from a website. While you&apos;re offline, you can save this file to find a program after you&apos;ve connected to the Internet..
         /// </summary>
@@ -134,7 +132,7 @@ namespace DorriVia.Messaging.Help
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Unable to Load File.
+        ///   Looks up a localized string similar to Unable to Load File &quot;{0}&quot;.
         /// </summary>
         internal static string HTMLFileFailedTaskDialog_MainInstruction {
             get {
@@ -152,7 +150,7 @@ namespace DorriVia.Messaging.Help
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Unable to locate &quot;{0}&quot;. Verify that the file exists on your local computer. Run the setup program on your installation media to install the help file on your local computer..
+        ///   Looks up a localized string similar to Unable to locate the file. Verify that the file exists on your local computer. Run the setup program on your installation media to install the help file on your local computer..
         /// </summary>
         internal static string HTMLFileMissingTaskDialog_Content {
             get {
@@ -161,7 +159,7 @@ namespace DorriVia.Messaging.Help
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The file could not be displayed because it was not found..
+        ///   Looks up a localized string similar to The file &quot;{0}&quot; could not be displayed because it was not found..
         /// </summary>
         internal static string HTMLFileMissingTaskDialog_MainInstruction {
             get {
@@ -206,9 +204,7 @@ namespace DorriVia.Messaging.Help
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The help file does not exist on your computer. If you are connected to the Internet, you can visit the Sage Help Center website and download the help file.
-        ///
-        ///To access the Sage Help Center website, click G [rest of string was truncated]&quot;;.
+        ///   Looks up a localized string similar to The help file does not exist on your computer. If you are connected to the Internet, you can visit the Sage Help Center website and download the help file..
         /// </summary>
         internal static string NoHelpWinTaskDlg_Content {
             get {

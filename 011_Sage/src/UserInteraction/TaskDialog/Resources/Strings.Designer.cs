@@ -125,7 +125,7 @@ namespace Sage.UserInteraction.TaskDialog.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to &lt;Task Dialog launch failed&gt;.
+        ///   Looks up a localized string similar to &lt;Task Dialog launch failed: {0}&gt;.
         /// </summary>
         internal static string LaunchTaskDialogExceptionMsg {
             get {
