@@ -1,8 +1,11 @@
 using System;
 using System.Data.Entity.Core.EntityClient;
+using System.Data.Entity.Core.Objects;
 using System.Data.SqlClient;
+using System.Linq;
 using DorriVia.AddressBook;
 using DorriVia.Data.SqlClient;
+using Sage.Database.SqlClient;
 using Xunit;
 using AB = DorriVia.AddressBook.Model;
 
@@ -32,11 +35,31 @@ namespace DorriVia.AddressBook.Tests
         }
 
         [Fact]
+        public void Model_maps_a_company_query_onto_the_address_book_tables()
+        {
+            // The context as Connect builds it, on this machine's server; the query is only
+            // translated, so nothing is opened.
+            var info = (AddressBookDBConnectionInfo)new SqlConnectionString(AddressBookConnectionString(".")).BuildConnectionInfo();
+            using (var context = new AB.AddressBookEntities(AB.ConnectionStringConverter.EntityConnectionString(info)))
+            {
+                var query = context.Companies.Where(c => c.Name == "Acme").Select(c => c.ShippingAddress.Address1);
+                var sql = ((ObjectQuery)query).ToTraceString();
+
+                Assert.Contains("FROM  [dbo].[Company] AS [Extent1]", sql);
+                Assert.Contains("[dbo].[Address] AS [Extent2] ON [Extent1].[ShippingAddressId] = [Extent2].[AddressId]", sql);
+                Assert.Contains("[Extent2].[Address] AS [Address]", sql);
+            }
+        }
+
+        [Fact]
         public void Connect_failure_leaves_book_closed_and_sort_as_updates_refused()
         {
+            // The model loads, so Connect reaches for the server: none runs here, and each try
+            // gives up after a second instead of the default minute.
+            SqlDBSettings.Settings.SqlConnectionTimeout = 1;
             using (var book = new EstAddressBook())
             {
-                Assert.False(book.Connect(AddressBookConnectionString("no-such-server"), false, 0));
+                Assert.False(book.Connect(AddressBookConnectionString("."), false, 0));
                 Assert.False(book.AddressBookConnectionStatus);
                 Assert.Null(book.GetCompanyByName("Acme"));
 
