@@ -57,7 +57,7 @@ namespace renlaVio.CYTEREL.Addin
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Addin version: .
+        ///   Looks up a localized string similar to Addin version: {0}..
         /// </summary>
         internal static string AboutMsg {
             get {
@@ -120,7 +120,7 @@ namespace renlaVio.CYTEREL.Addin
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Model comparison performed before the opening of current file has failed.
+        ///   Looks up a localized string similar to Model comparison performed before the opening of current file {0} has failed.
         ///The new version of this file with new changes will be created..
         /// </summary>
         internal static string CompareModelFailedMsg {
@@ -167,7 +167,7 @@ namespace renlaVio.CYTEREL.Addin
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Different models can have duplicate items present for matching in cases where different compone names have been added, which can create duplications..
+        ///   Looks up a localized string similar to Different models can have duplicate items present for matching in cases where different compone names have been added, which can create duplications. Compare {0} with {1}?.
         /// </summary>
         internal static string CompareModelsMsg {
             get {
@@ -239,7 +239,7 @@ namespace renlaVio.CYTEREL.Addin
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The source file is locked by another application. Please close the file and try again.
+        ///   Looks up a localized string similar to The source file {0} is locked by another application. Please close the file and try again.
         /// </summary>
         internal static string FileIsReadOnlyMsg {
             get {
@@ -439,7 +439,7 @@ namespace renlaVio.CYTEREL.Addin
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to If this is the first time you are getting this message please restart renlaVio Navisworks Plugin..
+        ///   Looks up a localized string similar to {0} has no takeoff set up. If this is the first time you are getting this message please restart renlaVio Navisworks Plugin..
         /// </summary>
         internal static string TakeoffSetupExceptionMsg {
             get {

@@ -2,8 +2,7 @@ namespace renlaVio.Bridge.DorriVia.Properties
 {
     /// <summary>
     /// Strongly typed access to the engine's message texts, kept in the resources
-    /// "renlaVio.Bridge.DorriVia.Properties.Messages". Their .resx is not in the tree; the PECom
-    /// paths that show them need the COM server and do not run here.
+    /// "renlaVio.Bridge.DorriVia.Properties.Messages" (Messages.resx beside this file).
     /// </summary>
     internal class Messages
     {

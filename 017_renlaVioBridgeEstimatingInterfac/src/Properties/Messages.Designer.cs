@@ -48,11 +48,7 @@ namespace renlaVio.Bridge.EstimatingInterface.Properties {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to The following items selected at takeoff have no selection:
-        ///{0}
-        ///
-        ///Press &quot;Continue&quot; to add &quot;Virtual Select&quot;.
-        ///Press &quot;Cancel&quot; to reset all selections..
+        ///   Looks up a localized string similar to {0} takes only 0 or 1, not {1}..
         /// </summary>
         internal static string W001 {
             get {
@@ -61,7 +57,7 @@ namespace renlaVio.Bridge.EstimatingInterface.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The variable name exceeds maximum characters allowed.&quot;.
+        ///   Looks up a localized string similar to The value of {0} must be at least {1}..
         /// </summary>
         internal static string W002 {
             get {
@@ -79,7 +75,7 @@ namespace renlaVio.Bridge.EstimatingInterface.Properties {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Information.
+        ///   Looks up a localized string similar to The value must be at least {0}..
         /// </summary>
         internal static string W004 {
             get {
@@ -88,7 +84,7 @@ namespace renlaVio.Bridge.EstimatingInterface.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Error.
+        ///   Looks up a localized string similar to The value must not be more than {0}..
         /// </summary>
         internal static string W005 {
             get {

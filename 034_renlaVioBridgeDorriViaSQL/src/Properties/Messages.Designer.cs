@@ -49,7 +49,7 @@ namespace renlaVio.Bridge.DorriVia.SQL.Properties
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Project Path is not specified: Estimate Id = {0}.
+        ///   Looks up a localized string similar to Enter a description..
         /// </summary>
         public static string E001 {
             get {
@@ -58,7 +58,7 @@ namespace renlaVio.Bridge.DorriVia.SQL.Properties
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Failed to Process Database: Failure = {0}.
+        ///   Looks up a localized string similar to Select a unit..
         /// </summary>
         public static string E002 {
             get {
@@ -67,7 +67,7 @@ namespace renlaVio.Bridge.DorriVia.SQL.Properties
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Project Path Information is not available in the Solution File Name: &apos;{0}&apos;.
+        ///   Looks up a localized string similar to Enter a numeric value..
         /// </summary>
         public static string E003 {
             get {
@@ -76,7 +76,7 @@ namespace renlaVio.Bridge.DorriVia.SQL.Properties
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Failed to Get Estimate: an Exception Occurred: Exception Message: &apos;{0}&apos;, StackTrace: &apos;{1}&apos;.
+        ///   Looks up a localized string similar to Enter a phase..
         /// </summary>
         public static string E007 {
             get {
