@@ -60,7 +60,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to DB server name contains invalid characters.
+        ///   Looks up a localized string similar to DB server name contains invalid characters: {0}.
         /// </summary>
         internal static string AddCandidateDBInvalidDBExceptionMsg {
             get {
@@ -69,7 +69,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Candidate address book not found in registry. Candidate address book name.
+        ///   Looks up a localized string similar to Candidate address book not found in registry. Candidate address book name: {0}.
         /// </summary>
         internal static string AddCandidateDBNotFoundExceptionMsg {
             get {
@@ -78,7 +78,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Multiple address books not allowed. Address Book Count.
+        ///   Looks up a localized string similar to Multiple address books not allowed. Address book name: {0}.
         /// </summary>
         internal static string AddCandidateDBSingleAddressBookExceptionMsg {
             get {
@@ -276,7 +276,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The report was not checked out..
+        ///   Looks up a localized string similar to The report &apos;{0}&apos; was not checked out..
         /// </summary>
         internal static string ReportCheckinFailedNotFoundExceptionMsg {
             get {
@@ -285,7 +285,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Checkin failed: The report is checked out read/write by {0} on machine {1} .
+        ///   Looks up a localized string similar to Checkin failed: The report &apos;{0}&apos; is checked out read/write by another user .
         /// </summary>
         internal static string ReportCheckinOtherUserExceptionMsg {
             get {
@@ -294,7 +294,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The record could not be checked out because another user has updated or deleted it..
+        ///   Looks up a localized string similar to The record &apos;{0}&apos; could not be checked out because another user has updated or deleted it..
         /// </summary>
         internal static string ReportCheckOutFailedNotFoundExceptionMsg {
             get {
@@ -303,7 +303,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Checkout failed: The report is checked out read/write by {0} on machine {1} .
+        ///   Looks up a localized string similar to Checkout failed: The report &apos;{0}&apos; is checked out read/write by another user .
         /// </summary>
         internal static string ReportCheckOutOtherUserExceptionMsg {
             get {
@@ -312,7 +312,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Report is checked out. Checkin or undo the checkout before deleting..
+        ///   Looks up a localized string similar to Report &apos;{0}&apos; is checked out. Checkin or undo the checkout before deleting..
         /// </summary>
         internal static string ReportDeleteFailedCheckedOutExceptionMsg {
             get {
@@ -429,7 +429,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Failed to read Estimate database object after write operation..
+        ///   Looks up a localized string similar to Failed to read Estimate database object &apos;{0}&apos; after write operation..
         /// </summary>
         internal static string WriteBranchDBNotFoundExceptionMsg {
             get {
@@ -456,7 +456,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Failed-The report is not checkedout read/write .
+        ///   Looks up a localized string similar to Failed-The {0} &apos;{1}&apos; is not checkedout read/write .
         /// </summary>
         internal static string WriteFailedNotCheckedOutExceptionMsg {
             get {

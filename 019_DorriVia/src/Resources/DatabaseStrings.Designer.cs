@@ -105,7 +105,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Specified collation is not supported by this database type. The collation may be unset to see a list of supported options..
+        ///   Looks up a localized string similar to Specified collation &apos;{0}&apos; of database &apos;{1}&apos; is not supported by this database type. The collation may be unset to see a list of supported options..
         /// </summary>
         internal static string DBCollationNotSupportedExceptionMsg {
             get {
@@ -114,7 +114,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to This database cannot be upgraded because the compatibility level is set to a value which is not supported by this version of the software. The compatibility level should be changed to a supported value..
+        ///   Looks up a localized string similar to Database &apos;{1}&apos; cannot be upgraded because the compatibility level is set to {0}, a value which is not supported by this version of the software. The compatibility level should be changed to a supported value ({2})..
         /// </summary>
         internal static string DBCompatibilityLevelExceptionMsg {
             get {
@@ -123,7 +123,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Cannot determine the database type because the version of the software it was created by is not recognized..
+        ///   Looks up a localized string similar to Cannot determine the database type of &apos;{0}&apos; because the version of the software it was created by is not recognized..
         /// </summary>
         internal static string DBCreatedByNonReleasedVersionExceptionMsg {
             get {
@@ -132,7 +132,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Database is invalid.
+        ///   Looks up a localized string similar to Database &apos;{0}&apos; is invalid.
         /// </summary>
         internal static string DBInvalidExceptionMsg {
             get {
@@ -141,7 +141,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to MutexName too long-must be MAX_PATH or less. Mutex Name.
+        ///   Looks up a localized string similar to MutexName too long-must be {0} characters or less..
         /// </summary>
         internal static string DBMutexNameTooLong {
             get {
@@ -159,7 +159,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Database does not contain Estimate Database structures..
+        ///   Looks up a localized string similar to Database &apos;{0}&apos; does not contain Estimate Database structures..
         /// </summary>
         internal static string DBNotEstimatingDBExceptionMsg {
             get {
@@ -168,7 +168,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to DatabaseType must be either Estimate or Catalog..
+        ///   Looks up a localized string similar to DatabaseType of &apos;{0}&apos; must be {1}, but it is {2}..
         /// </summary>
         internal static string DBTypeCompatibilityExceptionMsg {
             get {
@@ -177,7 +177,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Unable to determine database type..
+        ///   Looks up a localized string similar to Unable to determine database type of &apos;{0}&apos;..
         /// </summary>
         internal static string DBTypeNotDetermined {
             get {
@@ -186,7 +186,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Database cannot be upgraded because it is of a newer, unsupported version..
+        ///   Looks up a localized string similar to Database &apos;{1}&apos; cannot be upgraded because it is of a newer, unsupported version ({0}). The supported version is {2}..
         /// </summary>
         internal static string DBVersionNotSupportedTooNewExceptionMsg {
             get {
@@ -195,7 +195,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Database cannot be upgraded because it is of an older unsupported version..
+        ///   Looks up a localized string similar to Database &apos;{1}&apos; cannot be upgraded because it is of an older unsupported version ({0}). The supported version is {2}..
         /// </summary>
         internal static string DBVersionNotSupportedTooOldExceptionMsg {
             get {
@@ -204,7 +204,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to String cannot be blank..
+        ///   Looks up a localized string similar to String &apos;{0}&apos; cannot be blank..
         /// </summary>
         internal static string InvalidBlankStringMsg {
             get {
@@ -249,7 +249,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Unable to read embedded create database resource script..
+        ///   Looks up a localized string similar to Unable to read embedded create database resource script &apos;{0}&apos;..
         /// </summary>
         internal static string ReadEmbeddedCreateDBScriptExceptionMsg {
             get {
@@ -276,7 +276,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Unknown database type..
+        ///   Looks up a localized string similar to Unknown database type &apos;{0}&apos;..
         /// </summary>
         internal static string UnknownDatabaseTypeExceptionMsg {
             get {

@@ -142,12 +142,12 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to AfterGenerateEstimate.
+        ///   Looks up a localized string similar to AfterGenerateEstimate &quot;{0}&quot; ({1}) in {2}.
         /// </summary>
         internal static string AfterGenerateEstimate {
             get {
-                // The neutral text is identical to the key. Like every other property, it still
-                // goes through culture lookup.
+                // The log helper formats it with the estimate name, its branch path and the
+                // external report database name.
                 return ResourceManager.GetString("AfterGenerateEstimate", resourceCulture);
             }
         }
@@ -186,7 +186,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Specified argument was out of the range of valid values..
+        ///   Looks up a localized string similar to Specified argument &apos;{0}&apos; was out of the range of valid values ({1} to {2})..
         /// </summary>
         internal static string ArgumentOutOfRangeErrorMsg {
             get {
@@ -290,12 +290,12 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to BeforeGenerateEstimate.
+        ///   Looks up a localized string similar to BeforeGenerateEstimate &quot;{0}&quot; ({1}) in {2}.
         /// </summary>
         internal static string BeforeGenerateEstimate {
             get {
-                // The neutral text is identical to the key. Like every other property, it still
-                // goes through culture lookup.
+                // The log helper formats it with the estimate name, its branch path and the
+                // external report database name.
                 return ResourceManager.GetString("BeforeGenerateEstimate", resourceCulture);
             }
         }
@@ -406,7 +406,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Estimation database package could not be extracted from the installed location on machine..
+        ///   Looks up a localized string similar to Estimation database package could not be extracted from the installed location on machine. {0}.
         /// </summary>
         internal static string CreateDatabasePackageZipExceptionMsg {
             get {
@@ -427,12 +427,12 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Estimate was unable to be created in the database: {0}.
+        ///   Looks up a localized string similar to Estimate was unable to be created in the database &apos;{1}&apos; on &apos;{0}&apos;: {2}.
         /// </summary>
         internal static string CreateEstimateGeneralMsg {
             get {
-                // {0} is appended after the colon exactly as given, so passing an exception
-                // message puts that message on the end of this text.
+                // {0} is the server instance and {1} the estimate database; {2}, the size error
+                // text, is appended after the colon exactly as given.
                 return ResourceManager.GetString("CreateEstimateGeneralMsg", resourceCulture);
             }
         }
@@ -459,7 +459,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Could not deserialize the database manifest from installed database package.  Either file manifest.xml is missing from package or its contents are not valid..
+        ///   Looks up a localized string similar to Could not deserialize the database manifest from installed database package.  Either file manifest.xml is missing from package or its contents are not valid. {0}.
         /// </summary>
         internal static string DatabaseDeserializeManifestExceptionMsg {
             get {
@@ -500,13 +500,11 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Attempt to create a valid, unique name failed after exceeding a maximum number of resolution attempts.
-        ///Error in Application: Unable to create valid name for database using type &apos;{0}&apos;..
+        ///   Looks up a localized string similar to 999.
         /// </summary>
         internal static string DatabaseNameMaximumUniqueNumber {
             get {
-                // The stored text contains a line break. {0}, on the second line, receives the
-                // database type.
+                // GetUniqueName parses this text as an integer: the number of name suffixes it tries.
                 return ResourceManager.GetString("DatabaseNameMaximumUniqueNumber", resourceCulture);
             }
         }
@@ -735,11 +733,11 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The database collation of &apos;{0}&apos; is not supported. This collation breaks Unicode support..
+        ///   Looks up a localized string similar to The database collation of &apos;{0}&apos; is not supported for &apos;{1}&apos;. This collation breaks Unicode support..
         /// </summary>
         internal static string DBCollationNotSupportedExceptionMsg {
             get {
-                // {0} is the collation name, inserted between apostrophes.
+                // {0} is the collation name and {1} the database name, each between apostrophes.
                 return ResourceManager.GetString("DBCollationNotSupportedExceptionMsg", resourceCulture);
             }
         }
@@ -758,7 +756,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to A database with this name already exists on the server..
+        ///   Looks up a localized string similar to A database with the name &apos;{0}&apos; already exists on the server..
         /// </summary>
         internal static string DBExistsErrorMsg {
             get {
@@ -776,7 +774,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The database connection could not be established..
+        ///   Looks up a localized string similar to The database connection could not be established. {0}.
         /// </summary>
         internal static string DBInstallerExceptionMsg {
             get {
@@ -785,7 +783,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The database is invalid..
+        ///   Looks up a localized string similar to The database &apos;{0}&apos; is invalid..
         /// </summary>
         internal static string DBInvalidExceptionMsg {
             get {
@@ -916,7 +914,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to There is insufficient hard drive space available to restore the database..
+        ///   Looks up a localized string similar to There is insufficient hard drive space available to restore the database &apos;{0}&apos;..
         /// </summary>
         internal static string DBNoSpaceAvailableMsg {
             get {
@@ -925,7 +923,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The database is not of type Estimating..
+        ///   Looks up a localized string similar to The database &apos;{0}&apos; is not of type Estimating..
         /// </summary>
         internal static string DBNotEstimatingDBExceptionMsg {
             get {
@@ -934,12 +932,11 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The requested database package for upgrade upgradeId &apos;{0}&apos; and version &apos;{1}&apos; could not be found..
+        ///   Looks up a localized string similar to The requested database package &apos;{0}&apos; for upgrade could not be found..
         /// </summary>
         internal static string DBPackageNotAvailableMsg {
             get {
-                // {0} is the upgrade id and {1} is the version. Both are inserted between
-                // apostrophes, in that order.
+                // {0} is the package's display name, inserted between apostrophes.
                 return ResourceManager.GetString("DBPackageNotAvailableMsg", resourceCulture);
             }
         }
@@ -963,7 +960,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The file types of the database and package are not compatible..
+        ///   Looks up a localized string similar to The file types of the database &apos;{0}&apos; and package are not compatible: expected {1}, found {2}..
         /// </summary>
         internal static string DBTypeCompatibilityExceptionMsg {
             get {
@@ -981,13 +978,12 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Database version, &apos;{0}&apos;, is too new to be opened in this application. The highest supported version is &apos;{1}&apos;..
+        ///   Looks up a localized string similar to Database version, &apos;{0}&apos;, of &apos;{1}&apos; is too new to be opened in this application. The highest supported version is &apos;{2}&apos;..
         /// </summary>
         internal static string DBVersionNotSupportedTooNewExceptionMsg {
             get {
-                // {0} is the version found and {1} is the highest supported. Formatting it with 12
-                // and 10 gives: Database version, '12', is too new to be opened in this
-                // application. The highest supported version is '10'.
+                // {0} is the version found, {1} the database name and {2} the highest supported
+                // version.
                 return ResourceManager.GetString("DBVersionNotSupportedTooNewExceptionMsg", resourceCulture);
             }
         }
@@ -1029,7 +1025,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The estimate cannot be deleted because it is locked..
+        ///   Looks up a localized string similar to The estimate cannot be deleted because it is locked at {0}..
         /// </summary>
         internal static string DeleteEstimateLockedMsg {
             get {
@@ -1056,13 +1052,12 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to DomainPath: &quot;{0}&quot;; Authority: &quot;{1}&quot;; Scheme: &quot;{2}&quot;; User Name: &quot;{3}&quot;; Password: &quot;{4}&quot;; Sid: &quot;{5}&quot;..
+        ///   Looks up a localized string similar to Name: &quot;{0}&quot;; DomainPath: &quot;{1}&quot;; User Name: &quot;{2}&quot;..
         /// </summary>
         internal static string DirectoryObjectInfoText {
             get {
-                // This text has six placeholders, {0} through {5}, each wrapped in double quotes.
-                // All six must be supplied in the order the labels appear, or string.Format throws
-                // FormatException.
+                // This text has three placeholders, {0} through {2}, each wrapped in double quotes:
+                // the name, the path and the user principal name.
                 return ResourceManager.GetString("DirectoryObjectInfoText", resourceCulture);
             }
         }
@@ -1136,7 +1131,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The entity is not writeable to the estimate database of estimate service..
+        ///   Looks up a localized string similar to The entity &apos;{0}&apos; is not writeable to the estimate database of estimate service..
         /// </summary>
         internal static string EntityTypeNotWriteableToEstimateDB {
             get {
@@ -1145,7 +1140,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to This entity is not of or derived from the expected type for this web service..
+        ///   Looks up a localized string similar to This entity &apos;{0}&apos; is not of or derived from the expected type for this web service..
         /// </summary>
         internal static string EntityTypeNotWriteableToEstimateErrorMsg {
             get {
@@ -1154,7 +1149,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The entity is not writeable to the external report database..
+        ///   Looks up a localized string similar to The entity &apos;{0}&apos; is not writeable to the external report database..
         /// </summary>
         internal static string EntityTypeNotWriteableToExternalReportDB {
             get {
@@ -1172,7 +1167,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The entity is not writeable to the report design database of estimate service..
+        ///   Looks up a localized string similar to The entity &apos;{0}&apos; is not writeable to the report design database of estimate service..
         /// </summary>
         internal static string EntityTypeNotWriteableToReportDesignDB {
             get {
@@ -1203,7 +1198,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to A generation error occurred after the engine completed successfully. Please contact support for assistance..
+        ///   Looks up a localized string similar to A generation error occurred for &quot;{0}&quot; ({1}) in {2} after the engine completed successfully. Please contact support for assistance. {3}.
         /// </summary>
         internal static string EstimateGenerationError {
             get {
@@ -1241,12 +1236,12 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The estimate &apos;{1}&apos; is locked by the current client at server {0}..
+        ///   Looks up a localized string similar to The estimate is locked by the current client ({1} on machine {3} since {2}) at server {0}..
         /// </summary>
         internal static string EstimateLockedByCurrentUserMsg {
             get {
-                // {0} = server and {1} = estimate name. Here again the name is passed second, even
-                // though it is read first.
+                // {0} = server, {1} = user, {2} = lock time and {3} = machine, the order in which
+                // EstimateInfo passes them.
                 return ResourceManager.GetString("EstimateLockedByCurrentUserMsg", resourceCulture);
             }
         }
@@ -1286,12 +1281,12 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The estimate &apos;{0}&apos; is locked, users without operations permission are not allowed to edit it.
+        ///   Looks up a localized string similar to The estimate &apos;{0}&apos; is locked, users without operations permission are not allowed to edit it. User: {1}
         ///.
         /// </summary>
         internal static string EstimateLockEditNotAllowedMsg {
             get {
-                // {0} is the estimate name.
+                // {0} is the estimate name and {1} the login name.
                 return ResourceManager.GetString("EstimateLockEditNotAllowedMsg", resourceCulture);
             }
         }
@@ -1324,12 +1319,12 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The estimate &apos;{0}&apos; is locked, users without View permission are not allowed to view it.
+        ///   Looks up a localized string similar to The estimate &apos;{0}&apos; is locked, users without View permission are not allowed to view it. User: {1}
         ///.
         /// </summary>
         internal static string EstimateLockViewNotAllowedMsg {
             get {
-                // {0} is the estimate name.
+                // {0} is the estimate name and {1} the login name.
                 return ResourceManager.GetString("EstimateLockViewNotAllowedMsg", resourceCulture);
             }
         }
@@ -1362,11 +1357,11 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Estimate name &quot;{0}&quot; is not unique..
+        ///   Looks up a localized string similar to Estimate name &quot;{0}&quot; is not unique in &quot;{1}&quot;..
         /// </summary>
         internal static string EstimateNameNotUnique {
             get {
-                // {0} is the name, wrapped in double quotes.
+                // {0} is the name and {1} the estimate database, each wrapped in double quotes.
                 return ResourceManager.GetString("EstimateNameNotUnique", resourceCulture);
             }
         }
@@ -1385,7 +1380,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Estimate name validator - Diagnostics connection test failed due to communication failure..
+        ///   Looks up a localized string similar to Estimate name validator - Diagnostics connection test for &apos;{0}&apos; in &apos;{1}&apos; failed due to communication failure. {2}.
         /// </summary>
         internal static string EstimateNameValidatorCommunicationFailureMsg {
             get {
@@ -1461,7 +1456,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Estimation database package could not be extracted from the package on installed location..
+        ///   Looks up a localized string similar to Estimation database package could not be extracted from the package on installed location. {0}.
         /// </summary>
         internal static string ExtractDatabasePackageZipExceptionMsg {
             get {
@@ -1470,7 +1465,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Failed to determine a userId from the provided security identifier..
+        ///   Looks up a localized string similar to Failed to determine a userId from the provided security identifier &apos;{0}&apos;..
         /// </summary>
         internal static string FailedDetermineUserIdFromSecurityIdMessage {
             get {
@@ -1489,7 +1484,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Failed to retrieve a userId from a directory object..
+        ///   Looks up a localized string similar to Failed to retrieve a userId from a directory object: {0}.
         /// </summary>
         internal static string FailedRetrieveUserIdDirectoryObjectErrorMsg {
             get {
@@ -1498,19 +1493,17 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The formatted WBS value length must be between 2 and 10..
+        ///   Looks up a localized string similar to The formatted WBS value length must be between {0} and {1}..
         /// </summary>
         internal static string FormattedWbsValueLengthOutOfRangeExceptionMsg {
             get {
-                // The bounds 2 and 10 are written into the text itself rather than passed in as
-                // arguments. If the accepted range changes, this text must be updated in every
-                // culture's table.
+                // {0} and {1} are the lower and upper bounds that the caller passes.
                 return ResourceManager.GetString("FormattedWbsValueLengthOutOfRangeExceptionMsg", resourceCulture);
             }
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Gathering data prior to generate estimate.
+        ///   Looks up a localized string similar to Gathering data prior to generate estimate for {0}.
         /// </summary>
         internal static string GatheringDataPriorGenerateEstimate {
             get {
@@ -1528,7 +1521,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Attempting to import an estimate created with a newer version of this database..
+        ///   Looks up a localized string similar to Attempting to import an estimate created with a newer version ({0}) of this database. The highest supported version is {1}..
         /// </summary>
         internal static string ImportDataNewSchemaVersionErrorMsg {
             get {
@@ -1537,7 +1530,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Temporary estimate database has been modified and is no longer in a usable state..
+        ///   Looks up a localized string similar to Temporary estimate database has been modified and is no longer in a usable state: {0} estimates were imported, {1} were found..
         /// </summary>
         internal static string ImportDataTempEstimateDBModified {
             get {
@@ -1546,7 +1539,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Specified import sequence resulted in duplicate item names..
+        ///   Looks up a localized string similar to Specified import sequence resulted in duplicate item names: &apos;{0}&apos;..
         /// </summary>
         internal static string ImportDuplicateNameItemExceptionMsg {
             get {
@@ -1555,7 +1548,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to An attempt to import data resulted in an empty or blank item name..
+        ///   Looks up a localized string similar to An attempt to import data resulted in an empty or blank item name at index {0}..
         /// </summary>
         internal static string ImportEmptyItemNameExceptionMsg {
             get {
@@ -1582,7 +1575,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The version in the metadata for the CSV files does not match the version of files being processed.  This can happen if the schema is changed in the Framework (server) application while CSV import files are being generated..
+        ///   Looks up a localized string similar to The version in the metadata for the CSV files ({0}) does not match the version of files being processed ({1}).  This can happen if the schema is changed in the Framework (server) application while CSV import files are being generated..
         /// </summary>
         internal static string ImportMismatchMetadataVersionExceptionMsg {
             get {
@@ -1591,7 +1584,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to An item content was missing for an item from the import estimate..
+        ///   Looks up a localized string similar to An item content was missing for the item &apos;{0}&apos; from the import estimate..
         /// </summary>
         internal static string ImportMissingItemContentExceptionMsg {
             get {
@@ -1600,7 +1593,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Phase code is not compatibile with the work breakdown (WBS) 1 takeoff type..
+        ///   Looks up a localized string similar to Phase code {0} is not compatibile with the work breakdown (WBS) 1 takeoff type..
         /// </summary>
         internal static string IncompatibleItemPhaseCodeErrorMsg {
             get {
@@ -1609,11 +1602,11 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to This work breakdown (WBS) {0} field has not been assigned a name. The value {1} assigned it a default name..
+        ///   Looks up a localized string similar to This work breakdown (WBS) {0} field has not been assigned a name..
         /// </summary>
         internal static string InitialUserDefinableFieldName {
             get {
-                // {0} is the WBS field number and {1} is the value that provided its default name.
+                // {0} is the WBS field number.
                 return ResourceManager.GetString("InitialUserDefinableFieldName", resourceCulture);
             }
         }
@@ -1631,7 +1624,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to There is insufficient space in the estimate for this operation..
+        ///   Looks up a localized string similar to There is insufficient space in the estimate for this operation. Current size: {0}; maximum size: {1}..
         /// </summary>
         internal static string InsufficientEstimateSpaceMsg {
             get {
@@ -1649,7 +1642,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The setting an item&apos;s phase range between takeoff passes value is out of range..
+        ///   Looks up a localized string similar to The setting an item&apos;s phase range between takeoff passes value &apos;{0}&apos; is out of range..
         /// </summary>
         internal static string InvalidAddOnSetPhaseRangeValueExceptionMsg {
             get {
@@ -1658,7 +1651,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Invalid blank string parameter..
+        ///   Looks up a localized string similar to Invalid blank string parameter &apos;{0}&apos;..
         /// </summary>
         internal static string InvalidBlankStringMsg {
             get {
@@ -1676,7 +1669,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Invalid connection type for service..
+        ///   Looks up a localized string similar to Invalid connection type &apos;{0}&apos; for service..
         /// </summary>
         internal static string InvalidConnectionTypeForServiceMsg {
             get {
@@ -1739,11 +1732,11 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The property expression provided is not a valid property on type &apos;{0}&apos;, expression provided: {1}..
+        ///   Looks up a localized string similar to The property expression provided is not a valid property, expression provided: {0}..
         /// </summary>
         internal static string InvalidReadWithPropertyExpressionExceptionMsg {
             get {
-                // {0} = type name and {1} = the expression text. The type comes first.
+                // {0} = the expression text.
                 return ResourceManager.GetString("InvalidReadWithPropertyExpressionExceptionMsg", resourceCulture);
             }
         }
@@ -1804,7 +1797,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Invalid format for spreadsheet sequence, too many elements were specified..
+        ///   Looks up a localized string similar to Invalid format for spreadsheet sequence, too many elements were specified (at most {0})..
         /// </summary>
         internal static string InvalidSpreadsheetSequenceTooManyElementsErrorMsg {
             get {
@@ -1813,7 +1806,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Invalid format for spreadsheet sequence, at least one takeoff index is required..
+        ///   Looks up a localized string similar to Invalid format for spreadsheet sequence, the takeoff index {0} is not defined..
         /// </summary>
         internal static string InvalidSpreadsheetSequenceWbsIndexNotDefinedErrorMsg {
             get {
@@ -1858,7 +1851,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Invalid format for standard database item sequence, too many elements were specified..
+        ///   Looks up a localized string similar to Invalid format for standard database item sequence, too many elements were specified (at most {0})..
         /// </summary>
         internal static string InvalidStandardDBItemSequenceTooManyElementsErrorMsg {
             get {
@@ -1867,7 +1860,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Invalid format for standard database item sequence, at least one takeoff index is required..
+        ///   Looks up a localized string similar to Invalid format for standard database item sequence, the takeoff index {0} is not defined..
         /// </summary>
         internal static string InvalidStandardDBItemSequenceWbsIndexNotDefinedErrorMsg {
             get {
@@ -1876,7 +1869,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The work breakdown (WBS) 1 takeoff type for this item does not match the takeoff type specified for this sequence..
+        ///   Looks up a localized string similar to The work breakdown (WBS) {0} takeoff type for this item does not match the takeoff type specified for this sequence..
         /// </summary>
         internal static string InvalidStandardDBItemSequenceWbsTakeoffTypeErrorMsg {
             get {
@@ -1948,7 +1941,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The interview model must be from this instance of the estimate..
+        ///   Looks up a localized string similar to The interview model must be from this instance of the estimate ({0})..
         /// </summary>
         internal static string ModelInterviewModelDifferentEstimateOriginMsg {
             get {
@@ -1957,7 +1950,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The interview model must be from this instance of the standard database..
+        ///   Looks up a localized string similar to The interview model must be from this instance of the standard database ({0})..
         /// </summary>
         internal static string ModelInterviewModelDifferentStandardDBOriginMsg {
             get {
@@ -1966,7 +1959,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The model interview session can only delete the model it is interviewing..
+        ///   Looks up a localized string similar to The {0} can only delete the model it is interviewing..
         /// </summary>
         internal static string ModelInterviewSessionDeleteModelErrorMsg {
             get {
@@ -2215,7 +2208,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to No estimates to generate..
+        ///   Looks up a localized string similar to No estimates to generate for {0}..
         /// </summary>
         internal static string NoEstimatesToGenerate {
             get {
@@ -2233,7 +2226,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Unable to retrieve a userId from a directory entry..
+        ///   Looks up a localized string similar to Unable to retrieve a userId from a directory entry: {0}{1}{2}.
         /// </summary>
         internal static string NoUserIdFromDirectoryEntryWarning {
             get {
@@ -2242,28 +2235,28 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Package Created: &apos;{0}&apos;..
+        ///   Looks up a localized string similar to Package Created: &apos;{0}&apos; by &apos;{1}&apos;, version &apos;{2}&apos;..
         /// </summary>
         internal static string PackageCreatedMsg {
             get {
-                // {0} is the package name or path, inserted between apostrophes.
+                // {0} is the date, {1} the user name and {2} the database version.
                 return ResourceManager.GetString("PackageCreatedMsg", resourceCulture);
             }
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Authority: &quot;{0}&quot;.
+        ///   Looks up a localized string similar to Authority: &quot;{0}&quot;; Path: &quot;{1}&quot;.
         /// </summary>
         internal static string ParseGroupDirectoryObjectAuthorityErrorMsg {
             get {
-                // {0} is wrapped in double quotes. The four texts that follow share this
-                // single-placeholder form.
+                // {0} is the group name and {1} its path, each wrapped in double quotes, as in the
+                // MachineName and Uri texts; the Scheme text puts the scheme between them.
                 return ResourceManager.GetString("ParseGroupDirectoryObjectAuthorityErrorMsg", resourceCulture);
             }
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to MachineName: &quot;{0}&quot;.
+        ///   Looks up a localized string similar to MachineName: &quot;{0}&quot;; Path: &quot;{1}&quot;.
         /// </summary>
         internal static string ParseGroupDirectoryObjectMachineNameErrorMsg {
             get {
@@ -2272,7 +2265,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Scheme: &quot;{0}&quot;.
+        ///   Looks up a localized string similar to Name: &quot;{0}&quot;; Scheme: &quot;{1}&quot;; Path: &quot;{2}&quot;.
         /// </summary>
         internal static string ParseGroupDirectoryObjectSchemeErrorMsg {
             get {
@@ -2290,7 +2283,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Uri Parse: &quot;{0}&quot;.
+        ///   Looks up a localized string similar to Uri Parse: &quot;{0}&quot;; &quot;{1}&quot;.
         /// </summary>
         internal static string ParseGroupDirectoryObjectUriErrorMsg {
             get {
@@ -2310,7 +2303,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The phase suffix can only be defined if the phase index is greater than 0..
+        ///   Looks up a localized string similar to The phase suffix must be between {0} and {1}, and can only be defined if the phase index is greater than 0..
         /// </summary>
         internal static string PhaseSuffixOutOfRangeExceptionMsg {
             get {
@@ -2375,22 +2368,21 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The property expression provided is a field on type &apos;{0}&apos;,  expression provided: {1}. Use &apos;GetPropertyNameFromField(Type type, String fieldName)&apos; to get a field name..
+        ///   Looks up a localized string similar to The property expression provided is a field, expression provided: {0}. Use &apos;GetPropertyNameFromField(Type type, String fieldName)&apos; to get a field name..
         /// </summary>
         internal static string PropertyExpressionIsFieldExceptionMsg {
             get {
-                // {0} = type name and {1} = expression. The text names the method to use instead.
+                // {0} = expression. The text names the method to use instead.
                 return ResourceManager.GetString("PropertyExpressionIsFieldExceptionMsg", resourceCulture);
             }
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The property expression is method called on type &apos;{0}&apos;, expression provided: {1}. Use &apos;GetPropertyNameFromMethod&apos; to get a value..
+        ///   Looks up a localized string similar to The property expression is method called, expression provided: {0}. Use &apos;GetPropertyNameFromMethod&apos; to get a value..
         /// </summary>
         internal static string PropertyExpressionIsMethodExceptionMsg {
             get {
-                // {0} = type name and {1} = expression, the same order as
-                // PropertyExpressionIsFieldExceptionMsg.
+                // {0} = expression, as in PropertyExpressionIsFieldExceptionMsg.
                 return ResourceManager.GetString("PropertyExpressionIsMethodExceptionMsg", resourceCulture);
             }
         }
@@ -2427,7 +2419,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Embedded package data could not be read from provided stream..
+        ///   Looks up a localized string similar to Embedded package data &apos;{0}&apos; could not be read from provided stream of &apos;{1}&apos;..
         /// </summary>
         internal static string ReadEmbeddedPackageFileLoadExceptionMsg {
             get {
@@ -2445,7 +2437,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The database type is not valid for reading/storing staged data..
+        ///   Looks up a localized string similar to The database type &apos;{0}&apos; is not valid for reading/storing staged data; expected {1}, {2} or {3}..
         /// </summary>
         internal static string ReadStagedEstimateDataInfoInvalidDBType {
             get {
@@ -2600,7 +2592,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The service settings file could not be found. Service resources may be inaccessible..
+        ///   Looks up a localized string similar to The service settings file &apos;{0}&apos; could not be found. Service resources may be inaccessible..
         /// </summary>
         internal static string SdkSettingsFileNotFoundMsg {
             get {
@@ -2684,13 +2676,11 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Attempt to create sequential SQL Server Guid failed with message &quot;{0}&quot;.
-        ///Call to NewId() returned: &quot;{1}&quot;..
+        ///   Looks up a localized string similar to Attempt to create sequential SQL Server Guid failed..
         /// </summary>
         internal static string SequentialGuidFailedException {
             get {
-                // This text has two arguments: {0} = failure message and {1} = the value that was
-                // returned. The stored text contains a line break before the second sentence.
+                // The exception is thrown with this text as it is, without arguments.
                 return ResourceManager.GetString("SequentialGuidFailedException", resourceCulture);
             }
         }
@@ -2707,7 +2697,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The provided name exceeded the maximum length allowed..
+        ///   Looks up a localized string similar to The provided name &apos;{0}&apos; exceeded the maximum length allowed ({1})..
         /// </summary>
         internal static string ServerNameValidatorDatabaseTooLongMsg {
             get {
@@ -2725,7 +2715,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Failed preserving the collation for the server..
+        ///   Looks up a localized string similar to Failed preserving the collation &apos;{0}&apos; for the server..
         /// </summary>
         internal static string ServerValidatorSqlServerCollationCheckFailedMsg {
             get {
@@ -2829,13 +2819,12 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Skip &quot;{0}&quot;. It was locked at machine {1}, user {2} since {3} at server {4}..
+        ///   Looks up a localized string similar to Skip &quot;{0}&quot; ({1}) in {2}. It was locked..
         /// </summary>
         internal static string SkipLockedEstimate {
             get {
-                // This text has five arguments: {0} = estimate name, {1} = machine, {2} = user,
-                // {3} = lock time, {4} = server. This is a third ordering of the same lock
-                // details, distinct from both EstimateLockedByOtherUser texts.
+                // The log helper formats it with {0} = estimate name, {1} = branch path and
+                // {2} = external report database name.
                 return ResourceManager.GetString("SkipLockedEstimate", resourceCulture);
             }
         }
@@ -2917,11 +2906,12 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The total number of takeoff variables must not exceed {0}..
+        ///   Looks up a localized string similar to The total number of takeoff variables must not exceed the maximum..
         /// </summary>
         internal static string TakeoffVariablesOutOfRangeErrorMsg {
             get {
-                // {0} is the maximum number of takeoff variables.
+                // The exception is thrown with this text as it is; it carries the out-of-range
+                // variables itself.
                 return ResourceManager.GetString("TakeoffVariablesOutOfRangeErrorMsg", resourceCulture);
             }
         }
@@ -2945,7 +2935,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Your estimate needs a shorter name..
+        ///   Looks up a localized string similar to Your estimate needs a shorter name (at most {0} characters)..
         /// </summary>
         internal static string TooLongEstimateNameExceptionMsg {
             get {
@@ -2963,12 +2953,11 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Type.GetMethod() failed for the method &apos;{0}&apos; and the type &apos;{1}&apos;.
+        ///   Looks up a localized string similar to Type.GetMethod() failed for the method &apos;{1}&apos; and the type &apos;{2}&apos; in &apos;{0}&apos;.
         /// </summary>
         internal static string TypeGetMethodFailedMsg {
             get {
-                // The order here is {0} = method name and {1} = type. AssemblyGetTypeFailedMsg
-                // puts its type name first instead.
+                // {0} = report DLL file name, {1} = method name and {2} = type.
                 return ResourceManager.GetString("TypeGetMethodFailedMsg", resourceCulture);
             }
         }
@@ -2984,7 +2973,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Unable to write estimate generation error..
+        ///   Looks up a localized string similar to Unable to write estimate generation error for &quot;{0}&quot; ({1}) in {2}. {3}.
         /// </summary>
         internal static string UnableWriteEstimateGenerationError {
             get {
@@ -3031,7 +3020,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Unknown estimate import error thrown..
+        ///   Looks up a localized string similar to Unknown estimate import error thrown for estimate {0}..
         /// </summary>
         internal static string UnknownImportEstimateErrorMsg {
             get {
@@ -3078,7 +3067,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Error on.
+        ///   Looks up a localized string similar to Error on {0}.
         /// </summary>
         internal static string ValidationErrorOn {
             get {
@@ -3158,7 +3147,7 @@ namespace DorriVia.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The takeoff standard item to write is for a different data store than the session..
+        ///   Looks up a localized string similar to The takeoff standard item &apos;{0}&apos; to write is for a different data store ({1}) than the session ({2})..
         /// </summary>
         internal static string WriteEntityDifferentDataStoreErrorMsg {
             get {
