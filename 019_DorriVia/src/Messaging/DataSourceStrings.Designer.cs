@@ -74,7 +74,7 @@ namespace DorriVia.Messaging
 		}
 
 		/// <summary>
-		/// Looks up a localized string similar to Unable to read authorization items for the user &apos;{0}&apos;.
+		/// Looks up a localized string similar to Authorization read failed.
 		/// </summary>
 		internal static string AuthorizationManagerReadFailedTaskDlg
 		{
@@ -85,9 +85,7 @@ namespace DorriVia.Messaging
 		}
 
 		/// <summary>
-		/// Looks up a localized string similar to An error occurred during authorization read operation for user &apos;{0}&apos;.
-		///Exception Detail:
-		///{1}.
+		/// Looks up a localized string similar to An error occurred while reading the authorization items for &apos;{0}&apos;..
 		/// </summary>
 		internal static string AuthorizationManagerReadFailedTaskDlg_Content
 		{
@@ -120,7 +118,7 @@ namespace DorriVia.Messaging
 		}
 
 		/// <summary>
-		/// Looks up a localized string similar to You do not have authorization to {0} &apos;{1}&apos;.
+		/// Looks up a localized string similar to You do not have authorization to edit &apos;{0}&apos;..
 		/// </summary>
 		internal static string CatalogDBEditNotAuthorizedTaskDlg_Content
 		{
@@ -153,8 +151,7 @@ namespace DorriVia.Messaging
 		}
 
 		/// <summary>
-		/// Looks up a localized string similar to Unable to connect to &lt;DB Name&gt; because it is currently locked by one or more DorriVia users who have opened an estimate in the default database. Please wait until all users have closed their estimates and then try again.
-		///Only users who have administrator privileges can log on while the database is locked. Contact your administrator for assistance. For details, refer to the &lt;DB Name&gt; Lock topic in the online help.
+		/// Looks up a localized string similar to Unable to connect to &apos;{0}&apos; because it is locked by one or more DorriVia users. Please wait until all users have closed their estimates and try again..
 		/// </summary>
 		internal static string CatalogDBNotAvailableTaskDlg_Content
 		{
@@ -323,7 +320,7 @@ namespace DorriVia.Messaging
 		}
 
 		/// <summary>
-		/// Looks up a localized string similar to Database &apos;{0}&apos; is currently in use by one or more users.
+		/// Looks up a localized string similar to Associated database in use.
 		/// </summary>
 		internal static string DatabaseAssociationTaskDlg
 		{
@@ -398,7 +395,7 @@ namespace DorriVia.Messaging
 		}
 
 		/// <summary>
-		/// Looks up a localized string similar to Associated database in use.
+		/// Looks up a localized string similar to Associated database &apos;{0}&apos; is in use.
 		/// </summary>
 		internal static string DatabaseAssociationTaskDlg_MainInstruction
 		{
@@ -442,8 +439,7 @@ namespace DorriVia.Messaging
 		}
 
 		/// <summary>
-		/// Looks up a localized string similar to To display information about the database &apos;{0}&apos;, user activation may be required. Please contact the Sage Software Support Center for assistance.
-		///For information about user activation, refer to the online Help (Help /  About Database &lt;database name&gt;).
+		/// Looks up a localized string similar to User activation may be required to open this database. Please contact the Sage Software Support Center for assistance..
 		/// </summary>
 		internal static string DBNotSupportedTaskDialog_ExpandedInfo
 		{
@@ -465,7 +461,7 @@ namespace DorriVia.Messaging
 		}
 
 		/// <summary>
-		/// Looks up a localized string similar to Delete Address Book &apos;{0}&apos;?.
+		/// Looks up a localized string similar to Delete Address Book?.
 		/// </summary>
 		internal static string DeleteAddressBookTaskDlg
 		{
@@ -476,10 +472,8 @@ namespace DorriVia.Messaging
 		}
 
 		/// <summary>
-		/// Looks up a localized string similar to This address book will be deleted from the system. If this item is shared by other users, it will no longer be available to them.
-		///Are you sure you want to continue?
-		///
-		///.
+		/// Looks up a localized string similar to The address book &apos;{0}&apos; will be deleted from the system. If it is shared by other users, it will no longer be available to them.
+		///Are you sure you want to continue?.
 		/// </summary>
 		internal static string DeleteAddressBookTaskDlg_Content
 		{
@@ -514,7 +508,7 @@ namespace DorriVia.Messaging
 		}
 
 		/// <summary>
-		/// Looks up a localized string similar to Delete Checked Out Standard Database &apos;{0}&apos;?.
+		/// Looks up a localized string similar to Delete Checked Out Standard Database?.
 		/// </summary>
 		internal static string DeleteCheckedOutStandardDatabaseTaskDlg
 		{
@@ -525,10 +519,8 @@ namespace DorriVia.Messaging
 		}
 
 		/// <summary>
-		/// Looks up a localized string similar to This checked-out Standard Database will be permanently deleted from the system. If this item is shared by other users, it will no longer be available to them.
-		///Are you sure you want to continue?
-		///
-		///.
+		/// Looks up a localized string similar to The standard database &apos;{0}&apos; and its checked-out copy &apos;{1}&apos; will be permanently deleted from the system. If they are shared by other users, they will no longer be available to them.
+		///Are you sure you want to continue?.
 		/// </summary>
 		internal static string DeleteCheckedOutStandardDatabaseTaskDlg_Content
 		{
@@ -596,7 +588,7 @@ namespace DorriVia.Messaging
 		}
 
 		/// <summary>
-		/// Looks up a localized string similar to Error deleting Data &apos;{0}&apos;. Data Source &apos;{1}&apos; might be on a shared drive. If so, DorriVia does not have permissions to delete the file. Contact your network administrator.
+		/// Looks up a localized string similar to Error deleting &apos;{0}&apos;. The data source might be on a shared drive that DorriVia does not have permission to delete from. Contact your network administrator..
 		/// </summary>
 		internal static string DeleteDataSourceNotFoundTaskDlg_Content
 		{
@@ -629,8 +621,7 @@ namespace DorriVia.Messaging
 		}
 
 		/// <summary>
-		/// Looks up a localized string similar to Deleting the selected Data Source &apos;{0}&apos; will remove all of the database files associated with it. This action cannot be undone.
-		///Are you sure you want to permanently delete the Data Source?.
+		/// Looks up a localized string similar to The database &apos;{0}&apos; on server &apos;{1}&apos; and all of its files have been deleted..
 		/// </summary>
 		internal static string DeleteDataSourceSuccessfulTaskDialog_Content
 		{
@@ -641,7 +632,7 @@ namespace DorriVia.Messaging
 		}
 
 		/// <summary>
-		/// Looks up a localized string similar to Data Source &apos;{0}&apos; has been removed.
+		/// Looks up a localized string similar to The data source has been removed.
 		/// </summary>
 		internal static string DeleteDataSourceSuccessfulTaskDialog_MainInstruction
 		{
@@ -652,7 +643,7 @@ namespace DorriVia.Messaging
 		}
 
 		/// <summary>
-		/// Looks up a localized string similar to Delete {0} Estimate Audits?.
+		/// Looks up a localized string similar to Delete Estimate Audits?.
 		/// </summary>
 		internal static string DeleteEstimateAuditsTaskDlg
 		{
@@ -663,7 +654,7 @@ namespace DorriVia.Messaging
 		}
 
 		/// <summary>
-		/// Looks up a localized string similar to Are you sure that you want to delete {0} estimate audits permanently?.
+		/// Looks up a localized string similar to Are you sure that you want to delete the selected estimate audits permanently?.
 		/// </summary>
 		internal static string DeleteEstimateAuditsTaskDlg_Content
 		{
@@ -685,7 +676,7 @@ namespace DorriVia.Messaging
 		}
 
 		/// <summary>
-		/// Looks up a localized string similar to Delete Estimate Audit &apos;{0}&apos;?.
+		/// Looks up a localized string similar to Delete Estimate Audit?.
 		/// </summary>
 		internal static string DeleteEstimateAuditTaskDlg
 		{
@@ -696,7 +687,7 @@ namespace DorriVia.Messaging
 		}
 
 		/// <summary>
-		/// Looks up a localized string similar to Are you sure that you want to delete the selected estimate audit?.
+		/// Looks up a localized string similar to Are you sure that you want to delete the estimate audit &apos;{0}&apos;?.
 		/// </summary>
 		internal static string DeleteEstimateAuditTaskDlg_Content
 		{
@@ -718,7 +709,7 @@ namespace DorriVia.Messaging
 		}
 
 		/// <summary>
-		/// Looks up a localized string similar to Delete Estimate Database &apos;{0}&apos;?.
+		/// Looks up a localized string similar to Delete Estimate Database?.
 		/// </summary>
 		internal static string DeleteEstimateDBTaskDlg
 		{
@@ -729,7 +720,7 @@ namespace DorriVia.Messaging
 		}
 
 		/// <summary>
-		/// Looks up a localized string similar to This estimate database will be deleted from the system. If this item is shared by other users, it will no longer be available to them.
+		/// Looks up a localized string similar to The estimate database &apos;{0}&apos; will be deleted from the system. If it is shared by other users, it will no longer be available to them.
 		///Are you sure you want to continue?.
 		/// </summary>
 		internal static string DeleteEstimateDBTaskDlg_Content
@@ -776,7 +767,7 @@ namespace DorriVia.Messaging
 		}
 
 		/// <summary>
-		/// Looks up a localized string similar to This Standard Database &apos;{0}&apos; will be deleted or checked-in. If this item is shared by other users, it will no longer be available to them, or if it is checked-in other changes might be lost. Are you sure you want to continue?.
+		/// Looks up a localized string similar to Delete or Check-in Standard Database?.
 		/// </summary>
 		internal static string DeleteStandardDatabaseTaskDlg
 		{
@@ -787,8 +778,7 @@ namespace DorriVia.Messaging
 		}
 
 		/// <summary>
-		/// Looks up a localized string similar to Click Cancel to stop the zip process.
-		///Click OK to continue the deletion.
+		/// Looks up a localized string similar to The standard database &apos;{0}&apos; will be deleted or checked in. If it is shared by other users, it will no longer be available to them..
 		/// </summary>
 		internal static string DeleteStandardDatabaseTaskDlg_Content
 		{
@@ -813,7 +803,7 @@ namespace DorriVia.Messaging
 		}
 
 		/// <summary>
-		/// Looks up a localized string similar to Delete or Check-in Standard Database &apos;{0}&apos;?.
+		/// Looks up a localized string similar to Delete or check in the standard database?.
 		/// </summary>
 		internal static string DeleteStandardDatabaseTaskDlg_MainInstruction
 		{
@@ -835,7 +825,7 @@ namespace DorriVia.Messaging
 		}
 
 		/// <summary>
-		/// Looks up a localized string similar to You do not have permission to edit Standard Databases. To enable editing this Standard database, log in as a user with Standard Database Administration rights.
+		/// Looks up a localized string similar to You do not have permission to edit &apos;{0}&apos;. To edit this {1}, log in as a user with the rights to do so..
 		/// </summary>
 		internal static string EditNotAuthorizedTaskDlg_Content
 		{
@@ -846,7 +836,7 @@ namespace DorriVia.Messaging
 		}
 
 		/// <summary>
-		/// Looks up a localized string similar to Editing Is Not Authorized.
+		/// Looks up a localized string similar to Editing this {0} is not authorized.
 		/// </summary>
 		internal static string EditNotAuthorizedTaskDlg_MainInstruction
 		{
@@ -879,7 +869,7 @@ namespace DorriVia.Messaging
 		}
 
 		/// <summary>
-		/// Looks up a localized string similar to &lt;estimate&gt; associated with &lt;server&gt; could not be found. The estimate might have been deleted by another user..
+		/// Looks up a localized string similar to &apos;{0}&apos; could not be found. The estimate might have been deleted by another user..
 		/// </summary>
 		internal static string EstimateDoesNotExistTaskDlg_Content
 		{
@@ -934,11 +924,7 @@ namespace DorriVia.Messaging
 		}
 
 		/// <summary>
-		/// Looks up a localized string similar to Connection is shared by estimates &apos;{0}&apos; and &apos;{1}&apos;.
-		///Changes made in one estimate affect connections in another where the estimates share the same database. These changes are applied automatically when you save or close the connected estimate.
-		///
-		///Note: If you do not save or discard your pending changes, they will be saved automatically when you exit the application.
-		///
+		/// Looks up a localized string similar to Changes made in one estimate affect connections in another where the estimates share the same database..
 		/// </summary>
 		internal static string EstimateInUseTaskDialog_ExpandedInfo
 		{
@@ -949,7 +935,7 @@ namespace DorriVia.Messaging
 		}
 
 		/// <summary>
-		/// Looks up a localized string similar to Cannot&apos;t open &apos;{0}&apos; because database &apos;{1}&apos; is currently in use.
+		/// Looks up a localized string similar to The estimate cannot be opened because its database is in use.
 		/// </summary>
 		internal static string EstimateInUseTaskDialog_MainInstruction
 		{
@@ -1017,7 +1003,7 @@ namespace DorriVia.Messaging
 		}
 
 		/// <summary>
-		/// Looks up a localized string similar to &lt;Database&gt; is being used by &lt;estimate&gt;, and it is not automatically disconnected during cleanup. You must save any unsaved work in the database.
+		/// Looks up a localized string similar to &apos;{0}&apos; is being used by an estimate and is not disconnected automatically. You must save any unsaved work in the database..
 		/// </summary>
 		internal static string EstimateOpenedInEstimatingTaskDialog_Content
 		{
@@ -1061,7 +1047,7 @@ namespace DorriVia.Messaging
 		}
 
 		/// <summary>
-		/// Looks up a localized string similar to Close &apos;{0}&apos;?.
+		/// Looks up a localized string similar to Close the data source?.
 		/// </summary>
 		internal static string ForceShutdownDataSourceTaskDlg
 		{
@@ -1083,8 +1069,7 @@ namespace DorriVia.Messaging
 		}
 
 		/// <summary>
-		/// Looks up a localized string similar to Closing &apos;{0}&apos; will disconnect the database &apos;{0}&apos;, master &apos;{1}&apos;, and audit &apos;{2}&apos; files.
-		///These files will be shutdown gracefully if all estimates currently server estimates from the file &apos;{3}&apos; are closed..
+		/// Looks up a localized string similar to &apos;{1}&apos; will close &apos;{0}&apos;. All open data sources have been closed..
 		/// </summary>
 		internal static string ForceShutdownDataSourceTaskDlg_Content_AllDataSourcesClosed
 		{
@@ -1095,8 +1080,7 @@ namespace DorriVia.Messaging
 		}
 
 		/// <summary>
-		/// Looks up a localized string similar to Closing &apos;{0}&apos; will require disconnecting the database &apos;{0}&apos;, master &apos;{1}&apos; and audit &apos;{2}&apos; files.
-		///All estimates currently serving estimates from the file &apos;{3}&apos; will need to be closed..
+		/// Looks up a localized string similar to &apos;{1}&apos; will close &apos;{0}&apos; and every open data source..
 		/// </summary>
 		internal static string ForceShutdownDataSourceTaskDlg_Content_CloseDataSource
 		{
@@ -1107,7 +1091,7 @@ namespace DorriVia.Messaging
 		}
 
 		/// <summary>
-		/// Looks up a localized string similar to Unable to shutdown &apos;{0}&apos;.
+		/// Looks up a localized string similar to The data source must be closed.
 		/// </summary>
 		internal static string ForceShutdownDataSourceTaskDlg_MainInstruction
 		{
@@ -1151,7 +1135,7 @@ namespace DorriVia.Messaging
 		}
 
 		/// <summary>
-		/// Looks up a localized string similar to Value does not fall within the expected range. Invalid server &lt;server name&gt;..
+		/// Looks up a localized string similar to The operation is not valid for server &apos;{0}&apos;..
 		/// </summary>
 		internal static string InvalidServerOperationTaskDialog_Content_Invalid
 		{
@@ -1220,7 +1204,7 @@ namespace DorriVia.Messaging
 		}
 
 		/// <summary>
-		/// Looks up a localized string similar to Cannot open &apos;{0}&apos; because a database is currently in use.
+		/// Looks up a localized string similar to The estimates cannot be opened because a database is in use.
 		/// </summary>
 		internal static string MultipleEstimatesInUseTaskDialog_MainInstruction
 		{
@@ -1231,7 +1215,7 @@ namespace DorriVia.Messaging
 		}
 
 		/// <summary>
-		/// Looks up a localized string similar to One or more of the Standard Databases &apos;{0}&apos; have been checked in by another user. All connections to the standard database are now connected to the default database. No work performed in the estimate was lost. Please save the estimate and close and reopen the estimate to connect the estimate to the Standard Database..
+		/// Looks up a localized string similar to One or more of the Standard Databases have been checked in by another user. All connections to them are now connected to the default database. No work performed in the estimate was lost..
 		/// </summary>
 		internal static string MultipleEstimatesNoLongerInUseMsg
 		{
@@ -1365,7 +1349,7 @@ namespace DorriVia.Messaging
 		}
 
 		/// <summary>
-		/// Looks up a localized string similar to The database &apos;{0}&apos; could not be opened.  It is currently locked by one or more DorriVia users..
+		/// Looks up a localized string similar to The {0} &apos;{1}&apos; could not be opened. It is currently locked by one or more DorriVia users..
 		/// </summary>
 		internal static string OpenDBNotAvailableTaskDlg_Content
 		{
@@ -1376,7 +1360,7 @@ namespace DorriVia.Messaging
 		}
 
 		/// <summary>
-		/// Looks up a localized string similar to Database Not Accessible.
+		/// Looks up a localized string similar to The {0} is not accessible.
 		/// </summary>
 		internal static string OpenDBNotAvailableTaskDlg_MainInstruction
 		{
@@ -1387,7 +1371,7 @@ namespace DorriVia.Messaging
 		}
 
 		/// <summary>
-		/// Looks up a localized string similar to &lt;dbName&gt; is not supported.
+		/// Looks up a localized string similar to {0} is not supported..
 		/// </summary>
 		internal static string OpenDBNotSupportedTaskDialog_Content
 		{
@@ -1409,7 +1393,7 @@ namespace DorriVia.Messaging
 		}
 
 		/// <summary>
-		/// Looks up a localized string similar to &lt;File&gt; file associated with &lt;serverName&gt; could not be accessed.
+		/// Looks up a localized string similar to The server for {0} &apos;{1}&apos; could not be accessed..
 		/// </summary>
 		internal static string OpenDBServerNotAvailableTaskDialog_Content
 		{
@@ -1519,7 +1503,7 @@ namespace DorriVia.Messaging
 		}
 
 		/// <summary>
-		/// Looks up a localized string similar to Permanently Delete Soft-deleted Estimate &apos;{0}&apos;?.
+		/// Looks up a localized string similar to Permanently Delete Soft-deleted Estimate?.
 		/// </summary>
 		internal static string PermanentlyDeleteEstimateTaskDlg
 		{
@@ -1530,7 +1514,7 @@ namespace DorriVia.Messaging
 		}
 
 		/// <summary>
-		/// Looks up a localized string similar to Are you sure that you want to permanently delete the selected soft-deleted estimate?.
+		/// Looks up a localized string similar to Are you sure that you want to permanently delete the soft-deleted estimate &apos;{0}&apos;?.
 		/// </summary>
 		internal static string PermanentlyDeleteEstimateTaskDlg_Content
 		{
@@ -1585,9 +1569,9 @@ namespace DorriVia.Messaging
 		}
 
 		/// <summary>
-		/// Looks up a localized string similar to Retrieving lock information for &lt;database&gt; failed.
-		///Exception Detail
-		///&lt;errorDetails&gt;.
+		/// Looks up a localized string similar to Retrieving lock information for &apos;{0}&apos; failed.
+		///Exception Detail:
+		///{1}.
 		/// </summary>
 		internal static string RetrieveLockInfoFailedTaskDialog_Content
 		{
@@ -1653,7 +1637,7 @@ namespace DorriVia.Messaging
 		}
 
 		/// <summary>
-		/// Looks up a localized string similar to &lt;serverName&gt; is not available for connections.
+		/// Looks up a localized string similar to &apos;{0}&apos; is not available for connections..
 		/// </summary>
 		internal static string ServerOfflineTaskDialog_Content
 		{
@@ -1698,7 +1682,7 @@ namespace DorriVia.Messaging
 		}
 
 		/// <summary>
-		/// Looks up a localized string similar to Unable to connect to &lt;ServerName&gt;. Please make sure that you are utilizing a valid connection string to the SQL server and that you have the correct permissions. For more information, please see the online help..
+		/// Looks up a localized string similar to Unable to connect to &apos;{0}&apos;. Please make sure that the connection to the SQL server is valid and that you have the correct permissions..
 		/// </summary>
 		internal static string ShowDBActivationFailedTaskDlg_Content_CommunicationFailure
 		{
@@ -1709,7 +1693,7 @@ namespace DorriVia.Messaging
 		}
 
 		/// <summary>
-		/// Looks up a localized string similar to Unable to verify your registration data for the registration name &apos;{0}&apos; of the database &apos;{1}&apos;. This might have happened because the registration information is tampered with. Contact your administrator for assistance..
+		/// Looks up a localized string similar to Unable to verify the registration data of &apos;{0}&apos;. Contact your administrator for assistance..
 		/// </summary>
 		internal static string ShowDBActivationFailedTaskDlg_Content_DBInvalidChecksum
 		{
@@ -1731,7 +1715,7 @@ namespace DorriVia.Messaging
 		}
 
 		/// <summary>
-		/// Looks up a localized string similar to Contact your administrator for assistance..
+		/// Looks up a localized string similar to The activation code of &apos;{0}&apos; is not valid. Contact your administrator for assistance..
 		/// </summary>
 		internal static string ShowDBActivationFailedTaskDlg_Content_InvalidActivationCode
 		{
@@ -1753,7 +1737,7 @@ namespace DorriVia.Messaging
 		}
 
 		/// <summary>
-		/// Looks up a localized string similar to Unable to verify your registration data. This might have happened because the registration information is tampered with. Contact your administrator for assistance..
+		/// Looks up a localized string similar to Unable to verify the registration data of &apos;{0}&apos;. Contact your administrator for assistance..
 		/// </summary>
 		internal static string ShowDBActivationFailedTaskDlg_Content_InvalidGlobalDataSourceId
 		{
@@ -1797,7 +1781,7 @@ namespace DorriVia.Messaging
 		}
 
 		/// <summary>
-		/// Looks up a localized string similar to &lt;errorDetails&gt;.
+		/// Looks up a localized string similar to {0}.
 		/// </summary>
 		internal static string ShowDBActivationFailedTaskDlg_ExpandedInfo
 		{
@@ -1940,7 +1924,7 @@ namespace DorriVia.Messaging
 		}
 
 		/// <summary>
-		/// Looks up a localized string similar to Soft-delete &apos;{0}&apos;?.
+		/// Looks up a localized string similar to Soft-delete Estimate?.
 		/// </summary>
 		internal static string SoftDeleteEstimateTaskDlg
 		{
@@ -1951,7 +1935,7 @@ namespace DorriVia.Messaging
 		}
 
 		/// <summary>
-		/// Looks up a localized string similar to This estimate might have other versions curently opened..
+		/// Looks up a localized string similar to Soft-delete the estimate &apos;{0}&apos;? Other users might have it open..
 		/// </summary>
 		internal static string SoftDeleteEstimateTaskDlg_Content
 		{
@@ -1995,9 +1979,7 @@ namespace DorriVia.Messaging
 		}
 
 		/// <summary>
-		/// Looks up a localized string similar to You do not have the permissions required to access the database &quot;{0}&quot;. 
-		///
-		///The database file &quot;{1}&quot; is on a configured Sql server &quot;{2}&quot; and the Sage 300 Estimating application does not have the permissions to access the database..
+		/// Looks up a localized string similar to You do not have the permissions required to access &apos;{0}&apos;. Contact your administrator to be granted SELECT, DELETE and INSERT permissions..
 		/// </summary>
 		internal static string SqlPermissionsErrorTaskDlg_Content
 		{
@@ -2030,7 +2012,7 @@ namespace DorriVia.Messaging
 		}
 
 		/// <summary>
-		/// Looks up a localized string similar to One or more of the Standard Databases &apos;{0}&apos; are checked-out and cannot be edited..
+		/// Looks up a localized string similar to One or more of the Standard Databases are checked out and cannot be edited..
 		/// </summary>
 		internal static string StandardDBCheckedOutCannotBeEditedTaskDlg_Content
 		{
@@ -2063,7 +2045,7 @@ namespace DorriVia.Messaging
 		}
 
 		/// <summary>
-		/// Looks up a localized string similar to You do not have authorization to perform this action..
+		/// Looks up a localized string similar to You do not have authorization to perform &apos;{0}&apos;..
 		/// </summary>
 		internal static string TaskNotAuthorizedTaskDlg_Content
 		{
