@@ -1,0 +1,30 @@
+using System;
+using DorriVia.Data;
+using Xunit;
+
+namespace DorriVia.Tests
+{
+    /// <summary>
+    /// Jobs (P33): the data layer's resource texts take the arguments their callers pass.
+    /// </summary>
+    public class DataLayerTextTests
+    {
+        [Fact]
+        public void NewStandardDatabaseHasUserFieldNames()
+        {
+            var info = new StandardDBCreationInfo("Concrete2025");
+
+            Assert.Equal(16, info.UserFieldNames.Names.Count);
+            Assert.Equal(string.Empty, info.UserFieldNames.Names[15]);
+        }
+
+        [Fact]
+        public void ReadWithPropertyRejectsExpressionsItCannotReadWith()
+        {
+            var options = new EntityReadOptions();
+
+            Assert.Throws<ArgumentException>(() => options.ReadWithProperty<EstimateItemEntity>(x => x.ToString()));
+            Assert.Throws<ArgumentException>(() => options.ReadWithProperty<EstimateItemEntity>(x => x.Description));
+        }
+    }
+}
