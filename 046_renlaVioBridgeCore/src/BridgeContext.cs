@@ -144,6 +144,15 @@ namespace renlaVio.Bridge.Core
         }
 
         /// <summary>
+        /// The takeoff project that an assignment shortcut is processed from, and the project used
+        /// when no takeoff project is involved. After a submission the review list builds its
+        /// resource key from their project id. Nothing in this tree sets them yet.
+        /// </summary>
+        public BridgrenlaVioProject TkoSourceForAssignmentShortCutProcessing { get; set; }
+
+        public BridgrenlaVioProject NonTkoSourceForAssignmentShortCutProcessing { get; set; }
+
+        /// <summary>
         /// Resolves the services on first use, clears the preference service, builds the item field
         /// schema and drops cached preferences so the next read picks up the current user. Requires
         /// Bridge and Bridge.Estimate to be set first.

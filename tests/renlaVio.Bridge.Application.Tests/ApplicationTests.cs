@@ -1,10 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Waf.Applications;
 using System.Waf.Applications.Services;
 using renlaVio.Bridge.Application.Commands;
 using renlaVio.Bridge.Application.Controllers;
 using renlaVio.Bridge.Application.ViewModels;
+using renlaVio.Bridge.Common;
+using renlaVio.Bridge.Core.Model;
 using Xunit;
 
 namespace renlaVio.Bridge.Application.Tests
@@ -86,6 +89,29 @@ namespace renlaVio.Bridge.Application.Tests
 
             Assert.Same(viewModel, view.DataContext);
             Assert.Equal(new object[] { expected, true, false }, data);
+        }
+
+        [Fact]
+        public void AssignmentChildrenAreFoundDownTheTreeOnceAcrossCalls()
+        {
+            ReviewItemNodeDto Node(int id, int parentId, string tkoId) => new ReviewItemNodeDto(false)
+            {
+                Id = id, ParentId = parentId, AssignmentId = "7", PassIndex = 0, EstSystemId = "EST", EstResourceId = "R1",
+                ReviewItemType = ReviewItemType.UnModifiedAssignment,
+                TakeoffObject = new BridgeAssignmentTakeoffObject { TkoSystemId = "TK", TkoProjectId = "P1", TkoId = tkoId }
+            };
+            var assignment = Node(1, -1, "A");
+            var child = Node(2, 1, "B");
+            var grandChild = Node(3, 2, "C");
+            var nodes = new[] { grandChild, Node(4, -1, "D"), child, assignment, new ReviewItemNodeDto(true) { Id = 5, ParentId = 1 } };
+            var visitedNodes = new HashSet<string>();
+
+            var children = DataProvider.Instance.FindChildrenOfAssignmentNode(nodes, visitedNodes, out var visitedAssignments, out var targetNode, assignment.AssignmentKey);
+
+            Assert.Same(assignment, targetNode);
+            Assert.Equal(new[] { child, grandChild }, children);
+            Assert.Equal(new[] { child.AssignmentKey, grandChild.AssignmentKey }, visitedAssignments);
+            Assert.Empty(DataProvider.Instance.FindChildrenOfAssignmentNode(nodes, visitedNodes, out visitedAssignments, out targetNode, assignment.AssignmentKey));
         }
     }
 }

@@ -23,9 +23,10 @@ namespace renlaVio.Bridge.Application.ViewModels
         
         /// <summary>
         /// This is an async void event handler, so an exception rethrown from either catch block
-        /// goes straight to the dispatcher and not back to whoever raised the event.
+        /// goes straight to the dispatcher and not back to whoever raised the event. No message is
+        /// registered for it: nothing here sends a ReviewItemListUpdateEventArgs.
         /// </summary>
-        private async void OnUpdateReviewItemNodeListInvoked(object sender, NotificationEventArgs<AssignmentSubmittedEventArgs> e)
+        private async void OnUpdateReviewItemNodeListInvoked(object sender, ReviewItemListUpdateEventArgs e)
         {
             
             switch (_shellService.AssignmentViewOperationMode)

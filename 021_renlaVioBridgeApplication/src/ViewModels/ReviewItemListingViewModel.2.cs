@@ -347,20 +347,19 @@ namespace renlaVio.Bridge.Application.ViewModels
                 Refresh();
         }
 
-#if false // Written against AssignmentSubmitted event args (IsError, AssignmentAction, Key) and members that are in no file; the built handler is OnUpdateReviewItemNodeListInvoked in ReviewItemListingViewModel.13.cs.
         private async void OnAssignmentSubmitted(object sender, NotificationEventArgs<AssignmentSubmittedEventArgs> e)
         {
             // On an error, the user is asked whether to continue. Any answer but Yes leaves the
             // tree as it is, with no refresh.
-            if (e.Data.IsError && UserMessageHelper.Show(Resources.AssignmentErrorConfirmationMessageForReview, Resources.ApplicationTitle,
-           MessageBoxButton.YesNo, MessageBoxImage.Question) != MessageBoxResult.Yes)
+            if (e.Data.IsError && _messageService.ShowYesNoQuestion(null, Resources.AssignmentErrorConfirmationMessageForReview, Resources.ApplicationTitle,
+           false, MessageBoxButton.YesNo) != MessageBoxResult.Yes)
             {
                 return;
             }
 
             // The selection is captured before the refresh, because the refresh rebuilds the tree
             // it comes from.
-            var selectedAssignmentNode = SelectedAssignmentNode;
+            var selectedAssignmentNode = SelectedReviewItem;
             var assignmentAction = e.Data.AssignmentAction;
             string keys = null;
 
@@ -370,20 +369,20 @@ namespace renlaVio.Bridge.Application.ViewModels
             }
             await Refresh(true);
 
-            var accumulatedChildren = new HashSet<string>();
-            var accumulatedAssignments = new HashSet<string>();
+            var accumulatedChildren = new HashSet<ReviewItemNodeDto>();
+            var accumulatedAssignments = new HashSet<ReviewItemNodeDto>();
             var visitedNodes = new HashSet<string>();
 
             // Key holds takeoff keys separated by commas. Each key gathers every takeoff and
-            // child-of-takeoff row that carries it.
-            foreach (var key in keys.Split(','))
+            // child-of-takeoff row that carries it. Without a Key nothing is gathered.
+            foreach (var key in keys?.Split(',') ?? Array.Empty<string>())
             {
                 var affectedAssignments = ReviewItemNodeCollectionView.Where(record => (record.ReviewItemType == ReviewItemType.TakeoffItem || record.ReviewItemType == ReviewItemType.ChildOfTakeoffItem)
                     && record.TkoKey == key);
 
                 foreach (var assignment in affectedAssignments)
                 {
-                    accumulatedAssignments.Add(assignment.AssignmentKey);
+                    accumulatedAssignments.Add(assignment);
 
                     ReviewItemNodeDto targetNode;
                     HashSet<string> visitedAssignments;
@@ -395,25 +394,22 @@ namespace renlaVio.Bridge.Application.ViewModels
 
                     foreach (var item in findChildrenOfAssignmentNode)
                     {
-                        accumulatedChildren.Add(item.TkoKey);
+                        accumulatedChildren.Add(item);
                     }
                 }
             }
 
             // The expanded state of affected assignments and their children is dropped, so these
-            // nodes come back collapsed after the reload. The entries are matched under the
-            // current user's id.
-            foreach (var nodeKey in accumulatedAssignments)
+            // nodes come back collapsed after the reload. The nodes themselves are handed over,
+            // since their keys are built from their own fields.
+            foreach (var node in accumulatedAssignments)
             {
-                RemoveExpandedNode(new ReviewItemNodeDto() { AssignmentKey = nodeKey, ReviewItemType = renlaVio.Bridge.Common.ReviewItemType.Assignment, UserId = renlaVio.Bridge.Core.BridgeContext.Instance.User.UserID });
+                RemoveExpandedNode(node);
             }
 
-            foreach (var nodeKey in accumulatedChildren)
+            foreach (var node in accumulatedChildren)
             {
-                // A child key may have been stored as either a child-of-takeoff or a takeoff item,
-                // so both forms are removed.
-                RemoveExpandedNode(new ReviewItemNodeDto() { TkoKey = nodeKey, ReviewItemType = renlaVio.Bridge.Common.ReviewItemType.ChildOfTakeoffItem, UserId = renlaVio.Bridge.Core.BridgeContext.Instance.User.UserID });
-                RemoveExpandedNode(new ReviewItemNodeDto() { TkoKey = nodeKey, ReviewItemType = renlaVio.Bridge.Common.ReviewItemType.TakeoffItem, UserId = renlaVio.Bridge.Core.BridgeContext.Instance.User.UserID });
+                RemoveExpandedNode(node);
             }
 
             await LoadTreeNodeCollection(true);
@@ -421,12 +417,13 @@ namespace renlaVio.Bridge.Application.ViewModels
             if (selectedAssignmentNode != null)
             {
                 string lastResourceKey = string.Empty;
-                if (_shellService.ReviewItemDisplayHierarchy == renlaVio.Bridge.Common.ResourcrenlaVioDisplayHierarchy.Resource)
+                if (_shellService.ReviewItemDisplayHierarchy == renlaVio.Bridge.Common.ResourcrenlaVioDisplayHierarchy.ResourceFirst)
                 {
                     // The resource key is the project id of the takeoff shortcut source, or of the
-                    // non-takeoff source when the takeoff source is null. With user ids shown, the
-                    // user id is appended: project "P1" and user "U7" give "P1_U7".
-                    lastResourceKey = BridgeContext.Instance.TkoSourceForAssignmentShortCutProcessing == null ? BridgeContext.Instance.NonTkoSourceForAssignmentShortCutProcessing.ProjectId : BridgeContext.Instance.TkoSourceForAssignmentShortCutProcessing.ProjectId;
+                    // non-takeoff source when the takeoff source is null (null when neither is
+                    // set). With user ids shown, the user id is appended: project "P1" and user
+                    // "U7" give "P1_U7".
+                    lastResourceKey = BridgeContext.Instance.TkoSourceForAssignmentShortCutProcessing == null ? BridgeContext.Instance.NonTkoSourceForAssignmentShortCutProcessing?.TkoProjectId : BridgeContext.Instance.TkoSourceForAssignmentShortCutProcessing.TkoProjectId;
 
                     if (DisplayUserIdInReviewItemHierarchyUserId)
                     {
@@ -441,7 +438,7 @@ namespace renlaVio.Bridge.Application.ViewModels
 
                 RaisePropertyChanged(() => IsAnyReviewItemSelected);
 
-                await SelectReviewItemNodesFromShortCut(selectedAssignmentNode.ReviewItemType == ReviewItemType.TakeoffItem ? ReviewItemType.TakeoffItem : ReviewItemType.Assignment,
+                await SelectReviewItemNodesFromShortCut(selectedAssignmentNode.ReviewItemType == ReviewItemType.TakeoffItem ? ReviewItemType.TakeoffItem : ReviewItemType.UnModifiedAssignment,
                         BridgeContext.Instance.TkoSourceForAssignmentShortCutProcessing != null, lastKey, lastResourceKey, selectedAssignmentNode.UserId);
             }
             else
@@ -453,7 +450,6 @@ namespace renlaVio.Bridge.Application.ViewModels
             // followed by "TakeoffSuccessfullyAssigned", for the view to resolve.
             LastAssignedReviewItemStatus = assignmentAction + nameof(Resources.TakeoffSuccessfullyAssigned);
         }
-#endif
 
         /// <summary>
         /// Removes a node's expanded state from one of four caches. The cache is chosen by the

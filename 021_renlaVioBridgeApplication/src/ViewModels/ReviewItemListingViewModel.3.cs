@@ -305,7 +305,8 @@ namespace renlaVio.Bridge.Application.ViewModels {
         /// <summary>
         /// Refreshes this instance.
         /// </summary>
-        private async Task Refresh() {
+        /// <param name="isSuppressed">Whether to suppress the message that no takeoff project is open, as in LoadTreeNodeCollection.</param>
+        private async Task Refresh(bool isSuppressed = false) {
             try {
                 IsBusy = true;
                 bool canRefresh = true;
@@ -327,7 +328,7 @@ namespace renlaVio.Bridge.Application.ViewModels {
                         _reviewItemNodeCollectionCache.Clear();
                     }
                     Clear();
-                    await LoadTreeNodeCollection(false, false);
+                    await LoadTreeNodeCollection(isSuppressed, false);
                     // Selection is restored before focus, so UpdateFocusedReviewItem can adjust
                     // SelectedReviewItem against the reloaded nodes.
                     LoadSelectedNodes(LastSelectedNodes);
@@ -463,6 +464,24 @@ namespace renlaVio.Bridge.Application.ViewModels {
                     ViewCore.SetFocusedReviewItem(resourceNode);
                 }
             }
+        }
+
+        /// <summary>
+        /// Selects and focuses the node that was selected before a reload: a takeoff item by its
+        /// takeoff key, any other node by its assignment key, of the same user. The source flag and
+        /// resource key are not needed to find it, since both keys hold the takeoff project. An empty
+        /// key (history nodes have no assignment key) finds nothing, and when no node matches,
+        /// selection and focus stay as they are.
+        /// </summary>
+        private Task SelectReviewItemNodesFromShortCut(ReviewItemType reviewItemType, bool isTkoSource, string key, string resourceKey, string userId) {
+            var node = string.IsNullOrEmpty(key) ? null : ReviewItemNodeCollectionView?.FirstOrDefault(reviewItem => reviewItem.TakeoffObject != null &&
+                reviewItem.UserId == userId && (reviewItemType == ReviewItemType.TakeoffItem ? reviewItem.TkoKey : reviewItem.AssignmentKey) == key);
+            if (node != null) {
+                SelectedReviewItem = node;
+                ViewCore.SetFocusedReviewItem(node);
+            }
+
+            return Task.CompletedTask;
         }
 
         private void UpdateFocusedReviewItem() {

@@ -213,7 +213,7 @@ namespace renlaVio.Bridge.Application.ViewModels
             // CanShowSecondaryMeasurements applies on the next re-query.
             ShowSecondaryMeasurementsCommand = new DelegateCommand(ToggleShowSecondaryMeasurements, () => CanShowSecondaryMeasurements);
 
-            _messageBusService.RegisterToReceiveMessages<AssignmentSubmittedEventArgs>("AssignmentSubmitted", (sender, args) => OnUpdateReviewItemNodeListInvoked(sender, args));
+            _messageBusService.RegisterToReceiveMessages<AssignmentSubmittedEventArgs>("AssignmentSubmitted", (sender, args) => OnAssignmentSubmitted(sender, args));
 
             _dialogService = ServiceLocatorHelper.Instance.ModalDialogService;
             _messageBusService.RegisterToReceiveMessages<bool, List<BridgeAssignmentTakeoffObject>>("GetUnusedSecondaryTkoCollection",
@@ -545,6 +545,14 @@ namespace renlaVio.Bridge.Application.ViewModels
         }
 
         public ReviewItemNodeDto SelectedReviewItem { get; set; }
+
+        public bool IsAnyReviewItemSelected => SelectedReviewItem != null;
+
+        /// <summary>
+        /// The last submission's status: its action followed by the name of the
+        /// TakeoffSuccessfullyAssigned text, for the view to resolve.
+        /// </summary>
+        public string LastAssignedReviewItemStatus { get; set; }
 
         public bool CanUseMultiplrenlaVioEngines
         {

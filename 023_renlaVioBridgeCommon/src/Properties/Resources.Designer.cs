@@ -233,6 +233,12 @@ namespace renlaVio.Bridge.Common.Properties {
             }
         }
         
+        public static string AssignmentErrorConfirmationMessageForReview {
+            get {
+                return ResourceManager.GetString("AssignmentErrorConfirmationMessageForReview", resourceCulture);
+            }
+        }
+        
         public static string AssignmentHistoryLabel {
             get {
                 return ResourceManager.GetString("AssignmentHistoryLabel", resourceCulture);
@@ -1988,6 +1994,12 @@ namespace renlaVio.Bridge.Common.Properties {
         public static string TakeoffSourceLabel {
             get {
                 return ResourceManager.GetString("TakeoffSourceLabel", resourceCulture);
+            }
+        }
+        
+        public static string TakeoffSuccessfullyAssigned {
+            get {
+                return ResourceManager.GetString("TakeoffSuccessfullyAssigned", resourceCulture);
             }
         }
         

@@ -22,5 +22,23 @@ namespace renlaVio.Bridge.Core.Model
         public BridgeAssignment Assignment => _assignment;
 
         public bool IsNewAssignment => _isNewAssignment;
+
+        /// <summary>
+        /// The submission met errors; the review list then asks before it refreshes. The senders
+        /// here send only after a successful save, so it stays false.
+        /// </summary>
+        public bool IsError { get; set; }
+
+        /// <summary>
+        /// The action that the review list puts before the "TakeoffSuccessfullyAssigned" status
+        /// name; null adds nothing.
+        /// </summary>
+        public string AssignmentAction { get; set; }
+
+        /// <summary>
+        /// Review list takeoff keys (TkoKey), separated by commas, whose rows lose their expanded
+        /// state on the refresh; null names none.
+        /// </summary>
+        public string Key { get; set; }
     }
 }
