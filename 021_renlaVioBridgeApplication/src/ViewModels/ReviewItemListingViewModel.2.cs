@@ -374,8 +374,8 @@ namespace renlaVio.Bridge.Application.ViewModels
             var visitedNodes = new HashSet<string>();
 
             // Key holds takeoff keys separated by commas. Each key gathers every takeoff and
-            // child-of-takeoff row that carries it. Without a Key nothing is gathered.
-            foreach (var key in keys?.Split(',') ?? Array.Empty<string>())
+            // child-of-takeoff row that carries it.
+            foreach (var key in keys.Split(','))
             {
                 var affectedAssignments = ReviewItemNodeCollectionView.Where(record => (record.ReviewItemType == ReviewItemType.TakeoffItem || record.ReviewItemType == ReviewItemType.ChildOfTakeoffItem)
                     && record.TkoKey == key);

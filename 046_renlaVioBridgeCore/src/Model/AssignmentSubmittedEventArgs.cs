@@ -37,8 +37,8 @@ namespace renlaVio.Bridge.Core.Model
 
         /// <summary>
         /// Review list takeoff keys (TkoKey), separated by commas, whose rows lose their expanded
-        /// state on the refresh; null names none.
+        /// state on the refresh; empty names none.
         /// </summary>
-        public string Key { get; set; }
+        public string Key { get; set; } = string.Empty;
     }
 }
