@@ -4,6 +4,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
     using System.ComponentModel.Composition;
     using System.ComponentModel.Composition.Hosting;
     using System.IO;
+    using renlaVio.Bridge.CatalogConverter;
     using renlaVio.Bridge.DimensionTraceUtility.Core.Services;
     using renlaVio.Bridge.Infrastructure.Logging;
     using renlaVio.Bridge.Infrastructure.Settings;
