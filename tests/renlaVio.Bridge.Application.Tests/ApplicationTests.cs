@@ -92,6 +92,30 @@ namespace renlaVio.Bridge.Application.Tests
         }
 
         [Fact]
+        public void UserPreferencesAreSavedOnOkAndLeftAloneOnCancel()
+        {
+            var user = _services.Settings.User;
+            var warnUnsavedPass = user.ShowWarningForUnSavedPass;
+            new UserPreferencesViewModel(new TestDialogView()) { FixedPartOfFileName = "Cancelled", ShowWarningForUnSavedPass = !warnUnsavedPass };
+            Assert.NotEqual("Cancelled", user.BackupPreference.FixedPartOfFileName);
+            Assert.Equal(warnUnsavedPass, user.ShowWarningForUnSavedPass);
+
+            new UserPreferencesViewModel(new TestDialogView())
+            {
+                FixedPartOfFileName = "Nightly", SeperateFilesByDay = false, ShowWarningForUnSavedPass = false,
+                LinkSecondaryMeasurementUsingDesc = false, LinkSecondaryMeasurementUsingWbsCode = true, WbsCodeForSecondaryMeasurementLink = "Phase"
+            }.SaveSettings();
+
+            var saved = new Infrastructure.Settings.BridgeSettings();
+            saved.Load();
+            Assert.Equal("Nightly", saved.User.BackupPreference.FixedPartOfFileName);
+            Assert.False(saved.User.BackupPreference.SeperateFilesByDay);
+            Assert.False(saved.User.ShowWarningForUnSavedPass);
+            Assert.True(saved.User.AssignmentPreference.LinkSecondaryMeasurementUsingWbsCode);
+            Assert.Equal("Phase", saved.User.AssignmentPreference.WbsCodeForSecondaryMeasurementLink);
+        }
+
+        [Fact]
         public void AssignmentChildrenAreFoundDownTheTreeOnceAcrossCalls()
         {
             ReviewItemNodeDto Node(int id, int parentId, string tkoId) => new ReviewItemNodeDto(false)

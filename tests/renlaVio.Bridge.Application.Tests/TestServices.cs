@@ -50,7 +50,7 @@ namespace renlaVio.Bridge.Application.Tests
     }
 
     /// <summary>A dialog view without a window, for view models built the way the program builds them.</summary>
-    internal sealed class TestDialogView : ISelectVariableMappingTypeView
+    internal sealed class TestDialogView : ISelectVariableMappingTypeView, IUserPreferencesView
     {
         public object DataContext { get; set; }
         public bool? DialogResult { get; set; }
@@ -59,5 +59,9 @@ namespace renlaVio.Bridge.Application.Tests
         public void ShowDialogEx() { }
         public void Close() => Closed?.Invoke(this, EventArgs.Empty);
         public void SetResourceType(Common.ResourceType resourceType) { }
+        public void EnableAsyncPreference() { }
+        public void DisableAsyncPreference() { }
+        public void SetAssemblyOptionVisibilityState(bool value) { }
+        public void UpdateSecondaryMeasurementConfigControls() { }
     }
 }

@@ -60,6 +60,7 @@ namespace renlaVio.Bridge.Application.Controllers
             _shellService.CheckOutCurrentLicenseCommand = new DelegateCommand(() => ShowDialog<ConcurrentLicenseCheckoutViewModel>());
             _shellService.ProtectBridgeDataCommand = new DelegateCommand(ProtectBridgeData);
             _shellService.UpdateCurrentUserIdCommand = new DelegateCommand(() => UpdateCurrentUserId(false));
+            _shellService.EditUserPreferencesCommand = new DelegateCommand(() => ShowDialog<UserPreferencesViewModel>());
 
             _messageBusService.RegisterToReceiveMessages<Collection<ReviewItemNodeDto>, bool>("LoadAutoAssignmentRequest", (sender, args) => args.Completed(LoadAutoAssignment(args.Data)));
             _messageBusService.RegisterToReceiveMessages<ReviewItemNodeDto, bool>("LoadAssignmentReviewRequest", (sender, args) => args.Completed(LoadAssignmentReview(args.Data) != null));
