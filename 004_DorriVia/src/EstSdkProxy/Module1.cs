@@ -251,9 +251,8 @@ namespace EstSdkProxy
 				{
 					string name = "ItemId";
 					CParameterHelper.Add(command.op_MemberSelection().Parameters, name, itemId);
-					// The parameter name string is passed exactly as written here, including its
-					// trailing character.
-					auditParameterName = "AuditTrailId ";
+					// The parameter name string is passed exactly as written here.
+					auditParameterName = "AuditTrailId";
 					CParameterHelper.Add(command.op_MemberSelection().Parameters, auditParameterName, takeoffAuditId);
 					command.op_MemberSelection().ExecuteNonQuery();
 					commandDone = true;
