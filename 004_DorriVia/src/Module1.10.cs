@@ -29,9 +29,9 @@ internal partial class Module1
         
         CParameterHelper.Add(parameters, "Country", &value->country, 30);
         
-        // Note is always sent as an empty string, whatever the record holds; -1 gives it maximum
+        // Note is sent as the record holds it; -1 gives it maximum
         // size.
-        CParameterHelper.Add(parameters, "Note", "", -1);
+        CParameterHelper.Add(parameters, "Note", &value->note, -1);
         
         // AddNullable is used for the optional company and person links, so a missing link reaches
         // the database as a null rather than a zero id.
