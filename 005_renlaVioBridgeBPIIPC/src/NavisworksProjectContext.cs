@@ -670,7 +670,7 @@ namespace renlaVio.Bridge.BPI.IPC
             {
                 return false;
             }
-            else if (count == 1)
+            else if (count >= 1)
             {
                 return true;
             }
