@@ -87,6 +87,7 @@ namespace renlaVio.Bridge.BPI.IPC
         public void SendMessage(TakeoffMethod tkoMethod)
         {
             SendingMessage = true;
+            isResponseRecieved = false;
             hTargetWnd = NativeMethod.FindWindow(null, AppConstants.SenderHeader);
             if (hTargetWnd == IntPtr.Zero)
             {
@@ -134,6 +135,7 @@ namespace renlaVio.Bridge.BPI.IPC
             finally
             {
                 Marshal.FreeHGlobal(ptrStruct);
+                ptrStruct = IntPtr.Zero;
                 SendingMessage = false;
             }
         }
