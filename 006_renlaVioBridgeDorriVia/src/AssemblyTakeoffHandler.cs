@@ -257,7 +257,12 @@ namespace renlaVio.Bridge.DorriVia
                // For example, a saved quantity of 12.5 gets a -12.5 pass here, then a 12.5 pass
                // below.
                assembly.Quantity = assembly.Quantity * (-1);
-               AddPass(out error);
+               if (!AddPass(out error))
+               {
+                  result.Sucess = false;
+                  result.Error = error;
+                  return result;
+               }
                _passCollection.Last().Quantity = assembly.Quantity;
 
                assembly = (IPEAssemblyTakeoffEx)Context.AssemblyTakeoff;
@@ -270,7 +275,12 @@ namespace renlaVio.Bridge.DorriVia
                // Reassigning the quantity writes the loaded value back unchanged, so the copy
                // keeps the saved pass's sign.
                assembly.Quantity = assembly.Quantity;
-               AddPass(out error);
+               if (!AddPass(out error))
+               {
+                  result.Sucess = false;
+                  result.Error = error;
+                  return result;
+               }
                _passCollection.Last().Quantity = assembly.Quantity;
 
                // This records that this saved pass now lives at the last index of _passCollection.
@@ -291,7 +301,12 @@ namespace renlaVio.Bridge.DorriVia
                   assembly.LoadVariablePassValues(pass.NewPassIndex + 1);
 
                   assembly.Quantity = assembly.Quantity * (-1);
-                  AddPass(out error);
+                  if (!AddPass(out error))
+                  {
+                     result.Sucess = false;
+                     result.Error = error;
+                     return result;
+                  }
                   _passCollection.Last().Quantity = assembly.Quantity;
 
                   assembly = (IPEAssemblyTakeoffEx)Context.AssemblyTakeoff;
@@ -299,7 +314,12 @@ namespace renlaVio.Bridge.DorriVia
                   assembly.LoadVariablePassValues(pass.NewPassIndex + 1);
 
                   assembly.Quantity = assembly.Quantity;
-                  AddPass(out error);
+                  if (!AddPass(out error))
+                  {
+                     result.Sucess = false;
+                     result.Error = error;
+                     return result;
+                  }
                   _passCollection.Last().Quantity = assembly.Quantity;
 
                   pass.IsNew = true;
@@ -431,7 +451,10 @@ namespace renlaVio.Bridge.DorriVia
                assembly.LoadVariablePassValues(passIndex + 1);
 
                assembly.Quantity = assembly.Quantity * (-1);
-               AddPass(out error);
+               if (!AddPass(out error))
+               {
+                  return new UpdateVariableResult(modifiedVariable.VariableName, false) { Error = error };
+               }
                _passCollection.Last().Quantity = assembly.Quantity;
 
                assembly = (IPEAssemblyTakeoffEx)Context.AssemblyTakeoff;
@@ -439,7 +462,10 @@ namespace renlaVio.Bridge.DorriVia
                assembly.LoadVariablePassValues(passIndex + 1);
 
                assembly.Quantity = assembly.Quantity;
-               AddPass(out error);
+               if (!AddPass(out error))
+               {
+                  return new UpdateVariableResult(modifiedVariable.VariableName, false) { Error = error };
+               }
                _passCollection.Last().Quantity = assembly.Quantity;
 
                _modifiedPassInfoCollection.Add(new PassRevisionInfo { ActualPassIndex = passIndex, NewPassIndex = _passCollection.Count - 1, IsNew = true, ActualPassSequenceId = currentPassSequenceId });
@@ -455,7 +481,10 @@ namespace renlaVio.Bridge.DorriVia
                   assembly.LoadVariablePassValues(pass.NewPassIndex + 1);
 
                   assembly.Quantity = assembly.Quantity * (-1);
-                  AddPass(out error);
+                  if (!AddPass(out error))
+                  {
+                     return new UpdateVariableResult(modifiedVariable.VariableName, false) { Error = error };
+                  }
                   _passCollection.Last().Quantity = assembly.Quantity;
 
                   assembly = (IPEAssemblyTakeoffEx)Context.AssemblyTakeoff;
@@ -463,7 +492,10 @@ namespace renlaVio.Bridge.DorriVia
                   assembly.LoadVariablePassValues(pass.NewPassIndex + 1);
 
                   assembly.Quantity = assembly.Quantity;
-                  AddPass(out error);
+                  if (!AddPass(out error))
+                  {
+                     return new UpdateVariableResult(modifiedVariable.VariableName, false) { Error = error };
+                  }
                   _passCollection.Last().Quantity = assembly.Quantity;
 
                   pass.IsNew = true;
@@ -806,9 +838,9 @@ namespace renlaVio.Bridge.DorriVia
                foreach (var variable in pass.ResourceVariableCollection)
                {
                   string error;
-                  // Values are written back with the invariant culture so that
+                  // Values are written back with the current culture so that
                   // UpdateResourceVariableValue's double.TryParse can read them back.
-                  UpdateResourceVariableValue(variable.Name, variable.Value.GetDouble().ToString(CultureInfo.InvariantCulture), index + _passCountBeforeEdit, out error);
+                  UpdateResourceVariableValue(variable.Name, variable.Value.GetDouble().ToString("R", CultureInfo.CurrentCulture), index + _passCountBeforeEdit, out error);
                }
                if (onPassSubmiting != null)
                {
@@ -836,9 +868,9 @@ namespace renlaVio.Bridge.DorriVia
                   if (string.Equals(Helper.CreateItemId(overridenItem.PhaseCode, overridenItem.ItemCode), item.EstItemId))
                   {
                      string error;
-                     // The override is written with the invariant culture for the same round trip
+                     // The override is written with the current culture for the same round trip
                      // through parsing.
-                     Context.SetItemVariableValue(itemIndex, "Quantity", overridenItem.Quantity.ToString(CultureInfo.InvariantCulture), out error);
+                     Context.SetItemVariableValue(itemIndex, "Quantity", overridenItem.Quantity.ToString("R", CultureInfo.CurrentCulture), out error);
                   }
                }
                itemIndex++;
@@ -861,10 +893,10 @@ namespace renlaVio.Bridge.DorriVia
                // reloaded by record number.
                throw new ArgumentException("recordId");
             }
-            _assemblyResourceId = assemblyContext.AssemblyResourceId;
             // Clear resets the state, so the edit-mode flag and the saved collections are assigned
             // only after it runs.
             Clear();
+            _assemblyResourceId = assemblyContext.AssemblyResourceId;
             _isEditMode = true;
             _overridenItemCollection = assemblyContext.OverridenItemCollection;
             _deletedPassIdCollection = assemblyContext.DeletedPassIdCollection;
@@ -902,7 +934,7 @@ namespace renlaVio.Bridge.DorriVia
                // A saved pass whose stored id differs from its position, or which comes after a
                // deletion, is recorded as a remapped pass with IsNew false. The first edit to it
                // then gets a cancel and copy pair.
-               if (assemblyContext.PassIdCollection.Count > iCount - 1 && !_deletedPassIdCollection.Contains(iCount))
+               if (assemblyContext.PassIdCollection.Count > iCount - 1 && !_deletedPassIdCollection.Contains(iCount - 1))
                {
                   // The stored id is narrowed through Convert.ToInt16, so values outside the Int16
                   // range throw.
