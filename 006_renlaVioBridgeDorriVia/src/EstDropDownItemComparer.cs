@@ -22,7 +22,7 @@ namespace renlaVio.Bridge.DorriVia
             if (item == null)
                 return 0;
             if (item.Id != null)
-                return item.Id.GetHashCode();
+                return StringComparer.CurrentCultureIgnoreCase.GetHashCode(item.Id);
 
             return 0;
         }
