@@ -682,13 +682,13 @@ namespace renlaVio.Bridge.DorriVia {
                             AddItemResource(item.EstItemId, currentPassItem.QuantityGenerated, currentPassItem.Notes);
                         else {
                             var phase = Helper.GetPhase(item.EstItemId);
-                            Context.ItemTakeoff.AddOneTime(phase, item.Categories, item.Description, item.QuantityGenerated, item.Unit, string.Empty);
+                            Context.ItemTakeoff.AddOneTime(phase, item.Categories, item.Description, currentPassItem.QuantityGenerated, item.Unit, string.Empty);
                         }
                     }
 
                     foreach (var variable in pass.ResourceVariableCollection) {
                         string assignmentError;
-                        UpdateResourceVariableValue(variable.Name, variable.Value.GetDouble().ToString(CultureInfo.InvariantCulture),
+                        UpdateResourceVariableValue(variable.Name, variable.Value.GetDouble().ToString("R", CultureInfo.CurrentCulture),
                             index, out assignmentError);
                     }
 
