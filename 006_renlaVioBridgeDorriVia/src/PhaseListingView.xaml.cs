@@ -118,9 +118,9 @@ namespace renlaVio.Bridge.DorriVia
             if (e.Key == System.Windows.Input.Key.Left || e.Key == System.Windows.Input.Key.Right)
             {
                 // If this event comes from an element other than the TreeListView, the cast gives
-                // null and the next line throws.
+                // null and the key is left to the grid.
                 var source = e.Source as TreeListView;
-                if (source.FocusedNode != null)
+                if (source?.FocusedNode != null)
                 {
                     if (e.Key == System.Windows.Input.Key.Right)
                     {
