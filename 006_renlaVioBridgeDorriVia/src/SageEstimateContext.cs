@@ -339,9 +339,9 @@ namespace renlaVio.Bridge.DorriVia
                 if (!string.IsNullOrWhiteSpace(sortOrder) && sortOrder.Equals("Description", StringComparison.InvariantCultureIgnoreCase))
                 {
                     // Letter headers are built from the first non-space character of each matching
-                    // description. A description that is empty or only whitespace would make
-                    // Substring throw. Headers are sorted and made unique without regard to case.
-                    foreach (var firstDescLetter in allItems.Select(a => a.Trim().Substring(0, 1)).Distinct(StringComparer.CurrentCultureIgnoreCase).OrderBy(a => a).ToList())
+                    // description. A description that is empty or only whitespace gives no
+                    // header. Headers are sorted and made unique without regard to case.
+                    foreach (var firstDescLetter in allItems.Where(a => !string.IsNullOrWhiteSpace(a)).Select(a => a.Trim().Substring(0, 1)).Distinct(StringComparer.CurrentCultureIgnoreCase).OrderBy(a => a).ToList())
                     {
                         var item = new EstRowDataDescItem(this, schema)
                         {
