@@ -177,16 +177,19 @@ namespace renlaVio.CYTEREL.Addin.CommandHandling.Comands
         {
             var fileInfo = new FileInfo(fileName);
 
-            // The save is attempted only when the document is modified and the file is read-only.
+            // The save is attempted only when the document is modified; a read-only file needs consent first.
             // Otherwise the file is left unsaved and the method returns true.
-            if (Autodesk.Navisworks.Api.Application.ActiveDocument.IsModified && fileInfo.IsReadOnly)
+            if (Autodesk.Navisworks.Api.Application.ActiveDocument.IsModified)
             {
-                if (MessageBox.Show(string.Format(Resources.FileIsReadOnlyMsg, Path.GetFileName(fileName)), Resources.NavisworksHeader, MessageBoxButtons.YesNo, MessageBoxIcon.Warning) != DialogResult.Yes)
+                if (fileInfo.IsReadOnly)
                 {
-                    return false;
+                    if (MessageBox.Show(string.Format(Resources.FileIsReadOnlyMsg, Path.GetFileName(fileName)), Resources.NavisworksHeader, MessageBoxButtons.YesNo, MessageBoxIcon.Warning) != DialogResult.Yes)
+                    {
+                        return false;
+                    }
+                    // The read-only attribute is cleared on disk before saving so SaveFile can write.
+                    fileInfo.IsReadOnly = false;
                 }
-                // The read-only attribute is cleared on disk before saving so SaveFile can write.
-                fileInfo.IsReadOnly = false;
                 Autodesk.Navisworks.Api.Application.ActiveDocument.SaveFile(fileName);
             }
             return true;
