@@ -48,6 +48,7 @@ namespace renlaVio.CYTEREL.Addin.Database
 		internal void SetDocumentVersion(VersionInfoEntity version)
 		{
 			this.m_VersionInfoContext.SaveUpdateEntity(version);
+			this.versionInfoEntity = 0;
 		}
 
 		/// <summary>
