@@ -220,10 +220,9 @@ namespace renlaVio.Bridge.Presentation
                 }
                 else if (column.EditControl == Common.ItemVariableFieldType.Checkbox)
                 {
-                    // Declares neither the local nor the converter prefix, yet the cell markup
-                    // below uses converter, so this template relies on those prefixes being
-                    // resolvable without a declaration here.
-                    xaml = "<DataTemplate x:Key=\"Template\">";
+                    // Declares only the converter prefix, which the header and cell markup below
+                    // use.
+                    xaml = "<DataTemplate xmlns:converter=\"clr-namespace:renlaVio.Bridge.Presentation.Converters;assembly=raldaVo\" x:Key=\"Template\">";
 
                     // Binds to VariableValue, whereas text fields bind to VariableDisplayValue.
                     xaml += string.Format("<ContentControl><dxg:GridColumn Tag=\"" + WebUtility.HtmlEncode(column.FieldName) + "\" Width=\"" + column.Width + "\" DisplayMemberBinding=\"{{Binding {0}}}\"",
