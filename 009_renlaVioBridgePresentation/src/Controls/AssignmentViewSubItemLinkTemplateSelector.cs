@@ -82,24 +82,38 @@ namespace renlaVio.Bridge.Presentation.Controls
                 templateText += " LargeGlyph=\"{Binding LargeGlyph}\" IsChecked=\"{Binding IsChecked}\" Command=\"{Binding}\">";
                 templateText +=
                     "<dxb:BarCheckItem.ToolTip><ToolTip><Grid><Grid.RowDefinitions><RowDefinition /><RowDefinition /></Grid.RowDefinitions>";
-                // Header and tooltip text are pasted straight into the XAML. A quote, angle
-                // bracket, ampersand or brace in either text breaks parsing or changes the markup,
-                // and XamlReader.Load then throws.
-                templateText += "<TextBlock Text=\"" + currentItem.TooltipHeader + "\" Foreground=\"#575757\" FontWeight=\"Bold\" />";
+                // Header and tooltip text are escaped for XML and markup extensions before
+                // being placed in the XAML.
+                templateText += "<TextBlock Text=\"" + EscapeAttribute(currentItem.TooltipHeader) + "\" Foreground=\"#575757\" FontWeight=\"Bold\" />";
                 templateText += "<StackPanel Orientation=\"Horizontal\" Grid.Row=\"1\" Margin=\"0,3,0,0\" HorizontalAlignment=\"Stretch\">";
                 templateText +=
                     "<Image Margin=\"0,4,0,0\" Source=\"pack://application:,,,/renlaVio.Bridge.UILib;Component/Images/Icons/RbnCustom-32x32.png\" VerticalAlignment=\"Top\" />";
                 templateText +=
-                    "<TextBlock Margin=\"6,0,0,0\" Text=\"" + currentItem.Tooltip + "\" Width=\"280\" VerticalAlignment=\"Top\" TextWrapping=\"Wrap\" FontFamily=\"Segoe UI\" />";
+                    "<TextBlock Margin=\"6,0,0,0\" Text=\"" + EscapeAttribute(currentItem.Tooltip) + "\" Width=\"280\" VerticalAlignment=\"Top\" TextWrapping=\"Wrap\" FontFamily=\"Segoe UI\" />";
                 templateText += "</StackPanel></Grid></ToolTip></dxb:BarCheckItem.ToolTip>";
                 templateText += "</dxb:BarCheckItem> </ContentControl></DataTemplate>";
 
-                // Encoded as ASCII, so any non-ASCII character in the captions becomes '?' in the
-                // displayed tooltip. A new template is parsed on every call, with no caching.
-                return (DataTemplate)XamlReader.Load(new System.IO.MemoryStream(Encoding.ASCII.GetBytes(templateText)), parserContext);
+                // Encoded as UTF-8, so non-ASCII characters in the captions are kept. A new
+                // template is parsed on every call, with no caching.
+                return (DataTemplate)XamlReader.Load(new System.IO.MemoryStream(Encoding.UTF8.GetBytes(templateText)), parserContext);
             }
 
             return this.ItemTemplate;
+        }
+
+        #endregion
+
+        #region Private Methods
+
+        private static string EscapeAttribute(string text)
+        {
+            if (string.IsNullOrEmpty(text))
+            {
+                return text;
+            }
+
+            string escaped = System.Security.SecurityElement.Escape(text);
+            return escaped.StartsWith("{") ? "{}" + escaped : escaped;
         }
 
         #endregion
