@@ -261,9 +261,9 @@ namespace renlaVio.Bridge.Presentation.Controls
                                         string targetCellValue = Grid.GetCellValue(n, (columnToFill).FieldName) as string;
                                         if (itemdetail != null && itemDetailsViewModel.CanUpdateItemValue(itemdetail))
                                         {
-                                            // columnData is not null-checked here, so a column
-                                            // with no ColumnInfo throws on this line.
-                                            if (!descriptionTypeQueried && columnData.KnownFieldType == ItemVariableKnownFieldType.Description)
+                                            // A column with no ColumnInfo is not treated as a
+                                            // Description column, so no format is asked for.
+                                            if (!descriptionTypeQueried && columnData != null && columnData.KnownFieldType == ItemVariableKnownFieldType.Description)
                                             {
                                                 descriptionTypeQueried = true;
                                                 var itemdescriptionType = itemDetailsViewModel.GetItemDescriptionFormatType();
