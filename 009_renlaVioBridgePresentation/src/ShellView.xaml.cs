@@ -896,7 +896,7 @@ namespace renlaVio.Bridge.Presentation
 				item.Order = order;
 				order++;
 			}
-			_bridgeSettings.User.QuickAccessToolBarItemCollection.Clear();
+			if (_bridgeSettings.User.QuickAccessToolBarItemCollection != null) _bridgeSettings.User.QuickAccessToolBarItemCollection.Clear();
 			_bridgeSettings.User.QuickAccessToolBarItemCollection = defaultItems.ToList();
 			_bridgeSettings.Save();
 
