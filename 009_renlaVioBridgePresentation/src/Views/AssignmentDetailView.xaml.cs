@@ -316,8 +316,8 @@ namespace renlaVio.Bridge.Presentation.Views
 
         /// <summary>
         /// Maps the variable chosen by the last context-menu opening onto the pass's notes
-        /// variable. Nothing happens when the assignment has no resources. After a failed update,
-        /// the error is shown and then cleared on the variable.
+        /// variable. Nothing happens when the assignment has no resources or the pass has no notes
+        /// variable. After a failed update, the error is shown and then cleared on the variable.
         /// </summary>
         private void primaryTkoMapToNotes_Click(object sender, RoutedEventArgs e)
         {
@@ -328,8 +328,9 @@ namespace renlaVio.Bridge.Presentation.Views
             {
                 string prevVariableValue = null;
                 var notesVar = ViewModel.CurrentPass.NotesVariable;
-                if (notesVar != null)
-                    prevVariableValue = notesVar.VariableValue;
+                if (notesVar == null)
+                    return;
+                prevVariableValue = notesVar.VariableValue;
 
                 if (!string.IsNullOrEmpty(notesVar.ErrorMessage) && notesVar.FromTakeoffNumber > -1 &&
                     !string.IsNullOrEmpty(notesVar.FromVariableName))
@@ -361,8 +362,9 @@ namespace renlaVio.Bridge.Presentation.Views
             {
                 string prevVariableValue = null;
                 var notesVar = ViewModel.CurrentPass.NotesVariable;
-                if (notesVar != null)
-                    prevVariableValue = notesVar.VariableValue;
+                if (notesVar == null)
+                    return;
+                prevVariableValue = notesVar.VariableValue;
 
                 if (!string.IsNullOrEmpty(notesVar.ErrorMessage) && notesVar.FromTakeoffNumber > -1 &&
                     !string.IsNullOrEmpty(notesVar.FromVariableName))
@@ -404,8 +406,8 @@ namespace renlaVio.Bridge.Presentation.Views
                     out errorMessage, out ErrorStackTrace))
             {
                 ViewModel.DisplayResourceVariableUpdateError(errorMessage, ErrorStackTrace,
-                    ViewModel.CurrentPass.DescriptionVariable, defaultNotesValue, prevVariableValue);
-                ViewModel.CurrentPass.DescriptionVariable.ClearError();
+                    ViewModel.CurrentPass.NotesVariable, defaultNotesValue, prevVariableValue);
+                ViewModel.CurrentPass.NotesVariable.ClearError();
             }
         }
 
@@ -427,8 +429,8 @@ namespace renlaVio.Bridge.Presentation.Views
                     out errorMessage, out ErrorStackTrace))
             {
                 ViewModel.DisplayResourceVariableUpdateError(errorMessage, ErrorStackTrace,
-                    ViewModel.CurrentPass.DescriptionVariable, defaultNotesValue, prevVariableValue);
-                ViewModel.CurrentPass.DescriptionVariable.ClearError();
+                    ViewModel.CurrentPass.NotesVariable, defaultNotesValue, prevVariableValue);
+                ViewModel.CurrentPass.NotesVariable.ClearError();
             }
         }
 
@@ -550,7 +552,7 @@ namespace renlaVio.Bridge.Presentation.Views
                     for (var index = 0; index < ViewModel.CurrentPass.SecondaryTakeoffObjectCollection.Count; index++)
                     {
                         var gridRow = secondaryMeasurementView.GetRowElementByRowHandle(index);
-                        if (gridRow.InputHitTest(Mouse.GetPosition(gridRow)) != null)
+                        if (gridRow != null && gridRow.InputHitTest(Mouse.GetPosition(gridRow)) != null)
                         {
                             var desc =
                                 ViewModel.CurrentPass.SecondaryTakeoffObjectCollection[index].TakeoffVariableCollection
@@ -1146,8 +1148,9 @@ namespace renlaVio.Bridge.Presentation.Views
                                     {
                                         string prevEpValue = null;
                                         var epVar = ViewModel.CurrentPass.DescriptionVariable;
-                                        if (epVar != null)
-                                            prevEpValue = epVar.VariableValue;
+                                        if (epVar == null)
+                                            continue;
+                                        prevEpValue = epVar.VariableValue;
 
                                         // A description variable that is in error and already
                                         // mapped to a takeoff (FromTakeoffNumber above -1 with a
