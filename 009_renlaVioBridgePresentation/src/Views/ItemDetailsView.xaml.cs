@@ -197,6 +197,8 @@ namespace renlaVio.Bridge.Presentation.Views
 
                         //get the column info associated with the column
                         ColumnInfo columnInfo = column.DataContext as ColumnInfo;
+                        if (columnInfo == null)
+                            return;
                         if (columnInfo != null)
                         {
                             //reject if we are not allowing gdrop for the column
@@ -793,6 +795,11 @@ namespace renlaVio.Bridge.Presentation.Views
                     // Refreshes the grid so rows that were updated or reverted show their current
                     // values.
                     gvItems.RefreshData();
+
+                    if (_bridgeApplicationContext.ErrorMessages != null && _bridgeApplicationContext.ErrorMessages.Any())
+                    {
+                        _bridgeApplicationContext.ErrorMessages.Distinct().ToList().ForEach(error => viewModel.MessageService.ShowError(error, "Error"));
+                    }
                 }
             }
             finally
