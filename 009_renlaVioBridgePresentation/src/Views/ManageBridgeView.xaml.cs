@@ -110,6 +110,11 @@ namespace renlaVio.Bridge.Presentation.Views
                 }
                 catch (DbException ex)
                 {
+                    // Database errors go on to the application's handler (size limit offer, or
+                    // E005 and exit); busy and the wait cursor are cleared first.
+                    viewModel.IsBusy = false;
+                    System.Windows.Forms.Cursor.Current = cursor;
+                    System.Windows.Forms.Application.UseWaitCursor = false;
                     throw ex;
                 }
                 catch (Exception ex)
