@@ -183,7 +183,7 @@ namespace renlaVio.Bridge.Presentation.Views
                 {
                     if (barItemInfoCollection.Any(a => a.Id == item.Id))
                     {
-                        // The saved Order is kept as stored; it is not renumbered here.
+                        // The saved Order is taken as stored; gaps are closed after loading.
                         item.Order = barItemInfoCollection.First(a => a.Id == item.Id).Order;
                         _destCollection.Add(item);
                     }
@@ -199,6 +199,14 @@ namespace renlaVio.Bridge.Presentation.Views
                 {
                     _destCollection.Clear();
                 }
+            }
+
+            _destCollection = new ObservableCollection<BarItemInfo>(_destCollection.OrderBy(a => a.Order).ToList());
+            int order = 0;
+            foreach (BarItemInfo barItemInfo in _destCollection)
+            {
+                barItemInfo.Order = order;
+                ++order;
             }
 
             listBoxEdit2.ItemsSource = new ObservableCollection<BarItemInfo>(_destCollection.OrderBy(a => a.Order));
