@@ -182,9 +182,16 @@ namespace renlaVio.Bridge.Presentation.Views
                     {
                         GetSelectedChildTreeNodes().ForEach(node =>
                         {
-                            _dropNodes.Add(node);
-                            e.Manager.DraggingRows.Add(node.Content as ReviewItemNodeDto);
+                            if (((ReviewItemNodeDto)node.Content).ParentId == ((ReviewItemNodeDto)draggedNode.Content).Id)
+                            {
+                                _dropNodes.Add(node);
+                                e.Manager.DraggingRows.Add(node.Content as ReviewItemNodeDto);
+                            }
                         });
+                        if (!_dropNodes.Any())
+                        {
+                            e.CanDrag = false;
+                        }
                     }
                     else
                     {
