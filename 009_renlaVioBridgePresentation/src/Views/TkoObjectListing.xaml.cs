@@ -1,3 +1,4 @@
+using System;
 using System.Windows.Controls;
 using System.Windows.Input;
 using renlaVio.Bridge.Application.ViewModels;
@@ -6,6 +7,7 @@ using renlaVio.Bridge.Core.Model;
 using renlaVio.Bridge.UILib;
 using System.Linq;
 using System.Windows.Interactivity;
+using System.Windows.Threading;
 
 namespace renlaVio.Bridge.Presentation.Views
 {
@@ -94,15 +96,18 @@ namespace renlaVio.Bridge.Presentation.Views
         /// </summary>
         private void gvTkoObjectListing_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            // This runs on mouse down before the grid updates its selection, so it drills into the
-            // row that was selected before this click, if any.
-            var viewModel = DataContext as TkoObjectListingViewModel;
-            var selectedItem = gvTkoObjectListing.SelectedItem as BridgeAssignmentTakeoffObject;
-
-            if (selectedItem != null)
+            // This runs on mouse down before the grid updates its selection, so the drill down is
+            // queued to run after the grid has selected the clicked row.
+            Dispatcher.BeginInvoke(DispatcherPriority.Input, new Action(() =>
             {
-                viewModel.SubmitDrillDownRequest(selectedItem);
-            }
+                var viewModel = DataContext as TkoObjectListingViewModel;
+                var selectedItem = gvTkoObjectListing.SelectedItem as BridgeAssignmentTakeoffObject;
+
+                if (selectedItem != null)
+                {
+                    viewModel.SubmitDrillDownRequest(selectedItem);
+                }
+            }));
         }
 
         /// <summary>
