@@ -79,11 +79,11 @@ namespace Sage.JobCostIntegration.MVVMInfrastructure.Commands
         }
 
         /// <include file="Documentation/MVVMInfrastructure/Commands.xml" path='docs/members[@name="AsyncRelayCommand"]/Execute/*'/>
-        public void Execute(object parameter)
+        public async void Execute(object parameter)
         {
-            // Blocks the calling thread until the task finishes; a failure surfaces wrapped in an
-            // AggregateException.
-            ExecuteAsync(parameter).Wait();
+            // Awaits the task without blocking the calling thread; a failure surfaces on the
+            // calling synchronization context.
+            await ExecuteAsync(parameter);
         }
 
         /// <include file="Documentation/MVVMInfrastructure/Commands.xml" path='docs/members[@name="AsyncRelayCommand"]/CanExecute/*'/>
