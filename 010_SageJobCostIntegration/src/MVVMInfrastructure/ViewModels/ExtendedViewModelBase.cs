@@ -115,10 +115,9 @@ namespace Sage.JobCostIntegration.MVVMInfrastructure.ViewModels
                     List<string> listErrors = dictChangedErrors[strName];
 
                     // Remove an error without messages
-                    if (listErrors.Count == 0 || string.IsNullOrEmpty(listErrors[0]))
+                    if (listErrors.Count == 0 || listErrors.All(m => string.IsNullOrEmpty(m)))
                     {
-                        // Only the first message is checked: a list whose first entry is empty is
-                        // removed in full, even if later entries hold text.
+                        // A list is removed only when none of its entries hold text.
                         _dictPropertyErrors.Remove(strName);
                     }
                     else
