@@ -111,9 +111,9 @@ namespace Sage.JobCostIntegration
             // transaction date.
             outputFile.WriteLine("; Created:  " + DateTime.Now.ToString("d", DateTimeFormatInfo.InvariantInfo));
             outputFile.WriteLine(";");
-            // This line uses the current culture, so JobSize may be written with a decimal comma,
-            // while the P and C lines are invariant.
-            string jobDescriptionLine = string.Format(CultureInfo.CurrentCulture,
+            // This line uses the invariant culture, like the P and C lines, so JobSize is written
+            // with a period.
+            string jobDescriptionLine = string.Format(CultureInfo.InvariantCulture,
                 "\"*\",\"{0}\",\"{1}\",\"{2}\",\"{3}\",\"{4}\",\"{5}\",\"\",\"\",\"\",\"\",\"\",{6},\"{7}\"",
                 PrepareForExport(summary.JobIdentifier), PrepareForExport(summary.JobDescription),
                 PrepareForExport(summary.Address), PrepareForExport(summary.City),
