@@ -119,7 +119,7 @@ namespace Sage.Configuration
 						if (newKey.Length > 0) newKey.Append("/"); // Add back the delimiter after each part
 
 						// If the first char is a letter, we can rebuild, otherwise add _
-						if (!char.IsLetter(part[0])) newKey.Append("_" + part);
+						if (part.Length == 0 || !char.IsLetter(part[0])) newKey.Append("_" + part);
 						else newKey.Append(part);
 					}
 
