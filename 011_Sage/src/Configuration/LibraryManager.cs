@@ -29,6 +29,7 @@ namespace Sage.Configuration
 		private static bool resolveEventInitialized;
 		private static string sageApplicationDataDirectory;
 		private static string advertisedProductInstallationDirectory;
+		private static string advertisedProductBinariesDirectory;
 		private static string productBinariesDirectory;
 		private static string publicSageApplicationDataDirectory;
 
@@ -173,9 +174,8 @@ namespace Sage.Configuration
 			{
 				lock (LibraryManager.SyncRoot)
 				{
-					// Uses the same cache field as ProductBinariesDirectory, so whichever property
-					// is read first fixes the value both return.
-					if (LibraryManager.productBinariesDirectory == null)
+					// Cached in its own field, separately from ProductBinariesDirectory.
+					if (LibraryManager.advertisedProductBinariesDirectory == null)
 					{
 						var tempDir = LibraryManager.AdvertisedProductInstallationDirectory;
 
@@ -198,10 +198,10 @@ namespace Sage.Configuration
 							tempDir = Path.GetDirectoryName(Assembly.GetAssembly(typeof(LibraryManager)).Location);
 						}
 
-						LibraryManager.productBinariesDirectory = tempDir;
+						LibraryManager.advertisedProductBinariesDirectory = tempDir;
 					}
 
-					return LibraryManager.productBinariesDirectory;
+					return LibraryManager.advertisedProductBinariesDirectory;
 				}
 			}
 		}
@@ -513,7 +513,7 @@ namespace Sage.Configuration
 				throw new ArgumentNullException("args");
 			}
 
-			var fileName = args.Name;
+			var fileName = new AssemblyName(args.Name).Name + ".dll";
 
 			// An already loaded assembly with the exact same full name is returned, so no second
 			// copy is loaded.
