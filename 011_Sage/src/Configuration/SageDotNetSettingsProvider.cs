@@ -481,7 +481,7 @@ namespace Sage.Configuration
             if (!deserialized)
             {
                 // In Xml mode the default text is parsed as an element fragment and deserialized,
-                // so SerializedValue holds an object of PropertyType rather than a string.
+                // and SerializedValue holds the default text itself.
                 if (setting.DefaultValue != null)
                 {
                     if (setting.SerializeAs == SettingsSerializeAs.String)
@@ -492,7 +492,8 @@ namespace Sage.Configuration
 
                         var serializer = new XmlSerializer(setting.PropertyType);
                         using (var textReader = new XmlTextReader(stringValue, XmlNodeType.Element, null))
-                            propValue.SerializedValue = serializer.Deserialize(textReader);
+                            serializer.Deserialize(textReader);
+                        propValue.SerializedValue = stringValue;
                     }
                 }
                 else //ie non specified value = non specified type, therefore default action is serialize as string
@@ -526,9 +527,9 @@ namespace Sage.Configuration
             if (targetNode != null)
             {
                 if (propVal.Property.SerializeAs == SettingsSerializeAs.String)
-                    targetNode.InnerText = propVal.SerializedValue.ToString();
+                    targetNode.InnerText = propVal.SerializedValue?.ToString() ?? string.Empty;
                 else
-                    targetNode.InnerXml = StringHelper.Replace(propVal.SerializedValue.ToString(), "<?xml version=\"1.0\" encoding=\"utf-16\"?>", string.Empty);
+                    targetNode.InnerXml = StringHelper.Replace(propVal.SerializedValue?.ToString(), "<?xml version=\"1.0\" encoding=\"utf-16\"?>", string.Empty);
             }
             else // else create the element for the setting
             {
@@ -562,10 +563,10 @@ namespace Sage.Configuration
                 // add the value for the specified setting
                 var valueElement = Document.CreateElement("value");
                 if (propVal.Property.SerializeAs == SettingsSerializeAs.String)
-                    valueElement.InnerText = propVal.SerializedValue.ToString();
+                    valueElement.InnerText = propVal.SerializedValue?.ToString() ?? string.Empty;
                 else
                     valueElement.InnerXml =
-                        StringHelper.Replace(propVal.SerializedValue.ToString(), "<?xml version=\"1.0\" encoding=\"utf-16\"?>", string.Empty);
+                        StringHelper.Replace(propVal.SerializedValue?.ToString(), "<?xml version=\"1.0\" encoding=\"utf-16\"?>", string.Empty);
                 settingNode.AppendChild(valueElement);
             }
         }
