@@ -85,11 +85,15 @@ namespace Sage.Diagnostics
 		static public void WriteLine(object caller, string messageCategory, string message)
 		{
 			// The log file gets only the raw message, whether or not custom listeners are present.
-			if (programmaticallyConfiguredTraceLogger != null)
-				lock (programmaticallyConfiguredTraceLogger)
+			TextWriterTraceListener traceLogger = programmaticallyConfiguredTraceLogger;
+			if (traceLogger != null)
+				lock (traceLogger)
 				{
-					programmaticallyConfiguredTraceLogger.WriteLine(message);
-					programmaticallyConfiguredTraceLogger.Flush();
+					if (traceLogger == programmaticallyConfiguredTraceLogger)
+					{
+						traceLogger.WriteLine(message);
+						traceLogger.Flush();
+					}
 				}
 
 			// Only bother writing if we are using a custom trace listener
