@@ -31,7 +31,10 @@ namespace Sage.IO
       {
         PathOptions = copy.PathOptions;
         ParentWindow = copy.ParentWindow;
-        Parent = copy.Parent;
+        if (ParentWindow is Win32Window)
+        {
+          Parent = copy.Parent;
+        }
       }
     }
 
