@@ -188,17 +188,17 @@ namespace Sage.IO
       if (HasFileName(path))
       {
         string fileName = GetFileName(path);
-        // This throws if the file name is longer than the budget, because the substring length
-        // goes negative. For example, a 20-character name with maxChars 20 gives 15 - 20.
-        beginString = path.Substring(0, maxChars - fileName.Length);
+        // If the file name is longer than the budget, no characters are taken from the front.
+        // For example, a 20-character name with maxChars 20 gives an empty beginning.
+        beginString = path.Substring(0, Math.Max(0, maxChars - fileName.Length));
         endString = fileName;
       }
       else
       {
-        // This throws unless maxChars exceeds the default of 20 by at least 5, because 20 is
-        // subtracted again. With the default overload, 15 - 20 is negative.
-        beginString = path.Substring(0, maxChars - MaxCharsShortenedPath);
-        endString = path.Substring(path.Length - MaxCharsShortenedPath);
+        // Up to 20 characters are taken from the end, and whatever budget remains from the front.
+        // With the default overload, no characters are taken from the front.
+        beginString = path.Substring(0, Math.Max(0, maxChars - MaxCharsShortenedPath));
+        endString = path.Substring(Math.Max(0, path.Length - MaxCharsShortenedPath));
       }
 
       if (!beginString.EndsWith(System.IO.Path.DirectorySeparatorChar.ToString(), StringComparison.OrdinalIgnoreCase))
