@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Diagnostics;
 using System.Linq;
 using System.Security.Principal;
@@ -155,10 +156,10 @@ namespace Sage.IO
 			// to another user or has exited, so it never counts as a match.
 			if (procToken == IntPtr.Zero)
 				return false;
-			if (!IsMatchingProductMajorMinorVersion(process, majorProductVersion, minorProductVersion))
-				return false;
 			try
 			{
+				if (!IsMatchingProductMajorMinorVersion(process, majorProductVersion, minorProductVersion))
+					return false;
 				using (var procIdent = new WindowsIdentity(procToken))
 				{
 					// This compares the user SIDs, not account names.
@@ -185,7 +186,15 @@ namespace Sage.IO
 			// on owner alone.
 			if (!majorProductVersion.HasValue || !minorProductVersion.HasValue)
 				return true;
-			var modV = process.MainModule.FileVersionInfo.ProductVersion;
+			string modV;
+			try
+			{
+				modV = process.MainModule.FileVersionInfo.ProductVersion;
+			}
+			catch (Win32Exception)
+			{
+				return false;
+			}
 			if (string.IsNullOrWhiteSpace(modV))
 				return false;
 			Version v;
