@@ -104,7 +104,7 @@ namespace Sage.IO
                                 { 
                                     // we have more data to write
                                     targetFile.Write(data, 0, byteCount);
-                                    if (byteCount >= size)
+                                    if (byteCount > 0)
                                         continue;
                                 }
                                 break;
@@ -187,7 +187,7 @@ namespace Sage.IO
                                 if (byteCount > 0)
                                 {
                                     outputStream.Write(data, 0, byteCount);
-                                    if (byteCount >= size)
+                                    if (byteCount > 0)
                                         continue;
                                 }
                                 break;
