@@ -232,11 +232,11 @@ namespace Sage.Messaging
                                   | TaskDialogCommonButtons.Retry;
             setup.WindowTitleText = FileSystemStrings.InvalidFileExtensionTaskDlg;
 
-            // The raw result is cast to the common-button type so it can be compared with Retry.
-            var result = (TaskDialogCommonButtons)TaskDialogIndirect.Show(setup);
+            // The dialog result is compared with the Retry result code.
+            var result = TaskDialogIndirect.Show(setup);
             // TryAgain is overwritten on every call. It is true only for Retry; Cancel or closing
             // the dialog sets it to false, so callers can loop on this flag.
-            options.SetFlagValue(PathCheckFlags.TryAgain, result == TaskDialogCommonButtons.Retry);
+            options.SetFlagValue(PathCheckFlags.TryAgain, result == TaskDialogResult.IDRETRY);
         }
 
         /// <summary>
