@@ -762,17 +762,17 @@ namespace Sage.Preferences
 
             // Set the BackColor and ForeColor based on the option flags.
             //
-            if (value.Ignore == TextIgnoreOptions.None || (value.Ignore & TextIgnoreOptions.Back) == TextIgnoreOptions.Back)
+            if (value.Ignore == TextIgnoreOptions.None || (value.Ignore & TextIgnoreOptions.Back) != TextIgnoreOptions.Back)
 	        {
                 retValue = SetStringSetting(dataPath, backColorKeyName, value.BackgroundColorName);
 	        }
 
-	        if (value.Ignore == TextIgnoreOptions.None || (value.Ignore & TextIgnoreOptions.Fore) == TextIgnoreOptions.Fore)
+	        if (value.Ignore == TextIgnoreOptions.None || (value.Ignore & TextIgnoreOptions.Fore) != TextIgnoreOptions.Fore)
 	        {
                 retValue = SetStringSetting(dataPath, foreColorKeyName, value.ForegroundColorName);
 	        }
 
-	        if (value.Ignore == TextIgnoreOptions.None || (value.Ignore & TextIgnoreOptions.Font) == TextIgnoreOptions.Font)
+	        if (value.Ignore == TextIgnoreOptions.None || (value.Ignore & TextIgnoreOptions.Font) != TextIgnoreOptions.Font)
 	        {
 	            retValue = SetStringSetting(dataPath, fontKeyName, value.FontName);
 	        }
