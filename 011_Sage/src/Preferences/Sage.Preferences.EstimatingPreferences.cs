@@ -1234,7 +1234,7 @@ namespace Sage.Preferences
         /// <summary>
         /// This runs on every construction and from ApplyDefaultValues. The text styles are written
         /// only when their keys are missing, so values the user has saved survive.
-        /// ShowExpandedTotals is not guarded by Contains, so each new instance stores true for it.
+        /// ShowExpandedTotals is also guarded by Contains, so true is stored only when it is missing.
         /// </summary>
         private void SetupDefaults()
         {
@@ -1243,9 +1243,10 @@ namespace Sage.Preferences
             SetupLumpSumText();
             SetupBidHighlightText();
             SetupExcludedItemText();
-            // This assignment is unconditional, unlike the style setup above, so it replaces any
-            // stored value when the object is constructed.
-            ShowExpandedTotals = true;
+            // Like the style setup above, this is written only when no value is stored, so a
+            // saved choice is kept when the object is constructed.
+            if (!Contains(gridDataPath, "ShowExpandedOverlineTotals"))
+                ShowExpandedTotals = true;
         }
 
         /// <summary>
