@@ -55,7 +55,7 @@ namespace Sage.Threading
 		/// <summary>
 		/// Gets a value indicating if this instance is currently running
 		/// </summary>
-		public bool IsRunning { get { return worker != null && !worker.CancellationPending; } }
+		public bool IsRunning { get { return worker != null && worker.IsBusy && !worker.CancellationPending; } }
 		#endregion
 
 		#region IDisposable Members
