@@ -85,6 +85,7 @@ namespace Sage.UserInteraction.Progress.ComCallableWrappers
             }
 
             this.invoker = new ThreadedProgressHelper();
+            this.disposed = false;
 
             // create the dialog
             var marqueeProgress = new SageMarqueeProgressDlg(this.invoker, this.autoExpandWidth, this.progressController);
@@ -115,7 +116,7 @@ namespace Sage.UserInteraction.Progress.ComCallableWrappers
         /// </summary>
         void ISageMarqueeProgress.CloseProgress()
         {
-            // Closing is disposal. Once disposed, later calls to Dispose do nothing.
+            // Closing is disposal. Once disposed, later calls to Dispose do nothing until ShowProgress is called again.
             this.Dispose();
         }
 
