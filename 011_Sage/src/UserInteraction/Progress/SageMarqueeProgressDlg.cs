@@ -225,6 +225,7 @@ namespace Sage.UserInteraction.Progress
 
                 // With no status text the label is hidden and the form is sized to the title
                 // alone, even if that makes it narrower.
+                this.StatusLabel.Visible = !string.IsNullOrEmpty(this.ProgressText);
                 if (string.IsNullOrEmpty(this.ProgressText))
                 {
                     this.StatusLabel.Visible = false;
