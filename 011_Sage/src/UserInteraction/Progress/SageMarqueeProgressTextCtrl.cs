@@ -81,14 +81,20 @@ namespace Sage.UserInteraction.Progress
         private void SageMarqueeProgressTextCtrl_ProgressStateChanged(object sender, EventArgs e)
         {
             // Only the marquee is toggled. The label stays enabled.
-            this.sageMarqueeProgressCtrl1.Enabled = this.ProgressController.IsRunning;
+            if (this.ProgressController != null)
+            {
+                this.sageMarqueeProgressCtrl1.Enabled = this.ProgressController.IsRunning;
+            }
         }
 
         private void SageMarqueeProgressTextCtrl_Load(object sender, EventArgs e)
         {
             // Stopping on load raises the state event, so the marquee starts disabled until Start
             // is called.
-            this.ProgressController.StopProgress();
+            if (this.ProgressController != null)
+            {
+                this.ProgressController.StopProgress();
+            }
         }
     }
 }
