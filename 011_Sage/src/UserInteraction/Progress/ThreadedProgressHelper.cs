@@ -32,7 +32,14 @@ namespace Sage.UserInteraction.Progress
             {
                 if (this.MainForm.InvokeRequired)
                 {
-                    this.MainForm.BeginInvoke(new Action<string>(this.SetProgressText), text);
+                    try
+                    {
+                        this.MainForm.BeginInvoke(new Action<string>(this.SetProgressText), text);
+                    }
+                    catch (InvalidOperationException)
+                    {
+                        // The form closed after the availability check; the update is dropped.
+                    }
                 }
                 else
                 {
@@ -63,7 +70,14 @@ namespace Sage.UserInteraction.Progress
             {
                 if (this.MainForm.InvokeRequired)
                 {
-                    this.MainForm.BeginInvoke(new Action<bool>(this.SetProgressState), isEnabled);
+                    try
+                    {
+                        this.MainForm.BeginInvoke(new Action<bool>(this.SetProgressState), isEnabled);
+                    }
+                    catch (InvalidOperationException)
+                    {
+                        // The form closed after the availability check; the update is dropped.
+                    }
                 }
                 else
                 {
@@ -89,7 +103,14 @@ namespace Sage.UserInteraction.Progress
             {
                 if (this.MainForm.InvokeRequired)
                 {
-                    this.MainForm.BeginInvoke(new Action<string>(this.SetProgressTitle), title);
+                    try
+                    {
+                        this.MainForm.BeginInvoke(new Action<string>(this.SetProgressTitle), title);
+                    }
+                    catch (InvalidOperationException)
+                    {
+                        // The form closed after the availability check; the update is dropped.
+                    }
                 }
                 else
                 {
@@ -117,7 +138,14 @@ namespace Sage.UserInteraction.Progress
             {
                 if (this.MainForm.InvokeRequired)
                 {
-                    this.MainForm.BeginInvoke(new Action<string>(this.AppendProgressText), text);
+                    try
+                    {
+                        this.MainForm.BeginInvoke(new Action<string>(this.AppendProgressText), text);
+                    }
+                    catch (InvalidOperationException)
+                    {
+                        // The form closed after the availability check; the update is dropped.
+                    }
                 }
                 else
                 {
