@@ -127,6 +127,12 @@ namespace Sage.UserInteraction.TaskDialog.Internal
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                TaskDialogSetup.DetailsHandler.ShowHideStarted -= new ShowHideClickEventHandler(this.TaskDialogDetailsFormHandler_ShowHideStarted);
+                TaskDialogSetup.DetailsHandler.ShowHideCompleted -= new ShowHideClickEventHandler(this.TaskDialogDetailsFormHandler_ShowHideCompleted);
+            }
+
             if (disposing && this.components != null)
             {
                 this.components.Dispose();
