@@ -382,6 +382,12 @@ namespace Sage.UserInteraction.TaskDialog.Internal
         private void CommandLinkCtrl_MouseUp(Object sender, MouseEventArgs e)
         {
             isMouseDown = false;
+            if (e.Button != MouseButtons.Left || !ClientRectangle.Contains(e.Location))
+            {
+                Invalidate();
+                Update();
+                return;
+            }
             // The previous selection is repainted after currentSelection moves here, so it draws
             // without its selected look.
             var no = currentSelection;
