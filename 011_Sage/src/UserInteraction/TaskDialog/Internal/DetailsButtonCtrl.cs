@@ -109,7 +109,10 @@ namespace Sage.UserInteraction.TaskDialog.Internal
                 TaskDialogSetup.DetailsHandler.HideDetails();
                 this.taskDialogSetup.FireCallback(CallbackAction.CollapsedButtonClicked, null);
             }
-            TaskDialogSetup.DetailsHandler.ShowHideStarted += this.TaskDialogDetailsFormHandler_ShowHideStarted;
+            if (!this.IsDisposed)
+            {
+                TaskDialogSetup.DetailsHandler.ShowHideStarted += this.TaskDialogDetailsFormHandler_ShowHideStarted;
+            }
         }
 
         /// <summary>
@@ -146,6 +149,10 @@ namespace Sage.UserInteraction.TaskDialog.Internal
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                TaskDialogSetup.DetailsHandler.ShowHideStarted -= this.TaskDialogDetailsFormHandler_ShowHideStarted;
+            }
             if (disposing && this.components != null)
             {
                 this.components.Dispose();
