@@ -143,6 +143,11 @@ namespace Sage.UserInteraction.TaskDialog.Internal
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                TaskDialogSetup.DetailsHandler.ShowHideStarted -= TaskDialogDetailsFormHandler_ShowHideStarted;
+                TaskDialogSetup.DetailsHandler.ShowHideCompleted -= TaskDialogDetailsFormHandler_ShowHideCompleted;
+            }
             if (disposing && components != null)
             {
                 components.Dispose();
