@@ -100,11 +100,19 @@ namespace Sage.UserInteraction.TaskDialog.Internal
                     }
 
                     // The tail ends the row, so the next piece starts a new line. A piece that
-                    // ends with a link breaks no row, so the next piece draws over the same Y.
+                    // ends with a link breaks the row by the height of that link fragment.
                     if (index != -1 && index < piece.Length)
                     {
                         text = piece.Substring(index);
                         CreateFragments(g, text, null, ref pLoc, ref width, ref height, true);
+                    }
+                    else if (index != -1)
+                    {
+                        pLoc = new PointF(0, pLoc.Y + fragments[fragments.Count - 1].Rect.Height);
+                        if (pLoc.Y > height)
+                        {
+                            height = pLoc.Y + 1.2f;
+                        }
                     }
                 }
                 else
