@@ -225,6 +225,15 @@ namespace Sage.UserInteraction
                     }
                 }
             }
+            else
+            {
+                lock (this.SyncRoot)
+                {
+                    this.isThreadRunning = false;
+                    this.thread = null;
+                    this.MainForm = null;
+                }
+            }
         }
 
         /// <summary>
