@@ -58,9 +58,12 @@ namespace Sage.WebHelp
         catch (System.ComponentModel.Win32Exception win32Ex)
         {
           EventLogger.WriteException(EstimatingEventSource.WebHelp, win32Ex);
-          // The topic is not usually an absolute URI, so building a Uri from it can throw a
-          // UriFormatException inside this handler.
-          HelpFileTaskDialog.ShowWebBrowserFailed(new Uri(topic));
+          // The topic is not usually an absolute URI, so the browser dialog is shown only when it is one.
+          Uri topicUri;
+          if (Uri.TryCreate(topic, UriKind.Absolute, out topicUri))
+            HelpFileTaskDialog.ShowWebBrowserFailed(topicUri);
+          else
+            HelpFileTaskDialog.ShowHelpFailed(topic, topic);
         }
         catch (FileNotFoundException fileNotFoundEx)
         {
