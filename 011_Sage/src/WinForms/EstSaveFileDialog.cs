@@ -307,9 +307,9 @@ namespace Sage.WinForms
                     }
                     else
                     {
-                        // This reads FileName, which is the full chosen path, not the name-only
-                        // form the open dialog uses.
-                        fileDialog.FileName = EstConfiguration.DefaultDataFolderItem(FileName);
+                        // This reads the name-only form of the chosen file, as the open dialog
+                        // does.
+                        fileDialog.FileName = EstConfiguration.DefaultDataFolderItem(FileNameOnly);
                     }
                 }
             }
