@@ -76,6 +76,7 @@ namespace renlaVio.Bridge.UILib
                         BarCheckItemLink barCheckItem = item as BarCheckItemLink;
                         isCheckedDescriptor.RemoveValueChanged(barCheckItem, OnItemLinksCheckItemIsCheckedChanged);
                     }
+            OnItemLinksCheckItemIsCheckedChanged(this, EventArgs.Empty);
         }
         /// <summary>
         /// CreateLink and GetLinkType must agree, so that every link builds the control that reads
