@@ -225,6 +225,12 @@ namespace renlaVio.Bridge.UILib
         /// <param name="e">Event arguments for the DependencyProperty.</param>
         static void OnIsInEditModeChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
+            EditableTextBlock etb = d as EditableTextBlock;
+            if (etb != null && (bool)e.NewValue && !(bool)e.OldValue)
+            {
+                etb._editModeClosed = false;
+                etb.oldText = etb.Text;
+            }
         }
 
         /// <summary>
