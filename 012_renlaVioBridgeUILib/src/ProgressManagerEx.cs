@@ -103,9 +103,12 @@ namespace renlaVio.Bridge.UILib
                 // This runs on a thread-pool thread. An EndWaiting call or an open message box
                 // during the wait cancels the show.
                 _timer.Stop();
-                if (!_isBusyReset && !_messageActive)
-                    SetBusyState(text);
-                _isBusyReset = false; // No need to keep track of this anymore
+                lock (_obj)
+                {
+                    if (!_isBusyReset && !_messageActive)
+                        SetBusyState(text);
+                    _isBusyReset = false; // No need to keep track of this anymore
+                }
             };
         }
 
