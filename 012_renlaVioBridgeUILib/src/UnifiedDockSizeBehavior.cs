@@ -59,9 +59,9 @@ namespace renlaVio.Bridge.UILib
                 // Only the dimension facing the dock side is replaced: width for Left or Right,
                 // height otherwise. The other dimension keeps its current value.
                 if (parent.DockType == System.Windows.Controls.Dock.Left || parent.DockType == System.Windows.Controls.Dock.Right)
-                    size.Width = layoutPanel.ItemWidth.Value;
+                    size.Width = layoutPanel.ItemWidth.IsAbsolute ? layoutPanel.ItemWidth.Value : layoutPanel.ActualWidth;
                 else
-                    size.Height = layoutPanel.ItemHeight.Value;
+                    size.Height = layoutPanel.ItemHeight.IsAbsolute ? layoutPanel.ItemHeight.Value : layoutPanel.ActualHeight;
                 AutoHideGroup.SetAutoHideSize(layoutPanel, size);
             }
         }
