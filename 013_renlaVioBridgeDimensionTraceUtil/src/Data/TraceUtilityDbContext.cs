@@ -251,6 +251,10 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Data
                     if (buildNow)
                     {
                         success = this._dataBase.Create();
+                        if (!success)
+                        {
+                            return DatabaseStatus.UnknownError;
+                        }
 
                         //save version
                         var requiredVersion = this.GetRequiredDbVersion();
@@ -272,10 +276,14 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Data
 
                     string requiredDbVersion = this.GetRequiredDbVersion();
                     string currentDbVersion = this._dataBase.GetCurrentVersion(true);
-                    // Versions are compared as strings, character by character, not as numbers.
-                    // For example, "2.19" against a stored "2.18" gives a positive result, so an
-                    // upgrade is reported.
-                    if (requiredDbVersion.CompareTo(currentDbVersion) > 0)
+                    // Versions are compared part by part as numbers when both parse, and as strings
+                    // otherwise. For example, "2.19" against a stored "2.9" gives a positive
+                    // result, so an upgrade is reported.
+                    Version requiredParsed;
+                    Version currentParsed;
+                    if ((Version.TryParse(requiredDbVersion, out requiredParsed) && Version.TryParse(currentDbVersion, out currentParsed))
+                            ? requiredParsed.CompareTo(currentParsed) > 0
+                            : requiredDbVersion.CompareTo(currentDbVersion) > 0)
                     {
                         bUpGrade = true;
                     }
