@@ -257,6 +257,10 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Model
                         // as no options. Values are split on ';', the separator StreamOut joins
                         // with. For example, "Count;Area" loads as two options.
                         ShowQuantityOptions = new ObservableCollection<object>();
+                        ShowQuantityOptions.CollectionChanged += (s, e) =>
+                        {
+                            OnPropertyChanged("ShowQuantityOptions");
+                        };
                         if (!string.IsNullOrEmpty(sQuantityOption))
                         {
                             string[] quantityArray = sQuantityOption.Split(';');
