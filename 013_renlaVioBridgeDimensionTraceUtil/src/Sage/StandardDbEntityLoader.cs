@@ -220,8 +220,8 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Sage
                 {
                     EstRowDataItem estRowDataItem = new EstRowDataItem(_dbContext);
                     estRowDataItem.GroupId = groupPhase.SageId;
-                    estRowDataItem.RowId = groupPhase.SageId + item.Phase.PhaseCode + item.ItemCode;
-                    estRowDataItem.RowParentId = groupPhase.SageId + item.Phase.PhaseCode;
+                    estRowDataItem.RowId = groupPhase.SageId?.Trim() + item.Phase.PhaseCode + item.ItemCode;
+                    estRowDataItem.RowParentId = groupPhase.SageId?.Trim() + item.Phase.PhaseCode;
                     estRowDataItem.PhaseCode = item.Phase.PhaseCode;
                     estRowDataItem.ItemCode = item.ItemCode;
                     estRowDataItem.HasFormula = (item.Formula != null);
