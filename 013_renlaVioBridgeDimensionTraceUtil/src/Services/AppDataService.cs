@@ -593,7 +593,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Services
                 // The mapping to the description is removed before a fresh one is added, so a
                 // changed DataType replaces the old measurement source instead of adding a second
                 // one.
-                var mapping = item.AssignmentHistory.AssignList.FirstOrDefault(a => a.ToVariableName == item.Description);
+                var mapping = item.AssignmentHistory.AssignList.FirstOrDefault(a => a.ToVariableName == item.ResourceDescription);
                 if (mapping != null)
                     item.AssignmentHistory.AssignList.Remove(mapping);
             }
@@ -617,7 +617,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Services
                 {
                     measurement = "Length";
                 }
-                item.AssignmentHistory.AssignList.Add(new VariableAssignment() { FromVariableName = measurement, ToVariableName = item.Description });
+                item.AssignmentHistory.AssignList.Add(new VariableAssignment() { FromVariableName = measurement, ToVariableName = item.ResourceDescription });
             }
         }
 
