@@ -60,6 +60,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Services
             DirectorySecurity directorySecurity;
             FileSystemAccessRule accessRule;
             var builtinUsersIdentity = new SecurityIdentifier(WellKnownSidType.BuiltinUsersSid, null);
+            var currentUserIdentity = WindowsIdentity.GetCurrent().User;
             if (!Directory.Exists(CommonCompanyFolderPath))
             {
                 directoryInfo = Directory.CreateDirectory(CommonCompanyFolderPath);
@@ -81,7 +82,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Services
                 directoryInfo = Directory.CreateDirectory(UserCompanyFolderPath);
                 directorySecurity = directoryInfo.GetAccessControl();
                 CanonicalizeDacl(directorySecurity);
-                accessRule = new FileSystemAccessRule(builtinUsersIdentity, FileSystemRights.Modify, AccessControlType.Allow);
+                accessRule = new FileSystemAccessRule(currentUserIdentity, FileSystemRights.Modify, AccessControlType.Allow);
                 directorySecurity.ModifyAccessRule(AccessControlModification.Add, accessRule, out bool result);
                 directoryInfo.SetAccessControl(directorySecurity);
             }
@@ -96,7 +97,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Services
                     // InheritOnly with container and object inheritance means the rule grants
                     // nothing on this folder itself; it applies only to files and subfolders
                     // created inside it later.
-                    accessRule = new FileSystemAccessRule(builtinUsersIdentity, FileSystemRights.Modify, InheritanceFlags.ContainerInherit | InheritanceFlags.ObjectInherit, PropagationFlags.InheritOnly, AccessControlType.Allow);
+                    accessRule = new FileSystemAccessRule(currentUserIdentity, FileSystemRights.Modify, InheritanceFlags.ContainerInherit | InheritanceFlags.ObjectInherit, PropagationFlags.InheritOnly, AccessControlType.Allow);
                     directorySecurity.ModifyAccessRule(AccessControlModification.Add, accessRule, out bool result);
                     directoryInfo.SetAccessControl(directorySecurity);
                 }
