@@ -84,6 +84,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Services
                     {
                         foreach (var item in selectedItems)
                         {
+                            item.SequenceId = null;
                             try
                             {
                                 // History must be loaded before the extension pass reads
