@@ -135,7 +135,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                                     row = this.gvSelectedItemDetails.GetRow(cell.RowHandle) as DimensionTraceInfo;
                                     if (_viewModel.UpdateSelectedState(row, !value, colunmField))
                                     {
-                                        gvSelectedItemDetails.SetCellValue(hitinfo.RowHandle, hitinfo.Column, !value);
+                                        gvSelectedItemDetails.SetCellValue(cell.RowHandle, colunmField, !value);
                                     }
                                 }
                             }
