@@ -175,12 +175,11 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                 {
                     foreach (GridCell cell in cells)
                     {
-                        // A selection that reaches a SagrenlaVioUnit cell stops clearing there.
-                        // Cells before it are already cleared, cells after it are not, and the
-                        // finally block still runs.
+                        // A SagrenlaVioUnit cell is left as it is, and clearing goes on with the
+                        // other selected cells.
                         if(((GridColumn)cell.Column).FieldName == "SagrenlaVioUnit")
                         {
-                            return;
+                            continue;
                         }
                         if (((GridColumn)cell.Column).FieldName == "IsSelected")
                         {
@@ -431,7 +430,15 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                     // Newtonsoft returns JSON numbers as long or double and arrays as JArray, not
                     // as the original types. Pasted simple values therefore reach SetCellValue in
                     // those JSON types.
-                    Dictionary<string, object> data = JsonConvert.DeserializeObject<Dictionary<string, object>>(dataStore);
+                    Dictionary<string, object> data;
+                    try
+                    {
+                        data = JsonConvert.DeserializeObject<Dictionary<string, object>>(dataStore);
+                    }
+                    catch (JsonException)
+                    {
+                        return;
+                    }
                     if (data == null)
                     {
                         return;
