@@ -50,7 +50,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                         msg.ShowError("Description cannot be empty", "Error");
                         allowupdate = false;
                     }
-                    else if (_viewModel.LayerCollection.Count(a => string.Equals(a.Desc,layer.Desc)) > 1)
+                    else if (_viewModel.LayerCollection.Count(a => string.Equals(a.Desc?.Trim(),layer.Desc?.Trim())) > 1)
                     {
                         msg.ShowError(string.Format("A record with description '{0}' already exists", layer.Desc),"Error");
                         allowupdate = false;
@@ -552,7 +552,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                     // selected cell.
                     if (selectedCells != null && selectedCells.Count() != 0 && this.gvExtensionsView.FocusedRowHandle > -1)
                     {
-                        foreach (var cell in selectedCells.Where(a => a.RowHandle > 0))
+                        foreach (var cell in selectedCells.Where(a => a.RowHandle >= 0))
                         {
                             // Description is never overwritten by paste. Its uniqueness is
                             // validated on edit, and one value pasted into several rows would
@@ -564,6 +564,9 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                         }
                     }
                 }
+            }
+            catch (JsonException)
+            {
             }
             finally
             {
