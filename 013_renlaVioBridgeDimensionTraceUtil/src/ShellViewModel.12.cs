@@ -416,9 +416,9 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                 }
             }
 
-            // The old variables are appended on every call, so repeated extension changes add the
-            // initial extension's variables to the list again.
-            if (oldExtension != null)
+            // The old variables are added only while the old list is empty, so it keeps the state
+            // before the first change.
+            if (oldExtension != null && traceItem.OldExtensionVariableCollection.Any() == false)
             {
                 foreach (ExtensionVariable var in oldExtension.ExtensionVariableCollection)
                 {
