@@ -110,6 +110,10 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                             .ToList();
                 }
             }
+            else
+            {
+                return;
+            }
 
 
             var exportParam = viewModel.GetExportModel();
