@@ -88,10 +88,9 @@ namespace renlaVio.Bridge.DimensionTraceUtility.ViewModels
             {
                 Directory.CreateDirectory(tempMailPath);
             }
-            // The stamp has two-digit year, month, day, 12-hour hour and seconds, with no minutes
-            // or AM/PM. Two sends that share it resolve to the same folder and zip path, and the
-            // copy or the zip creation then throws because the target already exists.
-            var folderName = string.Format("{0}", DateTime.Now.ToString("yyMMddhhss"));
+            // The stamp has two-digit year, month, day, 24-hour hour, minutes and seconds, followed
+            // by a unique suffix, so each send gets its own folder and zip path.
+            var folderName = string.Format("{0}_{1}", DateTime.Now.ToString("yyMMddHHmmss"), Guid.NewGuid().ToString("N"));
             var zipedLogFolder = Path.Combine(tempMailPath, folderName);
             if (!Directory.Exists(zipedLogFolder))
             {
