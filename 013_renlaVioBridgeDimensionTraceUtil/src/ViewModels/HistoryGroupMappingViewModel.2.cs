@@ -53,7 +53,14 @@ namespace renlaVio.Bridge.DimensionTraceUtility.ViewModels
                 viewModel.CanCancel = false;
                 var view = viewModel.View as ISelectVariableMappingTypeView;
                 view.SetResourceType(ResourceType.Assembly);
-                ServiceLocatorHelper.Instance.ModalDialogService.ShowDialog(view,viewModel, r => { });
+                ServiceLocatorHelper.Instance.ModalDialogService.ShowDialog(view,viewModel, r =>
+                {
+                    if (view.DialogResult.HasValue && view.DialogResult.Value)
+                    {
+                        appendAssemblyDescription = viewModel.AppendOptionSelected;
+                        GroupAssignmentHistory.AppendAssemblyDescription = appendAssemblyDescription;
+                    }
+                });
                 
             }
             if (!continueUpdate) return;
