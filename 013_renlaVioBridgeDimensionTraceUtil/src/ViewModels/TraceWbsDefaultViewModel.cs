@@ -190,12 +190,13 @@ namespace renlaVio.Bridge.DimensionTraceUtility.ViewModels
             }
         }
         /// <summary>
-        /// A new value is stored only when no existing value has the same description, ignoring
-        /// case. For example, "abc" is refused when "ABC" exists.
+        /// A new value is stored only when no existing value has the same name or description,
+        /// ignoring case. For example, "abc" is refused when "ABC" exists.
         /// </summary>
         internal void OnNewWbsValue(WbsSelectedValue data, string displayText)
         {
-            if (data.Values.Any(a => string.Equals(displayText, a.Description, StringComparison.InvariantCultureIgnoreCase)))
+            if (data.Values.Any(a => string.Equals(displayText, a.Description, StringComparison.InvariantCultureIgnoreCase)
+                || string.Equals(displayText, a.Name, StringComparison.InvariantCultureIgnoreCase)))
             {
                 return;
             }
