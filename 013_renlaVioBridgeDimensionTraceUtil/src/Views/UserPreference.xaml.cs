@@ -455,7 +455,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Views
             }
             _sourceCellValue = rowItem;
             // A row with an empty display name gives no usable mapping, so it cannot start a drag.
-            if (string.IsNullOrEmpty(_sourceCellValue?.VariableDisplayName.ToString()))
+            if (string.IsNullOrEmpty(_sourceCellValue?.VariableDisplayName?.ToString()))
                 e.CanDrag = false;
         }
 
