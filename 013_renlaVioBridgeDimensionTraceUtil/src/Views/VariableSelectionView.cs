@@ -54,6 +54,8 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Views
         private void btnOk_Click(object sender, RoutedEventArgs e)
         {
             var viewModel = this.DataContext as VariableSelectionViewModel;
+            if (this.lstVariableCollection.SelectedItem == null)
+                return;
             viewModel.SelectedVariable = this.lstVariableCollection.SelectedItem.ToString();
             viewModel.IsCancel = false;
             this.Close();
