@@ -116,7 +116,7 @@ public class RenlaVioProjectContext : TakeoffProjectContext
             IsValid = valid,
             ErrorInfo = traceDescription
         };
-        takeoffObject.CreatedBy = renlaVioObject.CreatedByGet().Trim();
+        takeoffObject.CreatedBy = renlaVioObject.CreatedByGet()?.Trim();
         takeoffObject.OriginalDescription = originalDescription;
         string drawingDescription = !string.IsNullOrEmpty(renlaVioObject.DwgDescGet())
            ? renlaVioObject.DwgDescGet().Trim()
