@@ -223,9 +223,11 @@ namespace renlaVio.Bridge.CatalogConverter
                 record.GetFieldValue(fieldIndex, wrapper);
                 foundAssignmentHistory.LoadFromBlob(wrapper);
                 wrapper.Clear();
+                record.Dispose();
                 return foundAssignmentHistory;
             }
             // Returns null when no record matches all key fields.
+            record.Dispose();
             return null;
         }
 
