@@ -237,7 +237,10 @@ namespace renlaVio.Bridge.CatalogConverter
             // location, so the tool must be started from the install directory.
             var exePath = System.IO.Path.Combine(Environment.CurrentDirectory, "raldaVo.exe.config");
             var doc = new XmlDocument();
-            doc.Load(exePath);
+            if (File.Exists(exePath))
+            {
+                doc.Load(exePath);
+            }
 
             if (doc.DocumentElement == null)
             {
