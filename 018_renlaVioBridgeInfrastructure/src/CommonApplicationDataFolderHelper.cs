@@ -102,27 +102,27 @@ namespace renlaVio.Bridge.Infrastructure
                         out modified);
                     directoryInfo.SetAccessControl(accessControl);
                 }
+            }
 
-                if (!Directory.Exists(this.ProgramDataFolderPath))
+            if (!Directory.Exists(this.ProgramDataFolderPath))
+            {
+                var directoryInfo = Directory.CreateDirectory(this.ProgramDataFolderPath);
+                if (allUsers)
                 {
-                    directoryInfo = Directory.CreateDirectory(this.ProgramDataFolderPath);
-                    if (allUsers)
-                    {
-                        var accessControl = directoryInfo.GetAccessControl();
-                        this.CanonicalizeDacl(accessControl);
-                        var accessRule = new FileSystemAccessRule(
-                            securityIdentifier,
-                            FileSystemRights.Modify,
-                            InheritanceFlags.ContainerInherit | InheritanceFlags.ObjectInherit,
-                            PropagationFlags.InheritOnly,
-                            AccessControlType.Allow);
-                        bool modified;
-                        accessControl.ModifyAccessRule(
-                            AccessControlModification.Add,
-                            accessRule,
-                            out modified);
-                        directoryInfo.SetAccessControl(accessControl);
-                    }
+                    var accessControl = directoryInfo.GetAccessControl();
+                    this.CanonicalizeDacl(accessControl);
+                    var accessRule = new FileSystemAccessRule(
+                        securityIdentifier,
+                        FileSystemRights.Modify,
+                        InheritanceFlags.ContainerInherit | InheritanceFlags.ObjectInherit,
+                        PropagationFlags.InheritOnly,
+                        AccessControlType.Allow);
+                    bool modified;
+                    accessControl.ModifyAccessRule(
+                        AccessControlModification.Add,
+                        accessRule,
+                        out modified);
+                    directoryInfo.SetAccessControl(accessControl);
                 }
             }
         }
