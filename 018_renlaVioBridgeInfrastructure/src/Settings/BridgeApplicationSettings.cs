@@ -149,6 +149,7 @@ namespace renlaVio.Bridge.Infrastructure.Settings
 		internal void OnDeserializingMethod(StreamingContext context)
 		{
 			UnknownSettings = new Dictionary<string, string>();
+			_checkForUpdateInterval = 1440.0;
 
 			if (ConfigurationManager.AppSettings["CheckForUpdateInterval"] != null)
 			{
