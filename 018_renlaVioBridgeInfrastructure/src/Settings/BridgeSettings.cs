@@ -196,8 +196,8 @@ namespace renlaVio.Bridge.Infrastructure.Settings
 				{
 					try
 					{
-						//Granting write access to the file to all users.
-						var writeAllow = new FileSystemAccessRule(new SecurityIdentifier(WellKnownSidType.WorldSid, null),
+						//Granting write access to the file to the current account.
+						var writeAllow = new FileSystemAccessRule(WindowsIdentity.GetCurrent().User,
 							FileSystemRights.Write, AccessControlType.Allow);
 
 						var fs = File.GetAccessControl(_appDataCommonSettingsFilePath);
@@ -259,8 +259,8 @@ namespace renlaVio.Bridge.Infrastructure.Settings
 				{
 					try
 					{
-						//Granting write access to the file to all users.
-						var writeAllow = new FileSystemAccessRule(new SecurityIdentifier(WellKnownSidType.WorldSid, null),
+						//Granting write access to the file to the current account.
+						var writeAllow = new FileSystemAccessRule(WindowsIdentity.GetCurrent().User,
 							FileSystemRights.Write, AccessControlType.Allow);
 
 						var fs = File.GetAccessControl(_appDataUserSettingsFilePath);
@@ -446,7 +446,7 @@ namespace renlaVio.Bridge.Infrastructure.Settings
 
 			//Create any folders if not existing.
 			var commonConfigFolder = Path.Combine(_appDataFolderHelper.AppDataFolderPath, "Settings");
-			var settingsFolder = Path.Combine(commonConfigFolder, $"{Regex.Replace(CurrentUserId, "[^0-9a-zA-Z]+", "_")}");
+			var settingsFolder = Path.Combine(commonConfigFolder, $"{Regex.Replace(newUserId, "[^0-9a-zA-Z]+", "_")}");
 			if (!Directory.Exists(settingsFolder))
 			{
 				Directory.CreateDirectory(settingsFolder);
