@@ -24,7 +24,8 @@ namespace DorriVia.Algorithms
                 {
                     // Items whose phase code matches no index range are reset to a neutral factor
                     // of 1.
-                    if (!phaseCodeCityCostIndexDetails.TryGetValue(entity.PhaseCode, out CityCostIndexDetailEntity cityCostIndexDetail))
+                    if (entity.PhaseCode == null
+                        || !phaseCodeCityCostIndexDetails.TryGetValue(entity.PhaseCode, out CityCostIndexDetailEntity cityCostIndexDetail))
                     {
                         entity.EquipmentCategory.PriceFactor = 1D;
                         entity.LaborCategory.PriceFactor = 1D;
