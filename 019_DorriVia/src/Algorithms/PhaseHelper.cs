@@ -40,8 +40,13 @@ namespace DorriVia.Algorithms
                 }
 
                 string phaseCode = entity.PhaseCode;
-                // A null phase code would throw here as a dictionary key.
-                if (!items.TryGetValue(phaseCode, out PhaseEntity groupPhase))
+                // A null phase code cannot be a dictionary key, so it is computed without caching.
+                PhaseEntity groupPhase;
+                if (phaseCode == null)
+                {
+                    groupPhase = EntityHelper.ComputeGroupEntity(phaseCode, groupPhases);
+                }
+                else if (!items.TryGetValue(phaseCode, out groupPhase))
                 {
                     groupPhase = EntityHelper.ComputeGroupEntity(phaseCode, groupPhases);
                     items.Add(phaseCode, groupPhase);
