@@ -76,7 +76,7 @@ namespace DorriVia.Algorithms
         }
 
         /// <summary>
-        /// Resolves the reprice method once; the file is looked up beside the calling assembly, so
+        /// Resolves the reprice method once; the file is looked up beside this helper's assembly, so
         /// it must be deployed in that folder.
         /// </summary>
         private static Func<EstimateConnectionInfo, StandardDBConnectionInfo, string, IList<int>> GetRepriceEstimateFunc()
@@ -89,7 +89,7 @@ namespace DorriVia.Algorithms
             Type reportDLLType;
             MethodInfo repriceEstimateMethod;
 
-            string entryAssemblyDirectory = Path.GetDirectoryName(Assembly.GetCallingAssembly().Location) ?? string.Empty;
+            string entryAssemblyDirectory = Path.GetDirectoryName(typeof(RepriceEstimateFromDBHelper).Assembly.Location) ?? string.Empty;
             string reportDLLAssemblyName = Path.Combine(entryAssemblyDirectory, reportDLLFileName);
             reportDLLAssembly = Assembly.LoadFrom(reportDLLAssemblyName);
 
