@@ -157,7 +157,11 @@ namespace DorriVia.Catalog
                             branchStates.AddRange(settings.UserEstimateBranchStates);
                             break;
                         case CatalogBranchType.ExternalReport:
-                            branchStates.AddRange(settings.UserExternalReportDBConfigurationBranchStates);
+                            if (settings.UserExternalReportDBConfigurationBranchStates != null)
+                            {
+                                branchStates.AddRange(settings.UserExternalReportDBConfigurationBranchStates);
+                            }
+
                             break;
                         case CatalogBranchType.Report:
                             branchStates.AddRange(settings.UserReportManagerBranchStates);
