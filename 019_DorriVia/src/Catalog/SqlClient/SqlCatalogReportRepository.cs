@@ -66,22 +66,34 @@ namespace DorriVia.Catalog.SqlClient
       // it.
       entity.Name = entityName;
 
-      var crudHelper = this.CreateCrudHelper();
-      var spParams = CatalogReportValues.RenameParameters(entity);
-      var result = crudHelper.ReadSingleFromStoredProcedure("[Security].[Report_Rename]", spParams, this.ReadReportEntity);
-      
-      // An empty result means the rename was rejected; the helper works out whether the report was
-      // deleted, not checked out, held by another user, or changed concurrently.
-      if (result == null)
+      try
       {
-        throw this.CreateInsertUpdateException(entity);
+        var crudHelper = this.CreateCrudHelper();
+        var spParams = CatalogReportValues.RenameParameters(entity);
+        var result = crudHelper.ReadSingleFromStoredProcedure("[Security].[Report_Rename]", spParams, this.ReadReportEntity);
+      
+        // An empty result means the rename was rejected; the helper works out whether the report was
+        // deleted, not checked out, held by another user, or changed concurrently.
+        if (result == null)
+        {
+          throw this.CreateInsertUpdateException(entity);
+        }
+
+        this.SetLoginName(result);
+        entity.CurrentValues = result.CurrentValues;
+        entity.SetStateUnchanged();
+      }
+      catch
+      {
+        if (checkoutRequested)
+        {
+          this.CheckInReport(entity, false);
+        }
+
+        throw;
       }
 
-      this.SetLoginName(result);
-      entity.CurrentValues = result.CurrentValues;
-      entity.SetStateUnchanged();
-
-      // If the rename throws, a checkout taken here is not released.
+      // A checkout taken here is released whether or not the rename succeeds.
       if (checkoutRequested)
       {
         this.CheckInReport(entity, false);
