@@ -85,7 +85,7 @@ namespace DorriVia.Data
                 // because parentEntity is only replaced afterward.
                 var oldParentId = ParentId;
                 ParentId = AddonEntity.GetKey(value);
-                var parentChanged = ParentId != oldParentId;
+                var parentChanged = AddonEntity.GetKey(value) != oldParentId;
                 parentEntity = value;
                 // Only an Unchanged entity is set to Modified; AddPending or DeletePending states
                 // are left alone when the parent changes.
