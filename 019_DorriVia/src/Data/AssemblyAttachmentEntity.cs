@@ -111,7 +111,7 @@ namespace DorriVia.Data
 
                 AssemblyId = AssemblyEntity.GetKey(value);
 
-                bool idModified = AssemblyId != assemblyId;
+                bool idModified = CurrentValues.AssemblyId != assemblyId;
 
                 parentEntity = value;
 
