@@ -64,15 +64,20 @@ namespace DorriVia.Data
                 // AssemblyId from whichever parent is currently attached.
                 int oldParentId = this.ParentId;
                 this.ParentId = AssemblyEntity.GetKey(value);
-                bool parentIdChanged = this.ParentId != oldParentId;
+                bool parentIdChanged = AssemblyEntity.GetKey(value) != oldParentId;
 
                 this.parentEntity = value;
 
                 // Item propagation applies only to estimate assemblies. Any other parent,
-                // including null, returns here, so the Modified check at the end is skipped.
+                // including null, returns here after the same Modified check as at the end.
                 EstimateAssemblyEntity estimateAssemblyEntity = value as EstimateAssemblyEntity;
                 if (estimateAssemblyEntity == null)
                 {
+                    if (parentIdChanged && (this.EntityStateNoUpdate == EntityState.Unchanged))
+                    {
+                        this.EntityState = EntityState.Modified;
+                    }
+
                     return;
                 }
 
