@@ -104,7 +104,7 @@ namespace DorriVia.Data
                 // A null, deleted or delete-pending parent stores key 0.
                 ParentId = BidGroupEntity.GetKey(value);
 
-                bool entityStateChanged = ParentId != oldValue;
+                bool entityStateChanged = CurrentValues.BidGroupId != oldValue;
 
                 parentEntity = value;
 
