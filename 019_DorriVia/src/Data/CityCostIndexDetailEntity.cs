@@ -111,7 +111,7 @@ namespace DorriVia.Data
                 // parent held before this assignment.
                 int originalParentId = ParentId;
                 ParentId = CityCostIndexEntity.GetKey(value);
-                bool hasChanged = ParentId != originalParentId;
+                bool hasChanged = CityCostIndexEntity.GetKey(value) != originalParentId;
 
                 // From here on the ParentId getter derives the key from this parent, not from the
                 // value stored above.
