@@ -204,7 +204,7 @@ namespace DorriVia.Data
 				int originalParentId = ParentId;
 				ParentId = CrewEntity.GetKey(value);
 
-				var isParentIdModification = ParentId != originalParentId;
+				var isParentIdModification = CrewEntity.GetKey(value) != originalParentId;
 
 				parentEntity = value;
 
