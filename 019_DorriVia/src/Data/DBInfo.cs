@@ -313,7 +313,7 @@ namespace DorriVia.Data
                 // of the message.
                 DBVersion currentSchemaVersion = SqlDBEstimatingEnvironment.GetCurrentDBSchemaVersion(ConnectionInfoNavigator.GetDatabaseType(this.ConnectionInfo));
 
-                string messageFormat = this.EstimatingVersion > currentSchemaVersion ? Strings.DBVersionNotSupportedTooOldExceptionMsg : Strings.DBVersionNotSupportedTooNewExceptionMsg;
+                string messageFormat = this.EstimatingVersion < currentSchemaVersion ? Strings.DBVersionNotSupportedTooOldExceptionMsg : Strings.DBVersionNotSupportedTooNewExceptionMsg;
 
                 return string.Format(CultureInfo.CurrentCulture, messageFormat, this.EstimatingVersion, this.DBName, currentSchemaVersion);
             }
