@@ -413,7 +413,7 @@ BEGIN
     SET NOCOUNT ON;
     SET XACT_ABORT ON;
 
-    CREATE TABLE #idOutputTable (Id INT NOT NULL PRIMARY KEY);
+    CREATE TABLE #idOutputTable (Id {4} NOT NULL PRIMARY KEY);
     UPDATE [{0}].[{1}]
     SET
 {2}
@@ -440,7 +440,8 @@ EXECUTE(@Statement);
 ";
 
       string assignedList = GetColumnList("        [" + ColumnNameToken + "] = InputTable.[" + ColumnNameToken + "]", columns, identityColumn.ColumnName);
-      return string.Format(CultureInfo.InvariantCulture, template, schemaName, tableSchemaName, assignedList, identityColumn.ColumnName);
+      string idType = GetIdentityColumnType(identityColumn);
+      return string.Format(CultureInfo.InvariantCulture, template, schemaName, tableSchemaName, assignedList, identityColumn.ColumnName, idType);
     }
 
     /// <summary>
