@@ -691,6 +691,17 @@ namespace DorriVia.Data
             {
                 cmd.CommandText =
                     "\r\n" +
+                    "IF OBJECT_ID(N'[dbo].[est_BidGroup_BulkUpdate_ForImport]', N'P') IS NOT NULL\r\n" +
+                    "    DROP PROCEDURE [dbo].[est_BidGroup_BulkUpdate_ForImport];\r\n" +
+                    "IF TYPE_ID(N'[dbo].[est_BidGroupBulkUpsertTableType_ForImport]') IS NOT NULL\r\n" +
+                    "    DROP TYPE [dbo].[est_BidGroupBulkUpsertTableType_ForImport];";
+                cmd.ExecuteNonQuery();
+            }
+
+            using (SqlCommand cmd = connection.CreateCommand())
+            {
+                cmd.CommandText =
+                    "\r\n" +
                     "CREATE TYPE [dbo].[est_BidGroupBulkUpsertTableType_ForImport] AS TABLE\r\n" +
                     "(\r\n" +
                     "    [BidGroupId] INT NOT NULL PRIMARY KEY,\r\n" +
