@@ -1615,7 +1615,7 @@ namespace DorriVia.Data
 
         /// <summary>
         /// Stops delaying notifications and raises each collected notification
-        /// once per source type and property.
+        /// once per source instance and property.
         /// </summary>
         private void RaiseDelayedPropertyChangedNotifications()
         {
@@ -1630,17 +1630,16 @@ namespace DorriVia.Data
                 return;
             }
 
-            HashSet<string> raisedKeys = new HashSet<string>();
+            List<PropertyChangedInfo> raisedInfo = new List<PropertyChangedInfo>();
 
             foreach (PropertyChangedInfo info in pendingInfo)
             {
-                // The merge key is the source's type name plus the property name, not the source
-                // instance. Two objects of the same type that both report the same property are
-                // merged, and only the first one collected is raised.
-                string key = info.Source.GetType().FullName + "." + info.PropertyName;
-
-                if (raisedKeys.Add(key))
+                // Notices are merged by source instance and property name. Two objects of the same
+                // type that both report the same property are each raised once.
+                if (!raisedInfo.Any(r => ReferenceEquals(r.Source, info.Source)
+                                         && r.PropertyName == info.PropertyName))
                 {
+                    raisedInfo.Add(info);
                     info.RaisePropertyChangedAction();
                 }
             }
