@@ -210,14 +210,17 @@ namespace DorriVia.Data
                     // On a match the visitor continues with the destination entity; the original
                     // is dropped from the graph.
                     if (newEntity != null)
+                    {
                         context.Current = newEntity;
+                        return;
+                    }
                     else
                         EntityResolver.SetToAdd(current);
                 }
             }
 
-            // Whatever is kept, matched or new, goes into the cache, so a later entity in the
-            // batch with the same key resolves to it and is not added again.
+            // Whatever is kept or new goes into the cache, so a later entity in the batch with
+            // the same key resolves to it and is not added again; a match is already resolvable.
             cache?.Add(current);
         }
 
