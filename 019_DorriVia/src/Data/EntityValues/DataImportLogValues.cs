@@ -57,7 +57,7 @@ namespace DorriVia.Data.EntityValues
 		#region Database Methods
 		internal List<DbParameter> StandardDBCreateInsertUpdateParameters(bool isInsert)
 		{
-			UtcImportedOn = (UtcImportedOn == DateTime.MinValue) ? DateTime.Now : UtcImportedOn;
+			UtcImportedOn = (UtcImportedOn == DateTime.MinValue) ? DateTime.UtcNow : UtcImportedOn;
 
 			List<DbParameter> parameters = new List<DbParameter>(7);
 
