@@ -195,10 +195,10 @@ namespace DorriVia.Data.EntityValues
         /// <returns>A valid list of EntityParameter instances.</returns>
         internal System.Collections.Generic.List<System.Data.Common.DbParameter> EstimateDBCreateInsertUpdateParameters(bool isInsert)
         {
-            // An UtcDateCreated that was never set (DateTime.MinValue) becomes DateTime.Now, the
-            // machine's local time. This writes back to the instance, so a copy taken earlier will
+            // An UtcDateCreated that was never set (DateTime.MinValue) becomes DateTime.UtcNow, the
+            // current UTC time. This writes back to the instance, so a copy taken earlier will
             // no longer be ValuesEqual.
-            this.UtcDateCreated = this.UtcDateCreated == System.DateTime.MinValue ? System.DateTime.Now : this.UtcDateCreated;
+            this.UtcDateCreated = this.UtcDateCreated == System.DateTime.MinValue ? System.DateTime.UtcNow : this.UtcDateCreated;
             // String sizes follow the Maximum...Length constants: 100 for Name and
             // NameWhenSoftDeleted, 255 for the two lock strings, 128 for SoftDeletedBy, and -1 for
             // the NVARCHAR(MAX) column. The four nullable columns go through
