@@ -115,7 +115,7 @@ namespace DorriVia.Data
 
                 // Integer division truncates, so 1,000,000,001 bytes over 2 estimates gives
                 // 500,000,000.
-                return Convert.ToUInt32(CurrentDBSpaceUsed / TotalEstimates);
+                return Convert.ToUInt32(Math.Min(CurrentDBSpaceUsed / TotalEstimates, uint.MaxValue));
             }
         }
 
@@ -182,7 +182,7 @@ namespace DorriVia.Data
                     // 20,000,000-byte default. For example, 2,000,000,000 bytes used by 50
                     // estimates needs more than 40,000,000 free bytes beyond the reserve.
                     if (TotalEstimates > 0)
-                        return CalculateHasAvailableDBSpace(CurrentDBSize, MaxDatabaseSize, DBSpaceAvailableFactor, AverageSizePerEstimate);
+                        return CalculateHasAvailableDBSpace(CurrentDBSize, MaxDatabaseSize, DBSpaceAvailableFactor, CurrentDBSpaceUsed / TotalEstimates);
                     // With no estimates there is no average to use, so the defaults are used for
                     // both the reserve and the per-estimate size.
                     return CalculateHasAvailableDBSpace(CurrentDBSize, MaxDatabaseSize);
