@@ -292,6 +292,7 @@ namespace DorriVia.Data
 			visitor.VisitEntities(standardDBLinks);
 			visitor.VisitEntities(locations);
 			visitor.VisitEntities(spreadsheetSequences);
+			visitor.VisitEntities(namedNotes);
 		}
 
 		/// <summary>
