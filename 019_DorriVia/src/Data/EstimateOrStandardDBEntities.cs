@@ -573,6 +573,7 @@ namespace DorriVia.Data
 			// Fields are passed rather than properties, so visiting reads nothing from the store;
 			// collections not yet read are passed as null.
 			visitor.VisitEntities(alternateStatuses);
+			visitor.VisitEntities(assemblyAttachments);
 			visitor.VisitEntities(cityCostIndexes);
 			visitor.VisitEntities(crewResources);
 			visitor.VisitEntities(crews);
