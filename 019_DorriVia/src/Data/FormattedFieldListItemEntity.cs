@@ -84,7 +84,7 @@ namespace DorriVia.Data
 
                 // The state changes only when the key changes; reparenting to another object with
                 // the same Id leaves the state as it was.
-                bool invalidateEntityState = ((ParentId == parentId) == false);
+                bool invalidateEntityState = ((CurrentValues.FormattedFieldId == parentId) == false);
 
                 // Set the new parent entity instance
                 parentEntity = value;
