@@ -112,6 +112,7 @@ namespace DorriVia.Data
 			}
 		}
 
+		[XmlIgnore]
 		public IList<ImportExportItemMetadata> Items
 		{
 			get
