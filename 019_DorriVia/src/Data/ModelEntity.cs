@@ -33,6 +33,7 @@ namespace DorriVia.Data
         
         private ModelValues currentValues;
         private ModelValues originalValues;
+        private bool isRebuildingDisplaySets;
 
         /// <summary>
         /// Copies the current values to the original values for model entities.
@@ -452,7 +453,17 @@ namespace DorriVia.Data
                 currentValues = value;
                 // The display sets are rebuilt from the flags of the assigned values. The sets
                 // keep only the indexes and categories that this call adds.
-                DeserializeFromCurrentValues();
+                isRebuildingDisplaySets = true;
+                try
+                {
+                    displayWbsIndex.Clear();
+                    displayRateTables.Clear();
+                    DeserializeFromCurrentValues();
+                }
+                finally
+                {
+                    isRebuildingDisplaySets = false;
+                }
             }
         }
 
@@ -820,6 +831,10 @@ namespace DorriVia.Data
 
         private void RealizeChangesToCurrentValuesViaCollections()
         {
+            if (isRebuildingDisplaySets)
+            {
+                return;
+            }
             // Only Unchanged and Modified entities copy collection edits into CurrentValues here.
             // In any other state the sets change but the flags are left as they were.
             if (EntityStateNoUpdate == EntityState.Unchanged || EntityStateNoUpdate == EntityState.Modified)
