@@ -129,7 +129,7 @@ namespace DorriVia.Data
          {
             int oldParentId = this.ParentId;
             this.ParentId = ModelLineEntity.GetKey(value);
-            bool changed = this.ParentId != oldParentId;
+            bool changed = ModelLineEntity.GetKey(value) != oldParentId;
 
             this.parentEntity = value;
 
@@ -551,8 +551,8 @@ namespace DorriVia.Data
             }
             else
             {
-               // Without a loaded line, a positive stored model ID is enough to pass validation.
-               return this.ModelId > 0;
+               // Without a loaded line, a positive stored line ID is enough to pass validation.
+               return this.ParentId > 0;
             }
          }
       }
