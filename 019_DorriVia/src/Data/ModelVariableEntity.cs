@@ -85,7 +85,7 @@ namespace DorriVia.Data
 				// id from whatever parent is attached at that moment.
 				var oldParentId = this.ParentId;
 				this.ParentId = ModelLineEntity.GetKey(value);
-				bool parentModified = (this.ParentId != oldParentId);
+				bool parentModified = (ModelLineEntity.GetKey(value) != oldParentId);
 				this.parentEntity = value;
 
 				// Only an Unchanged entity is promoted to Modified. AddPending and delete states
