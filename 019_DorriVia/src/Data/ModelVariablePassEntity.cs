@@ -148,10 +148,10 @@ namespace DorriVia.Data
 				// The old key is taken before the parent changes so that a real move can mark an
 				// unchanged entity as modified; a deleted parent gives key 0.
 				var oldParentEntityId = ParentId;
+				parentEntity = value;
 				ParentId = ModelTakeoffPassEntity.GetKey(value);
 
 				var parentEntityIdChanged = ParentId != oldParentEntityId;
-				parentEntity = value;
 				// Only Unchanged entities move to Modified; pending or added states are left
 				// alone.
 				if (parentEntityIdChanged && EntityStateNoUpdate == EntityState.Unchanged) EntityState = EntityState.Modified;
@@ -253,9 +253,9 @@ namespace DorriVia.Data
 
 		private bool IsParentEntityIdValid
 		{
-			// Without a parent object, a positive ModelId counts as a valid link to stored
-			// ancestors.
-			get { return (parentEntity != null) ? !parentEntity.IsEntityStateDeletedOrDeletePending : ModelId > 0; }
+			// Without a parent object, a positive takeoff pass id counts as a valid link to a
+			// stored parent.
+			get { return (parentEntity != null) ? !parentEntity.IsEntityStateDeletedOrDeletePending : ParentId > 0; }
 		}
 
 		/// <summary>
