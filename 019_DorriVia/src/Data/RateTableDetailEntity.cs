@@ -89,9 +89,10 @@ namespace DorriVia.Data
                 // old_id must be read before parentEntity is replaced, because the ParentId getter
                 // takes its key from the current ParentEntity.
                 int old_id = this.ParentId;
-                this.ParentId = RateTableEntity.GetKey(value);
+                int new_id = RateTableEntity.GetKey(value);
+                this.ParentId = new_id;
 
-                bool id_changed = (this.ParentId != old_id);
+                bool id_changed = (new_id != old_id);
 
                 // Assigned after ParentId, so the id comparison above sees the earlier table. From
                 // here on the ParentId getter derives the id from this object.
