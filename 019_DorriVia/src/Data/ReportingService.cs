@@ -488,7 +488,7 @@ namespace DorriVia.Data
 
                     helper.ExecuteNonReaderStoredProcedure(
                             transaction,
-                            "[dbo].[est_ExternalReportDBEstimate_Delete]",
+                            "[dbo].[est_ExternalReportDBError_Delete]",
                             parameters);
                 }
             }
@@ -1044,7 +1044,7 @@ namespace DorriVia.Data
                             // Uses the login name as stored on the server, so the database user is
                             // created and added to the role with the same casing as the login. An
                             // empty result means no matching login, and nothing is granted.
-                            String casedLoginName = GetCasedLoginName(helper, estimateLinkedUser);
+                            String casedLoginName = GetCasedLoginName(helper, estimateLinkedUser).Replace(@"''", @"'");
 
                             if (!String.IsNullOrEmpty(casedLoginName))
                             {
@@ -1469,7 +1469,8 @@ DROP TABLE #RoleMemberIds;
                 UnitConversionSystemEntity unitConversionSystem;
                 // Only entities whose name matches a system read here get one. The others keep
                 // whatever DefaultEstimateGenerationCustomUnitConversionSystem they had.
-                if (unitConversionSystemByName.TryGetValue(
+                if (entity.DefaultEstimateGenerationCustomUnitConversionSystemName != null &&
+                    unitConversionSystemByName.TryGetValue(
                     entity.DefaultEstimateGenerationCustomUnitConversionSystemName,
                     out unitConversionSystem))
                 {
