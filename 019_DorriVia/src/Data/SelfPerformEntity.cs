@@ -253,7 +253,7 @@ namespace DorriVia.Data
                 if (this.originalValues == null)
                 {
                     // These types of entities with no original values always attempt a write.
-                    return true;
+                    return false;
                 }
 
                 // Serialize first, so that related-entity keys and category values are in
@@ -451,7 +451,7 @@ namespace DorriVia.Data
 
         internal override void SetOriginalValuesToNull()
         {
-            // With the field null, AreCurrentValuesEqualToOriginalValues returns true until the
+            // With the field null, AreCurrentValuesEqualToOriginalValues returns false until the
             // next read of OriginalValues takes a new snapshot.
             this.OriginalValues = null;
         }
