@@ -35,8 +35,9 @@ namespace DorriVia.Data
 				// Capture the old key first. ParentId derives from parentEntity, which is replaced
 				// below.
 				var oldValue = this.ParentId;
-				ParentId = SpreadsheetLayoutEntity.GetKey(value);
-				var propertyChanged = (ParentId != oldValue);
+				var newValue = SpreadsheetLayoutEntity.GetKey(value);
+				ParentId = newValue;
+				var propertyChanged = (newValue != oldValue);
 
 				this.parentEntity = value;
 
