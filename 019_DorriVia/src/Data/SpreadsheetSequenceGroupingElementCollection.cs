@@ -211,12 +211,51 @@ namespace DorriVia.Data
             }
         }
 
+        /// <inheritdoc cref="Collection{T}.InsertItem"/>
+        protected override void InsertItem(int index, SpreadsheetSequenceGroupingElement item)
+        {
+            if (IsReadOnlyInternal)
+                throw CreateAttemptModifyCollectionException();
+            base.InsertItem(index, item);
+        }
+
+        /// <inheritdoc cref="Collection{T}.SetItem"/>
+        protected override void SetItem(int index, SpreadsheetSequenceGroupingElement item)
+        {
+            if (IsReadOnlyInternal)
+                throw CreateAttemptModifyCollectionException();
+            base.SetItem(index, item);
+        }
+
+        /// <inheritdoc cref="Collection{T}.RemoveItem"/>
+        protected override void RemoveItem(int index)
+        {
+            if (IsReadOnlyInternal)
+                throw CreateAttemptModifyCollectionException();
+            base.RemoveItem(index);
+        }
+
+        /// <inheritdoc cref="Collection{T}.ClearItems"/>
+        protected override void ClearItems()
+        {
+            if (IsReadOnlyInternal)
+                throw CreateAttemptModifyCollectionException();
+            base.ClearItems();
+        }
+
+        /// <inheritdoc cref="ObservableCollection{T}.MoveItem"/>
+        protected override void MoveItem(int oldIndex, int newIndex)
+        {
+            if (IsReadOnlyInternal)
+                throw CreateAttemptModifyCollectionException();
+            base.MoveItem(oldIndex, newIndex);
+        }
+
         /// <inheritdoc cref="ObservableCollection{T}.OnCollectionChanged"/>
         protected override void OnCollectionChanged(NotifyCollectionChangedEventArgs e)
         {
-            // Every base change path (insert, set, remove, move, clear) reaches this notification,
-            // which is why one check guards all of them. The base raises it after the backing list
-            // has already been altered.
+            // Every base change path (insert, set, remove, move, clear) checks read-only before
+            // the backing list is altered; this check remains as a final guard on the notification.
             if (IsReadOnlyInternal)
                 throw CreateAttemptModifyCollectionException();
             base.OnCollectionChanged(e);
