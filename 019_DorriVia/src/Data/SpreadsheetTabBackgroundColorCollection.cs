@@ -91,7 +91,7 @@ namespace DorriVia.Data
                 if (item != null)
                 {
                     // Each Add raises its own CollectionChanged event; on a read-only collection
-                    // the first Add throws after the item is already stored.
+                    // the first Add throws before the item is stored.
                     Add(item);
                 }
             }
@@ -276,9 +276,59 @@ namespace DorriVia.Data
             }
         }
 
+        protected override void InsertItem(int index, SpreadsheetTabBackgroundColor item)
+        {
+            if (IsReadOnlyInternal)
+            {
+                throw CreateAttemptModifyCollectionException();
+            }
+
+            base.InsertItem(index, item);
+        }
+
+        protected override void SetItem(int index, SpreadsheetTabBackgroundColor item)
+        {
+            if (IsReadOnlyInternal)
+            {
+                throw CreateAttemptModifyCollectionException();
+            }
+
+            base.SetItem(index, item);
+        }
+
+        protected override void RemoveItem(int index)
+        {
+            if (IsReadOnlyInternal)
+            {
+                throw CreateAttemptModifyCollectionException();
+            }
+
+            base.RemoveItem(index);
+        }
+
+        protected override void MoveItem(int oldIndex, int newIndex)
+        {
+            if (IsReadOnlyInternal)
+            {
+                throw CreateAttemptModifyCollectionException();
+            }
+
+            base.MoveItem(oldIndex, newIndex);
+        }
+
+        protected override void ClearItems()
+        {
+            if (IsReadOnlyInternal)
+            {
+                throw CreateAttemptModifyCollectionException();
+            }
+
+            base.ClearItems();
+        }
+
         /// <summary>
-        /// The check runs after the base class has already changed the items, so on a read-only
-        /// collection the change is kept even though an exception is thrown.
+        /// The item overrides above check the flag before the base class changes the items; this
+        /// check guards any other notification raised while the collection is read-only.
         /// </summary>
         protected override void OnCollectionChanged(NotifyCollectionChangedEventArgs e)
         {
