@@ -207,7 +207,7 @@ FROM
                     var noteColumn = table.Columns[NoteColumnName];
                     var changesDetected = false;
                     var keyToRows = new Dictionary<Guid, DataRow>();
-                    foreach (DataRow row in table.Rows)
+                    foreach (DataRow row in table.Rows.Cast<DataRow>().ToList())
                     {
                         if (!GetGuidFromDataCell(row[idColumn], out var currentCompanyId))
                         {
@@ -233,8 +233,8 @@ FROM
                             }
                         }
 
-                        // Deleting the row while enumerating is allowed: it only marks the row,
-                        // and it is not removed from Rows until AcceptChanges.
+                        // Deleting the row while enumerating is allowed because a copy of Rows is
+                        // enumerated; an added row is removed from Rows at once.
                         row.Delete();
                         changesDetected = true;
                     }
