@@ -55,7 +55,8 @@ namespace DorriVia.Data.SqlClient
           Helper.CreateParameter("AlternateId", alternateId)
         };
       AlternateEntity result = Helper.ReadSingleFromStoredProcedure("[dbo].[est_Alternate_SelectById]", parameters, ReadAlternateEntity);
-      ReadRelatedEntities(new[] { result });
+      if(result != null)
+        ReadRelatedEntities(new[] { result });
       return result;
     }
 
