@@ -109,6 +109,11 @@ internal sealed class SqlCrudHelper
 
 	internal int ExecuteNonReaderCommandText(string commandText, IEnumerable<DbParameter> parameters)
 	{
+		SqlTransaction outerTransaction = serviceStrategyFactory?.GetTransaction(ConnectionInfo);
+		if (outerTransaction != null)
+		{
+			return ExecuteNonReaderCommandText(outerTransaction, commandText, parameters);
+		}
 		return EntityService.DeadlockRetryInfo.PerformFunctionWithRetry(() =>
 		{
 			if (serviceStrategyFactory != null)
@@ -616,6 +621,11 @@ internal sealed class SqlCrudHelper
 
 	internal TResult ExecuteCommand<TResult>(string commandText, CommandType commandType, IEnumerable<DbParameter> parameters, Func<DbCommand, TResult> processCommand)
 	{
+		SqlTransaction outerTransaction = serviceStrategyFactory?.GetTransaction(ConnectionInfo);
+		if (outerTransaction != null)
+		{
+			return ExecuteCommand(outerTransaction, commandText, commandType, parameters, processCommand);
+		}
 		return EntityService.DeadlockRetryInfo.PerformFunctionWithRetry(() =>
 		{
 			if (serviceStrategyFactory != null)
