@@ -223,7 +223,6 @@ SELECT 0";
             }
 
             SqlConnection.ClearAllPools();
-            newDatabaseName = SqlQueryHelper.DoubleSingleQuotes(newDatabaseName);
             InstanceConnectionInfo instanceInfo = ConnectionInfoNavigator.GetInstanceConnectionInfo(this.helper.ConnectionInfo);
             using (SqlConnection connection = instanceInfo.CreateOpenConnection())
             using (SqlCommand command = instanceInfo.CreateCommand(connection))
@@ -376,12 +375,13 @@ SELECT 0";
                 string loginName = reader.GetString(1).TrimEnd();
                 string hostName = reader.GetString(2).TrimEnd();
                 string programName = reader.GetString(3).TrimEnd();
+                string processName = int.TryParse(processId, NumberStyles.Integer, CultureInfo.InvariantCulture, out int hostProcessId) ? GetProcessName(hostProcessId) : string.Empty;
                 return new DBConnectedUserInfo
                 {
                     ProcessId = processId,
                     LoginName = GetProgramUser(loginName),
                     HostName = hostName,
-                    ProgramName = GetProgramName(GetProcessName(Convert.ToInt32(processId, CultureInfo.InvariantCulture)), programName)
+                    ProgramName = GetProgramName(processName, programName)
                 };
             });
 
