@@ -968,7 +968,7 @@ namespace DorriVia.Data.SqlClient
         nextSequenceNumberEntity = (NextItemSequenceNumberEntity)entityInfo?.Entity;
       }
 
-      int nextSequenceNumber = 0;
+      int nextSequenceNumber = nextSequenceNumberEntity == null ? 0 : nextSequenceNumberEntity.NextItemSequenceNumber;
       EnumerateEntities(
         entities,
         typeof(EstimateItemEntity),
