@@ -980,7 +980,8 @@ namespace DorriVia.Data.SqlClient
             foreach (var entityInfo in entitiesInfo)
             {
                 // Only DeletePending entities are deleted here.
-                if (entityInfo.Entity.EntityStateNoUpdate == EntityState.DeletePending)
+                if (entityInfo.Entity.EntityStateNoUpdate == EntityState.DeletePending &&
+                    this.GetIsEntityWritable((TEntity)entityInfo.Entity))
                 {
                     this.DeleteEntity(helper, transaction, entityInfo.Entity);
                 }
