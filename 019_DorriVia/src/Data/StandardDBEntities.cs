@@ -346,6 +346,7 @@ namespace DorriVia.Data
             visitor.VisitEntities(this.addons);
             visitor.VisitEntities(this.addonBases);
             visitor.VisitEntities(this.formulas);
+            visitor.VisitEntities(this.formulaTables);
             visitor.VisitEntities(this.itemTables);
             visitor.VisitEntities(this.models);
             visitor.VisitEntities(this.variables);
