@@ -278,6 +278,7 @@ namespace DorriVia.Data
 			this.IsTaxable = false;
 			this.IsWastePercentApplicable = false;
 			this.JobCostCategory = string.Empty;
+			this.JobCostCode = string.Empty;
 			this.UnitToJobCost = UnitToJobCost.None;
 			this.Subcategory = null;
 			this.PriceLink = 0;
@@ -318,7 +319,7 @@ namespace DorriVia.Data
 			this.UnitPriceLastModifiedAt = category.UnitPriceLastModifiedAt;
 			this.Subcategory = category.Subcategory;
 			this.IsTaxable = category.IsTaxable;
-			// The job cost code is copied here. It is not among the fields reset by
+			// The job cost code is copied here. It is also among the fields reset by
 			// ClearCategoryValuesInternal.
 			this.JobCostCode = category.JobCostCode;
 			this.JobCostCategory = category.JobCostCategory;
