@@ -203,13 +203,44 @@ namespace DorriVia.Data {
                 IsReadOnlyInternal = wasReadOnly;
             }
         }
+        protected override void InsertItem(int index, StandardDBItemSequenceGroupingElement item) {
+            ThrowIfReadOnly();
+            base.InsertItem(index, item);
+        }
+
+        protected override void RemoveItem(int index) {
+            ThrowIfReadOnly();
+            base.RemoveItem(index);
+        }
+
+        protected override void ClearItems() {
+            ThrowIfReadOnly();
+            base.ClearItems();
+        }
+
+        protected override void SetItem(int index, StandardDBItemSequenceGroupingElement item) {
+            ThrowIfReadOnly();
+            base.SetItem(index, item);
+        }
+
+        protected override void MoveItem(int oldIndex, int newIndex) {
+            ThrowIfReadOnly();
+            base.MoveItem(oldIndex, newIndex);
+        }
+
+        private void ThrowIfReadOnly() {
+            if (IsReadOnlyInternal) {
+                throw CreateAttemptModifyCollectionException();
+            }
+        }
+
         /// <summary>
         /// Called when [collection changed].
         /// </summary>
         /// <param name="e">The <see cref="T:System.Collections.Specialized.NotifyCollectionChangedEventArgs"></see> instance containing the event data.</param>
         protected override void OnCollectionChanged(System.Collections.Specialized.NotifyCollectionChangedEventArgs e) {
-            // The check runs inside the change notification, which ObservableCollection raises
-            // after the backing list has been updated. When the flag is set, the exception reaches
+            // The item overrides above check the flag before the backing list is updated; this
+            // check in the change notification remains as a second guard. When the flag is set, the exception reaches
             // the caller and no CollectionChanged handlers run. Because of this, the
             // IgnoreReadOnly methods must clear the flag before making the change, not after.
             if (IsReadOnlyInternal) {
