@@ -52,7 +52,7 @@ namespace DorriVia.Data
         /// Length of the string that UndefinedSequence and the reset paths in SetDefault build, and
         /// the only length SetDefault accepts unchanged.
         /// </summary>
-        internal const int SequenceStringLength = 16;
+        internal const int SequenceStringLength = MaxUserDefinedSortSequences * SortSequenceLength;
 
         // Do NOT change these. They define persisted sort order enum values.
         private const Char SEQ_NULL = '0';
@@ -645,7 +645,7 @@ namespace DorriVia.Data
                         {
                             // One bad WBS key clears the whole sequence, and break stops checking
                             // the rest of that sequence.
-                            sequence = new String(SEQ_NULL, 4);
+                            sequence = new String(SEQ_NULL, SortSequenceLength);
                             SetSequenceString(number, sequence);
                             break;
                         }
@@ -674,7 +674,7 @@ namespace DorriVia.Data
                         var seqShiftLeft = GetSequenceString((UserDefinedSequenceNumber)j);
                         SetSequenceString((UserDefinedSequenceNumber)(j-1), seqShiftLeft);
                     }
-                    SetSequenceString(UserDefinedSequenceNumber.Sequence4, new String(SEQ_NULL, 4));
+                    SetSequenceString(UserDefinedSequenceNumber.Sequence4, new String(SEQ_NULL, SortSequenceLength));
                 }
             }
 
