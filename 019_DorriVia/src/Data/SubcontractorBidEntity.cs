@@ -242,8 +242,8 @@ namespace DorriVia.Data
 				currencyConversion = CheckEntityDeleted(currencyConversion);
 				if (IsCurrencyConversionReadPending)
 				{
-					// The parent's connection settings are used here, not this entity's own.
-					var service = new EstimateItemService(ParentEntity.ConnectionInfo);
+					// This entity's own connection settings are used here.
+					var service = new EstimateItemService(ConnectionInfo);
 					CurrencyConversion = service.ReadCurrencyConversion(CurrentValues.BidCurrencyAbbrev);
 				}
 				return currencyConversion;
