@@ -337,8 +337,8 @@ namespace DorriVia.Data
       {
          base.OnBeforeInsertOrUpdate(context);
 
-         // update properties before saving changes if this entity is dirty (modified)
-         if ((EntityStateNoUpdate == EntityState.Unchanged) || (EntityStateNoUpdate == EntityState.Modified))
+         // update properties before saving changes if this entity is new (add-pending) or dirty (modified)
+         if ((EntityStateNoUpdate == EntityState.AddPending) || (EntityStateNoUpdate == EntityState.Modified))
          {
             LastModifiedBy = context.GetLoginName();
             LastModifiedAt = context.WriteDateTime;
