@@ -118,7 +118,7 @@ namespace DorriVia.Data
                 // The new parent key is stored before the reference is replaced, and the old key
                 // is kept so the change can be detected.
                 ParentId = TakeoffAuditActionEntity.GetKey(value);
-                bool parentChanged = ParentId != existingId;
+                bool parentChanged = CurrentValues.TakeoffAuditActionId != existingId;
                 parentEntity = value;
                 // Only an Unchanged entity is promoted to Modified, and only when the parent key
                 // differs; entities already pending add, modified or deleted keep their state.
