@@ -68,7 +68,7 @@ namespace DorriVia.Data
 				// assigned last.
 				int originalParentId = ParentId;
 				ParentId = TotalsPageTemplateEntity.GetKey(value);
-				bool parentIdChanged = ParentId != originalParentId;
+				bool parentIdChanged = TotalsPageTemplateEntity.GetKey(value) != originalParentId;
 				parentEntity = value;
 				// Only an Unchanged row moves to Modified; AddPending and delete-pending rows keep
 				// their state.
