@@ -119,6 +119,7 @@ namespace DorriVia.Database
 			FullPathTempFolder =
 				Path.Combine(Path.GetTempPath(), Path.GetFileNameWithoutExtension(Path.GetRandomFileName()));
 			var success = false;
+			m_createdDBName = null;
 			// Stays Undefined until the package is read. If extraction fails, the finally block
 			// therefore drops no database.
 			var embeddedInfoDatabaseType = EstimatingDBKind.Undefined;
@@ -234,7 +235,7 @@ namespace DorriVia.Database
 				// Only standard and address book databases are dropped after a failure. The
 				// estimate DB may be the active one that estimates were merged into, so it is
 				// never dropped here.
-				if (!success &&
+				if (!success && m_createdDBName != null &&
 					(embeddedInfoDatabaseType == EstimatingDBKind.Standard ||
 						embeddedInfoDatabaseType == EstimatingDBKind.AddressBook)
 					) {
@@ -285,6 +286,7 @@ namespace DorriVia.Database
 			// earlier by this instance.
 			settings.ConnectionInfo.Name = DatabaseNameHelper.CreateValidName(
 				settings.ConnectionInfo.Name, m_databaseNames, (EstimatingDBKind)embeddedInfo.DatabaseType);
+			m_createdDBName = settings.ConnectionInfo.Name;
 
 			var version = new DBVersion(embeddedInfo.Version);
 			SqlDBCreator.CreateDatabase(
@@ -664,6 +666,9 @@ END";
 		// updated after databases are created.
 		// This avoids connecting to the database server for each new database creation.
 		private ISet<string> m_databaseNames;
+
+		// The unique name chosen by CreateDatabase during the current install; null until then.
+		private string m_createdDBName;
 		#endregion
 
 
