@@ -101,7 +101,7 @@ namespace DorriVia.Database
             else if (!IsEstimatingVersionSupported)
             {
                 var supportedVersion = SqlDBEstimatingEnvironment.GetCurrentDBSchemaVersion(DBType);
-                string fmt = (EstimatingVersion > supportedVersion) ? DatabaseStrings.DBVersionNotSupportedTooOldExceptionMsg : DatabaseStrings.DBVersionNotSupportedTooNewExceptionMsg;
+                string fmt = (EstimatingVersion > supportedVersion) ? DatabaseStrings.DBVersionNotSupportedTooNewExceptionMsg : DatabaseStrings.DBVersionNotSupportedTooOldExceptionMsg;
                 string msg = string.Format(CultureInfo.CurrentCulture, fmt, EstimatingVersion, DBName, supportedVersion);
                 throw new SqlDBNotSupportedException(this, msg);
             }
