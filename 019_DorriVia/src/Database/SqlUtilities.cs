@@ -669,7 +669,7 @@ SELECT
                             int major = reader.GetInt32(1);
                             int minor = reader.GetInt32(2);
                             int build = reader.GetInt32(3);
-                            int revision = reader.GetInt32(4);
+                            double revision = Convert.ToDouble(reader.GetInt32(4)) / 100000;
                             databaseVersion = new DBVersion(major, minor, build, revision);
                         }
 
@@ -923,7 +923,7 @@ END
                 var scalar = command.ExecuteScalar();
                 // The value is parsed from its string form, which accepts either a
                 // uniqueidentifier or a string result.
-                return scalar == null ? Guid.Empty : new Guid(scalar.ToString());
+                return scalar == null || scalar == DBNull.Value ? Guid.Empty : new Guid(scalar.ToString());
             }
         }
 
