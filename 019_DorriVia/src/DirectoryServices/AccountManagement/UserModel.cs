@@ -347,7 +347,10 @@ namespace DorriVia.DirectoryServices.AccountManagement
 
         public override int GetHashCode()
         {
-            return this.IntegratedSecurity.GetHashCode() ^ StringHelper.GetOrdinalHashCode(this.UserId);
+            int userIdHash = (this.IntegratedSecurity && this.UserId != null)
+                ? StringComparer.OrdinalIgnoreCase.GetHashCode(this.UserId)
+                : StringHelper.GetOrdinalHashCode(this.UserId);
+            return this.IntegratedSecurity.GetHashCode() ^ userIdHash;
         }
 
         public override string ToString()
