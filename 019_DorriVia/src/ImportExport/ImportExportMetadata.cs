@@ -79,6 +79,7 @@ namespace DorriVia.ImportExport
         /// <summary>
         /// Collection of the tables in the export file.
         /// </summary>
+        [XmlIgnore]
         public IList<ImportExportItemMetadata> Items
         {
             // The live list is returned, so callers add items directly; the serialization property
