@@ -274,6 +274,7 @@ namespace DorriVia.ImportExport
             {
                 var exportedEstimatesService = new EstimateDBService(info.EstimateDBConnectionInfo);
                 var estimateDBConnectionInfo = info.EstimateDBConnectionInfo;
+                var requestedEstimates = info.Estimates.Where(e => e != null).ToList();
                 for (int index = 0; index < toImport.Count; index++)
                 {
                     ReportProgressCheckForCancel(
@@ -287,9 +288,9 @@ namespace DorriVia.ImportExport
                     // With no explicit request, branch names come from the stream. Otherwise they
                     // come from the requested estimate at the same index, because toImport was
                     // built in request order.
-                    var branchNames = ((info.Estimates.Count == 0)
+                    var branchNames = ((requestedEstimates.Count == 0)
                         ? connectionInfoMetadataPair.Item2.BranchNames
-                        : info.Estimates[index].BranchNames);
+                        : requestedEstimates[index].BranchNames);
 
                     // Branches are created only if the caller asks for it and the current user is
                     // allowed to.
