@@ -256,13 +256,13 @@ namespace DorriVia.SqlClient
             // STATS sets the progress interval in percent. A value of 2 gives about 50 messages
             // for a caller showing progress, and 10 gives about 10 when there is no handler.
             int statFreqCount = onInfoMessage != null ? 2 : 10;
-            // COPY_ONLY keeps this backup out of the database's regular backup sequence. NOINIT
-            // appends to an existing file instead of overwriting it, so repeated backups to one
-            // path stack further sets there. Restore and GetBackupLogicalFileInfo always read set
-            // 1. SKIP ignores expiration checks on existing sets.
+            // COPY_ONLY keeps this backup out of the database's regular backup sequence. INIT
+            // overwrites any sets already in the file, so the file holds only this backup, which
+            // Restore and GetBackupLogicalFileInfo read as set 1. SKIP ignores expiration checks
+            // on existing sets.
             string commandText = string.Format(
                 CultureInfo.InvariantCulture,
-                "BACKUP DATABASE [{0}] TO  DISK = N'{1}' WITH COPY_ONLY, NOFORMAT, NOINIT, NAME = N'{4}-Full Database Backup', SKIP, NOREWIND, NOUNLOAD, {3} STATS = {2}",
+                "BACKUP DATABASE [{0}] TO  DISK = N'{1}' WITH COPY_ONLY, NOFORMAT, INIT, NAME = N'{4}-Full Database Backup', SKIP, NOREWIND, NOUNLOAD, {3} STATS = {2}",
                 databaseName.EscapeSqlBracket(),
                 backupFilePath.EscapeSqlQuote(),
                 statFreqCount,
@@ -358,6 +358,11 @@ REVERT;",
                 () => MasterExecuteNonQuery(connection, command),
                 onInfoMessage);
 
+            // The restore leaves the connection in the caller's open or closed state, which is
+            // kept here and restored in the finally block.
+            var state = connection.State;
+            SqlConnectionHelper.OpenConnection(connection);
+
             // Waits until sys.databases reports a settled state before the connection switches
             // into the restored database.
             WaitForDBSteadyState(connection, databaseName);
@@ -369,7 +374,6 @@ REVERT;",
 
             // Captured after the switch, so currentDB here is databaseName. The finally block
             // returns the connection to it.
-            var state = connection.State;
             string currentDB = connection.Database;
 
             try
@@ -459,6 +463,8 @@ REVERT;",
             bool isAccessible = false;
             bool keyFound = false;
 
+            string currentDatabase = connection.Database;
+
             // Get the System related DB info (state). The database must have empty collation if it can't be accessed.
             connection.ChangeDatabase("master");
 
@@ -515,11 +521,12 @@ WHERE
                 }
             }
 
-            // When a row was found, the connection is left on master. Callers must switch back
-            // themselves, as RestoreDatabaseWithProgress does.
-            if (!keyFound)
+            // The connection is returned to the database it was on, unless that was master or
+            // empty.
+            if (!string.IsNullOrEmpty(currentDatabase)
+                && !string.Equals(currentDatabase, "master", StringComparison.OrdinalIgnoreCase))
             {
-                connection.ChangeDatabase(database);
+                connection.ChangeDatabase(currentDatabase);
             }
 
             return new SqlSystemDBInfo(state, collation, compatibility, recoveryModel, isAccessible);
@@ -1353,7 +1360,8 @@ WHERE
             finally
             {
                 if (!string.Equals(currentDatabase, "master", StringComparison.OrdinalIgnoreCase)
-                    && !string.Equals(currentDatabase, invalidDatabase, StringComparison.OrdinalIgnoreCase))
+                    && !string.Equals(currentDatabase, invalidDatabase, StringComparison.OrdinalIgnoreCase)
+                    && !string.IsNullOrEmpty(currentDatabase))
                 {
                     connection.ChangeDatabase(currentDatabase);
                 }
@@ -1424,7 +1432,8 @@ WHERE
             finally
             {
                 if (!string.Equals(currentDatabase, "master", StringComparison.OrdinalIgnoreCase)
-                    && !string.Equals(currentDatabase, invalidDatabase, StringComparison.OrdinalIgnoreCase))
+                    && !string.Equals(currentDatabase, invalidDatabase, StringComparison.OrdinalIgnoreCase)
+                    && !string.IsNullOrEmpty(currentDatabase))
                 {
                     connection.ChangeDatabase(currentDatabase);
                 }
