@@ -41,9 +41,10 @@ namespace DorriVia.SqlClient
 		{
 			Guid guid;
 			int result = SafeNativeMethods.UuidCreateSequential(out guid);
-			// Any status other than RPC_S_OK is treated as failure, and no Guid is returned in
-			// that case.
-			if (result != (int)RpcStatus.RPC_S_OK)
+			// Any status other than RPC_S_OK or RPC_S_UUID_LOCAL_ONLY (1824, unique to this machine)
+			// is treated as failure, and no Guid is returned in that case.
+			const int rpcStatusUuidLocalOnly = 1824;
+			if (result != (int)RpcStatus.RPC_S_OK && result != rpcStatusUuidLocalOnly)
 				throw new SqlSequentialGuidFailedException(Strings.SequentialGuidFailedException);
 			return guid;
 		}
