@@ -307,7 +307,7 @@ namespace DorriVia.Takeoff
         }
 
         /// <summary>
-        /// Applies every non-empty field answer of the pass to each item and recalculates the crew
+        /// Applies the field answers of the pass to each item and recalculates the crew
         /// when a rate table name changes.
         /// </summary>
         private static bool SetItemValues(ModelGeneratorEntities entities, EstimateItemEntityCollection items,
@@ -319,10 +319,13 @@ namespace DorriVia.Takeoff
                 var initialLaborRateTable = GetRateTableName(item.LaborCategory);
                 var initialEquipmentRateTable = GetRateTableName(item.EquipmentCategory);
 
-                // Empty answers are skipped here, so a rate table or WBS value is cleared only
-                // through an answer that passes this filter.
+                // Empty answers are skipped here, except for rate table and WBS fields, where an
+                // empty answer resets the rate table to the default or removes the WBS value.
                 var fieldValues = takeoffPass.FieldValues
-                    .Where(fv => !string.IsNullOrEmpty(fv.Answer));
+                    .Where(fv => !string.IsNullOrEmpty(fv.Answer) ||
+                                 fv.FieldKind == ModelFieldKind.RateTableEquipment ||
+                                 fv.FieldKind == ModelFieldKind.RateTableLabor ||
+                                 (fv.FieldKind >= ModelFieldKind.Wbs01 && fv.FieldKind <= ModelFieldKind.Wbs40));
 
                 foreach (var fieldValue in fieldValues)
                     missingValue |= SetItemFieldValue(entities, item, fieldValue);
