@@ -199,6 +199,9 @@ namespace DorriVia.Takeoff
             if (item == null)
                 throw new ArgumentNullException(nameof(item));
 
+            if (IsReadOnlyInternal)
+                throw CreateAttemptModifyCollectionException();
+
             base.InsertItem(index, item);
         }
 
@@ -215,13 +218,40 @@ namespace DorriVia.Takeoff
             if (ReferenceEquals(item, defaultItem))
                 return;
 
+            if (IsReadOnlyInternal)
+                throw CreateAttemptModifyCollectionException();
+
             // ObservableCollection<T>.SetItem triggers a CollectionChanged event.
             base.SetItem(index, item);
         }
 
+        protected override void RemoveItem(int index)
+        {
+            if (IsReadOnlyInternal)
+                throw CreateAttemptModifyCollectionException();
+
+            base.RemoveItem(index);
+        }
+
+        protected override void ClearItems()
+        {
+            if (IsReadOnlyInternal)
+                throw CreateAttemptModifyCollectionException();
+
+            base.ClearItems();
+        }
+
+        protected override void MoveItem(int oldIndex, int newIndex)
+        {
+            if (IsReadOnlyInternal)
+                throw CreateAttemptModifyCollectionException();
+
+            base.MoveItem(oldIndex, newIndex);
+        }
+
         /// <summary>
-        /// The read-only lock is enforced here, after base storage has already changed. A locked
-        /// collection throws but keeps the change, so internal writes must use the IgnoreReadOnly
+        /// The read-only lock is checked before base storage changes, and again here. A locked
+        /// collection throws and keeps its items, so internal writes must use the IgnoreReadOnly
         /// helpers.
         /// </summary>
         protected override void OnCollectionChanged(NotifyCollectionChangedEventArgs e)
