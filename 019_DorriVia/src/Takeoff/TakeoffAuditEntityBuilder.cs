@@ -311,10 +311,9 @@ namespace DorriVia.Takeoff
                 auditAction.Items.Add(auditItem);
             }
 
-            // The quantity multiplier is recorded only when there are variables. A pass stored
-            // here without variables has no QuantityMultiplier dimension, so GetQuantityMultiplier
-            // on that action throws from First.
-            if (variables.Count > 0)
+            // The quantity multiplier is recorded whether or not there are variables, so every
+            // pass stored here has a QuantityMultiplier dimension.
+            if (variables != null)
             {
                 var quantityMultiplierDimension = new TakeoffAuditDimensionEntity
                 {
