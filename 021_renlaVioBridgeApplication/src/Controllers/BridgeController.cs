@@ -192,6 +192,7 @@ namespace renlaVio.Bridge.Application.Controllers
             {
                 progressManager.EndWaiting();
                 _logger.LogError(e);
+                _messageService.ShowError(e.Message);
             }
         }
         private async Task ExportProject()
@@ -284,6 +285,7 @@ namespace renlaVio.Bridge.Application.Controllers
             }
             var tempArchiveFullPath = Path.Combine(_bridgeSettings.GetTempDirectoryFolderPath(), tempArchiveName);
             bool isCancelRequested = false;
+            bool isBackupFileWritten = false;
 
             try
             {
@@ -328,11 +330,11 @@ namespace renlaVio.Bridge.Application.Controllers
                     }
                     var takeoffBackupConfig = tkoContext.GetBackupConfiguration(bridgeSummary.TakeoffProjectCollection.First().TkoProjectId);
                     EstimateBackupConfig estimateBackupConfig = estimateContext.GetBackupConfiguration(bridgeSummary.EstProjectId);
-                    var tkoFileName = takeoffBackupConfig.FileName;
-                    var estFileName = estimateBackupConfig.FileName;
-                    var bridgeFileName = string.Format("{0}.bexp", bridge.Name);
+                    var tkoFileName = string.Concat(takeoffBackupConfig.FileName.Split(Path.GetInvalidFileNameChars()));
+                    var estFileName = string.Concat(estimateBackupConfig.FileName.Split(Path.GetInvalidFileNameChars()));
+                    var bridgeFileName = string.Concat(string.Format("{0}.bexp", bridge.Name).Split(Path.GetInvalidFileNameChars()));
                     var assignmentHistoryCatalog = _bridgeDataService.GetAssignmentHistoryCatalog(bridge.AssignmentHistoryCatalogId);
-                    var catalogFileName = string.Format("{0}{1}", assignmentHistoryCatalog.Name, ".bpx");
+                    var catalogFileName = string.Concat(string.Format("{0}{1}", assignmentHistoryCatalog.Name, ".bpx").Split(Path.GetInvalidFileNameChars()));
                     // Invalid file-name characters are removed, because bridge, estimate and
                     // takeoff names become file names in the archive.
                     var estimateBackupFullPath = Path.Combine(tempFolderPath, string.Concat(estFileName.Split(Path.GetInvalidFileNameChars())));
@@ -467,6 +469,7 @@ namespace renlaVio.Bridge.Application.Controllers
                 // CompressionLevel.Fastest, and with includeBaseDirectory false the archive root
                 // holds the files directly, as ReadProjectExportFileContent expects.
                 ZipFile.CreateFromDirectory(tempFolderPath, tempArchiveFullPath, CompressionLevel.Fastest, false);
+                isBackupFileWritten = true;
                 File.Copy(tempArchiveFullPath, backupFileFullPath, true);
                 // Blocks until the copied file opens exclusively and is not empty.
                 WaitForFileAccess(backupFileFullPath);
@@ -509,7 +512,7 @@ namespace renlaVio.Bridge.Application.Controllers
                     result.IsCancelled = true;
                     progressManager.EndWaiting();
                     //Remove outfile here
-                    if (File.Exists(backupFileFullPath))
+                    if (isBackupFileWritten && File.Exists(backupFileFullPath))
                     {
                         File.Delete(backupFileFullPath);
                     }
@@ -709,7 +712,15 @@ namespace renlaVio.Bridge.Application.Controllers
 
                         // Runs before the bridge reference is cleared, because it reads the
                         // bridge's backup settings.
-                        ExecuteAutoBackup(checkForAutoBackup);
+                        try
+                        {
+                            ExecuteAutoBackup(checkForAutoBackup);
+                        }
+                        catch (Exception backupException)
+                        {
+                            _logger.LogError(backupException);
+                            _messageService.ShowError(backupException.Message);
+                        }
                         _shellService.IsProjectLoaded = false;
                         BridgeContext.Instance.Bridge = null;
                         RefreshCommands();
@@ -858,7 +869,7 @@ namespace renlaVio.Bridge.Application.Controllers
                 if (string.IsNullOrEmpty(backupLocation))
                 {
                     // Auto-backup without a folder throws; inside CloseBridge this is caught and
-                    // the close is reported as failed.
+                    // shown, and the close goes on.
                     throw new InvalidOperationException(string.Format("The folder path is not specified for the bridge {0}", BridgeContext.Instance.Bridge.BridgeId));
                 }
                 if (!Directory.Exists(backupLocation))
@@ -1103,8 +1114,10 @@ namespace renlaVio.Bridge.Application.Controllers
             {
                 // ReSharper disable once LocalizableElement
                 _messageService.ShowError(Messages.E097, Messages.C015);
-                // This early return skips the finally block, so external requests stay disabled
-                // and the in-progress flag stays set.
+                // This early return skips the finally block, so its reset is done here.
+                _applicationContext.EnableExternalRequests();
+                _applicationContext.LoadBridgeFromEstimatingSystemRequestInProgress = false;
+                _messageBusService.SendMessage("LoadBridgeFromEstimatingSystemRequestCompleted", new NotificationEventArgs());
                 _shellService.IsMainWindowEnabled = true;
                 return;
             }
@@ -2051,17 +2064,16 @@ namespace renlaVio.Bridge.Application.Controllers
                         continue;
                     }
 
-                    // Files are matched by name suffix, so a name that ends with another entry's
-                    // name can match the wrong file.
-                    var estimateFileName = fileCollection.FirstOrDefault(a=>a.EndsWith(bridgeExportFileContent.BridgeExportPreference.EstimateFileName));
-                    var tkoFileName = fileCollection.FirstOrDefault(a => a.EndsWith(bridgeExportFileContent.BridgeExportPreference.TkoFileName));
+                    // The estimate, takeoff and catalog files are matched by their exact file name.
+                    var estimateFileName = fileCollection.FirstOrDefault(a => string.Equals(Path.GetFileName(a), bridgeExportFileContent.BridgeExportPreference.EstimateFileName, StringComparison.OrdinalIgnoreCase));
+                    var tkoFileName = fileCollection.FirstOrDefault(a => string.Equals(Path.GetFileName(a), bridgeExportFileContent.BridgeExportPreference.TkoFileName, StringComparison.OrdinalIgnoreCase));
                     
                     var catalogFileName =
                             fileCollection.FirstOrDefault(
                                 a =>
-                                    a.EndsWith(
+                                    string.Equals(Path.GetFileName(a),
                                         bridgeExportFileContent.BridgeExportPreference
-                                            .AssignmentHistoryCatalogFileName));
+                                            .AssignmentHistoryCatalogFileName, StringComparison.OrdinalIgnoreCase));
 
                     // Every entry gets the same temp folder, so RestoreProject can delete it once
                     // when done.
