@@ -127,10 +127,11 @@ namespace renlaVio.Bridge.Application.Controllers
         {
             if (recentBridges == null) throw new ArgumentNullException(nameof(recentBridges));
 
-            Clear();
             // Stored entries beyond the current limit are dropped, keeping the first ones in saved
             // order.
-            AddRange(recentBridges.Take(_maxFilesNumber));
+            var bridgesToLoad = recentBridges.Take(_maxFilesNumber).ToList();
+            Clear();
+            AddRange(bridgesToLoad);
         }
 
         private void OnBridgeUpdated(Core.Model.Bridge modifiedBridge)
