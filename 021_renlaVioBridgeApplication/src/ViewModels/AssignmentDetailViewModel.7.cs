@@ -421,13 +421,16 @@ namespace renlaVio.Bridge.Application.ViewModels
                 {
                     string failureValNameOrQty = string.Empty; string failureMappVarType = string.Empty;
                     string newValue = VariableAssignment.VariableValue;
-                    // takeOffDto can be null if no variable matches, and it is dereferenced in the
-                    // error path below.
+                    // takeOffDto can be null if no variable matches; the update is then treated
+                    // as failed without an error display.
                     TakeoffVariableDto takeOffDto = SelectTko.TakeoffVariableCollection.FirstOrDefault(a => string.Equals(a.DefaultQuantityVariableName, defaultVariableName, StringComparison.InvariantCultureIgnoreCase));
 
-                    if (!SetResourceVariable(VariableAssignment, takeOffDto, newValue, false, out failureValNameOrQty,out failureMappVarType))
+                    if (takeOffDto == null || !SetResourceVariable(VariableAssignment, takeOffDto, newValue, false, out failureValNameOrQty,out failureMappVarType))
                     {
-                        DisplayResourceVariableUpdateError(failureValNameOrQty, failureMappVarType, VariableAssignment, takeOffDto.Quantity, newValue);
+                        if (takeOffDto != null)
+                        {
+                            DisplayResourceVariableUpdateError(failureValNameOrQty, failureMappVarType, VariableAssignment, takeOffDto.Quantity, newValue);
+                        }
                         VariableAssignment.ClearError();
                         // Rolls back only a measurement added by this grab. Measurements that
                         // already existed stay.
