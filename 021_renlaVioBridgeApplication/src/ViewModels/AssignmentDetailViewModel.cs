@@ -220,7 +220,11 @@ namespace renlaVio.Bridge.Application.ViewModels
             ShellService.CurrentAssemblyResourceId = string.Empty;
             this.ViewCore.RefreshPrimaryMeasurements();
             this.ViewCore.RefreshResources();
-            this.CurrentPass.RaiseVariableAssignmentListChangedEvent();
+            if (this.CurrentPass != null)
+            {
+                this.CurrentPass.RaiseVariableAssignmentListChangedEvent();
+            }
+
             ShellService.IsAssignmentInProgress = AssignmentManager.IsAssignmentInProgress;
             if (ShellService.IsAssignmentInProgress)
             {
