@@ -234,7 +234,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                             }
                             continue;
                         }
-                        if(passWithSameTko != null)
+                        if(passWithSameTko != null && !AssignmentManager.SuppressWarningW030)
                         {
                             var userAnswer=false;
                             if (passWithSameTko.PrimaryTakeoffObjectCollection != null
