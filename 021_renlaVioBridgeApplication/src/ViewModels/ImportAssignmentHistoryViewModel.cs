@@ -337,6 +337,10 @@ namespace renlaVio.Bridge.Application.ViewModels
             {
                 _selectedAssignmentHistoryCatalog = AssignmentHistoryCatalogCollection.FirstOrDefault(item => item.Id == selectedAssignmentHistoryCatalogId);
             }
+            else if (_selectedAssignmentHistoryCatalog != null)
+            {
+                _selectedAssignmentHistoryCatalog = AssignmentHistoryCatalogCollection.FirstOrDefault(item => item.Id == _selectedAssignmentHistoryCatalog.Id);
+            }
 
             if (_selectedAssignmentHistoryCatalog == null)
             {
