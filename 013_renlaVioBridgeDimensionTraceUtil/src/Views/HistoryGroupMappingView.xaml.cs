@@ -358,7 +358,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Views
 
             _sourceCellValue = historyTkoVariable;
 
-            if (string.IsNullOrEmpty(_sourceCellValue?.VariableDisplayName.ToString()))
+            if (string.IsNullOrEmpty(_sourceCellValue?.VariableDisplayName?.ToString()))
             {
                 e.CanDrag = false;
             }

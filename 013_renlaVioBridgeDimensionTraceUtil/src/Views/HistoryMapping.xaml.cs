@@ -356,7 +356,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Views
 
             // A row with an empty display name is kept as the source, but the drag itself is
             // refused.
-            if (string.IsNullOrEmpty(_sourceCellValue?.VariableDisplayName.ToString()))
+            if (string.IsNullOrEmpty(_sourceCellValue?.VariableDisplayName?.ToString()))
             {
                 (e as DevExpress.Xpf.Grid.DragDrop.StartDragEventArgs).CanDrag = false;
             }

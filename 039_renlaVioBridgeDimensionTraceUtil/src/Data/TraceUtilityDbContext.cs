@@ -348,8 +348,12 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Data
                     if (bNewDb)
                     {
                         // A new file gets its version record written at once, so later opens can
-                        // compare versions. NewDbCreated is returned whatever Create reported.
+                        // compare versions. A failed Create returns UnknownError.
                         result = _dataBase.Create();
+                        if (!result)
+                        {
+                            return DatabaseStatus.UnknownError;
+                        }
 
                         string strVersion = GetRequiredDbVersion();
                         var dbRecord = CreateRecord((int)Tables.DbVersion, 0);
@@ -368,10 +372,13 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Data
                     }
                     string dbVersion = GetRequiredDbVersion();
                     string userVersion = _dataBase.GetCurrentVersion(true);
-                    // This is a string comparison, not a numeric one. For example, "2.19" against
-                    // a stored "2.18" requires an upgrade, but against "2.2" it does not, because
-                    // '1' sorts before '2'.
-                    if (dbVersion.CompareTo(userVersion) > 0)
+                    // Versions are compared part by part as numbers when both parse, and as strings
+                    // otherwise. For example, "2.19" against a stored "2.9" requires an upgrade.
+                    Version requiredParsed;
+                    Version currentParsed;
+                    if ((Version.TryParse(dbVersion, out requiredParsed) && Version.TryParse(userVersion, out currentParsed))
+                            ? requiredParsed.CompareTo(currentParsed) > 0
+                            : dbVersion.CompareTo(userVersion) > 0)
                         clientUpgradeRequired = true;
 
                     if (clientUpgradeRequired)

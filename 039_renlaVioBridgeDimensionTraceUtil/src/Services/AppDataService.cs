@@ -633,7 +633,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Services
             if (item.AssignmentHistory.AssignList != null && item.AssignmentHistory.AssignList.Any())
             {
                 var assignment =
-                    item.AssignmentHistory.AssignList.FirstOrDefault(a => a.ToVariableName == item.Description);
+                    item.AssignmentHistory.AssignList.FirstOrDefault(a => a.ToVariableName == item.ResourceDescription);
                 if (assignment != null)
                 {
                     item.AssignmentHistory.AssignList.Remove(assignment);
@@ -663,7 +663,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Services
                 item.AssignmentHistory.AssignList.Add(new VariableAssignment
                 {
                     FromVariableName = variableName,
-                    ToVariableName = item.Description
+                    ToVariableName = item.ResourceDescription
                 });
             }
 

@@ -7,9 +7,9 @@ using System.Security.Principal;
 namespace renlaVio.Bridge.DimensionTraceUtility.Core.Services
 {
     /// <summary>
-    /// Builds the per-user and all-users company and application folders and grants the built-in
-    /// Users group Modify rights, so non-admin users can write shared data. The folders are created
-    /// by the constructor.
+    /// Builds the per-user and all-users company and application folders and grants Modify rights:
+    /// the built-in Users group on the all-users folders, so non-admin users can write shared data,
+    /// and the current user on the per-user folders. The folders are created by the constructor.
     /// </summary>
     public class CommonApplicationDataFolderHelper
     {
@@ -72,7 +72,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Services
 
                 CanonicalizeDacl(dSecurity);
 
-                fileSystemAccessRule = new FileSystemAccessRule(builtInUserSid, FileSystemRights.Modify, AccessControlType.Allow);
+                fileSystemAccessRule = new FileSystemAccessRule(WindowsIdentity.GetCurrent().User, FileSystemRights.Modify, AccessControlType.Allow);
                 bool modified;
                 dSecurity.ModifyAccessRule(AccessControlModification.Add, fileSystemAccessRule, out modified);
                 dInfo.SetAccessControl(dSecurity);
@@ -92,7 +92,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Services
                     // InheritOnly together with container and object inheritance means the rule
                     // does not apply to this folder itself. It applies only to the files and
                     // subfolders inside it.
-                    fileSystemAccessRule = new FileSystemAccessRule(builtInUserSid, FileSystemRights.Modify, InheritanceFlags.ContainerInherit | InheritanceFlags.ObjectInherit, PropagationFlags.InheritOnly, AccessControlType.Allow);
+                    fileSystemAccessRule = new FileSystemAccessRule(WindowsIdentity.GetCurrent().User, FileSystemRights.Modify, InheritanceFlags.ContainerInherit | InheritanceFlags.ObjectInherit, PropagationFlags.InheritOnly, AccessControlType.Allow);
                     bool modified;
                     dSecurity.ModifyAccessRule(AccessControlModification.Add, fileSystemAccessRule, out modified);
                     dInfo.SetAccessControl(dSecurity);

@@ -71,9 +71,11 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Services
             selectedItems = selectedItems.OrderBy(a => a.IsItem);
             foreach (var dimension in selectedItems)
             {
-                // The flag is cleared first so that no value left from an earlier export can
-                // decide whether an extension is written.
+                // The flag and the extension number are cleared first so that no value left from
+                // an earlier export can decide whether an extension is written or which one a
+                // trace refers to.
                 dimension.CreateExtensionCurrentValue = false;
+                dimension.SequenceId = null;
 
                 var createExtension = dimension.CreateExtension && dimension.HasFormula;
                 createExtension = dimension.ExtensionVariableUsedInMapping();
