@@ -67,6 +67,15 @@ namespace Sage.Tests
         }
 
         [Fact]
+        public void FileSystemTaskDialog_InvalidFileExtension_AnsweredRetry_SetsTryAgain()
+        {
+            var options = new PathCheckOptions();
+            AnswerWith("Retry");
+            FileSystemTaskDialog.ShowInvalidFileExtension(".txt", "Estimates (*.est)|*.est", options);
+            Assert.True(options.GetFlagValue(PathCheckFlags.TryAgain));
+        }
+
+        [Fact]
         public void ThreadedProgressHelper_ShowsMarqueeDialog_UpdatesTextAndCloses()
         {
             var helper = new ThreadedProgressHelper();
@@ -75,6 +84,16 @@ namespace Sage.Tests
             helper.SetProgressText("Item 3 of 10");
             Assert.True(WaitFor(() => helper.MainForm?.ProgressText == "Item 3 of 10"));
             helper.Close();
+            Assert.True(WaitFor(() => !helper.IsThreadRunning));
+        }
+
+        [Fact]
+        public void ThreadedProgressHelper_FormClosedBeforeTheThreadStarts_StopsRunning()
+        {
+            var helper = new ThreadedProgressHelper();
+            var closed = new SageMarqueeProgressDlg(helper);
+            closed.Dispose();
+            helper.Show(closed);
             Assert.True(WaitFor(() => !helper.IsThreadRunning));
         }
 

@@ -58,6 +58,29 @@ namespace Sage.Tests
         }
 
         [Fact]
+        public void Preferences_TextSettingsInSeparateKeys_SkipTheIgnoredPart_AndShowExpandedTotalsKeepsTheSavedChoice()
+        {
+            string id = Guid.NewGuid().ToString("N");
+            var preferences = new BasePreferences(EstSettingsKey.Tools);
+            var text = new TextSettings { Ignore = TextIgnoreOptions.Back, BackgroundColorName = "255,0,0", ForegroundColorName = "0,0,255", FontName = "Arial" };
+            Assert.True(preferences.SetTextSettings("Settings", "Back" + id, "Fore" + id, "Font" + id, text));
+            Assert.False(preferences.Contains("Settings", "Back" + id));
+            Assert.Equal("0,0,255", preferences.GetStringSetting("Settings", "Fore" + id));
+            Assert.Equal("Arial", preferences.GetStringSetting("Settings", "Font" + id));
+
+            var estimating = new EstimatingPreferences();
+            try
+            {
+                estimating.ShowExpandedTotals = false;
+                Assert.False(new EstimatingPreferences().ShowExpandedTotals);
+            }
+            finally
+            {
+                estimating.ShowExpandedTotals = true;
+            }
+        }
+
+        [Fact]
         public void Preferences_MissingKeyIsCreatedEmpty_AndAMissingKeyNameIsRejected()
         {
             var preferences = new ApplicationGeneralPreferences();
@@ -97,6 +120,7 @@ namespace Sage.Tests
         [InlineData("Numeric Formats/2020", "My-Key (1)", "estimating/numericformats/_2020", "my_key1")]
         [InlineData(@"\Settings\", "A.B", "estimating/settings", "ab")]
         [InlineData(null, "Key", "estimating", "key")]
+        [InlineData("Numeric Formats//2020", "Key", "estimating/numericformats/_/_2020", "key")]
         public void DataRegistryBuilder_MakesXPathSafeDataPathsAndKeys(string dataPath, string keyName, string expectedPath, string expectedKey)
         {
             DataRegistryBuilder.ConvertDataPathAndKey("estimating", ref dataPath, ref keyName);
@@ -115,6 +139,16 @@ namespace Sage.Tests
             Assert.Equal(".est", new PathString(file).GetFileExtension());
             Assert.StartsWith(PathUtils.Normalize(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData)),
                 EstConfiguration.GetFolderPathItem(EstSpecialFolder.CurrentUserApplicationData, "Exports"));
+        }
+
+        [Fact]
+        public void PathString_ConvertToShortPath_KeepsAFileNameLongerThanTheBudget()
+        {
+            string fileName = "Kitchen remodel estimate 2020.est";
+            string path = Path.Combine(Path.GetTempPath(), "Jobs", fileName);
+            string shortPath = PathString.ConvertToShortPath(path);
+            Assert.Contains("...", shortPath);
+            Assert.EndsWith(Path.DirectorySeparatorChar + fileName, shortPath);
         }
 
         [Theory]
