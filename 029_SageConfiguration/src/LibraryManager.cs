@@ -22,6 +22,7 @@ namespace Sage.Configuration
         private static string sageApplicationDataDirectory;
         private static string advertisedProductInstallationDirectory;
         private static string productBinariesDirectory;
+        private static string advertisedProductBinariesDirectory;
         private static string publicSageApplicationDataDirectory;
         private static readonly object SyncRoot = new object();
         private static readonly List<string> SupplementaryResolveDirectories = new List<string>();
@@ -158,8 +159,6 @@ namespace Sage.Configuration
                 {
                     if (string.IsNullOrEmpty(productBinariesDirectory))
                     {
-                        // This shares its cache with AdvertisedProductBinariesDirectory, so
-                        // whichever property runs first decides the value both return.
                         productBinariesDirectory = Path.GetDirectoryName(Assembly.GetAssembly(typeof(LibraryManager)).Location);
                     }
 
@@ -178,7 +177,7 @@ namespace Sage.Configuration
                 {
                     // Unlike ProductBinariesDirectory this tests only for null, so a cached empty
                     // string would be returned as it is.
-                    if (productBinariesDirectory == null)
+                    if (advertisedProductBinariesDirectory == null)
                     {
                         string advertisedProductBinaryDirectory = AdvertisedProductInstallationDirectory;
 
@@ -202,10 +201,10 @@ namespace Sage.Configuration
                             advertisedProductBinaryDirectory = Path.GetDirectoryName(Assembly.GetAssembly(typeof(LibraryManager)).Location);
                         }
 
-                        productBinariesDirectory = advertisedProductBinaryDirectory;
+                        advertisedProductBinariesDirectory = advertisedProductBinaryDirectory;
                     }
 
-                    return productBinariesDirectory;
+                    return advertisedProductBinariesDirectory;
                 }
             }
         }
@@ -490,9 +489,7 @@ namespace Sage.Configuration
                 throw new ArgumentNullException("args");
             }
 
-            // The requested name is used unchanged as a file name, so it matches only a file whose
-            // name equals the full display name being resolved.
-            string fileName = args.Name;
+            string fileName = new AssemblyName(args.Name).Name + ".dll";
             // An assembly already loaded with the exact same full name is returned first, which
             // stops it being loaded twice.
             Assembly resolvedAssembly = AppDomain.CurrentDomain.GetAssemblies().FirstOrDefault(assembly => assembly.FullName == args.Name);

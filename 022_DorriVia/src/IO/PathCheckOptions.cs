@@ -37,7 +37,10 @@ namespace DorriVia.IO
       {
         this.PathOptions = copy.PathOptions;
         this.ParentWindow = copy.ParentWindow;
-        this.Parent = copy.Parent;
+        if (this.ParentWindow is Win32Window)
+        {
+          this.Parent = copy.Parent;
+        }
       }
     }
 

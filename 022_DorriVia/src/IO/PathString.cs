@@ -168,17 +168,16 @@ namespace DorriVia.IO
 			{
 				string fileName = GetFileName(path);
 				// Keeps the leading part so prefix plus file name fill the budget; a file name
-				// longer than maxChars gives a negative length and Substring throws.
-				beginningOfPath = path.Substring(0, maxChars - fileName.Length);
+				// longer than maxChars takes nothing from the front.
+				beginningOfPath = path.Substring(0, System.Math.Max(0, maxChars - fileName.Length));
 				endOfPath = fileName;
 			}
 			else
 			{
-				// Without a file name, the last MaxCharsShortenedPath (20) characters are kept. If
-				// maxChars is below 25 the length is negative and Substring throws, which includes
-				// the default of 20.
-				beginningOfPath = path.Substring(0, maxChars - MaxCharsShortenedPath);
-				endOfPath = path.Substring(path.Length - MaxCharsShortenedPath);
+				// Without a file name, up to the last MaxCharsShortenedPath (20) characters are kept,
+				// and whatever budget remains from the front; with the default of 20, nothing.
+				beginningOfPath = path.Substring(0, System.Math.Max(0, maxChars - MaxCharsShortenedPath));
+				endOfPath = path.Substring(System.Math.Max(0, path.Length - MaxCharsShortenedPath));
 			}
 
 			// Ensure that the path on the left side of the ellipses is in the form "x:\search\" and not

@@ -824,18 +824,18 @@ namespace DorriVia.Preferences
 		{
 			bool saveSuccess = true;
 
-			// Each part is written when Ignore is None or when that part's flag is set in Ignore.
-			if (value.Ignore == Sage.Preferences.TextIgnoreOptions.None || (value.Ignore & Sage.Preferences.TextIgnoreOptions.Back) == Sage.Preferences.TextIgnoreOptions.Back)
+			// Each part is written when Ignore is None or when that part's flag is not set in Ignore.
+			if (value.Ignore == Sage.Preferences.TextIgnoreOptions.None || (value.Ignore & Sage.Preferences.TextIgnoreOptions.Back) != Sage.Preferences.TextIgnoreOptions.Back)
 			{
 				saveSuccess = SetStringSetting(dataPath, backColorKeyName, value.BackgroundColorName);
 			}
 
-			if (value.Ignore == Sage.Preferences.TextIgnoreOptions.None || (value.Ignore & Sage.Preferences.TextIgnoreOptions.Fore) == Sage.Preferences.TextIgnoreOptions.Fore)
+			if (value.Ignore == Sage.Preferences.TextIgnoreOptions.None || (value.Ignore & Sage.Preferences.TextIgnoreOptions.Fore) != Sage.Preferences.TextIgnoreOptions.Fore)
 			{
 				saveSuccess = SetStringSetting(dataPath, foreColorKeyName, value.ForegroundColorName);
 			}
 
-			if (value.Ignore == Sage.Preferences.TextIgnoreOptions.None || (value.Ignore & Sage.Preferences.TextIgnoreOptions.Font) == Sage.Preferences.TextIgnoreOptions.Font)
+			if (value.Ignore == Sage.Preferences.TextIgnoreOptions.None || (value.Ignore & Sage.Preferences.TextIgnoreOptions.Font) != Sage.Preferences.TextIgnoreOptions.Font)
 			{
 				saveSuccess = SetStringSetting(dataPath, fontKeyName, value.FontName);
 			}

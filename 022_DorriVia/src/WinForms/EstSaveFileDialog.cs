@@ -228,7 +228,7 @@ namespace DorriVia.WinForms
                     }
 
                     // The next attempt starts from this name placed in the default data folder.
-                    fileDialog.FileName = EstConfiguration.DefaultDataFolderItem(FileName);
+                    fileDialog.FileName = EstConfiguration.DefaultDataFolderItem(FileNameOnly);
                 }
             }
             // Only OK keeps the chosen paths; Cancel and Abort restore the caller's values.

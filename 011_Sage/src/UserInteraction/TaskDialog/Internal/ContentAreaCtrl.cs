@@ -446,6 +446,11 @@ namespace Sage.UserInteraction.TaskDialog.Internal
         #region Designer
         protected override void Dispose(Boolean disposing)
         {
+            if (disposing)
+            {
+                TaskDialogSetup.DetailsHandler.ShowHideStarted -= TaskDialogDetailsFormHandler_ShowHideStarted;
+                TaskDialogSetup.DetailsHandler.ShowHideCompleted -= TaskDialogDetailsFormHandler_ShowHideCompleted;
+            }
             if (disposing && components != null)
             {
                 components.Dispose();
