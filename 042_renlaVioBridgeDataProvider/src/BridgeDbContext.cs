@@ -384,6 +384,11 @@ namespace renlaVio.Bridge.DataProvider
                     if (newDbCreateRequired)
                     {
                         result = _dataBase.Create();
+                        if (!result)
+                        {
+                            return DatabaseStatus.UnknownError;
+                        }
+
                         var dbVersionString = GetRequiredDbVersion();
 
                         // The new database is stamped with the last DbRegister key, e.g. "4.21",
@@ -392,8 +397,7 @@ namespace renlaVio.Bridge.DataProvider
                         var fieldIndex = GetCtIndex(7, 0);
                         record.SetFieldAsString(fieldIndex, dbVersionString);
                         record.Write();
-                        // This returns NewDbCreated even when Create returned false, and the
-                        // tables are not opened afterwards.
+                        // The tables are not opened afterwards.
                         return DatabaseStatus.NewDbCreated;
                     }
 
@@ -408,9 +412,13 @@ namespace renlaVio.Bridge.DataProvider
 
                         var reqDbVersionString = GetRequiredDbVersion();
                         var oldDbVersionString = _dataBase.GetCurrentVersion(true);
-                        // This is an ordinal string comparison, so "4.3" sorts after "4.21" and
-                        // versions compare correctly only while their digit layouts line up.
-                        if (reqDbVersionString.CompareTo(oldDbVersionString) > 0)
+                        // Versions are compared part by part as numbers when both parse, and as
+                        // strings otherwise.
+                        Version reqDbVersion;
+                        Version oldDbVersion;
+                        if ((Version.TryParse(reqDbVersionString, out reqDbVersion) && Version.TryParse(oldDbVersionString, out oldDbVersion))
+                                ? reqDbVersion.CompareTo(oldDbVersion) > 0
+                                : reqDbVersionString.CompareTo(oldDbVersionString) > 0)
                         {
                             dbVersionUpdateRequired = true;
                         }
