@@ -35,6 +35,19 @@ namespace renlaVio.Bridge.Application.Tests
         }
 
         [Fact]
+        public void RecentBridgesLoadedAgainFromTheSavedListKeepTheirEntries()
+        {
+            var recent = new RecentBridgeHistoryController(new MessageBusService());
+            recent.AddBridge("1", "One", "", false);
+            recent.AddBridge("2", "Two", "", false);
+
+            recent.Load();
+
+            Assert.Equal(new[] { "2", "1" }, recent.RecentBridges.Select(bridge => bridge.BridgeId));
+            Assert.Equal(new[] { "2", "1" }, _services.Settings.User.RecentBridgeList.Select(bridge => bridge.BridgeId));
+        }
+
+        [Fact]
         public void RecentBridgesRefuseEmptyIdUnknownEntryAndZeroLimit()
         {
             var recent = new RecentBridgeHistoryController(new MessageBusService());

@@ -25,14 +25,15 @@ namespace renlaVio.Bridge.Application.Tests
         public BridgeSettings Settings { get; private set; }
 
         // Mono: ApplicationData follows XDG_CONFIG_HOME and CommonApplicationData is /usr/share;
-        // the company folders are made beforehand, as the settings helper cannot set access rules.
+        // the company and application folders are made beforehand, as the settings helper cannot
+        // set access rules.
         private static TestServices Install()
         {
             var services = new TestServices();
             var appData = Path.Combine(Path.GetTempPath(), "bridge-app-" + Guid.NewGuid().ToString("N"));
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", appData);
             Directory.CreateDirectory(Path.Combine(appData, "renlaVio", "raldaVo"));
-            Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "renlaVio"));
+            Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "renlaVio", "raldaVo"));
             services.Settings = new BridgeSettings();
             services.Settings.Load();
             services._services[typeof(IBridgeSettings)] = services.Settings;

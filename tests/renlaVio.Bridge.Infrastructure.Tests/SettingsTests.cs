@@ -8,17 +8,16 @@ namespace renlaVio.Bridge.Infrastructure.Tests
     public class SettingsTests
     {
         // Mono: ApplicationData follows XDG_CONFIG_HOME; CommonApplicationData is /usr/share.
-        // The company folders are made beforehand, because the helper's access-rule step
-        // (DirectoryInfo.GetAccessControl) needs Windows.
+        // The company and application folders are made beforehand, because the helper's
+        // access-rule step (DirectoryInfo.GetAccessControl) needs Windows.
         [Fact]
         public void LoadWithoutFilesThenSaveAndLoadBackKeepsConnection()
         {
             var appData = Path.Combine(Path.GetTempPath(), "bridge-settings-" + Guid.NewGuid().ToString("N"));
             var programCompany = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "renlaVio");
-            var madeProgramCompany = !Directory.Exists(programCompany);
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", appData);
             Directory.CreateDirectory(Path.Combine(appData, "renlaVio", "raldaVo"));
-            Directory.CreateDirectory(programCompany);
+            Directory.CreateDirectory(Path.Combine(programCompany, "raldaVo"));
             try
             {
                 var settings = new BridgeSettings();
@@ -42,8 +41,35 @@ namespace renlaVio.Bridge.Infrastructure.Tests
             }
             finally
             {
+                // The all-users folder stays: other test assemblies use it at the same time.
                 Directory.Delete(appData, true);
-                if (madeProgramCompany) Directory.Delete(programCompany, true);
+            }
+        }
+
+        [Fact]
+        public void ReloadedSettingsKeepTheDefaultUpdateIntervalAndSaveAsWritesTheNewUsersFile()
+        {
+            var appData = Path.Combine(Path.GetTempPath(), "bridge-settings-" + Guid.NewGuid().ToString("N"));
+            var programCompany = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "renlaVio");
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", appData);
+            Directory.CreateDirectory(Path.Combine(appData, "renlaVio", "raldaVo"));
+            Directory.CreateDirectory(Path.Combine(programCompany, "raldaVo"));
+            try
+            {
+                var settings = new BridgeSettings();
+                settings.Load();
+                settings.Save();
+
+                var reloaded = new BridgeSettings();
+                reloaded.Load();
+                Assert.Equal(1440.0, reloaded.Application.CheckForUpdateInterval);
+
+                reloaded.SaveAs("Site Estimator.2");
+                Assert.True(File.Exists(Path.Combine(reloaded.AppDataFolderPath, "Settings", "Site_Estimator_2", "Site_Estimator_2.cfg")));
+            }
+            finally
+            {
+                Directory.Delete(appData, true);
             }
         }
     }
