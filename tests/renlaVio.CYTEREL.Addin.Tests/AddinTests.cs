@@ -1,9 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Autodesk.Navisworks.Api;
+using Autodesk.Navisworks.Api.Automation;
+using renlaVio.CYTEREL.Addin.Forms;
 using renlaVio.CYTEREL.Addin.IPC;
 using renlaVio.CYTEREL.Addin.Models.Entities;
 using renlaVio.CYTEREL.Addin.Utils;
@@ -124,6 +127,90 @@ namespace renlaVio.CYTEREL.Addin.Tests
 
             Assert.Equal("Duplicated Objects", dialog.Text);
             Assert.False(dialog.Visible);
+        }
+
+        [Fact]
+        public void CompareModelsSavesTheOpenModelsChangesBeforeItIsRenamedAside()
+        {
+            var directory = Path.Combine(Path.GetTempPath(), "renlaVio-compare-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(directory);
+            var oldFile = Path.Combine(directory, "site.nwd");
+            var newFile = Path.Combine(directory, "site-rev2.nwd");
+            File.Copy(ViewerHost.ModelFile, oldFile);
+            File.Copy(ViewerHost.ModelFile, newFile);
+            using (var viewer = NavisworksApplication.GetRunningInstance())
+            {
+                viewer.OpenFile(oldFile);
+            }
+            var context = BridgeProjectContext.Instance;
+            context.ImportData(new TransferData
+            {
+                ObjectStateEntities = new[] { new ObjectStateEntity(ViewerHost.Wall1, true) },
+                DescriptionEntities = new DescriptionEntity[0],
+                ColumnDescription1Entities = new Tuple<Guid, string>[0],
+                ColumnDescription2Entities = new Tuple<Guid, string>[0]
+            });
+            Assert.True(Application.ActiveDocument.IsModified);
+
+            // Answers the dialogs as the user would: OK to the instructions, the newer file in the
+            // file picker, Yes to "Compare ... with ...?". Any other dialog is recorded and closed.
+            var unexpected = new List<string>();
+            var answered = new HashSet<Form>();
+            var answers = new Timer { Interval = 100 };
+            answers.Tick += (sender, e) =>
+            {
+                foreach (var form in System.Windows.Forms.Application.OpenForms.Cast<Form>().Where(x => x.Visible && !answered.Contains(x)).ToList())
+                {
+                    answered.Add(form);
+                    if (form is CompareModelsInfoMessage)
+                    {
+                        form.DialogResult = DialogResult.OK;
+                    }
+                    else if (form.GetType().Name == "DialogForm")
+                    {
+                        var controls = Descendants(form).ToList();
+                        controls.OfType<ComboBox>().First(x => x.GetType() == typeof(ComboBox) && x.DropDownStyle == ComboBoxStyle.DropDown).Text = newFile;
+                        controls.OfType<Button>().First(x => x.Text.Replace("&", "") == "Open").PerformClick();
+                    }
+                    else if (form.GetType().Name == "MessageBoxForm" && form.Text == "Compare Model")
+                    {
+                        form.DialogResult = DialogResult.Yes;
+                    }
+                    else
+                    {
+                        unexpected.Add(form.Text);
+                        form.DialogResult = DialogResult.Cancel;
+                    }
+                }
+            };
+            // The stand-in saves through pooled SQLite connections, which would keep the saved file
+            // open while the command renames it; the viewer holds no such handle.
+            EventHandler closeSavedFiles = (sender, e) => Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
+            Application.ActiveDocument.FileNameChanged += closeSavedFiles;
+            answers.Start();
+            try
+            {
+                ViewerHost.Handler.ExecuteCommand("ID_CompareModels");
+            }
+            finally
+            {
+                answers.Dispose();
+                Application.ActiveDocument.FileNameChanged -= closeSavedFiles;
+            }
+
+            Assert.Empty(unexpected);
+            Assert.False(File.Exists(newFile));
+            var renamedOldFile = Assert.Single(Directory.GetFiles(directory, "site  *.nwd"));
+            using (var viewer = NavisworksApplication.GetRunningInstance())
+            {
+                viewer.OpenFile(renamedOldFile);
+            }
+            Assert.Equal(new[] { ViewerHost.Wall1 }, context.ExportData().ObjectStateEntities.Where(x => x.IsAssigned).Select(x => x.ModelItemId));
+        }
+
+        private static IEnumerable<Control> Descendants(Control control)
+        {
+            return control.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(Descendants(x)));
         }
     }
 }
