@@ -19,7 +19,7 @@ namespace renlaVio.Bridge.Core.Tests
             var appData = TestServices.NewFolder();
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", appData);
             Directory.CreateDirectory(Path.Combine(appData, "renlaVio", "raldaVo"));
-            Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "renlaVio"));
+            Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "renlaVio", "raldaVo"));
             var settings = new BridgeSettings();
             settings.Load();
             settings.Application.ClientDataFolder = TestServices.NewFolder();
