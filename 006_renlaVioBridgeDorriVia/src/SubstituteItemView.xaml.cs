@@ -128,7 +128,7 @@ namespace renlaVio.Bridge.DorriVia
             if (e.Key == Key.Left || e.Key == Key.Right)
             {
                 TreeListView view = e.Source as TreeListView;
-                if (view.FocusedNode != null)
+                if (view?.FocusedNode != null)
                 {
                     if (e.Key == Key.Right)
                     {

@@ -97,23 +97,21 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Services
                     dSecurity.ModifyAccessRule(AccessControlModification.Add, fileSystemAccessRule, out modified);
                     dInfo.SetAccessControl(dSecurity);
                 }
+            }
 
-                // The common application folder is only checked and created when the user
-                // application folder was just created here.
-                if (!Directory.Exists(CommonApplicationFolderPath))
+            if (!Directory.Exists(CommonApplicationFolderPath))
+            {
+                dInfo = Directory.CreateDirectory(CommonApplicationFolderPath);
+                if (allUsers)
                 {
-                    dInfo = Directory.CreateDirectory(CommonApplicationFolderPath);
-                    if (allUsers)
-                    {
-                        dSecurity = dInfo.GetAccessControl();
+                    dSecurity = dInfo.GetAccessControl();
 
-                        CanonicalizeDacl(dSecurity);
+                    CanonicalizeDacl(dSecurity);
 
-                        fileSystemAccessRule = new FileSystemAccessRule(builtInUserSid, FileSystemRights.Modify, InheritanceFlags.ContainerInherit | InheritanceFlags.ObjectInherit, PropagationFlags.InheritOnly, AccessControlType.Allow);
-                        bool modified;
-                        dSecurity.ModifyAccessRule(AccessControlModification.Add, fileSystemAccessRule, out modified);
-                        dInfo.SetAccessControl(dSecurity);
-                    }
+                    fileSystemAccessRule = new FileSystemAccessRule(builtInUserSid, FileSystemRights.Modify, InheritanceFlags.ContainerInherit | InheritanceFlags.ObjectInherit, PropagationFlags.InheritOnly, AccessControlType.Allow);
+                    bool modified;
+                    dSecurity.ModifyAccessRule(AccessControlModification.Add, fileSystemAccessRule, out modified);
+                    dInfo.SetAccessControl(dSecurity);
                 }
             }
         }

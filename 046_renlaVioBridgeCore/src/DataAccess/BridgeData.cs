@@ -1661,10 +1661,12 @@ namespace renlaVio.Bridge.Core.DataAccess
                     record.GetFieldValue(index, historyBlob);
                     assignmentHistory1.LoadFromBlob(historyBlob);
                     historyBlob.Clear();
+                    record.Dispose();
 
                     return assignmentHistory1;
                 }
 
+                record.Dispose();
                 return null;
             }
             catch (CTException ex)

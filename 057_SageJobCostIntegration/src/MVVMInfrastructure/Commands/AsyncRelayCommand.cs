@@ -34,11 +34,11 @@ namespace Sage.JobCostIntegration.MVVMInfrastructure.Commands
             await this.asyncExecute(parameter);
         }
 
-        public void Execute(object parameter)
+        public async void Execute(object parameter)
         {
-            // Blocks until the task finishes. A failure from the delegate arrives wrapped in an
-            // AggregateException, while ExecuteAsync surfaces it directly to an awaiting caller.
-            this.ExecuteAsync(parameter).Wait();
+            // Awaits the task without blocking the calling thread; a failure surfaces on the
+            // calling synchronization context.
+            await this.ExecuteAsync(parameter);
         }
 
         public bool CanExecute(object parameter)

@@ -37,9 +37,9 @@ namespace Sage.JobCostIntegration.MVVMInfrastructure.ViewModels
                 {
                     var listErrors = dictChangedErrors[strProperty];
 
-                    // An empty list, or one whose first entry is null or empty, clears the
-                    // property's errors; in that case later entries are not looked at.
-                    if (listErrors.Count == 0 || String.IsNullOrEmpty(listErrors[0]))
+                    // An empty list, or one none of whose entries hold text, clears the
+                    // property's errors.
+                    if (listErrors.Count == 0 || listErrors.All(m => String.IsNullOrEmpty(m)))
                     {
                         _dictPropertyErrors.Remove(strProperty);
                     }
