@@ -105,7 +105,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
             if (e.Key == Key.Left || e.Key == Key.Right)
             {
                 var gridView = e.Source as TreeListView;
-                if (gridView.FocusedNode != null)
+                if (gridView?.FocusedNode != null)
                 {
                     if (e.Key == Key.Right)
                     {

@@ -276,10 +276,9 @@ namespace renlaVio.Bridge.DorriVia.SQL
         {
             if (e.Key == Key.Left || e.Key == Key.Right)
             {
-                // e.Source is cast straight to TreeListView, so this handler relies on key events
-                // coming from the view.
+                // A key from any other element than the view is left to the grid.
                 var tlv = (e.Source as TreeListView);
-                if (tlv.FocusedNode == null) return;
+                if (tlv?.FocusedNode == null) return;
                 if (e.Key == Key.Right)   //Expand the focused node
                 {
                     tlv.FocusedNode.IsExpanded = true;

@@ -104,7 +104,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
             if (e.Key == Key.Left || e.Key == Key.Right)
             {
                 var collectionView = e.Source as TreeListView;
-                if (collectionView.FocusedNode != null)
+                if (collectionView?.FocusedNode != null)
                 {
                     if (e.Key == Key.Right)
                     {

@@ -335,7 +335,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
             if (e.Key == Key.Left || e.Key == Key.Right)
             {
                 var treeListView = e.Source as TreeListView;
-                if (treeListView.FocusedNode != null)
+                if (treeListView?.FocusedNode != null)
                 {
                     if (e.Key == Key.Right)
                     {

@@ -274,7 +274,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
             if (e.Key == Key.Left || e.Key == Key.Right)
             {
                 var treeView = e.Source as TreeListView;
-                if (treeView.FocusedNode != null)
+                if (treeView?.FocusedNode != null)
                 {
                     if (e.Key == Key.Right)
                     {

@@ -1091,7 +1091,7 @@ where childItem : DependencyObject
                 // Keyboard arrow left key collapses the current node. Using the same way Right arrow expands the Node.
                 // This code part makes it easier for the user to expand or collapse a node without any mouse click.
                 var tListView = e.Source as TreeListView;
-                if (tListView.FocusedNode != null)
+                if (tListView?.FocusedNode != null)
                 {
                     if (e.Key == Key.Right)
                         tListView.FocusedNode.IsExpanded = true;

@@ -221,7 +221,7 @@ namespace renlaVio.Bridge.Presentation.Views
                 // The left arrow on an already collapsed node collapses its parent instead, which
                 // moves the collapse one level up.
                 var treeListView = e.Source as TreeListView;
-                if (treeListView.FocusedNode != null)
+                if (treeListView?.FocusedNode != null)
                 {
                     if (e.Key == Key.Right)
                     {

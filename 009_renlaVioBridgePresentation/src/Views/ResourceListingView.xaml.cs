@@ -1081,7 +1081,7 @@ namespace renlaVio.Bridge.Presentation.Views
                 // Left and Right keys expand and collapse the focused node; Left on a node that is
                 // already collapsed collapses its parent instead.
                 var treeView = e.Source as TreeListView;
-                if (treeView.FocusedNode != null)
+                if (treeView?.FocusedNode != null)
                 {
                     if (e.Key == Key.Right)
                     {

@@ -98,7 +98,7 @@ namespace renlaVio.Bridge.Presentation.Views
                 // The handler is attached to the TreeListControl, so the source is expected to be
                 // the TreeListView inside it.
                 TreeListView ExpanderKeyDown = e.Source as TreeListView;
-                if (ExpanderKeyDown.FocusedNode != null)
+                if (ExpanderKeyDown?.FocusedNode != null)
                 {
                     if (e.Key == Key.Right)
                         ExpanderKeyDown.FocusedNode.IsExpanded = true;

@@ -222,7 +222,7 @@ namespace renlaVio.Bridge.Presentation.Views
             if (e.Key == Key.Left || e.Key == Key.Right)
             {
                 TreeListView view = e.Source as TreeListView;
-                if (view.FocusedNode != null)
+                if (view?.FocusedNode != null)
                 {
                     if (e.Key == Key.Right)
                         view.FocusedNode.IsExpanded = true;
