@@ -242,9 +242,10 @@ namespace Sage.Database.SqlClient
             int statsValue = onInfoMessage == null ? 10 : 2;            
             // Placeholders are out of order: {2} is STATS, {3} the optional COMPRESSION clause and
             // {4} the backup set name. COPY_ONLY leaves the server's regular backup sequence
-            // untouched, and NOINIT appends to an existing file rather than overwriting it.
+            // untouched, and INIT overwrites any sets already in the file, so restore (FILE = 1)
+            // reads this backup.
             string commandText = string.Format(CultureInfo.InvariantCulture,
-                    "BACKUP DATABASE [{0}] TO  DISK = N'{1}' WITH COPY_ONLY, NOFORMAT, NOINIT, NAME = N'{4}-Full Database Backup', SKIP, NOREWIND, NOUNLOAD, {3} STATS = {2}", 
+                    "BACKUP DATABASE [{0}] TO  DISK = N'{1}' WITH COPY_ONLY, NOFORMAT, INIT, NAME = N'{4}-Full Database Backup', SKIP, NOREWIND, NOUNLOAD, {3} STATS = {2}", 
                     databaseName.EscapeSQLBracket(), backupFilePath.EscapeSQLQuote(), statsValue, serverSupportsCompression ? "COMPRESSION," : string.Empty, databaseName.EscapeSQLQuote());
 
             // Clears pooled connections so idle pooled sessions are not left holding the database
@@ -310,13 +311,14 @@ namespace Sage.Database.SqlClient
             Action sqlAction = () => MasterExecuteNonQuery(connection, command);
             DoSqlActionWithMessageFilter(connection, sqlAction, onInfoMessage);
 
-            // Wait for DB_STATE to become set correctly before issuing another statement.
-            WaitForDBSteadyState(connection, databaseName);
-
             // Snapshot taken after the restore, because the Master* helper has already restored
             // the caller's state by then; the finally block returns the connection to this
-            // database and open or closed state.
+            // database and open or closed state. The wait needs the connection open.
             ConnectionState prevState = connection.State;
+            SqlConnectionHelper.OpenConnection(connection);
+
+            // Wait for DB_STATE to become set correctly before issuing another statement.
+            WaitForDBSteadyState(connection, databaseName);
             string prevDatabase = connection.Database;
 
             try
@@ -366,8 +368,8 @@ namespace Sage.Database.SqlClient
         }
 
         /// <summary>
-        /// An empty name returns null. When a row is found, the connection is left on master; only
-        /// when no row matches does it switch to the named database.
+        /// An empty name returns null. The connection is returned to the database it was on,
+        /// unless that was master or none.
         /// </summary>
         public static SqlSystemDBInfo GetSystemDBInfo(SqlConnection connection, string database)
         {
@@ -382,6 +384,7 @@ namespace Sage.Database.SqlClient
             SqlDBRecoveryModel recoveryModel = SqlDBRecoveryModel.None;
             bool result = false;
 
+            string currentDatabase = connection.Database;
             connection.ChangeDatabase("master");
             using (SqlCommand command = connection.CreateCommand())
             {
@@ -423,9 +426,8 @@ WHERE
                 }
             }
 
-            //Possibly can't use the master, so we switch back to the user database if it exists
-            if (!result)
-                connection.ChangeDatabase(database);
+            if (!string.IsNullOrEmpty(currentDatabase) && !string.Equals(currentDatabase, "master", StringComparison.OrdinalIgnoreCase))
+                connection.ChangeDatabase(currentDatabase);
 
             return new SqlSystemDBInfo(state, collation, compatibilityLevel, recoveryModel);
         }
@@ -1068,7 +1070,8 @@ WHERE
                 // Same rule as MasterExecuteNonQuery: return to the caller's database unless it
                 // was master or invalidDatabase.
                 if (!String.Equals(database, "master", StringComparison.OrdinalIgnoreCase) &&
-                    !String.Equals(database, invalidDatabase, StringComparison.OrdinalIgnoreCase)) connection.ChangeDatabase(database);
+                    !String.Equals(database, invalidDatabase, StringComparison.OrdinalIgnoreCase) &&
+                    !String.IsNullOrEmpty(database)) connection.ChangeDatabase(database);
 
                 if (state != ConnectionState.Open)
                     connection.Close();
@@ -1149,7 +1152,8 @@ WHERE
             finally
             {
                 if (!String.Equals(database, "master", StringComparison.OrdinalIgnoreCase) &&
-                    !String.Equals(database, invalidDatabase, StringComparison.OrdinalIgnoreCase)) 
+                    !String.Equals(database, invalidDatabase, StringComparison.OrdinalIgnoreCase) &&
+                    !String.IsNullOrEmpty(database))
                     connection.ChangeDatabase(database);
 
                 if (state != ConnectionState.Open)

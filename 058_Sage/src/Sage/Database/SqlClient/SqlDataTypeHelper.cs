@@ -33,8 +33,10 @@ namespace Sage.Database.SqlClient
         private static Guid CreateSequentialGuid()
         {
             Guid guid;
-            // Any nonzero status from the native call is treated as failure.
-            if (SafeNativeMethods.UuidCreateSequential(out guid) != 0)
+            // Any status other than 0 or RPC_S_UUID_LOCAL_ONLY (1824, unique to this machine) is
+            // treated as failure.
+            int result = SafeNativeMethods.UuidCreateSequential(out guid);
+            if (result != 0 && result != 1824)
             {
                 throw new SqlSequentialGuidFailedException(Strings.SequentialGuidFailedException);
             }
