@@ -1515,7 +1515,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
                 foreach (var variable in pass.ResourceVariableCollection)
                 {
                     var error = string.Empty;
-                    this.UpdateResourceVariableValue(variable.Name, variable.Value.GetDouble().ToString(CultureInfo.InvariantCulture), index, out error);
+                    this.UpdateResourceVariableValue(variable.Name, variable.Value.GetDouble().ToString("R", CultureInfo.CurrentCulture), index, out error);
                 }
 
                 this.Context.AssemblyTakeoffSession.EvaluateVariables();
@@ -1617,7 +1617,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
                     foreach (var variable in pass.ResourceVariableCollection)
                     {
                         var error = string.Empty;
-                        this.UpdateResourceVariableValue(variable.Name, variable.Value.GetDouble().ToString(CultureInfo.InvariantCulture), index + _passCountBeforeEdit, out error);
+                        this.UpdateResourceVariableValue(variable.Name, variable.Value.GetDouble().ToString("R", CultureInfo.CurrentCulture), index + _passCountBeforeEdit, out error);
                     }
 
                     if (onPassSubmiting != null)

@@ -1054,10 +1054,9 @@ namespace renlaVio.Bridge.DorriVia.SQL
                     foreach (var variable in pass.ResourceVariableCollection)
                     {
                         string variableAssignmentError = string.Empty;
-                        // Values are formatted with the invariant culture because
-                        // UpdateResourceVariableValue parses them with the current culture. Under
-                        // a culture with a decimal comma this round trip can misread the value.
-                        UpdateResourceVariableValue(variable.Name, variable.Value.GetDouble().ToString(CultureInfo.InvariantCulture), passIndex, out variableAssignmentError);
+                        // Values are formatted with the current culture, which
+                        // UpdateResourceVariableValue parses them with.
+                        UpdateResourceVariableValue(variable.Name, variable.Value.GetDouble().ToString("R", CultureInfo.CurrentCulture), passIndex, out variableAssignmentError);
                     }
 
                     if (passIndex < this._passCollection.Count - 1)
@@ -1201,7 +1200,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
                                 // The value is applied with iCount, the saved pass index, while
                                 // the local pass is passIndex. The two only agree when no leading
                                 // empty passes were skipped.
-                                UpdateResourceVariableValue(variable.Name, variable.Value.GetDouble().ToString(CultureInfo.InvariantCulture), iCount, out error);
+                                UpdateResourceVariableValue(variable.Name, variable.Value.GetDouble().ToString("R", CultureInfo.CurrentCulture), iCount, out error);
                                 editedPass.ResourceVariableCollection.FirstOrDefault(item => item.Name == variable.Name).Value.SetDouble(variable.Value.GetDouble());
                                 if (editedVariable.AffectsDisplayOrder)
                                 {

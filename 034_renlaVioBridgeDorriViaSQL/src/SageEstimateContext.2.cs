@@ -61,7 +61,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
                         rowDataCollection.Add(row);
                         descriptions.Add(item.Description);
                     }
-                    foreach (var desc in descriptions.Select(a => a.Trim().Substring(0, 1)).Distinct(StringComparer.CurrentCultureIgnoreCase).OrderBy(a => a).ToList())
+                    foreach (var desc in descriptions.Where(a => !string.IsNullOrWhiteSpace(a)).Select(a => a.Trim().Substring(0, 1)).Distinct(StringComparer.CurrentCultureIgnoreCase).OrderBy(a => a).ToList())
                     {
                         var rowDataDescItem = new EstRowDataDescItem(this, fields)
                         {
