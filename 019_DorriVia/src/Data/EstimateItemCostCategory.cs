@@ -363,6 +363,7 @@ namespace DorriVia.Data
         {
             OrderUnit = null;
             JobCostCategory = string.Empty;
+            JobCostCode = string.Empty;
             IsWastePercentApplicable = false;
             ConversionFactor = EstimateClientConstants.Double.Zero;
             ConversionOperator = ConversionOperator.Divide;

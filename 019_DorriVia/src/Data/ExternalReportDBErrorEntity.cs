@@ -85,7 +85,7 @@ namespace DorriVia.Data
         // The old Id is read through ParentId, which refreshes it from the current parent first.
         int oldParentId = ParentId;
         ParentId = ExternalReportDBConfigurationEntity.GetKey(value);
-        bool parentChanged = ParentId != oldParentId;
+        bool parentChanged = ExternalReportDBConfigurationEntity.GetKey(value) != oldParentId;
         parentEntity = value;
         // Only a change of parent key makes an unchanged error Modified; a parent with the same
         // key changes no state.

@@ -75,7 +75,7 @@ namespace DorriVia.Data
 				// getter recomputes it from the current parent.
 				int originalParentId = ParentId;
 				ParentId = ExternalReportDBConfigurationEntity.GetKey(value);
-				bool shouldForceModifiedState = ParentId != originalParentId;
+				bool shouldForceModifiedState = ExternalReportDBConfigurationEntity.GetKey(value) != originalParentId;
 
 				parentEntity = value;
 

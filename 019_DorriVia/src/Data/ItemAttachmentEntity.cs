@@ -105,7 +105,7 @@ namespace DorriVia.Data {
                 // same id, for example 12 to 12, leaves the state alone.
                 Int32 oldItemId = this.ItemId;
                 this.ItemId = ItemEntity.GetKey(value);
-                Boolean hasChanged = this.ItemId != oldItemId;
+                Boolean hasChanged = ItemEntity.GetKey(value) != oldItemId;
 
                 this.parentEntity = value;
                 if (hasChanged && this.EntityStateNoUpdate == EntityState.Unchanged) {

@@ -67,7 +67,7 @@ namespace DorriVia.Data
                 // GetKey returns 0 for a null, deleted or delete-pending parent, so detaching
                 // stores 0 rather than the old id.
                 this.ParentId = ItemTableEntity.GetKey(value);
-                var hasChanged = this.ParentId != originalId;
+                var hasChanged = ItemTableEntity.GetKey(value) != originalId;
                 this.parentEntity = value;
                 if (hasChanged && this.EntityStateNoUpdate == EntityState.Unchanged)
                     this.EntityState = EntityState.Modified;

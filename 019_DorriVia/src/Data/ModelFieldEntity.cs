@@ -109,7 +109,7 @@ namespace DorriVia.Data
             {
                 var oldParentId = ParentId;
                 ParentId = ModelLineEntity.GetKey(value);
-                var parentIdChanged = (ParentId != oldParentId);
+                var parentIdChanged = (ModelLineEntity.GetKey(value) != oldParentId);
 
                 parentEntity = value;
 

@@ -164,7 +164,7 @@ namespace DorriVia.Data
             // A null or deleted parent yields key 0, which counts as a change only if the previous
             // key was nonzero.
             this.ParentId = ModelTakeoffPassEntity.GetKey(value);
-            bool changed = this.ParentId != oldParentId;
+            bool changed = ModelTakeoffPassEntity.GetKey(value) != oldParentId;
 
             this.parentEntity = value;
 

@@ -90,7 +90,7 @@ namespace DorriVia.Data
             {
                 var oldParentId = ParentId;
                 ParentId = ModelEntity.GetKey(value);
-                var parentIdChanged = (ParentId != oldParentId);
+                var parentIdChanged = (ModelEntity.GetKey(value) != oldParentId);
 
                 parentEntity = value;
 

@@ -762,7 +762,7 @@ namespace DorriVia.Data
 				// compared afterwards.
 				var oldParentId = ParentId;
 				this.ParentId = ModelEntity.GetKey( value );
-				bool parentIdChanged = ( this.ParentId != oldParentId );
+				bool parentIdChanged = ( ModelEntity.GetKey( value ) != oldParentId );
 
 				parentEntity = value;
 

@@ -157,7 +157,7 @@ namespace DorriVia.Data
 				var oldParentEntityId = ParentId;
 				ParentId = ModelVariablePassEntity.GetKey(value);
 
-				var parentEntityIdChanged = ParentId != oldParentEntityId;
+				var parentEntityIdChanged = ModelVariablePassEntity.GetKey(value) != oldParentEntityId;
 				parentEntity = value;
 				if (parentEntityIdChanged && EntityStateNoUpdate == EntityState.Unchanged) EntityState = EntityState.Modified;
 			}

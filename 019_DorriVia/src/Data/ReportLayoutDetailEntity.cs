@@ -40,7 +40,7 @@ namespace DorriVia.Data
 				// key from the current parent.
 				var oldValue = this.ParentId;
 				ParentId = ReportLayoutEntity.GetKey(value);
-				var propertyChanged = (ParentId != oldValue);
+				var propertyChanged = (ReportLayoutEntity.GetKey(value) != oldValue);
 
 				this.parentEntity = value;
 

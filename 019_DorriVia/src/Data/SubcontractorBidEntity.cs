@@ -185,7 +185,7 @@ namespace DorriVia.Data
 				// assigned last, after the new key has been stored.
 				int originalParentId = ParentId;
 				ParentId = BidGroupEntity.GetKey(value);
-				bool parentIdChanged = ParentId != originalParentId;
+				bool parentIdChanged = BidGroupEntity.GetKey(value) != originalParentId;
 				parentEntity = value;
 				// Only an Unchanged entity moves to Modified here. AddPending and delete-pending
 				// states are left as they are.

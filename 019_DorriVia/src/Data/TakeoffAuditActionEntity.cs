@@ -89,7 +89,7 @@ namespace DorriVia.Data
             // null parent or for one that is deleted or delete-pending.
             int oldParentId = ParentId;
             ParentId = TakeoffAuditEntity.GetKey(value);
-            bool parentKeysDiffer = (ParentId != oldParentId);
+            bool parentKeysDiffer = (TakeoffAuditEntity.GetKey(value) != oldParentId);
             parentEntity = value;
 
             // Only an Unchanged entity is promoted to Modified. Add-pending and deleted entities

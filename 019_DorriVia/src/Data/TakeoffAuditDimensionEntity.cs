@@ -71,7 +71,7 @@ namespace DorriVia.Data
             // action yields key 0, and only an Unchanged entity becomes Modified.
             int oldParentId = ParentId;
             ParentId = TakeoffAuditActionEntity.GetKey(value);
-            bool parentKeysDiffer = (ParentId != oldParentId);
+            bool parentKeysDiffer = (TakeoffAuditActionEntity.GetKey(value) != oldParentId);
             parentEntity = value;
 
             if ((parentKeysDiffer)
