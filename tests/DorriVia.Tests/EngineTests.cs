@@ -12,7 +12,7 @@ namespace DorriVia.Tests
     /// Jobs: takeoff audit and model interview lists, the database version check, and
     /// user matching in the security screens.
     /// </summary>
-    public class MendsEngineTests
+    public class EngineTests
     {
         [Fact]
         public void ItemPassWithoutVariablesKeepsItsQuantityMultiplier()
