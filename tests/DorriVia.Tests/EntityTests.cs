@@ -16,50 +16,6 @@ namespace DorriVia.Tests
     public class EntityTests
     {
         [Fact]
-        public void CrewDetail_AddedToAnotherCrew_IsModifiedWithTheNewCrew()
-        {
-            var crewA = new CrewEntity(new CrewValues { Id = 5 }, EntityState.Unchanged);
-            var crewB = new CrewEntity(new CrewValues { Id = 7 }, EntityState.Unchanged);
-            var detail = new CrewDetailEntity(new CrewDetailValues { Id = 11, CrewId = 5 }, EntityState.Unchanged);
-            crewA.Details.Add(detail);
-            Assert.Equal(EntityState.Unchanged, detail.EntityState);
-
-            crewB.Details.Add(detail);
-
-            Assert.Equal(EntityState.Modified, detail.EntityState);
-            Assert.Equal(7, detail.ParentId);
-        }
-
-        [Fact]
-        public void StandardDBAssemblyLine_AddedToAnotherAssembly_IsModifiedWithTheNewAssembly()
-        {
-            var assemblyA = new StandardDBAssemblyEntity(new StandardDBAssemblyValues { Id = 5 }, EntityState.Unchanged);
-            var assemblyB = new StandardDBAssemblyEntity(new StandardDBAssemblyValues { Id = 7 }, EntityState.Unchanged);
-            var line = new StandardDBAssemblyItemDetailEntity(new AssemblyDetailValues { Id = 11, AssemblyId = 5 }, EntityState.Unchanged);
-            assemblyA.Details.AddIgnoreReadOnly(line);
-            Assert.Equal(EntityState.Unchanged, line.EntityState);
-
-            assemblyB.Details.AddIgnoreReadOnly(line);
-
-            Assert.Equal(EntityState.Modified, line.EntityState);
-            Assert.Equal(7, line.ParentId);
-        }
-
-        [Fact]
-        public void TakeoffPass_RemovedFromItsLine_IsModifiedWithNoLine()
-        {
-            var line = new ModelLineEntity(new ModelLineValues { Id = 5 }, EntityState.Unchanged);
-            var pass = new ModelTakeoffPassEntity(new ModelTakeoffPassValues { Id = 11, ModelLineId = 5 }, EntityState.Unchanged);
-            line.TakeoffPasses.AddIgnoreReadOnly(pass);
-            Assert.Equal(EntityState.Unchanged, pass.EntityState);
-
-            line.TakeoffPasses.RemoveAtIgnoreReadOnly(0);
-
-            Assert.Equal(EntityState.Modified, pass.EntityState);
-            Assert.Equal(0, pass.ParentId);
-        }
-
-        [Fact]
         public void EstimateDBSize_EstimatesAveragingOverFourGigabytes_AreMeasuredAndChecked()
         {
             // SQL Server 2008 R2 Express: 10,737,000,000 bytes at most. 5,900,000,000 used leaves
@@ -93,11 +49,42 @@ namespace DorriVia.Tests
 
             Assert.Contains("too new", message);
         }
-    
 
         [Fact]
-        public void ChildMovedToAnotherParent_IsMarkedModifiedWithTheNewParentId()
+        public void ChildMovedToAnotherParentOrTakenFromIt_IsMarkedModifiedWithTheNewParentId()
         {
+            var crewA = new CrewEntity(new CrewValues { Id = 5 }, EntityState.Unchanged);
+            var crewB = new CrewEntity(new CrewValues { Id = 7 }, EntityState.Unchanged);
+            var crewDetail = new CrewDetailEntity(new CrewDetailValues { Id = 11, CrewId = 5 }, EntityState.Unchanged);
+            crewA.Details.Add(crewDetail);
+            Assert.Equal(EntityState.Unchanged, crewDetail.EntityState);
+
+            crewB.Details.Add(crewDetail);
+
+            Assert.Equal(EntityState.Modified, crewDetail.EntityState);
+            Assert.Equal(7, crewDetail.ParentId);
+
+            var assemblyA = new StandardDBAssemblyEntity(new StandardDBAssemblyValues { Id = 5 }, EntityState.Unchanged);
+            var assemblyB = new StandardDBAssemblyEntity(new StandardDBAssemblyValues { Id = 7 }, EntityState.Unchanged);
+            var assemblyLine = new StandardDBAssemblyItemDetailEntity(new AssemblyDetailValues { Id = 11, AssemblyId = 5 }, EntityState.Unchanged);
+            assemblyA.Details.AddIgnoreReadOnly(assemblyLine);
+            Assert.Equal(EntityState.Unchanged, assemblyLine.EntityState);
+
+            assemblyB.Details.AddIgnoreReadOnly(assemblyLine);
+
+            Assert.Equal(EntityState.Modified, assemblyLine.EntityState);
+            Assert.Equal(7, assemblyLine.ParentId);
+
+            var modelLine = new ModelLineEntity(new ModelLineValues { Id = 5 }, EntityState.Unchanged);
+            var pass = new ModelTakeoffPassEntity(new ModelTakeoffPassValues { Id = 11, ModelLineId = 5 }, EntityState.Unchanged);
+            modelLine.TakeoffPasses.AddIgnoreReadOnly(pass);
+            Assert.Equal(EntityState.Unchanged, pass.EntityState);
+
+            modelLine.TakeoffPasses.RemoveAtIgnoreReadOnly(0);
+
+            Assert.Equal(EntityState.Modified, pass.EntityState);
+            Assert.Equal(0, pass.ParentId);
+
             var tableA = new RateTableEntity(new RateTableValues { Id = 11 }, EntityState.Unchanged);
             var tableB = new RateTableEntity(new RateTableValues { Id = 12 }, EntityState.Unchanged);
             var detail = new RateTableDetailEntity(new RateTableDetailValues { Id = 5, RateTableId = 11 }, EntityState.Unchanged);
