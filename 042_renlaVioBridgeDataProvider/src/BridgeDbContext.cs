@@ -412,13 +412,7 @@ namespace renlaVio.Bridge.DataProvider
 
                         var reqDbVersionString = GetRequiredDbVersion();
                         var oldDbVersionString = _dataBase.GetCurrentVersion(true);
-                        // Versions are compared part by part as numbers when both parse, and as
-                        // strings otherwise.
-                        Version reqDbVersion;
-                        Version oldDbVersion;
-                        if ((Version.TryParse(reqDbVersionString, out reqDbVersion) && Version.TryParse(oldDbVersionString, out oldDbVersion))
-                                ? reqDbVersion.CompareTo(oldDbVersion) > 0
-                                : reqDbVersionString.CompareTo(oldDbVersionString) > 0)
+                        if (PDataBase.IsLaterVersion(reqDbVersionString, oldDbVersionString))
                         {
                             dbVersionUpdateRequired = true;
                         }

@@ -156,5 +156,18 @@ namespace renlaVio.Bridge.DataProvider
             }
             return BASE_VERSION;
         }
+
+        /// <summary>
+        /// True when the required version is later than the current one: compared part by part as
+        /// numbers when both parse, and as strings otherwise. For example, "2.19" is later than "2.9".
+        /// </summary>
+        public static Boolean IsLaterVersion(String requiredVersion, String currentVersion)
+        {
+            Version required;
+            Version current;
+            return Version.TryParse(requiredVersion, out required) && Version.TryParse(currentVersion, out current)
+                ? required.CompareTo(current) > 0
+                : requiredVersion.CompareTo(currentVersion) > 0;
+        }
     }
 }

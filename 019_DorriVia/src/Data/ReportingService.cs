@@ -1044,7 +1044,7 @@ namespace DorriVia.Data
                             // Uses the login name as stored on the server, so the database user is
                             // created and added to the role with the same casing as the login. An
                             // empty result means no matching login, and nothing is granted.
-                            String casedLoginName = GetCasedLoginName(helper, estimateLinkedUser).Replace(@"''", @"'");
+                            String casedLoginName = GetCasedLoginName(helper, estimateLinkedUser);
 
                             if (!String.IsNullOrEmpty(casedLoginName))
                             {
@@ -1236,11 +1236,8 @@ END",
 @"SELECT SUSER_SNAME([sid]) FROM [sys].[server_principals] WHERE UPPER(SUSER_SNAME([sid])) = UPPER(@Name)",
                     parameters);
 
-            // A missing login gives an empty string. Single quotes in the name are doubled before
-            // it is returned.
-            var casedLoginName = (loginNameValue as String) ?? String.Empty;
-            casedLoginName = casedLoginName.Replace(@"'", @"''");
-            return casedLoginName;
+            // A missing login gives an empty string.
+            return (loginNameValue as String) ?? String.Empty;
         }
 
         private static ISet<String> ReadUsersWithReadAccess(SqlCrudHelper crudHelper)

@@ -313,16 +313,13 @@ namespace DorriVia.Takeoff
 
             // The quantity multiplier is recorded whether or not there are variables, so every
             // pass stored here has a QuantityMultiplier dimension.
-            if (variables != null)
+            var quantityMultiplierDimension = new TakeoffAuditDimensionEntity
             {
-                var quantityMultiplierDimension = new TakeoffAuditDimensionEntity
-                {
-                    DimensionType = TakeoffAuditDimensionType.QuantityMultiplier,
-                    Name = QuantityMultiplierName,
-                    Value = quantityMultiplier
-                };
-                auditAction.Dimensions.Add(quantityMultiplierDimension);
-            }
+                DimensionType = TakeoffAuditDimensionType.QuantityMultiplier,
+                Name = QuantityMultiplierName,
+                Value = quantityMultiplier
+            };
+            auditAction.Dimensions.Add(quantityMultiplierDimension);
 
             foreach (var variable in variables)
             {

@@ -330,16 +330,16 @@ namespace renlaVio.Bridge.Application.Controllers
                     }
                     var takeoffBackupConfig = tkoContext.GetBackupConfiguration(bridgeSummary.TakeoffProjectCollection.First().TkoProjectId);
                     EstimateBackupConfig estimateBackupConfig = estimateContext.GetBackupConfiguration(bridgeSummary.EstProjectId);
+                    // Invalid file-name characters are removed, because bridge, estimate, takeoff and
+                    // catalog names become file names in the archive.
                     var tkoFileName = string.Concat(takeoffBackupConfig.FileName.Split(Path.GetInvalidFileNameChars()));
                     var estFileName = string.Concat(estimateBackupConfig.FileName.Split(Path.GetInvalidFileNameChars()));
                     var bridgeFileName = string.Concat(string.Format("{0}.bexp", bridge.Name).Split(Path.GetInvalidFileNameChars()));
                     var assignmentHistoryCatalog = _bridgeDataService.GetAssignmentHistoryCatalog(bridge.AssignmentHistoryCatalogId);
                     var catalogFileName = string.Concat(string.Format("{0}{1}", assignmentHistoryCatalog.Name, ".bpx").Split(Path.GetInvalidFileNameChars()));
-                    // Invalid file-name characters are removed, because bridge, estimate and
-                    // takeoff names become file names in the archive.
-                    var estimateBackupFullPath = Path.Combine(tempFolderPath, string.Concat(estFileName.Split(Path.GetInvalidFileNameChars())));
-                    var bridgeBackupFullPath = Path.Combine(tempFolderPath, string.Concat(bridgeFileName.Split(Path.GetInvalidFileNameChars())));
-                    var tkoBackupFullPath = Path.Combine(tempFolderPath, string.Concat(tkoFileName.Split(Path.GetInvalidFileNameChars())));
+                    var estimateBackupFullPath = Path.Combine(tempFolderPath, estFileName);
+                    var bridgeBackupFullPath = Path.Combine(tempFolderPath, bridgeFileName);
+                    var tkoBackupFullPath = Path.Combine(tempFolderPath, tkoFileName);
                     string projectName = exportData.ProjectName;
                     string notes = exportData.Notes;
                     var exportProjectPreference = new BridgeExportPreference()

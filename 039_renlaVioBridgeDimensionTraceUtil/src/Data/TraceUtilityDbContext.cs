@@ -372,13 +372,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Data
                     }
                     string dbVersion = GetRequiredDbVersion();
                     string userVersion = _dataBase.GetCurrentVersion(true);
-                    // Versions are compared part by part as numbers when both parse, and as strings
-                    // otherwise. For example, "2.19" against a stored "2.9" requires an upgrade.
-                    Version requiredParsed;
-                    Version currentParsed;
-                    if ((Version.TryParse(dbVersion, out requiredParsed) && Version.TryParse(userVersion, out currentParsed))
-                            ? requiredParsed.CompareTo(currentParsed) > 0
-                            : dbVersion.CompareTo(userVersion) > 0)
+                    if (PDataBase.IsLaterVersion(dbVersion, userVersion))
                         clientUpgradeRequired = true;
 
                     if (clientUpgradeRequired)

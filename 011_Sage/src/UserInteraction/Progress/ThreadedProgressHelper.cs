@@ -32,14 +32,7 @@ namespace Sage.UserInteraction.Progress
             {
                 if (this.MainForm.InvokeRequired)
                 {
-                    try
-                    {
-                        this.MainForm.BeginInvoke(new Action<string>(this.SetProgressText), text);
-                    }
-                    catch (InvalidOperationException)
-                    {
-                        // The form closed after the availability check; the update is dropped.
-                    }
+                    this.BeginInvokeUnlessClosed(new Action<string>(this.SetProgressText), text);
                 }
                 else
                 {
@@ -70,14 +63,7 @@ namespace Sage.UserInteraction.Progress
             {
                 if (this.MainForm.InvokeRequired)
                 {
-                    try
-                    {
-                        this.MainForm.BeginInvoke(new Action<bool>(this.SetProgressState), isEnabled);
-                    }
-                    catch (InvalidOperationException)
-                    {
-                        // The form closed after the availability check; the update is dropped.
-                    }
+                    this.BeginInvokeUnlessClosed(new Action<bool>(this.SetProgressState), isEnabled);
                 }
                 else
                 {
@@ -103,14 +89,7 @@ namespace Sage.UserInteraction.Progress
             {
                 if (this.MainForm.InvokeRequired)
                 {
-                    try
-                    {
-                        this.MainForm.BeginInvoke(new Action<string>(this.SetProgressTitle), title);
-                    }
-                    catch (InvalidOperationException)
-                    {
-                        // The form closed after the availability check; the update is dropped.
-                    }
+                    this.BeginInvokeUnlessClosed(new Action<string>(this.SetProgressTitle), title);
                 }
                 else
                 {
@@ -138,14 +117,7 @@ namespace Sage.UserInteraction.Progress
             {
                 if (this.MainForm.InvokeRequired)
                 {
-                    try
-                    {
-                        this.MainForm.BeginInvoke(new Action<string>(this.AppendProgressText), text);
-                    }
-                    catch (InvalidOperationException)
-                    {
-                        // The form closed after the availability check; the update is dropped.
-                    }
+                    this.BeginInvokeUnlessClosed(new Action<string>(this.AppendProgressText), text);
                 }
                 else
                 {
@@ -159,6 +131,21 @@ namespace Sage.UserInteraction.Progress
                         }
                     }
                 }
+            }
+        }
+
+        /// <summary>
+        /// Queues the call on the form's thread; when the form closed after the availability
+        /// check, the update is dropped.
+        /// </summary>
+        private void BeginInvokeUnlessClosed(Delegate method, object argument)
+        {
+            try
+            {
+                this.MainForm.BeginInvoke(method, argument);
+            }
+            catch (InvalidOperationException)
+            {
             }
         }
     }

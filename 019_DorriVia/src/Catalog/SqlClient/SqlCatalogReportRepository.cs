@@ -83,20 +83,13 @@ namespace DorriVia.Catalog.SqlClient
         entity.CurrentValues = result.CurrentValues;
         entity.SetStateUnchanged();
       }
-      catch
+      finally
       {
+        // A checkout taken here is released whether or not the rename succeeds.
         if (checkoutRequested)
         {
           this.CheckInReport(entity, false);
         }
-
-        throw;
-      }
-
-      // A checkout taken here is released whether or not the rename succeeds.
-      if (checkoutRequested)
-      {
-        this.CheckInReport(entity, false);
       }
     }
 

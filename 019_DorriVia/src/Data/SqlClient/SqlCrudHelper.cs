@@ -630,15 +630,10 @@ internal sealed class SqlCrudHelper
 		{
 			if (serviceStrategyFactory != null)
 			{
-				// The shared connection is owned by the factory and is not disposed here. The
-				// factory's current transaction, if any, is attached to each command.
+				// The shared connection is owned by the factory and is not disposed here. A factory
+				// transaction was handled above, so none is attached here.
 				SqlConnection sharedConnection = serviceStrategyFactory.GetOrCreateOpenConnection(ConnectionInfo);
-				SqlTransaction transaction = serviceStrategyFactory.GetTransaction(ConnectionInfo);
-				return ExecuteCommandNoRetry(sharedConnection, commandText, commandType, parameters, delegate(DbCommand command)
-				{
-					command.Transaction = transaction;
-					return processCommand(command);
-				});
+				return ExecuteCommandNoRetry(sharedConnection, commandText, commandType, parameters, processCommand);
 			}
 			// Without a factory, each attempt opens and disposes its own connection.
 			using (SqlConnection connection = ConnectionInfo.CreateOpenConnection())
