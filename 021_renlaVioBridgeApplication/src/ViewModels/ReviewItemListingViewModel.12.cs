@@ -144,6 +144,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                             .Where(
                                 a =>
                                 a.Value.Level == 1
+                                && a.Value.TakeoffSystemId == item.TkoSystemId && item.TkoTypeId == a.Value.TakeoffObjectType && item.TkoId == a.Value.TakeoffObject.TkoId
                                 && (removeAllUsedNodes
                                     || (a.Value.EstResourceType == currentResourceType
                                         && currentResourceIdCollection.Contains(a.Value.EstResourceId))))
