@@ -375,7 +375,7 @@ namespace renlaVio.Bridge.Application.ViewModels
 
             // Key holds takeoff keys separated by commas. Each key gathers every takeoff and
             // child-of-takeoff row that carries it.
-            foreach (var key in keys.Split(','))
+            foreach (var key in keys?.Split(',') ?? new string[0])
             {
                 var affectedAssignments = ReviewItemNodeCollectionView.Where(record => (record.ReviewItemType == ReviewItemType.TakeoffItem || record.ReviewItemType == ReviewItemType.ChildOfTakeoffItem)
                     && record.TkoKey == key);
