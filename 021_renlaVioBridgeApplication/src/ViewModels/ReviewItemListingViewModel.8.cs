@@ -130,7 +130,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                     _bridgeDataService.AssignmentLoadingEventPipe = null;
 
                     var assignmentHelper = ServiceLocator.Current.GetInstance<AssignmentHelper>();
-                    var tkoSummary = assignmentHelper.GetTkoUsageSummary(tkoProject, progressManager);
+                    var tkoSummary = assignmentHelper.GetTkoUsageSummary(_currentTkoProjectForAutoAssignment, progressManager);
                     // This field is set even when the method returns on the next check, and it is
                     // null when there is no summary.
                     _unusedSecondaryTkoObjectCollection = tkoSummary?.UnusedSecondaryTkoCollection.ToList();
