@@ -715,7 +715,7 @@ namespace renlaVio.Bridge.Application.ViewModels
 
         public override bool SetItemVariableFromDropObject(int rowIndex, string columnName, TakeoffVariableDto takeoffVariable, string oldValue, bool isDroppedOnHeader, bool hasItems = true, bool appendVariableValue = false)
         {
-            var success = base.SetItemVariableFromDropObject(rowIndex, columnName, takeoffVariable, oldValue, isDroppedOnHeader, hasItems);
+            var success = base.SetItemVariableFromDropObject(rowIndex, columnName, takeoffVariable, oldValue, isDroppedOnHeader, hasItems, appendVariableValue);
 
             if (success)
             {
