@@ -117,7 +117,10 @@ namespace renlaVio.Bridge.Application.ViewModels
         /// </summary>
         public void OnLoaded()
         {
-            LoadRegisteredEstimatingApps();
+            if (!LoadRegisteredEstimatingApps())
+            {
+                return;
+            }
             if (BridgeContext.Instance.IsProjectLoaded)
             {
                 var estimatingSystemId = BridgeContext.Instance.Bridge.Estimate.EstSystemId;
