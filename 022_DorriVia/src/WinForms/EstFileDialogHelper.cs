@@ -103,16 +103,16 @@ namespace DorriVia.WinForms
 			foreach (int enumVal in Enum.GetValues(typeof(DefaultFileFilters)))
 			{
 				// Bitwise compare.
-				if ((enumVal & filterValue) > 0)
+				string filter = GetFileFilter((DefaultFileFilters)enumVal);
+				if ((enumVal & filterValue) > 0 && !string.IsNullOrEmpty(filter))
 				{
 					if (filterBuilder.Length > 0)
 					{
 						filterBuilder.Append("|");
 					}
 
-					// A value with no filter string still adds its "|" separator, which can leave
-					// empty segments; NormalizeFilter only trims a trailing one.
-					filterBuilder.Append(GetFileFilter((DefaultFileFilters)enumVal));
+					// A value with no filter string is skipped, so no empty segments are added.
+					filterBuilder.Append(filter);
 				}
 			}
 
