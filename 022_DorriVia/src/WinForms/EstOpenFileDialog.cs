@@ -301,6 +301,7 @@ namespace DorriVia.WinForms
         public bool Show()
         {
             DialogResult result = DialogResult.Cancel;
+            multipleFileIndex = 0;
 
             // The places bar is set up only while the dialog loop runs and is disposed before the
             // result is examined.
