@@ -129,6 +129,8 @@ namespace renlaVio.Domain {
             if ((webResp != null) && (webResp.ContentLength != 0)) {
                 int cntRead = 0;
                 string txtRead = null;
+                Decoder utf8Dec = Encoding.UTF8.GetDecoder();
+                char[] strmChars = new char[Encoding.UTF8.GetMaxCharCount(strmBytes.Length)];
                 Stream strmResp = webResp.GetResponseStream();
 
                 do {
@@ -136,9 +138,10 @@ namespace renlaVio.Domain {
                     // buffer is read in several chunks.
                     cntRead = strmResp.Read(strmBytes, 0, strmBytes.Length);
                     if (cntRead != 0) {
-                        // Each chunk is decoded separately as ASCII; a byte above 127 becomes '?',
-                        // so a multi-byte UTF-8 character comes out as several '?' characters.
-                        txtRead = Encoding.ASCII.GetString(strmBytes, 0, cntRead);
+                        // Chunks are decoded as UTF-8 by one decoder, so a multi-byte character
+                        // split across chunks is kept whole.
+                        txtRead = new string(strmChars, 0,
+                            utf8Dec.GetChars(strmBytes, 0, cntRead, strmChars, 0));
                         sb.Append(txtRead);
                     }
                 } while (cntRead > 0);
