@@ -79,8 +79,7 @@ namespace renlaVio.Domain {
         /// <param name="sb">String as its being built</param>
         /// <param name="num">Number being appended to <c>sb</c></param>
         public static void NumberAppend(StringBuilder sb, int num) {
-            // A negative number writes a leading '-', but NumberRemove reads digits only; -5
-            // stored will read back as 0 and leave idx on the '-'.
+            // A negative number writes a leading '-', which NumberRemove reads back as the sign.
             string rstr = Convert.ToString(num);
             if (sb.Length > 0) {
                 sb.Append(chNumSep);
@@ -96,6 +95,10 @@ namespace renlaVio.Domain {
         public static int NumberRemove(string str, ref int idx) {
             int len = str.Length;
             int num = 0;
+            bool neg = (idx < len) && (str[idx] == '-');
+            if (neg) {
+                idx++;  // Pop off leading minus sign
+            }
             while ((idx < len) && (Char.IsDigit(str[idx]))) {
                 // No overflow check: a run of digits past int.MaxValue wraps without an error.
                 num = num * 10 + (str[idx++] - '0');
@@ -103,14 +106,14 @@ namespace renlaVio.Domain {
             if ((idx < len) && (str[idx] == chNumSep)) {
                 idx++;  // Pop off separator character if present
             }
-            return num;
+            return neg ? -num : num;
         }
         public bool PrefReadBool(string key, ref bool success) {
             bool val = false;
             string str = PrefRead(key, ref success);
             if (success) {
                 int idx = 0;
-                // NumberRemove reads only leading digits, so any non-digit stored text reads as
+                // NumberRemove reads only a leading sign and digits, so any other stored text reads as
                 // false.
                 val = 0 != NumberRemove(str, ref idx);
             }
@@ -147,12 +150,14 @@ namespace renlaVio.Domain {
             string str = PrefRead(key, ref success);
             if (success) {
                 int idx = 0, len = str.Length;
+                if ((idx < len) && (str[idx] == '-')) {
+                    idx++;
+                }
                 while ((idx < len) && (Char.IsDigit(str[idx]))) {
                     idx++;
                 }
-                // With no leading digits the read still reports success and returns 0; a stored
-                // "-3" reads as 0.
-                if (idx > 0) {
+                // With no leading digits the read still reports success and returns 0.
+                if ((idx > 0) && Char.IsDigit(str[idx - 1])) {
                     // Leading digits beyond the int range make Convert.ToInt32 throw an
                     // OverflowException.
                     num = Convert.ToInt32(str.Substring(0, idx));
@@ -168,7 +173,7 @@ namespace renlaVio.Domain {
         public void PrefWriteDec2(string key, double dbl) {
             StringBuilder sb = new StringBuilder();
             // The cast truncates toward zero, so 1.239 is stored as 123 and -1.5 as -150. A
-            // negative stored value reads back as 0 because only leading digits are parsed.
+            // negative stored value reads back with its sign.
             RPrefs.NumberAppend(sb, (int) (100 * dbl));
             PrefWrite(key, sb.ToString());
         }
