@@ -197,7 +197,7 @@ namespace renlaVio.Domain
                         {
                             // An operator that is not a value terminator starts a compound value;
                             // parentheses are counted here so nested groups stay inside it.
-                            if (tokNext.ChOper == ChParenOpen)
+                            if (ctParens > 0 && tokNext.ChOper == ChParenOpen)
                                 ctParens++;
                             else if (tokNext.ChOper == ChParenClose)
                                 ctParens--;
