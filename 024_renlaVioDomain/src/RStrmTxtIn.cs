@@ -73,9 +73,9 @@ namespace renlaVio.Domain
         /// <returns> true if opens ok else false. </returns>
         public bool Open(string filename)
         {
-            // Reads with the system's default ANSI code page, so files written in another encoding
-            // may decode wrongly.
-            _strmRdr = new StreamReader(filename, Encoding.Default); // open stream reader
+            // Reads as UTF-8 unless a byte order mark names another encoding, so files written in
+            // another encoding without a mark may decode wrongly.
+            _strmRdr = new StreamReader(filename, Encoding.UTF8); // open stream reader
             _lineCnt = 0; // line count is 0
 
             _eof = false;
