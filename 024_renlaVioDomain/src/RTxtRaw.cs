@@ -394,6 +394,7 @@ namespace renlaVio.Domain
                                 { // continuing a string?
                                     TxtTokCont.LoadStr(ttype, lflags, ref line, tokBgn, tokEnd, true);
                                     TokenAdd().Assign(TxtTokCont);
+                                    Cont = false;
                                 } // continuing a string?
                                 else
                                 { // new string?
@@ -545,6 +546,7 @@ namespace renlaVio.Domain
                                             { // don't already have unsigned ?
                                                 haveU = true; // set have unsigned
                                                 get = true; // keep parsing
+                                                break; // break out of switch
                                             } // don't already have unsigned ?
                                         } // have unsigned specifier?
                                         // An l is accepted only once. For example, "10ul" is read
@@ -586,7 +588,8 @@ namespace renlaVio.Domain
                                         } // have exponent?
                                         else
                                         { // something else
-                                            state = Num.Exit;
+                                            state = haveDec ? Num.DecSfx : Num.IntSfx;
+                                            get = false;
                                         } // something else
                                         break;
                                     } // state 4, decimal
@@ -632,6 +635,7 @@ namespace renlaVio.Domain
                                                 haveDec2 = true; // indicate havedecimal suffix
                                                 lflags |= RTxtTok.Flags.Float; // mark it as a float
                                                 get = true; // keep parsing
+                                                break; // break out of switch
                                             } // don't already have dec suff?
                                         } // have float specifier?
                                         if (chrt == 'l' || chrt == 'L')
@@ -666,12 +670,16 @@ namespace renlaVio.Domain
 
                     case Status.Ident:
                         // state 4, identifier
+                        if (chrIdx == 0)
+                        { // continuing from last line?
+                            chr = (lineLen > 0) ? GetInteger(line[chrIdx++]) : 0;
+                        } // continuing from last line?
                         for (; ; )
                         { // identifier
                             // check for end of line continuation
                             if (chr == GetInteger('\\') && chrIdx >= lineLen)
                             { // end of line continuation? ( backslash at eol )
-                                TxtTokCont.LoadStr(RTxtTok.TokType.Ident, lflags, ref line, tokBgn, chrIdx - 1, Cont); // cont ident as a token
+                                TxtTokCont.LoadStr(RTxtTok.TokType.Ident, lflags, ref line, tokBgn, chrIdx - 2, Cont); // cont ident as a token, without the backslash
                                 StatCont = Stat;
                                 Stat = Status.Exit;
                                 retval = Parse.Cont;
@@ -688,7 +696,16 @@ namespace renlaVio.Domain
                                 } // not at end of line?
                                 // The end position is the last identifier character, because
                                 // chrIdx was stepped back past the character that ended it.
-                                TokenAdd().LoadStr(RTxtTok.TokType.Ident, lflags, ref line, tokBgn, chrIdx - 1, false); // add the ident to token list
+                                if (Cont)
+                                { // continuing an identifier?
+                                    TxtTokCont.LoadStr(RTxtTok.TokType.Ident, lflags, ref line, tokBgn, chrIdx - 1, true);
+                                    TokenAdd().Assign(TxtTokCont);
+                                    Cont = false;
+                                } // continuing an identifier?
+                                else
+                                { // new identifier
+                                    TokenAdd().LoadStr(RTxtTok.TokType.Ident, lflags, ref line, tokBgn, chrIdx - 1, false); // add the ident to token list
+                                } // new identifier
 
                                 // cleanup for next
                                 Stat = Status.Unkn;
@@ -759,6 +776,7 @@ namespace renlaVio.Domain
                             } // show comments?
                             // Moves past the closing slash, which has not been read yet.
                             chrIdx++;
+                            Cont = false;
 
                             // clear for next
                             Stat = Status.Unkn;
