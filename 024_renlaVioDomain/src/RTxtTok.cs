@@ -39,11 +39,12 @@ namespace renlaVio.Domain
 		}
 		/// <summary>
 		/// Parses Text with the current culture's number format, so the decimal separator follows
-		/// the thread culture. Text that is empty or not a number throws.
+		/// the thread culture. A trailing f or l suffix is dropped. Text that is empty or not a
+		/// number throws.
 		/// </summary>
 		public double DoubleGet()
 		{
-			double Val = Convert.ToDouble(Text);
+			double Val = Convert.ToDouble(Text.TrimEnd('f', 'F', 'l', 'L'));
 			return Val;
 		}
 		public bool FlagCheck(Flags flag)
@@ -51,7 +52,8 @@ namespace renlaVio.Domain
 			return (TokFlags & flag) != 0;
 		}
 		/// <summary>
-		/// A single-quoted token yields the code of its first character, so Text must not be empty.
+		/// A single-quoted token yields the code of its first character after escapes are expanded,
+		/// so Text must not be empty.
 		/// Other tokens are read digit by digit in base 10, 16 or 8, depending on the Hex and Oct
 		/// flags.
 		/// </summary>
@@ -62,7 +64,7 @@ namespace renlaVio.Domain
 			// For example, a single-quoted token with Text "A" returns 65.
 			if (Type == TokType.SglQt)
 			{
-				Val = Convert.ToInt32(Text[0]);
+				Val = Convert.ToInt32(StringGet()[0]);
 			}
 			else
 			{
