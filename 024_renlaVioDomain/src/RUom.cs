@@ -265,10 +265,10 @@ namespace renlaVio.Domain
 					uomOut = uom;
 					break;
 				case RUom.MeasDim.Area:
-					uomOut = (RUom.MeasUnit)(1 + (int)uom - (int)RUom.MeasUnit.SqIn);
+					uomOut = uom > RUom.MeasUnit.SqMt ? (RUomGet(uom).Sys == RUom.MeasSys.Metric ? RUom.MeasUnit.LnMt : RUom.MeasUnit.LnFt) : (RUom.MeasUnit)(1 + (int)uom - (int)RUom.MeasUnit.SqIn);
 					break;
 				case RUom.MeasDim.Vol:
-					uomOut = (RUom.MeasUnit)(1 + (int)uom - (int)RUom.MeasUnit.CuIn);
+					uomOut = uom > RUom.MeasUnit.CuMt ? (RUomGet(uom).Sys == RUom.MeasSys.Metric ? RUom.MeasUnit.LnMt : RUom.MeasUnit.LnFt) : (RUom.MeasUnit)(1 + (int)uom - (int)RUom.MeasUnit.CuIn);
 					break;
 				case RUom.MeasDim.Wt:
 					uomOut = RUom.MeasUnit.LnFt;
