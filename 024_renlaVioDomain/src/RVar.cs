@@ -148,6 +148,7 @@ namespace renlaVio.Domain
             if (Type != VarType.Bool)
             {
                 RVar var = new RVar(this);
+                var.TypeChange(VarType.Bool);
                 b = var._booleanValue;
             }
             return b;
@@ -325,6 +326,7 @@ namespace renlaVio.Domain
             if (Type != VarType.Date && Type != VarType.DateTime)
             {
                 RVar var = new RVar(this);
+                var.TypeChange(VarType.Date);
                 day = var._dateValue;
             }
             // This splits yyyymmdd by integer division. For 20240305: month = 202403, then day =
@@ -390,6 +392,7 @@ namespace renlaVio.Domain
             if (Type != VarType.Double)
             {
                 RVar var = new RVar(this);
+                var.TypeChange(VarType.Double);
                 dbl = var._doubleValue;
             }
             return dbl;
@@ -520,6 +523,7 @@ namespace renlaVio.Domain
             if (Type != VarType.String)
             {
                 RVar var = new RVar(this);
+                var.TypeChange(VarType.String);
                 str = var._stringValue;
                 if (!String.IsNullOrEmpty(var._stringValue))
                 {
@@ -587,8 +591,8 @@ namespace renlaVio.Domain
                         {
                             // An octal escape needs three digits with the first one 0-3, so the
                             // largest value is \377 = 255. For example, \101 = 64+0+1 = 65.
-                            char ch2 = str[i + 1];
-                            char ch3 = str[i + 2];
+                            char ch2 = i + 2 < count ? str[i + 1] : ' ';
+                            char ch3 = i + 2 < count ? str[i + 2] : ' ';
                             if (ch2 >= '0' && ch2 <= '7' && ch3 >= '0' && ch3 <= '7')
                             {
                                 var zero = Convert.ToInt16('0');
@@ -651,7 +655,7 @@ namespace renlaVio.Domain
                             // Exactly two hex digits are read. For example, \x4A = 16*4+10 = 74.
                             for (int j1 = 1; j1 <= 2; j1++)
                             {
-                                ch16 = str[i + j1];
+                                ch16 = i + j1 < count ? str[i + j1] : ' ';
                                 ch16Sum = 16*ch16Sum;
                                 if (char.IsDigit(ch16))
                                 {
@@ -714,6 +718,7 @@ namespace renlaVio.Domain
             if (Type != VarType.DateTime && Type != VarType.Time)
             {
                 RVar var = new RVar(this);
+                var.TypeChange(VarType.Time);
                 sec = var._timeValue;
             }
             min = sec/100;
@@ -805,8 +810,8 @@ namespace renlaVio.Domain
                                 break;
                             case VarType.String:
                             {
-                                var dbl = Convert.ToDouble(_stringValue);
-                                if (DoubleToDate(dbl))
+                                double dbl = 0.0;
+                                if ((_stringValue == null || double.TryParse(_stringValue, out dbl)) && DoubleToDate(dbl))
                                 {
                                     _stringValue = "";
                                 }
@@ -843,8 +848,8 @@ namespace renlaVio.Domain
                                 break;
                             case VarType.String:
                             {
-                                var dbl = Convert.ToDouble(_stringValue);
-                                if (DoubleToDateTime(dbl))
+                                double dbl = 0.0;
+                                if ((_stringValue == null || double.TryParse(_stringValue, out dbl)) && DoubleToDateTime(dbl))
                                 {
                                     _stringValue = "";
                                 }
@@ -880,8 +885,10 @@ namespace renlaVio.Domain
                                 _timeValue = 0;
                                 break;
                             case VarType.String:
-                                _doubleValue = Convert.ToDouble(_stringValue);
-                                _stringValue = "";
+                                double dbl = 0.0;
+                                ok = _stringValue == null || double.TryParse(_stringValue, out dbl);
+                                _doubleValue = dbl;
+                                _stringValue = ok ? "" : _stringValue;
                                 break;
                             case VarType.Time:
                                 _doubleValue = _timeValue/1000000.0;
@@ -952,8 +959,8 @@ namespace renlaVio.Domain
                                 break;
                             case VarType.String:
                             {
-                                var dbl = Convert.ToDouble(_stringValue);
-                                if (DoubleToTime(dbl))
+                                double dbl = 0.0;
+                                if ((_stringValue == null || double.TryParse(_stringValue, out dbl)) && DoubleToTime(dbl))
                                 {
                                     _stringValue = "";
                                 }
