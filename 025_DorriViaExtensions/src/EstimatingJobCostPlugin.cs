@@ -2068,6 +2068,11 @@ namespace DorriVia.Extensions
           }
         }
       }
+      catch (Exception e)
+      {
+        EstimatingEventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, e);
+        System.Windows.MessageBox.Show(Strings.JobCostInterfaceError, Strings.JobCostInterfaceErrorCaption, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
+      }
       finally
       {
         estimate.Close();
@@ -2555,6 +2560,8 @@ namespace DorriVia.Extensions
       {
         // clear job cost information set to not "set"
         m_jcInfo.Clear();
+        m_jcSystemInfo = JobCostSystemInfo.NoneMetadata;
+        this.CurrentJobCostInterface = null;
         m_jcInfo.SelectedInterface = JobCostSystemInfo.NoneSelectedId;
         m_jcInfo.HasPendingChanges = false;
       }
