@@ -34,7 +34,7 @@ namespace renlaVio.Bridge.TakeoffInterface
             {
                 try
                 {
-                    _projects =
+                    _projects = _projects ??
                         _tkoContext.GetAllProjects().OrderBy(a => a.Name).ToList();
                 }
                 catch (TakeoffEngineException ex)
@@ -58,6 +58,11 @@ namespace renlaVio.Bridge.TakeoffInterface
                 foreach (var project in _projects)
                 {
                     cmbProjects.Items.Add(project);
+                }
+
+                if (cmbProjects.SelectedItem == null && _currentProject != null)
+                {
+                    cmbProjects.SelectedItem = _currentProject;
                 }
             }));
         }
@@ -99,6 +104,7 @@ namespace renlaVio.Bridge.TakeoffInterface
                 var tkoProject = _projects.FirstOrDefault(item => item.Id == projectId);
                 if (tkoProject != null)
                 {
+                    _currentProject = tkoProject;
                     cmbProjects.SelectedItem = tkoProject;
                     return true;
                 }
@@ -115,5 +121,6 @@ namespace renlaVio.Bridge.TakeoffInterface
 
         private TakeoffProjectContext _tkoContext;
         private ICollection<TakeoffProject> _projects;
+        private TakeoffProject _currentProject;
     }
 }
