@@ -39,9 +39,12 @@ namespace renlaVio.Bridge.TakeoffInterface
                     var projectCollection = _tkoContext.GetAllProjects();
                     foreach (var tkoProjectId in _tkoProjectIdCollection)
                     {
-                        // First throws InvalidOperationException when an id is not among the
-                        // current projects. That exception is not caught below.
-                        var tkoProject = projectCollection.First(a => a.Id == tkoProjectId);
+                        // An id that is not among the current projects is skipped.
+                        var tkoProject = projectCollection.FirstOrDefault(a => a.Id == tkoProjectId);
+                        if (tkoProject == null)
+                        {
+                            continue;
+                        }
                         // The file name is the project name plus the context's backup extension,
                         // for example "Tower" + ".bak" gives "Tower.bak". The base context throws
                         // NotImplementedException here, so a context has to override the
