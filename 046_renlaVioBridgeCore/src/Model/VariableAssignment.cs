@@ -64,7 +64,7 @@ namespace renlaVio.Bridge.Core.Model
             // -1 marks a manual entry.
             this.FromTakeoffNumber = -2;
             this.FieldType = ResourceVariableFieldType.Text;
-            this._isResourceVariableValid = true;
+            this.IsResourceVariableValid = true;
             this._textAlignment = Justification.Left;
         }
 
@@ -338,12 +338,6 @@ namespace renlaVio.Bridge.Core.Model
 
         public void StreamOut(RStrmOut writer)
         {
-            // StreamOut changes this object. An override equal to VariableValue, including both
-            // being null, is stored as an empty string.
-            if (string.Equals(this.VariableValue, this._fromOverrideValue))
-            {
-                this._fromOverrideValue = string.Empty;
-            }
             // Output always uses the current keyword set in its array order, so files written here
             // never use the old keywords.
             foreach (RKwd keyword in ModelSchema.VariableAssignmentKeywordArray.RKwdCollection)
@@ -355,9 +349,8 @@ namespace renlaVio.Bridge.Core.Model
                     case (int)VariableAssignmentPropertyId.FromVariableNameId: writer.WriteString(itemKeyword, this.FromVariableName); break;
                     case (int)VariableAssignmentPropertyId.ToVariableNameId: writer.WriteString(itemKeyword, this.ToVariableName); break;
                     case (int)VariableAssignmentPropertyId.VariableValueId: writer.WriteString(itemKeyword, this.VariableValue); break;
-                    // This slot is filled from _fromOverrideValue, not from the ActualFromValue
-                    // property that StreamIn fills.
-                    case (int)VariableAssignmentPropertyId.ActualFromValueId: writer.WriteString(itemKeyword, this._fromOverrideValue); break;
+                    // This slot is filled from the ActualFromValue property that StreamIn fills.
+                    case (int)VariableAssignmentPropertyId.ActualFromValueId: writer.WriteString(itemKeyword, this.ActualFromValue); break;
                     case (int)VariableAssignmentPropertyId.ToOverrideValueId: writer.WriteString(itemKeyword, this.ToOverrideValue); break;
                     case (int)VariableAssignmentPropertyId.DefaultValueExistsId: writer.WriteBoolean(itemKeyword, this.DefaultValueExists); break;
                     default: DefaultStreamOut(keyword, writer); break;
