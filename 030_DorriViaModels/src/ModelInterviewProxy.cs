@@ -100,18 +100,18 @@ namespace DorriVia.Models
         {
             // Set up the default value for the display sequence.
             int firstChangedDisplaySequence = 0;
-            // Evaluation is passed the display sequence of the last line, not the first, so the
-            // whole model is treated as changed from that point as far as the overload uses it.
+            // Evaluation is passed the display sequence of the first line, so the whole model is
+            // treated as changed from that point as far as the overload uses it.
             int lineCount;
 
             // Obtain a line count to see if we have any lines in the model.
             lineCount = CCLIModelTakeoff.GetModelLineCount(this.m_pModel);
             // An empty model leaves the display sequence at 0, so evaluation starts from the
-            // default rather than reading a line at index -1.
+            // default rather than reading a line that does not exist.
             if (lineCount > 0)
             {
-                // Obtain the display sequence of the last line.
-                firstChangedDisplaySequence = CCLIModelTakeoff.GetModelLineDisplaySequence(CCLIModelTakeoff.GetModelLine(this.m_pModel, lineCount - 1));
+                // Obtain the display sequence of the first line.
+                firstChangedDisplaySequence = CCLIModelTakeoff.GetModelLineDisplaySequence(CCLIModelTakeoff.GetModelLine(this.m_pModel, 0));
             }
 
 			// Evaluate the model.
