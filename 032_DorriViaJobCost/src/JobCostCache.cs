@@ -31,9 +31,9 @@ namespace DorriVia.JobCost
 
             if (cache.ContainsKey(companyId))
             {
-                // The key stays in the dictionary with a null entry. The other companies are left
+                // The key is removed from the dictionary. The other companies are left
                 // alone.
-                cache[companyId] = null;
+                cache.Remove(companyId);
             }
         }
 
