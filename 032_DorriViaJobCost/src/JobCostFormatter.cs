@@ -257,6 +257,10 @@ namespace DorriVia.JobCost
                         return false; // invalid code
                     }
                 }
+                else
+                {
+                    offset = formattedCode.IndexOf(list[index].Separator, offset) + 1;
+                }
             }
 
             return true;
