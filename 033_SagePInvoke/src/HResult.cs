@@ -32,7 +32,7 @@ namespace Sage.PInvoke
 
 		public static int E_NOTIMPL
 		{
-			get { return unchecked((int)0x80000001); }
+			get { return unchecked((int)0x80004001); }
 		}
 
 		public static int E_OUTOFMEMORY
