@@ -450,9 +450,8 @@ namespace renlaVio.Bridge.DorriVia.SQL
                     var giveway4 = Context.AssemblyTakeoffSession.QuantityMultiplier;
                     pass.Quantity = giveway4;
                     // Records that this loaded pass now lives at the last index.
-                    // ActualPassSequenceId takes _passId, which is the id AddPass most recently
-                    // assigned, so later lookups by the original sequence id rely on those two ids
-                    // matching.
+                    // ActualPassSequenceId takes the loaded pass's own sequence id, which is the
+                    // key that later lookups use.
                     this._modifiedPassInfoCollection.Add
                     (
                         new PassRevisionInfo
@@ -460,7 +459,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
                             ActualPassIndex = passIndex,                            
                             NewPassIndex = _passCollection.Count - 1,
                             IsNew = true,
-                            ActualPassSequenceId = _passId
+                            ActualPassSequenceId = currentPassSequenceId
                         }
                     );
                     // From here on, the change targets the replacement pass.
@@ -764,7 +763,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
                             ActualPassIndex = passIndex,                            
                             NewPassIndex = _passCollection.Count - 1,
                             IsNew = true,
-                            ActualPassSequenceId = _passId
+                            ActualPassSequenceId = currentPassSequenceId
                         }
                     );
                     passIndex = _passCollection.Count - 1;
@@ -1478,9 +1477,12 @@ namespace renlaVio.Bridge.DorriVia.SQL
                     }
                 );
 
-                // This returns after the first pass through the loop. If the user rejected the
-                // warning, the returned item is the one whose unit was just refused.
-                return viewModel.SelectedItem;
+                // Returns once the dialog closes without a rejected warning. Otherwise the loop
+                // shows the dialog again.
+                if (!displaySelectionWindow)
+                {
+                    return viewModel.SelectedItem;
+                }
             }
 
             return null;
