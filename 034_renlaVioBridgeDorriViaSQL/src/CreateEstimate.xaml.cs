@@ -68,7 +68,9 @@ namespace renlaVio.Bridge.DorriVia.SQL {
 
                 // The global threading flag is restored here, which happens only if this handler
                 // runs before the window closes.
-                DXGridDataController.DisableThreadingProblemsDetection = _oldValue;
+                if (!args.Cancel) {
+                    DXGridDataController.DisableThreadingProblemsDetection = _oldValue;
+                }
                 Owner?.Activate();
             };
         }
@@ -161,7 +163,9 @@ namespace renlaVio.Bridge.DorriVia.SQL {
         /// do not move through the tree.
         /// </summary>
         private void gvEstimateListing_OnPreviewKeyDown(object sender, KeyEventArgs e) {
-            Submit();
+            if (_gvEstimateListing.View.FocusedNode != null) {
+                Submit();
+            }
             e.Handled = true;
         }
 
@@ -236,9 +240,11 @@ namespace renlaVio.Bridge.DorriVia.SQL {
 
             var viewModel = (this.DataContext as CreateEstimateViewModel);
             if (viewModel.AddBranch(txtBranch.Text,_addBranchRequestNode)) {
-                // Expands the focused node so the new branch shows, on the assumption that it is
-                // still the parent captured in btnAddBranch_ItemClick.
-                _gvEstimateListing.View.FocusedNode.IsExpanded = true;
+                // Expands the parent captured in btnAddBranch_ItemClick so the new branch shows.
+                var parentNode = _addBranchRequestNode == null ? null : _gvEstimateListing.View.GetNodeByContent(_addBranchRequestNode);
+                if (parentNode != null) {
+                    parentNode.IsExpanded = true;
+                }
                 MyPopup.IsOpen = false;
             }
         }
