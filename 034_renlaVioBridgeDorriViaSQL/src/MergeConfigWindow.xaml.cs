@@ -87,7 +87,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
                 ClearUnitIfBlank = (bool)ckClearUnitIfBlank.EditValue,
                 ClearLumpsumQuantities = (bool)ckClearLumpsumQuantities.EditValue,
                 ClearQuantity = (bool)ckClearQuantity.EditValue,
-                Branch = mergeConfigModel.SelectedEstimateBranch.FullPath,
+                Branch = mergeConfigModel.SelectedEstimateBranch != null ? mergeConfigModel.SelectedEstimateBranch.FullPath : string.Empty,
                 MasterEstimateId = masterEstimate,
                 DeleteEstimateAfterMerge = (bool)ckDeleteEstimate.EditValue
             };
@@ -123,6 +123,11 @@ namespace renlaVio.Bridge.DorriVia.SQL
             MergeConfigViewModel viewModel = DataContext as MergeConfigViewModel;
             // The focused tree node becomes the chosen branch; this needs the popup to have loaded
             // _gvEstimateListing and a node to be focused.
+            if (_gvEstimateListing.View.FocusedNode == null)
+            {
+                return;
+            }
+
             TreeListNode node = _gvEstimateListing.View.GetNodeByRowHandle(_gvEstimateListing.View.FocusedNode.RowHandle);
             viewModel.SelectedEstimateBranch = node.Content as EstimateInfo;
             lookUp.ClosePopup();
