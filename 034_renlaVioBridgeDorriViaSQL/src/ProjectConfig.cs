@@ -225,11 +225,15 @@ namespace renlaVio.Bridge.DorriVia.SQL
             {
                 if (view.DialogResult.HasValue && view.DialogResult.Value)
                 {
-                    // Setting SelectedItem goes through the link check in EditValueChanging, yet
-                    // the metadata below is set directly even if that change is cancelled.
+                    // Setting SelectedItem goes through the link check in EditValueChanging, and
+                    // the metadata below is set only when that change is kept.
                     this.cbEstimateFiles.SelectedItem = _estimates.FirstOrDefault(a => a.Id == viewModel.SelectedEstimatingInfo.Id);
-                    ProjectMetadata.Id = viewModel.SelectedEstimatingInfo.Id;
-                    ProjectMetadata.Name = viewModel.SelectedEstimatingInfo.Name;
+                    var shownEstimate = this.cbEstimateFiles.SelectedItem as EstimateInfo;
+                    if (shownEstimate != null && shownEstimate.Id == viewModel.SelectedEstimatingInfo.Id)
+                    {
+                        ProjectMetadata.Id = viewModel.SelectedEstimatingInfo.Id;
+                        ProjectMetadata.Name = viewModel.SelectedEstimatingInfo.Name;
+                    }
                 }
             });
         }
