@@ -23,8 +23,7 @@ namespace renlaVio.Bridge.DorriVia.SQL.Resources
         {
             get
             {
-                // The list is rebuilt on every access. RootLoad does not clear _data, so repeated
-                // reads keep adding rows.
+                // The list is rebuilt on every access. RootLoad clears _data before adding rows.
                 RootLoad();
                 return _data;
             }
@@ -32,6 +31,7 @@ namespace renlaVio.Bridge.DorriVia.SQL.Resources
 
         private void RootLoad()
         {
+            _data.Clear();
             var assemblies = _estimateContext.GetAllAssemblies().OrderBy(a => a.Name);
 
             EstResFieldSchema fldAsm = Schema["Assembly"], fldDesc = Schema["Description"];
