@@ -12,6 +12,7 @@ namespace renlaVio.Bridge.DorriVia.SQL.Resources
     {
         private readonly SageEstimateContext _estimateContext;
         private readonly EstRowDataCollection _data = new EstRowDataCollection();
+        private bool _loaded;
 
         public EstResDataDescItem(EstimateContext context, EstResSchema schema) : base(schema)
         {
@@ -22,17 +23,21 @@ namespace renlaVio.Bridge.DorriVia.SQL.Resources
         {
             get
             {
-                RootLoad();
+                if (!_loaded)
+                {
+                    RootLoad();
+                    _loaded = true;
+                }
                 return _data;
             }
         }
 
         private void RootLoad()
         {
-            // Descriptions are trimmed and their first character is taken, so an empty or blank
-            // description throws. Letters that differ only by case in the current culture are
+            // Empty, blank or missing descriptions are skipped; the rest are trimmed and their first
+            // character is taken. Letters that differ only by case in the current culture are
             // merged into one, and the first one met is kept.
-            List<string> descItems = _estimateContext.StandardDBItemCollection.Select(a => a.Description.Trim().Substring(0,1))
+            List<string> descItems = _estimateContext.StandardDBItemCollection.Where(a => !string.IsNullOrWhiteSpace(a.Description)).Select(a => a.Description.Trim().Substring(0,1))
                 .Distinct(System.StringComparer.CurrentCultureIgnoreCase).OrderBy(a => a).ToList();
 
             EstResFieldSchema fldDesc = Schema["Description"];
