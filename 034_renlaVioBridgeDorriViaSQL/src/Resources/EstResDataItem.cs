@@ -12,6 +12,7 @@ namespace renlaVio.Bridge.DorriVia.SQL.Resources
     {
         private readonly SageEstimateContext _estimateContext;
         private readonly EstRowDataCollection _data = new EstRowDataCollection();
+        private bool _loaded;
 
         public EstResDataItem(EstimateContext context, EstResSchema schema) : base(schema)
         {
@@ -22,7 +23,11 @@ namespace renlaVio.Bridge.DorriVia.SQL.Resources
         {
             get
             {
-                RootLoad();
+                if (!_loaded)
+                {
+                    RootLoad();
+                    _loaded = true;
+                }
                 return _data;
             }
         }
