@@ -84,7 +84,7 @@ namespace renlaVio.Bridge.DorriVia.SQL.Resources
                 // trimmed descriptions that start with the letter, ignoring case.
                 _estimateContext.GetAllItems().ForEach((itemEntity) =>
                 {
-                    if (itemEntity.Description.Trim().StartsWith(FirstLetter, StringComparison.InvariantCultureIgnoreCase))
+                    if (itemEntity.Description?.Trim().StartsWith(FirstLetter, StringComparison.InvariantCultureIgnoreCase) == true)
                     {
                         var rowData = new EstRowDataItem(_estimateContext, Schema)
                             {
