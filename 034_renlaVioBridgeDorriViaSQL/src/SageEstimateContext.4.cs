@@ -239,11 +239,20 @@ namespace renlaVio.Bridge.DorriVia.SQL
                         {
                             // Any name other than the fixed fields is treated as a WBS column. It
                             // is matched by definition description, which is the column name built
-                            // in GetItemDetailSchema. A name with no matching definition is
-                            // ignored and still returns true.
+                            // in GetItemDetailSchema, or by its position among the WBS columns
+                            // when the name carries a numeric suffix. A name with no matching
+                            // definition is ignored and still returns true.
                             var wbsDefinitionEntityCollection = GetWbsEstimateDbDefinitionCollection();
                             var wbsDefinition =
                                 wbsDefinitionEntityCollection.FirstOrDefault(a => a.Description == variableName);
+                            if (wbsDefinition == null && _historySchema != null)
+                            {
+                                var wbsFields = _historySchema.Where(a => a.KnownFieldType == KnownFieldType.Wbs).ToList();
+                                var fieldIndex = wbsFields.FindIndex(a => a.Name == variableName);
+                                var itemDefinitions = wbsDefinitionEntityCollection.Where(a => a.WbsType == WbsType.Takeoff || a.WbsType == WbsType.Detail).ToList();
+                                if (fieldIndex >= 0 && fieldIndex < itemDefinitions.Count)
+                                    wbsDefinition = itemDefinitions[fieldIndex];
+                            }
                             if (wbsDefinition != null)
                             {
                                 WbsValueEntity wbsValue = null;
@@ -257,12 +266,8 @@ namespace renlaVio.Bridge.DorriVia.SQL
                                     wbsValue = item.WbsValues[index];
                                     var existingWbsValue = wbsValue.Value.Trim();
                                     var newWbsValue = variableValue?.Trim();
-                                    if (!string.Equals(existingWbsValue, newWbsValue,
+                                    if (string.Equals(existingWbsValue, newWbsValue,
                                         StringComparison.InvariantCulture))
-                                    {
-                                        item.WbsValues.RemoveAt(index);
-                                    }
-                                    else
                                     {
                                         break;
                                     }
@@ -299,21 +304,27 @@ namespace renlaVio.Bridge.DorriVia.SQL
                                     wbsValueEntity = wbsValue;
                                 }
 
+                                // The checks run after a new value has been added to the
+                                // definition, which its validation needs. A refused new value is
+                                // taken out again, and it is not attached to the item.
                                 if (!string.IsNullOrEmpty(wbsValueEntity.Error))
                                 {
                                     error = wbsValueEntity.Error;
+                                    if (val == null)
+                                        wbsDefinition.Values.Remove(wbsValueEntity);
                                     return false;
                                 }
 
-                                // This check runs after the value has been added to the
-                                // definition. A value that is too long still returns false, and it
-                                // is not attached to the item.
                                 if (wbsValueEntity.Value.Length > wbsDefinition.FormattedWbsValueLength)
                                 {
                                     error = "The maximium length is " + wbsDefinition.FormattedWbsValueLength;
+                                    if (val == null)
+                                        wbsDefinition.Values.Remove(wbsValueEntity);
                                     return false;
                                 }
 
+                                if (index >= 0)
+                                    item.WbsValues.RemoveAt(index);
                                 item.WbsValues.Add(wbsValueEntity);
                             }
                             break;
