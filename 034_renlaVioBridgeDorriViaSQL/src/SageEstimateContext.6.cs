@@ -469,11 +469,15 @@ namespace renlaVio.Bridge.DorriVia.SQL
                     if (CanSupportSageParallelRun())
                     {
                         var lockInfo = AcquireTemporaryLockOnEstimate();
-
-                        reportStatus.Invoke("ESTIMATE IS BEING RECALCULATED . . .");
-                        EstimateService.Recalculate();
-
-                        ReleaseTemporaryEstimateLock(lockInfo);
+                        try
+                        {
+                            reportStatus.Invoke("ESTIMATE IS BEING RECALCULATED . . .");
+                            EstimateService.Recalculate();
+                        }
+                        finally
+                        {
+                            ReleaseTemporaryEstimateLock(lockInfo);
+                        }
 
                     }
                     else
@@ -487,10 +491,14 @@ namespace renlaVio.Bridge.DorriVia.SQL
                 if (CanSupportSageParallelRun())
                 {
                     var lockInfo = AcquireTemporaryLockOnEstimate();
-
-                    OnCloseEstimate();
-
-                    ReleaseTemporaryEstimateLock(lockInfo);
+                    try
+                    {
+                        OnCloseEstimate();
+                    }
+                    finally
+                    {
+                        ReleaseTemporaryEstimateLock(lockInfo);
+                    }
                 }
                 else
                 {
@@ -564,11 +572,16 @@ namespace renlaVio.Bridge.DorriVia.SQL
                 {
                     {
                         var lockInfo = AcquireTemporaryLockOnEstimate();
-                        reportStatus.Invoke("ESTIMATE IS BEING RECALCULATED . . .");
+                        try
+                        {
+                            reportStatus.Invoke("ESTIMATE IS BEING RECALCULATED . . .");
 
-                        EstimateService.Recalculate();
-
-                        ReleaseTemporaryEstimateLock(lockInfo);
+                            EstimateService.Recalculate();
+                        }
+                        finally
+                        {
+                            ReleaseTemporaryEstimateLock(lockInfo);
+                        }
                     }
                 }
 
@@ -874,8 +887,14 @@ namespace renlaVio.Bridge.DorriVia.SQL
             else
             {
                 var lockInfo = AcquireTemporaryLockOnEstimate();
-                EstimateItemService.WriteEntity(savedItem);
-                ReleaseTemporaryEstimateLock(lockInfo);
+                try
+                {
+                    EstimateItemService.WriteEntity(savedItem);
+                }
+                finally
+                {
+                    ReleaseTemporaryEstimateLock(lockInfo);
+                }
             }
         }
 
@@ -888,8 +907,14 @@ namespace renlaVio.Bridge.DorriVia.SQL
             else
             {
                 var lockInfo = AcquireTemporaryLockOnEstimate();
-                EstimateItemService.WriteEntity(savedItem);
-                ReleaseTemporaryEstimateLock(lockInfo);
+                try
+                {
+                    EstimateItemService.WriteEntity(savedItem);
+                }
+                finally
+                {
+                    ReleaseTemporaryEstimateLock(lockInfo);
+                }
             }
         }
 
@@ -905,8 +930,14 @@ namespace renlaVio.Bridge.DorriVia.SQL
             else
             {
                 var lockInfo = AcquireTemporaryLockOnEstimate();
-                unitService.WriteEntity(new UnitEntity(newValue));
-                ReleaseTemporaryEstimateLock(lockInfo);
+                try
+                {
+                    unitService.WriteEntity(new UnitEntity(newValue));
+                }
+                finally
+                {
+                    ReleaseTemporaryEstimateLock(lockInfo);
+                }
             }
         }
 
@@ -920,8 +951,14 @@ namespace renlaVio.Bridge.DorriVia.SQL
             else
             {
                 var lockInfo = AcquireTemporaryLockOnEstimate();
-                _standardDBService.WriteEntity(dbItem);
-                ReleaseTemporaryEstimateLock(lockInfo);
+                try
+                {
+                    _standardDBService.WriteEntity(dbItem);
+                }
+                finally
+                {
+                    ReleaseTemporaryEstimateLock(lockInfo);
+                }
             }
         }
 
