@@ -22,10 +22,16 @@ namespace renlaVio.Bridge.DorriVia.SQL
             }
 
             var lockInfo = AcquireTemporaryLockOnEstimate();
-            AssemblyTakeoffSession.WriteEntities();
-            // Recalculation runs while the temporary lock is still held, before it is released.
-            EstimateService.Recalculate();
-            ReleaseTemporaryEstimateLock(lockInfo);
+            try
+            {
+                AssemblyTakeoffSession.WriteEntities();
+                // Recalculation runs while the temporary lock is still held, before it is released.
+                EstimateService.Recalculate();
+            }
+            finally
+            {
+                ReleaseTemporaryEstimateLock(lockInfo);
+            }
         }
 
         /// <summary>
@@ -41,9 +47,15 @@ namespace renlaVio.Bridge.DorriVia.SQL
             }
 
             var lockInfo = AcquireTemporaryLockOnEstimate();
-            ItemTakeoffSession.WriteEntities();
-            EstimateService.Recalculate();
-            ReleaseTemporaryEstimateLock(lockInfo);
+            try
+            {
+                ItemTakeoffSession.WriteEntities();
+                EstimateService.Recalculate();
+            }
+            finally
+            {
+                ReleaseTemporaryEstimateLock(lockInfo);
+            }
         }
 
         private EstimateLockInfo AcquireTemporaryLockOnEstimate()
@@ -60,7 +72,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
 
                 // A user-held estimate is closed first so the temporary lock can be taken.
                 if (doReopen) EstimatingAutomationServer.CloseEstimate(estimateInfo.ConnectionInfo);
-                new EstimateService(estimateInfo.ConnectionInfo);
+                _estimateService = new EstimateService(estimateInfo.ConnectionInfo);
                 var lockObj = _estimateService.LockEstimateTemporarily();
                 return new EstimateLockInfo
                 {
