@@ -139,7 +139,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
             // A dictionary built without an explicit comparer is copied into one that ignores
             // case, so that stored references match keys of any case. The copy throws if two keys
             // differ only by case.
-            if (attachments != null && attachments.Comparer == null)
+            if (attachments != null && attachments.Comparer == EqualityComparer<string>.Default)
             {
                 attachments = new Dictionary<string, string>(attachments, StringComparer.OrdinalIgnoreCase);
             }
