@@ -127,14 +127,15 @@ namespace renlaVio.Bridge.DorriVia.SQL
         }
 
         /// <summary>
-        /// Walks up the visual tree from the click. A row or the view itself is reached before any
-        /// expand button, so only clicks inside the button's own visuals count.
+        /// Walks up the visual tree from the click. An element holding its own row handle, or the
+        /// view itself, stops the walk, so only clicks inside the button's own visuals count.
         /// </summary>
         private bool IsExpandButton(DependencyObject obj)
         {
             while (obj != null)
             {
-                if (DataViewBase.GetRowHandle(obj) != null)
+                if (DataViewBase.GetRowHandle(obj) != null
+                    && DependencyPropertyHelper.GetValueSource(obj, DataViewBase.RowHandleProperty).BaseValueSource != BaseValueSource.Inherited)
                     return false;
                 if (obj is TreeListView)
                     return false;
