@@ -46,6 +46,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
                 if (p.IsGroup)
                 {
                     currentGroup = p;
+                    mapping.Add(p, p);
                 }
                 else
                 {
