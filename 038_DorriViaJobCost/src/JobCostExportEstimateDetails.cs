@@ -58,8 +58,7 @@ namespace DorriVia.JobCost
 
             set
             {
-                // A null value stays null, and GetFilteredEstimateDetails would then throw on this
-                // line.
+                // A null value stays null, which GetFilteredEstimateDetails treats as empty.
                 this.sortLevel2Value = value;
                 if (this.sortLevel2Value != null)
                 {

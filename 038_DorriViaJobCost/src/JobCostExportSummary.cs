@@ -127,8 +127,8 @@ namespace DorriVia.JobCost
 
             foreach (JobCostExportEstimateDetails estimateDetail in this.EstimateDetails)
             {
-                // SortLevel2Value is trimmed on assignment; this throws when it was set to null.
-                string sEstimateDetailSortLevel2Value = estimateDetail.SortLevel2Value.Trim();
+                // SortLevel2Value is trimmed on assignment; a null value is treated as empty.
+                string sEstimateDetailSortLevel2Value = (estimateDetail.SortLevel2Value ?? string.Empty).Trim();
                 if (string.IsNullOrEmpty(sEstimateDetailSortLevel2Value))
                 {
                     // A line with an empty value is judged only by this flag and never by the
