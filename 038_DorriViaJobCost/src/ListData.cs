@@ -88,7 +88,7 @@ namespace DorriVia.JobCost
 			var listData = new ListData();
 			if (!string.IsNullOrEmpty(formattedListData))
 			{
-				var parts = formattedListData.Split(new[] { '-' }, System.StringSplitOptions.RemoveEmptyEntries);
+				var parts = formattedListData.Split(new[] { " - " }, 2, System.StringSplitOptions.None);
 				if (parts.Length > 0 && !string.IsNullOrEmpty(parts[0]))
 				{
 					listData.Id = parts[0].Trim();
@@ -155,8 +155,7 @@ namespace DorriVia.JobCost
 		/// </returns>
 		public override int GetHashCode()
 		{
-			var key = string.Join(";", Id, Description, Tag?.ToString() ?? string.Empty);
-			return StringHelper.GetOrdinalHashCode(key);
+			return System.StringComparer.CurrentCultureIgnoreCase.GetHashCode(Id ?? string.Empty);
 		}
 	}
 }
