@@ -384,17 +384,17 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Data
                     // Hidden extension variables get no entry and use no id number.
                     if (!extensionVariable.Hide)
                     {
-                        // Id and DimensionQuantityRefId are both the list count plus one, taken
-                        // before the Add. With the four built-in entries and no others, the first
-                        // extension variable gets 5, the next 6, and so on. This gives distinct
-                        // ids only while nothing is removed from the middle of the list.
+                        // Id and DimensionQuantityRefId are both one above the highest Id in the
+                        // list, taken before the Add. With the four built-in entries and no others,
+                        // the first extension variable gets 5, the next 6, and so on.
+                        var nextId = _dataTypeCollection.Max(a => a.Id) + 1;
                         var dimensionQuantity = new DimensionQuantity()
                         {
                             FromStandardTrace = false, 
                             FromDatabase = true,
-                            Id = _dataTypeCollection.Count + 1,
+                            Id = nextId,
                             Name = extensionVariable.Name,
-                            DimensionQuantityRefId = _dataTypeCollection.Count + 1,
+                            DimensionQuantityRefId = nextId,
                             DimensionQuantityType = DimensionQuantityType.Custom,
                             ToolTip = extensionVariable.Name,
                             Unit = null,
@@ -420,8 +420,8 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Data
         {
             foreach (var standatdTrace in stdTraceCollection)
             {
-                // Ids follow the same count plus one rule as the extension overload, so the order
-                // of the two calls decides which items get which numbers.
+                // Ids are the list count plus one, so the order of the two calls decides which
+                // items get which numbers.
                 var dimensionQuantity = new DimensionQuantity()
                 {
                     FromStandardTrace = true,
