@@ -688,13 +688,11 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Model
         }
 
         /// <summary>
-        /// Keeps at most one primary. The flag is set before the search, so a tko already in the
-        /// collection can match itself; it is then removed and re-added at the end.
+        /// Keeps at most one primary. The current primary is found before the flag is set; a tko
+        /// already in the collection is removed and re-added at the end.
         /// </summary>
         public void AddPrimaryTko(HistoryTko tko)
         {
-            tko.IsPrimaryTko = true;
-
             var primaryTko = TkoCollection.FirstOrDefault(a => a.IsPrimaryTko);
 
             if (primaryTko != null)
@@ -702,12 +700,14 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Model
                 TkoCollection.Remove(primaryTko);
             }
 
+            tko.IsPrimaryTko = true;
+            TkoCollection.Remove(tko);
             TkoCollection.Add(tko);
         }
 
         /// <summary>
         /// Keeps one secondary per takeoff object type, compared case-insensitively with the
-        /// invariant culture. As with AddPrimaryTko, a tko already present may match itself.
+        /// invariant culture. A tko already present may match itself.
         /// </summary>
         public void AddSecondaryTko(HistoryTko tko)
         {
