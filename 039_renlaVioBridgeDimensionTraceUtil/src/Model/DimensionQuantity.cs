@@ -171,11 +171,11 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Model
         /// </returns>
         public override bool Equals(object obj)
         {
-            // Equal to an ImageItem with the same Id; any other object falls back to base
+            // Equal to a DimensionQuantity with the same Id; any other object falls back to base
             // equality.
-            if (obj is ImageItem)
+            if (obj is DimensionQuantity)
             {
-                return ((ImageItem)obj).Id == Id;
+                return ((DimensionQuantity)obj).Id == Id;
             }
 
             return base.Equals(obj);
