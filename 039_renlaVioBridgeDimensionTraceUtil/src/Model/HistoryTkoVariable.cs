@@ -143,7 +143,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Model
             set
             {
                 _tkoVariableUsed = value;
-                OnPropertyChanged("TkoVariableUsed");
+                OnPropertyChanged("TkoVariableVisible");
             }
         }
 
