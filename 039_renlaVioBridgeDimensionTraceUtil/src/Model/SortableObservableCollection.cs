@@ -79,9 +79,15 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Model
             // Items are placed in sorted order, so each move leaves the front of the list settled.
             // For example, [C, A, B] becomes [A, C, B] after moving A from 1 to 0, then [A, B, C]
             // after moving B from 2 to 1.
-            foreach (var item in sortedItemsList)
+            for (var i = 0; i < sortedItemsList.Count; i++)
             {
-                Move(IndexOf(item), sortedItemsList.IndexOf(item));
+                var oldIndex = i;
+                while (!EqualityComparer<T>.Default.Equals(Items[oldIndex], sortedItemsList[i]))
+                {
+                    oldIndex++;
+                }
+
+                Move(oldIndex, i);
             }
         }
     }
