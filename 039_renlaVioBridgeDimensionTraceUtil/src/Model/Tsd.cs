@@ -593,6 +593,9 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Model
                     case (int)StandardTraceProperty.DataType1:
                         DataType1 = reader.ReadString();
                         break;
+                    default:
+                        reader.SkipObject();
+                        break;
                 }
             }
         }
