@@ -183,6 +183,11 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Model.Tsx
                         }
 
                         break;
+                    default:
+                        // Unknown keywords are skipped as whole objects, so reading continues at
+                        // the next keyword.
+                        reader.SkipObject();
+                        break;
                 }
         }
 
