@@ -1770,6 +1770,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Services
             if (assignmentHistory == null)
             {
                 LoadAssignmentHistory(item);
+                assignmentHistory = item.AssignmentHistory;
             }
 
             if (assignmentHistory == null) return;
@@ -1801,6 +1802,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Services
             if (assignmentHistory == null)
             {
                 LoadAssignmentHistory(item);
+                assignmentHistory = item.AssignmentHistory;
             }
 
             if (assignmentHistory == null) return;
@@ -1870,6 +1872,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Services
             if (assignmentHistory == null)
             {
                 LoadAssignmentHistory(item);
+                assignmentHistory = item.AssignmentHistory;
             }
 
             if (assignmentHistory == null) return;
