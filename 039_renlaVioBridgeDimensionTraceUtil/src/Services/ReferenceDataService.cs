@@ -503,11 +503,14 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Services
             if (_layerDictionary.ContainsKey(oldValue))
             {
                 int layerId = _layerDictionary[oldValue];
-                _layerDictionary.Remove(oldValue);
                 // The renamed layer keeps its original id. If newValue is already a registered
-                // name, Dictionary.Add throws ArgumentException after oldValue has already been
-                // removed.
-                _layerDictionary.Add(newValue, layerId);
+                // name, Dictionary.Add throws ArgumentException before oldValue is removed, so the
+                // existing mapping is kept.
+                if (oldValue != newValue)
+                {
+                    _layerDictionary.Add(newValue, layerId);
+                    _layerDictionary.Remove(oldValue);
+                }
 
                 // The id lookup assumes every dictionary entry has a matching Layer in
                 // LayerCollection.
