@@ -226,8 +226,11 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Services
                                     if (!string.IsNullOrEmpty(item.ExtensionName) && !extensionDisplayed.Contains(item.ExtensionName))
                                     {
                                         string extensionStream = GetResourceExtensionStream(item.ExtensionName, extensionCollection, genericExtensionCollection, item.UsesCustomDimensionQuantity && item.LinkedToStandardTraceExtension);
-                                        writer.WriteLine(extensionStream);
-                                        exportResult.ExtensionExportCount++;
+                                        if (!string.IsNullOrEmpty(extensionStream))
+                                        {
+                                            writer.WriteLine(extensionStream);
+                                            exportResult.ExtensionExportCount++;
+                                        }
                                         extensionDisplayed.Add(item.ExtensionName);
                                         progressCount++;
                                         progressManager.ReportProgress(progressCount);
@@ -857,7 +860,10 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Services
                     stringBuilder.WriteBoolean("Req", false);
                     if (variable.IsYesNoType)
                     {
-                        stringBuilder.WriteBoolean("Dflt", Convert.ToBoolean(variable.DefaultValue));
+                        if (!string.IsNullOrEmpty(variable.DefaultValue))
+                        {
+                            stringBuilder.WriteBoolean("Dflt", Convert.ToBoolean(variable.DefaultValue));
+                        }
                     }
                     else
                     {
@@ -971,6 +977,10 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Services
             if (isGenericStandardTraceExtension)
             {
                 genericTraceExtension = genericExtensionCollection.FirstOrDefault(a => a.Desc == extensionName);
+                if (genericTraceExtension == null)
+                {
+                    return null;
+                }
 
                 extensionDescription = genericTraceExtension.Desc.Trim();
                 sequenceId = genericTraceExtension.SequenceId;
@@ -985,6 +995,10 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Services
             else
             {
                 dimensionExtension = extensionCollection.FirstOrDefault(a => a.Description == extensionName);
+                if (dimensionExtension == null)
+                {
+                    return null;
+                }
 
                 extensionDescription = dimensionExtension.Description.Trim();
                 sequenceId = dimensionExtension.SequenceId;
@@ -1472,7 +1486,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Services
             {
                 // For other sources SequenceId was set in the extension-writing loop of
                 // ExportTsxFile, which must run before this method.
-                if (resourceItem.CreateExtension || resourceItem.CreateExtensionCurrentValue)
+                if (resourceItem.CreateExtensionCurrentValue)
                 {
                     stringBuilder.Append(string.Format("{0},", resourceItem.SequenceId));
                 }
