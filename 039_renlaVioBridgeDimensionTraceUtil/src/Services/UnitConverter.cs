@@ -53,7 +53,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Services
                 {"Tons", "WTn"},
                 {"Grams", "WGr"},
                 {"Kilograms", "WKg"},
-                {"Metric Tones", "WMt"},
+                {"Metric Tons", "WMt"},
             };
 
         /// <summary>
