@@ -18,8 +18,8 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool IsStringEqualToChars(co* str1, char* psz2)
     {
-        // A nonzero result from ijv maps to true and zero maps to false.
-        return ijv(str1, psz2) == 0 ? false : true;
+        // A zero result from ijv maps to true and nonzero maps to false.
+        return ijv(str1, psz2) == 0;
     }
     
     internal static unsafe IAtlStringMgr* GetStringManager()
