@@ -115,8 +115,10 @@ namespace Sage.JobCostIntegration
                     command.Parameters.AddWithValue(@"@IntegrationSystemCompanyName", CompanyName ?? string.Empty);
                     SqlParameter userNameParameter = command.Parameters.AddWithValue(@"@IntegrationSystemUserName", UserName ?? string.Empty);
                     userNameParameter.Direction = ParameterDirection.InputOutput;
+                    userNameParameter.Size = -1;
                     SqlParameter paramPassword = command.Parameters.AddWithValue(@"@IntegrationSystemPassword", encryptedPassword);
                     paramPassword.Direction = ParameterDirection.InputOutput;
+                    paramPassword.Size = -1;
                     SqlParameter paramLockedAt = command.Parameters.Add(@"@LockedAt", SqlDbType.DateTime2);
                     paramLockedAt.Direction = ParameterDirection.Output;
                     SqlParameter paramApplicationName = command.Parameters.Add(@"@ApplicationName", SqlDbType.NVarChar, 128);
