@@ -44,7 +44,7 @@ namespace Sage.JobCostIntegration
 
             if (string.IsNullOrEmpty(formattedListData) == false)
             {
-                string[] parts = formattedListData.Split(new[] { '-' }, StringSplitOptions.RemoveEmptyEntries);
+                string[] parts = formattedListData.Split(new[] { " - " }, 2, StringSplitOptions.None);
                 if (parts.Length > 0 && string.IsNullOrEmpty(parts[0]) == false)
                 {
                     listData.Id = parts[0].Trim();
@@ -82,7 +82,7 @@ namespace Sage.JobCostIntegration
 
         public override int GetHashCode()
         {            
-            return (string.Format("{0};{1};{2}", Id, Description, Tag?.ToString() ?? string.Empty)).GetHashCode();
+            return StringComparer.CurrentCultureIgnoreCase.GetHashCode(Id ?? string.Empty);
         }
     }
 }
