@@ -41,7 +41,7 @@ namespace renlaVio.Bridge.DataProvider
             // fills it in.
             for (int i = 0; i < index.GetFieldIndexCount(); i++)
             {
-                _fieldValueCollection.Add(index.GetCTFieldIndex(i), string.Empty);
+                _fieldValueCollection[index.GetCTFieldIndex(i)] = string.Empty;
             }
             // The record is bound to the given index, so Find and Next walk in that index's key
             // order.
