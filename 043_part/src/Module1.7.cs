@@ -1091,7 +1091,7 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool AreEqualBmx(ItemOrderIterator* @this, ItemOrderIterator* _Right)
     {
-        return *(void**)@this != *(void**)_Right;
+        return *(void**)@this == *(void**)_Right;
     }
     internal static unsafe ATL.AtlStringBuffer* GetBmxDataPointer(ItemOrderIterator* @this)
     {
