@@ -111,7 +111,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.DorriVia.SQL
                 phase.RowParentId = "-1";
                 phase.GroupPhaseCode = group.PhaseCode.Trim();
                 phase.Description = group.Description.Trim();
-                phase.FullDescription = string.Format(string.Format("{0}   {1}", code, group.Description));
+                phase.FullDescription = string.Format("{0}   {1}", code, group.Description);
                 phase.Code = code;
                 phase.SageId = group.PhaseCode;
                 estRowDataCollection.Add(phase);
@@ -416,7 +416,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.DorriVia.SQL
                         assembly.Code = assemblyEntity.Name.Trim();
                         assembly.SageId = assemblyEntity.Name.Trim();
                         assembly.Description = assemblyEntity.Description;
-                        assembly.FullDescription = string.Format(string.Format("{0}   {1}", assemblyEntity.Name.Trim(), assemblyEntity.Description.Trim()));
+                        assembly.FullDescription = string.Format("{0}   {1}", assemblyEntity.Name.Trim(), assemblyEntity.Description.Trim());
                         assembly.ParentFolder = assemblyGroupRow.FullDescription;
                         assembly.HasFormula = true;
                         assembly.TakeoffUnit = assemblyEntity.Unit?.Name;
