@@ -163,10 +163,9 @@ namespace renlaVio.Bridge.Core
                 }
                 if (column.AllowTruncate && !string.IsNullOrEmpty(displayText) && displayText.Length > column.MaxLength)
                 {
-                    // The raw value is truncated to the same length as the displayed text; when it
-                    // is already shorter, Substring would throw, so it relies on its length being
-                    // at least MaxLength.
-                    qtyFromTko = qtyFromTko.Substring(0, column.MaxLength);
+                    // The raw value is truncated to the same length as the displayed text only
+                    // when it is itself longer.
+                    qtyFromTko = qtyFromTko.Length > column.MaxLength ? qtyFromTko.Substring(0, column.MaxLength) : qtyFromTko;
                     displayText = displayText.Substring(0, column.MaxLength);
                 }
                 isValid = Estimate.SetItemVariableValue(itemDetail.Index, columnName, displayText, out error);
@@ -269,7 +268,7 @@ namespace renlaVio.Bridge.Core
                 // cut only when it is itself longer.
                 if (column != null && column.AllowTruncate && !string.IsNullOrEmpty(displayValue) && displayValue.Length > column.MaxLength)
                 {
-                    value = value.Substring(0, column.MaxLength);
+                    value = value.Length > column.MaxLength ? value.Substring(0, column.MaxLength) : value;
                     displayValue = displayValue.Substring(0, column.MaxLength);
                 }
                 isValid = Estimate.SetItemVariableValue(itemDetail.Index, columnName, displayValue, out error);
