@@ -70,7 +70,7 @@ namespace renlaVio.Bridge.Core
                 // The filter leaves out variables that already had a cached value applied, have
                 // been edited, or carry their own default. Each cached value should therefore be
                 // applied to a new variable at most once.
-                var variables = pass.VariableAssignmentList.Where(item => !item.CacheValueApplied && item.IsNew && !item.DefaultValueExists);
+                var variables = pass.VariableAssignmentList.Where(item => !item.CacheValueApplied && item.IsNew && !item.DefaultValueExists).ToList();
                 foreach (var variable in variables)
                 {
                     // Full evaluation is asked for only on the last candidate variable, so the
@@ -165,9 +165,10 @@ namespace renlaVio.Bridge.Core
                         Action<IEnumerable<VariableAssignment>, BridgeAssignmentTakeoffObject> func = (variables, t) =>
                         {
                             var varcount = variables.Count();
+                            index = 1;
 
                             //clean the default values for new variables
-                            foreach (var assignment in _currentPass.VariableAssignmentList.Where(item => item.IsNew && item.DefaultValueExists))
+                            foreach (var assignment in pass.VariableAssignmentList.Where(item => item.IsNew && item.DefaultValueExists))
                             {
                                 assignment.VariableValue = string.Empty;
                             }
