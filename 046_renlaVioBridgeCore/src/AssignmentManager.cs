@@ -392,7 +392,7 @@ namespace renlaVio.Bridge.Core
                 {
                     return false;
                 }
-                stopLoop = currentPassCount != this.BridgeAssignment.AssignmentPassCollection.Count;
+                stopLoop = stopLoop || currentPassCount != this.BridgeAssignment.AssignmentPassCollection.Count;
             }
 
             //Add the new items which dosent have any measurements to bridge database. This needs to be done to calculate 
@@ -566,7 +566,7 @@ namespace renlaVio.Bridge.Core
                     {
                         //let's check if we have any non-editable variable that may be empty. In that case, we need to
                         //set the MappedToPrimaryMeasurement to true
-                        variableCollection = itemVariableCollection.Where(variable => (variable.MappedToPrimaryMeasurement || variable.MissingTkoVariable) && !string.IsNullOrEmpty(variable.FromVariableName)).ToList();
+                        variableCollection = variableCollection.Where(variable => (variable.MappedToPrimaryMeasurement || variable.MissingTkoVariable) && !string.IsNullOrEmpty(variable.FromVariableName)).ToList();
                     }
 
                     foreach (var variable in variableCollection)
