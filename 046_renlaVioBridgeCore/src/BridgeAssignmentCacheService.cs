@@ -27,7 +27,7 @@ namespace renlaVio.Bridge.Core
         private bool _bridgeClosed;
         private Dictionary<string, BridgeAssignmentSummary> _bridgeAssignmentCache = new Dictionary<string, BridgeAssignmentSummary>();
         /// <summary>
-        /// Keyed by system, project, type and takeoff ids joined with no separator.
+        /// Keyed by system, project, type and takeoff ids, each prefixed with its length.
         /// </summary>
         private Dictionary<string, List<UsedTkoSummary>> _takeoffResourceCache = new Dictionary<string, List<UsedTkoSummary>>();
 
@@ -69,30 +69,33 @@ namespace renlaVio.Bridge.Core
         /// <param name="bridgeAssignment">Bridge assignment.</param>
         public void AddAssignmentToCache(BridgeAssignment bridgeAssignment)
         {
-            if (_bridgeAssignmentCache == null)
+            lock (_syncRoot)
             {
-                _bridgeAssignmentCache = new Dictionary<string, BridgeAssignmentSummary>();
-            }
-            if (_takeoffResourceCache == null)
-            {
-                _takeoffResourceCache = new Dictionary<string, List<UsedTkoSummary>>();
-            }
-            // Forces a full load first, so an empty cache is filled before this assignment is
-            // added.
-            GetCurrentBridgeAssignmentSummary(bridgeAssignment.BridgeId);
-            var bridgeAssignmentSummary = _bridgeDataHandler.GetBridgeAssignmentSummary(bridgeAssignment, false);
-            if (_bridgeAssignmentCache.ContainsKey(bridgeAssignment.AssignmentId))
-            {
-                _bridgeAssignmentCache[bridgeAssignment.AssignmentId] = bridgeAssignmentSummary;
-            }
-            else
-            {
-                _bridgeAssignmentCache.Add(bridgeAssignment.AssignmentId, bridgeAssignmentSummary);   
-            }
+                if (_bridgeAssignmentCache == null)
+                {
+                    _bridgeAssignmentCache = new Dictionary<string, BridgeAssignmentSummary>();
+                }
+                if (_takeoffResourceCache == null)
+                {
+                    _takeoffResourceCache = new Dictionary<string, List<UsedTkoSummary>>();
+                }
+                // Forces a full load first, so an empty cache is filled before this assignment is
+                // added.
+                GetCurrentBridgeAssignmentSummary(bridgeAssignment.BridgeId);
+                var bridgeAssignmentSummary = _bridgeDataHandler.GetBridgeAssignmentSummary(bridgeAssignment, false);
+                if (_bridgeAssignmentCache.ContainsKey(bridgeAssignment.AssignmentId))
+                {
+                    _bridgeAssignmentCache[bridgeAssignment.AssignmentId] = bridgeAssignmentSummary;
+                }
+                else
+                {
+                    _bridgeAssignmentCache.Add(bridgeAssignment.AssignmentId, bridgeAssignmentSummary);   
+                }
             
-            // Entries are only appended, so re-adding an existing assignment adds its takeoff rows
-            // again; query results are made distinct later.
-            UpdateTkoResourceCache(bridgeAssignmentSummary);
+                // Entries are only appended, so re-adding an existing assignment adds its takeoff rows
+                // again; query results are made distinct later.
+                UpdateTkoResourceCache(bridgeAssignmentSummary);
+            }
         }
 
         /// <summary>
@@ -110,9 +113,8 @@ namespace renlaVio.Bridge.Core
 
             foreach (var tko in assignment.TakeoffObjectCollection)
             {
-                // Example: system "A", project "12", type "3", id "4" give "A1234"; other id
-                // splits can produce the same key.
-                var category = $"{tko.TkoSystemId}{tko.TkoProjectId}" + $"{tko.TkoTypeId}{tko.TkoId}";
+                // Example: system "A", project "12", type "3", id "4" give "1:A2:121:31:4".
+                var category = TkoKey(tko.TkoSystemId, tko.TkoProjectId, tko.TkoTypeId, tko.TkoId);
                 foreach (var resource in assignment.ResourceCollection)
                 {
                     // One row for each takeoff and resource pair, so 2 takeoffs and 3 resources
@@ -140,8 +142,11 @@ namespace renlaVio.Bridge.Core
         {
             // Null caches are rebuilt lazily by LoadAssignments and the other methods.
             _bridgeClosed = bridgeClosed;
-            _bridgeAssignmentCache = null;
-            _takeoffResourceCache = null;
+            lock (_syncRoot)
+            {
+                _bridgeAssignmentCache = null;
+                _takeoffResourceCache = null;
+            }
         }
 
         /// <summary>
@@ -272,8 +277,12 @@ namespace renlaVio.Bridge.Core
 
                                 UpdateTkoResourceCache(bridgeAssignmentSummary);
                                 // Stops without filling the assignment cache if the bridge closed
-                                // or changed; takeoff rows already added stay.
-                                if (_bridgeClosed || (BridgeContext.Instance.Bridge != null && BridgeContext.Instance.Bridge.BridgeId != bridgeId)) return;
+                                // or changed; takeoff rows already added are dropped.
+                                if (_bridgeClosed || (BridgeContext.Instance.Bridge != null && BridgeContext.Instance.Bridge.BridgeId != bridgeId))
+                                {
+                                    _takeoffResourceCache = new Dictionary<string, List<UsedTkoSummary>>();
+                                    return;
+                                }
                                 // Reports loaded and total counts after each assignment.
                                 if (AssignmentLoadingEventPipe != null)
                                     AssignmentLoadingEventPipe(bridgeAssignmentSummaryList.Count, count);
@@ -308,7 +317,7 @@ namespace renlaVio.Bridge.Core
                 _takeoffResourceCache = new Dictionary<string, List<UsedTkoSummary>>();
             }
             // Builds the same concatenated key as UpdateTkoResourceCache.
-            tkoId = $"{takeoffSystemId}{takeoffProjectId}" + $"{takeoffType}{tkoId}";
+            tkoId = TkoKey(takeoffSystemId, takeoffProjectId, takeoffType, tkoId);
             // Returns null, not an empty sequence, for an unknown takeoff.
             if (!_takeoffResourceCache.ContainsKey(tkoId)) return null;
             return _takeoffResourceCache[tkoId];
@@ -322,17 +331,27 @@ namespace renlaVio.Bridge.Core
         public void RemoveTko(IEnumerable<BridgeAssignmentTakeoffObject> tkoCollection, string assignmentId)
         {
             if (tkoCollection == null || !tkoCollection.Any()) return;
-            foreach (var tko in tkoCollection)
+            lock (_syncRoot)
             {
-                var category = $"{tko.TkoSystemId}{tko.TkoProjectId}" + $"{tko.TkoTypeId}{tko.TkoId}";
-                // A takeoff is never removed from the map; only this assignment's rows are
-                // dropped, which can leave an empty list.
-                if (_takeoffResourceCache.ContainsKey(category))
+                if (_takeoffResourceCache == null) return;
+                foreach (var tko in tkoCollection)
                 {
-                    var lstUsedNodes = _takeoffResourceCache[category];
-                    _takeoffResourceCache[category] = lstUsedNodes.Where(a => a.AssignmentId != assignmentId).ToList();
+                    var category = TkoKey(tko.TkoSystemId, tko.TkoProjectId, tko.TkoTypeId, tko.TkoId);
+                    // A takeoff is never removed from the map; only this assignment's rows are
+                    // dropped, which can leave an empty list.
+                    if (_takeoffResourceCache.ContainsKey(category))
+                    {
+                        var lstUsedNodes = _takeoffResourceCache[category];
+                        _takeoffResourceCache[category] = lstUsedNodes.Where(a => a.AssignmentId != assignmentId).ToList();
+                    }
                 }
             }
+        }
+
+        private static string TkoKey(object systemId, object projectId, object typeId, object tkoId)
+        {
+            var parts = new[] { $"{systemId}", $"{projectId}", $"{typeId}", $"{tkoId}" };
+            return string.Join("", parts.Select(p => $"{p.Length}:{p}"));
         }
         #endregion
     }
