@@ -114,8 +114,8 @@ namespace renlaVio.Bridge.Core.DataAccess
             record.SetDefaultIndex(0);
 
             record.SetFieldValue(index, guid);
-            // GE positions on the first key not less than guid, and that row is the one deleted.
-            if (record.Find(FIND_MODE.GE))
+            // EQ positions only on the row whose key equals guid, and that row is the one deleted.
+            if (record.Find(FIND_MODE.EQ))
             {
                 record.Lock(LOCK_MODE.WRITE_BLOCK_LOCK);
                 record.Delete();
@@ -520,9 +520,8 @@ namespace renlaVio.Bridge.Core.DataAccess
                         CTRecord rcd = itr.Record;
                         rcd.Lock(LOCK_MODE.WRITE_BLOCK_LOCK);
                         rcd.Delete();
-                        // This loop advances through the record itself instead of the iterator,
-                        // unlike the other scans.
-                        found = rcd.Next();
+                        // This loop advances through the iterator, like the other scans.
+                        found = itr.Next(false);
                     }
                 }
             }
@@ -1562,7 +1561,7 @@ namespace renlaVio.Bridge.Core.DataAccess
                 recordIdentifier.SetDefaultIndex(0);
                 recordIdentifier.SetFieldValue(index, guid);
 
-                if (recordIdentifier.Find(FIND_MODE.GE))
+                if (recordIdentifier.Find(FIND_MODE.EQ))
                 {
                     index = GetCtIndex(1, 1);
                     string result = recordIdentifier.GetFieldAsString(index);
