@@ -64,9 +64,9 @@ namespace renlaVio.Bridge.Core.Extensions
                 var primaryTkoCollection = assignment.PrimaryTkoCollection.Where(primaryTko => !primaryTko.IsDeleted).ToList();
                 var tkoRefIdCollection = primaryTkoCollection.Select(item => item.TkoRefId);
                 variables = variables.Where(item => tkoRefIdCollection.Contains(item.FromTakeoffNumber)).ToList();
-                // More than one live primary object means another pass can take over the links
-                // instead of the links being dropped.
-                if (primaryTkoCollection.Count() > 1)
+                // Another live primary object that carries takeoff variables means another pass
+                // can take over the links instead of the links being dropped.
+                if (primaryTkoCollection.Any(item => item.TkoRefId != tko.TkoRefId && item.TakeoffVariableCollection.Any()))
                 {
                     // Only the other primary objects that still carry takeoff variables can take
                     // over the links. The first of them becomes the default new source for every
@@ -190,8 +190,8 @@ namespace renlaVio.Bridge.Core.Extensions
                 }
                 else
                 {
-                    // The removed primary object was the only one left, so every link to it is
-                    // dropped. The value is blanked only when the variable was carrying an error.
+                    // No other live primary object carries takeoff variables, so every link to the
+                    // removed one is dropped. The value is blanked only when the variable was carrying an error.
                     foreach (VariableAssignment variable in variables)
                     {
                         variable.FromVariableName = null;
