@@ -52,6 +52,7 @@ namespace renlaVio.Bridge.Core.Extensions
                         item.CacheValueApplied = false; 
                         item.IsNew = true;
                         item.VariableValue = originalValue; 
+                        item.VariableDisplayValue = null;
                     }
 
                     // The old entry is taken out before the new one is added, so one name never
