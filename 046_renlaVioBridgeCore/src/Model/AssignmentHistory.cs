@@ -991,7 +991,7 @@ namespace renlaVio.Bridge.Core.Model
             }
 
             // XOR of the two string hashes, where a null field contributes 0.
-            return (obj.TakeoffObjectType == null ? 0 : obj.TakeoffObjectType.GetHashCode()) ^ (obj.TakeoffSystemId == null ? 0 : obj.TakeoffSystemId.GetHashCode());
+            return (obj.TakeoffObjectType == null ? 0 : StringComparer.CurrentCultureIgnoreCase.GetHashCode(obj.TakeoffObjectType)) ^ (obj.TakeoffSystemId == null ? 0 : StringComparer.CurrentCultureIgnoreCase.GetHashCode(obj.TakeoffSystemId));
         }
     }
 
@@ -1034,7 +1034,7 @@ namespace renlaVio.Bridge.Core.Model
                 return 0;
             }
 
-            return (obj.EstResourceId == null ? 0 : obj.EstResourceId.GetHashCode()) ^ (obj.EstSystemId == null ? 0 : obj.EstSystemId.GetHashCode());
+            return (obj.EstResourceId == null ? 0 : StringComparer.CurrentCultureIgnoreCase.GetHashCode(obj.EstResourceId)) ^ (obj.EstSystemId == null ? 0 : StringComparer.CurrentCultureIgnoreCase.GetHashCode(obj.EstSystemId));
         }
     }
 }
