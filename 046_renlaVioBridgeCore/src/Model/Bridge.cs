@@ -341,11 +341,13 @@ namespace renlaVio.Bridge.Core.Model
                         writer.WriteInteger(propertyName, LastAssignmentId);
                         break;
                     case (int)BridgeProperty.Estimate:
-                        writer.ObjectBegin(BridgeProperty.Estimate.ToString());
-                        // Estimate is not null-checked, so a bridge without an estimate cannot be
-                        // written.
-                        Estimate.StreamOut(writer);
-                        writer.ObjectEnd();
+                        // A bridge without an estimate writes no estimate record.
+                        if (Estimate != null)
+                        {
+                            writer.ObjectBegin(BridgeProperty.Estimate.ToString());
+                            Estimate.StreamOut(writer);
+                            writer.ObjectEnd();
+                        }
                         break;
                     case (int)BridgeProperty.TakeoffProjectCollection:
                         if (TakeoffProjectCollection != null)
