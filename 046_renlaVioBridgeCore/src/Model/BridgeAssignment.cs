@@ -235,7 +235,7 @@ namespace renlaVio.Bridge.Core.Model
                 else
                     _secondaryTkoRegistrationTemp[input.TkoRefId] = input.TkoTypeId;
             }
-            return LastTkoObjIndex;
+            return input.TkoRefId;
         }
         public bool IsPrimaryTko(int tkoRefId)
         {
