@@ -51,6 +51,7 @@ namespace renlaVio.Bridge.Core.Model
                         break;
                 }
             }
+            NotifyOnPropertyChange = true;
         }
 
         public void StreamOut(RStrmOut writer)
