@@ -103,6 +103,10 @@ namespace renlaVio.Bridge.Core.Model
                             {
                                 ((IRStreamable)EstimateContext).StreamIn(reader);
                             }
+                            else
+                            {
+                                reader.SkipObject();
+                            }
                         }
                         else
                         {
