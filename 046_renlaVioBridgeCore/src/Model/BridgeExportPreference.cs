@@ -117,7 +117,7 @@ namespace renlaVio.Bridge.Core.Model
                         break;
 
                     case (int)BridgeExportPreferenceProperty.TakeoffBackupConfig:
-                        if (IncludeEstimate)
+                        if (IncludeTkoProject)
                         {
                             ITakeoffProjectContext takeoffProjectContext =
                                 ServiceLocatorHelper.Instance.TakeoffEngineFactory.GetTakeoffEngine(
