@@ -179,8 +179,8 @@ namespace renlaVio.Bridge.Core.Model
         {
             result = null;
 
-            // An empty dictionary counts as not loaded, so it is rebuilt from the "#M#" text as
-            // last stored.
+            // The cache is built from the "#M#" text as last stored only if it was never loaded;
+            // an emptied cache stays empty.
             if (_fillColumnManualValueCache == null || !_fillColumnManualValueCache.Any())
             {
                 InitializeManualFillColumnCache();
@@ -257,7 +257,7 @@ namespace renlaVio.Bridge.Core.Model
         /// </summary>
         private void InitializeManualFillColumnCache()
         {
-            if (_fillColumnManualValueCache == null || !_fillColumnManualValueCache.Any())
+            if (_fillColumnManualValueCache == null)
             {
                 _fillColumnManualValueCache = new Dictionary<string, FillColumnManualValueInfo>();
                 var prefForManualEntry = ItemDetailColumnPrefCollection.FirstOrDefault(item => item.ColumnName == manualEntryKeyName);
