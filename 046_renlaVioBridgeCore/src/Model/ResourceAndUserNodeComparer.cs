@@ -44,7 +44,7 @@ namespace renlaVio.Bridge.Core.Model
             }
 
             //Get hash code for the EstResourceId field if it is not null.
-            return reviewItemNode.EstResourceId == null ? 0 : reviewItemNode.EstResourceId.GetHashCode();
+            return reviewItemNode.EstResourceId == null ? 0 : StringComparer.CurrentCultureIgnoreCase.GetHashCode(reviewItemNode.EstResourceId);
 
         }
     }
