@@ -28,7 +28,7 @@ namespace renlaVio.Bridge.Core.Model
             return string.Equals(node1.EstResourceId, node2.EstResourceId, StringComparison.CurrentCultureIgnoreCase)
                    && node1.ReviewItemType == node2.ReviewItemType
                    && node1.IsMappedMeasurementRemoved == node2.IsMappedMeasurementRemoved
-                   && string.Equals(node1.EstResourceDesc.Trim(), node2.EstResourceDesc.Trim());
+                   && string.Equals(node1.EstResourceDesc?.Trim(), node2.EstResourceDesc?.Trim());
         }
 
         /// <summary>
@@ -44,7 +44,7 @@ namespace renlaVio.Bridge.Core.Model
             }
 
             //Get hash code for the EstResourceId field if it is not null.
-            return reviewItemNode.EstResourceId == null ? 0 : reviewItemNode.EstResourceId.GetHashCode();
+            return reviewItemNode.EstResourceId == null ? 0 : StringComparer.CurrentCultureIgnoreCase.GetHashCode(reviewItemNode.EstResourceId);
 
         }
     }
