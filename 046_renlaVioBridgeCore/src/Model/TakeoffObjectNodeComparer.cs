@@ -48,7 +48,7 @@ namespace renlaVio.Bridge.Core.Model
 
             // XOR of the three ids. All three must be non-null, and swapping id values between
             // fields gives the same hash.
-            return reviewItemNode.TakeoffObject.TkoId.GetHashCode() ^ reviewItemNode.TakeoffObject.TkoProjectId.GetHashCode() ^ reviewItemNode.TakeoffObject.TkoSystemId.GetHashCode();
+            return StringComparer.CurrentCultureIgnoreCase.GetHashCode(reviewItemNode.TakeoffObject.TkoId) ^ StringComparer.CurrentCultureIgnoreCase.GetHashCode(reviewItemNode.TakeoffObject.TkoProjectId) ^ StringComparer.CurrentCultureIgnoreCase.GetHashCode(reviewItemNode.TakeoffObject.TkoSystemId);
 
         }
     }
