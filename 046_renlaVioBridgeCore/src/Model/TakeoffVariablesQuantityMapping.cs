@@ -275,7 +275,7 @@ namespace renlaVio.Bridge.Core.Model
                 {
                     return new System.Collections.ObjectModel.ObservableCollection<VariableAssignment>(_variableAssignmentList.Where(item => !item.IsRemoved));
                 }
-                return _variableAssignmentList;
+                return new System.Collections.ObjectModel.ObservableCollection<VariableAssignment>();
             }
         }
         /// <summary>
