@@ -369,19 +369,20 @@ namespace renlaVio.Bridge.Core.Services
                 return takeOffFilteredCollection;
             }
 
-            var assignmentHistoryRecordsTypeCollection = new Dictionary<string, List<AssignmentHistory>>();
+            var assignmentHistoryRecordsTypeCollection = new Dictionary<Tuple<string, string>, List<AssignmentHistory>>();
             foreach (BridgeAssignmentTakeoffObject item in takeoffObjectCollection)
             {
                 var assignmentHistoryRecords = new List<AssignmentHistory>();
-                if (assignmentHistoryRecordsTypeCollection.ContainsKey(item.TkoTypeId))
+                var historyKey = Tuple.Create(item.TkoSystemId, item.TkoTypeId);
+                if (assignmentHistoryRecordsTypeCollection.ContainsKey(historyKey))
                 {
-                    assignmentHistoryRecords = assignmentHistoryRecordsTypeCollection[item.TkoTypeId];
+                    assignmentHistoryRecords = assignmentHistoryRecordsTypeCollection[historyKey];
                 }
                 else
                 {
                     //Get current assignment history records
                     assignmentHistoryRecords = _bridgeDataService.GetAssignmentHistoryRecords(BridgeContext.Instance.Bridge.AssignmentHistoryCatalogId, BridgeContext.Instance.Bridge.Estimate.EstSystemId, item.TkoSystemId, item.TkoTypeId).ToList() ?? new List<AssignmentHistory>();
-                    assignmentHistoryRecordsTypeCollection.Add(item.TkoTypeId, assignmentHistoryRecords);
+                    assignmentHistoryRecordsTypeCollection.Add(historyKey, assignmentHistoryRecords);
                 }
 
                 var usedTkoSummaryCollection = _bridgeDataService.GetTkoUsedSummary(BridgeContext.Instance.Bridge.BridgeId, item.TkoSystemId, item.TkoProjectId, item.TkoTypeId, item.TkoId) ?? new List<UsedTkoSummary>();
