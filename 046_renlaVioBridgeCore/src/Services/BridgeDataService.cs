@@ -760,7 +760,7 @@ namespace renlaVio.Bridge.Core.Services
                                     // A stored variable is added when no incoming variable has its
                                     // name, or when the incoming one is not mapped to a takeoff
                                     // variable; in the second case both remain in the list.
-                                    if (currentVariableAssignment == null || !currentVariableAssignment.IsMappedToTakeoffVariable)
+                                    if ((currentVariableAssignment == null || !currentVariableAssignment.IsMappedToTakeoffVariable) && !assignmentHistory.AssignList.Any(a => ReferenceEquals(a, variableAssignment)))
                                     {
                                         assignmentHistory.AssignList.Add(variableAssignment);
                                     }
