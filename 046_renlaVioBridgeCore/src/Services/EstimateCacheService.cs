@@ -202,10 +202,10 @@ namespace renlaVio.Bridge.Core.Services
             if (_assignmentHistoryCollection == null)
             {
                 _assignmentHistoryCollection = _bridgeDataService.GetAssignmentHistorySummaryCollection(catalogId, estSystemId, tkoSystemId, ResourceType.All, Common.AssignmentHistoryType.All).ToList();
-                // When assembly takeoff is not supported, only Assembly-type records are kept.
+                // When assembly takeoff is not supported, Assembly-type records are dropped.
                 if (!BridgeContext.Instance.Bridge.Estimate.EstimateContext.IsAssemblyTakeoffSupported())
                 {
-                    _assignmentHistoryCollection = _assignmentHistoryCollection.Where(a => a.EstResourceType == ResourceType.Assembly).ToList();
+                    _assignmentHistoryCollection = _assignmentHistoryCollection.Where(a => a.EstResourceType != ResourceType.Assembly).ToList();
                 }
 
                 var estimate = BridgeContext.Instance.Bridge.Estimate.EstimateContext;
