@@ -36,8 +36,11 @@ public sealed class TelerikRadGridScrollIntoViewBehavior : Behavior<RadGridView>
             // This is a pixel offset, not an index. With row height 30, the item at index 10 gives
             // 300. It assumes every row has the same height.
             double rowIndex = grid.Items.IndexOf(selectedItem) * grid.RowHeight;
-            // First throws if the template is not applied yet and no scroll viewer exists.
-            var scrollViewer = grid.ChildrenOfType<GridViewScrollViewer>().First();
+            // No scroll viewer exists if the template is not applied yet.
+            var scrollViewer = grid.ChildrenOfType<GridViewScrollViewer>().FirstOrDefault();
+            if (scrollViewer == null) {
+                return;
+            }
             double verticalOffset = scrollViewer.VerticalOffset;
             double viewHeight = scrollViewer.ViewportHeight;
             // The row is treated as visible while its top lies inside the viewport; a partly
