@@ -52,7 +52,6 @@ namespace Sage.Wpf
                     comboOwnerWithTextInput.TextInputTextChanged += ComboBoxOwnerTextInputTextChanged;
                     comboOwnerWithTextInput.TextBoxMouseDown += ComboBoxOwnerTextBoxMouseDown;
                 }
-                element.IsEnabled = true;
             }
 
             var layer = AdornerLayer.GetAdornerLayer(AdornedElement);
@@ -116,7 +115,7 @@ namespace Sage.Wpf
             else
             {
                 var comboWithTextInput = e.OriginalSource as CommandCombo;
-                if (comboWithTextInput != null && comboWithTextInput.EmbeddedTextBox.IsKeyboardFocused)
+                if (comboWithTextInput != null && comboWithTextInput.EmbeddedTextBox != null && comboWithTextInput.EmbeddedTextBox.IsKeyboardFocused)
                     UpdateAdornerOnTextBoxText(comboWithTextInput.EmbeddedTextBox);
             }
         }
