@@ -124,7 +124,7 @@ namespace Sage.Wpf
         protected override void OnLostFocus(RoutedEventArgs e)
         {
             base.OnLostFocus(e);
-            if (EmbeddedTextBox.IsKeyboardFocused)
+            if (EmbeddedTextBox != null && EmbeddedTextBox.IsKeyboardFocused)
             {
                 TextBoxHasKeyboardFocus?.Invoke(EmbeddedTextBox, new EventArgs());
             }
