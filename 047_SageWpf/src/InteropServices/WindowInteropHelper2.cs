@@ -83,9 +83,9 @@ public sealed class WindowInteropHelper2 {
             // Application.Current is null when WPF is hosted without an Application, so no owner
             // is set then.
             Window mainWindow = Application.Current?.MainWindow;
-            if (mainWindow != null) {
-                // This can make a window its own owner if it is the main window, which WPF
-                // rejects.
+            if (mainWindow != null && mainWindow != window) {
+                // The main window itself is skipped, because WPF rejects a window as its own
+                // owner.
                 window.Owner = mainWindow;
             }
         }
