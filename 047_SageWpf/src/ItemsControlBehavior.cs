@@ -82,7 +82,7 @@ namespace Sage.Wpf {
         /// <summary>
         /// Sets the item double clicked command parameter.
         /// </summary>
-        public static void SetItemDoubleClickedCommandParameter(DependencyObject target, ICommand value) {
+        public static void SetItemDoubleClickedCommandParameter(DependencyObject target, object value) {
             if (target != null) {
                 target.SetValue(ItemDoubleClickedCommandParameterProperty, value);
             }
