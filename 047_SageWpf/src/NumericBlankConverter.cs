@@ -104,11 +104,11 @@ namespace Sage.Wpf
         /// <returns>The converted value.</returns>
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            // A non-string or empty value yields a boxed int 0 whatever targetType is.
+            // A non-string or empty value yields a boxed double 0 for a double target, else a boxed int 0.
             string stringValue = value as string;
             if (string.IsNullOrEmpty(stringValue))
             {
-                return 0;
+                return targetType == typeof(double) ? (object)0D : 0;
             }
 
             // NumberStyles.Any accepts group separators and the culture's currency symbol, so
