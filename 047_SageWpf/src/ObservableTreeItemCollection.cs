@@ -86,6 +86,11 @@ namespace Sage.Wpf
 		protected override void OnRemoveItem( T item )
 			{
 			base.OnRemoveItem(item);
+			for (int i = 0; i < Count; i++)
+				{
+				if (Items[i] != null)
+					{ Items[i].Index = i; }
+				}
 			if (item != null)
 				{
 				// A removed item is detached: Parent becomes null and Index goes back to 0.
@@ -105,8 +110,13 @@ namespace Sage.Wpf
 			base.OnMoveItem(item, oldIndex, newIndex);
 			if (item != null)
 				{
-				// Only the moved item's Index is updated, to its new position.
+				// The moved item's Index is updated to its new position.
 				item.Index = newIndex;
+				}
+			for (int i = 0; i < Count; i++)
+				{
+				if (Items[i] != null)
+					{ Items[i].Index = i; }
 				}
 			}
 
