@@ -41,11 +41,12 @@ namespace Sage.Wpf
                 w.Owner = owner;
                 w.WindowStartupLocation = WindowStartupLocation.CenterOwner;
             }
-            // Buttons and icon are set before ShowDialog because ImageSource and Message raise no
-            // change notification, so the bindings only see values present when they first
-            // evaluate.
+            // ImageSource and Message raise no change notification, so the data context is
+            // assigned again after they are set to make the bindings read the current values.
             w.SetButtons(button);
             w.SetIcon(icon);
+            w.DataContext = null;
+            w.DataContext = w;
             // Closing through Escape or the title bar sets no DialogResult, so the result is then
             // false, the same as Cancel or No.
             return w.ShowDialog();
