@@ -116,7 +116,16 @@ namespace Sage.Wpf
             // Runs before the action with the same parameter. An exception here stops the action
             // from running.
             PreExecuteCallback?.Invoke(parameter);
-            execute(parameter);
+            try
+            {
+                execute(parameter);
+            }
+            catch
+            {
+                ExecutionAbortedCallback(parameter);
+                throw;
+            }
+            ExecuteCallback(parameter);
         }
 
         private void OnPropertyChanged(string propertyName)
