@@ -29,7 +29,7 @@ namespace Sage.Wpf
             set { SetValue(SageMenuItemsProperty, value); }
         }
 
-        public static readonly DependencyProperty SupportMultipleSelectMenusProperty = DependencyProperty.Register("SupportMultipleSelectMenus", typeof(bool), typeof(SageTelerikContextMenu), new PropertyMetadata(null));
+        public static readonly DependencyProperty SupportMultipleSelectMenusProperty = DependencyProperty.Register("SupportMultipleSelectMenus", typeof(bool), typeof(SageTelerikContextMenu), new PropertyMetadata(false));
 
         public bool SupportMultipleSelectMenus
         {
