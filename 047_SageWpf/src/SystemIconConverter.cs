@@ -101,11 +101,11 @@ namespace Sage.Wpf
 
             if (icon != null)
             {
-                // An empty source rectangle with empty size options keeps the icon at its native
-                // size.
+                // An empty source rectangle takes the whole icon; the small variant scales it to
+                // 16 by 16 pixels.
                 if (UseSmallIcon)
                 {
-                    BitmapSource image = Imaging.CreateBitmapSourceFromHIcon(icon.Handle, System.Windows.Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+                    BitmapSource image = Imaging.CreateBitmapSourceFromHIcon(icon.Handle, System.Windows.Int32Rect.Empty, BitmapSizeOptions.FromWidthAndHeight(16, 16));
                     image.Freeze();
                     return image;
                 }
