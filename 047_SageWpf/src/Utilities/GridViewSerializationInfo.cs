@@ -360,18 +360,17 @@ namespace Sage.Wpf.Utilities
 
             // Drops saved columns unknown to the model, and drops repeated names, before counting.
             RemoveUnknownAndDuplicateColumns(allColumnsInfo, destinationColumnsInfo);
+            // After renumbering, a DisplayIndex equals the list position, which
+            // GetUniqueNamesAfter relies on.
+            SortAndSetDisplayIndexes(allColumnsInfo);
+            SortAndSetDisplayIndexes(destinationColumnsInfo);
             // With unknowns and duplicates removed, an equal count means nothing is missing, so
-            // the saved order is kept untouched.
+            // no column is added.
             if (destinationColumnsInfo.Count == allColumnsInfo.Count)
             {
                 return;
             }
             
-            // After renumbering, a DisplayIndex equals the list position, which
-            // GetUniqueNamesAfter relies on.
-            SortAndSetDisplayIndexes(allColumnsInfo);
-            SortAndSetDisplayIndexes(destinationColumnsInfo);
-
             var destinationUniqueNames = new HashSet<string>(destinationColumnsInfo.Select(c => c.UniqueName));
             var unknownDestinationColumns = allColumnsInfo
                 .Where(c => !destinationUniqueNames.Contains(c.UniqueName))
