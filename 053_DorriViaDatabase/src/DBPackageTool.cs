@@ -110,11 +110,11 @@ namespace DorriVia.Database
 			}
 			if (!System.IO.File.Exists(fullPathSqlScript))
 			{
-				throw new DBPackageException(string.Format(CultureInfo.CurrentCulture, Strings.DatabasePackageEntryFileNotFound, fullPathSqlScript));
+				throw new DBPackageException(string.Format(CultureInfo.CurrentCulture, Strings.DatabasePackageEntryFileNotFound, fullPathSqlScript, System.IO.Path.GetFileName(fullPathSqlScript)));
 			}
 			if (!System.IO.File.Exists(fullPathEmbeddedDatabaseManifest))
 			{
-				throw new DBPackageException(string.Format(CultureInfo.CurrentCulture, Strings.DatabasePackageEntryFileNotFound, fullPathEmbeddedDatabaseManifest));
+				throw new DBPackageException(string.Format(CultureInfo.CurrentCulture, Strings.DatabasePackageEntryFileNotFound, fullPathEmbeddedDatabaseManifest, System.IO.Path.GetFileName(fullPathEmbeddedDatabaseManifest)));
 			}
 
 			var pwd = new StringBuilder(BufferSize);
@@ -241,6 +241,7 @@ namespace DorriVia.Database
 					CultureInfo.CurrentCulture,
 					Strings.ReadEmbeddedPackageFileLoadExceptionMsg,
 					databaseManifestInfo.Name,
+					ex.Message,
 					assemblyName.Name),
 					ex);
 			}
