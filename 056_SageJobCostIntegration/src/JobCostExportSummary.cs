@@ -155,7 +155,7 @@ namespace Sage.JobCostIntegration
             }
             foreach (JobCostExportEstimateDetails detail in EstimateDetails)
             {
-                string sortlevel2Value = detail.SortLevel2Value.Trim();
+                string sortlevel2Value = (detail.SortLevel2Value ?? string.Empty).Trim();
                 if (String.IsNullOrEmpty(sortlevel2Value))
                 {
                     if (!bIncludeEmptySortLevel2Value)
