@@ -79,7 +79,7 @@ namespace Sage.JobCostIntegration
             ListData result = new ListData();
             if (!string.IsNullOrEmpty(formattedListData))
             {
-                string[] splitOnDash = formattedListData.Split(new char[] { '-' }, StringSplitOptions.RemoveEmptyEntries);
+                string[] splitOnDash = formattedListData.Split(new string[] { " - " }, 2, StringSplitOptions.None);
                 if (splitOnDash != null)
                 {
                     if (splitOnDash.Length > 0)
@@ -152,7 +152,7 @@ namespace Sage.JobCostIntegration
         /// <returns></returns>
         public override int GetHashCode()
         {
-            return string.Join(";", new string[] { this.Id, this.Description, this.Tag == null ? string.Empty : this.Tag.ToString() }).GetHashCode();
+            return this.Id == null ? 0 : StringComparer.CurrentCultureIgnoreCase.GetHashCode(this.Id);
         }
 
     }
