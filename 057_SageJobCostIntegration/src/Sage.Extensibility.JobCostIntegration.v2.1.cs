@@ -292,7 +292,7 @@ namespace Sage.JobCostIntegration
             // The job line has 14 comma-separated fields: the '*' marker, six quoted values, five
             // empty quoted fields, JobSize unquoted, then the quoted units.
             var jobLine = string.Format(
-                System.Globalization.CultureInfo.CurrentCulture,
+                System.Globalization.CultureInfo.InvariantCulture,
                 "\"*\",\"{0}\",\"{1}\",\"{2}\",\"{3}\",\"{4}\",\"{5}\",\"\",\"\",\"\",\"\",\"\",{6},\"{7}\"",
                 PrepareForExport(summary.JobIdentifier),
                 PrepareForExport(summary.JobDescription),
