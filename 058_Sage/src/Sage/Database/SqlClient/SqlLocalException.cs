@@ -30,6 +30,7 @@ namespace Sage.Database.SqlClient
         public SqlLocalException(string message)
             : base(message)
         {
+            this.Message = message;
         }
 
         /// <summary>
@@ -40,6 +41,7 @@ namespace Sage.Database.SqlClient
         public SqlLocalException(string message, Exception inner)
             : base(message, inner)
         {
+            this.Message = message;
         }
 
         /// <summary>
