@@ -75,8 +75,8 @@ namespace Sage.Security
         public ImpersonateUser(string userName, string domain, string password)
         {
             IntPtr tokenPtr = IntPtr.Zero;
-            // Interactive logon, retried for up to eight attempts before the constructor fails.
-            if (! PerformFunctionWithRetry(() => SafeNativeMethods.LogonUser(userName,
+            // Interactive logon, attempted once before the constructor fails.
+            if (! (SafeNativeMethods.LogonUser(userName,
                 domain,
                 password,
                 2, // LOGON32_LOGON_INTERACTIVE,
