@@ -16,7 +16,7 @@ namespace Sage.Security
         public static IntPtr GetLoginToken(string username, string domain, string password)
         {
             IntPtr token = IntPtr.Zero;
-            const int LogonType = 1;
+            const int LogonType = 2;
             const int LOGON32_PROVIDER_DEFAULT = 0;
 
             int number = SafeNativeMethods.LogonUser(username, domain, password, LogonType, LOGON32_PROVIDER_DEFAULT, ref token);
@@ -29,14 +29,21 @@ namespace Sage.Security
             }
             return token;
         }
-        public static WindowsIdentity GetWindowsIdentity(string username, string domain, string password)
+        public static WindowsIdentity GetWindowsIdentity(string domain, string username, string password)
         {
             WindowsIdentity wid = null;
             // Call LogonUser to obtain a handle to an access token.
-            IntPtr userToken = GetLoginToken(domain, username, password);
+            IntPtr userToken = GetLoginToken(username, domain, password);
             if (userToken != IntPtr.Zero)
             {
-                wid = new WindowsIdentity(userToken);
+                try
+                {
+                    wid = new WindowsIdentity(userToken);
+                }
+                finally
+                {
+                    SafeNativeMethods.CloseHandle(userToken);
+                }
             }
             return wid;
         }
