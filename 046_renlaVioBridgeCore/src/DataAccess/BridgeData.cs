@@ -200,9 +200,7 @@ namespace renlaVio.Bridge.Core.DataAccess
                 record.SetFieldValue(index, bridgeId);
                 index = base.GetCtIndex(3, 1);
                 record.SetFieldValue(index, assignmentId);
-                // GE positions on the first key at or after the given bridge and assignment, not
-                // necessarily on an exact match.
-                return record.Find(FIND_MODE.GE);
+                return record.Find(FIND_MODE.EQ);
             }
             catch (CTException ex)
             {
@@ -1436,8 +1434,7 @@ namespace renlaVio.Bridge.Core.DataAccess
                 recordIdentifier.SetDefaultIndex(0);
                 recordIdentifier.SetFieldValue(index, guid);
 
-                // GE positions the cursor on the first key not less than the given GUID.
-                bool found = recordIdentifier.Find(FIND_MODE.GE);
+                bool found = recordIdentifier.Find(FIND_MODE.EQ);
                 CTBlob recordBlob = new CTBlob();
                 if (found)
                 {
@@ -1476,7 +1473,7 @@ namespace renlaVio.Bridge.Core.DataAccess
 
                 recordIdentifier.SetFieldValue(index, guid);
 
-                bool found = recordIdentifier.Find(FIND_MODE.GE);
+                bool found = recordIdentifier.Find(FIND_MODE.EQ);
                 CTBlob recordBlob = new CTBlob();
                 if (found)
                 {
@@ -2178,7 +2175,7 @@ namespace renlaVio.Bridge.Core.DataAccess
 
                 recordIdentifier.SetFieldValue(index, guid);
 
-                bool found = recordIdentifier.Find(FIND_MODE.GE);
+                bool found = recordIdentifier.Find(FIND_MODE.EQ);
                 CTBlob recordBlob = new CTBlob();
                 if (found)
                 {
