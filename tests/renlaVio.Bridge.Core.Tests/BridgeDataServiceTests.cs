@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Waf.Applications.Services;
 using renlaVio.Bridge.Common;
@@ -38,6 +39,27 @@ namespace renlaVio.Bridge.Core.Tests
             Assert.Single(reopened.GetAllBridgeAssignments("B1"));
             Assert.Null(reopened.GetAssignmentDetails("B1", "       2"));
             reopened.Close();
+        }
+
+        [Fact]
+        public void SavedAssignmentKeepsItsVariablesAndUnknownGuidsFindNothing()
+        {
+            var service = new BridgeDataService(null, new MessageBusService());
+            Assert.Equal(DatabaseStatus.OK, service.Initialize(TestServices.Connection(TestServices.NewFolder())));
+            var assignment = new BridgeAssignment { BridgeId = "B1", AssignmentId = "       1", Id = "9f0e" };
+            var item = new BridgeAssignmentEstItem();
+            item.VariableAssignmentList.Add(new VariableAssignment { ToVariableName = "Length", VariableValue = "12", ActualFromValue = "12.5" });
+            item.VariableAssignmentList.Add(new VariableAssignment { ToVariableName = "Width", VariableValue = "3", ActualFromValue = "3" });
+            assignment.ItemDetailCollection.Add(item);
+            service.SaveBridgeAssignment(assignment, false);
+
+            var variables = service.GetAssignmentDetails("B1", "       1").ItemDetailCollection.Single().VariableAssignmentList;
+            Assert.Equal(new[] { "12.5", "3" }, variables.Select(v => v.ActualFromValue));
+            Assert.All(variables, v => Assert.True(v.IsResourceVariableValid));
+            Assert.Equal(LoadRequestType.BridgeAssignment, service.GetRequestTypeFromGuid("9f0e"));
+            Assert.Null(service.GetBridgeAssignmentFromRecordId("0a"));
+            Assert.Throws<InvalidOperationException>(() => service.GetRequestTypeFromGuid("0a"));
+            service.Close();
         }
     }
 }
