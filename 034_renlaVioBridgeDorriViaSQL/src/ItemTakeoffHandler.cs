@@ -1134,9 +1134,9 @@ namespace renlaVio.Bridge.DorriVia.SQL
 
                 _passCollection.Clear();
                 _passCollection.Add(new AssignmentPass());
-                // The counter restarts at 0 because AddPass increments it before assigning, so the
-                // passes added here are numbered from 1.
-                _passId = 0;
+                // The counter restarts at 1, matching the first pass, because AddPass increments it
+                // before assigning, so the passes added here are numbered from 2.
+                _passId = 1;
 
                 var passIndex = 0;
                 bool isFirstItem = false;
@@ -1179,7 +1179,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
                             }
                             else
                             {
-                                AddResource(itemPassCollection.ResourceId, iCount);
+                                AddResource(itemPassCollection.ResourceId, passIndex);
                             }
                         }
 
@@ -1197,10 +1197,10 @@ namespace renlaVio.Bridge.DorriVia.SQL
                             var editedVariable = editedPass.ResourceVariableCollection.FirstOrDefault(item => item.Name == variable.Name);
                             if (editedVariable != null)
                             {
-                                // The value is applied with iCount, the saved pass index, while
-                                // the local pass is passIndex. The two only agree when no leading
-                                // empty passes were skipped.
-                                UpdateResourceVariableValue(variable.Name, variable.Value.GetDouble().ToString("R", CultureInfo.CurrentCulture), iCount, out error);
+                                // The value is applied to the local pass, passIndex, which can
+                                // lag behind iCount, the saved pass index, when leading empty
+                                // passes were skipped.
+                                UpdateResourceVariableValue(variable.Name, variable.Value.GetDouble().ToString("R", CultureInfo.CurrentCulture), passIndex, out error);
                                 editedPass.ResourceVariableCollection.FirstOrDefault(item => item.Name == variable.Name).Value.SetDouble(variable.Value.GetDouble());
                                 if (editedVariable.AffectsDisplayOrder)
                                 {
@@ -2025,6 +2025,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
                             if (savedItem == null)
                             {
                                 result.Error = "The item is deleted in the source ESTIMATE.";
+                                result.IsSuccess = false;
                                 return result;
                             }
 
@@ -2101,6 +2102,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
                             if (savedItem == null)
                             {
                                 result.Error = "The item is deleted in the source ESTIMATE.";
+                                result.IsSuccess = false;
                                 return result;
                             }
 
