@@ -285,10 +285,13 @@ namespace renlaVio.Bridge.DorriVia.SQL
             }
             var unitService = new UnitService(StandardDbConnectionInfo);
             var unit = unitService.ReadUnit(unitCode);
-            // A missing unit is written to the database, but the item is still built with the null
-            // unit read above.
+            // A missing unit is written to the database and then read back, so the item is built
+            // with the stored unit.
             if (unit == null)
+            {
                 WriteUnitEntity(unitCode);
+                unit = unitService.ReadUnit(unitCode);
+            }
             try
             {
                 var itm = new StandardDBItemEntity(phaseEntity, itemCode)
@@ -376,9 +379,12 @@ namespace renlaVio.Bridge.DorriVia.SQL
                 var unitService = new UnitService(StandardDbConnectionInfo);
                 var unit = unitService.ReadUnit(dbItem.TakeoffUnit.Name);
                 if (unit == null)
+                {
                     WriteUnitEntity(dbItem.TakeoffUnit.Name);
-                // The takeoff unit is replaced with the unit read from the database, which is null
-                // if it had to be written first. The order unit is updated only for categories the
+                    unit = unitService.ReadUnit(dbItem.TakeoffUnit.Name);
+                }
+                // The takeoff unit is replaced with the unit read from the database, which is read
+                // again if it had to be written first. The order unit is updated only for categories the
                 // incoming item marks as applicable.
                 standardDBItemEntity.TakeoffUnit = unit;
                 if (dbItem.SubcontractCategory.IsApplicable)
