@@ -147,7 +147,7 @@ namespace renlaVio.Bridge.DorriVia.SQL {
         }
 
         /// <summary>
-        /// This needs a focused node; callers other than the key handler check for null first.
+        /// This needs a focused node; every caller checks for null first.
         /// </summary>
         private void Submit() {
             var viewModel = (this.DataContext as CreateEstimateViewModel);
@@ -210,7 +210,9 @@ namespace renlaVio.Bridge.DorriVia.SQL {
         }
 
         void okBtn_Click(object sender, System.Windows.RoutedEventArgs e) {
-            Submit();
+            if (_gvEstimateListing.View.FocusedNode != null) {
+                Submit();
+            }
         }
 
         void cancelBtn_Click(object sender, System.Windows.RoutedEventArgs e) {
