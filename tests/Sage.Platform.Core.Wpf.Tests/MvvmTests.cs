@@ -61,5 +61,21 @@ namespace Sage.Platform.Core.Wpf.Tests
             Assert.Throws<InvalidCastException>(() => typed.CanExecute("1"));
             Assert.Throws<NullReferenceException>(() => typed.CanExecute(null));
         }
+
+        [Fact]
+        public void CommandRunsItsCallbacksAroundTheAction()
+        {
+            var calls = new List<string>();
+            var command = new RelayCommand(p => { if (p == null) throw new InvalidOperationException(); calls.Add("run " + p); })
+            {
+                ExecuteCallback = p => calls.Add("done " + p),
+                ExecutionAbortedCallback = p => calls.Add("aborted " + p)
+            };
+
+            command.Execute(1);
+            Assert.Throws<InvalidOperationException>(() => command.Execute(null));
+
+            Assert.Equal(new[] { "run 1", "done 1", "aborted " }, calls);
+        }
     }
 }
