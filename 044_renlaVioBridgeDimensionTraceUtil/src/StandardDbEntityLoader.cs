@@ -185,7 +185,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.DorriVia.SQL
                     newPhase.PhaseCode = phase.PhaseCode;
                     newPhase.GroupPhaseCode = groupPhaseCode;
                     newPhase.Description = phase.PhaseCode.Trim();
-                    newPhase.FullDescription = string.Format(string.Format("{0}   {1}", code, phase.Description));
+                    newPhase.FullDescription = string.Format("{0}   {1}", code, phase.Description);
                     newPhase.Code = code;
                     newPhase.SageId = phase.PhaseCode;
                     estRowDataCollection.Add(newPhase);
@@ -221,7 +221,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.DorriVia.SQL
                     // SageId is "phase item", with both parts trimmed and joined by a single
                     // space.
                     estRow.SageId = string.Format("{0} {1}", item.Phase.PhaseCode.Trim(), item.ItemCode.Trim());
-                    estRow.ParentFolder = string.Format(string.Format("{0}   {1}", phase.Code.Trim(), item.Phase.Description.Trim()));
+                    estRow.ParentFolder = string.Format("{0}   {1}", phase.Code.Trim(), item.Phase.Description.Trim());
                     estRow.Folder = string.Format("{0} {1}", phase.Code, item.Phase.Description.Trim());
                     // The group's code and description are prefixed to Folder only for a real
                     // group. "-999" and empty SageIds leave just the phase folder.
@@ -334,7 +334,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.DorriVia.SQL
                 assemblyGroupRow.GroupPhaseCode = assemblyGroupEntity.Name;
 
                 assemblyGroupRow.Description = assemblyGroupEntity.Description;
-                assemblyGroupRow.FullDescription = string.Format(string.Format("{0}   {1}", code, assemblyGroupEntity.Description));
+                assemblyGroupRow.FullDescription = string.Format("{0}   {1}", code, assemblyGroupEntity.Description);
                 assemblyGroupRow.Code = code;
                 assemblyGroupRow.Folder = string.Format("{0} {1}", code, assemblyGroupEntity.Description.Trim());
 
