@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using CommonServiceLocator;
+using renlaVio.Bridge.DimensionTraceUtility.Core.Model;
 using renlaVio.Bridge.DimensionTraceUtility.Core.SageInterface;
 using renlaVio.Bridge.DimensionTraceUtility.Core.Services;
 using Xunit;
@@ -127,9 +128,32 @@ Text(""5,Depth,0,0xFF,,5,3,0xFF0000,0,0,WN,0xFFFFFF,Wall,,0,7,,Walls"")
             Assert.Throws<FormatException>(() => new TsxFileReader(TsxDbContext.Instance).Load(file));
         }
 
+        [Fact]
+        public void StdExtInsideABreakdownIsSkippedAndTheFileReadOn()
+        {
+            var file = WriteTsx("Brkdn {\nCat {\nID(\"1\")\nDesc(\"Phase\")\n}\nStdExt {\nDesc(\"Wall\")\n}\nDflt(\"A,Alpha\")\n}\nLayer {\nID(\"1\")\nDesc(\"Walls\")\n}\n");
+            var reader = new TsxFileReader(TsxDbContext.Instance);
+            reader.Load(file);
+
+            Assert.Equal("A", Assert.Single(Assert.Single(reader.GetAllWbsCodes()).Values).Name);
+            Assert.Equal("Walls", Assert.Single(reader.GetAllLayers()).Desc);
+        }
+
+        [Fact]
+        public void StandardTraceSkipsAnUnknownObjectAndTheNextTraceIsRead()
+        {
+            // As ReferenceDataService reads its embedded trace.tsx.
+            string buffer = "TraceAll {\r\nText(\"2,1,0xFF,,5,3,0xFF0000,0,0,WN,0xFFFFFF,Door,1,0,,B1\")\r\nExtra {\r\nVal(1)\r\n}\r\nHelp(\"Doors\")\r\n}\r\nTraceAll {\r\nText(\"3,1,0xFF,,5,3,0xFF0000,0,0,WN,0xFFFFFF,Wall,1,0,,B1\")\r\n}\r\n".Replace("\r\n", "");
+            var traceCollection = new TraceCollection();
+            traceCollection.StreamIn(new renlaVio.Domain.RStringReader(ref buffer));
+
+            Assert.Equal(new[] { ("Door", "Doors"), ("Wall", (string)null) }, traceCollection.Items.Select(a => (a.Name, a.Help)));
+        }
+
         [Theory]
         [InlineData("Square Feet", "AFt")]
         [InlineData("meters", "LMt")]
+        [InlineData("Metric Tons", "WMt")]
         public void UnitConverterMapsDescriptionsToUnitCodesAndBack(string description, string unit)
         {
             Assert.Equal(unit, UnitConverter.GetExtensionVariableUnit(description));
