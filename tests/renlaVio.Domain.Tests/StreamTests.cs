@@ -58,6 +58,31 @@ namespace renlaVio.Domain.Tests
         }
 
         [Fact]
+        public void ValuesKeepTheirParenthesesSuffixesAndContinuations()
+        {
+            string file = Path.GetTempFileName();
+            File.WriteAllText(file, "Name = (a+b);\nCount (10u) Price (2.5f)\nItem (\"ab\ncd\") Active (\"x\")\nName (wall\\\ntype)\n");
+            var map = new RKwdMap(Keywords);
+            var input = new RStrmTxtIn();
+            Assert.True(input.Open(file));
+            var values = new System.Collections.Generic.List<string>();
+            while (input.MoveNext())
+            {
+                switch (input.GetPropertyId(map))
+                {
+                    case (int)Prop.Count: values.Add(input.ReadInteger().ToString()); break;
+                    case (int)Prop.Price: values.Add(input.ReadDouble().ToString(System.Globalization.CultureInfo.InvariantCulture)); break;
+                    default: values.Add(input.PropertyName + "=" + input.ReadString()); break;
+                }
+            }
+            input.Close();
+            File.Delete(file);
+
+            Assert.Equal(0, input.ErrorCount);
+            Assert.Equal(new[] { "Name=(a+b)", "10", "2.5", "Item=ab\ncd", "Active=x", "Name=walltype" }, values);
+        }
+
+        [Fact]
         public void UnclosedQuoteStopsTheReaderWithAnError()
         {
             string file = Path.GetTempFileName();
