@@ -2217,6 +2217,11 @@ namespace DorriVia.Extensions
           }
         }
       }
+      catch (Exception e)
+      {
+        EstimatingEventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, e);
+        System.Windows.MessageBox.Show(Strings.JobCostInterfaceError, Strings.JobCostInterfaceErrorCaption, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
+      }
       finally
       {
         estimate.Close();
@@ -2339,6 +2344,11 @@ namespace DorriVia.Extensions
             throw new JobCostInterfaceException(string.Format(CultureInfo.CurrentCulture, Strings.JCExportExceptionMsg, connectionDisplayString, e.Message), e);
           }
         }
+      }
+      catch (Exception e)
+      {
+        EstimatingEventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, e);
+        System.Windows.MessageBox.Show(Strings.JobCostInterfaceError, Strings.JobCostInterfaceErrorCaption, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
       }
       finally
       {
