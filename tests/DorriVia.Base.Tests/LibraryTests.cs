@@ -73,6 +73,9 @@ namespace DorriVia.Base.Tests
             Assert.Equal("Text Files (*.txt)|*.txt|PDF Files (*.pdf)|*.pdf", dialog.Filter);
             Assert.True(EstFileDialogHelper.PerformFilterCheck(dialog.Filter, "/data/Report.PDF", PathCheckOptions.Empty));
             Assert.False(EstFileDialogHelper.PerformFilterCheck(dialog.Filter, "/data/Report.doc", PathCheckOptions.Empty));
+            // Jpeg has no filter string of its own and adds no empty pair.
+            dialog.SetFilter(DefaultFileFilters.Text | DefaultFileFilters.Jpeg | DefaultFileFilters.Pdf);
+            Assert.Equal("Text Files (*.txt)|*.txt|PDF Files (*.pdf)|*.pdf", dialog.Filter);
             Assert.True(EstFileDialogHelper.PerformFilterCheck(EstFileDialogHelper.MakeDefaultFileFilter((int)DefaultFileFilters.AllFiles), "/data/readme", PathCheckOptions.Empty));
             dialog.Dispose();
         }
