@@ -86,7 +86,7 @@ namespace Sage.JobCostIntegration
 
             foreach (JobCostExportEstimateDetails estimateDetails in EstimateDetails)
             {
-                string sSortLevel2Value = estimateDetails.SortLevel2Value.Trim();
+                string sSortLevel2Value = (estimateDetails.SortLevel2Value ?? string.Empty).Trim();
                 if (string.IsNullOrEmpty(sSortLevel2Value))
                 {
                     // line item has no sort level 2 value
