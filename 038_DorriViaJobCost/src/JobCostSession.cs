@@ -270,8 +270,10 @@ namespace DorriVia.JobCost
 					// Note, we have to set UserName and Password parameters as OUTPUT because username and password may be replaced in order for application to lock.
 					var userNameParameter = command.Parameters.AddWithValue("@IntegrationSystemUserName", UserName ?? string.Empty);
 					userNameParameter.Direction = Data.ParameterDirection.InputOutput;
+					userNameParameter.Size = -1;
 					var passwordParameter = command.Parameters.AddWithValue("@IntegrationSystemPassword", encryptedPassword);
 					passwordParameter.Direction = Data.ParameterDirection.InputOutput;
+					passwordParameter.Size = -1;
 
 					// Set up output parameters (so we can report who has locked it).
 					var lockedAtParameter = command.Parameters.Add("@LockedAt", Data.SqlDbType.DateTime2);
