@@ -68,6 +68,19 @@ public class ExportTests
     }
 
     [Fact]
+    public void ReportData_CreateReport_TakesANullSortLevel2ValueAsEmpty()
+    {
+        var summary = Summary(false);
+        summary.EstimateDetails[0].SortLevel2Value = null;
+        var file = Path.GetTempFileName();
+        ReportData.CreateReport(summary, file, new DateTime(2024, 3, 7));
+        var text = File.ReadAllText(file);
+        File.Delete(file);
+
+        Assert.Contains("150.26", text);
+    }
+
+    [Fact]
     public void JobCostInfo_RoundTripsThroughXml()
     {
         var info = new JobCostInfo { SelectedInterface = Guid.NewGuid(), CompanyDisplayName = "Acme", Labor = "L", Subcontractor = "S", IsProject = true };

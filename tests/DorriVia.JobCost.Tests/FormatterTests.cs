@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using DorriVia.JobCost;
 using Xunit;
 
@@ -18,6 +19,7 @@ public class FormatterTests
     [Theory]
     [InlineData("1234567", JobCostFormatFieldType.CostCode, "12-345-67")]
     [InlineData("12-3-67", JobCostFormatFieldType.CostCode, "12-003-67")]
+    [InlineData("12-345-6", JobCostFormatFieldType.CostCode, "12-345-06")]
     [InlineData(" ab.cd ", JobCostFormatFieldType.Job, "AB.CD")]
     public void FormatCode_PutsCodeIntoLayout(string code, JobCostFormatFieldType field, string expected)
     {
@@ -45,5 +47,17 @@ public class FormatterTests
     {
         Assert.Equal(ValidationState.InvalidFormat, Formatter().FormatCode("L", JobCostFormatFieldType.Category).State);
         Assert.Throws<ArgumentNullException>(() => Formatter().FormatCode(null, JobCostFormatFieldType.Category));
+    }
+
+    [Fact]
+    public void ListData_ParseUndoesFormat_AndEqualItemsHashAlike()
+    {
+        var parsed = ListData.Parse(ListData.Format("01-100", "Concrete - poured"));
+        Assert.Equal("01-100", parsed.Id);
+        Assert.Equal("Concrete - poured", parsed.Description);
+        parsed = ListData.Parse(ListData.Format(string.Empty, "Walls"));
+        Assert.Equal(string.Empty, parsed.Id);
+        Assert.Equal("Walls", parsed.Description);
+        Assert.Contains(new ListData("ab", "x"), new HashSet<ListData> { new ListData("AB", "y") });
     }
 }
