@@ -500,16 +500,17 @@ WHERE
             MasterExecuteNonQuery(connection, string.Format(CultureInfo.InvariantCulture,
                 "CREATE DATABASE [{0}] ON PRIMARY ( NAME = N'{3}', FILENAME = N'{1}.mdf' ) LOG ON ( NAME = N'{3}_log', FILENAME = N'{2}_log.LDF' )", databaseName.EscapeSQLBracket(), dataFile.EscapeSQLQuote(), logFile.EscapeSQLQuote(), databaseName.EscapeSQLQuote()));
 
-            // Waits in 30-second steps until the new database reports state 0 (ONLINE), then uses
-            // it once, so callers get a database that can be opened.
+            // Waits in 30-second steps, at most six times, until the new database reports state 0
+            // (ONLINE), then uses it once, so callers get a database that can be opened.
             MasterExecuteNonQuery(connection, string.Format(CultureInfo.InvariantCulture,
                 @"
                             DECLARE @retries int = 6 DECLARE @state int
                             SELECT @state = [state] from sys.databases where [name] = N'{1}'
-                            WHILE (@state != 0)
+                            WHILE (@state != 0 AND @retries > 0)
                             BEGIN
                         	    WAITFOR DELAY '00:00:30'
                         	    SELECT @state = [state] from sys.databases where [name] = N'{1}'
+                        	    SET @retries = @retries - 1
                             END
                             USE [{0}]
                             SELECT @@VERSION [Version]
