@@ -623,8 +623,8 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool AtlStringEquals(ATL.co* str1, ATL.co* str2)
     {
-        // The strings count as equal when ijv returns nonzero; str2 is passed through ika first.
-        return ijv(str1, ika((ATL.cs*)str2)) != 0;
+        // The strings count as equal when ijv returns zero; str2 is passed through ika first.
+        return ijv(str1, ika((ATL.cs*)str2)) == 0;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
