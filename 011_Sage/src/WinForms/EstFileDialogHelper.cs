@@ -134,7 +134,8 @@ namespace Sage.WinForms
             {
                 // Any shared bit selects the value, so an enum member that combines several bits
                 // is also picked up when only one of them is in the mask.
-                if((value & filterValue) > 0)
+                string filter = GetFileFilter((DefaultFileFilters)value);
+                if((value & filterValue) > 0 && !string.IsNullOrEmpty(filter))
                 {
                     // The separator goes only between filters so the result never starts or ends
                     // with "|"; a mask that matches nothing gives an empty string.
@@ -143,9 +144,8 @@ namespace Sage.WinForms
                         ret.Append("|");
                     }
 
-                    // A value whose GetFileFilter result is null appends nothing but still leaves
-                    // its separator.
-                    ret.Append(GetFileFilter((DefaultFileFilters)value));
+                    // A value with no filter string is skipped, so no empty segments are added.
+                    ret.Append(filter);
                 }
             }
 
