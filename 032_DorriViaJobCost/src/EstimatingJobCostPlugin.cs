@@ -1337,8 +1337,8 @@ namespace DorriVia.JobCost
         }
 
         /// <summary>
-        /// Async void: exceptions after the first await cannot be caught by the caller and surface
-        /// on the synchronization context.
+        /// Async void: the caller cannot catch its exceptions, so they are logged and shown to the
+        /// user here.
         /// </summary>
         public async void StartExportProposal(DorriVia.IEstimateProxy estimate)
         {
@@ -1481,6 +1481,11 @@ namespace DorriVia.JobCost
                             string.Format(CultureInfo.CurrentCulture, Strings.JCExportExceptionMsg, display, exNative.Message), exNative);
                     }
                 }
+            }
+            catch (Exception ex)
+            {
+                EventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, ex);
+                System.Windows.MessageBox.Show(Strings.JobCostInterfaceError, Strings.JobCostInterfaceErrorCaption, MessageBoxButton.OK, MessageBoxImage.Error);
             }
             finally
             {
@@ -1635,6 +1640,11 @@ namespace DorriVia.JobCost
                     }
                 }
             }
+            catch (Exception ex)
+            {
+                EventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, ex);
+                System.Windows.MessageBox.Show(Strings.JobCostInterfaceError, Strings.JobCostInterfaceErrorCaption, MessageBoxButton.OK, MessageBoxImage.Error);
+            }
             finally
             {
                 estimate.Close();
@@ -1765,6 +1775,11 @@ namespace DorriVia.JobCost
                             string.Format(CultureInfo.CurrentCulture, Strings.JCExportExceptionMsg, display, exNative.Message), exNative);
                     }
                 }
+            }
+            catch (Exception ex)
+            {
+                EventLogger.WriteException(EstimatingEventSource.EstimatingJobCostInterface, ex);
+                System.Windows.MessageBox.Show(Strings.JobCostInterfaceError, Strings.JobCostInterfaceErrorCaption, MessageBoxButton.OK, MessageBoxImage.Error);
             }
             finally
             {
