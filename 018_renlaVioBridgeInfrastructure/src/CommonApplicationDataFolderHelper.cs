@@ -82,31 +82,15 @@ namespace renlaVio.Bridge.Infrastructure
                 directoryInfo.SetAccessControl(accessControl);
             }
 
-            if (!Directory.Exists(this.AppDataFolderPath))
-            {
-                var directoryInfo = Directory.CreateDirectory(this.AppDataFolderPath);
-                if (allUsers)
-                {
-                    var accessControl = directoryInfo.GetAccessControl();
-                    this.CanonicalizeDacl(accessControl);
-                    var accessRule = new FileSystemAccessRule(
-                        securityIdentifier,
-                        FileSystemRights.Modify,
-                        InheritanceFlags.ContainerInherit | InheritanceFlags.ObjectInherit,
-                        PropagationFlags.InheritOnly,
-                        AccessControlType.Allow);
-                    bool modified;
-                    accessControl.ModifyAccessRule(
-                        AccessControlModification.Add,
-                        accessRule,
-                        out modified);
-                    directoryInfo.SetAccessControl(accessControl);
-                }
-            }
+            this.CreateApplicationFolder(this.AppDataFolderPath, allUsers, securityIdentifier);
+            this.CreateApplicationFolder(this.ProgramDataFolderPath, allUsers, securityIdentifier);
+        }
 
-            if (!Directory.Exists(this.ProgramDataFolderPath))
+        private void CreateApplicationFolder(String path, Boolean allUsers, SecurityIdentifier securityIdentifier)
+        {
+            if (!Directory.Exists(path))
             {
-                var directoryInfo = Directory.CreateDirectory(this.ProgramDataFolderPath);
+                var directoryInfo = Directory.CreateDirectory(path);
                 if (allUsers)
                 {
                     var accessControl = directoryInfo.GetAccessControl();

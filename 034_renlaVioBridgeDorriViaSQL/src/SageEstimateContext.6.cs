@@ -468,16 +468,11 @@ namespace renlaVio.Bridge.DorriVia.SQL
                     // temporary lock is taken around the recalculation and the close.
                     if (CanSupportSageParallelRun())
                     {
-                        var lockInfo = AcquireTemporaryLockOnEstimate();
-                        try
+                        RunUnderTemporaryEstimateLock(() =>
                         {
                             reportStatus.Invoke("ESTIMATE IS BEING RECALCULATED . . .");
                             EstimateService.Recalculate();
-                        }
-                        finally
-                        {
-                            ReleaseTemporaryEstimateLock(lockInfo);
-                        }
+                        });
 
                     }
                     else
@@ -490,15 +485,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
                 // The close step runs whether or not a recalculation happened.
                 if (CanSupportSageParallelRun())
                 {
-                    var lockInfo = AcquireTemporaryLockOnEstimate();
-                    try
-                    {
-                        OnCloseEstimate();
-                    }
-                    finally
-                    {
-                        ReleaseTemporaryEstimateLock(lockInfo);
-                    }
+                    RunUnderTemporaryEstimateLock(() => OnCloseEstimate());
                 }
                 else
                 {
@@ -571,17 +558,12 @@ namespace renlaVio.Bridge.DorriVia.SQL
                 if (EstimateService.ReadTotalsInfo().RequiresRecalculation)
                 {
                     {
-                        var lockInfo = AcquireTemporaryLockOnEstimate();
-                        try
+                        RunUnderTemporaryEstimateLock(() =>
                         {
                             reportStatus.Invoke("ESTIMATE IS BEING RECALCULATED . . .");
 
                             EstimateService.Recalculate();
-                        }
-                        finally
-                        {
-                            ReleaseTemporaryEstimateLock(lockInfo);
-                        }
+                        });
                     }
                 }
 
@@ -886,15 +868,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
             }
             else
             {
-                var lockInfo = AcquireTemporaryLockOnEstimate();
-                try
-                {
-                    EstimateItemService.WriteEntity(savedItem);
-                }
-                finally
-                {
-                    ReleaseTemporaryEstimateLock(lockInfo);
-                }
+                RunUnderTemporaryEstimateLock(() => EstimateItemService.WriteEntity(savedItem));
             }
         }
 
@@ -906,15 +880,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
             }
             else
             {
-                var lockInfo = AcquireTemporaryLockOnEstimate();
-                try
-                {
-                    EstimateItemService.WriteEntity(savedItem);
-                }
-                finally
-                {
-                    ReleaseTemporaryEstimateLock(lockInfo);
-                }
+                RunUnderTemporaryEstimateLock(() => EstimateItemService.WriteEntity(savedItem));
             }
         }
 
@@ -929,15 +895,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
             }
             else
             {
-                var lockInfo = AcquireTemporaryLockOnEstimate();
-                try
-                {
-                    unitService.WriteEntity(new UnitEntity(newValue));
-                }
-                finally
-                {
-                    ReleaseTemporaryEstimateLock(lockInfo);
-                }
+                RunUnderTemporaryEstimateLock(() => unitService.WriteEntity(new UnitEntity(newValue)));
             }
         }
 
@@ -950,15 +908,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
             }
             else
             {
-                var lockInfo = AcquireTemporaryLockOnEstimate();
-                try
-                {
-                    _standardDBService.WriteEntity(dbItem);
-                }
-                finally
-                {
-                    ReleaseTemporaryEstimateLock(lockInfo);
-                }
+                RunUnderTemporaryEstimateLock(() => _standardDBService.WriteEntity(dbItem));
             }
         }
 

@@ -21,17 +21,12 @@ namespace renlaVio.Bridge.DorriVia.SQL
                 return;
             }
 
-            var lockInfo = AcquireTemporaryLockOnEstimate();
-            try
+            RunUnderTemporaryEstimateLock(() =>
             {
                 AssemblyTakeoffSession.WriteEntities();
                 // Recalculation runs while the temporary lock is still held, before it is released.
                 EstimateService.Recalculate();
-            }
-            finally
-            {
-                ReleaseTemporaryEstimateLock(lockInfo);
-            }
+            });
         }
 
         /// <summary>
@@ -46,11 +41,19 @@ namespace renlaVio.Bridge.DorriVia.SQL
                 return;
             }
 
-            var lockInfo = AcquireTemporaryLockOnEstimate();
-            try
+            RunUnderTemporaryEstimateLock(() =>
             {
                 ItemTakeoffSession.WriteEntities();
                 EstimateService.Recalculate();
+            });
+        }
+
+        private void RunUnderTemporaryEstimateLock(Action action)
+        {
+            var lockInfo = AcquireTemporaryLockOnEstimate();
+            try
+            {
+                action();
             }
             finally
             {

@@ -348,7 +348,7 @@ namespace renlaVio.Bridge.Core
             }
         }
 
-        private static string TkoKey(object systemId, object projectId, object typeId, object tkoId)
+        internal static string TkoKey(object systemId, object projectId, object typeId, object tkoId)
         {
             var parts = new[] { $"{systemId}", $"{projectId}", $"{typeId}", $"{tkoId}" };
             return string.Join("", parts.Select(p => $"{p.Length}:{p}"));

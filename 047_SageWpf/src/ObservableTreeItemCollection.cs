@@ -86,11 +86,7 @@ namespace Sage.Wpf
 		protected override void OnRemoveItem( T item )
 			{
 			base.OnRemoveItem(item);
-			for (int i = 0; i < Count; i++)
-				{
-				if (Items[i] != null)
-					{ Items[i].Index = i; }
-				}
+			RenumberItems();
 			if (item != null)
 				{
 				// A removed item is detached: Parent becomes null and Index goes back to 0.
@@ -108,11 +104,12 @@ namespace Sage.Wpf
 		protected override void OnMoveItem( T item, int oldIndex, int newIndex)
 			{
 			base.OnMoveItem(item, oldIndex, newIndex);
-			if (item != null)
-				{
-				// The moved item's Index is updated to its new position.
-				item.Index = newIndex;
-				}
+			// The moved item and those it passed get their new positions.
+			RenumberItems();
+			}
+
+		private void RenumberItems()
+			{
 			for (int i = 0; i < Count; i++)
 				{
 				if (Items[i] != null)

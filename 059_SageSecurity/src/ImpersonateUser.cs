@@ -76,12 +76,12 @@ namespace Sage.Security
         {
             IntPtr tokenPtr = IntPtr.Zero;
             // Interactive logon, attempted once before the constructor fails.
-            if (! (SafeNativeMethods.LogonUser(userName,
+            if (SafeNativeMethods.LogonUser(userName,
                 domain,
                 password,
                 2, // LOGON32_LOGON_INTERACTIVE,
                 0, // LOGON32_PROVIDER_DEFAULT,
-                ref tokenPtr) != 0))
+                ref tokenPtr) == 0)
             {
                 throw new Win32Exception();
             }

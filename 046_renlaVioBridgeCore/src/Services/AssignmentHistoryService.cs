@@ -294,14 +294,14 @@ namespace renlaVio.Bridge.Core.Services
                 return takeOffFilteredCollection;
             }
 
-            var usedTkoCollection = new Dictionary<Tuple<string, string, string, string>, List<UsedTkoSummary>>();
+            var usedTkoCollection = new Dictionary<string, List<UsedTkoSummary>>();
 
             foreach (var assignment in assignments)
             {
                 foreach (var tko in assignment.TakeoffObjectCollection)
                 {
-                    // This key must stay built exactly like tkoKey below, or the lookups will miss.
-                    var keyTko = Tuple.Create(tko.TkoSystemId, tko.TkoProjectId, tko.TkoTypeId, tko.TkoId);
+                    // This key is built like tkoKey below and the used-takeoff cache's keys.
+                    var keyTko = BridgeAssignmentCacheService.TkoKey(tko.TkoSystemId, tko.TkoProjectId, tko.TkoTypeId, tko.TkoId);
 
                     foreach (var resource in assignment.ResourceCollection)
                     {
@@ -335,7 +335,7 @@ namespace renlaVio.Bridge.Core.Services
 
                 foreach (var item in tkoTypeGroup.TkoIdCollection)
                 {
-                    var tkoKey = Tuple.Create(item.TkoSystemId, item.TkoProjectId, item.TkoTypeId, item.TkoId);
+                    var tkoKey = BridgeAssignmentCacheService.TkoKey(item.TkoSystemId, item.TkoProjectId, item.TkoTypeId, item.TkoId);
                     var usedTkoSummaryCollection = new List<UsedTkoSummary>();
                     if (usedTkoCollection.ContainsKey(tkoKey))
                     {
