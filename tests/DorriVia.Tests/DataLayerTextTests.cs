@@ -5,7 +5,7 @@ using Xunit;
 namespace DorriVia.Tests
 {
     /// <summary>
-    /// Jobs (P33): the data layer's resource texts take the arguments their callers pass.
+    /// Jobs: the data layer's resource texts take the arguments their callers pass.
     /// </summary>
     public class DataLayerTextTests
     {

@@ -8,7 +8,7 @@ using Xunit;
 namespace DorriVia.Tests
 {
     /// <summary>
-    /// Jobs: read an export package's metadata (P27), and the DB manifest XML.
+    /// Jobs: read an export package's metadata, and the DB manifest XML.
     /// </summary>
     public class DatabaseTests
     {

@@ -6,7 +6,7 @@ using Xunit;
 namespace DorriVia.Tests
 {
     /// <summary>
-    /// Job (P24): every service gets its SQL Server strategy from ConnectionInfo.CreateServiceStrategyFactory();
+    /// Job: every service gets its SQL Server strategy from ConnectionInfo.CreateServiceStrategyFactory();
     /// creating the strategies opens no connection.
     /// </summary>
     public class SqlStrategyTests
