@@ -282,13 +282,13 @@ namespace Sage.UserInteraction.TaskDialog.Internal
             if (setup.GetCustomMainIcon() != null)
             {
                 config.dwFlags |= TaskDialogFlags.UseHIconMain;
-                config.MainIcon = ((Bitmap)(object)setup.GetCustomMainIcon()).GetHicon();
+                config.MainIcon = ((Bitmap)setup.GetCustomMainIcon()).GetHicon();
             }
 
             if (setup.GetCustomFooterIcon() != null)
             {
                 config.dwFlags |= TaskDialogFlags.UseHIconFooter;
-                config.FooterIcon = ((Bitmap)(object)setup.GetCustomFooterIcon()).GetHicon();
+                config.FooterIcon = ((Bitmap)setup.GetCustomFooterIcon()).GetHicon();
             }
 
             config.dwCommonButtons = setup.CommonButtons;
