@@ -231,30 +231,30 @@ namespace DorriVia.IO
         // Passed all tests
         return true;
       }
-      catch (Exception xx) when (ExceptionHelper.IsCatchableExceptionType(xx))
+      catch (Exception ex) when (ExceptionHelper.IsCatchableExceptionType(ex))
       {
-        if (xx is PathTooLongException)
+        if (ex is PathTooLongException)
         {
           EstimatingPathChecker.ShowPathTooLong(fullPath, options);
         }
-        else if (xx is ArgumentNullException)
+        else if (ex is ArgumentNullException)
         {
           EstimatingPathChecker.ShowEmptyPath(options);
         }
-        else if (xx is InvalidOperationException)
+        else if (ex is InvalidOperationException)
         {
           // The same exception gives a different dialog depending on whether a directory or a file
           // was expected.
           if (options != null && options.GetFlagValue(PathCheckFlags.PathIsADirectory))
           {
-            EstimatingPathChecker.ShowInvalidPath(fullPath, xx.Message, options);
+            EstimatingPathChecker.ShowInvalidPath(fullPath, ex.Message, options);
           }
           else
           {
             EstimatingPathChecker.ShowFileNameNoDirectory(fullPath, options);
           }
         }
-        else if (xx is ArgumentException)
+        else if (ex is ArgumentException)
         {
           // ArgumentException is tested after its subclass ArgumentNullException above; reversing
           // the order would send empty paths to this branch.
@@ -264,7 +264,7 @@ namespace DorriVia.IO
           }
           else
           {
-            EstimatingPathChecker.ShowInvalidPath(fullPath, xx.Message, options);
+            EstimatingPathChecker.ShowInvalidPath(fullPath, ex.Message, options);
           }
         }
         else

@@ -91,9 +91,9 @@ namespace DorriVia.WinForms
                 // The setter only has an effect while the parent is a Win32Window; once another
                 // IWin32Window is assigned, the handle is read from that window and cannot be
                 // changed here.
-                if (parentWindow is Win32Window t)
+                if (parentWindow is Win32Window win32Parent)
                 {
-                    t.Handle = value;
+                    win32Parent.Handle = value;
                 }
             }
         }
@@ -228,9 +228,9 @@ namespace DorriVia.WinForms
         {
             if (parent != null)
             {
-                if (parentWindow is Win32Window t)
+                if (parentWindow is Win32Window win32Parent)
                 {
-                    t.SetWindowHandle(parent);
+                    win32Parent.SetWindowHandle(parent);
                 }
             }
         }
@@ -250,9 +250,9 @@ namespace DorriVia.WinForms
         /// <param name="parent">Handle of the form to make this one modal from.</param>
         public void SetParent(IntPtr parent)
         {
-            if (parentWindow is Win32Window t)
+            if (parentWindow is Win32Window win32Parent)
             {
-                t.Handle = parent;
+                win32Parent.Handle = parent;
             }
         }
 
