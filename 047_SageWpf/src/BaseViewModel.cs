@@ -353,11 +353,11 @@ namespace Sage.Wpf
 			{
 			lock (syncRoot)
 				{
-				// On a miss, TryGetValue leaves o null and the as cast yields null. A missing
+				// On a miss, TryGetValue leaves service null and the as cast yields null. A missing
 				// contract therefore returns null rather than throwing.
 				_ =
-					serviceMap.TryGetValue(typeof(TServiceContract), out object o);
-				return o as TServiceContract;
+					serviceMap.TryGetValue(typeof(TServiceContract), out object service);
+				return service as TServiceContract;
 				}
 			}
 
