@@ -83,18 +83,18 @@ namespace Sage.PInvoke
 		public string GetDescription()
 		{
 			string buf = String.Empty;
-			IntPtr tmp = IntPtr.Zero;
-			IntPtr moduleHandle = IntPtr.Zero;
+			IntPtr source = IntPtr.Zero;
+			IntPtr arguments = IntPtr.Zero;
 
 			Kernel32.FormatMessage(
 							0x1000 |	// FORMAT_MESSAGE_FROM_SYSTEM
 							0x0100,		// FORMAT_MESSAGE_ALLOCATE_BUFFER
-							ref tmp,
+							ref source,
 							m_hResult,
 							0,
 							ref buf,
 							1024,
-							moduleHandle
+							arguments
 							);
 			return buf;
 		}
