@@ -63,7 +63,7 @@ namespace Sage.PInvoke
 		/// </summary>
 		public static string GetShortPathName(string longPath)
 		{
-			var shortPath = new StringBuilder(260);
+			var shortPath = new StringBuilder(Sage.IO.PathUtils.MaxPath);
 			int length = NativeGetShortPathName(longPath, shortPath, shortPath.Capacity);
 			if (length > shortPath.Capacity)
 			{
