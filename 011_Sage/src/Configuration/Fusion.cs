@@ -108,8 +108,7 @@ namespace Sage.Configuration
 				Marshal.ThrowExceptionForHR(hr);
 			}
 
-			var retVal = new AssemblyName(asmName.ToString());
-            return retVal;
+			return new AssemblyName(asmName.ToString());
 		}
 	}
 }
