@@ -46,13 +46,12 @@ namespace DorriVia.WinForms
 		{
 			// No filter, so no default extension is applied; the exports folder is the fallback
 			// when directory cannot be used.
-			bool status = ShowBrowseFolderDialog(ref directory,
+			return ShowBrowseFolderDialog(ref directory,
 				EstConfiguration.ExportsFolder,
 				Strings.SelectSharedExportsFolderDlgTitle,
 				EstFileFilters.None,
 				null,
 				parent);
-			return status;
 		}
 
 		/// <summary> Shows the browse folder dialog, browser navigates to requested directory if that directory is extant and presents the extant 
@@ -268,8 +267,7 @@ namespace DorriVia.WinForms
 		/// <returns> True if an item is selected, false if the dialog is canceled. </returns>
 		public static bool ShowSaveEstimatingReportDialog(ref string directory, ref string selectedFile, IWin32Window parent)
 		{
-			bool status = ShowSaveReportDialog(EstFileFilters.EstimatingReport, ref directory, ref selectedFile, parent);
-			return status;
+			return ShowSaveReportDialog(EstFileFilters.EstimatingReport, ref directory, ref selectedFile, parent);
 		}
 
 		/// <summary> Shows a save file dialog. </summary>
