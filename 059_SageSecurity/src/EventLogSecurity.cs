@@ -141,37 +141,37 @@ namespace Sage.Security
         private static void CreateEventLogCustomSecurityDescriptor(string eventLogName)
         {
             //Create an owner SID.
-            SecurityIdentifier ownerSummary = new SecurityIdentifier(WellKnownSidType.BuiltinAdministratorsSid, null);
+            SecurityIdentifier administratorsSid = new SecurityIdentifier(WellKnownSidType.BuiltinAdministratorsSid, null);
 
             //Create an DACL
             DiscretionaryAcl dacl = new DiscretionaryAcl(false, false, 1);
 
             //Add one rule to the DACL allowing builtin administrators all access.
             dacl.AddAccess(AccessControlType.Allow,                 //The access is allowed.
-                ownerSummary,                                       //This SID.
+                administratorsSid,                                  //This SID.
                 CustomSecurityDescriptorAllAccess,                  //These rights.
                 InheritanceFlags.None,                              //Do not inherit.
                 PropagationFlags.None);                             //Do not allow propagation.
 
             //Create the security descriptor.
-            CommonSecurityDescriptor sechDescriptor = new CommonSecurityDescriptor(false, false, ControlFlags.DiscretionaryAclPresent, ownerSummary, ownerSummary, null, dacl);
+            CommonSecurityDescriptor sechDescriptor = new CommonSecurityDescriptor(false, false, ControlFlags.DiscretionaryAclPresent, administratorsSid, administratorsSid, null, dacl);
 
             //Now write this somewhere.
             WriteEventLogCustomSecurityDescriptor(eventLogName, sechDescriptor);
         }
         private static CommonSecurityDescriptor GetSecurityDescriptorForCurrentCustomSecurityDescriptor(string eventLogName)
         {
-            string currentProgramSid;
+            string currentSddl;
 
             //The the previous security descriptor.
-            currentProgramSid = (string) Registry.GetValue(EventLogRegPath + eventLogName, "CustomSD", null);
+            currentSddl = (string) Registry.GetValue(EventLogRegPath + eventLogName, "CustomSD", null);
             // Null only when CustomSD has disappeared since the caller's existence check.
-            if (currentProgramSid == null)
+            if (currentSddl == null)
             {
                 return null;
             }
             // Parsing throws if the stored value is not valid SDDL.
-            return new CommonSecurityDescriptor(false, false, currentProgramSid);
+            return new CommonSecurityDescriptor(false, false, currentSddl);
         }
         /// <summary>
         /// Serializes the owner, group, DACL and SACL sections to SDDL before writing.

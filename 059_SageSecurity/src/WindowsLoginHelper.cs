@@ -19,8 +19,8 @@ namespace Sage.Security
             const int LogonType = 2;
             const int LOGON32_PROVIDER_DEFAULT = 0;
 
-            int number = SafeNativeMethods.LogonUser(username, domain, password, LogonType, LOGON32_PROVIDER_DEFAULT, ref token);
-            if (number == 0)
+            int loggedOn = SafeNativeMethods.LogonUser(username, domain, password, LogonType, LOGON32_PROVIDER_DEFAULT, ref token);
+            if (loggedOn == 0)
             {
                 //error case
                 int lastError = Marshal.GetLastWin32Error();
