@@ -24,8 +24,7 @@ namespace Sage.Security
             {
                 //error case
                 int lastError = Marshal.GetLastWin32Error();
-                Win32Exception exception = new Win32Exception(lastError);
-                throw exception;
+                throw new Win32Exception(lastError);
             }
             return token;
         }
