@@ -390,12 +390,12 @@ namespace Sage.UserInteraction.TaskDialog.Internal
             }
             // The previous selection is repainted after currentSelection moves here, so it draws
             // without its selected look.
-            var no = currentSelection;
+            var previousSelection = currentSelection;
             currentSelection = this;
-            if (no != null)
+            if (previousSelection != null)
             {
-                no.Invalidate();
-                no.Update();
+                previousSelection.Invalidate();
+                previousSelection.Update();
             }
 
             // The callback fires before DialogResult is set, so it runs while the form is still
