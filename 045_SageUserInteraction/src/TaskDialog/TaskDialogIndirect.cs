@@ -156,26 +156,26 @@ namespace Sage.UserInteraction.TaskDialog
         {
             // Confirm always builds an unowned setup, so the dialog has no parent window; use Show
             // with a TaskDialogSetup built with an owner when one is needed.
-            TaskDialogSetup d = new TaskDialogSetup();
+            TaskDialogSetup taskDialogSetup = new TaskDialogSetup();
             // The expander captions are set together with ExpandedInformationText so the details
             // section has labels for both its collapsed and expanded states.
-            d.CollapsedControlText = TaskDialogSetup.ShowDetailsText;
-            d.ExpandedControlText = TaskDialogSetup.HideDetailsText;
-            d.CommonButtons = TaskDialogCommonButtons.Yes | TaskDialogCommonButtons.No;
-            d.ContentText = content;
-            d.ExpandedInformationText = expandedInfo;
-            d.Flags = TaskDialogFlags.None;
-            d.FooterIcon = TaskDialogIcon.None;
+            taskDialogSetup.CollapsedControlText = TaskDialogSetup.ShowDetailsText;
+            taskDialogSetup.ExpandedControlText = TaskDialogSetup.HideDetailsText;
+            taskDialogSetup.CommonButtons = TaskDialogCommonButtons.Yes | TaskDialogCommonButtons.No;
+            taskDialogSetup.ContentText = content;
+            taskDialogSetup.ExpandedInformationText = expandedInfo;
+            taskDialogSetup.Flags = TaskDialogFlags.None;
+            taskDialogSetup.FooterIcon = TaskDialogIcon.None;
             // Confirm and Alert share the same warning icon and layout; they differ only in
             // buttons and in whether the answer is returned.
-            d.MainIcon = TaskDialogIcon.Warning;
-            d.MainInstructionText = instructions;
-            d.VerificationText = string.Empty;
-            d.Width = 0;
-            d.WindowTitleText = title;
+            taskDialogSetup.MainIcon = TaskDialogIcon.Warning;
+            taskDialogSetup.MainInstructionText = instructions;
+            taskDialogSetup.VerificationText = string.Empty;
+            taskDialogSetup.Width = 0;
+            taskDialogSetup.WindowTitleText = title;
             // Only an explicit Yes counts as confirmation; No, closing the window or any other
             // result returns false.
-            return Show(d) == TaskDialogResult.IDYES;
+            return Show(taskDialogSetup) == TaskDialogResult.IDYES;
         }
 
 		/// <summary>
