@@ -27,24 +27,24 @@ namespace Sage.Threading.Tasks
 				throw new ArgumentNullException(nameof(callback));
 			}
 
-			var tcs = new Task<TResult>(func); 
+			var task = new Task<TResult>(func); 
 			// FromCurrentSynchronizationContext throws when there is no current context, hence the
 			// check. On a UI thread the callback is posted back to that thread; otherwise it runs
 			// on the default scheduler.
-			var ui = SynchronizationContext.Current != null ? TaskScheduler.FromCurrentSynchronizationContext() : null;
-			if (ui != null)
+			var uiScheduler = SynchronizationContext.Current != null ? TaskScheduler.FromCurrentSynchronizationContext() : null;
+			if (uiScheduler != null)
 			{
 				// The callback runs whether func succeeded, faulted or was canceled, so it must
 				// inspect the task it receives.
-				tcs.ContinueWith(callback, ui);
+				task.ContinueWith(callback, uiScheduler);
 			}
 			else
 			{
-				tcs.ContinueWith(callback);
+				task.ContinueWith(callback);
 			}
 
-			tcs.Start();
-			return tcs;
+			task.Start();
+			return task;
 		}
 
 		/// <summary>
