@@ -11,32 +11,32 @@ namespace Sage.Wpf
 
     public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
     {
-      bool val = false;
-      var isVisibilityConvertible = value is bool;
-      if (isVisibilityConvertible)
+      bool boolValue = false;
+      var isBool = value is bool;
+      if (isBool)
       {
-        val = (bool)value;
+        boolValue = (bool)value;
       }
       // Only true collapses the element. False, null or a non-bool value leaves it visible.
-      return (isVisibilityConvertible && val) ? Visibility.Collapsed : Visibility.Visible;
+      return (isBool && boolValue) ? Visibility.Collapsed : Visibility.Visible;
     }
 
     public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
     {
-      bool val;
+      bool isCollapsed;
       var isVisibility = value is Visibility;
       if (isVisibility)
       {
         var visibility = (Visibility)value;
-        val = visibility == Visibility.Collapsed;
+        isCollapsed = visibility == Visibility.Collapsed;
       }
       else
       {
-        val = false;
+        isCollapsed = false;
       }
 
       // Only Collapsed maps back to true. Hidden, Visible or a non-Visibility value gives false.
-      return isVisibility && val;
+      return isVisibility && isCollapsed;
     }
 
     #endregion

@@ -30,28 +30,28 @@ namespace Sage.Wpf
         return null;
       }
 
-      string str = value.ToString();
+      string text = value.ToString();
       string converted;
       // Only text that starts with "{\rtf" is parsed. Any other text is used as it is.
-      if (str.StartsWith(@"{\rtf", StringComparison.Ordinal))
+      if (text.StartsWith(@"{\rtf", StringComparison.Ordinal))
       {
         if (richTextBox != null)
         {
-          richTextBox.Rtf = str;
+          richTextBox.Rtf = text;
           converted = richTextBox.Text;
         }
         else
         {
           using (var converter = new RichTextBox())
           {
-            converter.Rtf = str;
+            converter.Rtf = text;
             converted = converter.Text;
           }
         }
       }
       else
       {
-        converted = str;
+        converted = text;
       }
 
       var lineBreakFlag = false;
