@@ -49,12 +49,12 @@ namespace Sage.ManagedCPPUtils
             // Writing needs the "Diagnostics" source registered for this log; if it is not,
             // WriteEntry tries to register it, which needs administrative rights and otherwise
             // throws to the caller.
-            EventLog rv = new EventLog("Sage");
+            EventLog eventLog = new EventLog("Sage");
 
             // The source ties entries to the "Sage" log; all three levels share this one source.
-            rv.Source = "Diagnostics";
+            eventLog.Source = "Diagnostics";
 
-            return rv;
+            return eventLog;
         }
     }
 }
