@@ -1294,8 +1294,8 @@ namespace DorriVia.JobCost
                 // 120-character name is cut to 100.
                 var companyEntity = new CompanyEntity
                 {
-                    Name = Truncate(vendor.Name, 100),
-                    SortAsName = Truncate(vendor.ShortName, 50),
+                    Name = Truncate(vendor.Name, CompanyEntity.MaximumNameLength),
+                    SortAsName = Truncate(vendor.ShortName, CompanyEntity.MaximumSortAsNameLength),
                 };
 
                 // An address is created only when at least one address part is present, so vendors
@@ -1306,7 +1306,7 @@ namespace DorriVia.JobCost
                 {
                     companyEntity.StreetAddress = new AddressEntity
                     {
-                        Address = Truncate(vendor.Address, 150),
+                        Address = Truncate(vendor.Address, AddressEntity.MaximumAddressLength),
                     };
 
                     if (!string.IsNullOrEmpty(vendor.Address2))
@@ -1314,18 +1314,18 @@ namespace DorriVia.JobCost
                         // The second line is joined with a newline and the total is capped again.
                         // For example, a 148-character first line leaves room only for the
                         // newline.
-                        companyEntity.StreetAddress.Address = Truncate(companyEntity.StreetAddress.Address + System.Environment.NewLine + vendor.Address2, 150);
+                        companyEntity.StreetAddress.Address = Truncate(companyEntity.StreetAddress.Address + System.Environment.NewLine + vendor.Address2, AddressEntity.MaximumAddressLength);
                     }
 
-                    companyEntity.StreetAddress.City = Truncate(vendor.City, 60);
-                    companyEntity.StreetAddress.State = Truncate(vendor.State, 4);
-                    companyEntity.StreetAddress.PostalCode = Truncate(vendor.ZipCode, 10);
+                    companyEntity.StreetAddress.City = Truncate(vendor.City, AddressEntity.MaximumCityLength);
+                    companyEntity.StreetAddress.State = Truncate(vendor.State, AddressEntity.MaximumStateLength);
+                    companyEntity.StreetAddress.PostalCode = Truncate(vendor.ZipCode, AddressEntity.MaximumPostalCodeLength);
                 }
 
-                companyEntity.PrimaryPhoneNumber = Truncate(vendor.PhoneNumber, 15);
-                companyEntity.OtherPhoneNumber = Truncate(vendor.MobilePhoneNumber, 15);
-                companyEntity.FaxNumber = Truncate(vendor.FaxPhoneNumber, 15);
-                companyEntity.EmailAddress = Truncate(vendor.EmailAddress, 254);
+                companyEntity.PrimaryPhoneNumber = Truncate(vendor.PhoneNumber, CompanyEntity.MaximumPrimaryPhoneNumberLength);
+                companyEntity.OtherPhoneNumber = Truncate(vendor.MobilePhoneNumber, CompanyEntity.MaximumOtherPhoneNumberLength);
+                companyEntity.FaxNumber = Truncate(vendor.FaxPhoneNumber, CompanyEntity.MaximumFaxNumberLength);
+                companyEntity.EmailAddress = Truncate(vendor.EmailAddress, CompanyEntity.MaximumEmailAddressLength);
 
                 companyEntityCollection.Add(companyEntity);
             }
