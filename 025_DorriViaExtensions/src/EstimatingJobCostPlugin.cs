@@ -1895,10 +1895,10 @@ namespace DorriVia.Extensions
         var newEntry = new CompanyEntity
         {
           // It's unclear which name is the "formal" name of the customer.
-          Name = Truncate(vendor.Name, 100),
+          Name = Truncate(vendor.Name, CompanyEntity.MaximumNameLength),
 
           // ShortName is both ShortName and SortAsName in the EDb.
-          SortAsName = Truncate(vendor.ShortName, 50),
+          SortAsName = Truncate(vendor.ShortName, CompanyEntity.MaximumSortAsNameLength),
         };
 
         // Only assign if there is an address that matches what Sage CRE has.
@@ -1906,25 +1906,25 @@ namespace DorriVia.Extensions
         {
           newEntry.StreetAddress = new AddressEntity()
           {
-            Address = Truncate(vendor.Address, 150),
+            Address = Truncate(vendor.Address, AddressEntity.MaximumAddressLength),
           };
 
           if (!string.IsNullOrEmpty(vendor.Address2))
           {
             // The second line is joined with a newline and the result cut to 150 characters, so a
             // long first line can drop the second line entirely.
-            newEntry.StreetAddress.Address = Truncate(newEntry.StreetAddress.Address + Environment.NewLine + vendor.Address2, 150);
+            newEntry.StreetAddress.Address = Truncate(newEntry.StreetAddress.Address + Environment.NewLine + vendor.Address2, AddressEntity.MaximumAddressLength);
           }
 
-          newEntry.StreetAddress.City = Truncate(vendor.City, 60);
-          newEntry.StreetAddress.State = Truncate(vendor.State, 4);
-          newEntry.StreetAddress.PostalCode = Truncate(vendor.ZipCode, 10);
+          newEntry.StreetAddress.City = Truncate(vendor.City, AddressEntity.MaximumCityLength);
+          newEntry.StreetAddress.State = Truncate(vendor.State, AddressEntity.MaximumStateLength);
+          newEntry.StreetAddress.PostalCode = Truncate(vendor.ZipCode, AddressEntity.MaximumPostalCodeLength);
         }
 
-        newEntry.PrimaryPhoneNumber = Truncate(vendor.PhoneNumber, 15);
-        newEntry.OtherPhoneNumber = Truncate(vendor.MobilePhoneNumber, 15);
-        newEntry.FaxNumber = Truncate(vendor.FaxPhoneNumber, 15);
-        newEntry.EmailAddress = Truncate(vendor.EmailAddress, 254);
+        newEntry.PrimaryPhoneNumber = Truncate(vendor.PhoneNumber, CompanyEntity.MaximumPrimaryPhoneNumberLength);
+        newEntry.OtherPhoneNumber = Truncate(vendor.MobilePhoneNumber, CompanyEntity.MaximumOtherPhoneNumberLength);
+        newEntry.FaxNumber = Truncate(vendor.FaxPhoneNumber, CompanyEntity.MaximumFaxNumberLength);
+        newEntry.EmailAddress = Truncate(vendor.EmailAddress, CompanyEntity.MaximumEmailAddressLength);
         companies.Add(newEntry);
       }
 
