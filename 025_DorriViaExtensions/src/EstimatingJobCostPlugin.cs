@@ -1794,18 +1794,18 @@ namespace DorriVia.Extensions
 
       // Negative ids are the pseudo-column indexes defined at the top of the class; -5, the model
       // class, is never added.
-      estimateInfo.WbsDefinitionsList.Add(BuildWbsDefinition(-1, Strings.LocationColumnName, locationValues));
+      estimateInfo.WbsDefinitionsList.Add(BuildWbsDefinition(LocationIndex, Strings.LocationColumnName, locationValues));
       // The construction plugin only receives the location pseudo-column.
       if (this.m_jcSystemInfo.Id != Sage300ConstructionJobCostInterfaceGuid)
       {
         // Fake columns, not used for Sage 300 CE
-        estimateInfo.WbsDefinitionsList.Add(BuildWbsDefinition(-2, Strings.AssemblyColumnName, assemblyValues));
-        estimateInfo.WbsDefinitionsList.Add(BuildWbsDefinition(-3, Strings.GroupPhaseColumnName, groupPhaseValues));
-        estimateInfo.WbsDefinitionsList.Add(BuildWbsDefinition(-4, Strings.MaterialClassColumnName, materialClassValues));
-        estimateInfo.WbsDefinitionsList.Add(BuildWbsDefinition(-6, Strings.PhaseColumnName, phaseValues));
-        estimateInfo.WbsDefinitionsList.Add(BuildWbsDefinition(-7, Strings.PriceCodeColumnName, priceCodeValues));
-        estimateInfo.WbsDefinitionsList.Add(BuildWbsDefinition(-8, Strings.SubcontractorColumnName, subcontractorValues));
-        estimateInfo.WbsDefinitionsList.Add(BuildWbsDefinition(-9, Strings.VendorColumnName, vendorValues));
+        estimateInfo.WbsDefinitionsList.Add(BuildWbsDefinition(AssemblyIndex, Strings.AssemblyColumnName, assemblyValues));
+        estimateInfo.WbsDefinitionsList.Add(BuildWbsDefinition(GroupPhaseIndex, Strings.GroupPhaseColumnName, groupPhaseValues));
+        estimateInfo.WbsDefinitionsList.Add(BuildWbsDefinition(MaterialClassIndex, Strings.MaterialClassColumnName, materialClassValues));
+        estimateInfo.WbsDefinitionsList.Add(BuildWbsDefinition(PhaseCodeIndex, Strings.PhaseColumnName, phaseValues));
+        estimateInfo.WbsDefinitionsList.Add(BuildWbsDefinition(PriceCodeIndex, Strings.PriceCodeColumnName, priceCodeValues));
+        estimateInfo.WbsDefinitionsList.Add(BuildWbsDefinition(SubcontractorNameIndex, Strings.SubcontractorColumnName, subcontractorValues));
+        estimateInfo.WbsDefinitionsList.Add(BuildWbsDefinition(VendorNameIndex, Strings.VendorColumnName, vendorValues));
       }
 
       // Add non-location WBS values
