@@ -51,8 +51,7 @@ namespace Sage.JobCostIntegration
                 }
                 else
                 {
-                    var result = string.Compare(x.Id, y.Id, StringComparison.InvariantCulture);
-                    return result;
+                    return string.Compare(x.Id, y.Id, StringComparison.InvariantCulture);
                 }
             }
         }
