@@ -261,12 +261,12 @@ namespace Sage.JobCostIntegration
             Func<ICryptoTransform, TResult> func)
         {
             byte[] byteArraySalt = Encoding.ASCII.GetBytes("SALT_PLACEHOLDER");
-            using (Rfc2898DeriveBytes k1 = new Rfc2898DeriveBytes("PASSPHRASE_PLACEHOLDER", byteArraySalt))
+            using (Rfc2898DeriveBytes rfc2898DeriveBytes = new Rfc2898DeriveBytes("PASSPHRASE_PLACEHOLDER", byteArraySalt))
             {
                 using (Aes symmetricAlgorithm = Aes.Create())
                 {
-                    symmetricAlgorithm.Key = k1.GetBytes(symmetricAlgorithm.KeySize / 8);
-                    symmetricAlgorithm.IV = k1.GetBytes(symmetricAlgorithm.BlockSize / 8);
+                    symmetricAlgorithm.Key = rfc2898DeriveBytes.GetBytes(symmetricAlgorithm.KeySize / 8);
+                    symmetricAlgorithm.IV = rfc2898DeriveBytes.GetBytes(symmetricAlgorithm.BlockSize / 8);
 
                     using (ICryptoTransform transform = streamMode == CryptoStreamMode.Write ?
                         symmetricAlgorithm.CreateEncryptor(symmetricAlgorithm.Key, symmetricAlgorithm.IV) :
