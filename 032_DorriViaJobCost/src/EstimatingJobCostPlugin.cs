@@ -2243,10 +2243,10 @@ namespace DorriVia.JobCost
                         // need to update the options with the current convert crew units flag after the dialog is displayed.
                         options.ConvertCrewUnits = this.jcInfo.ConvertCrewUnits;
 
-                        var xporting = new JobCostExportSummary2(options);
+                        var summary = new JobCostExportSummary2(options);
                         // Options are validated before the estimate is opened, so invalid options
                         // fail early.
-                        xporting.Options.Validate();
+                        summary.Options.Validate();
 
                         bool recalculateTotals = true;
                         bool closeEstimatingProxy = false;
@@ -2279,14 +2279,14 @@ namespace DorriVia.JobCost
 
                             try
                             {
-                                estimate.ExportJobCostSummary(xporting, recalculateTotals);
+                                estimate.ExportJobCostSummary(summary, recalculateTotals);
 
                                 // ask job cost system to xfer data from the summary data to their system.
-                                if (this.CurrentJobCostInterface.ExportEstimate(this.systemExchangeData, xporting))
+                                if (this.CurrentJobCostInterface.ExportEstimate(this.systemExchangeData, summary))
                                 {
                                     // Give the 3rd party job cost system a chance to do any additional processing
                                     // after exported estimate and before we grab the xml verson.
-                                    this.systemExchangeData = this.CurrentJobCostInterface.UpdateSetupAfterExport(this.systemExchangeData, xporting);
+                                    this.systemExchangeData = this.CurrentJobCostInterface.UpdateSetupAfterExport(this.systemExchangeData, summary);
                                     this.systemExchangeData.AlreadyExported = true;
                                     this.systemExchangeData.LastExportDate = DateTime.Now;
 
@@ -2430,7 +2430,7 @@ namespace DorriVia.JobCost
         private void LoadXML()
         {
             var standardDbConnection = this.ConnectionInfo as StandardDBConnectionInfo;
-            var estimingConnection = this.ConnectionInfo as EstimateConnectionInfo;
+            var estimatingConnection = this.ConnectionInfo as EstimateConnectionInfo;
 
             try
             {
@@ -2440,9 +2440,9 @@ namespace DorriVia.JobCost
                     GeneralSettingsInfoEntity settingEnt = databaseService.ReadGeneralSettingsInfo();
                     this.LoadXML(settingEnt.JobCostXml);
                 }
-                else if (estimingConnection != null)
+                else if (estimatingConnection != null)
                 {
-                    Data.EstimateService databaseService = new Data.EstimateService(estimingConnection);
+                    Data.EstimateService databaseService = new Data.EstimateService(estimatingConnection);
                     GeneralSettingsInfoEntity settingEnt = databaseService.ReadGeneralSettingsInfo();
                     this.LoadXML(settingEnt.JobCostXml);
                 }
