@@ -2004,7 +2004,7 @@ namespace DorriVia.Extensions
                 // The summary is built off the UI thread so the progress form stays responsive.
                 await System.Threading.Tasks.Task.Run(() =>
                 {
-                  summary = new JobCostExportSummary2((IEstJobCostInterface2)currentJobCostInterface, (ExportOptions2)options);
+                  summary = new JobCostExportSummary2(currentJobCostInterface, options);
                   JobCostTwin.ExportJobCostSummary(estimate, summary, connectionInfoCanRecalculate);
                 });
 
@@ -2285,7 +2285,7 @@ namespace DorriVia.Extensions
                 JobCostExportSummary2 summary = null;
                 await System.Threading.Tasks.Task.Run(() =>
                 {
-                  summary = new JobCostExportSummary2((IEstJobCostInterface2)currentJobCostInterface, (ExportOptions2)options);
+                  summary = new JobCostExportSummary2(currentJobCostInterface, options);
                   JobCostTwin.ExportJobCostSummary(estimate, summary, connectionInfoCanRecalculate);
                 });
 
