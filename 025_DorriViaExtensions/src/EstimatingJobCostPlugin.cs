@@ -2468,8 +2468,7 @@ namespace DorriVia.Extensions
 
           JobCostSetupData2 data2 = m_systemExchangeData as JobCostSetupData2;
 
-          bool jobCreated = interface4.CreateJob(data2, strJobNumber);
-          if (jobCreated)
+          if (interface4.CreateJob(data2, strJobNumber))
           {
             // Clearing the cached job list makes the next JobList call fetch the new job.
             this.Cache.SetJobList(m_systemExchangeData.CompanyId, null);
