@@ -1259,8 +1259,7 @@ namespace renlaVio.Bridge.Application.Controllers
                 };
 
                 //Check if any brdge exists
-                var bridgeCount = _bridgeDataService.IsAnyBridgeCreated();
-                if (!bridgeCount)
+                if (!_bridgeDataService.IsAnyBridgeCreated())
                 {
                     if (_messageService.ShowWarning(this, string.Format(Messages.W031, drillDownRequest.TkoProjectName), Resources.NoBridgesExistsTitle, false, "", MessageBoxButton.YesNo))
                     {
