@@ -354,7 +354,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                 // spread over three assignment ids give a maximum of 3.
                 Int32 assignmentCount = reviewItemNodeCollection.Select(a => a.AssignmentId).Distinct().Count();
 
-                progressManager.SetMaximumProgress((double)assignmentCount);
+                progressManager.SetMaximumProgress(assignmentCount);
                 progressManager.BeginWaiting(false, true,
                 string.Format("Updating assignment {0} of {1}", 0, assignmentCount),
                 0, "Stop");

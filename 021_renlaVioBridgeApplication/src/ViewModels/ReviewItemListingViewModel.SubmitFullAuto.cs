@@ -94,7 +94,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                     fullAutoItems = fullAutoNodeCollection.Where(item => !item.IsDummy && item.AssignmentHistoryType == AssignmentHistoryType.FullyAutomatic).ToList();
                     if (!fullAutoItems.Any())
                     {
-                        _messageService.ShowError((object)System.Windows.Application.Current.MainWindow, "There are no full automatic items in the selected list of items.", "Error");
+                        _messageService.ShowError(System.Windows.Application.Current.MainWindow, "There are no full automatic items in the selected list of items.", "Error");
                         return;
                     }
                 }
@@ -106,7 +106,7 @@ namespace renlaVio.Bridge.Application.ViewModels
 
                     if (!fullAutoItems.Any())
                     {
-                        _messageService.ShowError((object)System.Windows.Application.Current.MainWindow, (string)Messages.E044, "Error");
+                        _messageService.ShowError(System.Windows.Application.Current.MainWindow, Messages.E044, "Error");
                         return;
                     }
                 }
@@ -203,12 +203,12 @@ namespace renlaVio.Bridge.Application.ViewModels
             catch (EstimateEngineException eEngineException)
             {
                 _logger.LogError(eEngineException);
-                _messageService.ShowError((object)System.Windows.Application.Current.MainWindow, eEngineException.Message, "Error");
+                _messageService.ShowError(System.Windows.Application.Current.MainWindow, eEngineException.Message, "Error");
             }
             catch (Exception all)
             {
                 _logger.LogError(all);
-                _messageService.ShowError((object)System.Windows.Application.Current.MainWindow, renlaVio.Bridge.Common.Properties.Messages.E020, "Error");
+                _messageService.ShowError(System.Windows.Application.Current.MainWindow, renlaVio.Bridge.Common.Properties.Messages.E020, "Error");
             }
             finally
             {
