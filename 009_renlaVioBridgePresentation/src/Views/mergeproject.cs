@@ -348,8 +348,7 @@ namespace renlaVio.Bridge.Presentation.Views
                 // Back stays hidden while the selection is checked. It is shown again only when
                 // the selection is valid and the wizard moves on.
                 dataContext.BackActionVisible = false;
-                bool flag = dataContext.IsProjectSelectionValid();
-                if (flag)
+                if (dataContext.IsProjectSelectionValid())
                 {
                     dataContext.BackActionVisible = true;
                     // The chosen projects are added before the page changes, so the later steps
@@ -382,8 +381,7 @@ namespace renlaVio.Bridge.Presentation.Views
             }
             else if (dataContext.BackupControlsVisible)
             {
-                bool flag2 = dataContext.IsBackupConfigurationValid();
-                if (flag2)
+                if (dataContext.IsBackupConfigurationValid())
                 {
                     // The backup configuration is stored only after it passes validation.
                     dataContext.AddBridgeBackupConfiguration();
@@ -399,8 +397,7 @@ namespace renlaVio.Bridge.Presentation.Views
             }
             else if (dataContext.BridgeConfigurationScreenVisible)
             {
-                bool flag3 = dataContext.IsBridgeConfigurationValid();
-                if (flag3)
+                if (dataContext.IsBridgeConfigurationValid())
                 {
                     // The last configuration page swaps Next for Finish. BackupFilesVisible is
                     // already false here, because this page is reached only with it cleared.
