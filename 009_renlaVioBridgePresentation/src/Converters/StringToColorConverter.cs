@@ -34,7 +34,7 @@ namespace renlaVio.Bridge.Presentation.Converters
         {
             // A null value falls back to a black brush. Any other value passes through unchanged,
             // so the bound source must already supply a brush or a color usable by the target.
-            return value == null ? new SolidColorBrush(Colors.Black) : (object)value;
+            return value == null ? new SolidColorBrush(Colors.Black) : value;
         }
 
         /// <summary>
