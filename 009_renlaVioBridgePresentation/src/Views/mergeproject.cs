@@ -34,87 +34,87 @@ namespace renlaVio.Bridge.Presentation.Views
             // Empty, unparsable or negative values leave the XAML default.
             if (this._windowLayoutHelper.RestoreLayout(true))
             {
-                string str = this._bridgeSettings.User.Get("MergeProjects:colName");
-                double num = 0.0;
+                string savedWidth = this._bridgeSettings.User.Get("MergeProjects:colName");
+                double width = 0.0;
                 GridColumn column = null;
-                str = this._bridgeSettings.User.Get("MergeProjects:colIsSelected");
+                savedWidth = this._bridgeSettings.User.Get("MergeProjects:colIsSelected");
                 // The widths are saved with ToString and read back with TryParse, both using the
                 // current culture. The round trip holds as long as that culture does not change
                 // between sessions.
-                if ((!string.IsNullOrEmpty(str) && double.TryParse(str, out num)) && (num >= 0.0))
+                if ((!string.IsNullOrEmpty(savedWidth) && double.TryParse(savedWidth, out width)) && (width >= 0.0))
                 {
                     column = this.gvBridgeProjects.Columns.FirstOrDefault<GridColumn>(a => a.Name == "colIsSelected");
                     if (column != null)
                     {
-                        column.Width = num;
+                        column.Width = width;
                     }
                 }
-                str = this._bridgeSettings.User.Get("MergeProjects:colBridgeName");
-                if ((!string.IsNullOrEmpty(str) && double.TryParse(str, out num)) && (num >= 0.0))
+                savedWidth = this._bridgeSettings.User.Get("MergeProjects:colBridgeName");
+                if ((!string.IsNullOrEmpty(savedWidth) && double.TryParse(savedWidth, out width)) && (width >= 0.0))
                 {
                     column = this.gvBridgeProjects.Columns.FirstOrDefault<GridColumn>(a => a.Name == "colBridgeName");
                     if (column != null)
                     {
-                        column.Width = num;
+                        column.Width = width;
                     }
                 }
-                str = this._bridgeSettings.User.Get("MergeProjects:colAssignmentHistoryCatalogName");
-                if ((!string.IsNullOrEmpty(str) && double.TryParse(str, out num)) && (num >= 0.0))
+                savedWidth = this._bridgeSettings.User.Get("MergeProjects:colAssignmentHistoryCatalogName");
+                if ((!string.IsNullOrEmpty(savedWidth) && double.TryParse(savedWidth, out width)) && (width >= 0.0))
                 {
                     column = this.gvBridgeProjects.Columns.FirstOrDefault<GridColumn>(a => a.Name == "colAssignmentHistoryCatalogName");
                     if (column != null)
                     {
-                        column.Width = num;
+                        column.Width = width;
                     }
                 }
-                str = this._bridgeSettings.User.Get("MergeProjects:colTkoSystem");
-                if ((!string.IsNullOrEmpty(str) && double.TryParse(str, out num)) && (num >= 0.0))
+                savedWidth = this._bridgeSettings.User.Get("MergeProjects:colTkoSystem");
+                if ((!string.IsNullOrEmpty(savedWidth) && double.TryParse(savedWidth, out width)) && (width >= 0.0))
                 {
                     column = this.gvBridgeProjects.Columns.FirstOrDefault<GridColumn>(a => a.Name == "colTkoSystem");
                     if (column != null)
                     {
-                        column.Width = num;
+                        column.Width = width;
                     }
                 }
-                str = this._bridgeSettings.User.Get("MergeProjects:colTakeoffProjectName");
-                if ((!string.IsNullOrEmpty(str) && double.TryParse(str, out num)) && (num >= 0.0))
+                savedWidth = this._bridgeSettings.User.Get("MergeProjects:colTakeoffProjectName");
+                if ((!string.IsNullOrEmpty(savedWidth) && double.TryParse(savedWidth, out width)) && (width >= 0.0))
                 {
                     column = this.gvBridgeProjects.Columns.FirstOrDefault<GridColumn>(a => a.Name == "colTakeoffProjectName");
                     if (column != null)
                     {
-                        column.Width = num;
+                        column.Width = width;
                     }
                 }
-                str = this._bridgeSettings.User.Get("MergeProjects:colEstSystem");
-                if ((!string.IsNullOrEmpty(str) && double.TryParse(str, out num)) && (num >= 0.0))
+                savedWidth = this._bridgeSettings.User.Get("MergeProjects:colEstSystem");
+                if ((!string.IsNullOrEmpty(savedWidth) && double.TryParse(savedWidth, out width)) && (width >= 0.0))
                 {
                     column = this.gvBridgeProjects.Columns.FirstOrDefault<GridColumn>(a => a.Name == "colEstSystem");
                     if (column != null)
                     {
-                        column.Width = num;
+                        column.Width = width;
                     }
                 }
-                str = this._bridgeSettings.User.Get("MergeProjects:colEstimateName");
-                if ((!string.IsNullOrEmpty(str) && double.TryParse(str, out num)) && (num >= 0.0))
+                savedWidth = this._bridgeSettings.User.Get("MergeProjects:colEstimateName");
+                if ((!string.IsNullOrEmpty(savedWidth) && double.TryParse(savedWidth, out width)) && (width >= 0.0))
                 {
                     column = this.gvBridgeProjects.Columns.FirstOrDefault<GridColumn>(a => a.Name == "colEstimateName");
                     if (column != null)
                     {
-                        column.Width = num;
+                        column.Width = width;
                     }
                 }
-                str = this._bridgeSettings.User.Get("MergeProjects:colCreatedOn");
-                if ((!string.IsNullOrEmpty(str) && double.TryParse(str, out num)) && (num >= 0.0))
+                savedWidth = this._bridgeSettings.User.Get("MergeProjects:colCreatedOn");
+                if ((!string.IsNullOrEmpty(savedWidth) && double.TryParse(savedWidth, out width)) && (width >= 0.0))
                 {
                     column = this.gvBridgeProjects.Columns.FirstOrDefault<GridColumn>(a => a.Name == "colCreatedOn");
                     if (column != null)
                     {
-                        column.Width = num;
+                        column.Width = width;
                     }
                 }
             }
-            base.Closing += er;
-            base.Loaded += es;
+            base.Closing += MergeProject_Closing;
+            base.Loaded += MergeProject_Loaded;
         }
 
         /// <summary>
@@ -508,7 +508,7 @@ namespace renlaVio.Bridge.Presentation.Views
         /// when the close is later cancelled. Layout and widths are written only when the close
         /// goes ahead.
         /// </summary>
-        private void er(object sender, System.ComponentModel.CancelEventArgs args)
+        private void MergeProject_Closing(object sender, System.ComponentModel.CancelEventArgs args)
         {
             if (base.Owner != null)
             {
@@ -535,7 +535,7 @@ namespace renlaVio.Bridge.Presentation.Views
         /// Loaded handler. Because it is async void, exceptions from OnLoaded are raised on the
         /// dispatcher rather than returned to a caller.
         /// </summary>
-        private async void es(object sender, RoutedEventArgs args)
+        private async void MergeProject_Loaded(object sender, RoutedEventArgs args)
         {
             var viewModel = DataContext as MergeProjectViewModel;
 
