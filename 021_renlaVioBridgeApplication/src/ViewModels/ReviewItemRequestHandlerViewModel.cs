@@ -70,8 +70,7 @@ namespace renlaVio.Bridge.Application.ViewModels
             string validationMessage;
             // Validation runs before any notification, so a rejected selection only shows the
             // error.
-            var check = ReviewItemValidator.IsValidSelection(reviewItemCollection, out validationMessage);
-            if (!check)
+            if (!ReviewItemValidator.IsValidSelection(reviewItemCollection, out validationMessage))
             {
                 _messageService.ShowError(validationMessage, "Error");
                 return;
