@@ -979,8 +979,7 @@ where childItem : DependencyObject
 
             // A false result from CheckForPendingChanges cancels the change, so the combo box
             // keeps the previous catalog.
-            var res = ViewModel.CheckForPendingChanges();
-            if (!res)
+            if (!ViewModel.CheckForPendingChanges())
             {
                 e.Handled = true;
                 e.IsCancel = true;
