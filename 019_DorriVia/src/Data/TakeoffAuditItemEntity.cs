@@ -624,8 +624,8 @@ namespace DorriVia.Data
         /// </returns>
         public override bool Equals(object obj)
         {
-            TakeoffAuditItemEntity obj2 = obj as TakeoffAuditItemEntity;
-            return obj2 != null && Equals(obj2);
+            TakeoffAuditItemEntity other = obj as TakeoffAuditItemEntity;
+            return other != null && Equals(other);
         }
 
         /// <summary>

@@ -230,7 +230,7 @@ namespace DorriVia.Database
 					Directory.Delete(FullPathTempFolder, true);
 				}
 
-				var dbService2 = new DBService(settings.ConnectionInfo.InstanceConnectionInfo);
+				var dbService = new DBService(settings.ConnectionInfo.InstanceConnectionInfo);
 
 				// Only standard and address book databases are dropped after a failure. The
 				// estimate DB may be the active one that estimates were merged into, so it is
@@ -239,8 +239,8 @@ namespace DorriVia.Database
 					(embeddedInfoDatabaseType == EstimatingDBKind.Standard ||
 						embeddedInfoDatabaseType == EstimatingDBKind.AddressBook)
 					) {
-					if (dbService2.DBExists(settings.ConnectionInfo.Name)) {
-						dbService2.DeleteDB(settings.ConnectionInfo.Name, true);
+					if (dbService.DBExists(settings.ConnectionInfo.Name)) {
+						dbService.DeleteDB(settings.ConnectionInfo.Name, true);
 					}
 				}
 

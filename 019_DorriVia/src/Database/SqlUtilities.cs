@@ -1605,8 +1605,8 @@ WHERE
                     command.Parameters.AddWithValue("@ObjectType", objectType);
                 }
 
-                int iObject = (int)command.ExecuteScalar();
-                return iObject != 0;
+                int objectId = (int)command.ExecuteScalar();
+                return objectId != 0;
             }
         }
 
@@ -1643,17 +1643,17 @@ WHERE
                 {
                     command.CommandTimeout = 0;
                     command.CommandText = "SELECT [Security].[GetDatabaseType]()";
-                    var obj = command.ExecuteScalar();
+                    var result = command.ExecuteScalar();
                     // No row or NULL from the function counts as Undefined.
-                    if (obj == null || obj == DBNull.Value)
+                    if (result == null || result == DBNull.Value)
                     {
                         return EstimatingDBKind.Undefined;
                     }
 
-                    var str = (string)obj;
+                    var typeName = (string)result;
                     // The match is exact and case-sensitive. Any other string returns Undefined,
                     // which sends GetDatabaseType to the dbo fallback.
-                    switch (str)
+                    switch (typeName)
                     {
                         case "Estimate":
                             return EstimatingDBKind.Estimate;

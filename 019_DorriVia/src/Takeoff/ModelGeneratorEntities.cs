@@ -67,20 +67,20 @@ namespace DorriVia.Takeoff
 
                 // read only Std DB Links, no other entities read by this service at this time.
                 var estimateCacheSet = new EntityReadCacheSet(estimateConnectionInfo, readAllOptions);
-                var service2 = strategyFactory.CreateModelServiceStrategy(estimateConnectionInfo, readAllOptions, estimateCacheSet);
+                var modelService = strategyFactory.CreateModelServiceStrategy(estimateConnectionInfo, readAllOptions, estimateCacheSet);
                 // Populates the model's related entities before the keys are gathered.
                 // GetAssemblyNamesAndPhaseItemCodes relies on pass.Assembly and pass.Item being
                 // filled in.
-                service2.ReadRelatedModelEntities(model);
+                modelService.ReadRelatedModelEntities(model);
 
                 // save the model's discovered keys for creating rate tables and assemblies..
                 AssemblyAndItemKeys assemblyItemKeys = GetAssemblyNamesAndPhaseItemCodes(model);
 
                 // service to read; all dependent entities read too
                 var standardDBCacheSet = new EntityReadCacheSet(standardDBConnectionInfo, readAllOptions);
-                var service3 = strategyFactory.CreateStandardDBAssemblyServiceStrategy(standardDBConnectionInfo, readAllOptions, standardDBCacheSet);
+                var assemblyService = strategyFactory.CreateStandardDBAssemblyServiceStrategy(standardDBConnectionInfo, readAllOptions, standardDBCacheSet);
 
-                StandardDBAssemblyEntityCollection assemblies = service3.ReadAssembliesByName(assemblyItemKeys.AssemblyNames);
+                StandardDBAssemblyEntityCollection assemblies = assemblyService.ReadAssembliesByName(assemblyItemKeys.AssemblyNames);
                 standardDBAssemblies = assemblies.ToDictionarySetCapacity(e => e.Name);
 
                 // Remove all phase item codes that were read from standard DB assemblies, so the ones read below won't be read more than once.

@@ -94,16 +94,16 @@ namespace DorriVia.Catalog.EntityValues
             if (!reader.IsDBNull(i: 12))
             {
                 // P-1001863 - Parameter types are known, but field types may be unknown due to pivoting
-                object value1 = reader.GetValue(i: 12);
+                object securedValue = reader.GetValue(i: 12);
                 // The column may arrive as int or bool. Any positive int means secured. Any other
                 // type leaves IsSecured false.
-                if (value1 is int intValue)
+                if (securedValue is int intValue)
                 {
                     value.IsSecured = intValue > 0;
                 }
-                else if (value1 is bool value2)
+                else if (securedValue is bool boolValue)
                 {
-                    value.IsSecured = value2;
+                    value.IsSecured = boolValue;
                 }
             }
 

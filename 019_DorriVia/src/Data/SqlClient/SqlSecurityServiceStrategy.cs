@@ -417,11 +417,11 @@ namespace DorriVia.Data.SqlClient
         {
           return new SecurityEstimateUserPermissionsEntityCollection();
         }
-        var users2 = CreateUserDictionary(ReadUsers());
+        var usersByName = CreateUserDictionary(ReadUsers());
         var result = new SecurityEstimateUserPermissionsEntityCollection { ItemsList = { Capacity = values.Count } };
         foreach (Estimate_User_TasksValues value in values)
         {
-          if (users2.TryGetValue(value.UserName, out SecurityUserEntity user) &&
+          if (usersByName.TryGetValue(value.UserName, out SecurityUserEntity user) &&
               connectionInfoMap.TryGetValue(value.EstimateId, out EstimateConnectionInfo connectionInfo))
           {
             var entity = new SecurityEstimateUserPermissionsEntity(value, EntityState.Unchanged)
