@@ -89,7 +89,7 @@ namespace DorriVia.Data
             {
                 // The cached phase is replaced by what CheckEntityDeleted returns before the
                 // pending test runs, because that test requires the field to be null.
-                rangeMaximumPhase = (PhaseEntity)CheckEntityDeleted(rangeMaximumPhase);
+                rangeMaximumPhase = CheckEntityDeleted(rangeMaximumPhase);
                 if (IsRangeMaximumPhaseReadPending)
                 {
                     var service = new PhaseService(ConnectionInfo) { ReadOptions = ReadOptions };
@@ -128,7 +128,7 @@ namespace DorriVia.Data
             [SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", MessageId = "1", Justification = "service used privately within property")]
             get
             {
-                rangeMinimumPhase = (PhaseEntity)CheckEntityDeleted(rangeMinimumPhase);
+                rangeMinimumPhase = CheckEntityDeleted(rangeMinimumPhase);
                 if (IsRangeMinimumPhaseReadPending)
                 {
                     var service = new PhaseService(ConnectionInfo) { ReadOptions = ReadOptions };
@@ -159,7 +159,7 @@ namespace DorriVia.Data
             [SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", MessageId = "1", Justification = "service used privately within property")]
             get
             {
-                subcategory = (SubcategoryEntity)CheckEntityDeleted(subcategory);
+                subcategory = CheckEntityDeleted(subcategory);
                 if (IsSubcategoryReadPending)
                 {
                     var service = new SubcategoryService(ConnectionInfo);

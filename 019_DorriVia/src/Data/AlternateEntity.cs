@@ -158,7 +158,7 @@ namespace DorriVia.Data
             [SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", MessageId = "1", Justification = "service used privately within property")]
             get
             {
-                unit = (UnitEntity)CheckEntityDeleted(unit);
+                unit = CheckEntityDeleted(unit);
                 if (IsUnitReadPending)
                 {
                     var service = new UnitService(ConnectionInfo);
@@ -196,7 +196,7 @@ namespace DorriVia.Data
             [SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", MessageId = "1", Justification = "service used privately within property")]
             get
             {
-                alternateStatus = (AlternateStatusEntity)CheckEntityDeleted(alternateStatus);
+                alternateStatus = CheckEntityDeleted(alternateStatus);
                 if (IsAlternateStatusReadPending)
                 {
                     var service = new AlternateService(ConnectionInfo) { ReadOptions = ReadOptions };

@@ -525,7 +525,7 @@ namespace DorriVia.Data
             // Only the first city cost index is applied. When the estimate has none, null is
             // passed, and all items are still written back on the next line.
             CityCostIndexHelper.SetCityCostIndexFactors(cityCostIndexes.Count > 0 ? cityCostIndexes[0] : null, phases, items, true);
-            ((IEntityServiceStrategy)itemServiceStrategy).WriteEntities<EstimateItemEntity>(items);
+            itemServiceStrategy.WriteEntities<EstimateItemEntity>(items);
         }
 
         internal IList<CoverPageInfoEntity> ReadCoverPagesInfoByEstimateIdentities(ISet<int> estimateIdentities)

@@ -322,7 +322,7 @@ namespace DorriVia.Data
 
             // Uses the current culture, so the displayed time differs between user locales.
             String when = this.LastLockedAt.HasValue
-                ? (this.LastLockedAt.Value.ToString((IFormatProvider)System.Globalization.CultureInfo.CurrentCulture))
+                ? (this.LastLockedAt.Value.ToString(System.Globalization.CultureInfo.CurrentCulture))
                 : Strings.EstimateLockDateUnknown;
 
             String machine = (!String.IsNullOrEmpty(this.LastLockedMachine)
@@ -339,7 +339,7 @@ namespace DorriVia.Data
 
             // Format arguments are fixed as {0} location, {1} user, {2} time and {3} machine. The
             // resource strings must use these positions.
-            return (String.Format((IFormatProvider)System.Globalization.CultureInfo.CurrentCulture, inThisWay, where, who, when, machine));
+            return (String.Format(System.Globalization.CultureInfo.CurrentCulture, inThisWay, where, who, when, machine));
         }
 
         internal String GetDetailedMessage(EstimateConnectionInfo connectionInfo)
@@ -351,12 +351,12 @@ namespace DorriVia.Data
             // Override message on bad credentials
             if (this.FailedDesiredLockState == EstimateLockState.LockedToPreventModification 
                 && !this.ViewAllowed)
-                return String.Format((IFormatProvider)System.Globalization.CultureInfo.CurrentCulture,
+                return String.Format(System.Globalization.CultureInfo.CurrentCulture,
                         Strings.EstimateLockViewNotAllowedMsg,
                         estimateName, this.LoginName);
             else if (this.FailedDesiredLockState == EstimateLockState.Locked
                 && !this.EditAllowed)
-                return String.Format((IFormatProvider)System.Globalization.CultureInfo.CurrentCulture,
+                return String.Format(System.Globalization.CultureInfo.CurrentCulture,
                         Strings.EstimateLockEditNotAllowedMsg,
                         estimateName, this.LoginName);
 

@@ -205,7 +205,7 @@ namespace DorriVia.Data
 
 
 			// The map makes details that share a parent also share a single copied parent.
-			result.ParentEntity = (ReportLayoutEntity)DeepCopy(ParentEntity, map);
+			result.ParentEntity = DeepCopy(ParentEntity, map);
 
 			return result;
 		}

@@ -1844,7 +1844,7 @@ DROP TABLE #RoleMemberIds;
             // Old staged data is cleaned up only when the destination is an external report
             // database; for any other destination this does nothing.
             var destinationDBConnectionInfo =
-                options.DestinationDBConnectionInfo as ExternalReportDBConnectionInfo;
+                options.DestinationDBConnectionInfo;
 
             if (destinationDBConnectionInfo != null)
             {

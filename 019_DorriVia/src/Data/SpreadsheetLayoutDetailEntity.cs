@@ -202,7 +202,7 @@ namespace DorriVia.Data
 
 			// Parents are resolved through the map, so details that share a parent share one
 			// copied parent.
-			result.ParentEntity = (SpreadsheetLayoutEntity)DeepCopy(ParentEntity, map);
+			result.ParentEntity = DeepCopy(ParentEntity, map);
 
 			return result;
 		}

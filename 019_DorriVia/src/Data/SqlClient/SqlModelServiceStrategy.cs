@@ -434,12 +434,12 @@ namespace DorriVia.Data.SqlClient
                 InsertOrUpdateEntities(context, helper, transaction, entitiesInfo, "[dbo].[est_Model_BulkUpdate]", "[dbo].[est_Model_BulkInsert]",
                     EstimateModelValues.EstimateDBCreateTableValuedParameterColumns, null,
                     (entity, rowId, rows) => entity.CurrentValues.EstimateDBAddTableValuedParameterRow(rowId, rows), null,
-                    (Action<EstimateModelEntity, int>)((entity, id) => entity.Id = id));
+                    (entity, id) => entity.Id = id);
             }
 
             internal override void InsertOrUpdate(EntityWriteContext context, SqlCrudHelper helper, SqlTransaction transaction, EstimateModelEntity entity)
             {
-                InsertOrUpdate(context, helper, transaction, (Action<int>)(id => entity.Id = id), entity, "Model",
+                InsertOrUpdate(context, helper, transaction, id => entity.Id = id, entity, "Model",
                     entity.CurrentValues.EstimateDBCreateInsertUpdateParameters);
             }
 
@@ -460,12 +460,12 @@ namespace DorriVia.Data.SqlClient
                 InsertOrUpdateEntities(context, helper, transaction, entitiesInfo, "[dbo].[est_Model_BulkUpdate]", "[dbo].[est_Model_BulkInsert]",
                     null, StandardDBModelValues.StandardDBCreateTableValuedParameterColumns,
                     null, (entity, rowId, rows) => entity.CurrentValues.StandardDBAddTableValuedParameterRow(rowId, rows),
-                    (Action<StandardDBModelEntity, int>)((entity, id) => entity.Id = id));
+                    (entity, id) => entity.Id = id);
             }
 
             internal override void InsertOrUpdate(EntityWriteContext context, SqlCrudHelper helper, SqlTransaction transaction, StandardDBModelEntity entity)
             {
-                InsertOrUpdate(context, helper, transaction, (Action<int>)(id => entity.Id = id), entity, "Model",
+                InsertOrUpdate(context, helper, transaction, id => entity.Id = id, entity, "Model",
                     null, entity.CurrentValues.StandardDBCreateInsertUpdateParameters);
             }
 
@@ -487,17 +487,17 @@ namespace DorriVia.Data.SqlClient
                     ModelLineValues.EstimateDBCreateTableValuedParameterColumns, ModelLineValues.StandardDBCreateTableValuedParameterColumns,
                     (entity, rowId, rows) => entity.CurrentValues.EstimateDBAddTableValuedParameterRow(rowId, rows),
                     (entity, rowId, rows) => entity.CurrentValues.StandardDBAddTableValuedParameterRow(rowId, rows),
-                    (Action<ModelLineEntity, int>)((entity, id) => entity.Id = id));
+                    (entity, id) => entity.Id = id);
             }
 
             public override void DeleteEntities(SqlCrudHelper helper, SqlTransaction transaction, ICollection<EntityWriteInfo> entitiesInfo)
             {
-                DeleteEntities(helper, transaction, entitiesInfo, (Func<ModelLineEntity, int>)(e => e.Id), "[dbo].[est_ModelLine_BulkDelete]");
+                DeleteEntities(helper, transaction, entitiesInfo, e => e.Id, "[dbo].[est_ModelLine_BulkDelete]");
             }
 
             internal override void InsertOrUpdate(EntityWriteContext context, SqlCrudHelper helper, SqlTransaction transaction, ModelLineEntity entity)
             {
-                InsertOrUpdate(context, helper, transaction, (Action<int>)(id => entity.Id = id), entity, "ModelLine",
+                InsertOrUpdate(context, helper, transaction, id => entity.Id = id, entity, "ModelLine",
                     entity.CurrentValues.EstimateDBCreateInsertUpdateParameters, entity.CurrentValues.StandardDBCreateInsertUpdateParameters);
             }
 
