@@ -1175,7 +1175,7 @@ namespace DorriVia.Data
       StringValidator.TryValidatePropertyNotNullEmptyLength(propertyName, "ItemCode", MaximumItemCodeLength, ItemCode, results);
       // The waste percent must be between 0 and MaximumWastePercent.
       ValueValidator.TryValidatePropertyInRange(propertyName, "WastePercent", 0, MaximumWastePercent, WastePercent, results);
-      StringValidator.TryValidatePropertyLength(propertyName, "PriceUpdateCode", 20, PriceUpdateCode, results);
+      StringValidator.TryValidatePropertyLength(propertyName, "PriceUpdateCode", MaximumPriceUpdateCodeLength, PriceUpdateCode, results);
       StringValidator.TryValidatePropertyLength(propertyName, "CombinedJobCostCostCode", MaximumCombinedJobCostCostCodeLength, CombinedJobCostCostCode, results);
       ValueValidator.TryValidateProperty(propertyName, "Phase", results, () =>
       {

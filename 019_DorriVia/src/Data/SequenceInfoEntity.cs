@@ -627,7 +627,7 @@ namespace DorriVia.Data
 				{
 					// Do this in forward order.
 					//
-					for (var i = s; i < 4; i++)
+					for (var i = s; i < MaxUserDefinedSortSequences; i++)
 					{
 						var refSeq = GetSequenceString((UserDefinedSequenceNumber)i);
 						SetSequenceString((UserDefinedSequenceNumber)(i - 1), refSeq);
