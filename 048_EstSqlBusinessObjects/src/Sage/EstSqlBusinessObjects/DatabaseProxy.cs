@@ -106,17 +106,17 @@ namespace Sage.EstSqlBusinessObjects
         /// Do not make this method virtual.
         /// A derived class should not be able to override this method.
         /// </summary>
-        protected void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
             // These are the same steps as CleanUp(): Close first, then mark disposed, so a
             // throwing Close leaves the flag false.
-            if (A_0 == true)
+            if (disposing == true)
             {
                 // Free other state (managed objects).
                 Close();
 
                 m_isDisposed = true;
-            } // if (A_0 == true)
+            } // if (disposing == true)
         } // void Dispose(System.Boolean)
 
 

@@ -42,14 +42,14 @@ namespace Sage.EstSqlBusinessObjects
         /// Do not make this method virtual.
         /// A derived class should not be able to override this method.
         /// </summary>
-        protected void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
             // With false nothing is released; the true path is reached from Dispose().
-            if (A_0 == true)
+            if (disposing == true)
             {
                 // Free other state (managed objects).
                 CleanUp();
-            } // if (A_0 == true)
+            } // if (disposing == true)
         } // void Dispose(System.Boolean)
 
 
