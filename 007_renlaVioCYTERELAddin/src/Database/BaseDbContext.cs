@@ -104,11 +104,11 @@ namespace renlaVio.CYTEREL.Addin.Database
                 sqlStr.Append(string.Format(" WHERE {0} = @parameter", keyColumn));
                 using (NavisworksCommand cmd = new NavisworksCommand(sqlStr.ToString(), database.Value))
                 {
-                    NavisworksParameter priceParam = cmd.CreateParameter();
-                    priceParam.ParameterName = "@parameter";
-                    priceParam.Value = keyValue;
-                    priceParam.DbType = dbType;
-                    cmd.Parameters.Add(priceParam);
+                    NavisworksParameter keyParam = cmd.CreateParameter();
+                    keyParam.ParameterName = "@parameter";
+                    keyParam.Value = keyValue;
+                    keyParam.DbType = dbType;
+                    cmd.Parameters.Add(keyParam);
                     NavisWorksDataReader reader = cmd.ExecuteReader();
                     if (reader.Read())
                     {
@@ -199,9 +199,9 @@ namespace renlaVio.CYTEREL.Addin.Database
         {
             string rowIdName = Takeoff.Objects.RowId.Name;
             string modelItemIdName = Takeoff.Objects.ModelItemId.Name;
-            string oblectColumnName = "Object_OriginalValue";
+            string objectColumnName = "Object_OriginalValue";
 
-            string sqlStr = $"select {rowIdName}, {modelItemIdName}, {oblectColumnName} from {dbTableName} where {modelItemIdName} in (select {modelItemIdName} from {dbTableName} group by {modelItemIdName} having count(*) > 1)";
+            string sqlStr = $"select {rowIdName}, {modelItemIdName}, {objectColumnName} from {dbTableName} where {modelItemIdName} in (select {modelItemIdName} from {dbTableName} group by {modelItemIdName} having count(*) > 1)";
 
 
             using (NavisworksCommand cmd = new NavisworksCommand(sqlStr, (NavisworksConnection)database))
@@ -213,7 +213,7 @@ namespace renlaVio.CYTEREL.Addin.Database
                         yield return new PlaneDuplicate {
                             RowId = ConvertFromDbType<long>(reader, rowIdName),
                             ModelItemId = ConvertFromDbType<Guid>(reader, modelItemIdName),
-                            ObjectName = ConvertFromDbType<string>(reader, oblectColumnName)
+                            ObjectName = ConvertFromDbType<string>(reader, objectColumnName)
                         };
                     }
                 }
@@ -354,9 +354,9 @@ namespace renlaVio.CYTEREL.Addin.Database
             using (NavisworksTransaction trans = Takeoff.Database.BeginTransaction(DatabaseChangedAction.Edited))
             {
                 NavisworksCommand cmd = trans.Connection.CreateCommand();
-                NavisworksParameter priceParam = cmd.CreateParameter();
-                priceParam.ParameterName = "@updatedValue";
-                priceParam.Value = updatedValue;
+                NavisworksParameter updatedValueParam = cmd.CreateParameter();
+                updatedValueParam.ParameterName = "@updatedValue";
+                updatedValueParam.Value = updatedValue;
 
                 NavisworksParameter modelGuidParam = cmd.CreateParameter();
                 modelGuidParam.DbType = DbType.Guid;
@@ -365,7 +365,7 @@ namespace renlaVio.CYTEREL.Addin.Database
 
                 string sqlStr = string.Format("UPDATE {0} SET {1} = @updatedValue WHERE {2} = @keyValue", tableName, column, keyColumn);
 
-                cmd.Parameters.Add(priceParam);
+                cmd.Parameters.Add(updatedValueParam);
                 cmd.Parameters.Add(modelGuidParam);
                 cmd.CommandText = sqlStr;
                 cmd.ExecuteNonQuery();

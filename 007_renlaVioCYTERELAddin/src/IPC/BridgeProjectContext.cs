@@ -92,19 +92,19 @@ namespace renlaVio.CYTEREL.Addin.IPC
 
 		public SaveFileDialog CreateSaveNavisworksDialog(string currentFileName)
 		{
-			var SaveFileDialog = new SaveFileDialog { Filter = Resources.FileFilter };
+			var saveFileDialog = new SaveFileDialog { Filter = Resources.FileFilter };
 			if (string.IsNullOrWhiteSpace(currentFileName))
 			{
-				SaveFileDialog.FileName = Resources.NewFileName;
+				saveFileDialog.FileName = Resources.NewFileName;
 			}
 			else
 			{
 				// The extension is dropped so the filter supplies it. The dialog opens in the
 				// current file's folder.
-				SaveFileDialog.FileName = Path.GetFileNameWithoutExtension(currentFileName);
-				SaveFileDialog.InitialDirectory = Path.GetDirectoryName(currentFileName);
+				saveFileDialog.FileName = Path.GetFileNameWithoutExtension(currentFileName);
+				saveFileDialog.InitialDirectory = Path.GetDirectoryName(currentFileName);
 			}
-			return SaveFileDialog;
+			return saveFileDialog;
 		}
 
 		public bool IsAssignedHideOn()
@@ -329,8 +329,8 @@ namespace renlaVio.CYTEREL.Addin.IPC
 
 		public void LoadTkoProject()
 		{
-			var objectId = m_SenderWindow.GetSerialData<string>();
-			OpenNavisworksProject(objectId);
+			var projectId = m_SenderWindow.GetSerialData<string>();
+			OpenNavisworksProject(projectId);
 		}
 
 		public bool SaveChanges()
@@ -376,8 +376,8 @@ namespace renlaVio.CYTEREL.Addin.IPC
 		public IList<ObjectEntityView> GetSelectedViewModelsObject(ModelItemCollection selection)
 		{
 			var modelItems = SelectionTreeHelper.FindTakeoffItems(selection);
-			var excludedModelItems = m_Database.ReflectModelGuids(modelItems.Select(x => x.InstanceGuid));
-			return m_Mapper.MapSelectedItems(excludedModelItems, Enumerable.Empty<long>(), Enumerable.Empty<long>());
+			var objectIds = m_Database.ReflectModelGuids(modelItems.Select(x => x.InstanceGuid));
+			return m_Mapper.MapSelectedItems(objectIds, Enumerable.Empty<long>(), Enumerable.Empty<long>());
 		}
 
 		public void SaveChanges(ObjectEntityView objectView)

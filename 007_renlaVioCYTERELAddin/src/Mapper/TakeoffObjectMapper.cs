@@ -72,13 +72,13 @@ namespace renlaVio.CYTEREL.Addin.Mapper
 
 			var descriptionSource = LoadDescriptionSource(entity.RowId);
 
-			var objectEntity = new ObjectEntityView(entity.ModelItemId, descriptionSource, entity.DescriptionCode);
-			objectEntity.QuantityId = entity.RowId;
-			objectEntity.ParentId = entity.Parent;
-			objectEntity.ParentGroupName = m_Database.GetParentItemName(entity.RowId);
-			objectEntity.AppendedDescription = entity.GetVarStrRepresentation(AppConstants.ObjectVariableDescription1);
+			var objectView = new ObjectEntityView(entity.ModelItemId, descriptionSource, entity.DescriptionCode);
+			objectView.QuantityId = entity.RowId;
+			objectView.ParentId = entity.Parent;
+			objectView.ParentGroupName = m_Database.GetParentItemName(entity.RowId);
+			objectView.AppendedDescription = entity.GetVarStrRepresentation(AppConstants.ObjectVariableDescription1);
 
-			return objectEntity;
+			return objectView;
 		}
 
 		private DescriptionEntityView BuildComplexDescription(long entityId, string descriptionCode)
@@ -132,7 +132,7 @@ namespace renlaVio.CYTEREL.Addin.Mapper
 		}
 
 		public IList<ObjectEntityView> MapSelectedItems(IEnumerable<long> objectIds, IEnumerable<long> itemIds,
-														IEnumerable<long> itemGropIds)
+														IEnumerable<long> itemGroupIds)
 		{
 			List<long> ids = objectIds.ToList();
 
@@ -140,12 +140,12 @@ namespace renlaVio.CYTEREL.Addin.Mapper
 			// are ignored.
 			if (!ids.Any())
 			{
-				List<long> groupIds = itemGropIds.SelectMany(m_Database.GetObjectsIdsFromGroup)
+				List<long> groupObjectIds = itemGroupIds.SelectMany(m_Database.GetObjectsIdsFromGroup)
 												.ToList();
-				List<long> itIds = itemIds.SelectMany(m_Database.GetObjectsIdsFromItem)
+				List<long> itemObjectIds = itemIds.SelectMany(m_Database.GetObjectsIdsFromItem)
 											.ToList();
-				ids.AddRange(groupIds);
-				ids.AddRange(itIds);
+				ids.AddRange(groupObjectIds);
+				ids.AddRange(itemObjectIds);
 			}
 
 			// Ids are deduplicated first, and views again by the comparer, because an object can
@@ -203,14 +203,14 @@ namespace renlaVio.CYTEREL.Addin.Mapper
 		{
 			string variableName = Database.BaseDbContext.Takeoff.Objects.WBS.Name;
 			// The WBS comes from the parent item, not the object itself.
-			string wBSValue = m_Database.GetFullItemWBS(entity.Parent);
+			string wbsValue = m_Database.GetFullItemWBS(entity.Parent);
 
 			return new TakeoffVariableItem
 			{
 				Name = variableName,
-				Quantity = wBSValue,
+				Quantity = wbsValue,
 				Description = variableName,
-				DisplayString = wBSValue,
+				DisplayString = wbsValue,
 				UnitOfMeasure = TakeoffUnitsHelper.GetStrUnits(default(TakeoffUnits))
 			};
 		}

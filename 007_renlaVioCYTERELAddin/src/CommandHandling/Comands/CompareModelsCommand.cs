@@ -68,7 +68,7 @@ namespace renlaVio.CYTEREL.Addin.CommandHandling.Comands
 
         public bool Execute()
         {
-            var wind = Autodesk.Navisworks.Api.Application.Gui.MainWindow;
+            var mainWindow = Autodesk.Navisworks.Api.Application.Gui.MainWindow;
             var oldFileName = ControlCommandHelper.CurrentNWDocFileName;
             var directory = Path.GetDirectoryName(oldFileName);
 
@@ -82,7 +82,7 @@ namespace renlaVio.CYTEREL.Addin.CommandHandling.Comands
             var messageFrm = new CompareModelsInfoMessage(Resources.CompareModelsHeader, Resources.CompareModelsInstructions);
             // The file picker opens only after the user accepts the instructions. Any cancel still
             // raises CommandExecuted.
-            if (messageFrm.ShowDialog(wind) == DialogResult.OK)
+            if (messageFrm.ShowDialog(mainWindow) == DialogResult.OK)
             {
                 OpenFileDialog openFileDlg = new OpenFileDialog
                 {
@@ -90,11 +90,11 @@ namespace renlaVio.CYTEREL.Addin.CommandHandling.Comands
                     Filter = Resources.FileFilter
                 };
 
-                if (openFileDlg.ShowDialog(wind) == DialogResult.OK)
+                if (openFileDlg.ShowDialog(mainWindow) == DialogResult.OK)
                 {
                     var message = string.Format(Resources.CompareModelsMsg, Path.GetFileName(oldFileName), Path.GetFileName(openFileDlg.FileName));
 
-					if (DialogResult.Yes == MessageBox.Show(wind, message, Resources.CompareModelsHeader, MessageBoxButtons.YesNo, MessageBoxIcon.Question))
+					if (DialogResult.Yes == MessageBox.Show(mainWindow, message, Resources.CompareModelsHeader, MessageBoxButtons.YesNo, MessageBoxIcon.Question))
                     {
                         SubstituteModel(oldFileName, directory, openFileDlg);
                     }
@@ -119,7 +119,7 @@ namespace renlaVio.CYTEREL.Addin.CommandHandling.Comands
         /// </summary>
         private void SubstituteModel(string oldName, string directory, OpenFileDialog openFileDlg)
         {
-            var wind = Autodesk.Navisworks.Api.Application.Gui.MainWindow;
+            var mainWindow = Autodesk.Navisworks.Api.Application.Gui.MainWindow;
             var handler = this.TargetObgect as BridgeProjectContext;
             using (var nwAppAutomation = NavisworksApplication.GetRunningInstance())
             {
@@ -149,7 +149,7 @@ namespace renlaVio.CYTEREL.Addin.CommandHandling.Comands
                         String exceptionMsg = ControlCommandHelper.IsTakeoffSetup ? Resources.VersionMismatchMsg : string.Format(Resources.TakeoffSetupExceptionMsg, Path.GetFileName(openFileDlg.FileName));
                         String errMsg = string.Format(Resources.CompareModelFailedMsg, Path.GetFileName(oldName));
 
-                        MessageBox.Show(wind, $"{exceptionMsg} {errMsg}", Resources.NavisworksHeader, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        MessageBox.Show(mainWindow, $"{exceptionMsg} {errMsg}", Resources.NavisworksHeader, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         // On failure the original file is reopened. It was not renamed, so it is
                         // still at oldName.
                         nwAppAutomation.OpenFile(oldName);

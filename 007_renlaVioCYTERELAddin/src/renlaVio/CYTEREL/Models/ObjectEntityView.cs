@@ -53,11 +53,10 @@ namespace renlaVio.CYTEREL.Models
         public string CustomDescriptionValue {
             get {
                 if (this.descriptionView == null) return null;
-                DescriptionPortionType customType = DescriptionPortionType.CustomUserDescription;
-                var stuff = this.descriptionView.DescriptionPortions
-                    .FirstOrDefault(x => x.PortionType == customType);
-                if (stuff == null) return null;
-                return stuff.Value;
+                var customPortion = this.descriptionView.DescriptionPortions
+                    .FirstOrDefault(x => x.PortionType == DescriptionPortionType.CustomUserDescription);
+                if (customPortion == null) return null;
+                return customPortion.Value;
             }
         } 
 
