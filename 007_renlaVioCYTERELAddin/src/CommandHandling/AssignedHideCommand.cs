@@ -48,7 +48,7 @@ namespace renlaVio.CYTEREL.Addin.CommandHandling
                 // read the old value.
                 if (this.EnabledChanged != null)
                 {
-                    EnabledChanged(this.TargetObgect);
+                    EnabledChanged(this.TargetObject);
                 }
                 isEnabled = value;
             }
@@ -64,7 +64,7 @@ namespace renlaVio.CYTEREL.Addin.CommandHandling
             {
                 if (this.CheckedChanged != null)
                 {
-                    CheckedChanged(this.TargetObgect);
+                    CheckedChanged(this.TargetObject);
                 }
                 this.isChecked = value;
             }
@@ -72,7 +72,7 @@ namespace renlaVio.CYTEREL.Addin.CommandHandling
 
         public bool Execute()
         {
-            var ctx = this.TargetObgect as BridgeProjectContext;
+            var ctx = this.TargetObject as BridgeProjectContext;
 
             if (this.CommandExecuting != null)
             {
@@ -98,7 +98,7 @@ namespace renlaVio.CYTEREL.Addin.CommandHandling
 			return true;
 		}
 
-		public object TargetObgect => renlaVio.CYTEREL.Addin.IPC.BridgeProjectContext.Instance;
+		public object TargetObject => renlaVio.CYTEREL.Addin.IPC.BridgeProjectContext.Instance;
 
         public string DisplayName => Resources.AssignedHide;
     }

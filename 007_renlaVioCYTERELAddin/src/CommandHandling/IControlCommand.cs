@@ -10,7 +10,7 @@ namespace renlaVio.CYTEREL.Addin.CommandHandling
         /// <summary>
         /// Object the command acts on; passed to every event.
         /// </summary>
-        object TargetObgect { get; }
+        object TargetObject { get; }
         string DisplayName { get; }
         bool IsEnabled { get; set; }
         bool IsChecked { get; set; }

@@ -38,7 +38,7 @@ namespace renlaVio.CYTEREL.Addin.CommandHandling
             {
                 if (this.EnabledChanged != null)
                 {
-                    this.EnabledChanged(this.TargetObgect);
+                    this.EnabledChanged(this.TargetObject);
                 }
                 isEnabled = value;
             }
@@ -54,7 +54,7 @@ namespace renlaVio.CYTEREL.Addin.CommandHandling
             {
                 if (this.CheckedChanged != null)
                 {
-                    this.CheckedChanged(this.TargetObgect);
+                    this.CheckedChanged(this.TargetObject);
                 }
                 this.isChecked = value;
             }
@@ -64,7 +64,7 @@ namespace renlaVio.CYTEREL.Addin.CommandHandling
         {
             // With no doc panel available the command does nothing and returns false, and no
             // events are raised.
-            if (this.TargetObgect is renlaVioDocPanel docPanel)
+            if (this.TargetObject is renlaVioDocPanel docPanel)
             {
                 if (this.CommandExecuting != null)
                 {
@@ -86,7 +86,7 @@ namespace renlaVio.CYTEREL.Addin.CommandHandling
         }
 
 
-        public object TargetObgect => ControlCommandHelper.GetDocPanel();
+        public object TargetObject => ControlCommandHelper.GetDocPanel();
 
         public string DisplayName => Resources.SelectedShow;
     }

@@ -38,7 +38,7 @@ namespace renlaVio.CYTEREL.Addin.CommandHandling
 			{
 				if (this.EnabledChanged != null)
 				{
-					this.EnabledChanged(this.TargetObgect);
+					this.EnabledChanged(this.TargetObject);
 				}
 				isEnabled = value;
 			}
@@ -54,7 +54,7 @@ namespace renlaVio.CYTEREL.Addin.CommandHandling
 			{
 				if (this.CheckedChanged != null)
 				{
-					this.CheckedChanged(this.TargetObgect);
+					this.CheckedChanged(this.TargetObject);
 				}
 				this.isChecked = value;
 			}
@@ -62,7 +62,7 @@ namespace renlaVio.CYTEREL.Addin.CommandHandling
 
 		public bool Execute()
 		{
-			if (this.TargetObgect is renlaVioDocPanel docPanel)
+			if (this.TargetObject is renlaVioDocPanel docPanel)
 			{
 				if (this.CommandExecuting != null)
 				{
@@ -84,7 +84,7 @@ namespace renlaVio.CYTEREL.Addin.CommandHandling
 
 
 
-		public object TargetObgect => ControlCommandHelper.GetDocPanel();
+		public object TargetObject => ControlCommandHelper.GetDocPanel();
 		public string DisplayName => Resources.SyncQWorkbook;
 	}
 }

@@ -44,7 +44,7 @@ namespace renlaVio.CYTEREL.Addin.CommandHandling.Comands
             {
                 if (this.EnabledChanged != null)
                 {
-                    EnabledChanged(this.TargetObgect);
+                    EnabledChanged(this.TargetObject);
                 }
                 this.isEnabled = value;
             }
@@ -60,7 +60,7 @@ namespace renlaVio.CYTEREL.Addin.CommandHandling.Comands
             {
                 if (this.CheckedChanged != null)
                 {
-                    CheckedChanged(this.TargetObgect);
+                    CheckedChanged(this.TargetObject);
                 }
                 this.isChecked = value;
             }
@@ -73,7 +73,7 @@ namespace renlaVio.CYTEREL.Addin.CommandHandling.Comands
             var directory = Path.GetDirectoryName(oldFileName);
 
 
-            var handler = this.TargetObgect as BridgeProjectContext;
+            var handler = this.TargetObject as BridgeProjectContext;
             if (this.CommandExecuting != null)
             {
                 this.CommandExecuting(handler);
@@ -109,7 +109,7 @@ namespace renlaVio.CYTEREL.Addin.CommandHandling.Comands
             return true;
         }
 
-        public object TargetObgect => BridgeProjectContext.Instance;
+        public object TargetObject => BridgeProjectContext.Instance;
 
         public string DisplayName => Resources.CompareModels;
 
@@ -120,7 +120,7 @@ namespace renlaVio.CYTEREL.Addin.CommandHandling.Comands
         private void SubstituteModel(string oldName, string directory, OpenFileDialog openFileDlg)
         {
             var mainWindow = Autodesk.Navisworks.Api.Application.Gui.MainWindow;
-            var handler = this.TargetObgect as BridgeProjectContext;
+            var handler = this.TargetObject as BridgeProjectContext;
             using (var nwAppAutomation = NavisworksApplication.GetRunningInstance())
             {
                 TransferData sourceData = handler.ExportData();

@@ -35,7 +35,7 @@ namespace renlaVio.CYTEREL.Addin.CommandHandling.Comands
 			{
 				if (this.EnabledChanged != null)
 				{
-					EnabledChanged(this.TargetObgect);
+					EnabledChanged(this.TargetObject);
 				}
 				this.isEnabled = value;
 			}
@@ -51,7 +51,7 @@ namespace renlaVio.CYTEREL.Addin.CommandHandling.Comands
 			{
 				if (this.CheckedChanged != null)
 				{
-					CheckedChanged(this.TargetObgect); 
+					CheckedChanged(this.TargetObject); 
 				}
 				this.isChecked = value;
 			}
@@ -59,7 +59,7 @@ namespace renlaVio.CYTEREL.Addin.CommandHandling.Comands
 
 		public bool Execute()
 		{
-			var ctx = this.TargetObgect as BridgeProjectContext;
+			var ctx = this.TargetObject as BridgeProjectContext;
 
 			if (this.CommandExecuting != null)
 			{
@@ -78,7 +78,7 @@ namespace renlaVio.CYTEREL.Addin.CommandHandling.Comands
 			return true;
 		}
 
-		public object TargetObgect => BridgeProjectContext.Instance; 
+		public object TargetObject => BridgeProjectContext.Instance; 
 
 		public string DisplayName => Resources.HelpButton;
 	}

@@ -39,7 +39,7 @@ namespace renlaVio.CYTEREL.Addin.CommandHandling.Comands
             {
                 // Subscribers are notified before the new value is stored, so a handler reading
                 // IsEnabled sees the recomputed state, not the assigned one.
-                EnabledChanged?.Invoke(TargetObgect);
+                EnabledChanged?.Invoke(TargetObject);
                 isEnabled = value;
             }
         }
@@ -49,7 +49,7 @@ namespace renlaVio.CYTEREL.Addin.CommandHandling.Comands
             get => isChecked;
             set
             {
-                CheckedChanged?.Invoke(TargetObgect);
+                CheckedChanged?.Invoke(TargetObject);
                 isChecked = value;
             }
         }
@@ -57,7 +57,7 @@ namespace renlaVio.CYTEREL.Addin.CommandHandling.Comands
         public bool Execute()
         {
             // The target is always the bridge singleton, so the cast yields the shared instance.
-            BridgeProjectContext bridgeProjectContext = TargetObgect as BridgeProjectContext;
+            BridgeProjectContext bridgeProjectContext = TargetObject as BridgeProjectContext;
             CommandExecuting?.Invoke(bridgeProjectContext);
 
             // On failure the panel is disabled before the warning, so it stays unusable while the
@@ -81,7 +81,7 @@ namespace renlaVio.CYTEREL.Addin.CommandHandling.Comands
 
         }
 
-        public object TargetObgect => BridgeProjectContext.Instance;
+        public object TargetObject => BridgeProjectContext.Instance;
         public string DisplayName => Resources.StartBridge;
     }
 }

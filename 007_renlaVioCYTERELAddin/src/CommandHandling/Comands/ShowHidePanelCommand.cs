@@ -27,7 +27,7 @@ namespace renlaVio.CYTEREL.Addin.CommandHandling.Comands
             get => isEnabled;
             set
             {
-                EnabledChanged?.Invoke(TargetObgect);
+                EnabledChanged?.Invoke(TargetObject);
                 isEnabled = value;
             }
         }
@@ -43,14 +43,14 @@ namespace renlaVio.CYTEREL.Addin.CommandHandling.Comands
             }
             set
             {
-                CheckedChanged?.Invoke(TargetObgect);
+                CheckedChanged?.Invoke(TargetObject);
                 isChecked = value;
             }
         }
 
         public bool Execute()
         {
-            renlaVioDocPanel panel = TargetObgect as renlaVioDocPanel;
+            renlaVioDocPanel panel = TargetObject as renlaVioDocPanel;
             CommandExecuting?.Invoke(panel);
             // When no panel exists nothing is toggled and the command is left unchecked.
             if (panel != null) panel.Visible = !panel.Visible;
@@ -60,7 +60,7 @@ namespace renlaVio.CYTEREL.Addin.CommandHandling.Comands
             return true;
         }
 
-        public object TargetObgect => ControlCommandHelper.GetDocPanel();
+        public object TargetObject => ControlCommandHelper.GetDocPanel();
         public string DisplayName => Resources.ShowPanel;
     }
 }
