@@ -91,9 +91,7 @@ namespace renlaVio.CYTEREL.Addin.Database
 			var columnsData = this.columnNames.ToDictionary(x => x, y => (object)null);
 			// SelectEntity fills columnsData in place, and the bool result tells whether a row was
 			// found.
-			var res = this.m_BaseContext.SelectEntity(this.Database, this.dbTableName, this.modelItemIdColumnName, guid, DbType.Guid, columnsData);
-
-			if (res)
+			if (this.m_BaseContext.SelectEntity(this.Database, this.dbTableName, this.modelItemIdColumnName, guid, DbType.Guid, columnsData))
 			{
 				return new ObjectStateEntity
 					   (

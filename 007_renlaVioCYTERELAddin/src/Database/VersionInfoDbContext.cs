@@ -85,9 +85,7 @@ namespace renlaVio.CYTEREL.Addin.Database
 			var columnsData = this.columnNames.ToDictionary(x => x, y => (object)null);
 			// TableExists is checked first, so an unsaved document returns null instead of
 			// querying a table that is not there.
-			var res = TableExists() && this.m_BaseContext.SelectEntity(this.Database, this.dbTableName, this.rowIdColumnName, rowId, DbType.Int64, columnsData);
-
-			if (res)
+			if (TableExists() && this.m_BaseContext.SelectEntity(this.Database, this.dbTableName, this.rowIdColumnName, rowId, DbType.Int64, columnsData))
 			{
 				return new VersionInfoEntity(versionInfo: m_BaseContext.ConvertFromObjectType<string>(columnsData[this.versionColumnName]));
 			}

@@ -295,9 +295,8 @@ namespace renlaVio.CYTEREL.Addin.IPC
 			IList<Guid> modelItemIds = qInfo.ModelItemIds.ToList();
 			// This keeps items whose class is one of the requested takeoff types, that have
 			// takeoff data, and that are not already in ModelItemIds.
-			var takeoffModel = Application.ActiveDocument.Models.RootItemDescendantsAndSelf.Where(x => tkoTypeIds.Contains(x.ClassDisplayName))
+			return Application.ActiveDocument.Models.RootItemDescendantsAndSelf.Where(x => tkoTypeIds.Contains(x.ClassDisplayName))
 				.Select(x => x.InstanceGuid).Where(m_Database.IsModelItemHasTakeoff).Where(x => !modelItemIds.Contains(x)).Select(x => m_Mapper.Map(m_Database.GetObject(x))).ToList();
-			return takeoffModel;
 		}
 
 		public void UpdateUsedTakeOffObjectCount()
