@@ -254,10 +254,10 @@ namespace renlaVio.Bridge.DataProvider
 
         public CTRecord CreateRecord(int tableNumber, int indexNumber = PTableBase.FirstIndexNumber)
         {
-            var xr = new CTRecord(_dataBase.GetPTable(tableNumber));
-            xr.Clear();
-            xr.SetDefaultIndex(indexNumber);
-            return xr;
+            var record = new CTRecord(_dataBase.GetPTable(tableNumber));
+            record.Clear();
+            record.SetDefaultIndex(indexNumber);
+            return record;
         }
 
         /// <summary>

@@ -233,7 +233,7 @@ namespace renlaVio.Bridge.DataProvider
                     {
                         found = true;
                     }
-                    string lastBridgeAssignmendId = null;
+                    string lastBridgeAssignmentId = null;
 
                     // This reassigns the outer newRecord through the closure. Later sections
                     // create their own records, so they are unaffected.
@@ -273,7 +273,7 @@ namespace renlaVio.Bridge.DataProvider
                             // that bridge.
                             if (count == batchSize)
                             {
-                                lastBridgeAssignmendId = currentBridgeAssignmentId;
+                                lastBridgeAssignmentId = currentBridgeAssignmentId;
                                 break;
                             }
                         }
@@ -287,7 +287,7 @@ namespace renlaVio.Bridge.DataProvider
                         result = recordIterator.Next(false);
                     }
 
-                    return lastBridgeAssignmendId;
+                    return lastBridgeAssignmentId;
                 }
             };
 

@@ -38,8 +38,8 @@ namespace renlaVio.Bridge.DataProvider
         /// </summary>
         public void Close()
         {
-            var l = _tableList.Count;
-            for (var i = 0; i < l; i++)
+            var tableCount = _tableList.Count;
+            for (var i = 0; i < tableCount; i++)
             {
                 _tableList[i].Close();
                 _tableList[i].Dispose();
@@ -53,15 +53,15 @@ namespace renlaVio.Bridge.DataProvider
 
         public Boolean Create()
         {
-            var l = _tableList.Count;
-            var b = true;
+            var tableCount = _tableList.Count;
+            var succeeded = true;
             // Stops at the first failure. Tables before it stay created and the rest are not
             // attempted.
-            for (var i = 0; b && i < l; i++)
+            for (var i = 0; succeeded && i < tableCount; i++)
             {
-                b = _tableList[i].Create();
+                succeeded = _tableList[i].Create();
             }
-            return b;
+            return succeeded;
         }
 
         public Boolean Create(Int32 tableIndex)
@@ -82,9 +82,9 @@ namespace renlaVio.Bridge.DataProvider
                 ignoreDbVersionError = connectionParameter.IgnoreDbVersionError;
             }
 
-            var l = _tableList.Count;
-            var b = true;
-            for (var i = 0; b && i < l; i++)
+            var tableCount = _tableList.Count;
+            var succeeded = true;
+            for (var i = 0; succeeded && i < tableCount; i++)
             {
                 // Table 7 is the one GetCurrentVersion reads. With IgnoreDbVersionError set, its
                 // failure or exception is swallowed and does not make the result false.
@@ -99,10 +99,10 @@ namespace renlaVio.Bridge.DataProvider
                 }
                 else
                 {
-                    b = _tableList[i].Open();
+                    succeeded = _tableList[i].Open();
                 }
             }
-            return b;
+            return succeeded;
         }
 
         public Boolean TestConnection()

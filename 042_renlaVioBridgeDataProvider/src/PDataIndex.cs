@@ -32,12 +32,12 @@ namespace renlaVio.Bridge.DataProvider
         /// </summary>
         public void Create()
         {
-            var l = _fieldList.Count;
-            var i = _table.AddIndex(_name, KEY_TYPE.FIXED_INDEX, false, false);
-            for (var j = 0; j < l; j++)
+            var fieldCount = _fieldList.Count;
+            var index = _table.AddIndex(_name, KEY_TYPE.FIXED_INDEX, false, false);
+            for (var j = 0; j < fieldCount; j++)
             {
                 var field = _table.GetField(_fieldList[j]);
-                i.AddSegment(field, SEG_MODE.VSCHSEG_SEG);
+                index.AddSegment(field, SEG_MODE.VSCHSEG_SEG);
             }
         }
 

@@ -63,7 +63,7 @@ namespace renlaVio.Bridge.DataProvider
         /// <returns><c>true</c> if XXXX, <c>false</c> otherwise.</returns>
         public bool First(bool lockObj)
         {
-            bool orv = false;
+            bool rv = false;
             _record.Clear();
             // Only the leading run of non-empty values is copied into the search key; the first
             // empty value stops the copy, so later values are not used to position the cursor.
@@ -82,9 +82,9 @@ namespace renlaVio.Bridge.DataProvider
                     _record.Lock();
                 // If the found record does not match, ValueCheck releases the lock taken just
                 // above.
-                orv = ValueCheck(lockObj);
+                rv = ValueCheck(lockObj);
             }
-            return orv;
+            return rv;
         }
         /// <summary>
         /// Nexts the specified lock object.
