@@ -128,7 +128,7 @@ namespace renlaVio.Bridge.DataProvider
             var pindex = new PDataIndex(table, "Dummy");
             pindex.AddPField(0);
             table.AddPIndex(pindex);
-            database.AddPTable(table, 0);
+            database.AddPTable(table, BridgeIDSingleton);
             table = new PDataTable(session, "Guid", filePath);
             AddPField(table, 0, "GUID", DataType.String, 50);
             AddPField(table, 1, "Type", DataType.String, 1);
@@ -136,7 +136,7 @@ namespace renlaVio.Bridge.DataProvider
             pindex = new PDataIndex(table, "Guid");
             pindex.AddPField(0);
             table.AddPIndex(pindex);
-            database.AddPTable(table, 1);
+            database.AddPTable(table, Guid);
             table = new PDataTable(session, "Bridge", filePath);
             AddPField(table, 0, "BridgeID", DataType.String, 9);
             AddPField(table, 1, "LastID", DataType.Integer, 0);
@@ -144,7 +144,7 @@ namespace renlaVio.Bridge.DataProvider
             pindex = new PDataIndex(table, "BridgeID");
             pindex.AddPField(0);
             table.AddPIndex(pindex);
-            database.AddPTable(table, 2);
+            database.AddPTable(table, Bridge);
             table = new PDataTable(session, "BridgeAssignment", filePath);
             AddPField(table, 0, "BridgeID", DataType.String, 9);
             AddPField(table, 1, "AssignmentID", DataType.String, 9);
@@ -153,7 +153,7 @@ namespace renlaVio.Bridge.DataProvider
             pindex.AddPField(0);
             pindex.AddPField(1);
             table.AddPIndex(pindex);
-            database.AddPTable(table, 3);
+            database.AddPTable(table, BridgeAssignment);
             table = new PDataTable(session, "BridgePreference", filePath);
             AddPField(table, 0, "BridgeID", DataType.String, 9);
             AddPField(table, 1, "UserID", DataType.String, 40);
@@ -164,7 +164,7 @@ namespace renlaVio.Bridge.DataProvider
             pindex.AddPField(1);
             pindex.AddPField(2);
             table.AddPIndex(pindex);
-            database.AddPTable(table, 4);
+            database.AddPTable(table, BridgePreference);
             table = new PDataTable(session, "AssignmentHistory", filePath);
             AddPField(table, 0, "AssignmentHistoryCatalogId", DataType.String, 50);
             AddPField(table, 1, "EstSystemID", DataType.String, 9);
@@ -191,18 +191,18 @@ namespace renlaVio.Bridge.DataProvider
             pindex.AddPField(2);
             pindex.AddPField(3);
             table.AddPIndex(pindex);
-            database.AddPTable(table, 5);
+            database.AddPTable(table, AssignmentHistory);
             table = new PDataTable(session, "AssignmentHistoryCatalog", filePath);
             AddPField(table, 0, "AssignmentHistoryCatalogID", DataType.String, 50);
             AddPField(table, 1, "Data", DataType.Blob, 0);
             pindex = new PDataIndex(table, "AssignmentHistoryCatalogID");
             pindex.AddPField(0);
             table.AddPIndex(pindex);
-            database.AddPTable(table, 6);
+            database.AddPTable(table, AssignmentHistoryCatalog);
             // DbVersion has no index, so GetRecordCount returns 0 for it.
             table = new PDataTable(session, "DbVersion", filePath);
             AddPField(table, 0, "Version", DataType.String, 50);
-            database.AddPTable(table, 7);
+            database.AddPTable(table, VersionTable);
         }
 
         private bool Connect()
@@ -393,8 +393,8 @@ namespace renlaVio.Bridge.DataProvider
 
                         // The new database is stamped with the last DbRegister key, e.g. "4.21",
                         // in table 7 field 0.
-                        var record = CreateRecord(7, 0);
-                        var fieldIndex = GetCtIndex(7, 0);
+                        var record = CreateRecord(VersionTable, PTableBase.FirstIndexNumber);
+                        var fieldIndex = GetCtIndex(VersionTable, 0);
                         record.SetFieldAsString(fieldIndex, dbVersionString);
                         record.Write();
                         // The tables are not opened afterwards.
