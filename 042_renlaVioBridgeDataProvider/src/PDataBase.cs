@@ -110,8 +110,7 @@ namespace renlaVio.Bridge.DataProvider
             // Opening and closing table 1 is the whole connectivity test.
             var table = _tableList[1];
             var record = new CTRecord(table);
-            var i = table.Open();
-            if (!i)
+            if (!table.Open())
             {
                 return false;
             }
