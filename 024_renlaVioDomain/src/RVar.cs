@@ -147,9 +147,9 @@ namespace renlaVio.Domain
             bool b = _booleanValue;
             if (Type != VarType.Bool)
             {
-                RVar var = new RVar(this);
-                var.TypeChange(VarType.Bool);
-                b = var._booleanValue;
+                RVar converted = new RVar(this);
+                converted.TypeChange(VarType.Bool);
+                b = converted._booleanValue;
             }
             return b;
         }
@@ -325,9 +325,9 @@ namespace renlaVio.Domain
             day = _dateValue;
             if (Type != VarType.Date && Type != VarType.DateTime)
             {
-                RVar var = new RVar(this);
-                var.TypeChange(VarType.Date);
-                day = var._dateValue;
+                RVar converted = new RVar(this);
+                converted.TypeChange(VarType.Date);
+                day = converted._dateValue;
             }
             // This splits yyyymmdd by integer division. For 20240305: month = 202403, then day =
             // 5, year = 2024 and month = 3.
@@ -391,9 +391,9 @@ namespace renlaVio.Domain
             double dbl = _doubleValue;
             if (Type != VarType.Double)
             {
-                RVar var = new RVar(this);
-                var.TypeChange(VarType.Double);
-                dbl = var._doubleValue;
+                RVar converted = new RVar(this);
+                converted.TypeChange(VarType.Double);
+                dbl = converted._doubleValue;
             }
             return dbl;
         }
@@ -522,12 +522,12 @@ namespace renlaVio.Domain
             string str;
             if (Type != VarType.String)
             {
-                RVar var = new RVar(this);
-                var.TypeChange(VarType.String);
-                str = var._stringValue;
-                if (!String.IsNullOrEmpty(var._stringValue))
+                RVar converted = new RVar(this);
+                converted.TypeChange(VarType.String);
+                str = converted._stringValue;
+                if (!String.IsNullOrEmpty(converted._stringValue))
                 {
-                    str = var._stringValue.Trim();
+                    str = converted._stringValue.Trim();
                 }
             }
             else
@@ -717,9 +717,9 @@ namespace renlaVio.Domain
             sec = _timeValue;
             if (Type != VarType.DateTime && Type != VarType.Time)
             {
-                RVar var = new RVar(this);
-                var.TypeChange(VarType.Time);
-                sec = var._timeValue;
+                RVar converted = new RVar(this);
+                converted.TypeChange(VarType.Time);
+                sec = converted._timeValue;
             }
             min = sec/100;
             sec = sec - 100*min;
