@@ -55,10 +55,9 @@ namespace renlaVio.Domain {
             // value is silently not stored.
             RegistryKey regKey = Registry.CurrentUser.OpenSubKey(RegKey, true);
             if (regKey != null) {
-                Object regObj = (Object) str;
                 // The value is stored as a registry string (REG_SZ), even for numbers and
                 // booleans.
-                regKey.SetValue(key, regObj);
+                regKey.SetValue(key, str);
                 regKey.Close();
             }
         }

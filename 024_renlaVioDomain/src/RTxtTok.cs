@@ -44,8 +44,7 @@ namespace renlaVio.Domain
 		/// </summary>
 		public double DoubleGet()
 		{
-			double Val = Convert.ToDouble(Text.TrimEnd('f', 'F', 'l', 'L'));
-			return Val;
+			return Convert.ToDouble(Text.TrimEnd('f', 'F', 'l', 'L'));
 		}
 		public bool FlagCheck(Flags flag)
 		{
