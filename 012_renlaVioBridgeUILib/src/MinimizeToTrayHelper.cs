@@ -67,10 +67,10 @@ namespace renlaVio.Bridge.UILib
                     Application.Current.Shutdown();
 
                     //Kill any remaining Bridge Receiver processes
-                    Process[] pname = Process.GetProcessesByName("raldaVoReceiver");
+                    Process[] receiverProcesses = Process.GetProcessesByName("raldaVoReceiver");
                     // Each matching process is killed and waited for in turn, so this handler
                     // blocks until all of them end.
-                    foreach (Process p in pname) {
+                    foreach (Process p in receiverProcesses) {
                         p.Kill();
                         p.WaitForExit();
                     }
@@ -79,14 +79,14 @@ namespace renlaVio.Bridge.UILib
                 _notifyIcon.ContextMenu = _trayMenu;
             }
 
-            var strrTitle = _window.Title;
+            var title = _window.Title;
             // NotifyIcon.Text must be under 64 characters. Longer titles are cut to 60 characters
             // plus "...", so a 70-character title becomes 63.
-            if (strrTitle.Length >= 64)
+            if (title.Length >= 64)
             {
-                strrTitle = strrTitle.Substring(0, 60) + "...";
+                title = title.Substring(0, 60) + "...";
             }
-            _notifyIcon.Text = strrTitle;
+            _notifyIcon.Text = title;
             if (addToSystemTray)
             {
                 _window.Hide();

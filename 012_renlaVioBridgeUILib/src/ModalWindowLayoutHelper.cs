@@ -30,10 +30,10 @@ namespace renlaVio.Bridge.UILib
             // saved layout could be null
             strVal = _bridgeSettings.User.Get(_windowId + "Top");
 
-            double? Top = null;
-            double? Left = null;
-            double? Height = null;
-            double? Width = null;
+            double? top = null;
+            double? left = null;
+            double? height = null;
+            double? width = null;
             // Nothing is read unless a height is stored; with any of the four values missing or
             // rejected, the saved layout is not applied.
             if (!string.IsNullOrEmpty(_bridgeSettings.User.Get(_windowId + "Height")))
@@ -43,7 +43,7 @@ namespace renlaVio.Bridge.UILib
                 {
                     // A negative top is rejected, while zero is accepted.
                     if (topParsed >= 0)
-                        Top = topParsed;
+                        top = topParsed;
                 }
 
                 strVal = _bridgeSettings.User.Get(_windowId + "Left");
@@ -51,34 +51,34 @@ namespace renlaVio.Bridge.UILib
                 if (!string.IsNullOrEmpty(strVal) && double.TryParse(strVal, out leftParsed))
                 {
                     if (leftParsed >= 0)
-                        Left = leftParsed;
+                        left = leftParsed;
                 }
                 strVal = _bridgeSettings.User.Get(_windowId + "Height");
-                double HeightParsed;
-                if (!string.IsNullOrEmpty(strVal) && double.TryParse(strVal, out HeightParsed))
+                double heightParsed;
+                if (!string.IsNullOrEmpty(strVal) && double.TryParse(strVal, out heightParsed))
                 {
                     // Only a zero height is rejected here; the width gets the same rule below.
-                    if (HeightParsed != 0)
-                        Height = HeightParsed;
+                    if (heightParsed != 0)
+                        height = heightParsed;
                 }
                 strVal = _bridgeSettings.User.Get(_windowId + "Width");
-                double WidthParsed;
-                if (!string.IsNullOrEmpty(strVal) && double.TryParse(strVal, out WidthParsed))
+                double widthParsed;
+                if (!string.IsNullOrEmpty(strVal) && double.TryParse(strVal, out widthParsed))
                 {
-                    if (WidthParsed != 0)
-                        Width = WidthParsed;
+                    if (widthParsed != 0)
+                        width = widthParsed;
 
                 }
             }
             // The layout is applied only when all four values parsed and Utility.IsOnScreen
             // accepts the rectangle. It returns true only in that case.
-            if (Left.HasValue && Top.HasValue && Width.HasValue && Height.HasValue &&
-                Utility.IsOnScreen(Left.Value, Top.Value, Width.Value, Height.Value))
+            if (left.HasValue && top.HasValue && width.HasValue && height.HasValue &&
+                Utility.IsOnScreen(left.Value, top.Value, width.Value, height.Value))
             {
-                _window.Top = Top.Value;
-                _window.Left = Left.Value;
-                _window.Height = Height.Value;
-                _window.Width = Width.Value;
+                _window.Top = top.Value;
+                _window.Left = left.Value;
+                _window.Height = height.Value;
+                _window.Width = width.Value;
                 return true;
             }
 
