@@ -119,9 +119,9 @@ namespace renlaVio.Bridge.UILib
             }
 
             window.Hint = hint;
-            var IconBrush = new BrushConverter();
-            var HeaderTitleForeground = (Brush)IconBrush.ConvertFromString("#C00000");
-            window.HeaderTitleForeground = HeaderTitleForeground;
+            var brushConverter = new BrushConverter();
+            var headerTitleForeground = (Brush)brushConverter.ConvertFromString("#C00000");
+            window.HeaderTitleForeground = headerTitleForeground;
 
             // A hidden parent is not used as the owner. The box then has no owner, and Topmost
             // decides whether it stays in front.

@@ -103,7 +103,7 @@ namespace renlaVio.Bridge.UILib
                 // This runs on a thread-pool thread. An EndWaiting call or an open message box
                 // during the wait cancels the show.
                 _timer.Stop();
-                lock (_obj)
+                lock (_busyStateLock)
                 {
                     if (!_isBusyReset && !_messageActive)
                         SetBusyState(text);
@@ -112,14 +112,14 @@ namespace renlaVio.Bridge.UILib
             };
         }
 
-        readonly object _obj = new object();
+        readonly object _busyStateLock = new object();
         /// <summary>
         /// The lock makes this show and EndWaiting run one after the other, so a close cannot
         /// happen halfway through setting up the splash.
         /// </summary>
         private void SetBusyState(string text)
         {
-            lock (_obj)
+            lock (_busyStateLock)
             {
                 try
                 {
@@ -249,7 +249,7 @@ namespace renlaVio.Bridge.UILib
         /// </summary>
         public void EndWaiting()
         {
-            lock (_obj)
+            lock (_busyStateLock)
             {
                 _progressMessageList = null;
                 _canCancel = false;
