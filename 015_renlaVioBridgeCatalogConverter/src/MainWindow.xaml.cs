@@ -235,11 +235,11 @@ namespace renlaVio.Bridge.CatalogConverter
 
             // The config path is built from the current directory, not from the executable's
             // location, so the tool must be started from the install directory.
-            var exePath = System.IO.Path.Combine(Environment.CurrentDirectory, "raldaVo.exe.config");
+            var configFilePath = System.IO.Path.Combine(Environment.CurrentDirectory, "raldaVo.exe.config");
             var doc = new XmlDocument();
-            if (File.Exists(exePath))
+            if (File.Exists(configFilePath))
             {
-                doc.Load(exePath);
+                doc.Load(configFilePath);
             }
 
             if (doc.DocumentElement == null)
