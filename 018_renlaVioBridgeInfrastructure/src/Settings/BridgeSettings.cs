@@ -71,7 +71,7 @@ namespace renlaVio.Bridge.Infrastructure.Settings
 			{
 				var str = _registryHelper.ReadKey("UserProfileMigrationRequired");
 				if (str == null) return true;
-				if (string.Equals(str.ToString(), "1")) return true;
+				if (string.Equals(str, "1")) return true;
 				return false;
 			}
 			set { _registryHelper.Write("UserProfileMigrationRequired", value ? "1" : "0"); }
