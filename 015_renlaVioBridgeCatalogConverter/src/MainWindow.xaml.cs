@@ -127,7 +127,7 @@ namespace renlaVio.Bridge.CatalogConverter
                 // Every record is tagged with the target system before it is saved.
                 historicalAssignmentCollection.ForEach(item =>
                 {
-                    item.EstSystemId = "SAGESQL";
+                    item.EstSystemId = Common.Constants.SageSQLEstimateSystemId;
                     this.SaveAssignmentHistory(catalog.Id, item);
                 });
             }
