@@ -240,7 +240,7 @@ namespace renlaVio.CYTEREL.Addin.Database
         /// Counts matches rather than fetching a row; true when at least one row has the key, so
         /// duplicates still count as existing.
         /// </summary>
-        public bool RecordExcist(DocumentDatabase database, string dbTableName, string keyColumn, object keyValue)
+        public bool RecordExists(DocumentDatabase database, string dbTableName, string keyColumn, object keyValue)
         {
             string sqlStr = string.Format
             (@"SELECT 

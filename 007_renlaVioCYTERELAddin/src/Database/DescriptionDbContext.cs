@@ -70,7 +70,7 @@ namespace renlaVio.CYTEREL.Addin.Database
             columns[descriptionCodeColumnName] = entity.DescriptionCode;
             columns[customDescriptionColumnName] = entity.CustomDescription;
 
-            if (!m_BaseContext.RecordExcist(Database, dbTableName, modelItemIdColumnName, entity.ModelItemId))
+            if (!m_BaseContext.RecordExists(Database, dbTableName, modelItemIdColumnName, entity.ModelItemId))
             {
                 m_BaseContext.InsertEntity(Database, dbTableName, columns);
             }
@@ -85,7 +85,7 @@ namespace renlaVio.CYTEREL.Addin.Database
         /// </summary>
         public void UpdateEntity(DescriptionEntity entity)
         {
-            if (!m_BaseContext.RecordExcist(Database, dbTableName, modelItemIdColumnName, entity.ModelItemId))
+            if (!m_BaseContext.RecordExists(Database, dbTableName, modelItemIdColumnName, entity.ModelItemId))
                 throw new ArgumentException();
 
             SaveUpdateEntity(entity);

@@ -59,9 +59,9 @@ namespace renlaVio.CYTEREL.Addin.Database
         /// <summary>
         /// True if any takeoff object references this model item Guid.
         /// </summary>
-        public bool RecordExcist(Guid guid)
+        public bool RecordExists(Guid guid)
         {
-            return m_BaseContext.RecordExcist(BaseDbContext.Takeoff.Database, BaseDbContext.Takeoff.Objects.DbTableName, BaseDbContext.Takeoff.Objects.ModelItemId.Name, guid);
+            return m_BaseContext.RecordExists(BaseDbContext.Takeoff.Database, BaseDbContext.Takeoff.Objects.DbTableName, BaseDbContext.Takeoff.Objects.ModelItemId.Name, guid);
         }
         /// <summary>
         /// Yields one (ModelItemId, value) pair per takeoff object row; the value is read as a

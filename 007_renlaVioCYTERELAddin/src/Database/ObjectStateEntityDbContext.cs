@@ -62,7 +62,7 @@ namespace renlaVio.CYTEREL.Addin.Database
 
 			// Insert-or-update is keyed on the GUID so a repeated save never adds a second row for
 			// the same item.
-			if (!this.m_BaseContext.RecordExcist(this.Database, this.dbTableName, this.modelItemIdColumnName, entity.ModelItemId))
+			if (!this.m_BaseContext.RecordExists(this.Database, this.dbTableName, this.modelItemIdColumnName, entity.ModelItemId))
 			{
 				this.m_BaseContext.InsertEntity(this.Database, this.dbTableName, columnsData, true);
 			}
@@ -78,7 +78,7 @@ namespace renlaVio.CYTEREL.Addin.Database
 		/// </summary>
 		public void UpdateEntity(ObjectStateEntity entity)
 		{
-			if (!this.m_BaseContext.RecordExcist(this.Database, this.dbTableName, this.modelItemIdColumnName, entity.ModelItemId))
+			if (!this.m_BaseContext.RecordExists(this.Database, this.dbTableName, this.modelItemIdColumnName, entity.ModelItemId))
 			{
 				throw new ArgumentException();
 			}

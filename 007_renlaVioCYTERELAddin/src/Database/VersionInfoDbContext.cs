@@ -60,7 +60,7 @@ namespace renlaVio.CYTEREL.Addin.Database
 			columnsData[this.rowIdColumnName] = VersionInfoEntity.RowId;
 			columnsData[this.versionColumnName] = entity.VersionInfo;
 
-			if (!this.m_BaseContext.RecordExcist(this.Database, this.dbTableName, this.rowIdColumnName, VersionInfoEntity.RowId))
+			if (!this.m_BaseContext.RecordExists(this.Database, this.dbTableName, this.rowIdColumnName, VersionInfoEntity.RowId))
 			{
 				this.m_BaseContext.InsertEntity(this.Database, this.dbTableName, columnsData, false);
 			}
@@ -72,7 +72,7 @@ namespace renlaVio.CYTEREL.Addin.Database
 
 		public void UpdateEntity(VersionInfoEntity entity)
 		{
-			if (!this.m_BaseContext.RecordExcist(this.Database, this.dbTableName, this.rowIdColumnName, VersionInfoEntity.RowId))
+			if (!this.m_BaseContext.RecordExists(this.Database, this.dbTableName, this.rowIdColumnName, VersionInfoEntity.RowId))
 			{
 				throw new ArgumentException();
 			}

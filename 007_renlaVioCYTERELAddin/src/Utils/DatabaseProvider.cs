@@ -228,7 +228,7 @@ namespace renlaVio.CYTEREL.Addin.Utils {
         /// <param name="modelItemId">A value of the selected guid.</param>
         /// <returns><c>True</c> if object is exist. Otherwise <c>false</c>.</returns>
         public bool IsModelItemHasTakeoff(Guid modelItemId) {
-            return m_ObjectContext.RecordExcist(modelItemId);
+            return m_ObjectContext.RecordExists(modelItemId);
         }
 
         public void UpdateRows(IEnumerable<Guid> modelItemIds, string variableName, string value) {
@@ -321,7 +321,7 @@ namespace renlaVio.CYTEREL.Addin.Utils {
         public void SetObjectStateEntities(IEnumerable<ObjectStateEntity> states) {
             //its good for performance and for avoid duplicates
             m_ObjectStateContext.DeleteAllData();
-            foreach (var state in states.Where(x => m_ObjectContext.RecordExcist(x.ModelItemId))) {
+            foreach (var state in states.Where(x => m_ObjectContext.RecordExists(x.ModelItemId))) {
                 m_ObjectStateContext.SaveUpdateEntity(state);
             }
         }
@@ -330,7 +330,7 @@ namespace renlaVio.CYTEREL.Addin.Utils {
             // The same replace-all rule as for object states applies: descriptions for guids
             // without a takeoff object are not saved.
             m_DescriptionContext.DeleteAllData();
-            foreach (var state in descriptions.Where(x => m_ObjectContext.RecordExcist(x.ModelItemId))) {
+            foreach (var state in descriptions.Where(x => m_ObjectContext.RecordExists(x.ModelItemId))) {
                 m_DescriptionContext.SaveUpdateEntity(state);
             }
         }
