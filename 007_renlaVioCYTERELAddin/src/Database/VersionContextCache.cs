@@ -23,7 +23,7 @@ namespace renlaVio.CYTEREL.Addin.Database
 			// A value that fails to parse stays 0, so it is parsed again on every call.
 			if (this.assemblyVersion == 0)
 			{
-				this.assemblyVersion = int.TryParse(AppConstants.PlaginDbVersion, out int dbVersion) ? dbVersion : 0;
+				this.assemblyVersion = int.TryParse(AppConstants.PluginDbVersion, out int dbVersion) ? dbVersion : 0;
 			}
 
 			return this.assemblyVersion;

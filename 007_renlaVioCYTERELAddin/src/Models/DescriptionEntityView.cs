@@ -102,9 +102,9 @@ namespace renlaVio.CYTEREL.Addin.Models
         public static string CreateDescriptionCode(IList<PortionEntityView> portions)
         {
             if (portions == null || !portions.Any()) return string.Empty;
-            // The code is the portion types as integers, joined by PointDelimeter in Position
+            // The code is the portion types as integers, joined by PointDelimiter in Position
             // order. CreatePortions parses it back.
-            return string.Join(AppConstants.PointDelimeter,
+            return string.Join(AppConstants.PointDelimiter,
                 portions.OrderBy(x => x.Position).Select(x => (int)x.PortionType));
         }
 
@@ -123,11 +123,11 @@ namespace renlaVio.CYTEREL.Addin.Models
 
         public static IList<PortionEntityView> CreatePortions(string descriptionCode)
         {
-            // Single() requires PointDelimeter to be exactly one character. An empty part or text
+            // Single() requires PointDelimiter to be exactly one character. An empty part or text
             // that is neither a number nor a member name makes Enum.Parse throw. A null code
             // throws.
             var portionTypeList =
-                descriptionCode.Split(AppConstants.PointDelimeter.Single())
+                descriptionCode.Split(AppConstants.PointDelimiter.Single())
                     .Select(x => (DescriptionPortionType)Enum.Parse(typeof(DescriptionPortionType), x))
                     .ToList();
             return portionTypeList.Select(x => new PortionEntityView

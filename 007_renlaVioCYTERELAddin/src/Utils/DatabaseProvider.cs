@@ -170,7 +170,7 @@ namespace renlaVio.CYTEREL.Addin.Utils {
             // Segments are collected from the item upward, so reversing puts the root group first;
             // for an item "3" under group "2" under group "1" the result is "1.2.3" when the
             // delimiter is a point.
-            return string.Join(AppConstants.PointDelimeter, result.Reverse<string>());
+            return string.Join(AppConstants.PointDelimiter, result.Reverse<string>());
         }
 
         /// <summary>
@@ -204,7 +204,7 @@ namespace renlaVio.CYTEREL.Addin.Utils {
             }
             // Segments are added from the object upward, so they are reversed to put the outermost
             // group first.
-            return string.Join(AppConstants.PointDelimeter, result.Reverse<string>());
+            return string.Join(AppConstants.PointDelimiter, result.Reverse<string>());
         }
 
         /// <summary>

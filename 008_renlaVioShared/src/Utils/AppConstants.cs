@@ -6,7 +6,7 @@ namespace renlaVio.Shared.Utils
     public class AppConstants
     {
         // Bridge Plugin database version.
-        public static readonly string PlaginDbVersion = "1";
+        public static readonly string PluginDbVersion = "1";
 
         // Windows messages.
         public static readonly int WM_COPYDATA = 0x004A;
@@ -89,7 +89,7 @@ namespace renlaVio.Shared.Utils
         public static readonly string TkoSystemId = "Naviswork";
 
         // Serialization.
-        public static readonly string PointDelimeter = ".";
+        public static readonly string PointDelimiter = ".";
 
         // Navis settings.
         public static readonly string NWSettingsFileName = "Settings.xml";
