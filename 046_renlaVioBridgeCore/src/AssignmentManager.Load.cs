@@ -438,18 +438,18 @@ namespace renlaVio.Bridge.Core
                     // item is reported as its substitute.
                     if (itemDetailCollection.Any(a => a.IsDeleted))
                     {
-                        var idc = 0;
+                        var itemIndex = 0;
                         foreach (var item in itemDetailCollection)
                         {
-                            var itemDetail = itemDetailCollection[idc];
+                            var itemDetail = itemDetailCollection[itemIndex];
                             if (itemDetail.IsDeleted)
                             {
                                 BridgeAssignmentEstItem itemAssigned = null;
                                 // The live list may be shorter than the snapshot, so an index past
                                 // its end has no substitute and is skipped.
-                                if (BridgeAssignment.ItemDetailCollection.Count > idc)
+                                if (BridgeAssignment.ItemDetailCollection.Count > itemIndex)
                                 {
-                                    itemAssigned = BridgeAssignment.ItemDetailCollection[idc];
+                                    itemAssigned = BridgeAssignment.ItemDetailCollection[itemIndex];
                                 }
 
                                 if (itemAssigned != null)
@@ -462,33 +462,33 @@ namespace renlaVio.Bridge.Core
                                         // this quantity.
                                         quantityVariableItem.ModifiedInEstimate = true;
                                         quantityVariableItem.ItemSubstituted = true;
-                                        string phase = string.Empty;
-                                        string item2 = string.Empty;
-                                        string phase2 = string.Empty;
-                                        string item1 = string.Empty;
-                                        var phaseval = itemDetail.VariableAssignmentList.FirstOrDefault(a => a.ToVariableName == "Phase");
-                                        if (phaseval != null)
-                                            phase = phaseval.VariableValue;
+                                        string deletedPhase = string.Empty;
+                                        string deletedItemCode = string.Empty;
+                                        string substitutePhase = string.Empty;
+                                        string substituteItemCode = string.Empty;
+                                        var deletedPhaseVariable = itemDetail.VariableAssignmentList.FirstOrDefault(a => a.ToVariableName == "Phase");
+                                        if (deletedPhaseVariable != null)
+                                            deletedPhase = deletedPhaseVariable.VariableValue;
 
-                                        var itemval = itemDetail.VariableAssignmentList.FirstOrDefault(a => a.ToVariableName == "Item");
-                                        if (itemval != null)
-                                            item2 = itemval.VariableValue;
+                                        var deletedItemVariable = itemDetail.VariableAssignmentList.FirstOrDefault(a => a.ToVariableName == "Item");
+                                        if (deletedItemVariable != null)
+                                            deletedItemCode = deletedItemVariable.VariableValue;
 
-                                        var phase2val = itemAssigned.VariableAssignmentList.FirstOrDefault(a => a.ToVariableName == "Phase");
-                                        if (phase2val != null)
-                                            phase2 = phase2val.VariableValue;
+                                        var substitutePhaseVariable = itemAssigned.VariableAssignmentList.FirstOrDefault(a => a.ToVariableName == "Phase");
+                                        if (substitutePhaseVariable != null)
+                                            substitutePhase = substitutePhaseVariable.VariableValue;
 
-                                        var item1val = itemAssigned.VariableAssignmentList.FirstOrDefault(a => a.ToVariableName == "Item");
-                                        if (item1val != null)
-                                            item1 = item1val.VariableValue;
+                                        var substituteItemVariable = itemAssigned.VariableAssignmentList.FirstOrDefault(a => a.ToVariableName == "Item");
+                                        if (substituteItemVariable != null)
+                                            substituteItemCode = substituteItemVariable.VariableValue;
 
-                                        quantityVariableItem.ErrorMessage = $"The item '{phase} {item2} {itemDetail.Description}' " +
-                                                                            $"is substituted with the '{phase2} {item1}  {itemAssigned.Description}'";
+                                        quantityVariableItem.ErrorMessage = $"The item '{deletedPhase} {deletedItemCode} {itemDetail.Description}' " +
+                                                                            $"is substituted with the '{substitutePhase} {substituteItemCode}  {itemAssigned.Description}'";
                                     }
                                 }
                             }
 
-                            idc++;
+                            itemIndex++;
                         }
                     }
 

@@ -102,9 +102,9 @@ namespace renlaVio.Bridge.Core
 
                             // The pass entry is marked so that a later call with the cache enabled
                             // will not apply the same cached value again.
-                            var var = pass.VariableAssignmentList.First(item => string.Equals(variable.ToVariableName, item.ToVariableName, StringComparison.Ordinal));
-                            var.CacheValueApplied = true;
-                            var.VariableValue = variablevalue;
+                            var passVariable = pass.VariableAssignmentList.First(item => string.Equals(variable.ToVariableName, item.ToVariableName, StringComparison.Ordinal));
+                            passVariable.CacheValueApplied = true;
+                            passVariable.VariableValue = variablevalue;
                         }
                     }
 
@@ -306,10 +306,10 @@ namespace renlaVio.Bridge.Core
 
                     if(descriptionVariable != null)
                     {
-                        var var = pass.VariableAssignmentList.FirstOrDefault(item => item.ToVariableName.Equals(descriptionVariable.VariableName, StringComparison.Ordinal));
-                        if(var != null)
+                        var passVariable = pass.VariableAssignmentList.FirstOrDefault(item => item.ToVariableName.Equals(descriptionVariable.VariableName, StringComparison.Ordinal));
+                        if(passVariable != null)
                         {
-                            var variableUpdateResult = UpdateAssemblyName(descriptionVariable, var);
+                            var variableUpdateResult = UpdateAssemblyName(descriptionVariable, passVariable);
                             passVariableUpdateResult.ModifiedVariableInfoCollection.Add(variableUpdateResult);
                             // A failed description or notes update marks the whole batch as
                             // failed, and its error replaces the batch error.
@@ -324,10 +324,10 @@ namespace renlaVio.Bridge.Core
 
                     if (notesVariable != null)
                     {
-                        var var = pass.VariableAssignmentList.FirstOrDefault(item => item.ToVariableName.Equals(notesVariable.VariableName, StringComparison.Ordinal));
-                        if (var != null)
+                        var passVariable = pass.VariableAssignmentList.FirstOrDefault(item => item.ToVariableName.Equals(notesVariable.VariableName, StringComparison.Ordinal));
+                        if (passVariable != null)
                         {
-                            var variableUpdateResult = UpdateNotes(notesVariable, var);
+                            var variableUpdateResult = UpdateNotes(notesVariable, passVariable);
                             passVariableUpdateResult.ModifiedVariableInfoCollection.Add(variableUpdateResult);
                             if (!variableUpdateResult.Success)
                             {
@@ -383,17 +383,17 @@ namespace renlaVio.Bridge.Core
             var result = new UpdateVariableResult(modifiedVariable.VariableName, true);
             // First throws if the pass has no variable with this name, and that exception is not
             // caught here.
-            var var = pass.VariableAssignmentList.First(item => item.ToVariableName.Equals(modifiedVariable.VariableName, StringComparison.Ordinal));
+            var passVariable = pass.VariableAssignmentList.First(item => item.ToVariableName.Equals(modifiedVariable.VariableName, StringComparison.Ordinal));
             // Assembly descriptions and notes never reach the estimate. They return before the old
             // value is saved and before the last-pass flag is set.
-            if (CurrentResourceType == ResourceType.Assembly && var.ToVariableName == Constants.AssemblyDescriptionVariableName)
+            if (CurrentResourceType == ResourceType.Assembly && passVariable.ToVariableName == Constants.AssemblyDescriptionVariableName)
             {
-                return UpdateAssemblyName(modifiedVariable, var);
+                return UpdateAssemblyName(modifiedVariable, passVariable);
             }
 
-            if (var.ToVariableName == Constants.NotesVariableName)
+            if (passVariable.ToVariableName == Constants.NotesVariableName)
             {
-                return UpdateNotes(modifiedVariable, var);
+                return UpdateNotes(modifiedVariable, passVariable);
             }
 
             var passIndex = _bridgeAssignment.AssignmentPassCollection.IndexOf(pass);
@@ -401,7 +401,7 @@ namespace renlaVio.Bridge.Core
             //save the old value so we can set it back later if we cannot save the new value
             if (modifiedVariable.OldValue == null)
             {
-                modifiedVariable.OldValue = var.VariableValue;
+                modifiedVariable.OldValue = passVariable.VariableValue;
             }
 
             if (passIndex == _bridgeAssignment.AssignmentPassCollection.Count - 1)
@@ -427,8 +427,8 @@ namespace renlaVio.Bridge.Core
                 {
                     // On success the variable no longer counts as modified, and its source value
                     // is cleared.
-                    var.IsModified = false;
-                    var.FromVariableValue = string.Empty;
+                    passVariable.IsModified = false;
+                    passVariable.FromVariableValue = string.Empty;
 
                     if (addValueToCache)
                     {
@@ -440,7 +440,7 @@ namespace renlaVio.Bridge.Core
                     // allowed.
                     if (allowAddingNewVariables)
                     {
-                        if (var.AffectsDisplayOrder)
+                        if (passVariable.AffectsDisplayOrder)
                         {
                             AddNewEstVariables(pass, passSquenceId);
                         }
@@ -489,7 +489,7 @@ namespace renlaVio.Bridge.Core
                 //if the setresourcevaribale fails ICorE does not clean up the variable value in the assignment model
                 //so we need to clean up that variavle value using the old value variable.
                 
-                var.VariableValue = modifiedVariable.OldValue == null ? string.Empty : modifiedVariable.OldValue.ToString();
+                passVariable.VariableValue = modifiedVariable.OldValue == null ? string.Empty : modifiedVariable.OldValue.ToString();
                 return result;
             }
             return result;

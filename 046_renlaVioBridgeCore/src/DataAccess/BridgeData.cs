@@ -325,8 +325,8 @@ namespace renlaVio.Bridge.Core.DataAccess
                 indx = base.GetCtIndex(6, 0);
                 record.SetFieldValue(indx, catalog.Id);
                 indx = base.GetCtIndex(6, 1);
-                CTBlobEx historyBlob2 = catalog.GenerateBlob();
-                record.SetFieldValue(indx, historyBlob2.Blob);
+                CTBlobEx catalogBlob = catalog.GenerateBlob();
+                record.SetFieldValue(indx, catalogBlob.Blob);
                 record.Write();
 
                 // Import AssignmentHistories
@@ -346,7 +346,7 @@ namespace renlaVio.Bridge.Core.DataAccess
                 }
 
                 record.Dispose();
-                historyBlob2.Dispose();
+                catalogBlob.Dispose();
 
                 return catalog;
             }
@@ -384,8 +384,8 @@ namespace renlaVio.Bridge.Core.DataAccess
                 indx = base.GetCtIndex(6, 0);
                 record.SetFieldValue(indx, catalog.Id);
                 indx = GetCtIndex(6, 1);
-                CTBlobEx historyBlob2 = catalog.GenerateBlob();
-                record.SetFieldValue(indx, historyBlob2.Blob);
+                CTBlobEx catalogBlob = catalog.GenerateBlob();
+                record.SetFieldValue(indx, catalogBlob.Blob);
                 record.Write();
 
                 // Import AssignmentHistories
@@ -403,7 +403,7 @@ namespace renlaVio.Bridge.Core.DataAccess
                 }
 
                 record.Dispose();
-                historyBlob2.Dispose();
+                catalogBlob.Dispose();
 
                 return catalog;
             }
@@ -1652,14 +1652,14 @@ namespace renlaVio.Bridge.Core.DataAccess
                 {
                     index = GetCtIndex(5, 6);
 
-                    AssignmentHistory assignmentHistory1 = new AssignmentHistory(assignmentHistory.AssignmentHistoryCatalogId);
+                    AssignmentHistory storedHistory = new AssignmentHistory(assignmentHistory.AssignmentHistoryCatalogId);
                     CTBlob historyBlob = new CTBlob();
                     record.GetFieldValue(index, historyBlob);
-                    assignmentHistory1.LoadFromBlob(historyBlob);
+                    storedHistory.LoadFromBlob(historyBlob);
                     historyBlob.Clear();
                     record.Dispose();
 
-                    return assignmentHistory1;
+                    return storedHistory;
                 }
 
                 record.Dispose();
@@ -1936,25 +1936,25 @@ namespace renlaVio.Bridge.Core.DataAccess
 
                 if (record.Find(FIND_MODE.EQ))
                 {
-                    AssignmentHistory assignmentHistory1 = new AssignmentHistory(assignmentHistoryCatalogId);
+                    AssignmentHistory storedHistory = new AssignmentHistory(assignmentHistoryCatalogId);
                     index = GetCtIndex(5, 6);
                     CTBlob historyBlob = new CTBlob();
                     record.GetFieldValue(index, historyBlob);
-                    assignmentHistory1.LoadFromBlob(historyBlob);
+                    storedHistory.LoadFromBlob(historyBlob);
                     historyBlob.Clear();
 
                     // The char is set first and the enum is derived from it, so both fields always
                     // agree in the rewritten blob.
-                    assignmentHistory1.AssignmentHistoryTypeDbChar = Common.EnumHelper.ToDbChar(newValue);
-                    assignmentHistory1.AssignmentHistoryType = Common.EnumHelper.GetAssignmentHistoryTypeFromDbChar(assignmentHistory1.AssignmentHistoryTypeDbChar);
+                    storedHistory.AssignmentHistoryTypeDbChar = Common.EnumHelper.ToDbChar(newValue);
+                    storedHistory.AssignmentHistoryType = Common.EnumHelper.GetAssignmentHistoryTypeFromDbChar(storedHistory.AssignmentHistoryTypeDbChar);
 
                     // Update
                     record.Lock(LOCK_MODE.READ_LOCK);
-                    CTBlobEx historyBlob2 = assignmentHistory1.GenerateBlob();
-                    record.SetFieldValue(index, historyBlob2.Blob);
+                    CTBlobEx updatedBlob = storedHistory.GenerateBlob();
+                    record.SetFieldValue(index, updatedBlob.Blob);
                     record.Write();
                     record.Unlock();
-                    historyBlob2.Dispose();
+                    updatedBlob.Dispose();
                 }
 
                 record.Dispose();
@@ -2348,20 +2348,20 @@ namespace renlaVio.Bridge.Core.DataAccess
                     // TakeoffObjectCollection, so both lists share the same instances.
                     foreach (var tkoItem in pass.PrimaryTakeoffObjectCollection)
                     {
-                        var item1 = new Model.BridgeAssignmentTakeoffObjectSummary(tkoItem.TkoSystemId, tkoItem.TkoProjectId, tkoItem.TkoTypeId, tkoItem.TkoId, tkoItem.TkoRefId, tkoItem.Description);
-                        item1.IsPrimaryTko = true;
+                        var tkoSummary = new Model.BridgeAssignmentTakeoffObjectSummary(tkoItem.TkoSystemId, tkoItem.TkoProjectId, tkoItem.TkoTypeId, tkoItem.TkoId, tkoItem.TkoRefId, tkoItem.Description);
+                        tkoSummary.IsPrimaryTko = true;
 
-                        passItem.PrimaryTakeoffObjectCollection.Add(item1);
-                        summary.TakeoffObjectCollection.Add(item1);
+                        passItem.PrimaryTakeoffObjectCollection.Add(tkoSummary);
+                        summary.TakeoffObjectCollection.Add(tkoSummary);
                     }
 
                     foreach (var tkoItem in pass.SecondaryTakeoffObjectCollection)
                     {
-                        var item1 = new Model.BridgeAssignmentTakeoffObjectSummary(tkoItem.TkoSystemId, tkoItem.TkoProjectId, tkoItem.TkoTypeId, tkoItem.TkoId, tkoItem.TkoRefId, tkoItem.Description);
-                        item1.IsPrimaryTko = false;
+                        var tkoSummary = new Model.BridgeAssignmentTakeoffObjectSummary(tkoItem.TkoSystemId, tkoItem.TkoProjectId, tkoItem.TkoTypeId, tkoItem.TkoId, tkoItem.TkoRefId, tkoItem.Description);
+                        tkoSummary.IsPrimaryTko = false;
 
-                        passItem.SecondaryTakeoffObjectCollection.Add(item1);
-                        summary.TakeoffObjectCollection.Add(item1);
+                        passItem.SecondaryTakeoffObjectCollection.Add(tkoSummary);
+                        summary.TakeoffObjectCollection.Add(tkoSummary);
                     }
 
                     summary.AssignmentPassCollection.Add(passItem);

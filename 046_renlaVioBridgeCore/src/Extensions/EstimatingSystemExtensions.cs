@@ -522,17 +522,17 @@ namespace renlaVio.Bridge.Core.Extensions
 
                     newItem.IsNew = true;
 
-                    var counter2 = -1;
+                    var variableIndex = -1;
                     foreach (var item in newItem.VariableAssignmentList)
                     {
-                        counter2++;
+                        variableIndex++;
                         item.IsNew = true;
                         //Ideally not showing the new line or line header is better.
                         if (item != null && item.LineType == LineType.Item)
                         {
                             //if the quantity is 0 and we have not checked for certain variables because they could be just changed and still yield a 0 value
                             //this will allow us to show that the quantity is 0.
-                            if (newItem.QuantityGenerated == 0 && counter2 > 4)
+                            if (newItem.QuantityGenerated == 0 && variableIndex > 4)
                             {
                                 item.IsQuantityZero = true;
                             }
@@ -650,8 +650,8 @@ namespace renlaVio.Bridge.Core.Extensions
                     {
                         var newVariable = newItem.VariableAssignmentList[i];
 
-                        var oldVariable = sourceItem.VariableAssignmentList.FirstOrDefault(oldVariable1 =>
-                              string.Equals(oldVariable1.ToVariableName, newVariable.ToVariableName, StringComparison.Ordinal));
+                        var oldVariable = sourceItem.VariableAssignmentList.FirstOrDefault(variable =>
+                              string.Equals(variable.ToVariableName, newVariable.ToVariableName, StringComparison.Ordinal));
 
                         if (oldVariable != null)
                         {

@@ -19,9 +19,9 @@ namespace renlaVio.Bridge.Core.Integration
         /// reading its Dispatcher would throw NullReferenceException. Every later call is
         /// marshalled to that dispatcher's thread, whichever thread the caller is on.
         /// </summary>
-        public EstimateContextWrapper(IEstimateContext obj)
+        public EstimateContextWrapper(IEstimateContext estimateContext)
         {
-            _estimateContext = obj;
+            _estimateContext = estimateContext;
             _dispatcher = new WpfContext(Application.Current.Dispatcher);
         }
 

@@ -109,15 +109,15 @@ namespace renlaVio.Bridge.Core.Integration
         {
             // The id match is case-sensitive and ordinal, unlike the takeoff lookups. With
             // duplicate ids the first export wins. Every call creates a new export instance.
-            var val =
+            var engineExport =
                 EstimatingEngineCollection.FirstOrDefault(v => v.Metadata.ApplicationId.Equals(applicationId));
-            if (val == null)
+            if (engineExport == null)
             {
                 // An id with no matching export is an error here; use TryGetEstimatingEngine to
                 // test without throwing.
                 throw new EstimateEngineNotRegisteredException();
             }
-            return new EstimateContextWrapper(val.CreateExport().Value);
+            return new EstimateContextWrapper(engineExport.CreateExport().Value);
         }
 
         /// <summary>
@@ -126,14 +126,14 @@ namespace renlaVio.Bridge.Core.Integration
         /// </summary>
         public bool TryGetEstimatingEngine(string applicationId, out IEstimateContext result)
         {
-            var val =
+            var engineExport =
                 EstimatingEngineCollection.FirstOrDefault(v => v.Metadata.ApplicationId.Equals(applicationId));
-            if (val == null)
+            if (engineExport == null)
             {
                 result = null;
                 return false;
             }
-            result = new EstimateContextWrapper(val.CreateExport().Value);
+            result = new EstimateContextWrapper(engineExport.CreateExport().Value);
             return true;
         }
         #endregion

@@ -65,13 +65,13 @@ namespace renlaVio.Bridge.Core.Integration
         public bool TryGetTakeoffEngine(string applicationId, out ITakeoffProjectContext tkoContext)
         {
             tkoContext = null;
-            var val =
+            var engineExport =
                TakeoffEngineCollection.FirstOrDefault(v => v.Metadata.ApplicationId.Equals(applicationId, StringComparison.InvariantCultureIgnoreCase));
-            if (val == null)
+            if (engineExport == null)
             {
                 return false;
             }
-            tkoContext = val.CreateExport().Value;
+            tkoContext = engineExport.CreateExport().Value;
             return true;
             
         }
@@ -84,13 +84,13 @@ namespace renlaVio.Bridge.Core.Integration
         {
             // Same case-insensitive lookup as TryGetTakeoffEngine, but a missing id throws
             // TkoSystemUnRegisteredException.
-            var val =
+            var engineExport =
                 TakeoffEngineCollection.FirstOrDefault(v => v.Metadata.ApplicationId.Equals(applicationId, StringComparison.InvariantCultureIgnoreCase));
-            if (val == null)
+            if (engineExport == null)
             {
                 throw new TkoSystemUnRegisteredException();
             }
-            return val.CreateExport().Value;
+            return engineExport.CreateExport().Value;
         }
 
         public string GetTakeoffEngineName( string applicationId )

@@ -21,9 +21,9 @@ namespace renlaVio.Bridge.Core.Integration
         /// The wrapped object is stored as given and is never checked for null. A null here only
         /// fails when a method is later called.
         /// </summary>
-        public TakeoffProjectContextWrapper(ITakeoffProjectContext obj)
+        public TakeoffProjectContextWrapper(ITakeoffProjectContext tkoContext)
         {
-            _tkoContext = obj;
+            _tkoContext = tkoContext;
         }
 
         public string GetVersion()

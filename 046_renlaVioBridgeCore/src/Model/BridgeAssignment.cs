@@ -481,18 +481,18 @@ namespace renlaVio.Bridge.Core.Model
                     #region System Derived Properties
                     case (int)BridgeAssignmentProperty.TakeoffObjectCollection:
                         if (TakeoffObjectCollection != null)
-                            foreach (var item3 in TakeoffObjectCollection)
+                            foreach (var takeoffObject in TakeoffObjectCollection)
                             {
                                 writer.ObjectBegin(propertyName);
-                                item3.StreamOut(writer);
+                                takeoffObject.StreamOut(writer);
                                 writer.ObjectEnd();
                             }
                         break;
                     case (int)BridgeAssignmentProperty.ResourceCollection:
-                        foreach (var item2 in ResourceCollection)
+                        foreach (var resource in ResourceCollection)
                         {
                             writer.ObjectBegin(propertyName);
-                            item2.StreamOut(writer);
+                            resource.StreamOut(writer);
                             writer.ObjectEnd();
                         }
                         break;

@@ -247,9 +247,9 @@ namespace renlaVio.Bridge.Core.Services
                 {
                     foreach (var grp in tkoSystemIdProjectIdGroupForUpdateAction)
                     {
-                        var tkoEngine1 = tkoFactory.GetTakeoffEngine(grp.TkoSystemId);
-                        tkoEngine1.LoadTkoProject(grp.TkoProjectId);
-                        var etkoObj = tkoEngine1.StartBatchOperation();
+                        var groupTkoEngine = tkoFactory.GetTakeoffEngine(grp.TkoSystemId);
+                        groupTkoEngine.LoadTkoProject(grp.TkoProjectId);
+                        var etkoObj = groupTkoEngine.StartBatchOperation();
                         try
                         {
                             foreach (var tkoId in grp.TkoIdCollection)
@@ -258,22 +258,22 @@ namespace renlaVio.Bridge.Core.Services
                                 // so an ID used by three assignment rows is counted three times.
                                 // This pass runs only after every project in the clear pass has
                                 // been reset.
-                                tkoEngine1.UpdateUsedTakeOffObjectCount(etkoObj, tkoId, 1, 0);
+                                groupTkoEngine.UpdateUsedTakeOffObjectCount(etkoObj, tkoId, 1, 0);
                             }
 
                             // UpdateUsedComplete and RefreshProject are skipped for empty groups.
                             // The batch is still ended in the finally block.
                             if (grp.TkoIdCollection.Any())
                             {
-                                tkoEngine1.UpdateUsedComplete();
-                                tkoEngine1.RefreshProject(grp.TkoProjectId);
+                                groupTkoEngine.UpdateUsedComplete();
+                                groupTkoEngine.RefreshProject(grp.TkoProjectId);
                             }
                         }
                         finally
                         {
                             if (etkoObj != null)
                             {
-                                tkoEngine1.EndBatchOperation(etkoObj);
+                                groupTkoEngine.EndBatchOperation(etkoObj);
                             }
                         }
                     }
