@@ -613,8 +613,7 @@ namespace renlaVio.Bridge.Core
                         {
                             if (variable.IsModified)
                             {
-                                var isValid = ValidateItemValueUpdateFromChangedTakeoffValue(rowIndex, variable.ToVariableName, variable);
-                                if (isValid)
+                                if (ValidateItemValueUpdateFromChangedTakeoffValue(rowIndex, variable.ToVariableName, variable))
                                 {
                                     if (!string.IsNullOrEmpty(variable.ErrorMessage))
                                     {
@@ -630,8 +629,7 @@ namespace renlaVio.Bridge.Core
                                     }
 
                                     string error;
-                                    var isSet = SetItemVariableFromChangedTakeoffValue(rowIndex, variable.ToVariableName, variable.FromVariableValue, variable.VariableValue, out error);
-                                    if (!isSet)
+                                    if (!SetItemVariableFromChangedTakeoffValue(rowIndex, variable.ToVariableName, variable.FromVariableValue, variable.VariableValue, out error))
                                     {
                                         errorMessageCollection.Add(error);
                                         return false;

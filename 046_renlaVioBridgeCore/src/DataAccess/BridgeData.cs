@@ -553,7 +553,7 @@ namespace renlaVio.Bridge.Core.DataAccess
                         processedCount++;
                         // Progress is reported as the running count of deleted histories converted
                         // to a double, not as a fraction.
-                        reportProgress?.Invoke((double)processedCount);
+                        reportProgress?.Invoke(processedCount);
 
                         found = itr.Next(false);
                     }
@@ -1237,8 +1237,7 @@ namespace renlaVio.Bridge.Core.DataAccess
                     itr.SetFieldValue(1, estimatingSystemId);
                     itr.SetFieldValue(2, Common.EnumHelper.ToDbChar(resourceType).ToString(CultureInfo.InvariantCulture));
                     itr.SetFieldValue(3, resourceId);
-                    bool found = itr.First(false);
-                    return found;
+                    return itr.First(false);
                 }
             }
             catch (CTException ex)

@@ -771,8 +771,7 @@ namespace renlaVio.Bridge.Core.Model
         public bool VariableExists(string variableName)
         {
             if (TakeoffVariableCollection == null) return false;
-            bool exists = TakeoffVariableCollection.Any(a => string.Equals(a.VariableName, variableName, StringComparison.CurrentCultureIgnoreCase));
-            return exists;
+            return TakeoffVariableCollection.Any(a => string.Equals(a.VariableName, variableName, StringComparison.CurrentCultureIgnoreCase));
         }
 
         /// <summary>

@@ -80,14 +80,12 @@ namespace renlaVio.Bridge.Core.Services
 
         public string EncryptSecurityPassword(string data)
         {
-            var encryptedData = Rc4Encoder.Encrypt(data, "ENCRYPTION_KEY_PLACEHOLDER");
-            return encryptedData;
+            return Rc4Encoder.Encrypt(data, "ENCRYPTION_KEY_PLACEHOLDER");
         }
 
         public string Decrypt(string data)
         {
-            var decryptedData = Rc4Encoder.Decrypt(data, "ENCRYPTION_KEY_PLACEHOLDER");
-            return decryptedData;
+            return Rc4Encoder.Decrypt(data, "ENCRYPTION_KEY_PLACEHOLDER");
         }
 
         public SecurityConfig DecryptSecurityPassword(string encryptedPasswordInfoString)
