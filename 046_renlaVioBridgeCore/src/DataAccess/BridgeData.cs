@@ -8,6 +8,7 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using renlaVio.Bridge.Core.Model;
+using renlaVio.Bridge.DataProvider;
 
 namespace renlaVio.Bridge.Core.DataAccess
 {
@@ -126,17 +127,17 @@ namespace renlaVio.Bridge.Core.DataAccess
         {
             try
             {
-                int index = base.GetCtIndex(5, 0);
+                int index = base.GetCtIndex(5, (int)AssignmentHistoryTable.AssignmentHistoryCatalogIdField);
                 record.SetFieldValue(index, assignmentHistory.AssignmentHistoryCatalogId);
-                index = base.GetCtIndex(5, 1);
+                index = base.GetCtIndex(5, (int)AssignmentHistoryTable.EstSystemIdField);
                 record.SetFieldValue(index, assignmentHistory.EstSystemId);
-                index = base.GetCtIndex(5, 2);
+                index = base.GetCtIndex(5, (int)AssignmentHistoryTable.EstResourceTypeField);
                 record.SetFieldValue(index, Common.EnumHelper.ToDbChar(assignmentHistory.EstResourceType).ToString(CultureInfo.InvariantCulture));
-                index = base.GetCtIndex(5, 3);
+                index = base.GetCtIndex(5, (int)AssignmentHistoryTable.EstResourceIdField);
                 record.SetFieldValue(index, assignmentHistory.EstResourceId);
-                index = base.GetCtIndex(5, 4);
+                index = base.GetCtIndex(5, (int)AssignmentHistoryTable.TkoSystemIdField);
                 record.SetFieldValue(index, assignmentHistory.TakeoffSystemId);
-                index = base.GetCtIndex(5, 5);
+                index = base.GetCtIndex(5, (int)AssignmentHistoryTable.TkoObjectTypeField);
                 record.SetFieldValue(index, assignmentHistory.TakeoffObjectType);
                 return record.Find(FIND_MODE.EQ);
             }
@@ -164,7 +165,7 @@ namespace renlaVio.Bridge.Core.DataAccess
         {
             try
             {
-                int index = base.GetCtIndex(6, 0);
+                int index = base.GetCtIndex(6, (int)AssignmentHistoryCatalogTable.AssignmentHistoryCatalogIdField);
                 record.Clear();
                 record.SetDefaultIndex(0);
                 record.SetFieldValue(index, catalogId);
@@ -312,7 +313,7 @@ namespace renlaVio.Bridge.Core.DataAccess
                 // ignored in that case.
                 if (FindAssignmentHistoryCatalog(record, catalog.Id))
                 {
-                    indx = base.GetCtIndex(6, 1);
+                    indx = base.GetCtIndex(6, (int)AssignmentHistoryCatalogTable.DataField);
                     CTBlobEx historyBlob = catalog.GenerateBlob();
                     record.SetFieldValue(indx, historyBlob.Blob);
                     record.Write();
@@ -322,9 +323,9 @@ namespace renlaVio.Bridge.Core.DataAccess
                     return catalog;
                 }
 
-                indx = base.GetCtIndex(6, 0);
+                indx = base.GetCtIndex(6, (int)AssignmentHistoryCatalogTable.AssignmentHistoryCatalogIdField);
                 record.SetFieldValue(indx, catalog.Id);
-                indx = base.GetCtIndex(6, 1);
+                indx = base.GetCtIndex(6, (int)AssignmentHistoryCatalogTable.DataField);
                 CTBlobEx catalogBlob = catalog.GenerateBlob();
                 record.SetFieldValue(indx, catalogBlob.Blob);
                 record.Write();
@@ -371,7 +372,7 @@ namespace renlaVio.Bridge.Core.DataAccess
 
                 if (FindAssignmentHistoryCatalog(record, catalog.Id))
                 {
-                    indx = base.GetCtIndex(6, 1);
+                    indx = base.GetCtIndex(6, (int)AssignmentHistoryCatalogTable.DataField);
                     CTBlobEx historyBlob = catalog.GenerateBlob();
                     record.SetFieldValue(indx, historyBlob.Blob);
                     record.Write();
@@ -381,9 +382,9 @@ namespace renlaVio.Bridge.Core.DataAccess
                     return catalog;
                 }
 
-                indx = base.GetCtIndex(6, 0);
+                indx = base.GetCtIndex(6, (int)AssignmentHistoryCatalogTable.AssignmentHistoryCatalogIdField);
                 record.SetFieldValue(indx, catalog.Id);
-                indx = GetCtIndex(6, 1);
+                indx = GetCtIndex(6, (int)AssignmentHistoryCatalogTable.DataField);
                 CTBlobEx catalogBlob = catalog.GenerateBlob();
                 record.SetFieldValue(indx, catalogBlob.Blob);
                 record.Write();
@@ -422,7 +423,7 @@ namespace renlaVio.Bridge.Core.DataAccess
 
                 if (FindAssignmentHistoryCatalog(record, catalog.Id))
                 {
-                    int index = base.GetCtIndex(6, 1);
+                    int index = base.GetCtIndex(6, (int)AssignmentHistoryCatalogTable.DataField);
                     record.Lock(LOCK_MODE.READ_LOCK);
                     CTBlobEx historyBlob = catalog.GenerateBlob();
                     record.SetFieldValue(index, historyBlob.Blob);
@@ -710,7 +711,7 @@ namespace renlaVio.Bridge.Core.DataAccess
                     while (found)
                     {
                         CTRecord rcd = itr.Record;
-                        int index = base.GetCtIndex(5, 6);
+                        int index = base.GetCtIndex(5, (int)AssignmentHistoryTable.DataField);
                         CTBlob recordBlob = new CTBlob();
                         rcd.GetFieldValue(index, recordBlob);
                         blobAssignmentHistoryCollection.Add(recordBlob);
@@ -1165,17 +1166,17 @@ namespace renlaVio.Bridge.Core.DataAccess
                     {
                         CTRecord rcd = itr.Record;
                         CTBlob recordBlob = new CTBlob();
-                        int index = GetCtIndex(5, 6);
+                        int index = GetCtIndex(5, (int)AssignmentHistoryTable.DataField);
                         rcd.GetFieldValue(index, recordBlob);
                         
                         AssignmentHistoryBlob data = new AssignmentHistoryBlob();
                         data.Blob = recordBlob;
 
-                        index = GetCtIndex(5, 2);
+                        index = GetCtIndex(5, (int)AssignmentHistoryTable.EstResourceTypeField);
                         // Only the first character of the stored resource type is used. An empty
                         // field makes ToCharArray()[0] throw.
                         data.ResourceType = Bridge.Common.EnumHelper.GetResourceTypeFromDbChar(rcd.GetFieldAsString(index).ToCharArray()[0]);
-                        index = GetCtIndex(5, 4);
+                        index = GetCtIndex(5, (int)AssignmentHistoryTable.TkoSystemIdField);
                         data.TakeoffSystemId = rcd.GetFieldAsString(index);
 
                         found = itr.Next(false);
@@ -1267,7 +1268,7 @@ namespace renlaVio.Bridge.Core.DataAccess
                     {
                         CTRecord rcd = itr.Record;
                         CTBlob recordBlob = new CTBlob();
-                        int index = GetCtIndex(5, 6);
+                        int index = GetCtIndex(5, (int)AssignmentHistoryTable.DataField);
                         rcd.GetFieldValue(index, recordBlob);
                         tempResultCollection.Add(recordBlob);
 
@@ -1315,7 +1316,7 @@ namespace renlaVio.Bridge.Core.DataAccess
                     {
                         CTRecord rcd = itr.Record;
                         CTBlob recordBlob = new CTBlob();
-                        int index = GetCtIndex(5, 6);
+                        int index = GetCtIndex(5, (int)AssignmentHistoryTable.DataField);
                         rcd.GetFieldValue(index, recordBlob);
                         tempResultCollection.Add(recordBlob);
 
@@ -1360,7 +1361,7 @@ namespace renlaVio.Bridge.Core.DataAccess
                     {
                         CTRecord rcd = itr.Record;
                         CTBlob recordBlob = new CTBlob();
-                        int index = GetCtIndex(5, 6);
+                        int index = GetCtIndex(5, (int)AssignmentHistoryTable.DataField);
                         rcd.GetFieldValue(index, recordBlob);
                         found = itr.Next(false);
                         tempResultCollection.Add(recordBlob);
@@ -1634,22 +1635,22 @@ namespace renlaVio.Bridge.Core.DataAccess
             try
             {
                 CTRecord record = CreateRecord(5);
-                int index = GetCtIndex(5, 0);
+                int index = GetCtIndex(5, (int)AssignmentHistoryTable.AssignmentHistoryCatalogIdField);
                 record.SetFieldValue(index, assignmentHistory.AssignmentHistoryCatalogId);
-                index = GetCtIndex(5, 1);
+                index = GetCtIndex(5, (int)AssignmentHistoryTable.EstSystemIdField);
                 record.SetFieldValue(index, assignmentHistory.EstSystemId);
-                index = GetCtIndex(5, 2);
+                index = GetCtIndex(5, (int)AssignmentHistoryTable.EstResourceTypeField);
                 record.SetFieldValue(index, Common.EnumHelper.ToDbChar(assignmentHistory.EstResourceType).ToString(CultureInfo.InvariantCulture));
-                index = GetCtIndex(5, 3);
+                index = GetCtIndex(5, (int)AssignmentHistoryTable.EstResourceIdField);
                 record.SetFieldValue(index, assignmentHistory.EstResourceId);
-                index = GetCtIndex(5, 4);
+                index = GetCtIndex(5, (int)AssignmentHistoryTable.TkoSystemIdField);
                 record.SetFieldValue(index, assignmentHistory.TakeoffSystemId);
-                index = GetCtIndex(5, 5);
+                index = GetCtIndex(5, (int)AssignmentHistoryTable.TkoObjectTypeField);
                 record.SetFieldValue(index, assignmentHistory.TakeoffObjectType);
 
                 if (record.Find(FIND_MODE.EQ))
                 {
-                    index = GetCtIndex(5, 6);
+                    index = GetCtIndex(5, (int)AssignmentHistoryTable.DataField);
 
                     AssignmentHistory storedHistory = new AssignmentHistory(assignmentHistory.AssignmentHistoryCatalogId);
                     CTBlob historyBlob = new CTBlob();
@@ -1681,19 +1682,19 @@ namespace renlaVio.Bridge.Core.DataAccess
                 assignmentHistory.AssignmentHistoryTypeDbChar = Common.EnumHelper.ToDbChar(assignmentHistory.AssignmentHistoryType);
 
                 CTRecord record = CreateRecord(5);
-                int index = GetCtIndex(5, 0);
+                int index = GetCtIndex(5, (int)AssignmentHistoryTable.AssignmentHistoryCatalogIdField);
                 record.SetFieldValue(index, assignmentHistory.AssignmentHistoryCatalogId);
-                index = GetCtIndex(5, 1);
+                index = GetCtIndex(5, (int)AssignmentHistoryTable.EstSystemIdField);
                 record.SetFieldValue(index, assignmentHistory.EstSystemId);
-                index = GetCtIndex(5, 2);
+                index = GetCtIndex(5, (int)AssignmentHistoryTable.EstResourceTypeField);
                 record.SetFieldValue(index, Common.EnumHelper.ToDbChar(assignmentHistory.EstResourceType).ToString(CultureInfo.InvariantCulture));
-                index = GetCtIndex(5, 3);
+                index = GetCtIndex(5, (int)AssignmentHistoryTable.EstResourceIdField);
                 record.SetFieldValue(index, assignmentHistory.EstResourceId);
-                index = GetCtIndex(5, 4);
+                index = GetCtIndex(5, (int)AssignmentHistoryTable.TkoSystemIdField);
                 record.SetFieldValue(index, assignmentHistory.TakeoffSystemId);
-                index = GetCtIndex(5, 5);
+                index = GetCtIndex(5, (int)AssignmentHistoryTable.TkoObjectTypeField);
                 record.SetFieldValue(index, assignmentHistory.TakeoffObjectType);
-                index = GetCtIndex(5, 6);
+                index = GetCtIndex(5, (int)AssignmentHistoryTable.DataField);
                 CTBlobEx blobData = assignmentHistory.GenerateBlob();
                 record.SetFieldValue(index, blobData.Blob);
 
@@ -1719,7 +1720,7 @@ namespace renlaVio.Bridge.Core.DataAccess
 
                 if (FindAssignmentHistory(record, assignmentHistory))
                 {
-                    int index = GetCtIndex(5, 6);
+                    int index = GetCtIndex(5, (int)AssignmentHistoryTable.DataField);
                     record.Lock(LOCK_MODE.READ_LOCK);
                     CTBlobEx blobData = assignmentHistory.GenerateBlob();
                     record.SetFieldValue(index, blobData.Blob);
@@ -1920,23 +1921,23 @@ namespace renlaVio.Bridge.Core.DataAccess
             try
             {
                 CTRecord record = CreateRecord(5);
-                int index = GetCtIndex(5, 0);
+                int index = GetCtIndex(5, (int)AssignmentHistoryTable.AssignmentHistoryCatalogIdField);
                 record.SetFieldValue(index, assignmentHistoryCatalogId);
-                index = GetCtIndex(5, 1);
+                index = GetCtIndex(5, (int)AssignmentHistoryTable.EstSystemIdField);
                 record.SetFieldValue(index, estimateSystemId);
-                index = GetCtIndex(5, 2);
+                index = GetCtIndex(5, (int)AssignmentHistoryTable.EstResourceTypeField);
                 record.SetFieldValue(index, Common.EnumHelper.ToDbChar(resourceType).ToString(CultureInfo.InvariantCulture));
-                index = GetCtIndex(5, 3);
+                index = GetCtIndex(5, (int)AssignmentHistoryTable.EstResourceIdField);
                 record.SetFieldValue(index, resourceId);
-                index = GetCtIndex(5, 4);
+                index = GetCtIndex(5, (int)AssignmentHistoryTable.TkoSystemIdField);
                 record.SetFieldValue(index, takeoffSystemId);
-                index = GetCtIndex(5, 5);
+                index = GetCtIndex(5, (int)AssignmentHistoryTable.TkoObjectTypeField);
                 record.SetFieldValue(index, takeoffObjectType);
 
                 if (record.Find(FIND_MODE.EQ))
                 {
                     AssignmentHistory storedHistory = new AssignmentHistory(assignmentHistoryCatalogId);
-                    index = GetCtIndex(5, 6);
+                    index = GetCtIndex(5, (int)AssignmentHistoryTable.DataField);
                     CTBlob historyBlob = new CTBlob();
                     record.GetFieldValue(index, historyBlob);
                     storedHistory.LoadFromBlob(historyBlob);
@@ -2034,7 +2035,7 @@ namespace renlaVio.Bridge.Core.DataAccess
                     {
                         CTRecord rcd = itr.Record;
                         CTBlob historyBlob = new CTBlob();
-                        int index = GetCtIndex(5, 6);
+                        int index = GetCtIndex(5, (int)AssignmentHistoryTable.DataField);
                         rcd.GetFieldValue(index, historyBlob);
                         AssignmentHistory assignmentHistory = new AssignmentHistory(assignmentHistoryCatalogId);
                         assignmentHistory.LoadFromBlob(historyBlob);
@@ -2076,7 +2077,7 @@ namespace renlaVio.Bridge.Core.DataAccess
 
                 while (found)
                 {
-                    int index = GetCtIndex(6, 1);
+                    int index = GetCtIndex(6, (int)AssignmentHistoryCatalogTable.DataField);
                     CTBlob collectionBlob = new CTBlob();
                     record.GetFieldValue(index, collectionBlob);
                     blobCollection.Add(collectionBlob);
@@ -2111,7 +2112,7 @@ namespace renlaVio.Bridge.Core.DataAccess
                 CTRecord record = CreateRecord(6);
                 if (FindAssignmentHistoryCatalog(record, catalogId))
                 {
-                    int index = GetCtIndex(6, 1);
+                    int index = GetCtIndex(6, (int)AssignmentHistoryCatalogTable.DataField);
                     CTBlob historyBlob = new CTBlob();
                     record.GetFieldValue(index, historyBlob);
 
