@@ -244,26 +244,26 @@ namespace renlaVio.Bridge.Core
                         {
                             foreach (var variable in resourceVariableCollection)
                             {
-                                var temp = pass.VariableAssignmentList.FirstOrDefault(item => item.ToVariableName.Equals(variable.ToVariableName, StringComparison.Ordinal));
-                                if (temp != null)
+                                var passVariable = pass.VariableAssignmentList.FirstOrDefault(item => item.ToVariableName.Equals(variable.ToVariableName, StringComparison.Ordinal));
+                                if (passVariable != null)
                                 {
-                                    temp.DisplayFormatString = variable.DisplayFormatString;
-                                    temp.TextAlignment = variable.TextAlignment;
-                                    temp.UnitOfMeasurement = variable.UnitOfMeasurement;
-                                    temp.AffectsDisplayOrder = variable.AffectsDisplayOrder;
-                                    temp.Type = variable.Type;
+                                    passVariable.DisplayFormatString = variable.DisplayFormatString;
+                                    passVariable.TextAlignment = variable.TextAlignment;
+                                    passVariable.UnitOfMeasurement = variable.UnitOfMeasurement;
+                                    passVariable.AffectsDisplayOrder = variable.AffectsDisplayOrder;
+                                    passVariable.Type = variable.Type;
                                     // Variables whose mapped measurement was removed keep their
                                     // own colour instead of taking the estimate's colour.
-                                    if (!temp.IsMappedMeasurementRemoved)
+                                    if (!passVariable.IsMappedMeasurementRemoved)
                                     {
-                                        temp.Foreground = variable.Foreground;
+                                        passVariable.Foreground = variable.Foreground;
                                     }
 
-                                    temp.Help = variable.Help;
-                                    temp.FieldType = variable.FieldType;
+                                    passVariable.Help = variable.Help;
+                                    passVariable.FieldType = variable.FieldType;
                                     if (variable.FieldType == ResourceVariableFieldType.DropDownList)
                                     {
-                                        temp.ComboboxItemCollection = variable.ComboboxItemCollection;
+                                        passVariable.ComboboxItemCollection = variable.ComboboxItemCollection;
                                     }
                                 }
                             }
@@ -286,12 +286,12 @@ namespace renlaVio.Bridge.Core
 
                         foreach (var variable in variablesToLoadInternal)
                         {
-                            var temp = variables.FirstOrDefault(item => item.ToVariableName.Equals(variable.ToVariableName, StringComparison.Ordinal));
+                            var estimateVariable = variables.FirstOrDefault(item => item.ToVariableName.Equals(variable.ToVariableName, StringComparison.Ordinal));
 
-                            // When temp is null the reset logic is skipped, but the formatting
-                            // copy below still reads temp and throws a NullReferenceException,
+                            // When estimateVariable is null the reset logic is skipped, but the formatting
+                            // copy below still reads estimateVariable and throws a NullReferenceException,
                             // which the outer catch turns into a false return.
-                            if ((temp != null) && (variable.FromTakeoffNumber >= 0) && tkoRefIds.Any())
+                            if ((estimateVariable != null) && (variable.FromTakeoffNumber >= 0) && tkoRefIds.Any())
                             {
                                 // check if the takeoff number exist in takeoff collection
                                 // in case a takeoff is deleted in the takeoff list, 
@@ -402,21 +402,21 @@ namespace renlaVio.Bridge.Core
                                 }
                             }
 
-                            variable.DisplayFormatString = temp.DisplayFormatString;
-                            variable.TextAlignment = temp.TextAlignment;
-                            variable.UnitOfMeasurement = temp.UnitOfMeasurement;
-                            variable.AffectsDisplayOrder = temp.AffectsDisplayOrder;
-                            variable.Type = temp.Type;
+                            variable.DisplayFormatString = estimateVariable.DisplayFormatString;
+                            variable.TextAlignment = estimateVariable.TextAlignment;
+                            variable.UnitOfMeasurement = estimateVariable.UnitOfMeasurement;
+                            variable.AffectsDisplayOrder = estimateVariable.AffectsDisplayOrder;
+                            variable.Type = estimateVariable.Type;
                             if (!variable.IsMappedMeasurementRemoved)
                             {
-                                variable.Foreground = temp.Foreground;
+                                variable.Foreground = estimateVariable.Foreground;
                             }
 
-                            variable.Help = temp.Help;
-                            variable.FieldType = temp.FieldType;
-                            if (temp.FieldType == ResourceVariableFieldType.DropDownList)
+                            variable.Help = estimateVariable.Help;
+                            variable.FieldType = estimateVariable.FieldType;
+                            if (estimateVariable.FieldType == ResourceVariableFieldType.DropDownList)
                             {
-                                variable.ComboboxItemCollection = temp.ComboboxItemCollection;
+                                variable.ComboboxItemCollection = estimateVariable.ComboboxItemCollection;
                             }
                         }
                         // Colour codes are set per pass after its variables are refreshed, using

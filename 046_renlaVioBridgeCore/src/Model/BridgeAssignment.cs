@@ -205,10 +205,10 @@ namespace renlaVio.Bridge.Core.Model
         {
             // An object equal to one already held in TakeoffObjectCollection reuses that object's
             // TkoRefId, so the same drawing object is never given two numbers.
-            var temp = TakeoffObjectCollection.FirstOrDefault(item => item.Equals(input));
-            if (temp != null)
+            var existingObject = TakeoffObjectCollection.FirstOrDefault(item => item.Equals(input));
+            if (existingObject != null)
             {
-                input.TkoRefId = temp.TkoRefId;
+                input.TkoRefId = existingObject.TkoRefId;
                 input.UpdateVariableTkoReference();
                 return input.TkoRefId;
             }
@@ -656,9 +656,9 @@ namespace renlaVio.Bridge.Core.Model
                     case (int)BridgeAssignmentEstItemProperty.LineType:
                         // An unrecognised line type string leaves LineType at its existing value
                         // instead of failing the load.
-                        var str = reader.ReadString();
+                        var lineTypeText = reader.ReadString();
                         var type = LineType.Item;
-                        if (Enum.TryParse(str, out type))
+                        if (Enum.TryParse(lineTypeText, out type))
                             LineType = type;
                         break;
                     case (int)BridgeAssignmentEstItemProperty.ItemTableName:
