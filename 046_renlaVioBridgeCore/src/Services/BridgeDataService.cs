@@ -242,9 +242,9 @@ namespace renlaVio.Bridge.Core.Services
                     // the next read.
                     assignment = new BridgeAssignment();
                     blobReader.Read(assignment, blob);
-                    ((RStrmOut)streamWriter).ObjectBegin(ExportFileHelper.BridgeFileExportProperty.BridgeAssignment.ToString());
+                    streamWriter.ObjectBegin(ExportFileHelper.BridgeFileExportProperty.BridgeAssignment.ToString());
                     assignment.StreamOut(streamWriter);
-                    ((RStrmOut)streamWriter).ObjectEnd();
+                    streamWriter.ObjectEnd();
                     // Each blob is cleared once it has been written out, so its data is not held
                     // for the rest of the export.
                     blob.Clear();
@@ -282,9 +282,9 @@ namespace renlaVio.Bridge.Core.Services
                 {
                     assignment = new BridgeAssignmentHistory();
                     blobReader.Read(assignment, blob);
-                    ((RStrmOut)streamWriter).ObjectBegin(ExportFileHelper.BridgeFileExportProperty.BridgeAssignmentHistory.ToString());
+                    streamWriter.ObjectBegin(ExportFileHelper.BridgeFileExportProperty.BridgeAssignmentHistory.ToString());
                     assignment.StreamOut(streamWriter);                    
-                    ((RStrmOut)streamWriter).ObjectEnd();
+                    streamWriter.ObjectEnd();
                     blob.Clear();                                   
                 }
                 currentIteration++;
@@ -1087,7 +1087,7 @@ namespace renlaVio.Bridge.Core.Services
                 // the counts to correspond.
                 for (int i = 0, j = oldDb.DataBase.TableList.Count; i < j; i++)
                 {
-                    string tableName = ((CTTable)oldDb.DataBase.TableList[i]).GetName();
+                    string tableName = oldDb.DataBase.TableList[i].GetName();
                     long oldDbRecordCount = oldDb.GetRecordCount(i);
                     long newDbRecordCount = newDb.GetRecordCount(i);
                     _logger.Log(string.Format("table name: ${0}, OLD DB record count: ${1},", tableName, oldDbRecordCount) +
