@@ -226,7 +226,6 @@ namespace renlaVio.Bridge.Core.Services
             BlobReader blobReader = new BlobReader();
             BridgeAssignment assignment = new BridgeAssignment();
 
-            string key = string.Empty;
             // The currentIteration == 0 test makes the loop body run at least once even with no
             // blobs; in that case Skip/Take yields nothing and nothing is written. Batches are 100
             // items: for 250 blobs, passes 0, 1 and 2 cover 0–99, 100–199 and 200–249, and the
@@ -273,7 +272,6 @@ namespace renlaVio.Bridge.Core.Services
             BlobReader blobReader = new BlobReader();
             BridgeAssignmentHistory assignment = new BridgeAssignmentHistory();
 
-            string key = string.Empty;
             // Same 100-item batching as the assignment export: at least one pass, nothing written
             // for an empty collection, 250 records handled in three passes.
             while (currentIteration == 0 || currentIteration * retrieveAtOneTime < totalCount)
@@ -305,7 +303,6 @@ namespace renlaVio.Bridge.Core.Services
             BlobReader blobReader = new BlobReader();
             
 
-            string key = string.Empty;
             // Same batching as the exports, but every assignment is kept in the returned list, so
             // the whole set is held in memory at the end; an empty collection returns an empty
             // list.
