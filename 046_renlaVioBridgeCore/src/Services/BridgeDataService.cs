@@ -270,7 +270,7 @@ namespace renlaVio.Bridge.Core.Services
             totalCount = blobCollection.Count();
 
             BlobReader blobReader = new BlobReader();
-            BridgeAssignmentHistory assignment = new BridgeAssignmentHistory();
+            BridgeAssignmentHistory assignmentHistory = new BridgeAssignmentHistory();
 
             // Same 100-item batching as the assignment export: at least one pass, nothing written
             // for an empty collection, 250 records handled in three passes.
@@ -278,10 +278,10 @@ namespace renlaVio.Bridge.Core.Services
             {
                 foreach (CTBlob blob in blobCollection.Skip(currentIteration * retrieveAtOneTime).Take(retrieveAtOneTime))
                 {
-                    assignment = new BridgeAssignmentHistory();
-                    blobReader.Read(assignment, blob);
+                    assignmentHistory = new BridgeAssignmentHistory();
+                    blobReader.Read(assignmentHistory, blob);
                     streamWriter.ObjectBegin(ExportFileHelper.BridgeFileExportProperty.BridgeAssignmentHistory.ToString());
-                    assignment.StreamOut(streamWriter);                    
+                    assignmentHistory.StreamOut(streamWriter);                    
                     streamWriter.ObjectEnd();
                     blob.Clear();                                   
                 }
