@@ -1204,7 +1204,7 @@ namespace renlaVio.Bridge.Core.DataAccess
 
                             // The history type is known only after decoding, so this check must
                             // come after Read.
-                            if (!((Bridge.Common.AssignmentHistoryType)assignmentHistoryType).HasFlag(history.AssignmentHistoryType))
+                            if (!assignmentHistoryType.HasFlag(history.AssignmentHistoryType))
                             {
                                 return;
                             }

@@ -101,7 +101,7 @@ namespace renlaVio.Bridge.Core.Model
                             // read into an engine that was created here.
                             if (string.Equals(EstSystemId, "PECom") == false && (IsMultipleEstSourceExists == false || (IsMultipleEstSourceExists == true && string.Equals(EstSystemId, "MockEst", System.StringComparison.CurrentCultureIgnoreCase) == false)))
                             {
-                                ((IRStreamable)EstimateContext).StreamIn(reader);
+                                EstimateContext.StreamIn(reader);
                             }
                             else
                             {
@@ -135,7 +135,7 @@ namespace renlaVio.Bridge.Core.Model
                         // EstimateContext must implement IRStreamable and be non-null for writing
                         // to succeed.
                         writer.ObjectBegin(BridgeEstimateProperty.EstimateContext.ToString());
-                        ((IRStreamable)EstimateContext).StreamOut(writer);
+                        EstimateContext.StreamOut(writer);
                         writer.ObjectEnd();
                         break;
                 }

@@ -194,7 +194,7 @@ namespace renlaVio.Bridge.Core.Model
                         if (IncludeEstimate)
                         {
                             writer.ObjectBegin(BridgeExportPreferenceProperty.EstimateBackupConfig.ToString());
-                            ((IRStreamable)EstimateBackupConfig).StreamOut(writer);
+                            EstimateBackupConfig.StreamOut(writer);
                             writer.ObjectEnd();
                         }
 
