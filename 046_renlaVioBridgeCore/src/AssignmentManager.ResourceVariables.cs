@@ -173,7 +173,7 @@ namespace renlaVio.Bridge.Core
                                 assignment.VariableValue = string.Empty;
                             }
 
-                            foreach (var habit in variables)
+                            foreach (var historyVariable in variables)
                             {
                                 // The flag is reset on every variable, so only the variable whose
                                 // position equals the mapping's count triggers evaluation.
@@ -183,7 +183,7 @@ namespace renlaVio.Bridge.Core
                                     evaluateVariables = true;
                                 }
 
-                                var resVariable = new ModifiedVariableInput(habit.ToVariableName, habit.VariableValue);
+                                var resVariable = new ModifiedVariableInput(historyVariable.ToVariableName, historyVariable.VariableValue);
                                 var setResourceVariableResult = this.SetResourceVariable(resVariable, pass, evaluateVariables, false, false);
                                 error = setResourceVariableResult.Error;
                                 errorCode = setResourceVariableResult.ErrorCode;
@@ -191,7 +191,7 @@ namespace renlaVio.Bridge.Core
                                 {
                                     if (!requestForNewVariables)
                                     {
-                                        requestForNewVariables = habit.AffectsDisplayOrder;
+                                        requestForNewVariables = historyVariable.AffectsDisplayOrder;
                                     }
                                 }
 

@@ -143,9 +143,9 @@ namespace renlaVio.Bridge.Core.Extensions
                                 var otherPassPrimaryTkoRefId = -1;
                                 foreach (var otherPass in otherPrimaryTkoCollectionForAnotherPass)
                                 {
-                                    foreach (var variablesTemp in otherPass.TakeoffVariableCollection)
+                                    foreach (var takeoffVariable in otherPass.TakeoffVariableCollection)
                                     {
-                                        if (variablesTemp.Quantity.Equals(variable.ActualFromValue) && variablesTemp.VariableName == variable.FromVariableName)
+                                        if (takeoffVariable.Quantity.Equals(variable.ActualFromValue) && takeoffVariable.VariableName == variable.FromVariableName)
                                         {
                                             otherPassPrimaryTkoRefId = otherPass.TkoRefId;
                                             break;

@@ -175,13 +175,13 @@ namespace renlaVio.Bridge.Core.Extensions
             {
                 output.ErrorCode = "E002";
                 var message = string.Empty;
-                foreach (var temp in tkoCollection)
+                foreach (var takeoffObject in tkoCollection)
                 {
                     // An error text that is already contained in the message is skipped, so the
                     // list shows each distinct error once, one bullet per line.
-                    if (!string.IsNullOrWhiteSpace(temp.ErrorInfo) && !message.Contains(temp.ErrorInfo))
+                    if (!string.IsNullOrWhiteSpace(takeoffObject.ErrorInfo) && !message.Contains(takeoffObject.ErrorInfo))
                     {
-                        message = string.Format("{0}{1}{2} {3}", message, Environment.NewLine, "•", temp.ErrorInfo);
+                        message = string.Format("{0}{1}{2} {3}", message, Environment.NewLine, "•", takeoffObject.ErrorInfo);
                     }
                 }
                 output.ErrorInfo = string.Format("{0}{1}{2}", Messages.W057, Environment.NewLine, message);
@@ -191,11 +191,11 @@ namespace renlaVio.Bridge.Core.Extensions
             {
                 output.ErrorCode = "E003";
                 var message = string.Empty;
-                foreach (var temp in tkoCollection)
+                foreach (var takeoffObject in tkoCollection)
                 {
-                    if (!string.IsNullOrWhiteSpace(temp.ErrorInfo) && !message.Contains(temp.ErrorInfo))
+                    if (!string.IsNullOrWhiteSpace(takeoffObject.ErrorInfo) && !message.Contains(takeoffObject.ErrorInfo))
                     {
-                        message = string.Format("{0}{1}{2} {3}", message, Environment.NewLine, "•", temp.ErrorInfo);
+                        message = string.Format("{0}{1}{2} {3}", message, Environment.NewLine, "•", takeoffObject.ErrorInfo);
                     }
                 }
                 // Format item 1 is used twice, which puts a blank line between the count summary
@@ -378,7 +378,7 @@ namespace renlaVio.Bridge.Core.Extensions
             foreach (var tko in tkoGroup)
             {
                 var tkoContext = tkoFactory.GetTakeoffEngine(tko.TkoSystemId);
-                foreach (var temp in tko.TkoObjects)
+                foreach (var takeoffObject in tko.TkoObjects)
                 {
                     if (useAbsoluteValue)
                     {
@@ -387,35 +387,35 @@ namespace renlaVio.Bridge.Core.Extensions
                         // whatever the actual count.
                         if (tko.TkoSystemId == "Naviswork")
                         {
-                            tkoContext.UpdateUsedTakeOffObjectCount(temp.TkoId, -1, 0);
-                            if (temp.UsedCount > 0)
+                            tkoContext.UpdateUsedTakeOffObjectCount(takeoffObject.TkoId, -1, 0);
+                            if (takeoffObject.UsedCount > 0)
                             {
-                                tkoContext.UpdateUsedTakeOffObjectCount(temp.TkoId, 1, 0);
+                                tkoContext.UpdateUsedTakeOffObjectCount(takeoffObject.TkoId, 1, 0);
                             }
                         }
                         else if(tko.TkoSystemId == "AsTOCtx")
                         {
-                            if (temp.UsedCount > 0)
+                            if (takeoffObject.UsedCount > 0)
                             {
-                                tkoContext.UpdateUsedTakeOffObjectCount(temp.TkoId, 1, 0);
+                                tkoContext.UpdateUsedTakeOffObjectCount(takeoffObject.TkoId, 1, 0);
                             }
                             else
                             {
-                                tkoContext.UpdateUsedTakeOffObjectCount(temp.TkoId, -1, 0);
+                                tkoContext.UpdateUsedTakeOffObjectCount(takeoffObject.TkoId, -1, 0);
                             }
                         }
                         else
                         {
                             // Other systems get the real used count, with the third argument set
                             // to 1 instead of the 0 that every other call here passes.
-                            tkoContext.UpdateUsedTakeOffObjectCount(temp.TkoId, temp.UsedCount, 1);
+                            tkoContext.UpdateUsedTakeOffObjectCount(takeoffObject.TkoId, takeoffObject.UsedCount, 1);
                         }
                     }
                     else
                     {
                         // In relative mode each object gets exactly one increment, whatever its
                         // UsedCount holds.
-                        tkoContext.UpdateUsedTakeOffObjectCount(temp.TkoId, 1, 0);
+                        tkoContext.UpdateUsedTakeOffObjectCount(takeoffObject.TkoId, 1, 0);
                     }
                 }
                 // UpdateUsedComplete runs once per system and project group, and only when at

@@ -33,19 +33,19 @@ namespace renlaVio.Bridge.Core.Model
             assignment.TakeoffObjectCollection = new ObservableCollection<BridgeAssignmentTakeoffObject>();
             foreach (var assignmentPass in assignment.AssignmentPassCollection)
             {
-                foreach (var tkoITem in assignmentPass.PrimaryTakeoffObjectCollection)
+                foreach (var tkoItem in assignmentPass.PrimaryTakeoffObjectCollection)
                 {
-                    if (assignment.TakeoffObjectCollection.FirstOrDefault(item => item.Equals(tkoITem)) == null)
+                    if (assignment.TakeoffObjectCollection.FirstOrDefault(item => item.Equals(tkoItem)) == null)
                     {
-                        assignment.TakeoffObjectCollection.Add(tkoITem);
+                        assignment.TakeoffObjectCollection.Add(tkoItem);
                     }
                 }
 
-                foreach (var tkoITem in assignmentPass.SecondaryTakeoffObjectCollection)
+                foreach (var tkoItem in assignmentPass.SecondaryTakeoffObjectCollection)
                 {
-                    if (assignment.TakeoffObjectCollection.FirstOrDefault(item => item.Equals(tkoITem)) == null)
+                    if (assignment.TakeoffObjectCollection.FirstOrDefault(item => item.Equals(tkoItem)) == null)
                     {
-                        assignment.TakeoffObjectCollection.Add(tkoITem);
+                        assignment.TakeoffObjectCollection.Add(tkoItem);
                     }
                 }
             }
