@@ -638,13 +638,13 @@ namespace renlaVio.Bridge.Core
                                         //and no changes should occur to it
                                         if (tkoObjAssigned != null)
                                         {
-                                            var tempVariable = tkoObjAssigned.GetVariable(itemVariable.FromVariableName);
+                                            var tkoVariable = tkoObjAssigned.GetVariable(itemVariable.FromVariableName);
                                             var tkoVarValue = tkoObjAssigned.GetVariableValue(itemVariable.FromVariableName) ??
                                                               string.Empty;
                                             var fromVariableValue = itemVariable.ActualFromValue ?? string.Empty;
                                             // The mapped variable no longer exists on the
                                             // secondary takeoff, so its source value is cleared.
-                                            if (tempVariable == null)
+                                            if (tkoVariable == null)
                                             {
                                                 itemVariable.FromVariableValue = string.Empty;
                                                 itemVariable.IsModified = true;
@@ -660,7 +660,7 @@ namespace renlaVio.Bridge.Core
                                                 itemVariable.FromVariableValue = tkoVarValue;
                                                 itemVariable.IsModified = true;
 
-                                                tempVariable.IsModified = true;
+                                                tkoVariable.IsModified = true;
                                             }
                                             else
                                             {
