@@ -475,40 +475,40 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Model
                         // The Text value is one comma-separated record read by position. Field 0
                         // is the data type, and every other field is found by a fixed index from
                         // that.
-                        string[] array1 = reader.ReadString().Split(',');
+                        string[] fields = reader.ReadString().Split(',');
 
                         // This is outside the try block. A field 0 that is empty, not numeric, or
                         // outside the Int16 range throws out of StreamIn.
-                        DataType = Convert.ToInt16(array1[0].ToString());
-                        int num = 0;
+                        DataType = Convert.ToInt16(fields[0].ToString());
+                        int offset = 0;
                         // A data type of 5 puts one extra field ahead of the rest, so every index
                         // below is shifted up by one. For example, the name is field 11 normally
                         // and field 12 for type 5.
                         if (DataType == 5)
-                            num = 1;
+                            offset = 1;
                         // Name and ExtensionId are also read outside the try block. The record
                         // needs at least 15 fields (16 for type 5), or StreamIn throws an index
                         // error.
-                        Name = array1[11 + num].ToString();
-                        ExtensionId = array1[14 + num].ToString();
+                        Name = fields[11 + offset].ToString();
+                        ExtensionId = fields[14 + offset].ToString();
                         // Any failure in this block stops the rest of the record from being read,
                         // and the error is swallowed. Fields assigned before the failure keep
                         // their values, so the order of these reads decides what survives a short
                         // or malformed record. Reading every field needs 34 entries (35 for type
-                        // 5), because the highest index used is 33 + num.
+                        // 5), because the highest index used is 33 + offset.
                         try
                         {
                             string v;
-                            v = array1[1 + num].ToString();
+                            v = fields[1 + offset].ToString();
                             // A value of "0" leaves PointStyleId null, the same as an empty field.
                             // Any other non-numeric text throws, and that ends the block.
                             if (!string.IsNullOrEmpty(v) && v != "0")
                                 PointStyleId = Convert.ToInt32(v);
-                            v = array1[8 + num].ToString();
+                            v = fields[8 + offset].ToString();
                             if (!string.IsNullOrEmpty(v) && v != "0")
                                 FillStyleId = Convert.ToInt32(v);
 
-                            v = array1[4 + num].ToString();
+                            v = fields[4 + offset].ToString();
                             // For the line style, the value "5" leaves LineStyleId null, unlike
                             // the "0" used for point and fill styles.
                             if (!string.IsNullOrEmpty(v) && v != "5")
@@ -516,14 +516,14 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Model
 
                             // Colours are kept as the raw field text, with no parsing. An empty
                             // field gives an empty string, not null.
-                            v = array1[6 + num].ToString();
+                            v = fields[6 + offset].ToString();
                             LineHexColor = v;
-                            v = array1[10 + num].ToString();
+                            v = fields[10 + offset].ToString();
                             FillHexColor = v;
-                            v = array1[2 + num].ToString();
+                            v = fields[2 + offset].ToString();
                             PointHexColor = v;
 
-                            v = array1[19 + num].ToString();
+                            v = fields[19 + offset].ToString();
                             if (!string.IsNullOrEmpty(v))
                             {
                                 // The raw value on a 0–255 scale becomes a percentage, is rounded,
@@ -532,50 +532,50 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Model
                                 // gives 0. Math.Round rounds midpoints to even here.
                                 PointTransparency = Convert.ToInt32(Math.Round((((double)Convert.ToInt32(v)) * 100.0000) / 255)) * -1;
                             }
-                            v = array1[18 + num].ToString();
+                            v = fields[18 + offset].ToString();
                             if (!string.IsNullOrEmpty(v))
                             {
                                 // This matches the point formula. Multiplying by 100.0000 already
                                 // makes the sum a double, so no cast is needed.
                                 LineTransparency = Convert.ToInt32(Math.Round(((Convert.ToInt32(v)) * 100.0000) / 255)) * -1;
                             }
-                            v = array1[17 + num].ToString();
+                            v = fields[17 + offset].ToString();
                             if (!string.IsNullOrEmpty(v))
 
                             { FillTransparency = Convert.ToInt32(Math.Round(((Convert.ToInt32(v)) * 100.0000) / 255)) * -1; }
-                            v = array1[5 + num].ToString();
+                            v = fields[5 + offset].ToString();
                             if (!string.IsNullOrEmpty(v))
                                 LineWidth = Convert.ToInt32(v);
-                            v = array1[20 + num].ToString();
+                            v = fields[20 + offset].ToString();
                             if (!string.IsNullOrEmpty(v))
                                 PointSize = Convert.ToInt32(v);
-                            v = array1[7 + num].ToString();
+                            v = fields[7 + offset].ToString();
                             // Only "1" counts as true, and any other non-empty value gives false.
                             // An empty field leaves the property at its default of false.
                             if (!string.IsNullOrEmpty(v))
                                 LineClose = v == "1";
-                            v = array1[9 + num].ToString();
+                            v = fields[9 + offset].ToString();
                             if (!string.IsNullOrEmpty(v))
                                 DisplayNegativeAreaWarning = v == "WY";
 
 
                             // The quantity flags are not stored in property order. Field 30 is
-                            // area, 31 is count, 32 is length and 33 is perimeter, each plus num.
-                            v = array1[30 + num].ToString();
+                            // area, 31 is count, 32 is length and 33 is perimeter, each plus offset.
+                            v = fields[30 + offset].ToString();
                             if (!string.IsNullOrEmpty(v))
                                 ShowAreaQuantity = v == "1";
 
-                            v = array1[31 + num].ToString();
+                            v = fields[31 + offset].ToString();
                             if (!string.IsNullOrEmpty(v))
                                 ShowCountQuantity = v == "1";
 
-                            v = array1[33 + num].ToString();
+                            v = fields[33 + offset].ToString();
                             if (!string.IsNullOrEmpty(v))
                                 ShowPerimeterQuantity = v == "1";
 
 
 
-                            v = array1[32 + num].ToString();
+                            v = fields[32 + offset].ToString();
                             if (!string.IsNullOrEmpty(v))
                                 ShowLengthQuantity = v == "1";
                         }

@@ -423,9 +423,9 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Services
                 // The pre-increment means alternate and WBS variables begin at order 11, not 10.
                 // With two codes they get 11 and 12.
                 var id = 10;
-                foreach (var item1 in alternateAndWbsCollection)
+                foreach (var wbsCode in alternateAndWbsCollection)
                 {
-                    assignmentHistory.TkoVariableCollection.Add(new HistoryVariable{ TakeoffVariableType = TakeoffVariableType.WbsCode, VariableName = item1.Description, Order = ++id });
+                    assignmentHistory.TkoVariableCollection.Add(new HistoryVariable{ TakeoffVariableType = TakeoffVariableType.WbsCode, VariableName = wbsCode.Description, Order = ++id });
                 }
             }
 

@@ -149,50 +149,50 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Services
             // Order matters below: breakdowns, layers and extensions must be mapped before trace
             // items, because GetItemResource looks up WBS codes, layer descriptions and extension
             // descriptions in the collections filled by the earlier loops.
-            var x = _tsxContent;
-            if (x != null)
+            var content = _tsxContent;
+            if (content != null)
             {
                 // Each section is optional; a null collection is skipped and leaves its list empty
                 // rather than failing the load.
-                if (x.BrkdnCollection != null)
+                if (content.BrkdnCollection != null)
                 {
-                    foreach (Brkdn item in x.BrkdnCollection)
+                    foreach (Brkdn item in content.BrkdnCollection)
                     {
                         WbsCode code = GetWbsCode(item);
                         _wbsCollection.Add(code);
                     }
                 }
 
-                if (x.LayerCollection != null)
+                if (content.LayerCollection != null)
                 {
-                    foreach (TsxLayer item in x.LayerCollection)
+                    foreach (TsxLayer item in content.LayerCollection)
                     {
                         Layer layer = GetLayer(item);
                         _layerCollection.Add(layer);
                     }
                 }
 
-                if (x.BidCodeCollection != null)
+                if (content.BidCodeCollection != null)
                 {
-                    foreach (TsxBidCode item in x.BidCodeCollection)
+                    foreach (TsxBidCode item in content.BidCodeCollection)
                     {
                         BidCode code = GetBidCode(item);
                         _bidCodeCollection.Add(code);
                     }
                 }
 
-                if (x.StdExCollection != null)
+                if (content.StdExCollection != null)
                 {
-                    foreach (StdExt item in x.StdExCollection)
+                    foreach (StdExt item in content.StdExCollection)
                     {
                         DimensionExtension ext = GetStdExtension(item);
                         _extensionCollection.Add(ext);
                     }
                 }
 
-                if (x.TraceAllCollection != null)
+                if (content.TraceAllCollection != null)
                 {
-                    foreach (TraceAll item in x.TraceAllCollection)
+                    foreach (TraceAll item in content.TraceAllCollection)
                     {
                         EstRowDataItem itemResource = GetItemResource(item);
                         EstRowDataTsxItem itemResourceTsx = (EstRowDataTsxItem)itemResource;
