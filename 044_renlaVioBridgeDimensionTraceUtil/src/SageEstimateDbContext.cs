@@ -421,12 +421,12 @@ namespace renlaVio.Bridge.DimensionTraceUtility.DorriVia.SQL
                     };
                     // Counts schema fields already holding this name, ignoring case, so the field
                     // can be renamed with a numeric suffix instead of clashing. Example: a WBS
-                    // code described "Phase" meets the fixed "Phase" field, count1 is 1, and the
+                    // code described "Phase" meets the fixed "Phase" field, sameNameCount is 1, and the
                     // field becomes "Phase1".
-                    int count1 = schema.Count(x => string.Equals(x.Name, field.Name, StringComparison.InvariantCultureIgnoreCase));
-                    if (count1 > 0)
+                    int sameNameCount = schema.Count(x => string.Equals(x.Name, field.Name, StringComparison.InvariantCultureIgnoreCase));
+                    if (sameNameCount > 0)
                     {
-                        field.Name = $"{field.Name}{count1}";
+                        field.Name = $"{field.Name}{sameNameCount}";
                     }
                     schema.Add(field);
                 }
