@@ -18,29 +18,29 @@ namespace renlaVio.Bridge.DimensionTraceUtility
         /// </summary>
         public void LoadOptionalColumnCollection()
         {
-            var it = ServiceLocator.Current.GetInstance<IAppConfigService>();
+            var appConfigService = ServiceLocator.Current.GetInstance<IAppConfigService>();
             // A flag that was never saved (null) counts as false, so the column starts hidden
             // until the user turns it on.
-            bool pointText = it.Settings.UISetings.PointTextSelected.HasValue && it.Settings.UISetings.PointTextSelected.Value;
-            bool pointTextSize = it.Settings.UISetings.PointTextSizeSelected.HasValue && it.Settings.UISetings.PointTextSizeSelected.Value;
-            bool pointTextColor = it.Settings.UISetings.PointTextColorSelected.HasValue && it.Settings.UISetings.PointTextColorSelected.Value;
-            bool closeLine = it.Settings.UISetings.CloseLineSelected.HasValue && it.Settings.UISetings.CloseLineSelected.Value;
-            bool rout = it.Settings.UISetings.CurvedLineSelected.HasValue && it.Settings.UISetings.CurvedLineSelected.Value;
-            bool showSegLength = it.Settings.UISetings.ShowSegmentLengthSelected.HasValue && it.Settings.UISetings.ShowSegmentLengthSelected.Value;
-            bool leaderSize = it.Settings.UISetings.LeaderSizeSelected.HasValue && it.Settings.UISetings.LeaderSizeSelected.Value;
-            bool NegativeAreaWarning = it.Settings.UISetings.DisplayNegativeAreaWarningSelected.HasValue && it.Settings.UISetings.DisplayNegativeAreaWarningSelected.Value;
-            bool descQty = it.Settings.UISetings.DescQtySelected.HasValue && it.Settings.UISetings.DescQtySelected.Value;
-            bool datatype2 = it.Settings.UISetings.DataType2Selected.HasValue && it.Settings.UISetings.DataType2Selected.Value;
-            bool datatype3 = it.Settings.UISetings.DataType3Selected.HasValue && it.Settings.UISetings.DataType3Selected.Value;
-            bool datatype4 = it.Settings.UISetings.DataType4Selected.HasValue && it.Settings.UISetings.DataType4Selected.Value;
+            bool pointText = appConfigService.Settings.UISetings.PointTextSelected.HasValue && appConfigService.Settings.UISetings.PointTextSelected.Value;
+            bool pointTextSize = appConfigService.Settings.UISetings.PointTextSizeSelected.HasValue && appConfigService.Settings.UISetings.PointTextSizeSelected.Value;
+            bool pointTextColor = appConfigService.Settings.UISetings.PointTextColorSelected.HasValue && appConfigService.Settings.UISetings.PointTextColorSelected.Value;
+            bool closeLine = appConfigService.Settings.UISetings.CloseLineSelected.HasValue && appConfigService.Settings.UISetings.CloseLineSelected.Value;
+            bool curvedLine = appConfigService.Settings.UISetings.CurvedLineSelected.HasValue && appConfigService.Settings.UISetings.CurvedLineSelected.Value;
+            bool showSegLength = appConfigService.Settings.UISetings.ShowSegmentLengthSelected.HasValue && appConfigService.Settings.UISetings.ShowSegmentLengthSelected.Value;
+            bool leaderSize = appConfigService.Settings.UISetings.LeaderSizeSelected.HasValue && appConfigService.Settings.UISetings.LeaderSizeSelected.Value;
+            bool negativeAreaWarning = appConfigService.Settings.UISetings.DisplayNegativeAreaWarningSelected.HasValue && appConfigService.Settings.UISetings.DisplayNegativeAreaWarningSelected.Value;
+            bool descQty = appConfigService.Settings.UISetings.DescQtySelected.HasValue && appConfigService.Settings.UISetings.DescQtySelected.Value;
+            bool datatype2 = appConfigService.Settings.UISetings.DataType2Selected.HasValue && appConfigService.Settings.UISetings.DataType2Selected.Value;
+            bool datatype3 = appConfigService.Settings.UISetings.DataType3Selected.HasValue && appConfigService.Settings.UISetings.DataType3Selected.Value;
+            bool datatype4 = appConfigService.Settings.UISetings.DataType4Selected.HasValue && appConfigService.Settings.UISetings.DataType4Selected.Value;
             this.gvSelectedItemDetails.Columns.First(a => a.Name == "colPointText").Visible = pointText;
             this.gvSelectedItemDetails.Columns.First(a => a.Name == "colPointTextSize").Visible = pointTextSize;
             this.gvSelectedItemDetails.Columns.First(a => a.Name == "colPointTextColor").Visible = pointTextColor;
             this.gvSelectedItemDetails.Columns.First(a => a.Name == "colCloseLine").Visible = closeLine;
-            this.gvSelectedItemDetails.Columns.First(a => a.Name == "colCurvedLine").Visible = rout;
+            this.gvSelectedItemDetails.Columns.First(a => a.Name == "colCurvedLine").Visible = curvedLine;
             this.gvSelectedItemDetails.Columns.First(a => a.Name == "colSegmentLength").Visible = showSegLength;
             this.gvSelectedItemDetails.Columns.First(a => a.Name == "colLeaderSize").Visible = leaderSize;
-            this.gvSelectedItemDetails.Columns.First(a => a.Name == "colDisplayNegativeAreaWarning").Visible = NegativeAreaWarning;
+            this.gvSelectedItemDetails.Columns.First(a => a.Name == "colDisplayNegativeAreaWarning").Visible = negativeAreaWarning;
             this.gvSelectedItemDetails.Columns.First(a => a.Name == "colDescQuantity").Visible = descQty;
             // DataType2-4 also need a view model whose source is DatabaseSource.Tsx. If _viewModel
             // is still null, or the source is anything else, these columns stay hidden whatever

@@ -40,7 +40,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
         /// </summary>
         private void ToggleExtensionVariablesViewWindow()
         {
-            bool IsExtenstionVariableWindowExists = false;
+            bool extensionVariableWindowExists = false;
             foreach (var win in System.Windows.Application.Current.Windows)
             {
                 // The main shell window is skipped so that only the popup editing windows are
@@ -55,7 +55,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                     if (ShowExtensionVariables == true)
                     {
                         ((Window)win).Activate();
-                        IsExtenstionVariableWindowExists = true;
+                        extensionVariableWindowExists = true;
                         break;
                     }
                     else
@@ -69,7 +69,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                 }
             }
 
-            if (!IsExtenstionVariableWindowExists == true)
+            if (!extensionVariableWindowExists == true)
             {
                 // This sets the trace extension variables flag, not the extension variables flag
                 // that the close path clears.

@@ -48,9 +48,9 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                     // mapping already targets its description, compared case-insensitively.
                     // Checking the removed list means a mapping the user deleted is not recreated
                     // on the next load.
-                    var item1 = itemVariableCollection.FirstOrDefault(a => String.Equals(a.ToVariableName, wbsItem.Description, StringComparison.InvariantCultureIgnoreCase));
-                    var item2 = removedItemVariableCollection.FirstOrDefault(a => String.Equals(a.ToVariableName, wbsItem.Description, StringComparison.InvariantCultureIgnoreCase));
-                    if (item1 == null && item2 == null)
+                    var activeMapping = itemVariableCollection.FirstOrDefault(a => String.Equals(a.ToVariableName, wbsItem.Description, StringComparison.InvariantCultureIgnoreCase));
+                    var removedMapping = removedItemVariableCollection.FirstOrDefault(a => String.Equals(a.ToVariableName, wbsItem.Description, StringComparison.InvariantCultureIgnoreCase));
+                    if (activeMapping == null && removedMapping == null)
                     {
                         newWbs = true;
                         itemVariableCollection.Add(new ItemVariableAssignment()

@@ -78,7 +78,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
 
                 if (firstTimeProcessed)
                 {
-                    var assignmentHistory1 = new AssignmentHistory
+                    var secondaryAssignmentHistory = new AssignmentHistory
                     {
                         TakeoffSystemId = "renlaVio",
                         EstSystemId = "SAGESQL",
@@ -98,7 +98,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                     // extension variables.
                     foreach (var historyVariable in assignmentHistory.TkoVariableCollection)
                     {
-                        assignmentHistory1.TkoVariableCollection.Add(new HistoryVariable
+                        secondaryAssignmentHistory.TkoVariableCollection.Add(new HistoryVariable
                         {
                             Order = historyVariable.Order,
                             VariableName = historyVariable.VariableName,
@@ -109,8 +109,8 @@ namespace renlaVio.Bridge.DimensionTraceUtility
 
                     }
 
-                    assignmentHistory1.AssignList = new Collection<VariableAssignment>();
-                    assignmentHistory1.AssignList.Add(
+                    secondaryAssignmentHistory.AssignList = new Collection<VariableAssignment>();
+                    secondaryAssignmentHistory.AssignList.Add(
                         new VariableAssignment 
                                     {
                                     FromVariableName = fromVariableName,
@@ -118,7 +118,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                                     MappedToSecondaryMeasurement = true,
                                     });
 
-                    secondaryTraceItem.AssignmentHistory = assignmentHistory1;
+                    secondaryTraceItem.AssignmentHistory = secondaryAssignmentHistory;
 
                     var lineStyleItem = ReferenceDataService.LineStyleItemCollection.FirstOrDefault(a => a.Id == 0);
                     var pointStyleItem = ReferenceDataService.GetRandomPointStyle();
@@ -232,7 +232,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                     secondaryTraceItem.DataType = (int)DimensionQuantityType.Length;
                 }
 
-                var assignmentHistory1 = new AssignmentHistory
+                var secondaryAssignmentHistory = new AssignmentHistory
                 {
                     TakeoffSystemId = "renlaVio",
                     EstSystemId = "SAGESQL",
@@ -253,7 +253,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                     // variables.
                     if (!assignmentHistory.IsExtensionVariable(historyVariable))
                     {
-                        assignmentHistory1.TkoVariableCollection.Add(new HistoryVariable
+                        secondaryAssignmentHistory.TkoVariableCollection.Add(new HistoryVariable
                         {
                             Order = historyVariable.Order,
                             VariableName = historyVariable.VariableName,
@@ -265,8 +265,8 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                     }                    
                 }       
  
-                assignmentHistory1.AssignList = new Collection<VariableAssignment>();
-                assignmentHistory1.AssignList.Add(
+                secondaryAssignmentHistory.AssignList = new Collection<VariableAssignment>();
+                secondaryAssignmentHistory.AssignList.Add(
                     new VariableAssignment
                         {
                         FromVariableName = fromVariableName,
@@ -276,7 +276,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                         
                         });
 
-                secondaryTraceItem.AssignmentHistory = assignmentHistory1;
+                secondaryTraceItem.AssignmentHistory = secondaryAssignmentHistory;
 
                 {
                     // The line style with Id 0 is always used, while the point and fill styles are
