@@ -27,8 +27,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility {
         /// the await are caught below so they are logged and shown rather than lost.
         /// </summary>
         private async void ExportDimensionTrace(IModalView view, ViewModels.ExportParametersViewModel viewModel, IEnumerable<DimensionTraceInfo> selectedItems, List<WbsCode> wbsCodeCollection, List<DimensionExtension> extensions, List<StdExt> genericExtensions) {
-            IModalView modalView = (IModalView)view;
-            if (modalView.DialogResult.HasValue && modalView.DialogResult.Value) {
+            if (view.DialogResult.HasValue && view.DialogResult.Value) {
                 try {
                     this.IsBusy = true;
                     Mouse.OverrideCursor = Cursors.Wait;

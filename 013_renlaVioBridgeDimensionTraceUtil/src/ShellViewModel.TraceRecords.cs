@@ -164,7 +164,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                 // Need to invoke in Dispatcher, otherwise there can be unexpected UI freeze.
                 Dispatcher.CurrentDispatcher.BeginInvoke(new Action(() =>
                 {
-                    var firstTraceItem = (DimensionTraceInfo)null;
+                    DimensionTraceInfo firstTraceItem = null;
                     if (CurrentResourceItemCollectionView != null && CurrentResourceItemCollectionView.Any())
                     {
                         firstTraceItem = CurrentResourceItemCollectionView.FirstOrDefault();
