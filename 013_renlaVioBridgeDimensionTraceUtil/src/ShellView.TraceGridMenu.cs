@@ -163,7 +163,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                 if ((e.MenuType == GridMenuType.Column) && col != null && col.Name == "colExport")
                 {
                     // Enabled when any row in the current view has a StatusId other than 1.
-                    var btnSelectAllSelection = new BarButtonItem() { Name = "btnSelectAllSelection", IsEnabled = _viewModel.CurrentResourceItemCollectionView.Any(a => a.StatusId != 1), Content = "Select All" };
+                    var btnSelectAllSelection = new BarButtonItem() { Name = "btnSelectAllSelection", IsEnabled = _viewModel.CurrentResourceItemCollectionView.Any(a => a.StatusId != (int)Core.Status.Error), Content = "Select All" };
                     btnSelectAllSelection.ItemClick += (s, args) =>
                     {
                         List<DimensionTraceInfo> dimensionTraceInfoCollection = new List<DimensionTraceInfo>();
@@ -315,7 +315,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                 if (col.Name == "colExport")
                 {
 
-                    var btnSelectAllSelection = new BarButtonItem() { Name = "btnSelectAllSelection", IsEnabled = _viewModel.CurrentResourceItemCollectionView.Any(a => a.StatusId != 1), Content = "Select All" };
+                    var btnSelectAllSelection = new BarButtonItem() { Name = "btnSelectAllSelection", IsEnabled = _viewModel.CurrentResourceItemCollectionView.Any(a => a.StatusId != (int)Core.Status.Error), Content = "Select All" };
                     btnSelectAllSelection.ItemClick += (s, args) =>
                     {
                         List<DimensionTraceInfo> dimensionTraceInfoCollection = new List<DimensionTraceInfo>();

@@ -261,7 +261,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
 						{
 							try
 							{
-								if (dimensionTraceInfo.StatusId == 5)
+								if (dimensionTraceInfo.StatusId == (int)Status.Unknown)
 								{
 									this._appDataService.LoadAssignmentHistory(dimensionTraceInfo);
 								}
@@ -269,7 +269,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
 							catch (Exception exception)
 							{
 								this._logger.LogError(exception);
-								dimensionTraceInfo.StatusId = 2;
+								dimensionTraceInfo.StatusId = (int)Status.IncompleteMapping;
 							}
 						}
 					}

@@ -138,7 +138,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                     // The group-edit dialog opens only when the selection holds two or more
                     // top-level records and none of them has StatusId 1. Any such record sends the
                     // selection to the plain, non-modal mapping window instead.
-                    var record = selectedItems.FirstOrDefault(a => a.StatusId == 1);
+                    var record = selectedItems.FirstOrDefault(a => a.StatusId == (int)Status.Error);
                     var isMultipleItemsSelected = selectedItems.Count() > 1 && (selectedItems.All(a => a.IsSecondaryTraceItem));
                     if (record != null || isMultipleItemsSelected || isSingleParentItem)
                     {
@@ -252,7 +252,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
         void ApplyDefaultMapping()
         {
             _abortDefaultMapping = false;
-            var records = _resourceCollectionCache.Where(a => a.Level == 0 && !(a.StatusId == 1)).OrderBy(a => a.Id);
+            var records = _resourceCollectionCache.Where(a => a.Level == 0 && !(a.StatusId == (int)Status.Error)).OrderBy(a => a.Id);
             Task.Factory.StartNew(() =>
             {
                 foreach (var record in records)

@@ -172,12 +172,12 @@ namespace renlaVio.Bridge.DimensionTraceUtility
             {
                 if (traceItem.IsValid)
                 {
-                    traceItem.StatusId = 0;
+                    traceItem.StatusId = (int)Status.Valid;
                     traceItem.IsSelected = true;
                 }
                 else
                 {
-                    traceItem.StatusId = 1;
+                    traceItem.StatusId = (int)Status.Error;
                     traceItem.IsSelected = false;
                 }
             }
@@ -188,11 +188,11 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                     if (traceItem.DataType != null)
                     {
                         _appDataService.LoadAssignmentHistory(traceItem);
-                        traceItem.StatusId = 4;
+                        traceItem.StatusId = (int)Status.AutoMapped;
                         traceItem.AssignmentHistory.AssignmentHistoryType = AssignmentHistoryType.Modified;
                         traceItem.IsAutoMapped = true;
                         // StatusId was just set to 4, so only IsValid decides the selection here.
-                        if (traceItem.IsValid && traceItem.StatusId == 4)
+                        if (traceItem.IsValid && traceItem.StatusId == (int)Status.AutoMapped)
                             traceItem.IsSelected = true;
                     }
                 }

@@ -277,7 +277,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
 
             // Entries with status 5 are dropped after default mappings are applied, so they still
             // receive mappings but are not exported.
-            selectedItems = selectedItems.Where(i => i.StatusId != 5);
+            selectedItems = selectedItems.Where(i => i.StatusId != (int)Status.Unknown);
             var exportViewModel = ServiceLocator.Current.GetInstance<ExportParametersViewModel>();
             var wbsCodeCollection = _appDataService.GetAlternateAndWbsCodes().ToList();
             var bidCodeCollection = new List<BidCode>();
@@ -419,7 +419,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                     // Runs only when the quantity type changed on a status-4 item without a
                     // formula that still has history after reloading. The old value is cast
                     // straight to int, so oldValue must be an int or null here.
-                    if (record.StatusId == 4 && !record.HasFormula && record.AssignmentHistory != null && oldValue != null && (int)oldValue != record.DataType)
+                    if (record.StatusId == (int)Status.AutoMapped && !record.HasFormula && record.AssignmentHistory != null && oldValue != null && (int)oldValue != record.DataType)
                     {
                         _appDataService.UpdateNoFormulaItemMapping(record);
                         _appDataService.UpdateAssignmentHistory(record);

@@ -217,7 +217,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
             foreach (DimensionTraceInfo item in collectionView)
             {
                 // Traces with status 1 are skipped and keep their current selection.
-                if (item.StatusId != 1)
+                if (item.StatusId != (int)Status.Error)
                 {
                     item.IsSelected = true;
                     _appDataService.UpdateTraceItem(item);

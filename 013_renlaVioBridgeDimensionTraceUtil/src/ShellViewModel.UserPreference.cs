@@ -75,7 +75,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                         // are skipped. Secondary traces are handled through their parent.
                         var items = _resourceCollectionCache.Where(a => a.Level == 0 
                             && a.IsSecondaryTraceItem == false 
-                            && a.StatusId != 1).ToList();
+                            && a.StatusId != (int)Status.Error).ToList();
 
                         var progressManager = ServiceLocator.Current.GetInstance<IProgressManager>();
 

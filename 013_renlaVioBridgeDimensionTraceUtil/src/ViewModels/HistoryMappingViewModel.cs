@@ -1543,7 +1543,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.ViewModels
             if (items != null && items.Count() > 1 && !isMainTraceItemSelected)
             {
                 // Any item with StatusId 1 hides both the details and the group edit option.
-                if (items.Any(a => a.StatusId == 1))
+                if (items.Any(a => a.StatusId == (int)Status.Error))
                 {
                     this.ViewCore.ShowMainView();
                     this.ViewCore.HideMappingDetails();
