@@ -1049,8 +1049,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Model
                 if (ShowQuantityOptions == null || !ShowQuantityOptions.Any())
                     results.Add(new ValidationFailure("ShowQuantityOptions", "Please enter a value"));
             }
-            var valResult = new ValidationResult(results);
-            return valResult;
+            return new ValidationResult(results);
 
         }
         #endregion

@@ -158,8 +158,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.SageInterface
 
             var logger = ServiceLocatorHelper.Instance.Logger;
             
-            var lst = new List<string>();
-            return lst;
+            return new List<string>();
         }
 
         /// <summary>

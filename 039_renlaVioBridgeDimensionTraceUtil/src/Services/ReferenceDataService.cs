@@ -406,9 +406,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Services
             // the next lambda without a null check.
             DimensionQuantity dimensionQuantity = _dataTypeCollection.FirstOrDefault(a => a.DimensionQuantityRefId == dimensionQuantityRefId);
 
-            StandardTrace t = _stdTraceCollection.FirstOrDefault(a => a.TraceId == dimensionQuantity.TraceId);
-
-            return t;
+            return _stdTraceCollection.FirstOrDefault(a => a.TraceId == dimensionQuantity.TraceId);
         }
 
         public ImageItem GetRandomPointStyle()
