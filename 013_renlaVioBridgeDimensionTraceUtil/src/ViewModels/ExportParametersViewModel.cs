@@ -478,9 +478,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.ViewModels
         /// </summary>
         internal bool CanIncludeExtensions()
         {
-            var canInclude = true;
-
-            return canInclude;
+            return true;
         }
     }
 }

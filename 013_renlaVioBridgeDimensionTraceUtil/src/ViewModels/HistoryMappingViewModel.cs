@@ -360,7 +360,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.ViewModels
             {
                 this.SelectedAssignmentHistory = null;
                 this._logger.LogError(exception);
-                ((IModalView)this.ViewCore).Close();
+                this.ViewCore.Close();
                 this._messageService.ShowError(exception.Message, "Error");
                 return;
             }
@@ -750,7 +750,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.ViewModels
 
         internal void RequestGroupEdit()
         {
-            ((IModalView)this.ViewCore).Close();
+            this.ViewCore.Close();
             this._messageBusService.SendMessage("RequestGroupEdit", new NotificationEventArgs());
         }
 
