@@ -223,7 +223,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                 // Every entry shares the line style with Id 0. Point and fill styles are picked at
                 // random again for each assembly group or item phase, so rows under one parent
                 // share them.
-                var lineStyle = ReferenceDataService.LineStyleItemCollection.FirstOrDefault(a => a.Id == 0);
+                var lineStyle = ReferenceDataService.LineStyleItemCollection.FirstOrDefault(a => a.Id == (int)LineStyle.SolidLine);
                 var pointStyle = ReferenceDataService.GetRandomPointStyle();
                 var fillStyle = ReferenceDataService.GetRandomFillStyle();
                 var descQuantityStyle = ReferenceDataService.GetDefaultDescQuantityStyle();

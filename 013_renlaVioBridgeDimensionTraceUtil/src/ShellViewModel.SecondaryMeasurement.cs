@@ -120,7 +120,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
 
                     secondaryTraceItem.AssignmentHistory = secondaryAssignmentHistory;
 
-                    var lineStyleItem = ReferenceDataService.LineStyleItemCollection.FirstOrDefault(a => a.Id == 0);
+                    var lineStyleItem = ReferenceDataService.LineStyleItemCollection.FirstOrDefault(a => a.Id == (int)LineStyle.SolidLine);
                     var pointStyleItem = ReferenceDataService.GetRandomPointStyle();
                     var fillStyleItem = ReferenceDataService.GetRandomFillStyle();
 
@@ -281,7 +281,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                 {
                     // The line style with Id 0 is always used, while the point and fill styles are
                     // picked at random for each new secondary trace.
-                    var lineStyleItem = ReferenceDataService.LineStyleItemCollection.FirstOrDefault(a => a.Id == 0);
+                    var lineStyleItem = ReferenceDataService.LineStyleItemCollection.FirstOrDefault(a => a.Id == (int)LineStyle.SolidLine);
                     var pointStyleItem = ReferenceDataService.GetRandomPointStyle();
                     var fillStyleItem = ReferenceDataService.GetRandomFillStyle();
                     var descQuantityStyleItem = ReferenceDataService.GetDefaultDescQuantityStyle();

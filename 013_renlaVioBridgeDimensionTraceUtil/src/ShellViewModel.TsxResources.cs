@@ -35,7 +35,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
         {
             try
             {
-                ImageItem lineStyle = ReferenceDataService.LineStyleItemCollection.FirstOrDefault(a => a.Id == 0);
+                ImageItem lineStyle = ReferenceDataService.LineStyleItemCollection.FirstOrDefault(a => a.Id == (int)LineStyle.SolidLine);
                 ImageItem pointStyle = ReferenceDataService.GetRandomPointStyle();
                 ImageItem fillStyle = ReferenceDataService.GetRandomFillStyle();
                 ImageItem descQuantityStyle = ReferenceDataService.GetDefaultDescQuantityStyle();
