@@ -480,19 +480,19 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Services
             if (!item.HasFormula)
             {
                 var variableName = string.Empty;
-                if (item.DataType == 2)
+                if (item.DataType == (int)DimensionQuantityType.Count)
                 {
                     variableName = "Count";
                 }
-                else if (item.DataType == 1)
+                else if (item.DataType == (int)DimensionQuantityType.Area)
                 {
                     variableName = "Area";
                 }
-                else if (item.DataType == 4)
+                else if (item.DataType == (int)DimensionQuantityType.Perimeter)
                 {
                     variableName = "Perimeter";
                 }
-                else if (item.DataType == 3)
+                else if (item.DataType == (int)DimensionQuantityType.Length)
                 {
                     variableName = "Length";
                 }
@@ -644,19 +644,19 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Services
             if (!item.HasFormula)
             {
                 var variableName = string.Empty;
-                if (item.DataType == 2)
+                if (item.DataType == (int)DimensionQuantityType.Count)
                 {
                     variableName = "Count";
                 }
-                else if (item.DataType == 1)
+                else if (item.DataType == (int)DimensionQuantityType.Area)
                 {
                     variableName = "Area";
                 }
-                else if (item.DataType == 4)
+                else if (item.DataType == (int)DimensionQuantityType.Perimeter)
                 {
                     variableName = "Perimeter";
                 }
-                else if (item.DataType == 3)
+                else if (item.DataType == (int)DimensionQuantityType.Length)
                 {
                     variableName = "Length";
                 }
