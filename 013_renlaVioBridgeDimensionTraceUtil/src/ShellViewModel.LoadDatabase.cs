@@ -112,7 +112,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
 					this._tokenSource.Cancel();
 				}
 				this._tokenSource = new CancellationTokenSource();
-				this._token = new CancellationToken?(this._tokenSource.Token);
+				this._token = this._tokenSource.Token;
 				this._logger.Log(string.Format("loading database '{0}'", dbName));
 				this.ViewCore.UpdateTitle("Dimension Trace Utility");
 				Mouse.OverrideCursor = Cursors.Wait;
@@ -304,7 +304,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
 					this._tokenSource.Cancel();
 				}
 				this._tokenSource = new CancellationTokenSource();
-				this._token = new CancellationToken?(this._tokenSource.Token);
+				this._token = this._tokenSource.Token;
 				this._logger.Log(string.Format("loading database '{0}'", fileName));
 				this.ViewCore.UpdateTitle("Dimension Trace Utility");
 				Mouse.OverrideCursor = Cursors.Wait;
