@@ -153,7 +153,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                     var gridViewNode = gvResourceListingView.GetNodeByKeyValue(dimInfo.ParentId);
 
                     if (gridViewNode != null)
-                        ((TreeListView)gvResourceListingView).FocusedRowHandle = gridViewNode.RowHandle;
+                        gvResourceListingView.FocusedRowHandle = gridViewNode.RowHandle;
                 }
                 finally
                 {
