@@ -422,10 +422,10 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Services
             {
                 // The pre-increment means alternate and WBS variables begin at order 11, not 10.
                 // With two codes they get 11 and 12.
-                var id = 10;
+                var order = 10;
                 foreach (var wbsCode in alternateAndWbsCollection)
                 {
-                    assignmentHistory.TkoVariableCollection.Add(new HistoryVariable{ TakeoffVariableType = TakeoffVariableType.WbsCode, VariableName = wbsCode.Description, Order = ++id });
+                    assignmentHistory.TkoVariableCollection.Add(new HistoryVariable{ TakeoffVariableType = TakeoffVariableType.WbsCode, VariableName = wbsCode.Description, Order = ++order });
                 }
             }
 
@@ -2080,28 +2080,28 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Services
         /// </summary>
         public List<HistoryVariable> GetAllTkoVariables()
         {
-            var tempColl = new List<HistoryVariable>();
+            var tkoVariables = new List<HistoryVariable>();
             var alternateAndWbsCollection = GetAlternateAndWbsCodes();
 
-            tempColl.Add(new HistoryVariable { VariableName = "Count", Order = 0, TakeoffVariableType = TakeoffVariableType.DimensionVariable });
-            tempColl.Add(new HistoryVariable { VariableName = "Length", Order = 1, TakeoffVariableType = TakeoffVariableType.DimensionVariable });
-            tempColl.Add(new HistoryVariable { VariableName = "Perimeter", Order = 2, TakeoffVariableType = TakeoffVariableType.DimensionVariable });
-            tempColl.Add(new HistoryVariable { VariableName = "Area", Order = 3, TakeoffVariableType = TakeoffVariableType.DimensionVariable });
-            tempColl.Add(new HistoryVariable { VariableName = "Description", Order = 4 });
-            tempColl.Add(new HistoryVariable { VariableName = "MeasurementType", Order = 5 });
-            tempColl.Add(new HistoryVariable { VariableName = "DrawingDescription", Order = 6 });
-            tempColl.Add(new HistoryVariable { VariableName = "BidCode", Order = 7 });
-            tempColl.Add(new HistoryVariable { VariableName = "Created by", Order = 8 });
-            tempColl.Add(new HistoryVariable { VariableName = "#Description#", Order = 9 });
+            tkoVariables.Add(new HistoryVariable { VariableName = "Count", Order = 0, TakeoffVariableType = TakeoffVariableType.DimensionVariable });
+            tkoVariables.Add(new HistoryVariable { VariableName = "Length", Order = 1, TakeoffVariableType = TakeoffVariableType.DimensionVariable });
+            tkoVariables.Add(new HistoryVariable { VariableName = "Perimeter", Order = 2, TakeoffVariableType = TakeoffVariableType.DimensionVariable });
+            tkoVariables.Add(new HistoryVariable { VariableName = "Area", Order = 3, TakeoffVariableType = TakeoffVariableType.DimensionVariable });
+            tkoVariables.Add(new HistoryVariable { VariableName = "Description", Order = 4 });
+            tkoVariables.Add(new HistoryVariable { VariableName = "MeasurementType", Order = 5 });
+            tkoVariables.Add(new HistoryVariable { VariableName = "DrawingDescription", Order = 6 });
+            tkoVariables.Add(new HistoryVariable { VariableName = "BidCode", Order = 7 });
+            tkoVariables.Add(new HistoryVariable { VariableName = "Created by", Order = 8 });
+            tkoVariables.Add(new HistoryVariable { VariableName = "#Description#", Order = 9 });
             if (alternateAndWbsCollection != null)
             {
-                var id = 11;
+                var order = 11;
                 foreach (var item in alternateAndWbsCollection)
                 {
-                    tempColl.Add(new HistoryVariable { TakeoffVariableType = TakeoffVariableType.WbsCode, VariableName = item.Description, Order = ++id});
+                    tkoVariables.Add(new HistoryVariable { TakeoffVariableType = TakeoffVariableType.WbsCode, VariableName = item.Description, Order = ++order});
                 }
             }
-            return tempColl;
+            return tkoVariables;
         }
 
         /// <summary>
