@@ -388,10 +388,9 @@ namespace renlaVio.Bridge.DorriVia.SQL
                     }
 
                     //Here we explicitly set a negative value because we want to remove the current pass.
-                    var giveway = Context.AssemblyTakeoffSession.GetDimensionPassQuantityMultiplier(passIndex);
                     // For example, an original multiplier of 12 becomes -12 here. Submitting that
                     // pass cancels the original pass's quantities in the estimate.
-                    Context.AssemblyTakeoffSession.QuantityMultiplier = -1 * giveway;
+                    Context.AssemblyTakeoffSession.QuantityMultiplier = -1 * Context.AssemblyTakeoffSession.GetDimensionPassQuantityMultiplier(passIndex);
 
                     // AddPass submits the reversal pass and appends a new open pass.
                     // _passCollection.Last() is that open pass, and it carries the quantity read
@@ -413,8 +412,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
                         this.AddSelectAtTakeoffItemsForEditPass(pass.SelectAtTakeoffItemCollection, pass);
                     }
 
-                    var giveway2 = Context.AssemblyTakeoffSession.QuantityMultiplier;
-                    pass.Quantity = giveway2;
+                    pass.Quantity = Context.AssemblyTakeoffSession.QuantityMultiplier;
 
                     //Restore assigned value
                     for (var i = 0; i < variables.Count; i++)
@@ -429,10 +427,9 @@ namespace renlaVio.Bridge.DorriVia.SQL
                     }
 
                     //Here we explicitly set a positive value because we want to edit the current pass.
-                    var giveway3 = Context.AssemblyTakeoffSession.GetDimensionPassQuantityMultiplier(passIndex);
                     // Uses the original positive multiplier. This replacement pass is the one that
                     // receives the user's new value below.
-                    Context.AssemblyTakeoffSession.QuantityMultiplier = giveway3;
+                    Context.AssemblyTakeoffSession.QuantityMultiplier = Context.AssemblyTakeoffSession.GetDimensionPassQuantityMultiplier(passIndex);
 
                     AddPass(out error);
 
@@ -447,8 +444,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
                         this.AddSelectAtTakeoffItemsForEditPass(pass.SelectAtTakeoffItemCollection, pass);
                     }
 
-                    var giveway4 = Context.AssemblyTakeoffSession.QuantityMultiplier;
-                    pass.Quantity = giveway4;
+                    pass.Quantity = Context.AssemblyTakeoffSession.QuantityMultiplier;
                     // Records that this loaded pass now lives at the last index.
                     // ActualPassSequenceId takes the loaded pass's own sequence id, which is the
                     // key that later lookups use.
@@ -488,8 +484,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
                         }
 
                         //Here we explicitly set a negative value because we want to remove the current pass.
-                        var giveway = Context.AssemblyTakeoffSession.GetDimensionPassQuantityMultiplier(lastPassModifyInfo.NewPassIndex);
-                        Context.AssemblyTakeoffSession.QuantityMultiplier = -1 * giveway;
+                        Context.AssemblyTakeoffSession.QuantityMultiplier = -1 * Context.AssemblyTakeoffSession.GetDimensionPassQuantityMultiplier(lastPassModifyInfo.NewPassIndex);
 
                         AddPass(out error);
                         var item2 = _passCollection.Last();
@@ -503,8 +498,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
                             this.AddSelectAtTakeoffItemsForEditPass(item2.SelectAtTakeoffItemCollection, item2);
                         }
 
-                        var giveway2 = Context.AssemblyTakeoffSession.QuantityMultiplier;
-                        item2.Quantity = giveway2;
+                        item2.Quantity = Context.AssemblyTakeoffSession.QuantityMultiplier;
 
                         //Restore assigned value
                         for (var i = 0; i < variables.Count; i++)
@@ -519,8 +513,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
                         }
 
                         //Here we explicitly set a positive value because we want to edit the current pass.
-                        var giveway3 = Context.AssemblyTakeoffSession.GetDimensionPassQuantityMultiplier(lastPassModifyInfo.NewPassIndex);
-                        Context.AssemblyTakeoffSession.QuantityMultiplier = giveway3;
+                        Context.AssemblyTakeoffSession.QuantityMultiplier = Context.AssemblyTakeoffSession.GetDimensionPassQuantityMultiplier(lastPassModifyInfo.NewPassIndex);
 
                         AddPass(out error);
                         var item3 = _passCollection.Last();
@@ -533,8 +526,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
                             }
                             this.AddSelectAtTakeoffItemsForEditPass(item3.SelectAtTakeoffItemCollection, item3);
                         }
-                        var giveway4 = Context.AssemblyTakeoffSession.QuantityMultiplier;
-                        item3.Quantity = giveway4;
+                        item3.Quantity = Context.AssemblyTakeoffSession.QuantityMultiplier;
                         // Marks the mapping as belonging to this session, so a further edit reuses
                         // the index instead of appending more passes.
                         lastPassModifyInfo.IsNew = true;
@@ -707,8 +699,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
                     }
 
                     //Here we explicitly set a negative value because we want to remove the current pass.
-                    var giveway = Context.AssemblyTakeoffSession.GetDimensionPassQuantityMultiplier(passIndex);
-                    Context.AssemblyTakeoffSession.QuantityMultiplier = -1 * giveway;
+                    Context.AssemblyTakeoffSession.QuantityMultiplier = -1 * Context.AssemblyTakeoffSession.GetDimensionPassQuantityMultiplier(passIndex);
 
                     AddPass(out error);
 
@@ -722,8 +713,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
                         }
                         this.AddSelectAtTakeoffItemsForEditPass(pass.SelectAtTakeoffItemCollection, pass);
                     }
-                    var giveway2 = Context.AssemblyTakeoffSession.QuantityMultiplier;
-                    pass.Quantity = giveway2;
+                    pass.Quantity = Context.AssemblyTakeoffSession.QuantityMultiplier;
 
                     //Restore assigned value
                     for (var i = 0; i < variables.Count; i++)
@@ -738,8 +728,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
                     }
 
                     //Here we explicitly set a positive value because we want to edit the current pass.
-                    var giveway3 = Context.AssemblyTakeoffSession.GetDimensionPassQuantityMultiplier(passIndex);
-                    Context.AssemblyTakeoffSession.QuantityMultiplier = giveway3;
+                    Context.AssemblyTakeoffSession.QuantityMultiplier = Context.AssemblyTakeoffSession.GetDimensionPassQuantityMultiplier(passIndex);
 
                     AddPass(out error);
 
@@ -753,8 +742,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
                         }
                         this.AddSelectAtTakeoffItemsForEditPass(pass.SelectAtTakeoffItemCollection, pass);
                     }
-                    var giveway4 = Context.AssemblyTakeoffSession.QuantityMultiplier;
-                    pass.Quantity = giveway4;
+                    pass.Quantity = Context.AssemblyTakeoffSession.QuantityMultiplier;
 
                     this._modifiedPassInfoCollection.Add
                     (
@@ -789,8 +777,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
                         }
 
                         //Here we explicitly set a negative value because we want to remove the current pass.
-                        var giveway = Context.AssemblyTakeoffSession.GetDimensionPassQuantityMultiplier(lastPassModifyInfo.NewPassIndex);
-                        Context.AssemblyTakeoffSession.QuantityMultiplier = -1 * giveway;
+                        Context.AssemblyTakeoffSession.QuantityMultiplier = -1 * Context.AssemblyTakeoffSession.GetDimensionPassQuantityMultiplier(lastPassModifyInfo.NewPassIndex);
 
                         AddPass(out error);
                         var item2 = _passCollection.Last();
@@ -804,8 +791,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
                             this.AddSelectAtTakeoffItemsForEditPass(item2.SelectAtTakeoffItemCollection, item2);
                         }
 
-                        var giveway2 = Context.AssemblyTakeoffSession.QuantityMultiplier;
-                        item2.Quantity = giveway2;
+                        item2.Quantity = Context.AssemblyTakeoffSession.QuantityMultiplier;
 
                         //Restore assigned value
                         for (var i = 0; i < variables.Count; i++)
@@ -820,8 +806,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
                         }
 
                         //Here we explicitly set a positive value because we want to edit the current pass.
-                        var giveway3 = Context.AssemblyTakeoffSession.GetDimensionPassQuantityMultiplier(lastPassModifyInfo.NewPassIndex);
-                        Context.AssemblyTakeoffSession.QuantityMultiplier = giveway3;
+                        Context.AssemblyTakeoffSession.QuantityMultiplier = Context.AssemblyTakeoffSession.GetDimensionPassQuantityMultiplier(lastPassModifyInfo.NewPassIndex);
 
                         AddPass(out error);
                         var item3 = _passCollection.Last();
@@ -834,8 +819,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
                             }
                             this.AddSelectAtTakeoffItemsForEditPass(item3.SelectAtTakeoffItemCollection, item3);
                         }
-                        var giveway4 = Context.AssemblyTakeoffSession.QuantityMultiplier;
-                        item3.Quantity = giveway4;
+                        item3.Quantity = Context.AssemblyTakeoffSession.QuantityMultiplier;
                         
                         lastPassModifyInfo.IsNew = true;
                         lastPassModifyInfo.NewPassIndex = _passCollection.Count - 1;
