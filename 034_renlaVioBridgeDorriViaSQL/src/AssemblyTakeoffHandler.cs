@@ -378,12 +378,12 @@ namespace renlaVio.Bridge.DorriVia.SQL
                     var variables = Context.AssemblyTakeoffSession.GetDimensionPassVariables(passIndex);
                     for (var i = 0; i < variables.Count; i++)
                     {
-                        var t = variables[i].Name;
-                        var d = variables[i].Value;
-                        var item = Context.AssemblyTakeoffSession.TakeoffVariables.FirstOrDefault(variable => string.Equals(variable.Name, t));
+                        var variableName = variables[i].Name;
+                        var variableValue = variables[i].Value;
+                        var item = Context.AssemblyTakeoffSession.TakeoffVariables.FirstOrDefault(variable => string.Equals(variable.Name, variableName));
                         if (item != null)
                         {
-                            item.Value = d;
+                            item.Value = variableValue;
                         }
                     }
 
@@ -417,12 +417,12 @@ namespace renlaVio.Bridge.DorriVia.SQL
                     //Restore assigned value
                     for (var i = 0; i < variables.Count; i++)
                     {
-                        var t = variables[i].Name;
-                        var d = variables[i].Value;
-                        var item = Context.AssemblyTakeoffSession.TakeoffVariables.FirstOrDefault(variable => string.Equals(variable.Name, t));
+                        var variableName = variables[i].Name;
+                        var variableValue = variables[i].Value;
+                        var item = Context.AssemblyTakeoffSession.TakeoffVariables.FirstOrDefault(variable => string.Equals(variable.Name, variableName));
                         if (item != null)
                         {
-                            item.Value = d;
+                            item.Value = variableValue;
                         }
                     }
 
@@ -474,12 +474,12 @@ namespace renlaVio.Bridge.DorriVia.SQL
                         var variables = Context.AssemblyTakeoffSession.GetDimensionPassVariables(lastPassModifyInfo.NewPassIndex).ToList();
                         for (var i = 0; i < variables.Count; i++)
                         {
-                            var t = variables[i].Name;
-                            var d = variables[i].Value;
-                            var item = Context.AssemblyTakeoffSession.TakeoffVariables.FirstOrDefault(variable => string.Equals(variable.Name, t));
+                            var variableName = variables[i].Name;
+                            var variableValue = variables[i].Value;
+                            var item = Context.AssemblyTakeoffSession.TakeoffVariables.FirstOrDefault(variable => string.Equals(variable.Name, variableName));
                             if (item != null)
                             {
-                                item.Value = d;
+                                item.Value = variableValue;
                             }
                         }
 
@@ -487,28 +487,28 @@ namespace renlaVio.Bridge.DorriVia.SQL
                         Context.AssemblyTakeoffSession.QuantityMultiplier = -1 * Context.AssemblyTakeoffSession.GetDimensionPassQuantityMultiplier(lastPassModifyInfo.NewPassIndex);
 
                         AddPass(out error);
-                        var item2 = _passCollection.Last();
+                        var reversalPass = _passCollection.Last();
                         if (selectedItems.Any())
                         {
-                            item2.SelectAtTakeoffItemCollection = new List<SelectAtTakeoffItem>();
+                            reversalPass.SelectAtTakeoffItemCollection = new List<SelectAtTakeoffItem>();
                             foreach (var item in selectedItems)
                             {
-                                item2.SelectAtTakeoffItemCollection.Add(new SelectAtTakeoffItem(item.Ordinal, item.PhaseCode, item.ItemCode));
+                                reversalPass.SelectAtTakeoffItemCollection.Add(new SelectAtTakeoffItem(item.Ordinal, item.PhaseCode, item.ItemCode));
                             }
-                            this.AddSelectAtTakeoffItemsForEditPass(item2.SelectAtTakeoffItemCollection, item2);
+                            this.AddSelectAtTakeoffItemsForEditPass(reversalPass.SelectAtTakeoffItemCollection, reversalPass);
                         }
 
-                        item2.Quantity = Context.AssemblyTakeoffSession.QuantityMultiplier;
+                        reversalPass.Quantity = Context.AssemblyTakeoffSession.QuantityMultiplier;
 
                         //Restore assigned value
                         for (var i = 0; i < variables.Count; i++)
                         {
-                            var t = variables[i].Name;
-                            var d = variables[i].Value;
-                            var item = Context.AssemblyTakeoffSession.TakeoffVariables.FirstOrDefault(variable => string.Equals(variable.Name, t));
+                            var variableName = variables[i].Name;
+                            var variableValue = variables[i].Value;
+                            var item = Context.AssemblyTakeoffSession.TakeoffVariables.FirstOrDefault(variable => string.Equals(variable.Name, variableName));
                             if (item != null)
                             {
-                                item.Value = d;
+                                item.Value = variableValue;
                             }
                         }
 
@@ -516,17 +516,17 @@ namespace renlaVio.Bridge.DorriVia.SQL
                         Context.AssemblyTakeoffSession.QuantityMultiplier = Context.AssemblyTakeoffSession.GetDimensionPassQuantityMultiplier(lastPassModifyInfo.NewPassIndex);
 
                         AddPass(out error);
-                        var item3 = _passCollection.Last();
+                        var replacementPass = _passCollection.Last();
                         if (selectedItems.Any())
                         {
-                            item3.SelectAtTakeoffItemCollection = new List<SelectAtTakeoffItem>();
+                            replacementPass.SelectAtTakeoffItemCollection = new List<SelectAtTakeoffItem>();
                             foreach (var item in selectedItems)
                             {
-                                item3.SelectAtTakeoffItemCollection.Add(new SelectAtTakeoffItem(item.Ordinal, item.PhaseCode, item.ItemCode));
+                                replacementPass.SelectAtTakeoffItemCollection.Add(new SelectAtTakeoffItem(item.Ordinal, item.PhaseCode, item.ItemCode));
                             }
-                            this.AddSelectAtTakeoffItemsForEditPass(item3.SelectAtTakeoffItemCollection, item3);
+                            this.AddSelectAtTakeoffItemsForEditPass(replacementPass.SelectAtTakeoffItemCollection, replacementPass);
                         }
-                        item3.Quantity = Context.AssemblyTakeoffSession.QuantityMultiplier;
+                        replacementPass.Quantity = Context.AssemblyTakeoffSession.QuantityMultiplier;
                         // Marks the mapping as belonging to this session, so a further edit reuses
                         // the index instead of appending more passes.
                         lastPassModifyInfo.IsNew = true;
@@ -689,12 +689,12 @@ namespace renlaVio.Bridge.DorriVia.SQL
                     var variables = Context.AssemblyTakeoffSession.GetDimensionPassVariables(passIndex);
                     for (var i = 0; i < variables.Count; i++)
                     {
-                        var t = variables[i].Name;
-                        var d = variables[i].Value;
-                        var item = Context.AssemblyTakeoffSession.TakeoffVariables.FirstOrDefault(variable => string.Equals(variable.Name, t));
+                        var variableName = variables[i].Name;
+                        var variableValue = variables[i].Value;
+                        var item = Context.AssemblyTakeoffSession.TakeoffVariables.FirstOrDefault(variable => string.Equals(variable.Name, variableName));
                         if (item != null)
                         {
-                            item.Value = d;
+                            item.Value = variableValue;
                         }
                     }
 
@@ -718,12 +718,12 @@ namespace renlaVio.Bridge.DorriVia.SQL
                     //Restore assigned value
                     for (var i = 0; i < variables.Count; i++)
                     {
-                        var t = variables[i].Name;
-                        var d = variables[i].Value;
-                        var item = Context.AssemblyTakeoffSession.TakeoffVariables.FirstOrDefault(variable => string.Equals(variable.Name, t));
+                        var variableName = variables[i].Name;
+                        var variableValue = variables[i].Value;
+                        var item = Context.AssemblyTakeoffSession.TakeoffVariables.FirstOrDefault(variable => string.Equals(variable.Name, variableName));
                         if (item != null)
                         {
-                            item.Value = d;
+                            item.Value = variableValue;
                         }
                     }
 
@@ -767,12 +767,12 @@ namespace renlaVio.Bridge.DorriVia.SQL
                         var variables = Context.AssemblyTakeoffSession.GetDimensionPassVariables(lastPassModifyInfo.NewPassIndex).ToList();
                         for (var i = 0; i < variables.Count; i++)
                         {
-                            var t = variables[i].Name;
-                            var d = variables[i].Value;
-                            var item = Context.AssemblyTakeoffSession.TakeoffVariables.FirstOrDefault(variable => string.Equals(variable.Name, t));
+                            var variableName = variables[i].Name;
+                            var variableValue = variables[i].Value;
+                            var item = Context.AssemblyTakeoffSession.TakeoffVariables.FirstOrDefault(variable => string.Equals(variable.Name, variableName));
                             if (item != null)
                             {
-                                item.Value = d;
+                                item.Value = variableValue;
                             }
                         }
 
@@ -780,28 +780,28 @@ namespace renlaVio.Bridge.DorriVia.SQL
                         Context.AssemblyTakeoffSession.QuantityMultiplier = -1 * Context.AssemblyTakeoffSession.GetDimensionPassQuantityMultiplier(lastPassModifyInfo.NewPassIndex);
 
                         AddPass(out error);
-                        var item2 = _passCollection.Last();
+                        var reversalPass = _passCollection.Last();
                         if (selectedItems.Any())
                         {
-                            item2.SelectAtTakeoffItemCollection = new List<SelectAtTakeoffItem>();
+                            reversalPass.SelectAtTakeoffItemCollection = new List<SelectAtTakeoffItem>();
                             foreach (var item in selectedItems)
                             {
-                                item2.SelectAtTakeoffItemCollection.Add(new SelectAtTakeoffItem(item.Ordinal, item.PhaseCode, item.ItemCode));
+                                reversalPass.SelectAtTakeoffItemCollection.Add(new SelectAtTakeoffItem(item.Ordinal, item.PhaseCode, item.ItemCode));
                             }
-                            this.AddSelectAtTakeoffItemsForEditPass(item2.SelectAtTakeoffItemCollection, item2);
+                            this.AddSelectAtTakeoffItemsForEditPass(reversalPass.SelectAtTakeoffItemCollection, reversalPass);
                         }
 
-                        item2.Quantity = Context.AssemblyTakeoffSession.QuantityMultiplier;
+                        reversalPass.Quantity = Context.AssemblyTakeoffSession.QuantityMultiplier;
 
                         //Restore assigned value
                         for (var i = 0; i < variables.Count; i++)
                         {
-                            var t = variables[i].Name;
-                            var d = variables[i].Value;
-                            var item = Context.AssemblyTakeoffSession.TakeoffVariables.FirstOrDefault(variable => string.Equals(variable.Name, t));
+                            var variableName = variables[i].Name;
+                            var variableValue = variables[i].Value;
+                            var item = Context.AssemblyTakeoffSession.TakeoffVariables.FirstOrDefault(variable => string.Equals(variable.Name, variableName));
                             if (item != null)
                             {
-                                item.Value = d;
+                                item.Value = variableValue;
                             }
                         }
 
@@ -809,17 +809,17 @@ namespace renlaVio.Bridge.DorriVia.SQL
                         Context.AssemblyTakeoffSession.QuantityMultiplier = Context.AssemblyTakeoffSession.GetDimensionPassQuantityMultiplier(lastPassModifyInfo.NewPassIndex);
 
                         AddPass(out error);
-                        var item3 = _passCollection.Last();
+                        var replacementPass = _passCollection.Last();
                         if (selectedItems.Any())
                         {
-                            item3.SelectAtTakeoffItemCollection = new List<SelectAtTakeoffItem>();
+                            replacementPass.SelectAtTakeoffItemCollection = new List<SelectAtTakeoffItem>();
                             foreach (var item in selectedItems)
                             {
-                                item3.SelectAtTakeoffItemCollection.Add(new SelectAtTakeoffItem(item.Ordinal, item.PhaseCode, item.ItemCode));
+                                replacementPass.SelectAtTakeoffItemCollection.Add(new SelectAtTakeoffItem(item.Ordinal, item.PhaseCode, item.ItemCode));
                             }
-                            this.AddSelectAtTakeoffItemsForEditPass(item3.SelectAtTakeoffItemCollection, item3);
+                            this.AddSelectAtTakeoffItemsForEditPass(replacementPass.SelectAtTakeoffItemCollection, replacementPass);
                         }
-                        item3.Quantity = Context.AssemblyTakeoffSession.QuantityMultiplier;
+                        replacementPass.Quantity = Context.AssemblyTakeoffSession.QuantityMultiplier;
                         
                         lastPassModifyInfo.IsNew = true;
                         lastPassModifyInfo.NewPassIndex = _passCollection.Count - 1;
