@@ -452,7 +452,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
 
                 // Details are walked in ordinal order, which is the order they were entered in the
                 // assembly. The session's item list alone does not carry that grouping.
-                var orderedDetail = ((AssemblyEntity)(AssemblyTakeoffSession.Assembly)).Details.OrderBy(a => a.Ordinal);
+                var orderedDetail = AssemblyTakeoffSession.Assembly.Details.OrderBy(a => a.Ordinal);
 
                 var index = 0;
                 foreach (var detail in orderedDetail)
