@@ -180,13 +180,13 @@ namespace renlaVio.Bridge.DorriVia.SQL
                     // no expand glyph and the lazy load would never be triggered.
                     if (item.Level != 0)
                     {
-                        var dr1 = new ResourceItemTreeRecord(true);
+                        var placeholder = new ResourceItemTreeRecord(true);
                         // LastId is a shared counter, so placeholder Ids never clash with earlier
                         // ones.
-                        dr1.Id = EstRowData.LastId += 1;
-                        dr1.ParentId = item.Id;
-                        dr1.IsDummy = true;
-                        coll.Add(dr1);
+                        placeholder.Id = EstRowData.LastId += 1;
+                        placeholder.ParentId = item.Id;
+                        placeholder.IsDummy = true;
+                        coll.Add(placeholder);
                     }
                     coll.Add(item);
                 }
@@ -300,11 +300,11 @@ namespace renlaVio.Bridge.DorriVia.SQL
                         ResourceItemCollection.Add(childRecord);
                         if (childRecord.Level != 0)//add dummy node to identify item has child records
                         {
-                            var dr1 = new ResourceItemTreeRecord(true);
-                            dr1.Id = EstRowData.LastId += 1;
-                            dr1.ParentId = childRecord.Id;
-                            dr1.IsDummy = true;
-                            ResourceItemCollection.Add(dr1);
+                            var placeholder = new ResourceItemTreeRecord(true);
+                            placeholder.Id = EstRowData.LastId += 1;
+                            placeholder.ParentId = childRecord.Id;
+                            placeholder.IsDummy = true;
+                            ResourceItemCollection.Add(placeholder);
                         }
                     }
                 }

@@ -1795,10 +1795,10 @@ namespace renlaVio.Bridge.DorriVia.SQL
                     this.Context.AssemblyTakeoffSession.EvaluateVariables();
 
                     var pass = new AssignmentPass();
-                    var variableCollection1 = new Collection<EstResVariable>();
+                    var passVariableCollection = new Collection<EstResVariable>();
                     var quantityVariable = new EstResVariable { Just = Justify.Right, Type = RVar.VarType.Double, DisplayFormatString = "N3", Name = "Quantity", RestrictCaching = true, Uom = "each" };
                     quantityVariable.Value.SetDouble(this.Context.AssemblyTakeoffSession.GetDimensionPassQuantityMultiplier(iCount));
-                    variableCollection1.Add(quantityVariable);
+                    passVariableCollection.Add(quantityVariable);
                     takeoffVariableCollection.Where(item => item.DisplayOrder.HasValue && item.DisplayOrder.Value >= 0)
                         .OrderBy(item => item.DisplayOrder).ToList().ForEach(item =>
                                                                              {
@@ -1817,10 +1817,10 @@ namespace renlaVio.Bridge.DorriVia.SQL
                                                                                  variable.Value.SetDouble(item.Value ??
                                                                                                           0);
 
-                                                                                 variableCollection1.Add(variable);
+                                                                                 passVariableCollection.Add(variable);
                                                                              });
 
-                    pass.ResourceVariableCollection = variableCollection1;
+                    pass.ResourceVariableCollection = passVariableCollection;
 
                     // Sequence ids of original passes close the gaps left by deletions. For
                     // example, with index 1 deleted, index 3 gets id 3 + 1 - 2 = 2. Passes past

@@ -351,13 +351,13 @@ namespace renlaVio.Bridge.DorriVia.SQL
                     creationInfo.Branch = new BranchService(global::DorriVia.Data.EstimateDBService.ReadActiveEstimateDB())
                             .WriteOrReadBranches(selectedBranch.Replace("All Estimates", string.Empty));
 
-                    var creationInfo1 = new global::DorriVia.Data.EstimateDBService(global::DorriVia.Data.EstimateDBService.ReadActiveEstimateDB())
+                    var newEstimateConnectionInfo = new global::DorriVia.Data.EstimateDBService(global::DorriVia.Data.EstimateDBService.ReadActiveEstimateDB())
                         .CreateEstimate(creationInfo);
                     // This is set on the worker thread. Callers read it only after
                     // completed(true).
                     SelectedEstimatingInfo = new EstimateInfo()
                     {
-                        Id = creationInfo1.Id.ToString(),
+                        Id = newEstimateConnectionInfo.Id.ToString(),
                         Name = EstimateName
                     };
                 });

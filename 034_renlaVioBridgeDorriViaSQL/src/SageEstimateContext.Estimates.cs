@@ -164,13 +164,13 @@ namespace renlaVio.Bridge.DorriVia.SQL
             if (itemAttachment != null)
                 itemAttachment.Delete();
 
-            var itemAttachment1 = item.Attachments.FirstOrDefault(a => a.Name == BuildElementNameField && !a.IsEntityStateDeletedOrDeletePending);
-            if (itemAttachment1 != null)
-                itemAttachment1.Delete();
+            var buildElementNameAttachment = item.Attachments.FirstOrDefault(a => a.Name == BuildElementNameField && !a.IsEntityStateDeletedOrDeletePending);
+            if (buildElementNameAttachment != null)
+                buildElementNameAttachment.Delete();
 
-            var itemAttachment2 = item.Attachments.FirstOrDefault(a => a.Name == CadProjectIdField && !a.IsEntityStateDeletedOrDeletePending);
-            if (itemAttachment2 != null)
-                itemAttachment2.Delete();
+            var cadProjectIdAttachment = item.Attachments.FirstOrDefault(a => a.Name == CadProjectIdField && !a.IsEntityStateDeletedOrDeletePending);
+            if (cadProjectIdAttachment != null)
+                cadProjectIdAttachment.Delete();
 
             var buildElementId = new ItemAttachmentEntity(BuildElementIdField, BuildingElementId);
             item.Attachments.Add(buildElementId);
@@ -260,17 +260,17 @@ namespace renlaVio.Bridge.DorriVia.SQL
                         // its project.
                         itemAttachment.Delete();
                         WriteEntity(itemAttachment);
-                        var attach1 = item.Attachments.FirstOrDefault(a => a.Name == BuildElementIdField && !a.IsEntityStateDeletedOrDeletePending);
-                        if (attach1 != null)
+                        var buildElementIdAttachment = item.Attachments.FirstOrDefault(a => a.Name == BuildElementIdField && !a.IsEntityStateDeletedOrDeletePending);
+                        if (buildElementIdAttachment != null)
                         {
-                            attach1.Delete();
-                            WriteEntity(attach1);
+                            buildElementIdAttachment.Delete();
+                            WriteEntity(buildElementIdAttachment);
                         }
-                        var attach2 = item.Attachments.FirstOrDefault(a => a.Name == BuildElementNameField && !a.IsEntityStateDeletedOrDeletePending);
-                        if (attach2 != null)
+                        var buildElementNameAttachment = item.Attachments.FirstOrDefault(a => a.Name == BuildElementNameField && !a.IsEntityStateDeletedOrDeletePending);
+                        if (buildElementNameAttachment != null)
                         {
-                            attach2.Delete();
-                            WriteEntity(attach2);
+                            buildElementNameAttachment.Delete();
+                            WriteEntity(buildElementNameAttachment);
                         }
                     }
                 }

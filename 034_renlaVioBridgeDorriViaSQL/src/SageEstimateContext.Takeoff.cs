@@ -802,21 +802,21 @@ namespace renlaVio.Bridge.DorriVia.SQL
             {
                 return false;
             }
-            var part2 = true;
-            foreach (var t in selectAtTakeoffDetailList)
+            var allDefaultItemsSpecified = true;
+            foreach (var selectAtTakeoffDetail in selectAtTakeoffDetailList)
             {
-                if (!(t is StandardDBAssemblySelectAtTakeoffDetailEntity detail))
+                if (!(selectAtTakeoffDetail is StandardDBAssemblySelectAtTakeoffDetailEntity detail))
                     continue;
                 
                 // A single detail without both a default item code and a default phase code means
                 // the user must pick the item, so the flag becomes false.
                 if ((string.IsNullOrEmpty(detail.DefaultItemCode)) || string.IsNullOrEmpty(detail.DefaultPhase.PhaseCode))
                 {
-                    part2 = false;
+                    allDefaultItemsSpecified = false;
                     break;
                 }
             }
-            hasDefaultItemsSpecified = part2;
+            hasDefaultItemsSpecified = allDefaultItemsSpecified;
             return true;
         }
         #endregion

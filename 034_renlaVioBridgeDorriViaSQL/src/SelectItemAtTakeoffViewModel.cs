@@ -415,13 +415,13 @@ namespace renlaVio.Bridge.DorriVia.SQL
                             // Same placeholder rule as in Load: a non-item child (Level above 0)
                             // gets a dummy so it can be expanded later. Items at Level 0 are
                             // leaves and get none.
-                            var dummy2 = new ResourceItemTreeRecord(true)
+                            var childDummy = new ResourceItemTreeRecord(true)
                             {
                                 Id = EstRowData.LastId += 1,
                                 ParentId = item.Id,
                                 IsDummy = true
                             };
-                            ResourceItemCollection.Add(dummy2);
+                            ResourceItemCollection.Add(childDummy);
                         }
                     }
                 }

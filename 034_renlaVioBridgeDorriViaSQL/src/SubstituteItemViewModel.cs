@@ -364,24 +364,24 @@ namespace renlaVio.Bridge.DorriVia.SQL
                                     var rowPhase = childResourceItemTreeRecord.RowData as EstRowDataIPhase;
                                     if (rowPhase != null && rowPhase.GroupPhaseCode == gp.PhaseCode && rowPhase.PhaseCode == _defaultPhasecode)//Expand phase
                                     {
-                                        var childRecords1 = PopulateChildren(childResourceItemTreeRecord);
+                                        var itemRecords = PopulateChildren(childResourceItemTreeRecord);
                                         ViewCore.ExpandTreeNode(childResourceItemTreeRecord.Id);
                                         // With no default item code given, the last item under the
                                         // default phase becomes the default.
-                                        if (string.IsNullOrEmpty(_defaultItemCode) && childRecords1.Items.Any())
+                                        if (string.IsNullOrEmpty(_defaultItemCode) && itemRecords.Items.Any())
                                         {
-                                            var lastItem = childRecords1.Items.LastOrDefault()?.RowData as EstRowDataItem;
+                                            var lastItem = itemRecords.Items.LastOrDefault()?.RowData as EstRowDataItem;
                                             _defaultItemCode = lastItem?.ItemCode;
                                         }
 
-                                        foreach (var childResourceItemTreeRecord1 in childRecords1.Items)
+                                        foreach (var itemRecord in itemRecords.Items)
                                         {
-                                            var rowItem = childResourceItemTreeRecord1.RowData as EstRowDataItem;
+                                            var rowItem = itemRecord.RowData as EstRowDataItem;
                                             if (rowItem != null && rowItem.GroupPhaseCode == gp.PhaseCode && rowItem.PhaseCode == _defaultPhasecode && rowItem.ItemCode == _defaultItemCode)//Expand item
                                             {
                                                 var item = _sageEstimateContext.GetItem(_defaultPhasecode, _defaultItemCode);
                                                 DefaultItem = item;
-                                                ViewCore.SelectTreeNode(childResourceItemTreeRecord1.Id);
+                                                ViewCore.SelectTreeNode(itemRecord.Id);
                                                 break;
                                             }
                                         }

@@ -67,8 +67,8 @@ namespace renlaVio.Bridge.DorriVia.SQL.Resources
                 // phase code are kept.
                 foreach (var dataItem in _estimateContext.ResourceSearchResultCollection.Where(a => a.Level == 0))
                 {
-                    var dataItem1 = (EstRowDataItem)dataItem;
-                    if (dataItem1.GroupPhaseCode == GroupPhaseCode && dataItem1.PhaseCode == PhaseCode)
+                    var itemRow = (EstRowDataItem)dataItem;
+                    if (itemRow.GroupPhaseCode == GroupPhaseCode && itemRow.PhaseCode == PhaseCode)
                     {
                         _data.Add(dataItem);
                     }
