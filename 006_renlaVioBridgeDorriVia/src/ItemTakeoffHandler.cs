@@ -745,7 +745,7 @@ namespace renlaVio.Bridge.DorriVia {
                     ResourceVariableCollection = GetVariables()
                 };
 
-                var affectDispOrder = (IPEItemTakeoffEx)Context.ItemTakeoff;
+                var itemTakeoff = (IPEItemTakeoffEx)Context.ItemTakeoff;
 
                 if (_noFormulaItemVariables.Any()) {
                     foreach (var variable in pass.ResourceVariableCollection) {
@@ -765,8 +765,8 @@ namespace renlaVio.Bridge.DorriVia {
 
                 // The default quantity is written to the takeoff before AddPassEx commits the
                 // pass.
-                affectDispOrder.Quantity = _itemQuantity;
-                affectDispOrder.AddPassEx();
+                itemTakeoff.Quantity = _itemQuantity;
+                itemTakeoff.AddPassEx();
 
                 // Sequence ids begin at 1 for the first pass and are never reused within a
                 // session. Clear and the constructor reset them through Initialize.

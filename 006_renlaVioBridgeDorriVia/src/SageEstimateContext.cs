@@ -144,12 +144,12 @@ namespace renlaVio.Bridge.DorriVia
                 {
                     // The variable definition array is indexed from 1, so loop index 0 reads
                     // element 1 and the last element is at count.
-                    var obj = (IPEVariableDefinition)arr[i + 1];
+                    var variableDefinition = (IPEVariableDefinition)arr[i + 1];
                     var estVar = new EstResVariable
                     {
                         Just = Justify.Right
                     };
-                    InitializeVariable(estVar, obj);
+                    InitializeVariable(estVar, variableDefinition);
                     coll.Add(estVar);
                 }
                 resourceAssembly.VariableDefinition = coll;
@@ -241,7 +241,7 @@ namespace renlaVio.Bridge.DorriVia
         public override Task<EstRowDataCollection> GetResourceRootNodeCollection(bool isItems, string searchText, string sortOrder = "") //retrieves search resource
         {
             var schema = isItems ? EstimateExtensions.BuildItemResourceSchema("") : EstimateExtensions.BuildAssemblyResourceSchema();
-            var data1 = new EstRowDataCollection(0);
+            var rowDataCollection = new EstRowDataCollection(0);
 
             if (isItems)
             {
@@ -275,7 +275,7 @@ namespace renlaVio.Bridge.DorriVia
                             var value = new RVar();
                             value.SetString(item.Description);
                             row.SetFieldValue(colDescription, value);
-                            data1.Add(row);
+                            rowDataCollection.Add(row);
                             allItems.Add(item.Description);
                         }
                         else
@@ -321,16 +321,16 @@ namespace renlaVio.Bridge.DorriVia
                             // string.
                             if (!groups.Contains(group.Group))
                             {
-                                data1.Add(group);
+                                rowDataCollection.Add(group);
                                 groups.Add(group.Group);
                             }
 
                             if (!phases.Contains(phase.Group + phase.Phase))
                             {
-                                data1.Add(phase);
+                                rowDataCollection.Add(phase);
                                 phases.Add(phase.Group + phase.Phase);
                             }
-                            data1.Add(row);
+                            rowDataCollection.Add(row);
                         }
                     }
                     status = itemIterator.Next();
@@ -348,7 +348,7 @@ namespace renlaVio.Bridge.DorriVia
                             FirstLetter = firstDescLetter,
                             Level = 1
                         };
-                        data1.Add(item);
+                        rowDataCollection.Add(item);
                     }
                 }
             }
@@ -380,7 +380,7 @@ namespace renlaVio.Bridge.DorriVia
                             value = new RVar();
                             value.SetString(assembly.Description);
                             asm.SetFieldValue(colDescription, value);
-                            data1.Add(asm);
+                            rowDataCollection.Add(asm);
                         }
                         status = assemblyIterator.Next();
                     }
@@ -388,8 +388,8 @@ namespace renlaVio.Bridge.DorriVia
             }
             // The latest search result is kept so that callers can reach it through
             // ResourceSearchResultCollection.
-            _resourceSearchResultCollection = data1;
-            return Task.FromResult(data1);
+            _resourceSearchResultCollection = rowDataCollection;
+            return Task.FromResult(rowDataCollection);
         }
 
         private string GetPhaseDescription(string groupCode, string phaseCode) //get phase description
@@ -559,28 +559,28 @@ namespace renlaVio.Bridge.DorriVia
             EstResourceItem resourceItem = Database.GetResourceItem(itemId);
 
             string phase = Helper.GetPhase(itemId);
-            string item = Helper.GetItemCode(itemId);
+            string itemCode = Helper.GetItemCode(itemId);
             var variables = new Collection<EstResVariable>();
 
             IPEIterator itemIterator = Database.DBItems.NewIterator(1);
-            var item1 = (IPEItem)itemIterator.Buffer;
-            item1.PhaseCode = phase;
-            item1.Code = item;
+            var item = (IPEItem)itemIterator.Buffer;
+            item.PhaseCode = phase;
+            item.Code = itemCode;
             itemIterator.EQ(null);
             eITERATOR_CONDITION status = itemIterator.Current();
             if (eITERATOR_CONDITION.eIC_OK == status)
             {
-                IPEArray arr = item1.VariableDefinitions;
+                IPEArray arr = item.VariableDefinitions;
                 var count = arr.Count;
 
                 for (int i = 0; i < count; i++)
                 {
-                    var obj = (IPEVariableDefinition)arr[i + 1];
+                    var variableDefinition = (IPEVariableDefinition)arr[i + 1];
                     var estVar = new EstResVariable
                     {
                         Just = Justify.Right
                     };
-                    InitializeVariable(estVar, obj);
+                    InitializeVariable(estVar, variableDefinition);
                     variables.Add(estVar);
                 }
             }
