@@ -294,14 +294,13 @@ namespace renlaVio.Bridge.DorriVia.SQL
             }
             try
             {
-                var itm = new StandardDBItemEntity(phaseEntity, itemCode)
+                var item = new StandardDBItemEntity(phaseEntity, itemCode)
                 {
                     Phase = phaseEntity,
                     ItemCode = itemCode,
                     Description = description,
                     TakeoffUnit = unit
                 }; 
-                var item = itm;
                 if (categories.Contains(CostCategory.Subcontract))
                 {
                     item.SubcontractCategory.IsApplicable = true;
