@@ -716,7 +716,7 @@ public class RenlaVioProjectContext : TakeoffProjectContext
         {
             int id = reader.GetPropertyId(KeywordArray);
             // Keyword id 0 is ProjectId. See KeywordArray.
-            if (id == 0)
+            if (id == (int)RenlaVioProjectProperty.ProjectId)
             {
                 string projectId = reader.ReadString();
                 this.IsProjectExisting(projectId);
@@ -731,7 +731,7 @@ public class RenlaVioProjectContext : TakeoffProjectContext
         {
             string name = keyword.Name;
             int id = keyword.Id;
-            if (id == 0)
+            if (id == (int)RenlaVioProjectProperty.ProjectId)
             {
                 // Saving requires a project id, so an empty _projectId throws.
                 if (string.IsNullOrEmpty(this._projectId))
@@ -1311,6 +1311,6 @@ public class RenlaVioProjectContext : TakeoffProjectContext
     }
 
     private static readonly RKwd[] KeywordArray = {
-        new RKwd(0, RenlaVioProjectProperty.ProjectId.ToString())
+        new RKwd((int)RenlaVioProjectProperty.ProjectId, RenlaVioProjectProperty.ProjectId.ToString())
     };
 }
