@@ -726,8 +726,7 @@ public class RenlaVioProjectContext : TakeoffProjectContext
 
     public override void StreamOut(RStrmOut writer)
     {
-        RKwd[] array = KeywordArray;
-        foreach (RKwd keyword in array)
+        foreach (RKwd keyword in KeywordArray)
         {
             string name = keyword.Name;
             int id = keyword.Id;
