@@ -351,28 +351,28 @@ public class RenlaVioProjectContext : TakeoffProjectContext
         {
             // The list is flat and alternates id;name. An odd count or a non-GUID id means a name
             // contained a ';' and shifted the pairs, so the whole load is rejected.
-            string[] array = projectGuidDescGet.Split(new char[] { ';' });
+            string[] idAndNameFields = projectGuidDescGet.Split(new char[] { ';' });
 
             // An empty or whitespace-only list yields an empty collection.
-            if (array.Count() % 2 != 0)
+            if (idAndNameFields.Count() % 2 != 0)
             {
                 throw new TakeoffEngineException("An error occurred when loading the project list from Dimension. The Project Description field cannot contain semicolons (;). Please review the Project Descriptions in Dimension and remove any existing semicolons.  Then reload Bridge.");
             }
             int i = 0;
-            while (i < array.Count())
+            while (i < idAndNameFields.Count())
             {
-                var t = new TakeoffProject
+                var project = new TakeoffProject
                 {
-                    Id = array[i]
+                    Id = idAndNameFields[i]
                 };
-                Guid invalidGuid = Guid.Empty;
-                if (!Guid.TryParse(t.Id, out invalidGuid))
+                Guid parsedGuid = Guid.Empty;
+                if (!Guid.TryParse(project.Id, out parsedGuid))
                 {
                     throw new TakeoffEngineException("An error occurred when loading the project list from Dimension. The Project Description field cannot contain semicolons (;). Please review the Project Descriptions in Dimension and remove any existing semicolons.  Then reload Bridge.");
                 }
                 i++;
-                t.Name = array[i]; i++;
-                projectCollection.Add(t);
+                project.Name = idAndNameFields[i]; i++;
+                projectCollection.Add(project);
             }
         }
         Marshal.ReleaseComObject(renlaVioObject);
