@@ -95,10 +95,10 @@ namespace renlaVio.Bridge.BPI.IPC
             }
             try
             {
-                byte[] myStr = SerializeHelper.ObjectToByteArray(outputSerialObject);
-                structSize = Marshal.SizeOf(myStr.First()) * myStr.Length;
+                byte[] messageBytes = SerializeHelper.ObjectToByteArray(outputSerialObject);
+                structSize = Marshal.SizeOf(messageBytes.First()) * messageBytes.Length;
                 ptrStruct = Marshal.AllocHGlobal(structSize);
-                Marshal.Copy(myStr, 0, ptrStruct, structSize);
+                Marshal.Copy(messageBytes, 0, ptrStruct, structSize);
 
                 COPYDATASTRUCT cds;
                 cds.cbData = structSize;
