@@ -104,7 +104,7 @@ namespace renlaVio.Bridge.TakeoffInterface
         /// This API returns the Backup Configuration of the library of the Takeoff Engine.
         /// We have to cast the object returned to the appropriate Takeoff Backup Configuration Type.
         /// </summary>
-        TakeoffBackupConfig GetBackupConfiguration(string tkoProjectd);
+        TakeoffBackupConfig GetBackupConfiguration(string tkoProjectId);
 
         TakeoffBackupConfigWindow GetBackupConfigurationWindow(List<string> tkoProjectIdCollection);
 
@@ -120,7 +120,7 @@ namespace renlaVio.Bridge.TakeoffInterface
 
         void LoadTkoProject(string tkoProjectId);
 
-        bool IsProjectDeleted(string tkoProjectd);
+        bool IsProjectDeleted(string tkoProjectId);
 
         bool CanGrabTakeoffQuantity();
 

@@ -169,16 +169,16 @@ namespace renlaVio.Bridge.TakeoffInterface
         /// True when no current project has this id. The comparison is exact and case-sensitive,
         /// and each call queries all projects.
         /// </summary>
-        public bool IsProjectDeleted(string tkoProjectd)
+        public bool IsProjectDeleted(string tkoProjectId)
         {
-            return !GetAllProjects().Any(a => a.Id == tkoProjectd);
+            return !GetAllProjects().Any(a => a.Id == tkoProjectId);
         }
 
-        public TakeoffBackupConfig GetBackupConfiguration(string tkoProjectd)
+        public TakeoffBackupConfig GetBackupConfiguration(string tkoProjectId)
         {
             // First throws InvalidOperationException when the id is unknown. Sorting by name does
             // not change which project matches, because ids are expected to be unique.
-            var project = GetAllProjects().OrderBy(a => a.Name).ToList().First(a => a.Id == tkoProjectd);
+            var project = GetAllProjects().OrderBy(a => a.Name).ToList().First(a => a.Id == tkoProjectId);
 
             var takeoffBackupConfig = new TakeoffBackupConfig()
                                         {
