@@ -1926,15 +1926,15 @@ namespace renlaVio.Bridge.DorriVia.SQL
                     // The no-formula entries are re-keyed 0..n-1 in enumeration order. This only
                     // keeps them aligned with session row indexes when all remaining items are
                     // no-formula items; mixed lists can shift keys onto the wrong rows.
-                    foreach (var no1 in _noFormulaItemVariables)
+                    foreach (var noFormulaEntry in _noFormulaItemVariables)
                     {
-                        dict.Add(count, no1.Value);
+                        dict.Add(count, noFormulaEntry.Value);
                         count++;
                     }
                     _noFormulaItemVariables.Clear();
-                    foreach (var n1 in dict)
+                    foreach (var reKeyedEntry in dict)
                     {
-                        _noFormulaItemVariables.Add(n1.Key, n1.Value);
+                        _noFormulaItemVariables.Add(reKeyedEntry.Key, reKeyedEntry.Value);
                     }
 
                 }

@@ -120,11 +120,11 @@ namespace renlaVio.Bridge.DorriVia.SQL
                                 variableValue = variableValue?.Trim();
                                 // An exact match on the trimmed name among all units, visible or
                                 // not, takes precedence over the visible-only lookup above.
-                                foreach (var unit1 in EstimateService.ReadEntities().Units)
+                                foreach (var candidateUnit in EstimateService.ReadEntities().Units)
                                 {
-                                    if (string.Equals(unit1.Name?.Trim(), variableValue))
+                                    if (string.Equals(candidateUnit.Name?.Trim(), variableValue))
                                     {
-                                        targetUnit = unit1;
+                                        targetUnit = candidateUnit;
                                         break;
                                     }
                                 }

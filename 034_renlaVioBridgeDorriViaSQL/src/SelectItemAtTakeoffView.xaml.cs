@@ -304,11 +304,11 @@ namespace renlaVio.Bridge.DorriVia.SQL
         /// </summary>
         public bool IsChildNodeVisible(TreeListNode node)
         {
-            foreach (TreeListNode node1 in node.Nodes)
+            foreach (TreeListNode childNode in node.Nodes)
             {
-                if (this.IsNodeVisible(node1))
+                if (this.IsNodeVisible(childNode))
                     return true;
-                if (this.IsChildNodeVisible(node1))
+                if (this.IsChildNodeVisible(childNode))
                     return true;
             }
             return false;
