@@ -113,14 +113,14 @@ namespace renlaVio.Bridge.DorriVia
                         WasExpanded = false,
                     };
                     EstResSchema rowSchema = item.Schema;
-                    int rowFieldCount = (int)rowSchema.Count;
+                    int rowFieldCount = rowSchema.Count;
                     int I;
                     GridControlRecord grd = new GridControlRecord();
                     var fields = grd.Fields;
                     for (I = 0; (I < rowFieldCount); I++)
                     {
                         var fieldSchema = rowSchema[I];
-                        RVar tempRVar = (RVar)item.GetFieldValue(fieldSchema);
+                        RVar tempRVar = item.GetFieldValue(fieldSchema);
                         // TypeChange converts the value in place before GetString reads it.
                         tempRVar.TypeChange(RVar.VarType.String);
                         GridControlField field = new GridControlField
