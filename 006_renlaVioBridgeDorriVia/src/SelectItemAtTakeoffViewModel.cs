@@ -114,12 +114,12 @@ namespace renlaVio.Bridge.DorriVia
                     };
                     EstResSchema rowSchema = item.Schema;
                     int rowFieldCount = rowSchema.Count;
-                    int I;
+                    int fieldIndex;
                     GridControlRecord grd = new GridControlRecord();
                     var fields = grd.Fields;
-                    for (I = 0; (I < rowFieldCount); I++)
+                    for (fieldIndex = 0; (fieldIndex < rowFieldCount); fieldIndex++)
                     {
-                        var fieldSchema = rowSchema[I];
+                        var fieldSchema = rowSchema[fieldIndex];
                         RVar tempRVar = item.GetFieldValue(fieldSchema);
                         // TypeChange converts the value in place before GetString reads it.
                         tempRVar.TypeChange(RVar.VarType.String);
