@@ -17,10 +17,10 @@ namespace renlaVio.Bridge.DorriVia.SQL
         /// </summary>
         private static readonly RKwd[] KeywordArrayOld = new[]
         {
-            new RKwd(0, "PassIndex"),
-            new RKwd(1, "ResourceId"),
-            new RKwd(2, "ItemId"),
-            new RKwd(3, "Id")
+            new RKwd((int)ItemPassInfoProperty.Pass, "PassIndex"),
+            new RKwd((int)ItemPassInfoProperty.Res, "ResourceId"),
+            new RKwd((int)ItemPassInfoProperty.Seq, "ItemId"),
+            new RKwd((int)ItemPassInfoProperty.Id, "Id")
         };
 
         /// <summary>
