@@ -184,7 +184,7 @@ public class RenlaVioProjectContext : TakeoffProjectContext
                 // the quantity is exactly "0" or "1". Any other text, for example "0.5", gets no
                 // display string.
                 if (takeoffVariable.Quantity == "0" ||
-                    takeoffVariable.Quantity == "1")
+                    takeoffVariable.Quantity == ONE_QUANTITY)
                 {
                     if (takeoffVariable.Quantity == ONE_QUANTITY)
                     {
