@@ -179,8 +179,7 @@ namespace  renlaVio.Bridge.DorriVia.SQL
             {
                // Each property is matched by keyword name; properties not in the array fall
                // through the switch and are skipped.
-               int keywordrid= reader.GetPropertyId(KeywordArray);
-                switch (keywordrid)
+                switch (reader.GetPropertyId(KeywordArray))
                 {
                     case (int)SageAssignmentContextProperty.RId:
                         this.RecordId = reader.ReadString();
