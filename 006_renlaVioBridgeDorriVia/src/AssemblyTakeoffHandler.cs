@@ -824,7 +824,7 @@ namespace renlaVio.Bridge.DorriVia
          // The number of passes undone is everything after the first pass outside edit mode. In
          // edit mode it is everything added after the passes that were loaded, so saved passes are
          // left in place.
-         for (int var = 0, passCount = _isEditMode == false ? (_passCollection.Count - 1) : (_passCollection.Count - _passCountBeforeEdit); var < passCount; var++)
+         for (int undoneCount = 0, passCount = _isEditMode == false ? (_passCollection.Count - 1) : (_passCollection.Count - _passCountBeforeEdit); undoneCount < passCount; undoneCount++)
          {
             assembly.UndoPass();
          }
