@@ -118,16 +118,16 @@ namespace renlaVio.Bridge.DorriVia
          if (variableArray != null)
          {
             int variableCount = variableArray.Count;
-            int var;
+            int variableIndex;
 
             // The array is sized by GetVariableCount and filled by DisplayOrder. A variable with a
             // display order of 0 or less is skipped. Empty slots are dropped below.
             var indexedList = new IPEVariableValue[GetVariableCount(variableArray)];
 
-            for (var = 0; var < variableCount; var++)
+            for (variableIndex = 0; variableIndex < variableCount; variableIndex++)
             {
                // Sage COM arrays are 1-based.
-               var item = (IPEVariableValue)variableArray[var + 1];
+               var item = (IPEVariableValue)variableArray[variableIndex + 1];
 
                // DisplayOrder is 1-based, so the slot is DisplayOrder minus 1.
                int index = item.DisplayOrder - 1;
