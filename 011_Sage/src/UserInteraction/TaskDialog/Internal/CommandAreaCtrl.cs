@@ -259,7 +259,7 @@ namespace Sage.UserInteraction.TaskDialog.Internal
             {
                 // A Help click only fires the callback and leaves the form open. A button without
                 // a Tag reports id 0.
-                if (buttonId != (int)MessageBoxIndirect.HelpButton.ButtonId)
+                if (buttonId != MessageBoxIndirect.HelpButton.ButtonId)
                 {
                     this.ParentForm.DialogResult = MessageBoxIndirect.ConvertDialogResult((TaskDialogResult)buttonId);
                     this.ParentForm.Close();
