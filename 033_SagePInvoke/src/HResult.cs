@@ -146,7 +146,7 @@ namespace Sage.PInvoke
 		{
 			// statusCode must fit in 16 bits, because higher bits would be OR'd into the facility.
 			// A level valued 1 with facility 7 and status 5 gives 0x80070005.
-			return (int)((int)level << 31 | (int)facilityCode << 16 | statusCode);
+			return (int)level << 31 | (int)facilityCode << 16 | statusCode;
 		}
 
 		public static int GetStatusCodeFromHRESULT(int hResult)
