@@ -177,12 +177,12 @@ namespace DorriVia.Data
         /// <param name="other">The other entity.</param>
         public bool Equals(CurrencyConversionEntity other)
         {
-            if ((object)other == null)
+            if (other == null)
             {
                 return false;
             }
 
-            if ((object)this == (object)other)
+            if (this == other)
             {
                 return true;
             }

@@ -203,12 +203,12 @@ namespace DorriVia.Data
         /// <param name="other">The other entity.</param>
         public bool Equals(MaterialClassEntity other)
         {
-            if ((object)other == null)
+            if (other == null)
             {
                 return false;
             }
 
-            if ((object)this == (object)other)
+            if (this == other)
             {
                 return true;
             }

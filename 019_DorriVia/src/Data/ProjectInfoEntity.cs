@@ -80,8 +80,8 @@ namespace DorriVia.Data
         /// <inheritdoc/>
         public bool Equals(ProjectInfoEntity other)
         {
-            if ((object)other == null) return false;
-            if ((object)this == (object)other) return true;
+            if (other == null) return false;
+            if (this == other) return true;
             // Two instances are equal only when they share a compatible connection and the same
             // nonzero Id; an Id of zero never matches, so unsaved entities compare equal only to
             // themselves.

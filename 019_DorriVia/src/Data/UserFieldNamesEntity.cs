@@ -74,8 +74,8 @@ namespace DorriVia.Data
         /// <inheritdoc/>
         public bool Equals(UserFieldNamesEntity other)
         {
-            if ((object)other == null) return false;
-            if ((object)this == (object)other) return true;
+            if (other == null) return false;
+            if (this == other) return true;
             // Same identity rule as other entities: same compatible connection and the same
             // nonzero Id.
             return IsCompatibleConnectionInfo(other.ConnectionInfo) && Id == other.Id && Id != 0;

@@ -580,7 +580,7 @@ namespace DorriVia.Data.SqlClient
             }
             // This reference check avoids building ConnectionInfo objects when the instance is
             // compared to itself.
-            if ((object)this == obj)
+            if (this == obj)
             {
                 return true;
             }
