@@ -2027,7 +2027,7 @@ namespace DorriVia.Extensions
 
                 // The form's thread closes it and shows the error window, owned by WindowHandle
                 // when one is set, only when the export failed.
-                form?.Invoke((System.Action)(() =>
+                form?.Invoke(() =>
                 {
                   form.Close();
 
@@ -2045,7 +2045,7 @@ namespace DorriVia.Extensions
 
                   form.Dispose();
                   form = null;
-                }));
+                });
               }
             }
             catch (JobCostInterfaceException e)
@@ -2176,7 +2176,7 @@ namespace DorriVia.Extensions
                 // clear out the job cost interface
                 currentJobCostInterface.CurrentStatusPresenter = null;
 
-                form?.Invoke((System.Action)(() =>
+                form?.Invoke(() =>
                 {
                   form.Close();
 
@@ -2194,7 +2194,7 @@ namespace DorriVia.Extensions
 
                   form.Dispose();
                   form = null;
-                }));
+                });
               }
             }
             catch (JobCostInterfaceException e)
@@ -2304,7 +2304,7 @@ namespace DorriVia.Extensions
                 // clear out the job cost interface
                 currentJobCostInterface.CurrentStatusPresenter = null;
 
-                form?.Invoke((System.Action)(() =>
+                form?.Invoke(() =>
                 {
                   form.Close();
 
@@ -2322,7 +2322,7 @@ namespace DorriVia.Extensions
 
                   form.Dispose();
                   form = null;
-                }));
+                });
               }
             }
             catch (JobCostInterfaceException e)
