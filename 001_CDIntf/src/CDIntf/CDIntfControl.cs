@@ -101,7 +101,7 @@ namespace CDIntf
 
 					//High order is userParam
 
-					IntPtr ptrWEvent = (IntPtr)aMessage.WParam;
+					IntPtr ptrWEvent = aMessage.WParam;
 					// Low word is the event number, for example WParam 0x00030006 gives event 6,
 					// StartPage, with param1 3.
 					wEvent = ((ushort)(((int)(ptrWEvent)) & 0xffff));
@@ -158,7 +158,7 @@ namespace CDIntf
 
 			// Registers with the container so that disposing the form also disposes this control
 			// and ends the driver; fCapture starts false by default.
-			container.Add( this as IComponent);
+			container.Add( this);
 
 		}
 		

@@ -21,7 +21,7 @@ namespace CDIntf
         public PDFDocumentControl(IContainer container)
         {
 
-            container.Add(this as IComponent);
+            container.Add(this);
             hDoc = IntPtr.Zero;
         }
 
