@@ -251,7 +251,7 @@ namespace renlaVio.Bridge.DorriVia
                // In edit mode a saved pass is never edited in place. Its values are reloaded, a
                // pass with the negated quantity is added to cancel it, and then a second pass with
                // the same values and the original quantity is added as the editable copy.
-               IPEAssemblyTakeoffEx assembly = (IPEAssemblyTakeoffEx)Context.AssemblyTakeoff;
+               IPEAssemblyTakeoffEx assembly = Context.AssemblyTakeoff;
                assembly.LoadVariablePassValues(passIndex + 1);
                // Negating the quantity is what makes the first added pass cancel the saved one.
                // For example, a saved quantity of 12.5 gets a -12.5 pass here, then a 12.5 pass
@@ -265,7 +265,7 @@ namespace renlaVio.Bridge.DorriVia
                }
                _passCollection.Last().Quantity = assembly.Quantity;
 
-               assembly = (IPEAssemblyTakeoffEx)Context.AssemblyTakeoff;
+               assembly = Context.AssemblyTakeoff;
 
                // The values are reloaded because the AddPass call above moves the takeoff on to a
                // new pass. Without this, the copy would start from whatever the takeoff holds
@@ -296,7 +296,7 @@ namespace renlaVio.Bridge.DorriVia
                PassRevisionInfo pass = _modifiedPassInfoCollection.First(item => item.ActualPassSequenceId == currentPassSequenceId);
                if (!pass.IsNew)
                {
-                  IPEAssemblyTakeoffEx assembly = (IPEAssemblyTakeoffEx)Context.AssemblyTakeoff;
+                  IPEAssemblyTakeoffEx assembly = Context.AssemblyTakeoff;
 
                   assembly.LoadVariablePassValues(pass.NewPassIndex + 1);
 
@@ -309,7 +309,7 @@ namespace renlaVio.Bridge.DorriVia
                   }
                   _passCollection.Last().Quantity = assembly.Quantity;
 
-                  assembly = (IPEAssemblyTakeoffEx)Context.AssemblyTakeoff;
+                  assembly = Context.AssemblyTakeoff;
 
                   assembly.LoadVariablePassValues(pass.NewPassIndex + 1);
 
@@ -446,7 +446,7 @@ namespace renlaVio.Bridge.DorriVia
             // above. The two must stay in step.
             if (_modifiedPassInfoCollection.All(pass => pass.ActualPassSequenceId != currentPassSequenceId))
             {
-               IPEAssemblyTakeoffEx assembly = (IPEAssemblyTakeoffEx)Context.AssemblyTakeoff;
+               IPEAssemblyTakeoffEx assembly = Context.AssemblyTakeoff;
 
                assembly.LoadVariablePassValues(passIndex + 1);
 
@@ -457,7 +457,7 @@ namespace renlaVio.Bridge.DorriVia
                }
                _passCollection.Last().Quantity = assembly.Quantity;
 
-               assembly = (IPEAssemblyTakeoffEx)Context.AssemblyTakeoff;
+               assembly = Context.AssemblyTakeoff;
 
                assembly.LoadVariablePassValues(passIndex + 1);
 
@@ -476,7 +476,7 @@ namespace renlaVio.Bridge.DorriVia
                PassRevisionInfo pass = _modifiedPassInfoCollection.First(item => item.ActualPassSequenceId == currentPassSequenceId);
                if (!pass.IsNew)
                {
-                  IPEAssemblyTakeoffEx assembly = (IPEAssemblyTakeoffEx)Context.AssemblyTakeoff;
+                  IPEAssemblyTakeoffEx assembly = Context.AssemblyTakeoff;
 
                   assembly.LoadVariablePassValues(pass.NewPassIndex + 1);
 
@@ -487,7 +487,7 @@ namespace renlaVio.Bridge.DorriVia
                   }
                   _passCollection.Last().Quantity = assembly.Quantity;
 
-                  assembly = (IPEAssemblyTakeoffEx)Context.AssemblyTakeoff;
+                  assembly = Context.AssemblyTakeoff;
 
                   assembly.LoadVariablePassValues(pass.NewPassIndex + 1);
 
@@ -756,7 +756,7 @@ namespace renlaVio.Bridge.DorriVia
          int polatedPassIndex = _passCollection.IndexOf(currentPass);
          if (_isEditMode)
          {
-            IPEAssemblyTakeoffEx assembly = (IPEAssemblyTakeoffEx)Context.AssemblyTakeoff;
+            IPEAssemblyTakeoffEx assembly = Context.AssemblyTakeoff;
 
             // By default the takeoff pass number is taken to equal the sequence id. When the pass
             // was remapped, the 1-based takeoff pass of its copy is used instead.
@@ -820,7 +820,7 @@ namespace renlaVio.Bridge.DorriVia
 
       private void ReSubmitAssemblyPassCollection(Action<int, AssignmentPass> onPassSubmiting = null)
       {
-         var assembly = (IPEAssemblyTakeoffEx)Context.AssemblyTakeoff;
+         var assembly = Context.AssemblyTakeoff;
          // The number of passes undone is everything after the first pass outside edit mode. In
          // edit mode it is everything added after the passes that were loaded, so saved passes are
          // left in place.
@@ -903,7 +903,7 @@ namespace renlaVio.Bridge.DorriVia
             _originalPassCount = assemblyContext.OriginalPassCount;
             Context.AssemblyTakeoff.LoadAssemblyByRecNum(id);
             Context.Notes = Context.AssemblyTakeoff.Notes;
-            IPEAssemblyTakeoffEx assembly = (IPEAssemblyTakeoffEx)Context.AssemblyTakeoff;
+            IPEAssemblyTakeoffEx assembly = Context.AssemblyTakeoff;
 
             int passCount = assembly.PassCount;
             _passCollection.Clear();
