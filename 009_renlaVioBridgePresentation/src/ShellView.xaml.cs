@@ -1030,7 +1030,7 @@ namespace renlaVio.Bridge.Presentation
 		/// </summary>
 		public void UpdateProcessStatus(bool isBusy, string message, decimal value)
 		{
-			bProgressBar.Dispatcher.BeginInvoke((Action)(() =>
+			bProgressBar.Dispatcher.BeginInvoke(() =>
 			{
 				bProgressBar.EditValue = value;
 				bLeftStatusText.IsVisible = isBusy;
@@ -1041,7 +1041,7 @@ namespace renlaVio.Bridge.Presentation
 					//Reset the progress value after closing                    
 					bProgressBar.EditValue = 0;
 				}
-			}), DispatcherPriority.Background);
+			}, DispatcherPriority.Background);
 		}
 
 		#endregion event handlers

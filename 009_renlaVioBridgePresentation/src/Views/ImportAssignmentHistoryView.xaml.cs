@@ -415,11 +415,11 @@ namespace renlaVio.Bridge.Presentation.Views
         {
             // The clear and refresh are deferred to idle so they run after pending binding updates
             // to Records.
-            Dispatcher.BeginInvoke((Action)(() =>
+            Dispatcher.BeginInvoke(() =>
             {
                 treeListView.Nodes.Clear();
                 treeListControl.RefreshData();
-            }), DispatcherPriority.ApplicationIdle);
+            }, DispatcherPriority.ApplicationIdle);
         }
 
         private void OnClosing(object sender, CancelEventArgs e)
@@ -533,7 +533,7 @@ namespace renlaVio.Bridge.Presentation.Views
                     ViewModel.FilterApplied = false;
                     SaveTreeState(ViewModel.DisplayHierarchy);
                     await ViewModel.UpdateFilter();
-                    Dispatcher.BeginInvoke((Action)(() =>
+                    Dispatcher.BeginInvoke(() =>
                     {
                         LoadTreeState(ViewModel.DisplayHierarchy);
                         txtFilterWarning.Visibility = Visibility.Hidden;
@@ -544,7 +544,7 @@ namespace renlaVio.Bridge.Presentation.Views
                         selectAllCheckEdit.EditValue = treeListView.Nodes.Any() 
                                                        && treeListView.Nodes.All(a => a.IsChecked != null && a.IsChecked.Value);
                         _selectAllInnerSelection = false;
-                    }), DispatcherPriority.ApplicationIdle);
+                    }, DispatcherPriority.ApplicationIdle);
                 }
                 else
                 {
@@ -562,14 +562,14 @@ namespace renlaVio.Bridge.Presentation.Views
                     
                     SaveTreeState(ViewModel.DisplayHierarchy);
                     await ViewModel.UpdateFilter(currentFilter);
-                    Dispatcher.BeginInvoke((Action)(() =>
+                    Dispatcher.BeginInvoke(() =>
                     {
                         LoadTreeState(ViewModel.DisplayHierarchy);
                         txtFilterWarning.Visibility = Visibility.Visible;
                         _selectAllInnerSelection = true;
                         selectAllCheckEdit.EditValue = treeListView.Nodes.Any() && treeListView.Nodes.All(a => a.IsChecked != null && a.IsChecked.Value);
                         _selectAllInnerSelection = false;
-                    }), DispatcherPriority.ApplicationIdle);
+                    }, DispatcherPriority.ApplicationIdle);
                 }
             }
         }
@@ -610,7 +610,7 @@ namespace renlaVio.Bridge.Presentation.Views
                         {
                             SaveTreeState(ViewModel.DisplayHierarchy);
                             await ViewModel.UpdateFilter(_catalogView.GetFilterCollection());
-                            Dispatcher.BeginInvoke((Action)(() =>
+                            Dispatcher.BeginInvoke(() =>
                             {
                                 LoadTreeState(ViewModel.DisplayHierarchy);
                                 if (_catalogView.GetFilterCollection().Any(a => !a.Selected))
@@ -626,7 +626,7 @@ namespace renlaVio.Bridge.Presentation.Views
                                 selectAllCheckEdit.EditValue = treeListView.Nodes.Any()
                                                                && treeListView.Nodes.All(a => a.IsChecked != null && a.IsChecked.Value);
                                 _selectAllInnerSelection = false;
-                            }), DispatcherPriority.ApplicationIdle);
+                            }, DispatcherPriority.ApplicationIdle);
                         }
                         finally
                         {
@@ -645,7 +645,7 @@ namespace renlaVio.Bridge.Presentation.Views
                     {
                         SaveTreeState(ViewModel.DisplayHierarchy);
                         await ViewModel.UpdateFilter(_catalogView.GetFilterCollection());
-                        Dispatcher.BeginInvoke((Action)(() =>
+                        Dispatcher.BeginInvoke(() =>
                         {
                             LoadTreeState(ViewModel.DisplayHierarchy);
                             if (_catalogView.GetFilterCollection().Any(a => !a.Selected))
@@ -661,7 +661,7 @@ namespace renlaVio.Bridge.Presentation.Views
                             selectAllCheckEdit.EditValue = treeListView.Nodes.Any() 
                                                            && treeListView.Nodes.All(a => a.IsChecked != null && a.IsChecked.Value);
                             _selectAllInnerSelection = false;
-                        }), DispatcherPriority.ApplicationIdle);
+                        }, DispatcherPriority.ApplicationIdle);
                     }
                     _filterOpen = false;
                 });
