@@ -159,7 +159,7 @@ namespace renlaVio.Bridge.UILib
         {
             get
             {
-                return (object)GetValue(ValueProperty);
+                return GetValue(ValueProperty);
             }
             // Setting Value locally replaces the OneWay binding. After that, changes to the source
             // are no longer reported.
