@@ -326,10 +326,10 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                     // the blocking loop starts.
                     System.Windows.Forms.Application.DoEvents();
                     bool isCancelRequested = false;
-                    progressManager.OnCancelRequested += (EventHandler)((s, e) =>
+                    progressManager.OnCancelRequested += (s, e) =>
                     {
                         isCancelRequested = true;
-                    });
+                    };
 
                     string message = "The Sage Database is still loading in the background. " + Environment.NewLine + "The Export will automatically begin when loading has completed.";
                     // The progress maximum counts only unmapped records. For example, 4 unmapped

@@ -59,7 +59,6 @@ namespace renlaVio.Bridge.DimensionTraceUtility
                         if (System.Windows.Application.Current.Windows.OfType<HistoryMapping>().Any())
                         {
                             var historyMapping =
-                                (HistoryMapping)
                                     System.Windows.Application.Current.Windows.OfType<HistoryMapping>().FirstOrDefault();
 
                             if (historyMapping != null)

@@ -31,7 +31,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Views
             {
                 if (item is HistoryMapping)
                 {
-                    this.Owner = item as Window;
+                    this.Owner = item;
                     break;
                 }
             }

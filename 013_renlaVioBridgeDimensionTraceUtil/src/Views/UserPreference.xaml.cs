@@ -563,14 +563,14 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Views
                 // Loaded priority waits until the new row's editor can be created, so the combo
                 // box opens with its list already shown.
                 Dispatcher.BeginInvoke(
-                   (Action)(() =>
+                   () =>
                    {
                        gvDetails.View.ShowEditor();
                        var combo = gvDetails.View.ActiveEditor as ComboBoxEdit;
                        if (combo == null)
                            return;
                        combo.ShowPopup();
-                   }),
+                   },
                    DispatcherPriority.Loaded);
             }
         }
