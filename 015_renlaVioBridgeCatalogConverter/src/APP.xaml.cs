@@ -41,7 +41,7 @@ namespace renlaVio.Bridge.CatalogConverter
             // The message box and logger run on the UI dispatcher; calls arriving from another
             // thread are marshalled there first.
             if (!Current.Dispatcher.CheckAccess())
-                Current.Dispatcher.Invoke(DispatcherPriority.Normal, (Action)(() => HandleException(e.Exception)), e.Exception);
+                Current.Dispatcher.Invoke(DispatcherPriority.Normal, () => HandleException(e.Exception), e.Exception);
             else
                 HandleException(e.Exception);
 
