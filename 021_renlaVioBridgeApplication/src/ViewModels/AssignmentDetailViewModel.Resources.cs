@@ -457,7 +457,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                 // Runs at ApplicationIdle so the list-changed event and the highlight move happen
                 // after the UI has rebuilt the list view. Running it sooner would select a row
                 // from the old view.
-                Dispatcher.CurrentDispatcher.BeginInvoke((Action)(() =>
+                Dispatcher.CurrentDispatcher.BeginInvoke(() =>
                 {
                     this.CurrentPass.RaiseVariableAssignmentListChangedEvent();
                     if (string.IsNullOrEmpty(this.CurrentPass.LastAccessedVariableName))
@@ -481,7 +481,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                     else
                         this.ViewCore.SetLastAccessedIndex(ctr - 1, ctr - 1);
                     this.CurrentPass.MoveToNextVariable = false;
-                }), DispatcherPriority.ApplicationIdle);
+                }, DispatcherPriority.ApplicationIdle);
 
                 // The mapping timestamp is stamped only for a real user drop, so programmatic
                 // fills do not change it.
@@ -606,7 +606,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                     AssignmentManager.UpdateColorCodes(this.CurrentPass, this.BridgeAssignment,
                         AssignmentManager.GetItemTableColumnTkoDropCache(), AssignmentManager.GetFillColumnTkoDropCache());
 
-                    Dispatcher.CurrentDispatcher.BeginInvoke((Action) (() =>
+                    Dispatcher.CurrentDispatcher.BeginInvoke(() =>
                     {
                         this.CurrentPass.RaiseVariableAssignmentListChangedEvent();
 
@@ -643,7 +643,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                                 this.CurrentPass.MoveToNextVariable = false;
                             }
                         }
-                    }), DispatcherPriority.ApplicationIdle);
+                    }, DispatcherPriority.ApplicationIdle);
                 }
             }
             else

@@ -131,7 +131,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                                         if (this._shellService.ReviewItemDisplayHierarchy == ResourcrenlaVioDisplayHierarchy.TakeoffObjectFirst)
                                         {
                                             var tkoComparer = new TakeoffObjectNodeComparer();
-                                            parentItem = this._reviewItemNodeCollectionView.FirstOrDefault(f => tkoComparer.Equals(f, newNode as ReviewItemNodeDto));
+                                            parentItem = this._reviewItemNodeCollectionView.FirstOrDefault(f => tkoComparer.Equals(f, newNode));
 
                                             // The takeoff description is copied onto the matched
                                             // parent so that later matches still group under it.
@@ -144,12 +144,12 @@ namespace renlaVio.Bridge.Application.ViewModels
                                         else if (!this.DisplayUserIdInReviewItemHierarchyUserId)
                                         {
                                             var resourceNodeComparer = new ResourceNodeComparer();
-                                            parentItem = this._reviewItemNodeCollectionView.FirstOrDefault(f => resourceNodeComparer.Equals(f, newNode as ReviewItemNodeDto));
+                                            parentItem = this._reviewItemNodeCollectionView.FirstOrDefault(f => resourceNodeComparer.Equals(f, newNode));
                                         }
                                         else
                                         {
                                             var resourceNodeComparer = new ResourceAndUserNodeComparer();
-                                            parentItem = this._reviewItemNodeCollectionView.FirstOrDefault(f => resourceNodeComparer.Equals(f, newNode as ReviewItemNodeDto));
+                                            parentItem = this._reviewItemNodeCollectionView.FirstOrDefault(f => resourceNodeComparer.Equals(f, newNode));
                                         }
 
                                         if (parentItem != null)
