@@ -161,7 +161,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
             {
                 // The message shows at most three decimals, so a minimum of 0.12345 appears as
                 // 0.123.
-                error = string.Format("The minimum value for '{0}' is {1:0.###}. The number you have entered is too small.", variableDefinition.Name, (double)min);
+                error = string.Format("The minimum value for '{0}' is {1:0.###}. The number you have entered is too small.", variableDefinition.Name, min);
                 return false;
             }
 
@@ -169,7 +169,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
 
             if (qty > (double)max)
             {
-                error = string.Format("The maximum value for '{0}' is {1:0.###}. The number you have entered is too large.", variableDefinition.Name, (double)max);
+                error = string.Format("The maximum value for '{0}' is {1:0.###}. The number you have entered is too large.", variableDefinition.Name, max);
                 return false;
             }
 

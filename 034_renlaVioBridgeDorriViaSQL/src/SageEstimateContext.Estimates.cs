@@ -29,7 +29,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
             IList<global::DorriVia.Data.EstimateInfo> branchEstimatesInfo = null;
             if (branch == null)
             {
-                branchEstimatesInfo = estimateService.ReadEstimatesInfoByBranch((BranchEntity)null);
+                branchEstimatesInfo = estimateService.ReadEstimatesInfoByBranch(null);
             }
             else
             {
@@ -354,7 +354,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
             if (branch != null)
                 return estimateDbservice.EstimateExists(estimateName, branch);
 
-            return estimateDbservice.EstimateExists(estimateName, (BranchEntity)null);
+            return estimateDbservice.EstimateExists(estimateName, null);
         }
 
         /// <summary>

@@ -60,7 +60,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
                         return false;
                 }
                 else
-                    item = (EstimateItemEntity)takeoffItems[rowIndex];
+                    item = takeoffItems[rowIndex];
 
                 switch (variableName)
                 {
@@ -362,7 +362,7 @@ namespace renlaVio.Bridge.DorriVia.SQL
                     return estimateItem.ItemCode == "|";
                 }
                 else
-                    estimateItem = (EstimateItemEntity)ItemTakeoffSession.GetItems()[itemIndex];
+                    estimateItem = ItemTakeoffSession.GetItems()[itemIndex];
 
                 if (estimateItem == null)
                     return false;
