@@ -530,7 +530,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Model
                                 // and is negated. For example, 128 gives 12800 / 255 = 50.196,
                                 // which rounds to 50 and is stored as -50. 255 gives -100 and 0
                                 // gives 0. Math.Round rounds midpoints to even here.
-                                PointTransparency = Convert.ToInt32(Math.Round((((double)Convert.ToInt32(v)) * 100.0000) / 255)) * -1;
+                                PointTransparency = Convert.ToInt32(Math.Round((Convert.ToInt32(v) * 100.0000) / 255)) * -1;
                             }
                             v = fields[18 + offset].ToString();
                             if (!string.IsNullOrEmpty(v))

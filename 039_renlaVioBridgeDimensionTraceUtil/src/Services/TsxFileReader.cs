@@ -921,7 +921,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility.Core.Services
             if (!string.IsNullOrEmpty(extensionName) && dataType == 5)
             {
                 //The extension associated with this item
-                DimensionExtension itemExtension = this._extensionCollection.FirstOrDefault(a => a.Description == extensionName) as DimensionExtension;
+                DimensionExtension itemExtension = this._extensionCollection.FirstOrDefault(a => a.Description == extensionName);
                 if (itemExtension != null)
                 {
                     //If extension variable is not already in the extension variable collection
