@@ -89,7 +89,7 @@ namespace Telerik.Windows.Controls
         /// <summary>The element of type T under the mouse in the menu's placement target.</summary>
         public T GetClickedElement<T>() where T : FrameworkElement
         {
-            var target = PlacementTarget as UIElement;
+            var target = PlacementTarget;
             var hit = target == null ? null : target.InputHitTest(Mouse.GetPosition(target)) as DependencyObject;
             return hit as T ?? hit?.ParentOfType<T>();
         }
