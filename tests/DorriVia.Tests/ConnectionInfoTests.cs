@@ -151,7 +151,7 @@ namespace DorriVia.Tests
         {
             var items = new ConnectionInfo[] { new InstanceConnectionInfo("A"), new InstanceConnectionInfo("B"), new InstanceConnectionInfo("C") };
             Assert.Equal("A" + Environment.NewLine + "B" + Environment.NewLine + "...", ConnectionInfoRenderer.BuildRangeDisplayString(items, 2));
-            Assert.Throws<ArgumentNullException>(() => ConnectionInfoRenderer.BuildDisplayString((ConnectionInfo)null));
+            Assert.Throws<ArgumentNullException>(() => ConnectionInfoRenderer.BuildDisplayString(null));
         }
     }
 }
