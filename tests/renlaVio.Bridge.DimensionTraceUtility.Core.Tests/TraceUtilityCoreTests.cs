@@ -147,7 +147,7 @@ Text(""5,Depth,0,0xFF,,5,3,0xFF0000,0,0,WN,0xFFFFFF,Wall,,0,7,,Walls"")
             var traceCollection = new TraceCollection();
             traceCollection.StreamIn(new renlaVio.Domain.RStringReader(ref buffer));
 
-            Assert.Equal(new[] { ("Door", "Doors"), ("Wall", (string)null) }, traceCollection.Items.Select(a => (a.Name, a.Help)));
+            Assert.Equal(new[] { ("Door", "Doors"), ("Wall", null) }, traceCollection.Items.Select(a => (a.Name, a.Help)));
         }
 
         [Theory]
