@@ -2570,13 +2570,13 @@ internal partial class Module1
                         catch (OutOfMemoryException)
                         {
                             // If the larger allocation fails, it retries with room for only two
-                            // more entries, but the count is raised by four.
+                            // more entries, and the count is raised by two.
                             System.IntPtr block = Marshal.ReAllocHGlobal(new System.IntPtr(begin), new System.IntPtr((int)(*__pexit_list_size * 4u + 8u)));
                             // The end pointer is rebased onto the new block by keeping its offset
                             // from the old start.
                             end = (delegate*<void>*)((nint)block.ToPointer() - (nint)begin + (nint)end);
                             begin = (delegate*<void>*)block.ToPointer();
-                            *__pexit_list_size += 4u;
+                            *__pexit_list_size += 2u;
                         }
                     }
                     *end = func;
