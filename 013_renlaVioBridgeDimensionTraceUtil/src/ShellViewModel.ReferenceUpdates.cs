@@ -71,9 +71,7 @@ namespace renlaVio.Bridge.DimensionTraceUtility
 
             if (!extensionVariableWindowExists == true)
             {
-                // This sets the trace extension variables flag, not the extension variables flag
-                // that the close path clears.
-                _displayTraceExtensionVariablesWindow = true;
+                _displayExtensionVariablesWindow = true;
                 IEnumerable<DimensionTraceInfo> selectedItems = base.ViewCore.GetSelectedItems();
                 // Both branches open the same view model and view, so the selection count does not
                 // change what is shown.

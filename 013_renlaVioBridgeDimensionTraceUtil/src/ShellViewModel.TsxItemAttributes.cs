@@ -352,12 +352,12 @@ namespace renlaVio.Bridge.DimensionTraceUtility
 
         private void OnTraceExtensionVariableWindowClosed()
         {
-            _displayExtensionVariablesWindow = false;
+            _displayTraceExtensionVariablesWindow = false;
         }
 
         private void OnExtensionVariableWindowClosed()
         {
-            _displayTraceExtensionVariablesWindow = false;
+            _displayExtensionVariablesWindow = false;
         }
 
         private void OnTraceWbsDefaultWindowClosed()
