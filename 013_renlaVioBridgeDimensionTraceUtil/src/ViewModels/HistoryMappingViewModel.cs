@@ -739,7 +739,10 @@ namespace renlaVio.Bridge.DimensionTraceUtility.ViewModels
                 this.UpdateItemVariableMappingColorCodes();
 
                 this.TkoVariableCollection = new ObservableCollection<HistoryTkoVariable>(this.TkoVariableCollection.OrderBy(a => a.Order));
-                this.TkoVariableCollectionView = this.TkoVariableCollection;
+                if (!this.CurrentResourceItem.IsSecondaryTraceItem)
+                {
+                    this.TkoVariableCollectionView = this.TkoVariableCollection;
+                }
                 this.ViewCore.HistoryMappingLoaded();
             }
             finally
