@@ -1,8 +1,10 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using DorriVia.Diagnostics;
 using DorriVia.IO;
 using Sage.IO;
 using Sage.Messaging;
@@ -53,6 +55,21 @@ namespace Sage.Tests
                 form => FindButton(form, "Close").PerformClick());
             Assert.Equal(TaskDialogResult.IDCLOSE, TaskDialogIndirect.Show(setup));
             Assert.True(expanded > collapsed, $"{expanded} > {collapsed}");
+        }
+
+        [Fact]
+        public void UnhandledExceptionTaskDialog_OptionalShutdown_ShowsTheCloseQuestion()
+        {
+            string texts = null;
+            Func<Control, string> allTexts = null;
+            allTexts = control => control.Text + "\n" + string.Concat(control.Controls.Cast<Control>().Select(allTexts));
+            WhileShown(form =>
+            {
+                texts = allTexts(form);
+                form.Close();
+            });
+            Assert.False(UnhandledExceptionTaskDialog.ShowUnhandledException("Estimating", "Boom", "at Main()", ApplicationShutdownOption.OptionalShutdown));
+            Assert.Contains(DorriVia.Strings.CloseApplicationOptionMsg, texts);
         }
 
         [Fact]

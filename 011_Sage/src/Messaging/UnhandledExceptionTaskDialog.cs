@@ -107,13 +107,8 @@ namespace Sage.Messaging
             content.Append(" ");
             content.Append(ExceptionStrings.UnhandledExceptionTaskDlg_Content_ReferInfo);
 
-            // The close options depend on the shutdown option and must be added before the dialog
-            // is shown, because ConvertShutdownResult maps the pressed button using the same
-            // shutdown option.
-            TaskDialogHelper.AddApplicationCloseOptions(setupTaskDialog, shutdownOption);
-
             // The two blank lines separate the reference text from the contact advice, and the
-            // trailing pair below adds space before the expanded area.
+            // trailing pair below adds space before the close question or the expanded area.
             content.AppendLine();
             content.AppendLine();
             content.Append(string.Format(
@@ -125,6 +120,10 @@ namespace Sage.Messaging
 
             // Setup attributes
             setupTaskDialog.ContentText = content.ToString();
+            // The close options depend on the shutdown option and must be added after ContentText,
+            // which they append to, and before the dialog is shown, because ConvertShutdownResult
+            // maps the pressed button using the same shutdown option.
+            TaskDialogHelper.AddApplicationCloseOptions(setupTaskDialog, shutdownOption);
             // Hyperlinks must be enabled for the footer link to be clickable and to raise the
             // HyperLinkClicked callback.
             setupTaskDialog.Flags |= TaskDialogFlags.EnableHyperlinks;
