@@ -29,11 +29,11 @@ namespace Sage
 		public static string Replace(string str, string oldValue, string newValue)
 		{
 			// Null arguments are treated as empty strings, so this never throws for null. An empty
-			// oldValue is still passed to string.Replace.
+			// oldValue matches nothing, so the string comes back unchanged.
 			str = str ?? string.Empty;
 			oldValue = oldValue ?? string.Empty;
 			newValue = newValue ?? string.Empty;
-			return str.Replace(oldValue, newValue);
+			return oldValue.Length == 0 ? str : str.Replace(oldValue, newValue);
 		}
 
 		/// <summary>

@@ -129,6 +129,12 @@ namespace Sage.Tests
         }
 
         [Fact]
+        public void StringHelper_Replace_WithANullOldValue_ReturnsTheStringUnchanged()
+        {
+            Assert.Equal("Estimate 1", StringHelper.Replace("Estimate 1", null, "x"));
+        }
+
+        [Fact]
         public void EstimatingPathChecker_AcceptsFolderAndFileOnATempFolder()
         {
             string folder = NewTempFolder();
