@@ -58,6 +58,24 @@ namespace Sage.Tests
         }
 
         [Fact]
+        public void TaskDialog_ClosedWhileTheDetailsGrow_LeavesNoResizeRunning()
+        {
+            var setup = new TaskDialogSetup { MainInstructionText = "Import failed.", ExpandedInformationText = "line 1\nline 2\nline 3" };
+            WhileShown(form =>
+            {
+                Control details = FindControl(form, TaskDialogSetup.ShowDetailsText).Parent.Controls[1];
+                typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(details, new object[] { EventArgs.Empty });
+                form.Close();
+            });
+            TaskDialogIndirect.Show(setup);
+            for (int i = 0; i < 10; i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(50);
+            }
+        }
+
+        [Fact]
         public void UnhandledExceptionTaskDialog_OptionalShutdown_ShowsTheCloseQuestion()
         {
             string texts = null;

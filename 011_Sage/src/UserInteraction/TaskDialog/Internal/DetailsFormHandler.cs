@@ -43,6 +43,7 @@ namespace Sage.UserInteraction.TaskDialog.Internal
 
         public void UnRegisterMainForm()
         {
+            showHideTimer.Stop();
             mainForm = null;
         }
 
