@@ -4,6 +4,7 @@ using System.Text;
 using System.Windows.Forms;
 using DorriVia.JobCost;
 using DorriVia.Messaging;
+using Sage.Configuration;
 using Sage.UserInteraction.TaskDialog;
 using TestSupport;
 using Xunit;
@@ -61,6 +62,15 @@ namespace DorriVia.Tests
             AnswerWith("OK");
             JobCostTaskDialog.ShowJobCostValidationError("Sage 100", "12-34", new ValidationInfo { State = state, Message = "00-000" }, IntPtr.Zero);
             Assert.Contains(expected, shownText);
+        }
+
+        [Fact]
+        public void ResetDoNotAsk_ClearsTheJobCostExtensionLoadFailureFlagLikeTheOthers()
+        {
+            var settings = new DataMessagesSettings();
+            settings["DoNotAskJobCostExtensionLoadFailureTaskDialog"] = true;
+            SageDotNetSettingsHelper.ResetDoNotAskSettings(settings, false);
+            Assert.Equal(false, settings["DoNotAskJobCostExtensionLoadFailureTaskDialog"]);
         }
 
         /// <summary>

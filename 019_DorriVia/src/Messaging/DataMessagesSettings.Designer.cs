@@ -128,11 +128,11 @@ namespace DorriVia.Messaging
     [global::System.Configuration.UserScopedSettingAttribute()]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [global::System.Configuration.DefaultSettingValueAttribute("False")]
-    public string DoNotAskJobCostExtensionLoadFailureTaskDialog
+    public bool DoNotAskJobCostExtensionLoadFailureTaskDialog
     {
       get
       {
-        return ((string)(this["DoNotAskJobCostExtensionLoadFailureTaskDialog"]));
+        return ((bool)(this["DoNotAskJobCostExtensionLoadFailureTaskDialog"]));
       }
       set
       {
