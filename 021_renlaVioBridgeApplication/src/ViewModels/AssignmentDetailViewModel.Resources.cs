@@ -28,23 +28,23 @@ namespace renlaVio.Bridge.Application.ViewModels
         #region Methods
 
         /// <summary>
-        /// Adds an item or assembly to the current assignment. An assembly is refused when one is
-        /// already tracked, even after the manager accepted it. In that case the assignment is not
+        /// Adds an item or assembly to the current assignment. An assembly is refused before the
+        /// manager adds it when one is already tracked. In that case the assignment is not
         /// cancelled, unlike the other failure paths.
         /// </summary>
         public AddResourceResult AddResource(ResourceItemTreeRecord resourceItem, ResourceType resourceType, out string error)
         {
             error = string.Empty;
+            if (resourceType == ResourceType.Assembly && this._currentAssemblyResourceTreeId != 0)
+            {
+                error = renlaVio.Bridge.Common.Properties.Messages.E043;
+                return AddResourceResult.Fail;
+            }
+
             if (this.AssignmentManager.AddResource(resourceItem, resourceType, out error))
             {
                 if (resourceType == ResourceType.Assembly)
                 {
-                    if (this._currentAssemblyResourceTreeId != 0)
-                    {
-                        error = renlaVio.Bridge.Common.Properties.Messages.E043;
-                        return AddResourceResult.Fail;
-                    }
-
                     this.IsAssemblyTakeoffInProgress = true;
                     this._currentAssemblyResourceTreeId = resourceItem.Id;
                     this.MessageBusService.SendMessage("AssemblyResourceAdded", new NotificationEventArgs());
@@ -94,8 +94,9 @@ namespace renlaVio.Bridge.Application.ViewModels
         }
 
         /// <summary>
-        /// Same flow as the tree-record overload, but it does not record
-        /// _currentAssemblyResourceTreeId. So a later call still sees 0 for an assembly added here.
+        /// Same flow as the tree-record overload, but the assembly check follows the manager's add
+        /// and it does not record _currentAssemblyResourceTreeId. So a later call still sees 0 for
+        /// an assembly added here.
         /// </summary>
         public AddResourceResult AddResource(string resourceId, ResourceType resourceType, out string error)
         {
