@@ -80,10 +80,11 @@ namespace DorriVia.Catalog
 		/// </remarks>
 		public CatalogDBEntity ReadMostRecentDB(Guid id)
 		{
-			// An id with no recorded entry yields null here, and no database read is made.
+			// An id with no recorded entry, or one recorded with no selection (stored as an empty
+			// guid), yields null here, and no database read is made.
 			Guid? databaseId = this.ReadMostRecentDBId(id);
 
-			if (!databaseId.HasValue)
+			if (!databaseId.HasValue || databaseId.Value == Guid.Empty)
 			{
 				return null;
 			}
