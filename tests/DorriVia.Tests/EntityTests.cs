@@ -11,7 +11,7 @@ namespace DorriVia.Tests
     /// state becomes Modified and it carries the new key); read-only collections refuse changes;
     /// the standard sequence string; the estimate-database room check for a database whose
     /// estimates average more than 4 GB; the message for an estimate database newer than the
-    /// program.
+    /// program; a stored parent written unchanged keeps reading its children when asked.
     /// </summary>
     public class EntityTests
     {
@@ -111,6 +111,24 @@ namespace DorriVia.Tests
             bid.ParentEntity = groupB;
             Assert.Equal(EntityState.Modified, bid.EntityStateNoUpdate);
             Assert.Equal(4, bid.ParentId);
+        }
+
+        [Fact]
+        public void StoredParentWrittenUnchanged_StillReadsItsChildrenLazily()
+        {
+            var instance = new InstanceConnectionInfo(@"SRV01\EST");
+            var assembly = new StandardDBAssemblyEntity(new StandardDBAssemblyValues { Id = 5 }, EntityState.Unchanged) { ConnectionInfo = new StandardDBConnectionInfo(instance, "StandardDB") };
+            var configuration = new ExternalReportDBConfigurationEntity(new ExternalReportDBConfigurationValues { Id = 6 }, EntityState.Unchanged) { ConnectionInfo = new EstimateDBConnectionInfo(instance, "Estimates") };
+            var context = new EntityWriteContext(instance);
+
+            assembly.OnBeforeInsertOrUpdate(context);
+            configuration.OnBeforeInsertOrUpdate(context);
+
+            Assert.True(assembly.IsDetailsReadPending);
+            Assert.True(assembly.IsAttachmentsReadPending);
+            Assert.True(configuration.IsUsersReadAccessReadPending);
+            Assert.True(configuration.IsEstimatesReadPending);
+            Assert.True(configuration.IsErrorsReadPending);
         }
 
         [Fact]

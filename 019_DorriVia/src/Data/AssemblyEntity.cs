@@ -615,10 +615,10 @@ namespace DorriVia.Data
                 this.LastModifiedAt = context.WriteDateTime;
             }
 
-            if (this.EntityStateNoUpdate == EntityState.Unchanged)
+            if (this.EntityStateNoUpdate == EntityState.AddPending)
             {
-                // An unchanged entity gets empty collections where none were loaded. No database
-                // read happens here, because only the fields are checked.
+                // A new entity gets empty collections where none were set. No database read
+                // happens here, because only the fields are checked.
                 this.EnsureDetailsExist();
                 this.EnsureAttachmentsExists();
             }

@@ -613,9 +613,9 @@ namespace DorriVia.Data
     internal override void OnBeforeInsertOrUpdate(EntityWriteContext context)
     {
       base.OnBeforeInsertOrUpdate(context);
-      // An unchanged entity being written still gets empty child collections, so later writes of
-      // children have a collection and a parent.
-      if (EntityStateNoUpdate == EntityState.Unchanged)
+      // A new entity being written gets empty child collections, so later writes of children have
+      // a collection and a parent.
+      if (EntityStateNoUpdate == EntityState.AddPending)
       {
         EnsureUsersReadAccessExists();
         EnsureEstimatesExist();
