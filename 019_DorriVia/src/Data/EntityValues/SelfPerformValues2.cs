@@ -3,7 +3,6 @@ using System.CodeDom.Compiler;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
-using Sage.Database.SqlClient;
 
 namespace DorriVia.Data.EntityValues
 {
