@@ -89,7 +89,8 @@ namespace DorriVia.AddressBook
             }
 
             Notes = record.Note;
-            // AuditDate is not copied from the entity here and stays 0 for records built this way.
+            // Stored as an OLE Automation date, as on the address and person records.
+            AuditDate = record.AuditDate.ToOADate();
             AuditName = record.AuditName;
         }
 

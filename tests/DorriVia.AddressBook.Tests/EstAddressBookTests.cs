@@ -52,6 +52,22 @@ namespace DorriVia.AddressBook.Tests
         }
 
         [Fact]
+        public void Company_record_keeps_the_entity_audit_date()
+        {
+            // A company as the context hands it over; nothing is loaded from a server.
+            var info = (AddressBookDBConnectionInfo)new SqlConnectionString(AddressBookConnectionString(".")).BuildConnectionInfo();
+            using (var context = new AB.AddressBookEntities(AB.ConnectionStringConverter.EntityConnectionString(info)))
+            {
+                context.ContextOptions.LazyLoadingEnabled = false;
+                var audited = new DateTime(2024, 3, 5, 12, 0, 0);
+                var company = new AB.Company { Name = "Acme", AuditDate = audited };
+                context.Companies.Attach(company);
+
+                Assert.Equal(audited.ToOADate(), new ABCompanyRecord(company).AuditDate);
+            }
+        }
+
+        [Fact]
         public void Connect_failure_leaves_book_closed_and_sort_as_updates_refused()
         {
             // The model loads, so Connect reaches for the server: none runs here, and each try
