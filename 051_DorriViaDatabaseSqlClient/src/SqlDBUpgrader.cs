@@ -236,14 +236,14 @@ namespace DorriVia.Database.SqlClient
           }
         }
 
+        // The placeholders are replaced once, before the lists are cached; callers then only read
+        // them.
+        ReplacePasswords(databaseScripts.Values);
+
         // The cached dictionary and its lists are the same objects returned to every caller, so
         // statements changed later are seen everywhere.
         ScriptCache.Add(type, databaseScripts);
       }
-
-      // This runs outside the lock and on every call, including cache hits. After the first pass
-      // the placeholders are already replaced, so later passes find nothing to change.
-      ReplacePasswords(databaseScripts.Values);
 
       return databaseScripts;
     }
