@@ -191,7 +191,7 @@ namespace DorriVia.Database
 			}
 			catch (Exception ex)
 			{
-				throw new DBPackageException(string.Format(CultureInfo.CurrentCulture, Strings.ExtractDatabasePackageZipExceptionMsg, ex.Message), ex);
+				throw new DBPackageException(string.Format(CultureInfo.CurrentCulture, Strings.ExtractDatabasePackageZipExceptionMsg, fullPathDestination, ex.Message), ex);
 			}
 		}
 
