@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using DorriVia.Data;
@@ -115,7 +116,7 @@ namespace DorriVia.Algorithms
 
         private static SortedDictionary<string, PhaseEntity> GetGroupPhases(IEnumerable<PhaseEntity> phases)
         {
-            var groupPhases = new SortedDictionary<string, PhaseEntity>();
+            var groupPhases = new SortedDictionary<string, PhaseEntity>(StringComparer.Ordinal);
 
             // Duplicate codes keep the first phase seen.
             foreach (PhaseEntity phase in phases.Where(IsGroupPhase))

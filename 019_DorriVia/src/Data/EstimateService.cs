@@ -848,7 +848,7 @@ namespace DorriVia.Data
         readOptions,
         copyOutOfOpensReadCache).ReadPhases();
       var phasesToCopy = new Dictionary<string, PhaseEntity>();
-      var groups = new SortedDictionary<string, PhaseEntity>();
+      var groups = new SortedDictionary<string, PhaseEntity>(StringComparer.Ordinal);
       foreach (PhaseEntity phase in phases)
       {
         // Collect the details.
@@ -860,7 +860,7 @@ namespace DorriVia.Data
         // Collect the groups.
         if (phase.IsGroup && !groups.ContainsKey(phase.PhaseCode))
         {
-          // Groups are kept sorted by phase code using the default string comparer.
+          // Groups are kept sorted by phase code in ordinal order, the order ComputeGroupEntity compares by.
           groups.Add(phase.PhaseCode, phase);
         }
       }

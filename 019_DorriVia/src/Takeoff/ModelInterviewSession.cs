@@ -850,7 +850,7 @@ namespace DorriVia.Takeoff
 
             // Group names must be unique. Add throws on a duplicate, and the sorted order is what
             // ComputeGroupEntity sees.
-            var groups = new SortedDictionary<string, StandardDBModelEntity>();
+            var groups = new SortedDictionary<string, StandardDBModelEntity>(StringComparer.Ordinal);
             foreach (StandardDBModelEntity model in modelCollection)
             {
                 if (model.IsGroup)

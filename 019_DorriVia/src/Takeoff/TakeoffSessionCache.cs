@@ -583,7 +583,7 @@ namespace DorriVia.Takeoff
 				IStandardDBAssemblyServiceStrategy serviceStrategy = serviceStrategyFactory.CreateStandardDBAssemblyServiceStrategy(this.StandardDBConnectionInfo, readOptions, readCacheSet);
 				StandardDBAssemblyEntityCollection groupAssemblies = serviceStrategy.ReadGroupAssemblies();
 
-				var result = new SortedDictionary<string, StandardDBAssemblyEntity>();
+				var result = new SortedDictionary<string, StandardDBAssemblyEntity>(StringComparer.Ordinal);
 				foreach(StandardDBAssemblyEntity groupAssembly in groupAssemblies)
 				{
 					// If several assemblies share a name, only the first one returned is kept.
@@ -725,7 +725,7 @@ namespace DorriVia.Takeoff
 		/// </returns>
 		internal SortedDictionary<string, PhaseEntity> GetGroupPhases(IServiceStrategyFactory serviceStrategyFactory)
 		{
-			var result = new SortedDictionary<string, PhaseEntity>();
+			var result = new SortedDictionary<string, PhaseEntity>(StringComparer.Ordinal);
 
 			// Estimate phases come from the DeepCopyMap entry, so the estimate is read at most
 			// once. The result dictionary itself is rebuilt on every call.
@@ -923,7 +923,7 @@ namespace DorriVia.Takeoff
 			ICrewServiceStrategy serviceStrategy = serviceStrategyFactory.CreateCrewServiceStrategy(connectionInfo, readOptions, readCache);
 			CrewEntityCollection crews = serviceStrategy.ReadCrews();
 
-			var result = new SortedDictionary<string, CrewEntity>();
+			var result = new SortedDictionary<string, CrewEntity>(StringComparer.Ordinal);
 			foreach(CrewEntity crew in crews)
 			{
 				if(crew.IsGroup && !result.ContainsKey(crew.Name))
@@ -1275,7 +1275,7 @@ namespace DorriVia.Takeoff
 		/// </param>
 		private void SetStandardDBGroupCrews(StandardDBEntities standardDBEntities)
 		{
-			var groupCrews = new SortedDictionary<string, CrewEntity>();
+			var groupCrews = new SortedDictionary<string, CrewEntity>(StringComparer.Ordinal);
 			foreach(CrewEntity crew in standardDBEntities.Crews)
 			{
 				// Only group crews are kept, with one crew per name.
@@ -1295,7 +1295,7 @@ namespace DorriVia.Takeoff
 		/// </param>
 		private void SetStandardDBGroupAssemblies(StandardDBEntities standardDBEntities)
 		{
-			var groupAssemblies = new SortedDictionary<string, StandardDBAssemblyEntity>();
+			var groupAssemblies = new SortedDictionary<string, StandardDBAssemblyEntity>(StringComparer.Ordinal);
 			foreach(StandardDBAssemblyEntity assembly in standardDBEntities.Assemblies)
 			{
 				// Only group assemblies are kept, with one assembly per name.
