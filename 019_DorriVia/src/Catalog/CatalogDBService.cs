@@ -595,9 +595,12 @@ namespace DorriVia.Catalog
 			var entity = AddCandidateDB(database);
 
 			entity.IsDefault = true;
+			entity.IsActive = true;
+			entity.Owner = ReadEstimateDBId();
 
 			// Default is set after registration because AddCandidateDB only writes owner and
-			// active state.
+			// active state, and returns a database already in the catalog unchanged, so active
+			// state and owner are set here as well.
 			WriteDB(entity);
 		}
 
