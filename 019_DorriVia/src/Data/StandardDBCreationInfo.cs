@@ -706,7 +706,6 @@ namespace DorriVia.Data
 				new VariableValues {Name = "# of pads", VariableHelp = "Number of footing pads.", UnitName = "ea" },
 			};
 
-			// The capacity is an upper bound, because entries without a unit name are skipped.
 			var entities = new VariableEntityCollection { Capacity = sampleVariables.Length };
 			// This lookup is built separately from the one in CreateSampleFormulas. A unit name
 			// missing from Units therefore gets a different UnitEntity here than it got there.
@@ -714,8 +713,8 @@ namespace DorriVia.Data
 			foreach (var sampleVariable in sampleVariables)
 			{
 				var variableEntity = new VariableEntity(sampleVariable, EntityState.AddPending);
-				// As with the formulas, only variables with a unit name are added. A variable with
-				// no UnitName is left out of the result.
+				// Every variable is added, as the sloped-surface formulas use the roof slope, which
+				// has no unit name. Only a variable with a unit name is given a unit.
 				if (!string.IsNullOrEmpty(variableEntity.UnitName))
 				{
 					UnitEntity unit;
@@ -727,8 +726,8 @@ namespace DorriVia.Data
 					// The variable keeps a reference to the matched or new UnitEntity, not just
 					// its name.
 					variableEntity.Unit = unit;
-					entities.Add(variableEntity);
 				}
+				entities.Add(variableEntity);
 			}
 
 			return entities;
