@@ -509,11 +509,13 @@ namespace renlaVio.Domain
                 // so in practice it equals the absolute column; for example a token at index 7
                 // gets 7.
                 tokIdxRel = tokIdxBgn - tokIdxBgnOld;
-                // Any character outside printable ASCII is an error. idx is not moved past it
-                // here, so the error token covers that one position.
+                // Any character outside printable ASCII is an error. idx is moved past it, so the
+                // error token covers that one position.
                 if (ch < ' ' || ch > '~')
                 {
                     tokType = RFmlaTok.TokType.Err;
+                    errText = char.ToString(text[idx++]);
+                    errDesc = "Invalid character";
                 }
                 else if (startChar.LastIndexOf(ch) >= 0)
                 {

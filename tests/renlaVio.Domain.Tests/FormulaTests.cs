@@ -1,3 +1,4 @@
+using System.Threading.Tasks;
 using renlaVio.Domain;
 using Xunit;
 
@@ -68,6 +69,18 @@ namespace renlaVio.Domain.Tests
             Assert.Equal(RError.Flag.Critical, err.Flags & RError.Flag.Critical);
             Assert.False(string.IsNullOrEmpty(err.Description));
             Assert.Null(fmla.TokGet(0));
+        }
+
+        [Fact]
+        public void CharacterOutsidePrintableAsciiFailsTheParseAsInvalid()
+        {
+            var fmla = new RFmla(NewFactory());
+            var err = new RError();
+            var parse = Task.Run(() => fmla.Parse("2+\u00e9", err));
+            Assert.True(parse.Wait(5000), "Parse did not return");
+            Assert.False(parse.Result);
+            Assert.Equal("Invalid character", err.Description);
+            Assert.Equal("Col 3", err.Position);
         }
     }
 }
