@@ -11,6 +11,12 @@ namespace renlaVio.Domain {
     /// RFmlaTokFalse
     public class RFmlaTokFalse : RFmlaTokNoun {
         /// <summary>
+        /// Matches the length of "FALSE".
+        /// </summary>
+        public RFmlaTokFalse() {
+            TextLen = 5;
+        }
+        /// <summary>
         /// Writes into the caller's rvar rather than returning a value; next is left unchanged
         /// because a literal consumes no further tokens.
         /// </summary>

@@ -82,5 +82,14 @@ namespace renlaVio.Domain.Tests
             Assert.Equal("Invalid character", err.Description);
             Assert.Equal("Col 3", err.Position);
         }
+
+        [Fact]
+        public void UnclosedParenthesisAfterFalseIsReportedJustAfterTheLiteral()
+        {
+            var err = new RError();
+            Assert.False(new RFmla(NewFactory()).Parse("(FALSE", err));
+            Assert.Equal("Unclosed parenthesis", err.Description);
+            Assert.Equal("Col 7", err.Position);
+        }
     }
 }
