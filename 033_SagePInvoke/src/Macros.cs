@@ -12,7 +12,7 @@ namespace Sage.PInvoke
 		#region Macros which take ints or bools
 		public static bool Succeeded(int value)
 		{
-			return value != m_errorSuccess;
+			return value == m_errorSuccess;
 		}
 		/// <summary>
 		/// For Win32 calls that return BOOL, where true means success.
@@ -24,7 +24,7 @@ namespace Sage.PInvoke
 
 		public static bool Failed(int value)
 		{
-			return value == m_errorSuccess;
+			return value != m_errorSuccess;
 		}
 
 		public static bool Failed(bool value)

@@ -263,6 +263,15 @@ namespace Sage.Tests
         }
 
         [Fact]
+        public void Macros_ErrorSuccessSucceeds_AndAWin32ErrorCodeFails()
+        {
+            Assert.True(Macros.Succeeded(0));
+            Assert.False(Macros.Failed(0));
+            Assert.False(Macros.Succeeded(5));
+            Assert.True(Macros.Failed(5));
+        }
+
+        [Fact]
         public void EstimatingWebHelp_Topic_OpensTheBrowserAtTheHelpServerUrl()
         {
             // The browser is the program named by the http URL association: here a script that
