@@ -10,6 +10,7 @@ using Sage.IO;
 using Sage.Messaging;
 using Sage.UserInteraction.Progress;
 using Sage.UserInteraction.TaskDialog;
+using Sage.UserInteraction.TaskDialog.Internal;
 using Xunit;
 using static TestSupport.Dialogs;
 
@@ -73,6 +74,17 @@ namespace Sage.Tests
                 Application.DoEvents();
                 Thread.Sleep(50);
             }
+        }
+
+        [Fact]
+        public void TaskDialog_Closed_LeavesNoControlOnTheSharedDetailsHandler()
+        {
+            FieldInfo completed = typeof(DetailsFormHandler).GetField("ShowHideCompleted", BindingFlags.NonPublic | BindingFlags.Instance);
+            Func<int> handlers = () => ((Delegate)completed.GetValue(TaskDialogSetup.DetailsHandler))?.GetInvocationList().Length ?? 0;
+            int before = handlers();
+            AnswerWith("Close");
+            TaskDialogIndirect.Show(new TaskDialogSetup { MainInstructionText = "Import failed.", ExpandedInformationText = "IOException" });
+            Assert.Equal(before, handlers());
         }
 
         [Fact]

@@ -241,6 +241,8 @@ namespace Sage.UserInteraction.TaskDialog.Internal
                 dialog.ShowDialog(setup.ParentWindow);
             }
 
+            // A closed modal form is only hidden: disposing it unhooks its controls from DetailsHandler.
+            dialog.Dispose();
             return setup.GetTaskDialogResult();
         }
 
