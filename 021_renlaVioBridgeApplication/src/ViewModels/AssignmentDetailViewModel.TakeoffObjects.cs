@@ -559,11 +559,9 @@ namespace renlaVio.Bridge.Application.ViewModels
                     }
                 }
 
-                // This is the same list object as assignmentTkoCollection, not a copy. AddRange
-                // therefore also appends the secondaries to assignmentTkoCollection. For example,
-                // 2 primaries with 3 secondaries give 5 entries, which also affects the type check
-                // and TotalTkoInQueue below.
-                var allAssignmentTkoCollection = assignmentTkoCollection;
+                // A copy of assignmentTkoCollection, so the secondaries appended below do not join
+                // the primaries that are type-checked, counted and added.
+                var allAssignmentTkoCollection = new List<BridgeAssignmentTakeoffObject>(assignmentTkoCollection);
 
                 if (secondaryTkoCollection != null)
                 {
