@@ -404,11 +404,10 @@ namespace renlaVio.Bridge.Application.ViewModels
                     return false;
                 }
                 
-                // HasFlag with the two review flags combined is true only when both bits are set
-                // in the operation mode, so empty item details are disallowed only in that case
-                // and allowed in every other mode, including a mode that carries just one of the
-                // two flags.
-                var allowEmptyItemDetails = !ShellService.AssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.FullAutomaticAssignment | AssignmentViewOperationMode.SemiAutomaticAssignment);
+                // In an operation mode that carries either review flag (full or semi automatic),
+                // item values are not compared with their mapped takeoff values; in every other
+                // mode they are.
+                var allowEmptyItemDetails = !(ShellService.AssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.FullAutomaticAssignment) || ShellService.AssignmentViewOperationMode.HasFlag(AssignmentViewOperationMode.SemiAutomaticAssignment));
                 List<string> mappedColumnsWithCompleteValues;
                 if (!BridgeAssignment.IsItemDetailMappingValidInAllPasses(
                     AssignmentManager.Columns,
