@@ -107,16 +107,16 @@ namespace renlaVio.Bridge.Application.ViewModels
                         return;
                     }
                 }
+                // Every record is validated before any is updated, so a failed validation leaves
+                // them all unchanged.
+                if (reviewItemCollection.Any(resourceItemDto => resourceItemDto != null && !ValidateAssignmentHistoryTypeChangeRequest(resourceItemDto, newAssignmentHistoryType)))
+                {
+                    return;
+                }
                 foreach (var resourceItemDto in reviewItemCollection)
                 {
                     if (resourceItemDto == null)
                         continue;
-                    // A failed validation returns without clearing the cache or refreshing, yet
-                    // records updated earlier in this loop stay changed.
-                    if (!ValidateAssignmentHistoryTypeChangeRequest(resourceItemDto, newAssignmentHistoryType))
-                    {
-                        return;
-                    }
                         _bridgeDataService.UpdateAssignmentHistoryType(
                         BridgeContext.Instance.Bridge.AssignmentHistoryCatalogId,
                         resourceItemDto.EstSystemId, resourceItemDto.EstResourceType, resourceItemDto.EstResourceId,
