@@ -256,10 +256,13 @@ namespace renlaVio.Bridge.Application.ViewModels
                         modalDialogService.ShowDialog(view, viewModel,
                             (result) =>
                             {
-                                // This takes whatever the dialog's view model holds when the
-                                // callback runs, which may be null.
-                                _currentTkoProjectForAutoAssignment = viewModel.SelectedTakeoffProject;
-                                tkoProjectSelected = true;
+                                // Only OK, which the dialog allows once a system and a project are
+                                // chosen, takes the project; a cancel or close leaves none.
+                                if (view.DialogResult == true)
+                                {
+                                    _currentTkoProjectForAutoAssignment = viewModel.SelectedTakeoffProject;
+                                    tkoProjectSelected = true;
+                                }
                             });
                     }
                     else
