@@ -82,7 +82,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                         .Select(rec => rec.FirstOrDefault())
                         .ToList();
             }
-            else if (_shellService.ReviewItemDisplayHierarchy == ResourcrenlaVioDisplayHierarchy.ResourceFirst)
+            else if (_shellService.ReviewItemDisplayHierarchy == ResourcrenlaVioDisplayHierarchy.TakeoffObjectFirst)
             {
                 reviewItemCollection =
                     ReviewItemNodeCollectionView.Where(rec => rec.ParentId == reviewItem.Id && !rec.IsDummy)
@@ -95,13 +95,13 @@ namespace renlaVio.Bridge.Application.ViewModels
             if (reviewItemCollection != null && reviewItemCollection.Any())
             {
                 // The single-assignment preference applies only when switching to FullAuto in the
-                // ItemResource hierarchy. For example, two distinct resource groups under the item
-                // stop the whole change before anything is saved.
+                // takeoff-object-first hierarchy. For example, two distinct resource groups under the
+                // takeoff object stop the whole change before anything is saved.
                 if (_bridgeSettings.User.AssignmentPreference.GenerateSingleAssignmentOnlyInFullAuto != null)
                 {
                     if (_bridgeSettings.User.AssignmentPreference.GenerateSingleAssignmentOnlyInFullAuto.Value &&
                         newAssignmentHistoryType == AssignmentHistoryType.FullyAutomatic && reviewItemCollection.Count > 1 &&
-                        _shellService.ReviewItemDisplayHierarchy == ResourcrenlaVioDisplayHierarchy.ResourceFirst)
+                        _shellService.ReviewItemDisplayHierarchy == ResourcrenlaVioDisplayHierarchy.TakeoffObjectFirst)
                     {
                         _messageService.ShowError(Messages.E068, "Error");
                         return;
