@@ -263,14 +263,14 @@ namespace renlaVio.Bridge.Core
                                                 // 12".
                                                 value = String.Format($"{assignmentEstItem.Description} - {value}");
                                             }
-                                            // The length test uses the combined text, but the cut
-                                            // is taken from the raw takeoff value. With MaxLength
-                                            // 10, "Wall - 12345678901" becomes "1234567890" and
-                                            // the description prefix is dropped.
+                                            // The combined text is cut to MaxLength, and the raw
+                                            // takeoff value only when it is itself longer. With
+                                            // MaxLength 10, "Wall - 12345678901" becomes "Wall - 123"
+                                            // and the raw value "1234567890".
                                             if (column.AllowTruncate && !string.IsNullOrEmpty(value) && value.Length > column.MaxLength)
                                             {
-                                                primaryTakeoffObjectValueString = primaryTakeoffObjectValueString.Substring(0, column.MaxLength);
-                                                value = primaryTakeoffObjectValueString.Substring(0, column.MaxLength);
+                                                primaryTakeoffObjectValueString = primaryTakeoffObjectValueString.Length > column.MaxLength ? primaryTakeoffObjectValueString.Substring(0, column.MaxLength) : primaryTakeoffObjectValueString;
+                                                value = value.Substring(0, column.MaxLength);
                                             }
                                             variableValueSet = Estimate.SetItemVariableValue(assignmentEstItem.Index, variableAssignment.ToVariableName, value, out errorMessage);
                                         }
@@ -395,8 +395,8 @@ namespace renlaVio.Bridge.Core
 
                                             if (column.AllowTruncate && !string.IsNullOrEmpty(value) && value.Length > column.MaxLength)
                                             {
-                                                primaryTakeoffObjectValueString = primaryTakeoffObjectValueString.Substring(0, column.MaxLength);
-                                                value = primaryTakeoffObjectValueString.Substring(0, column.MaxLength);
+                                                primaryTakeoffObjectValueString = primaryTakeoffObjectValueString.Length > column.MaxLength ? primaryTakeoffObjectValueString.Substring(0, column.MaxLength) : primaryTakeoffObjectValueString;
+                                                value = value.Substring(0, column.MaxLength);
                                             }
                                             variableValueSet = Estimate.SetItemVariableValue(assignmentEstItem.Index, variableAssignment.ToVariableName, value, out errorMessage);
                                         }
@@ -757,8 +757,8 @@ namespace renlaVio.Bridge.Core
 
                                                             if (column.AllowTruncate && !string.IsNullOrEmpty(value) && value.Length > column.MaxLength)
                                                             {
-                                                                primaryTakeoffObjectValueString = primaryTakeoffObjectValueString.Substring(0, column.MaxLength);
-                                                                value = primaryTakeoffObjectValueString.Substring(0, column.MaxLength);
+                                                                primaryTakeoffObjectValueString = primaryTakeoffObjectValueString.Length > column.MaxLength ? primaryTakeoffObjectValueString.Substring(0, column.MaxLength) : primaryTakeoffObjectValueString;
+                                                                value = value.Substring(0, column.MaxLength);
                                                                 // Unlike the link cache passes, this pass reports
                                                                 // Messages.W077 each time a value is truncated.
                                                                 errorMessageCollection.Add(Messages.W077);
@@ -897,8 +897,8 @@ namespace renlaVio.Bridge.Core
 
                                                     if (column.AllowTruncate && !string.IsNullOrEmpty(value) && value.Length > column.MaxLength)
                                                     {
-                                                        primaryTakeoffObjectValueString = primaryTakeoffObjectValueString.Substring(0, column.MaxLength);
-                                                        value = primaryTakeoffObjectValueString.Substring(0, column.MaxLength);
+                                                        primaryTakeoffObjectValueString = primaryTakeoffObjectValueString.Length > column.MaxLength ? primaryTakeoffObjectValueString.Substring(0, column.MaxLength) : primaryTakeoffObjectValueString;
+                                                        value = value.Substring(0, column.MaxLength);
                                                     }
 
                                                     variableValueSet = Estimate.SetItemVariableValue(assignmentEstItem.Index, variableAssignment.ToVariableName, value, out errorMessage);
@@ -1097,8 +1097,8 @@ namespace renlaVio.Bridge.Core
                                                         // The raw value is cut to columnInfo's MaxLength,
                                                         // while the other limits in this block use column's
                                                         // MaxLength.
-                                                        primaryTakeoffObjectValueString = primaryTakeoffObjectValueString.Substring(0, columnInfo.MaxLength);
-                                                        value = primaryTakeoffObjectValueString.Substring(0, column.MaxLength);
+                                                        primaryTakeoffObjectValueString = primaryTakeoffObjectValueString.Length > columnInfo.MaxLength ? primaryTakeoffObjectValueString.Substring(0, columnInfo.MaxLength) : primaryTakeoffObjectValueString;
+                                                        value = value.Substring(0, column.MaxLength);
                                                         errorMessageCollection.Add(Messages.W077);
                                                     }
                                                     variableValueSet = Estimate.SetItemVariableValue(assignmentEstItem.Index, variableAssignment.ToVariableName, value, out errorMessage);
