@@ -155,9 +155,12 @@ namespace renlaVio.Bridge.DimensionTraceUtility
 				}
 				else
 				{
-					await this.LoadDatabaseFromTsxFile(dbName);
-					// Remembered only after the file read finished without throwing, so a failed
-					// file is not reopened on the next start.
+					// The file loader shows its own error and returns false; the file is then not
+					// remembered, so a failed file is not reopened on the next start.
+					if (!await this.LoadDatabaseFromTsxFile(dbName))
+					{
+						return false;
+					}
 					this.ApplicationConfigService.Settings.LastUsedDatabaseSource = DatabaseSource.Tsx;
 					this.ApplicationConfigService.Settings.LastUsedImportFilePath = dbName;
 					this.ApplicationConfigService.Save();
