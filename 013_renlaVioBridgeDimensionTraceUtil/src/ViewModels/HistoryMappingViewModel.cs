@@ -1508,21 +1508,17 @@ namespace renlaVio.Bridge.DimensionTraceUtility.ViewModels
             else
             {
                 // Turning extensions off removes every mapping whose source is an extension
-                // variable, then removes the variables themselves.
+                // variable, then removes the variables themselves. Item mappings are cleaned in
+                // both the header drops and the EstItem lists, as either kind of resource can
+                // hold them in either.
                 var extensionVariables = this._currentResourceItem.AssignmentHistory.ExtensionVariableCollection.Select(a => a.Name);
                 this._currentResourceItem.AssignmentHistory.AssignList = new List<VariableAssignment>(this._currentResourceItem.AssignmentHistory.AssignList.Where(a => !extensionVariables.Contains(a.FromVariableName)));
-                if (!this._currentResourceItem.IsItem)
+                this._currentResourceItem.AssignmentHistory.ItemHeaderDropInfo = new List<VariableAssignment>(this._currentResourceItem.AssignmentHistory.ItemHeaderDropInfo.Where(a => !extensionVariables.Contains(a.FromVariableName)));
+                if (this._currentResourceItem.AssignmentHistory.EstItemList != null)
                 {
-                    this._currentResourceItem.AssignmentHistory.ItemHeaderDropInfo = new List<VariableAssignment>(this._currentResourceItem.AssignmentHistory.ItemHeaderDropInfo.Where(a => !extensionVariables.Contains(a.FromVariableName)));
-                }
-                else
-                {
-                    if (this._currentResourceItem.AssignmentHistory.EstItemList != null)
+                    foreach (AssignmentEstItem item in this._currentResourceItem.AssignmentHistory.EstItemList)
                     {
-                        foreach (AssignmentEstItem item in this._currentResourceItem.AssignmentHistory.EstItemList)
-                        {
-                            item.VariableAssignmentList = new ObservableCollection<VariableAssignment>(item.VariableAssignmentList.Where(a => !extensionVariables.Contains(a.FromVariableName)));
-                        }
+                        item.VariableAssignmentList = new ObservableCollection<VariableAssignment>(item.VariableAssignmentList.Where(a => !extensionVariables.Contains(a.FromVariableName)));
                     }
                 }
 
