@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using Autodesk.Navisworks.Api;
 using Autodesk.Navisworks.Api.Automation;
+using renlaVio.CYTEREL.Addin.CommandHandling;
 using renlaVio.CYTEREL.Addin.Forms;
 using renlaVio.CYTEREL.Addin.IPC;
 using renlaVio.CYTEREL.Addin.Models.Entities;
@@ -46,6 +47,27 @@ namespace renlaVio.CYTEREL.Addin.Tests
             Assert.Equal(!before.IsChecked, after.IsChecked);
             Assert.Equal(after.IsChecked, ControlCommandHelper.GetDocPanel().Visible);
             Assert.Equal("Show Panel", after.OverrideDisplayName);
+        }
+
+        [Fact]
+        public void SyncQWorkbookListenersOnCheckedChangedReadTheNewCheckedState()
+        {
+            ShownPanel();
+            var command = ControlCommandManager.Instance.ControlCommands["ID_SyncQWorkbook"];
+            var before = command.IsChecked;
+            bool? seen = null;
+            Action<object> listener = sender => seen = command.IsChecked;
+            command.CheckedChanged += listener;
+            try
+            {
+                Assert.True(command.Execute());
+            }
+            finally
+            {
+                command.CheckedChanged -= listener;
+            }
+
+            Assert.Equal(!before, seen);
         }
 
         [Theory]

@@ -62,11 +62,11 @@ namespace renlaVio.CYTEREL.Addin.CommandHandling
             }
             set
             {
+                this.isChecked = value;
                 if (this.CheckedChanged != null)
                 {
                     CheckedChanged(this.TargetObject);
                 }
-                this.isChecked = value;
             }
         }
 

@@ -52,11 +52,11 @@ namespace renlaVio.CYTEREL.Addin.CommandHandling
             }
             set
             {
+                this.isChecked = value;
                 if (this.CheckedChanged != null)
                 {
                     this.CheckedChanged(this.TargetObject);
                 }
-                this.isChecked = value;
             }
         }
 

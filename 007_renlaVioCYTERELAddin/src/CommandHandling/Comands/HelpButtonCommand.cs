@@ -49,11 +49,11 @@ namespace renlaVio.CYTEREL.Addin.CommandHandling.Comands
 			}
 			set
 			{
+				this.isChecked = value;
 				if (this.CheckedChanged != null)
 				{
 					CheckedChanged(this.TargetObject); 
 				}
-				this.isChecked = value;
 			}
 		}
 

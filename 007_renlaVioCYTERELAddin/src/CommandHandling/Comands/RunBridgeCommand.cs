@@ -49,8 +49,8 @@ namespace renlaVio.CYTEREL.Addin.CommandHandling.Comands
             get => isChecked;
             set
             {
-                CheckedChanged?.Invoke(TargetObject);
                 isChecked = value;
+                CheckedChanged?.Invoke(TargetObject);
             }
         }
 

@@ -43,8 +43,8 @@ namespace renlaVio.CYTEREL.Addin.CommandHandling.Comands
             }
             set
             {
-                CheckedChanged?.Invoke(TargetObject);
                 isChecked = value;
+                CheckedChanged?.Invoke(TargetObject);
             }
         }
 
@@ -54,7 +54,7 @@ namespace renlaVio.CYTEREL.Addin.CommandHandling.Comands
             CommandExecuting?.Invoke(panel);
             // When no panel exists nothing is toggled and the command is left unchecked.
             if (panel != null) panel.Visible = !panel.Visible;
-            // The setter raises CheckedChanged with the panel before storing the value.
+            // The setter stores the value, then raises CheckedChanged with the panel.
             IsChecked = panel != null && panel.Visible;
             CommandExecuted?.Invoke(panel);
             return true;
