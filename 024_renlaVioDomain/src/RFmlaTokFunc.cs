@@ -581,7 +581,7 @@ namespace renlaVio.Domain
                         // A '$' is written at the first placeholder whose converted text is no
                         // longer blank, or at its own place in the format. Clearing dollar makes
                         // sure it is written only once.
-                        if( ch == '$' && dollar > 0 && (conv[minus] != ' ' || conv[minus + 1] != ' ' || i == dollar) )
+                        if( ch == '$' && dollar >= 0 && (conv[minus] != ' ' || conv[minus + 1] != ' ' || i == dollar) )
                         {
                             sb.Append( ch );
                             dollar = -1;

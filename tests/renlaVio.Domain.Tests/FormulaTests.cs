@@ -45,6 +45,7 @@ namespace renlaVio.Domain.Tests
         [Theory]
         [InlineData("#,##0.00", "1234.5", "1,234.50")]
         [InlineData("0.00", "3.14159", "3.14")]
+        [InlineData("$#,##0.00", "12345.6", "$12,345.60")]
         public void FmtNumFormatsToThePlaceholders(string format, string value, string expected)
         {
             Assert.Equal(expected, Eval($"FmtNum(\"{format}\", {value})").GetString());
