@@ -464,8 +464,10 @@ namespace renlaVio.Bridge.Application.ViewModels
                     if (string.IsNullOrEmpty(this.CurrentPass.LastAccessedVariableName))
                         return;
                     variable = this.CurrentPass.VariableAssignmentListView.FirstOrDefault(o => o.ToVariableName.Equals(this.CurrentPass.LastAccessedVariableName, StringComparison.Ordinal));
-                    // This uses the variable looked up in the list view. That lookup can return
-                    // null if the name is no longer visible, and then this line would throw.
+                    // The lookup returns null when the name is not in the list view; then there is
+                    // no row to restore and the selection is left as it is.
+                    if (variable == null)
+                        return;
                     int index = this.CurrentPass.GetVariableVisibleIndex(variable.ToVariableName);
                     int ctr = index;
                     // An index of 0 or less means there is no visible row to restore, so the
@@ -620,6 +622,8 @@ namespace renlaVio.Bridge.Application.ViewModels
                                     o =>
                                         o.ToVariableName.Equals(this.CurrentPass.LastAccessedVariableName,
                                             StringComparison.Ordinal));
+                            if (variable == null)
+                                return;
                             var index = this.CurrentPass.GetVariableVisibleIndex(variable.ToVariableName);
                             var ctr = index;
                             if (index > 0)
