@@ -451,7 +451,7 @@ namespace renlaVio.Bridge.Application.ViewModels
             //That helps manage the quantity view updation functionality while node selections are manupulated
             IsSelectAllNodesInProgress = true;
             // Children must exist in the view before the first child is looked up. If the node
-            // still has no children, childNode is null and is dereferenced below.
+            // still has no children, childNode is null, nothing is selected and the list is empty.
             if (!reviewItem.IsExpanded)
             {
                 PopulateChildren(reviewItem);
@@ -461,14 +461,16 @@ namespace renlaVio.Bridge.Application.ViewModels
                 ReviewItemNodeCollectionView.FirstOrDefault(item => item.ParentId == reviewItem.Id);
 
             //Clear other node selections first
-            ClearPreviousInvalidNodeSelections(childNode, true);
+            if (childNode != null)
+                ClearPreviousInvalidNodeSelections(childNode, true);
 
             //Get the child node collection
             var childNodes = ReviewItemNodeCollectionView.Where(item => item.ParentId == reviewItem.Id).ToList();
 
             //Since a child node dependency propoerty binding may not be available when IsExpanded is set to false
             //Set up an additional uncheck to uncheked parent selection and dummy node rendition first
-            childNode.IsChecked = false;
+            if (childNode != null)
+                childNode.IsChecked = false;
             if (childNodes.Any())
             {
                 childNodes.ForEach(childNodeItem =>
