@@ -73,13 +73,13 @@ namespace renlaVio.Domain.Tests
         }
 
         [Fact]
-        public void CharacterOutsidePrintableAsciiFailsTheParseAsInvalid()
+        public async Task CharacterOutsidePrintableAsciiFailsTheParseAsInvalid()
         {
             var fmla = new RFmla(NewFactory());
             var err = new RError();
             var parse = Task.Run(() => fmla.Parse("2+\u00e9", err));
-            Assert.True(parse.Wait(5000), "Parse did not return");
-            Assert.False(parse.Result);
+            Assert.Same(parse, await Task.WhenAny(parse, Task.Delay(5000)));
+            Assert.False(await parse);
             Assert.Equal("Invalid character", err.Description);
             Assert.Equal("Col 3", err.Position);
         }
