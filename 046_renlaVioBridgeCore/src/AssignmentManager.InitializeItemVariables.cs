@@ -739,10 +739,8 @@ namespace renlaVio.Bridge.Core
                                                         }
                                                     }
 
-                                                    // column is dereferenced in the next lookup before
-                                                    // its null check.
                                                     var column = Columns.FirstOrDefault(item => item.Title == variableAssignment.ToVariableName);
-                                                    var columnInfo = Columns.FirstOrDefault(item => item.FieldName == column.FieldName);
+                                                    var columnInfo = Columns.FirstOrDefault(item => item.FieldName == column?.FieldName);
                                                     bool valueSet = false;
                                                     if (column != null)
                                                     {
