@@ -984,9 +984,7 @@ namespace renlaVio.Bridge.Core
                                 // reverse of the other passes.
                                 var column = Columns.FirstOrDefault(item => item.FieldName == variableAssignment.ToVariableName);
                                 var columnInfo = Columns.FirstOrDefault(item => item.Title == variableAssignment.ToVariableName);
-                                // column is dereferenced directly, so every editable variable name
-                                // must match a column FieldName.
-                                if (column.KnownFieldType != ItemVariableKnownFieldType.Item)
+                                if (column != null && column.KnownFieldType != ItemVariableKnownFieldType.Item)
                                 {
                                     var matchVariableAssignment =
                                         itemTableHeader.ItemHeaderDropInfo.LastOrDefault(
