@@ -51,11 +51,10 @@ namespace renlaVio.Bridge.Core
                         foreach (var variableAssignment in assignmentEstItem.VariableAssignmentList)
                         {
                             count++;
-                            // The column is looked up by FieldName and dereferenced directly. This
-                            // assumes every ToVariableName of a new variable has a matching column
-                            // in Columns.
+                            // The column is looked up by FieldName. A new variable with no matching
+                            // column in Columns is not an Item column and is filled like the others.
                             if (variableAssignment.IsNew == true &&
-                                Columns.FirstOrDefault(item => item.FieldName == variableAssignment.ToVariableName).KnownFieldType != ItemVariableKnownFieldType.Item)
+                                Columns.FirstOrDefault(item => item.FieldName == variableAssignment.ToVariableName)?.KnownFieldType != ItemVariableKnownFieldType.Item)
                             {
                                 string fillColumnValue = string.Empty;
                                 bool variableExists = false;
