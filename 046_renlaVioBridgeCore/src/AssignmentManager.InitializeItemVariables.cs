@@ -1089,10 +1089,7 @@ namespace renlaVio.Bridge.Core
                                                     }
                                                     if (column.AllowTruncate && !string.IsNullOrEmpty(value) && value.Length > column.MaxLength)
                                                     {
-                                                        // The raw value is cut to columnInfo's MaxLength,
-                                                        // while the other limits in this block use column's
-                                                        // MaxLength.
-                                                        primaryTakeoffObjectValueString = primaryTakeoffObjectValueString.Length > columnInfo.MaxLength ? primaryTakeoffObjectValueString.Substring(0, columnInfo.MaxLength) : primaryTakeoffObjectValueString;
+                                                        primaryTakeoffObjectValueString = primaryTakeoffObjectValueString.Length > column.MaxLength ? primaryTakeoffObjectValueString.Substring(0, column.MaxLength) : primaryTakeoffObjectValueString;
                                                         value = value.Substring(0, column.MaxLength);
                                                         errorMessageCollection.Add(Messages.W077);
                                                     }
