@@ -151,7 +151,12 @@ namespace renlaVio.Bridge.DimensionTraceUtility
 				// saves it here.
 				if (databaseSource == DatabaseSource.Sage)
 				{
-					await this.LoadDatabaseFromSage(dbName);
+					// The database loader shows its own error and returns false; the failed load is
+					// then neither shown as loaded nor given default mapping.
+					if (!await this.LoadDatabaseFromSage(dbName))
+					{
+						return false;
+					}
 				}
 				else
 				{
