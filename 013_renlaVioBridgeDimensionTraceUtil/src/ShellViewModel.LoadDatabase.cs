@@ -82,16 +82,16 @@ namespace renlaVio.Bridge.DimensionTraceUtility
 		{
 			SelectDatabaseViewModel viewModel = ServiceLocator.Current.GetInstance<SelectDatabaseViewModel>();
 			ISelectDatabaseView view = viewModel.View as ISelectDatabaseView;
-			this._dialogService.ShowDialog(view, viewModel, delegate(SelectDatabaseViewModel vm)
+			this._dialogService.ShowDialog(view, viewModel, async delegate(SelectDatabaseViewModel vm)
 			{
 				if (vm.SelectedMasterDatabase != null)
 				{
 					// Asterisks in the selected name are display markers and are removed before
 					// the name is used to open the database.
 					string dbName = vm.SelectedMasterDatabase.Replace("*", string.Empty);
-					// Started on a pool thread and not awaited, so the dialog callback returns at
-					// once. Errors are reported inside LoadDatabase.
-					Task.Run(async () => await this.LoadDatabase(dbName, DatabaseSource.Sage));
+					// Awaited on the UI thread, as the load sets the cursor and the view. Errors are
+					// reported inside LoadDatabase; any that escape it reach the dispatcher.
+					await this.LoadDatabase(dbName, DatabaseSource.Sage);
 				}
 			});
 		}
