@@ -195,7 +195,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                     SelectedTakeoffObject = _selectedTakeoffObjectCollection[CurrentPass.PassSequenceId];
                 }
 
-                var primaryTko = CurrentPass.PrimaryTakeoffObjectCollection.FirstOrDefault();
+                var primaryTko = CurrentPass.PrimaryTakeoffObjectCollection != null ? CurrentPass.PrimaryTakeoffObjectCollection.FirstOrDefault() : null;
                 var secondaryTkos = CurrentPass.SecondaryTakeoffObjectCollection;
 
                 // Measurements are matched by TkoId together with TkoSystemId, ignoring case. The
@@ -245,7 +245,7 @@ namespace renlaVio.Bridge.Application.ViewModels
                         // A match in the menu list is only ticked if the selected object still
                         // exists in the pass's primary or secondary collections. The primary
                         // collection is checked first.
-                        bool selected = CurrentPass.PrimaryTakeoffObjectCollection.Any(takeoffObject => string.Equals(takeoffObject.TkoId, SelectedTakeoffObject.TkoId, StringComparison.InvariantCultureIgnoreCase) &&
+                        bool selected = CurrentPass.PrimaryTakeoffObjectCollection != null && CurrentPass.PrimaryTakeoffObjectCollection.Any(takeoffObject => string.Equals(takeoffObject.TkoId, SelectedTakeoffObject.TkoId, StringComparison.InvariantCultureIgnoreCase) &&
                                                                                                                                             string.Equals(takeoffObject.TkoSystemId, SelectedTakeoffObject.TkoSystemId, StringComparison.InvariantCultureIgnoreCase));
                         if (!selected)//If not a primary tko
                         {
