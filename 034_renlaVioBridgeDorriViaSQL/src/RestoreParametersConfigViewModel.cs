@@ -93,9 +93,9 @@ namespace renlaVio.Bridge.DorriVia.SQL
         }
         /// <summary>
         /// With one backup the name is checked as given. With several, each is checked with a
-        /// 1-based suffix, and the result is true only if every suffixed name exists. For example,
-        /// "Job" with 3 backups checks "Job1", "Job2" and "Job3", and returns false at the first
-        /// one missing.
+        /// 1-based suffix, and the result is true if any suffixed name exists. For example,
+        /// "Job" with 3 backups checks "Job1", "Job2" and "Job3", and returns true at the first
+        /// one found.
         /// </summary>
         internal bool EstimateExists(string estimateName)
         {
@@ -107,12 +107,12 @@ namespace renlaVio.Bridge.DorriVia.SQL
             {
                 for (int i = 1; i <= _backupConfigCollection.Count(); i++)
                 {
-                    if(!_sageEstimateContext.EstimateExists(estimateName + i.ToString()))
+                    if(_sageEstimateContext.EstimateExists(estimateName + i.ToString()))
                     {
-                        return false;
+                        return true;
                     }
                 }
-                return true;
+                return false;
             }
         }
         #endregion
