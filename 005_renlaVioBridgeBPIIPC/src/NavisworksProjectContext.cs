@@ -462,7 +462,8 @@ namespace renlaVio.Bridge.BPI.IPC
             TkoProjectImportResult importResult = new TkoProjectImportResult();
             importResult.NewMeasurementIdCollection = new Dictionary<string, string>();
             importResult.ProjectName = takeoffBackupConfig.ProjectName;
-            string projectDir = Path.GetDirectoryName(GetAllProjects().First().Id);
+            TakeoffProject knownProject = GetAllProjects().FirstOrDefault();
+            string projectDir = knownProject != null ? Path.GetDirectoryName(knownProject.Id) : Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
             importResult.ProjectId =
                 Path.Combine(projectDir, takeoffBackupConfig.ProjectName + ".nwd");
             File.Copy(tkoFilePath, importResult.ProjectId);
