@@ -233,7 +233,7 @@ namespace DorriVia.SqlClient
             }
 
             // Only the presence of the backup compression setting is tested, not its value. When
-            // the setting exists, COMPRESSION is requested explicitly.
+            // the setting exists and the server is not Express, COMPRESSION is requested explicitly.
             bool compressionSupported = DoesDatabaseServerSupportBackupCompression(connection);
 
             SetupBackupDirectory(connection, backupFilePath);
@@ -599,9 +599,10 @@ WHERE
         public static bool DoesDatabaseServerSupportBackupCompression(DbConnection connection)
         {
             // ISNULL turns a missing option row into -1. The option's own value does not matter.
+            // Express (engine edition 4) lists the option but cannot compress, so it also gives -1.
             int compressionDefault = (int)MasterExecuteScalar(
                 connection,
-                "SELECT ISNULL((SELECT value FROM sys.configurations WHERE name = 'backup compression default'),-1)");
+                "SELECT CASE WHEN SERVERPROPERTY('EngineEdition') = 4 THEN -1 ELSE ISNULL((SELECT value FROM sys.configurations WHERE name = 'backup compression default'),-1) END");
 
             return compressionDefault != -1;
         }

@@ -475,12 +475,13 @@ WHERE
         }
 
         /// <summary>
-        /// The 'backup compression default' row exists only on servers that support compressed
-        /// backups. A missing row becomes -1, and any present value, 0 included, means support.
+        /// The 'backup compression default' row exists on servers that support compressed backups,
+        /// and on Express (engine edition 4), which lists it but cannot compress. A missing row or
+        /// Express becomes -1, and any other value, 0 included, means support.
         /// </summary>
         public static bool DoesDatabaseServerSupportBackupCompression(SqlConnection connection)
         {
-            int result = (int)MasterExecuteScalar(connection, "SELECT ISNULL((SELECT value FROM sys.configurations WHERE name = 'backup compression default'),-1)");
+            int result = (int)MasterExecuteScalar(connection, "SELECT CASE WHEN SERVERPROPERTY('EngineEdition') = 4 THEN -1 ELSE ISNULL((SELECT value FROM sys.configurations WHERE name = 'backup compression default'),-1) END");
 
             if (result != -1)
                 return true;
