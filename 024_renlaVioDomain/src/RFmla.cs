@@ -903,8 +903,8 @@ namespace renlaVio.Domain
                         {
                             RFmlaTok nextTok = TokGet(idx + 1);
                             // The ')' that Tokenize added for a no-argument call closes the
-                            // function here. No frame is pushed for it, so that ')' is handled
-                            // again as an ordinary PrnEnd on the next iteration.
+                            // function here. No frame is pushed for it; that ')' is stepped over
+                            // and the call ends an operand.
                             if (nextTok.Type == RFmlaTok.TokType.Oper
                                 && ((RFmlaTokOper)nextTok).Operator == RFmlaTok.Oper.PrnEnd)
                             {
@@ -912,6 +912,8 @@ namespace renlaVio.Domain
                                 {
                                     valid = false;
                                 }
+                                idx += 1;
+                                needN = false;
                             }
                             else
                             {

@@ -1,3 +1,4 @@
+using System;
 using System.Threading.Tasks;
 using renlaVio.Domain;
 using Xunit;
@@ -49,6 +50,12 @@ namespace renlaVio.Domain.Tests
         public void FmtNumFormatsToThePlaceholders(string format, string value, string expected)
         {
             Assert.Equal(expected, Eval($"FmtNum(\"{format}\", {value})").GetString());
+        }
+
+        [Fact]
+        public void TodayWithEmptyParenthesesParses()
+        {
+            Assert.Equal(DateTime.Now.Year, Eval("Year(Today())").GetDouble());
         }
 
         [Fact]
