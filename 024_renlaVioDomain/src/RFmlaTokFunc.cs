@@ -292,7 +292,7 @@ namespace renlaVio.Domain
     public class RFmlaTokClean : RFmlaTokFunc
     {
         public RFmlaTokClean()
-            : base( "Clean", 1, 1 )
+            : base( "Clean", 2, 2 )
         {
         }
         public override void Evaluate( RFmla fmla, ref int next, RVar rvar )

@@ -52,6 +52,13 @@ namespace renlaVio.Domain.Tests
             Assert.Equal(expected, Eval($"FmtNum(\"{format}\", {value})").GetString());
         }
 
+        [Theory]
+        [InlineData("Clean('a,b', 'C')", "ab")]
+        public void FunctionsAndOperatorsGiveTheirValue(string text, string expected)
+        {
+            Assert.Equal(expected, Eval(text).GetString());
+        }
+
         [Fact]
         public void TodayWithEmptyParenthesesParses()
         {
