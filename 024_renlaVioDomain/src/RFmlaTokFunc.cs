@@ -812,9 +812,10 @@ namespace renlaVio.Domain
             next++;
             dbl = rvar.GetDouble();
             int count;
-            // The count is clamped to 0..length of the text. Mid("abcdef",2,3) gives "bcd".
+            // The count is clamped to 0..the characters left from the start. Mid("abcdef",2,3)
+            // gives "bcd".
             if( dbl < 1.0 ) count = 0;
-            else if( dbl > len ) count = len;
+            else if( dbl > len - start ) count = len - start;
             else count = (int)dbl;
             rvar.SetString( text.Substring( start, count ) );
         }
