@@ -798,7 +798,7 @@ namespace renlaVio.Domain
             double dbl = rvar.GetDouble();
             // The start position counts from 1 and is clamped to 1..length of the text, then
             // turned into a 0-based index. Mid("abcdef",3) gives "cdef".
-            if( dbl < 2.0 ) start = 1;
+            if( dbl < 2.0 || len == 0 ) start = 1;
             else if( dbl > len ) start = len;
             else start = (int)dbl;
             start--;

@@ -55,6 +55,7 @@ namespace renlaVio.Domain.Tests
         [Theory]
         [InlineData("Clean('a,b', 'C')", "ab")]
         [InlineData("Mid('abcdef', 3, 5)", "cdef")]
+        [InlineData("Mid('', 2)", "")]
         public void FunctionsAndOperatorsGiveTheirValue(string text, string expected)
         {
             Assert.Equal(expected, Eval(text).GetString());
