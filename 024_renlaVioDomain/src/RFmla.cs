@@ -811,10 +811,9 @@ namespace renlaVio.Domain
                             double dblNum = 0.0;
                             try
                             {
-                                // double.Parse follows the current culture, so under a culture
-                                // whose decimal separator is a comma, input like "1.5" may fail to
-                                // parse or give a different value.
-                                dblNum = double.Parse(strNum);
+                                // The constant is read with the invariant culture, as the scan
+                                // above takes only '.' for the decimal point.
+                                dblNum = double.Parse(strNum, System.Globalization.CultureInfo.InvariantCulture);
                                 parsedOK = true;
                             }
                             catch { }

@@ -1,4 +1,6 @@
 using System;
+using System.Globalization;
+using System.Threading;
 using System.Threading.Tasks;
 using renlaVio.Domain;
 using Xunit;
@@ -65,6 +67,21 @@ namespace renlaVio.Domain.Tests
         public void TodayWithEmptyParenthesesParses()
         {
             Assert.Equal(DateTime.Now.Year, Eval("Year(Today())").GetDouble());
+        }
+
+        [Fact]
+        public void DecimalPointReadsTheSameUnderACommaCulture()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Assert.Equal(3.0, Eval("1.5*2").GetDouble());
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         [Fact]
