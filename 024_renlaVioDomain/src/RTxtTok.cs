@@ -38,13 +38,12 @@ namespace renlaVio.Domain
 			Text = tokSrc.Text;
 		}
 		/// <summary>
-		/// Parses Text with the current culture's number format, so the decimal separator follows
-		/// the thread culture. A trailing f or l suffix is dropped. Text that is empty or not a
-		/// number throws.
+		/// Parses Text with the invariant culture, so '.' is the decimal point whatever the thread
+		/// culture. A trailing f or l suffix is dropped. Text that is empty or not a number throws.
 		/// </summary>
 		public double DoubleGet()
 		{
-			return Convert.ToDouble(Text.TrimEnd('f', 'F', 'l', 'L'));
+			return Convert.ToDouble(Text.TrimEnd('f', 'F', 'l', 'L'), System.Globalization.CultureInfo.InvariantCulture);
 		}
 		public bool FlagCheck(Flags flag)
 		{

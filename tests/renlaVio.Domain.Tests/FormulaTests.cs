@@ -77,6 +77,7 @@ namespace renlaVio.Domain.Tests
             try
             {
                 Assert.Equal(3.0, Eval("1.5*2").GetDouble());
+                Assert.Equal(2.5, new RTxtTok { Text = "2.5f" }.DoubleGet());
             }
             finally
             {
