@@ -37,8 +37,9 @@ namespace renlaVio.Domain
 
         public override void WriteDouble(string name, double data, int numberOfDecimalPoints)
         {
-            // must use local specific # decimal points
-            var datastr = string.Format(string.Format("{{0:F{0}}}", numberOfDecimalPoints), data);
+            // The given number of decimal points, with the '.' that the reader takes whatever the
+            // thread culture.
+            var datastr = string.Format(System.Globalization.CultureInfo.InvariantCulture, string.Format("{{0:F{0}}}", numberOfDecimalPoints), data);
 
             Write(name, datastr);
         }
@@ -85,7 +86,7 @@ namespace renlaVio.Domain
 
                 // This writes seconds with ten fraction digits. For example, 1970-01-01 00:01:30
                 // becomes "90.0000000000". Dates before 1970 give a negative value.
-                var datastr = string.Format(string.Format("{{0:F{0}}}", 10), writeSpan.TotalSeconds);
+                var datastr = string.Format(System.Globalization.CultureInfo.InvariantCulture, string.Format("{{0:F{0}}}", 10), writeSpan.TotalSeconds);
                 Write(name, datastr);
             }
         }

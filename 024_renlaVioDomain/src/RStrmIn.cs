@@ -297,7 +297,7 @@ namespace renlaVio.Domain {
                 if ((String.IsNullOrEmpty(str)) || (str == "0"))
                     return null;
                 double seconds;
-                if (Double.TryParse(_dblData.ToString(System.Globalization.CultureInfo.InvariantCulture), out seconds)) {
+                if (Double.TryParse(_dblData.ToString(System.Globalization.CultureInfo.InvariantCulture), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out seconds)) {
                     // The stored double is seconds since 1970-01-01; for example, 86400 gives
                     // 1970-01-02. The DateTime has an unspecified Kind, not UTC.
                     System.DateTime epoch = new System.DateTime(1970, 1, 1, 0, 0, 0, 0);

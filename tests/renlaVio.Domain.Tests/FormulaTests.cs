@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
 using renlaVio.Domain;
@@ -70,7 +71,7 @@ namespace renlaVio.Domain.Tests
         }
 
         [Fact]
-        public void DecimalPointReadsTheSameUnderACommaCulture()
+        public void DecimalPointReadsAndWritesTheSameUnderACommaCulture()
         {
             CultureInfo culture = Thread.CurrentThread.CurrentCulture;
             Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
@@ -78,6 +79,20 @@ namespace renlaVio.Domain.Tests
             {
                 Assert.Equal(3.0, Eval("1.5*2").GetDouble());
                 Assert.Equal(2.5, new RTxtTok { Text = "2.5f" }.DoubleGet());
+                string file = Path.GetTempFileName();
+                var output = new RStrmTxtOut();
+                output.Open(file);
+                output.WriteDouble("Price", 12.5, 2);
+                output.WriteDateTime("When", new DateTime(1970, 1, 1, 0, 1, 30, 500));
+                output.Close();
+                var input = new RStrmTxtIn();
+                input.Open(file);
+                Assert.True(input.MoveNext());
+                Assert.Equal(12.5, input.ReadDouble());
+                Assert.True(input.MoveNext());
+                Assert.Equal(new DateTime(1970, 1, 1, 0, 1, 30, 500), input.ReadDateTime());
+                input.Close();
+                File.Delete(file);
             }
             finally
             {
