@@ -385,10 +385,10 @@ namespace renlaVio.Domain
         {
             NounNextPr( fmla, ref next, rvar, Prior.None, RVar.VarType.Double );
             double dbl = rvar.GetDouble();
-            // The angle is in degrees and must lie within -360..360. The conversion uses 3.14159,
-            // so Cos(90) is close to 0 but not exactly 0.
+            // Angles outside -360..360 are treated as 0. The angle is in degrees and the
+            // conversion uses 3.14159, so Cos(90) is close to 0 but not exactly 0.
             if( dbl < -360.0 || dbl > 360.0 ) dbl = 0.0;
-            else rvar.SetDouble( Math.Cos( dbl * 3.14159 / 180.0 ) );
+            rvar.SetDouble( Math.Cos( dbl * 3.14159 / 180.0 ) );
             next++;
         }
     }
