@@ -220,12 +220,12 @@ namespace renlaVio.Domain {
             : base(Prior.Power, Oper.Power, "^") {
         }
         public override double Calculate(double arg1, double arg2) {
-            // A zero exponent yields 0.0, not the usual 1, so 5 ^ 0 evaluates to 0; any other
-            // exponent goes through Math.Pow.
+            // A zero exponent yields 1.0, so 5 ^ 0 evaluates to 1; any other exponent goes
+            // through Math.Pow.
             if (arg2 != 0.0) {
                 return System.Math.Pow(arg1, arg2);
             }
-            return 0.0;
+            return 1.0;
         }
     }
 

@@ -60,6 +60,7 @@ namespace renlaVio.Domain.Tests
         [InlineData("Mid('abcdef', 3, 5)", "cdef")]
         [InlineData("Mid('', 2)", "")]
         [InlineData("Cos(720)", "1")]
+        [InlineData("5^0", "1")]
         public void FunctionsAndOperatorsGiveTheirValue(string text, string expected)
         {
             Assert.Equal(expected, Eval(text).GetString());
