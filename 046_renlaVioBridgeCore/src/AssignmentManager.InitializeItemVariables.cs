@@ -979,10 +979,9 @@ namespace renlaVio.Bridge.Core
                         {
                             if (variableAssignment.HasError == false && _clearColumnTkoDropCache.Contains(variableAssignment.ToVariableName) == false)
                             {
-                                // Here column is found by FieldName and columnInfo by Title, the
-                                // reverse of the other passes.
+                                // Here column is found by FieldName, not by Title as in the other
+                                // passes.
                                 var column = Columns.FirstOrDefault(item => item.FieldName == variableAssignment.ToVariableName);
-                                var columnInfo = Columns.FirstOrDefault(item => item.Title == variableAssignment.ToVariableName);
                                 if (column != null && column.KnownFieldType != ItemVariableKnownFieldType.Item)
                                 {
                                     var matchVariableAssignment =
