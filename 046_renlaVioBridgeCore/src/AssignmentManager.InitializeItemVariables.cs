@@ -260,7 +260,7 @@ namespace renlaVio.Bridge.Core
                                                 // description> - <takeoff value>". For example,
                                                 // description "Wall" and value "12" give "Wall -
                                                 // 12".
-                                                value = String.Format($"{assignmentEstItem.Description} - {value}");
+                                                value = $"{assignmentEstItem.Description} - {value}";
                                             }
                                             // The combined text is cut to MaxLength, and the raw
                                             // takeoff value only when it is itself longer. With
@@ -389,7 +389,7 @@ namespace renlaVio.Bridge.Core
                                                 // line's own Description.
                                                 string itemDescription = GetItemDescription(assignmentEstItem.EstItemId);
 
-                                                value = String.Format($"{itemDescription} - {value}");
+                                                value = $"{itemDescription} - {value}";
                                             }
 
                                             if (column.AllowTruncate && !string.IsNullOrEmpty(value) && value.Length > column.MaxLength)
@@ -749,7 +749,7 @@ namespace renlaVio.Bridge.Core
                                                             {
                                                                 string itemDescription = GetItemDescription(assignmentEstItem.EstItemId);
 
-                                                                value = String.Format($"{itemDescription} - {value}");
+                                                                value = $"{itemDescription} - {value}";
                                                             }
 
                                                             if (column.AllowTruncate && !string.IsNullOrEmpty(value) && value.Length > column.MaxLength)
@@ -889,7 +889,7 @@ namespace renlaVio.Bridge.Core
                                                     if (matchVariableAssignment.AppendVariableValue)
                                                     {
                                                         string itemDescription = GetItemDescription(assignmentEstItem.EstItemId);
-                                                        value = String.Format($"{itemDescription} - {value}");
+                                                        value = $"{itemDescription} - {value}";
                                                     }
 
                                                     if (column.AllowTruncate && !string.IsNullOrEmpty(value) && value.Length > column.MaxLength)
@@ -1084,7 +1084,7 @@ namespace renlaVio.Bridge.Core
                                                 {
                                                     if (matchVariableAssignment.AppendVariableValue)
                                                     {
-                                                        value = String.Format($"{assignmentEstItem.Description} - {value}");
+                                                        value = $"{assignmentEstItem.Description} - {value}";
                                                     }
                                                     if (column.AllowTruncate && !string.IsNullOrEmpty(value) && value.Length > column.MaxLength)
                                                     {
